@@ -1,0 +1,13 @@
+using System;
+
+namespace Mimevan.Tools.App.Local
+{
+    /// <summary>
+    /// Marks a class or method for initialization handling; it carries no data.
+    /// </summary>
+    [System.Diagnostics.DebuggerStepThrough()]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, Inherited = false)]
+    public class AppInitializableAttribute : Attribute
+    {
+    }
+}

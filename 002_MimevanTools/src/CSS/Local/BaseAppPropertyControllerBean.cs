@@ -1,0 +1,146 @@
+using System;
+
+namespace Mimevan.Tools.CSS.Local {
+    /// <summary>
+    /// 基础APP属性控制器
+    /// </summary>
+    internal class BaseAppPropertyControllerBean : Mimevan.Tools.App.Local.IAppPoolBean {
+
+        private Mimevan.Tools.App.Local.IAppReptile __AppParent;
+        /// <summary>
+        /// 上级
+        /// </summary>
+        public Mimevan.Tools.App.Local.IAppReptile AppParent {
+            get { return __AppParent; }
+            set { __AppParent = value; }
+        }
+
+        private Mimevan.Tools.App.Local.IAppPropertyBeanFactory __Factory;
+        /// <summary>
+        /// 工厂
+        /// </summary>
+        internal Mimevan.Tools.App.Local.IAppPropertyBeanFactory Factory {
+            get { return __Factory; }
+            set { __Factory = value; }
+        }
+
+        /// <summary>
+        /// 获取值
+        /// </summary>
+        /// <returns>返回值</returns>
+        public object GetValue() {
+            // The null index argument limits this to non-indexed properties; an indexer would
+            // throw here.
+            return __Factory.BeanProperty.GetValue((__AppParent.GetObjectById(__Factory.ParentFactoryId) as Mimevan.Tools.App.Local.IAppBean).GetValue(), null);
+        }
+
+        /// <summary>
+        /// 获取值
+        /// </summary>
+        /// <typeparam name="T">返回值类型</typeparam>
+        /// <returns>返回值</returns>
+        public T GetValue<T>() {
+            Object tmpData = GetValue();
+            // A null value maps to default(T), while a value of a different type throws
+            // InvalidCastException on the cast.
+            if (tmpData != null) {
+                T tmpRes = (T) tmpData;
+                return tmpRes;
+            } else {
+                return default(T);
+            }
+        }
+
+        /// <summary>
+        /// 从缓存中获取值
+        /// </summary>
+        /// <returns>返回值</returns>
+        public object GetValueFromCache() {
+            // The property is read on the instance the parent holds in the cache rather than on
+            // its plain value.
+            return __Factory.BeanProperty.GetValue((__AppParent.GetObjectById(__Factory.ParentFactoryId) as Mimevan.Tools.App.Local.IAppCacheBean).GetValueFromCache(), null);
+        }
+
+        /// <summary>
+        /// 从缓存中获取值
+        /// </summary>
+        /// <typeparam name="T">返回值类型</typeparam>
+        /// <returns>返回值</returns>
+        public T GetValueFromCache<T>() {
+            Object tmpData = GetValueFromCache();
+            if (tmpData != null) {
+                T tmpRes = (T) tmpData;
+                return tmpRes;
+            } else {
+                return default(T);
+            }
+        }
+
+        /// <summary>
+        /// 从范围中获取值
+        /// </summary>
+        /// <param name="param">参数</param>
+        /// <returns>返回值</returns>
+        public object GetValueFromScope(String param) {
+            // The scope id is passed through to the parent, so each scope can yield a different
+            // property value.
+            return __Factory.BeanProperty.GetValue((__AppParent.GetObjectById(__Factory.ParentFactoryId) as Mimevan.Tools.App.Local.IAppScopeBean).GetValueFromScope(param), null);
+        }
+
+        /// <summary>
+        /// 从范围中获取值
+        /// </summary>
+        /// <typeparam name="T">返回值类型</typeparam>
+        /// <param name="param">参数</param>
+        /// <returns>返回值</returns>
+        public T GetValueFromScope<T>(string param) {
+            Object tmpData = GetValueFromScope(param);
+            if (tmpData != null) {
+                T tmpRes = (T) tmpData;
+                return tmpRes;
+            } else {
+                return default(T);
+            }
+        }
+
+        /// <summary>
+        /// 释放
+        /// </summary>
+        /// <param name="param">参数</param>
+        public void Free(object param) {
+        }
+
+        /// <summary>
+        /// 从缓存中释放
+        /// </summary>
+        /// <param name="param">参数</param>
+        public void FreeFromCache(object param) {
+        }
+
+        /// <summary>
+        /// 从范围中释放
+        /// </summary>
+        /// <param name="param">参数</param>
+        /// <param name="scopeId">范围ID</param>
+        public void FreeFromScope(object param, string scopeId) {
+        }
+
+        /// <summary>
+        /// 释放资源
+        /// </summary>
+        public void Dispose() {
+            __Factory = null;
+            __AppParent = null;
+        }
+
+        /// <summary>
+        /// 返回表示当前对象的字符串
+        /// </summary>
+        /// <returns>字符串</returns>
+        public override string ToString() {
+            return __Factory.ToString();
+        }
+
+    }
+
+}

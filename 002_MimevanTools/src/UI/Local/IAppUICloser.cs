@@ -1,0 +1,10 @@
+namespace Mimevan.Tools.UI.Local
+{
+    /// <summary>
+    /// Screen hook for closing.
+    /// </summary>
+    public interface IAppUICloser
+    {
+        void CloseUI();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mimevan.Tools.UI.Local
+{
+    /// <summary>
+    /// Screen hook for refreshing.
+    /// </summary>
+    public interface IAppUIRefresher
+    {
+        void RefreshUI();
+    }
+}

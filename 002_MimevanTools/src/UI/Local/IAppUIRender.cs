@@ -1,0 +1,10 @@
+namespace Mimevan.Tools.UI.Local
+{
+    /// <summary>
+    /// Screen hook for rendering.
+    /// </summary>
+    public interface IAppUIRender
+    {
+        void RenderUI();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mimevan.Tools.UI.Local
+{
+    /// <summary>
+    /// Screen hook for resetting.
+    /// </summary>
+    public interface IAppUIResetter
+    {
+        void ResetUI();
+    }
+}

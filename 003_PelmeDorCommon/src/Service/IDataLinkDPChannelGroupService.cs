@@ -1,0 +1,28 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using TorvoLin.Common.EFD;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IDataLinkDPChannelGroupService
+    {
+        //添加扩展模块列表
+        void AddGroupList(JToken addGroupListParam,JArray groupJArray);
+
+        //添加扩展模块
+        string AddGroup(JToken addGroupParam,JToken groupJToken);
+        
+        //删除扩展模块列表
+        void DeleteGroupList(string param);
+        
+        //删除扩展模块
+        void DeleteGroup(JToken param);
+
+        //刷新扩展模块列表
+        void FlushGroupList(JToken flushGroupListParam,JArray moduleJArray);
+        
+        //刷新扩展模块
+        void FlushGroup(JToken flushGroupParam, JToken moduleJToken);
+
+    }
+}

@@ -1,0 +1,14 @@
+using System.Xml;
+using Newtonsoft.Json.Linq;
+using PelmeDor.API;
+
+namespace PelmeDor.Common.XML
+{
+    public interface IZallanexMQTTProtocolXmlReader
+    {
+        /// <summary>
+        /// Converts one XML protocol node into its JSON view.
+        /// </summary>
+        JToken ToView(XmlNode param);
+    }
+}

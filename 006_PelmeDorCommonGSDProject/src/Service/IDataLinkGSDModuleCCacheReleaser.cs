@@ -1,0 +1,16 @@
+using System;
+
+namespace PelmeDor.Common.GSD.Project.Service
+{
+    /// <summary>
+    /// Clears the cached modules for the given key.
+    /// </summary>
+    public interface IDataLinkGSDModuleCCacheReleaser
+    {
+        /// <summary>
+        /// 根据需求删除模块缓存
+        /// </summary>
+        /// <param name="param"></param>
+        void DeleteBuffer(String param);
+    }
+}

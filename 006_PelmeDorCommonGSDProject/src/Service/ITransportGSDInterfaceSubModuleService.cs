@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.GSD.Project.Service
+{
+    public interface ITransportGSDInterfaceSubModuleService
+    {
+        /// <summary>
+        /// Same signature as the business variant: string in, token out.
+        /// </summary>
+        JToken GetModule(string param);
+    }
+}

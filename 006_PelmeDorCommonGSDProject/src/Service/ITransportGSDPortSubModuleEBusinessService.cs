@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.GSD.Project.Service
+{
+    public interface ITransportGSDPortSubModuleEBusinessService
+    {
+        /// <summary>
+        /// Same lookup as the D variant, but declared to return a JToken.
+        /// </summary>
+        JToken GetModuleListByReference(string param);
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.GSD.Project.Service
+{
+    public interface ITransportGSDReferenceDService
+    {
+        /// <summary>
+        /// Same signature as the business variant: data id in, array out.
+        /// </summary>
+        JArray GetReferenceListByDataId(string param);
+    }
+}

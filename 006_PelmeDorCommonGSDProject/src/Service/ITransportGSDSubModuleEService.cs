@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.GSD.Project.Service
+{
+    public interface ITransportGSDSubModuleEService
+    {
+        /// <summary>
+        /// Same signature as the business variant: string in, token out.
+        /// </summary>
+        JToken GetModuleListByReference(string param);
+    }
+}

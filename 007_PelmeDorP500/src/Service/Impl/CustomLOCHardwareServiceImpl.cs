@@ -1,0 +1,125 @@
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.App.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using PelmeDor.P500.XML;
+
+namespace PelmeDor.P500.Service.Impl
+{
+    /// <summary>
+    /// 自定义通道控制器硬件服务实现
+    /// </summary>
+    [AppService(Name = "CustomLOCHardwareService", Type = typeof(ICustomLOCHardwareService))]
+    public class CustomLOCHardwareServiceImpl : ICustomLOCHardwareService
+    {
+        [AppResource("CustomLOCPath")]
+        public string CustomLOCPath;
+
+        // 使用通道控制器读取
+        [AppResource("LOCXmlReader")]
+        public ILOCXmlReader LOCXmlReader;
+
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        /// <summary>
+        /// Returns file names without the .xml extension. It returns null, not an empty array, when
+        /// the folder is missing or holds no XML files.
+        /// </summary>
+        public JArray GetLOCList()
+        {
+            log.Debug("获取扩展坞名称列表...");
+            JArray retVal = null;
+            if (!Directory.Exists(this.CustomLOCPath))
+            {
+                log.Warn("通道控制器存储目录不存在：" + this.CustomLOCPath);
+            }
+            else
+            {
+                // Only the top folder is searched. The order is whatever the file system returns.
+                var arrayFile = Directory.GetFiles(this.CustomLOCPath, "*.xml");
+                if (arrayFile == null || arrayFile.Length < 1)
+                {
+                    log.Warn("无法获取任何通道控制器名称");
+                }
+                else
+                {
+                    var fileNameList = new List<string>();
+                    foreach (var file in arrayFile)
+                    {
+                        var fileName = Path.GetFileNameWithoutExtension(file);
+                        if (fileName != null && fileName.Length > 0)
+                        {
+                            fileNameList.Add(fileName);
+                        }
+                    }
+                    if (fileNameList.Count > 0)
+                    {
+                        retVal = JArray.FromObject(fileNameList);
+                    }
+                }
+            }
+            log.Debug("获取完成");
+            if (retVal != null && retVal.Count > 0)
+                return retVal;
+            return null;
+        }
+
+        /// <summary>
+        /// Returns null when the name escapes the folder, the file is missing, the XML is invalid
+        /// or LOC is absent. Reader exceptions are caught and logged.
+        /// </summary>
+        public JToken GetLOC(string param)
+        {
+            log.Debug("根据名称获取通道控制器...");
+            JToken retVal = null;
+            var fileName = param + ".xml";
+            var filePath = Path.Combine(this.CustomLOCPath, fileName);
+            if (!IsInsideFolder(this.CustomLOCPath, filePath) || !File.Exists(filePath))
+            {
+                log.Error("通道控制器不存在：" + param);
+            }
+            else
+            {
+                var xmlDoc = new XmlDocument();
+                try
+                {
+                    xmlDoc.Load(filePath);
+                    var xmlNode = xmlDoc.DocumentElement.SelectSingleNode("LOC");
+                    if (xmlNode != null)
+                    {
+                        retVal = LOCXmlReader.ToView(xmlNode);
+                    }
+                }
+                catch(Exception ex)
+                {
+                    log.Error(ex, "通道控制器硬件配置文件不合法：" + filePath);
+                }
+            }
+            log.Debug("获取完成");
+            return retVal;
+        }
+
+        /// <summary>
+        /// The trailing separator stops a sibling folder that shares the prefix from matching.
+        /// Comparison ignores case, and any path error counts as outside.
+        /// </summary>
+        private static bool IsInsideFolder(string folder, string filePath)
+        {
+            try
+            {
+                var basePath = Path.GetFullPath(string.IsNullOrEmpty(folder) ? "." : folder);
+                if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    basePath += Path.DirectorySeparatorChar;
+                return Path.GetFullPath(filePath).StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using SYRITIALib;
+using SYRITIALib.Object;
+using Newtonsoft.Json.Linq;
+using PelmeDor.Constant.Value;
+using TorvoLin.API;
+
+namespace PelmeDor.Common.Observers
+{
+    public interface ISystemVariableGroupObserver
+    {
+        /// <summary>
+        /// Called before a group changes; may edit the new group through ref or set Cancel to stop
+        /// it.
+        /// </summary>
+        void BeforeChange(JToken oldGroupJToken, ref VariableGroup NewVariableGroup, ref bool Cancel);
+    }
+}

@@ -1,0 +1,7 @@
+namespace PelmeDor.P600.Actuator
+{
+    public interface IDataLinkChannelGroupFActuator
+    {
+        void DeleteGroup(string param);
+    }
+}

@@ -1,0 +1,9 @@
+namespace PelmeDor.P600.GUI
+{
+    public interface IChannelGroupHubTreeNode
+    {
+        object Tag { get; }
+
+        void RefreshModuleList();
+    }
+}

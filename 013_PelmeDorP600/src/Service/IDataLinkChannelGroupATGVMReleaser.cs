@@ -1,0 +1,7 @@
+namespace PelmeDor.P600.Service
+{
+    public interface IDataLinkChannelGroupATGVMReleaser
+    {
+        void DeleteGroup(string param);
+    }
+}

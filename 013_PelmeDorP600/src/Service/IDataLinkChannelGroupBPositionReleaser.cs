@@ -1,0 +1,7 @@
+namespace PelmeDor.P600.Service
+{
+    public interface IDataLinkChannelGroupBPositionReleaser
+    {
+        void FreePosition(string param);
+    }
+}

@@ -1,0 +1,14 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.P600.Service
+{
+    /// <summary>
+    /// Adds a group or a pointer from JSON; each call returns a string result.
+    /// </summary>
+    public interface IDataLinkLOCHubAMemoryHelper
+    {
+        string AddGroup(JToken param);
+
+        string AddPointer(JToken param);
+    }
+}

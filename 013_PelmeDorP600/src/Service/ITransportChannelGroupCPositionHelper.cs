@@ -1,0 +1,10 @@
+namespace PelmeDor.P600.Service
+{
+    /// <summary>
+    /// Frees a position identified by a plain string; nothing is returned to the caller.
+    /// </summary>
+    public interface ITransportChannelGroupCPositionHelper
+    {
+        void FreePosition(string param);
+    }
+}

@@ -1,0 +1,58 @@
+using Mimevan.Tools;
+using Mimevan.Tools.App;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+using PelmeDor.P600.Service;
+using PelmeDor.P600.Service.Impl;
+using PelmeDor.P600.Service.Local;
+
+namespace PelmeDor.P600.Service.Impl {
+    /// <summary>
+    /// 内存释放器
+    /// </summary>
+    [AppService(Name = "DataLinkChannelGroupBMemoryReleaser", Type = typeof(IDataLinkChannelGroupBMemoryReleaser))]
+    public class DataLinkChannelGroupBMemoryReleaserImpl : IDataLinkChannelGroupBMemoryReleaser {
+        /// <summary>
+        /// 定义日志
+        /// </summary>
+        private static Logger log = LogManager.GetCurrentClassLogger();
+        /// <summary>
+        /// 注册事件服务器客户端
+        /// </summary>
+        [AppResource]
+        public IEventServerClient ServerClient;
+        /// <summary>
+        /// 获取分组
+        /// </summary>
+        /// <param name="param">参数，包括：ParentId</param>
+        /// <returns>数据块，包括：Id、ParentId、DataId、Category、Type、SType、StorageArea、Size、MinSize、Count、Offset</returns>
+        public JToken GetGroup(JToken param) {
+            // Fetches a channel-group memory group by key so it can be released.
+            log.Debug("获取通道分组的内存分组...");
+            JToken GroupJToken = null;
+            log.Debug("调用内存管理模块获取通道分组的内存分组");
+            // The input is cloned so that setting Category never changes the caller's token.
+            var Param = param.DeepClone();
+            Param["Category"] = "ChannelGroup";
+            ServerClient.CreateRequest("/TMMM/GetGroupByKey", Param)
+                .Success(delegate (object groupObject) {
+                    log.Debug("内存管理模块成功获取通道分组的内存分组");
+                    // A result that is not a JToken becomes null.
+                    GroupJToken = groupObject as JToken;
+                })
+                .Error(delegate (Exception ex) {
+                    log.Error(ex, "内存管理模块未能成功获取通道分组的内存分组");
+                })
+                .Request();
+            // Failure is only logged and returned as null.
+            if (GroupJToken == null) { log.Error("无法获取通道分组的内存分组"); }
+            log.Debug("获取完成");
+            return GroupJToken;
+        }
+    }
+}

@@ -1,0 +1,123 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Linq;
+using System.Text;
+using NLog;
+
+namespace PelmeDor.P600.Service.Impl
+{
+    [AppService(
+        Name = "DataLinkChannelGroupRefreshService",
+        Type = typeof(IDataLinkChannelGroupRefreshService)
+        )]
+    public class DataLinkChannelGroupRefreshServiceImpl : IDataLinkChannelGroupRefreshService
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        [AppResource]
+        public IEventServerClient ServerClient;
+
+        [AppResource("ChannelGroupPositionRefreshHelper")]
+        public IChannelGroupPositionRefreshHelper PositionHelper;
+
+        [AppResource("ChannelGroupCALVOMEXRefreshHelper")]
+        public IChannelGroupCALVOMEXRefreshHelper CALVOMEXHelper;
+
+        [AppResource("DataLinkChannelRefreshService")]
+        public IDataLinkChannelRefreshService ChannelService;
+
+        /// <summary>
+        /// Refreshes one ordinary channel group in the same order as the DX service: position,
+        /// database, global variable group, then channels.
+        /// </summary>
+        public void UpdateGroup(JToken updateGroupParam, JToken groupJToken)
+        {
+            log.Debug("修改通道分组...");
+            // 从修改通道分组的参数对象中获取父元素标识
+            string parentId = updateGroupParam.Value<string>("ParentId");
+            // 从修改通道分组的参数对象中获取通道分组名称
+            string name = updateGroupParam.Value<string>("Name");
+            // 从修改通道分组的参数对象中获取通道分组描述
+            string description = updateGroupParam.Value<string>("Description");
+            // 从修改通道分组的输入对象中获取通道分组标识
+            string groupId = groupJToken.Value<string>("Id");
+            // 从修改通道分组的输入对象中获取通道分组模板类型名称
+            string moduleTypeName = groupJToken.Value<string>("ModuleTypeName");
+            log.Debug("获取通道分组的位置");
+            // 获取查询通道分组的位置的参数对象
+            JToken getPositionJToken = new JObject();
+            // 在查询通道分组的位置的参数对象中插入父模块标识
+            getPositionJToken["ParentId"] = parentId;
+            // 在查询通道分组的位置的参数对象中插入资源标识
+            getPositionJToken["DataId"] = groupId;
+            // 调用获取通道分组的位置的助手组件
+            var positionJToken = PositionHelper.GetPosition(getPositionJToken);
+            // Without a position no name can be built, so the database, global variable and
+            // channel updates are all skipped.
+            if (positionJToken == null) {
+                log.Error("无法获取通道分组的位置");
+                log.Debug("修改完成");
+                return;
+            }
+            // 从查询通道分组的位置的结果中获取资源位置标识
+            string positionId = positionJToken.Value<string>("Id");
+            // 从查询通道分组的位置的结果中获取资源位置名称
+            string positionName = positionJToken.Value<string>("Name");
+            // Pads the slot name to at least two characters, so slot "5" gives "05" in the name.
+            string paddingZeroPositionName = positionName.PadLeft(2, '0');
+            StringBuilder nameBuilder = new StringBuilder(name);
+            nameBuilder.Append("_");
+            nameBuilder.Append(moduleTypeName);
+            nameBuilder.Append("_");
+            nameBuilder.Append(paddingZeroPositionName);
+            // Example: name "Rack", module type "AI8" and slot "5" give "Rack_AI8_05".
+            var finalName = nameBuilder.ToString();
+            StringBuilder descriptionBuilder = new StringBuilder(description);
+            descriptionBuilder.Append(" IO(");
+            descriptionBuilder.Append(positionName);
+            descriptionBuilder.Append(")");
+            // The description keeps the unpadded slot, so slot "5" gives "Desc IO(5)".
+            String finalDescription = description + " IO(" + positionName+")";
+            log.Debug("调用数据库模块修改通道分组");
+            JToken updateGroupJToken = new JObject();
+            updateGroupJToken["GroupId"] = groupId;
+            updateGroupJToken["Name"] = finalName;
+            updateGroupJToken["Description"] = finalDescription;
+            // A database failure is only logged; the later steps still run.
+            ServerClient.CreateRequest("/Refresh/Channel/UpdateGroup", updateGroupJToken)
+                .Success(_ => {
+                    log.Debug("数据库模块成功修改通道分组");
+                })
+                .Error(ex => {
+                    log.Error(ex, "数据库模块未能成功修改通道分组");
+                })
+                .Request();
+            log.Debug("修改通道分组的全局变量分组");
+            // 获取修改通道分组的全局变量分组的参数对象
+            JToken updateGroupCALVOMEXParam = new JObject();
+            // 在修改通道分组的全局变量分组的参数对象中插入资源标识
+            updateGroupCALVOMEXParam["DataId"] = groupId;
+            // 在修改通道分组的全局变量分组的参数对象中插入全局变量分组名称
+            updateGroupCALVOMEXParam["Name"] = finalName;
+            // 在修改通道分组的全局变量分组的参数对象中插入全局变量分组描述
+            updateGroupCALVOMEXParam["Description"] = finalDescription;
+            // 调用修改通道分组的全局变量分组的助手组件
+            CALVOMEXHelper.UpdateGroup(updateGroupCALVOMEXParam);
+            log.Debug("修改通道列表");
+            // 获取修改通道列表的参数对象
+            JToken updateChannelListParam = new JObject();
+            // 在修改通道列表的参数对象中插入父元素标识
+            updateChannelListParam["ParentId"] = groupId;
+            // 在修改通道列表的参数对象中插入全局变量分组名称
+            updateChannelListParam["Name"] = finalName;
+            // 在修改通道列表的参数对象中插入全局变量分组描述
+            updateChannelListParam["Description"] = finalDescription;
+            // 调用修改通道列表的服务
+            ChannelService.UpdateChannelList(updateChannelListParam);
+            log.Debug("修改完成");
+        }
+    }
+}

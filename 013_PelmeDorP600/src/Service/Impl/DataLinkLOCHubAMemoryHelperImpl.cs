@@ -1,0 +1,103 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+
+namespace PelmeDor.P600.Service.Impl
+{
+// 数据连接LOC类型集线器内存辅助类服务实现类
+[AppService(Name = "DataLinkLOCHubAMemoryHelper", Type = typeof(IDataLinkLOCHubAMemoryHelper))]
+public class DataLinkLOCHubAMemoryHelperImpl : IDataLinkLOCHubAMemoryHelper
+{
+	private static Logger log = LogManager.GetCurrentClassLogger();
+
+	#region 成员属性
+
+	/// <summary>
+	/// 事件服务器客户端
+	/// </summary>
+	[AppResource]
+	public IEventServerClient ServerClient;
+
+	#endregion
+
+	#region 接口实现
+
+	/// <summary>
+	/// 添加内存分组
+	/// </summary>
+	/// <param name="param">JSON参数</param>
+	/// <returns>返回内存分组ID，添加失败则返回null</returns>
+	public string AddGroup(JToken param)
+	{
+		log.Debug("添加通道控制器的内存分组...");
+
+		string blockId = null;
+
+		log.Debug("调用内存管理模块添加通道控制器的内存分组");
+		JToken attrParam = param.DeepClone();
+		attrParam["Category"] = "LOC";
+		// Controller groups ask for 512 with a minimum of 8, unlike the 8192 fixed size for hub
+		// groups.
+		attrParam["Size"] = 512;
+		attrParam["MinSize"] = 8;
+		attrParam["Description"] = "通道控制器内存分组";
+		ServerClient.CreateRequest("/TMMM/AppendGroup", attrParam).Success(blockIdObject =>
+		{
+			log.Debug("内存管理模块成功添加通道控制器的内存分组");
+			blockId = blockIdObject as string;
+		}).Error(ex =>
+		{
+			log.Error(ex, "内存管理模块未能成功添加通道控制器的内存分组");
+		}).Request();
+
+		if (string.IsNullOrEmpty(blockId))
+		{
+			log.Error("无法添加通道控制器的内存分组");
+		}
+
+		log.Debug("添加完成");
+
+		return blockId;
+	}
+
+	/// <summary>
+	/// 添加指针
+	/// </summary>
+	/// <param name="param">JSON参数</param>
+	/// <returns>返回指针ID，添加失败则返回null</returns>
+	public string AddPointer(JToken param)
+	{
+		log.Debug("添加通道控制器的内存分组指针...");
+
+		string pointerId = null;
+
+		log.Debug("调用内存管理模块添加通道控制器的内存分组指针");
+		JToken attrParam = param.DeepClone();
+		// OrderNumber is not set here and comes from the caller's param.
+		attrParam["PointerType"] = "LOC";
+		attrParam["Description"] = "通道控制器内存分组指针";
+		ServerClient.CreateRequest("/TMMM/AddPointer", attrParam).Success(pointerIdObject =>
+		{
+			log.Debug("内存管理模块成功添加通道控制器的内存分组指针");
+			pointerId = pointerIdObject as string;
+		}).Error(ex =>
+		{
+			log.Error(ex, "内存管理模块未能成功添加通道控制器的内存分组指针");
+		}).Request();
+
+		if (string.IsNullOrEmpty(pointerId))
+		{
+			log.Error("无法添加通道控制器的内存分组指针");
+		}
+
+		log.Debug("添加完成");
+
+		return pointerId;
+	}
+
+	#endregion
+}
+}

@@ -1,0 +1,51 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.DataBase.Local;
+using Mimevan.Tools.Generator.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+using PelmeDor.P600.Dao;
+
+namespace PelmeDor.P600.Service.Impl
+{
+    /// <summary>
+    /// Writes controller name and description changes through the mapper, either by controller ID
+    /// or by parent module ID.
+    /// </summary>
+    [AppService(Name = "LOCRefreshService", Type = typeof(ILOCRefreshService))]
+    public class LOCRefreshServiceImpl : ILOCRefreshService
+    {
+        [AppResource("LOCRefreshMapper")]
+        public ILOCRefreshMapper LOCMapper;
+
+        /// <summary>
+        /// The controller ID is read from ParentId, which matches the group data
+        /// DataLinkLOCRefreshService sends on; a caller passing LOCId gives the mapper null.
+        /// </summary>
+        public void UpdateLOC(JToken param)
+        {
+            //通道控制器ID
+            string locId = param.Value<string>("ParentId");
+            //名称
+            string name = param.Value<string>("Name");
+            //描述
+            string description = param.Value<string>("Description");
+
+            LOCMapper.UpdateLOC(locId, name, description);
+        }
+
+        public void UpdateLOCByParentId(JToken param)
+        {
+            //通道模块ID
+            string moduleId = param.Value<string>("ParentId");
+            //名称
+            string name = param.Value<string>("Name");
+            //描述
+            string description = param.Value<string>("Description");
+
+            LOCMapper.UpdateLOCByParentId(moduleId, name, description);
+        }
+    }
+}

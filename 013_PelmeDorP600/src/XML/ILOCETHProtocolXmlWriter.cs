@@ -1,0 +1,17 @@
+using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace PelmeDor.P600.XML
+{
+    /// <summary>
+    /// Writes Ethernet protocol JSON as XML nodes under parentNode in doc, one node per array
+    /// entry.
+    /// </summary>
+    public interface ILOCETHProtocolXmlWriter
+    {
+        List<XmlNode> ToNode(XmlDocument doc, XmlNode parentNode, JArray ethJArray);
+
+        XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken ethJToken);
+    }
+}

@@ -1,0 +1,120 @@
+using System;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.App.Remote;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.Conf.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.Data.Local;
+using Mimevan.Tools.DB.Local;
+using Mimevan.Tools.FW.Local;
+using Mimevan.Tools.Log.Local;
+using Mimevan.Tools.Log.Remote;
+using Mimevan.Tools.Net.Local;
+using Mimevan.Tools.Serial.Local;
+using Mimevan.Tools.Util.Local;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using NLog;
+using TorvoLin;
+using TorvoLin.Common.TATK;
+
+namespace PelmeDor.Common.Actuator.Impl
+{
+    /// <summary>
+    /// MBS变量修改
+    /// </summary>
+    [AppService(Name = "MBSVariableUpdateActuator", Type = typeof(IMBSVariableUpdateActuator))]
+    public class MBSVariableUpdateActuatorImpl : IMBSVariableUpdateActuator
+    {
+        /// <summary>
+        /// 日志
+        /// </summary>
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        /// <summary>
+        /// 事件服务器客户端
+        /// </summary>
+        [AppResource]
+        public IEventServerClient ServerClient;
+
+        /// <summary>
+        /// 日志器GUI代理
+        /// </summary>
+        [AppResource("LoggerGUI")]
+        public TorvoLin.ILoggerGUIProxy LoggerGUI;
+
+        /// <summary>
+        /// 修改变量
+        /// </summary>
+        /// <param name="param"></param>
+        public void UpdateVariable(JToken param)
+        {
+            // Updates a single variable; no result is returned, so a failed update shows only in
+            // the log.
+            log.Debug("修改MBS变量...");
+
+            // 创建工作器
+            ITTInstance taskInstance = new TTInstanceImpl();
+
+            // 创建UI工作线程
+            ITTUIWorker uiWorker = new TTUIWorkerImpl();
+            // The UI worker builds this page itself through the factory when the task runs.
+            uiWorker.OnCreateUI = () => { return new MBSVariableUpdateTaskPage(); };
+            taskInstance.AddObject(uiWorker);
+
+            // 创建主工作线程
+            ITTMainWorker mainWorker = new TTMainWorkerImpl();
+            taskInstance.AddObject(mainWorker);
+
+            // 开始工作
+            taskInstance.Run();
+
+            // Without a task lock the task is shut down directly rather than stopped from inside
+            // the lock.
+            object taskLock = TTLockHelper.GetTaskLock(taskInstance);
+            if (taskLock != null)
+            {
+                lock (taskLock)
+                {
+                    ILoggerGUI loggerGUI = TTUIHelper.GetTaskUI<ILoggerGUI>(taskInstance);
+                    // Binding the task UI to the shared proxy routes log output to this task's
+                    // page while the request runs.
+                    LoggerGUI.LoggerGUI = loggerGUI;
+
+                    log.Debug("调用业务模块修改MBS变量");
+
+                    // 异步发布请求
+                    ServerClient.CreateRequest("/Business/MBS/UpdateVariable", param)
+                        .Success(result =>
+                        {
+                        // 远端成功
+                            log.Debug("业务模块成功修改MBS变量");
+                        })
+                        .Error(ex =>
+                        {
+                        // 远端异常
+                        // 未知问题，或者远端抛异常（如：400等）
+                            log.Error(ex, "业务模块未能成功修改MBS变量");
+                        })
+                        .Request();
+
+                    // Cleared before the stop so no later log output targets a page that is
+                    // closing.
+                    LoggerGUI.LoggerGUI = null;
+
+                    // 结束主工作线程
+                    taskInstance.UpdateStatus("Stop");
+                }
+            }
+            else
+            {
+                // 如果没有锁，则是已经已经被加入到了异步UI线程里（）,所以此时就不能说直接关闭工作器
+                // 此时关闭工作器的工作，要交由异步UI线程里的后续步骤完成
+                taskInstance.Shutdown();
+            }
+
+            // Logged on every path, including a failed request, so it does not confirm the update.
+            log.Debug("修改完成");
+        }
+    }
+}

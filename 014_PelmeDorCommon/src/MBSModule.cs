@@ -1,0 +1,13 @@
+using PelmeDor.API;
+
+namespace PelmeDor.Common
+{
+    /// <summary>
+    /// Module code derived from the string "MBS"; string hash codes are not guaranteed stable
+    /// across runtimes or processes, so the value should not be persisted.
+    /// </summary>
+    public static class MBSModule
+    {
+        public static int GetCode() => "MBS".GetHashCode();
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IDataLinkMBSObserverService
+    {
+        /// <summary>
+        /// The whole update, key and values, travels in one token.
+        /// </summary>
+        void UpdateMBS(JToken param);
+    }
+}

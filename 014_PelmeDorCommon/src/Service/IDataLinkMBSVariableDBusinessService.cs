@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IDataLinkMBSVariableDBusinessService
+    {
+        /// <summary>
+        /// Deletion is keyed by a single string.
+        /// </summary>
+        void DeleteVariable(string param);
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IDataLinkMBSVariableHBusinessService
+    {
+        /// <summary>
+        /// Returns a JArray built from the single parameter token.
+        /// </summary>
+        JArray AddVariableList(JToken param);
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IDataLinkMBSVariableIService
+    {
+        /// <summary>
+        /// Returns a string; all inputs travel in one token.
+        /// </summary>
+        string AddVariable(JToken param);
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IDataLinkMBSVariableJBusinessService
+    {
+        /// <summary>
+        /// Deletes every entry of the given JArray in one call.
+        /// </summary>
+        void DeleteVariableList(JArray param);
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IExportMCGSProMBSVariableService
+    {
+        /// <summary>
+        /// Export returns nothing; any output is a side effect.
+        /// </summary>
+        void ExportVariableList(JToken param);
+    }
+}

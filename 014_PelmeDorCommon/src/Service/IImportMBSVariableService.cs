@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IImportMBSVariableService
+    {
+        /// <summary>
+        /// Import returns the read variables as a JArray.
+        /// </summary>
+        JArray ImportVariableList(JToken param);
+    }
+}

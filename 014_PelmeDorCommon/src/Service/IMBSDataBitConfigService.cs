@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    public interface IMBSDataBitConfigService
+    {
+        /// <summary>
+        /// The list takes no argument, so it does not vary per device.
+        /// </summary>
+        JArray GetDataBitList();
+    }
+}

@@ -1,0 +1,12 @@
+namespace PelmeDor.Common.Service
+{
+    public interface ITransportMBSService
+    {
+        /// <summary>
+        /// Enable and disable are both keyed by a single string.
+        /// </summary>
+        void EnableMBS(string param);
+
+        void DisableMBS(string param);
+    }
+}

@@ -1,0 +1,48 @@
+#region using
+
+using System.Data.Linq;
+using Newtonsoft.Json.Linq;
+
+using NLog;
+using Mimevan.Tools;
+using Mimevan.Tools.App;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.App.Config;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.Net.Local.WebSocket;
+
+using PelmeDor.API;
+using PelmeDor.Common.Service;
+
+#endregion
+
+namespace PelmeDor.Common.Controller
+{
+    /// <summary>
+    /// 数传以太网子模块的硬件控制器
+    /// </summary>
+    [AppController("/Hardware/ProfiNet/Sub")]
+    public class DataLinkProfiNetSubModuleHardwareController
+    {
+        /// <summary>
+        /// 要操作的数传以太网子模块
+        /// </summary>
+        [AppResource("DataLinkProfiNetSubModuleHardwareService")]
+        public IDataLinkProfiNetSubModuleHardwareService ModuleService;
+
+        /// <summary>
+        /// 获取数传以太网子模块列表
+        /// </summary>
+        /// <param name="param">查询参数，若为null和空字符串，表示查询全部通道</param>
+        /// <returns>返回数传以太网子模块列表，若未获取到任何信息则返回null</returns>
+        [AppUri("GetModuleList")]
+        public JArray GetModuleList([AppParameter] string param)
+        {
+            // The query string is passed through as is; any meaning for an empty value and any
+            // null return come from the submodule service.
+            return ModuleService.GetModuleList(param);
+        }
+
+    }
+}

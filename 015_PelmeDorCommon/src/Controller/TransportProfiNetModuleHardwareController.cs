@@ -1,0 +1,48 @@
+#region using
+
+using System.Data.Linq;
+using Newtonsoft.Json.Linq;
+
+using NLog;
+using Mimevan.Tools;
+using Mimevan.Tools.App;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.App.Config;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.Net.Local.WebSocket;
+
+using PelmeDor.API;
+using PelmeDor.Common.Service;
+
+
+#endregion
+
+namespace PelmeDor.Common.Controller
+{
+    /// <summary>
+    /// 操作传送数据使用ProfiNet模块的硬件控制器
+    /// </summary>
+    [AppController("/Hardware/ProfiNet")]
+    public class TransportProfiNetModuleHardwareController
+    {
+        /// <summary>
+        /// 要操作的传送ProfiNetIO模块
+        /// </summary>
+        [AppResource("TransportProfiNetModuleHardwareService")]
+        public ITransportProfiNetModuleHardwareService ModuleService;
+
+        /// <summary>
+        /// 获取传送ProfiNetIO模块
+        /// </summary>
+        /// <param name="param">查询参数</param>
+        /// <returns>返回传送ProfiNetIO模块，该功能有且只有一个该模块，若找不到则返回null</returns>
+        [AppUri("GetModule")]
+        public JToken GetModule([AppParameter] string param)
+        {
+            // The query string goes straight to the transport module service, which this
+            // controller expects to return a single module token or null, not a list.
+            return ModuleService.GetModule(param);
+        }
+    }
+}

@@ -1,0 +1,230 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.GUI.Local;
+using Mimevan.Tools.UI.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Text;
+using System.Windows.Forms;
+using TorvoLin;
+
+namespace PelmeDor.Common.GUI
+{
+	/// <summary>
+	/// Tree node for a fixed submodule. It offers only the parameter menu item, and its label
+	/// carries a translated "fixed" suffix.
+	/// </summary>
+	[Obsolete]
+	[AppUI(Name = "ProfiNetFixedSubModuleTreeNode", Type = typeof(ProfiNetFixedSubModuleTreeNode))]
+	public class ProfiNetFixedSubModuleTreeNode : TRTreeNode, IAppUI, IAppUIRender, IAppUICloser
+	{
+		[AppResource]
+		public IAppSession AppSession;
+
+		[AppResource]
+		public IEventServerClient ServerClient;
+
+		[AppResource("LanguageHelper")]
+		public ILanguageHelper LanguageHelper;
+
+		[AppResource("GUIStack")]
+		public IGUIStack GUIStack;
+
+		[AppResource("ProfiNetVariableGroupListBrowsePageControl")]
+		public ProfiNetVariableGroupListBrowsePageControl PageControl;
+
+		/// <summary>
+		/// Re-entrancy guard. While it is set, clicks are ignored, so every path that sets it must
+		/// clear it again.
+		/// </summary>
+		private bool ShieldEvent;
+
+		private static Logger log = LogManager.GetCurrentClassLogger();
+
+		/// <summary>
+		/// Unlike the used-submodule node, this node always loads variable groups, with no role
+		/// check.
+		/// </summary>
+		public void RenderUI()
+		{
+			ShieldEvent = true;
+			string text = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Fixed}");
+			JToken jToken = base.Tag as JToken;
+			if (jToken == null)
+			{
+				ShieldEvent = false;
+			}
+			else
+			{
+				string text2 = jToken.Value<string>("GSDName");
+				string text3 = jToken.Value<string>("PositionName");
+				string obj = text3;
+				int num = text3.Length;
+				// Pads one-character positions to two digits. For example, position "3" gives
+				// "GSDName_03(fixed text)".
+				if (num < 2)
+				{
+					obj = text3.PadLeft(2, '0');
+				}
+				StringBuilder stringBuilder = new StringBuilder(text2);
+				stringBuilder.Append("_");
+				stringBuilder.Append(obj);
+				stringBuilder.Append("(");
+				stringBuilder.Append(text);
+				stringBuilder.Append(")");
+				base.Text = stringBuilder.ToString();
+				base.ContextMenuStrip = new ContextMenuStrip();
+				string text4 = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Argument}");
+				ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
+				toolStripMenuItem.Text = text4;
+				toolStripMenuItem.Click += ArgButton_Click;
+				base.ContextMenuStrip.Items.Add(toolStripMenuItem);
+				string text5 = jToken.Value<string>("Id");
+				log.Debug("调用业务模块获取PROFINET变量分组");
+				JArray groupJArray = null;
+				ServerClient.CreateRequest("/Business/ProfiNet/Variable/GetGroupList", text5).Success(delegate(object groupListObject)
+				{
+					log.Debug("业务模块成功获取PROFINET变量分组");
+					groupJArray = (groupListObject as JArray);
+				}).Error(delegate(Exception ex)
+				{
+					log.Error(ex, "业务模块未能成功获取PROFINET变量分组");
+				})
+					.Request();
+				// The result is read right after Request(), so only a reply delivered before it
+				// returns is used. A null, non-array or empty reply adds no children.
+				if (groupJArray != null && groupJArray.Count >= 1)
+				{
+					foreach (JToken item in groupJArray)
+					{
+						ProfiNetVariableGroupTreeNode profiNetVariableGroupTreeNode = AppSession.GetAppBean("ProfiNetVariableGroupTreeNode").GetValue<ProfiNetVariableGroupTreeNode>();
+						profiNetVariableGroupTreeNode.Tag = item;
+						profiNetVariableGroupTreeNode.RenderUI();
+						base.Nodes.Add(profiNetVariableGroupTreeNode);
+					}
+				}
+				bool flag = false;
+				ShieldEvent = flag;
+			}
+		}
+
+		/// <summary>
+		/// Closes the child nodes before clearing them and then drops the injected references.
+		/// Handlers must not run after this point.
+		/// </summary>
+		public void CloseUI()
+		{
+			if (base.Nodes != null && base.Nodes.Count > 0)
+			{
+				foreach (TreeNode node in base.Nodes)
+				{
+					if (node is IAppUI)
+					{
+						IAppUI appUI = node as IAppUI;
+						if (appUI != null)
+						{
+							appUI.CloseUI();
+						}
+					}
+				}
+				base.Nodes.Clear();
+			}
+			if (PageControl != null)
+			{
+				PageControl.CloseUI();
+				PageControl = null;
+			}
+			LanguageHelper = null;
+			GUIStack = null;
+			ServerClient = null;
+			AppSession = null;
+		}
+
+		/// <summary>
+		/// Shows the variable group page in the explorer. This only happens when a TRExplorer bean
+		/// exists.
+		/// </summary>
+		public override void OnClick()
+		{
+			if (ShieldEvent)
+			{
+				return;
+			}
+			ShieldEvent = true;
+			JToken jToken = base.Tag as JToken;
+			if (jToken == null)
+			{
+				ShieldEvent = false;
+				return;
+			}
+			BaseTRExplorer baseTRExplorer = AppSession.GetAppBean("TRExplorer").GetValue<BaseTRExplorer>();
+			if (baseTRExplorer != null)
+			{
+				PageControl.Tag = jToken;
+				PageControl.RenderUI();
+				PageControl.Dock = DockStyle.Fill;
+				baseTRExplorer.ShowControl(PageControl);
+			}
+			bool flag = false;
+			ShieldEvent = flag;
+		}
+
+		public override void OnDoubleClick()
+		{
+			if (ShieldEvent)
+			{
+				return;
+			}
+			ShieldEvent = true;
+			JToken jToken = base.Tag as JToken;
+			if (jToken == null)
+			{
+				ShieldEvent = false;
+				return;
+			}
+			ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
+			value.Tag = jToken;
+			value.ShowDialog(GUIStack.Peek());
+			bool flag = false;
+			ShieldEvent = flag;
+		}
+
+		public ProfiNetFixedSubModuleTreeNode()
+		{
+			IsFolder = false;
+			ExpandImageKey = "ProfiNetSubModule";
+			CollapseImageKey = "ProfiNetSubModule";
+			base.ImageKey = "ProfiNetSubModule";
+			base.SelectedImageKey = "ProfiNetSubModule";
+			base.Name = "ProfiNetFixedSubModuleTreeNode";
+			base.Text = "ProfiNet Submodule";
+		}
+
+		/// <summary>
+		/// Opens the modal parameter editor with the same JToken this node holds.
+		/// </summary>
+		private void ArgButton_Click(object sender, EventArgs e)
+		{
+			if (!ShieldEvent)
+			{
+				ShieldEvent = true;
+				JToken jToken = base.Tag as JToken;
+				if (jToken == null)
+				{
+					ShieldEvent = false;
+				}
+				else
+				{
+					ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
+					value.Tag = jToken;
+					value.ShowDialog(GUIStack.Peek());
+					bool flag = false;
+					ShieldEvent = flag;
+				}
+			}
+		}
+	}
+}

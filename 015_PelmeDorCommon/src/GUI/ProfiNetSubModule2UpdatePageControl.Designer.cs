@@ -1,0 +1,423 @@
+namespace PelmeDor.Common.GUI
+{
+    partial class ProfiNetSubModule2UpdatePageControl
+    {
+        /// <summary> 
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        public ProfiNetSubModule2UpdatePageControl()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary> 
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows 窗体设计器生成的代码
+
+        /// <summary> 
+        /// 设计器支持所需的方法 - 不要修改
+        /// 使用代码编辑器修改此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ProfiNetSubModule2UpdatePageControl));
+            this.nameLB = new System.Windows.Forms.Label();
+            this.nameTB = new System.Windows.Forms.TextBox();
+            this.positionLB = new System.Windows.Forms.Label();
+            this.positionCBB = new System.Windows.Forms.ComboBox();
+            this.infoLB = new System.Windows.Forms.Label();
+            this.infoRTB = new System.Windows.Forms.RichTextBox();
+            this.centerTLP = new System.Windows.Forms.TableLayoutPanel();
+            this.topPanel = new System.Windows.Forms.Panel();
+            this.topTLP = new System.Windows.Forms.TableLayoutPanel();
+            this.topPanel2 = new System.Windows.Forms.Panel();
+            this.topTLP2 = new System.Windows.Forms.TableLayoutPanel();
+            this.namePanel = new System.Windows.Forms.Panel();
+            this.nameTLP = new System.Windows.Forms.TableLayoutPanel();
+            this.nameLBPanel = new System.Windows.Forms.Panel();
+            this.nameTBPanel = new System.Windows.Forms.Panel();
+            this.positionPanel = new System.Windows.Forms.Panel();
+            this.positionTLP = new System.Windows.Forms.TableLayoutPanel();
+            this.positionLBPanel = new System.Windows.Forms.Panel();
+            this.positionTBPanel = new System.Windows.Forms.Panel();
+            this.addressPanel = new System.Windows.Forms.Panel();
+            this.buttonPanel = new System.Windows.Forms.Panel();
+            this.buttonTLP = new System.Windows.Forms.TableLayoutPanel();
+            this.hardwareReleaseLPPanel = new System.Windows.Forms.Panel();
+            this.hardwareReleaseLB = new System.Windows.Forms.Label();
+            this.softwareReleaseLBPanel = new System.Windows.Forms.Panel();
+            this.softwareVersionLB = new System.Windows.Forms.Label();
+            this.hardwareReleaseTBPanel = new System.Windows.Forms.Panel();
+            this.harewareRepleaseTB = new System.Windows.Forms.TextBox();
+            this.softwarePanelTBPanel = new System.Windows.Forms.Panel();
+            this.softwwareReleaseTB = new System.Windows.Forms.TextBox();
+            this.infoLBPanel = new System.Windows.Forms.Panel();
+            this.infoTBPanel = new System.Windows.Forms.Panel();
+            this.saerialNumberLBPanel = new System.Windows.Forms.Panel();
+            this.serialNumberLB = new System.Windows.Forms.Label();
+            this.serialNumberTBPanel = new System.Windows.Forms.Panel();
+            this.serialNumberTB = new System.Windows.Forms.TextBox();
+            this.centerTLP.SuspendLayout();
+            this.topPanel.SuspendLayout();
+            this.topTLP.SuspendLayout();
+            this.topPanel2.SuspendLayout();
+            this.topTLP2.SuspendLayout();
+            this.namePanel.SuspendLayout();
+            this.nameTLP.SuspendLayout();
+            this.nameLBPanel.SuspendLayout();
+            this.nameTBPanel.SuspendLayout();
+            this.positionPanel.SuspendLayout();
+            this.positionTLP.SuspendLayout();
+            this.positionLBPanel.SuspendLayout();
+            this.positionTBPanel.SuspendLayout();
+            this.buttonPanel.SuspendLayout();
+            this.buttonTLP.SuspendLayout();
+            this.hardwareReleaseLPPanel.SuspendLayout();
+            this.softwareReleaseLBPanel.SuspendLayout();
+            this.hardwareReleaseTBPanel.SuspendLayout();
+            this.softwarePanelTBPanel.SuspendLayout();
+            this.infoLBPanel.SuspendLayout();
+            this.infoTBPanel.SuspendLayout();
+            this.saerialNumberLBPanel.SuspendLayout();
+            this.serialNumberTBPanel.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // nameLB
+            // 
+            resources.ApplyResources(this.nameLB, "nameLB");
+            this.nameLB.Name = "nameLB";
+            // 
+            // nameTB
+            // 
+            resources.ApplyResources(this.nameTB, "nameTB");
+            this.nameTB.Name = "nameTB";
+            this.nameTB.ReadOnly = true;
+            // 
+            // positionLB
+            // 
+            resources.ApplyResources(this.positionLB, "positionLB");
+            this.positionLB.Name = "positionLB";
+            // 
+            // positionCBB
+            // 
+            resources.ApplyResources(this.positionCBB, "positionCBB");
+            this.positionCBB.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.positionCBB.FormattingEnabled = true;
+            this.positionCBB.Name = "positionCBB";
+            // 
+            // infoLB
+            // 
+            resources.ApplyResources(this.infoLB, "infoLB");
+            this.infoLB.Name = "infoLB";
+            // 
+            // infoRTB
+            // 
+            resources.ApplyResources(this.infoRTB, "infoRTB");
+            this.infoRTB.Name = "infoRTB";
+            this.infoRTB.ReadOnly = true;
+            // 
+            // centerTLP
+            // 
+            resources.ApplyResources(this.centerTLP, "centerTLP");
+            this.centerTLP.Controls.Add(this.topPanel, 0, 0);
+            this.centerTLP.Controls.Add(this.buttonPanel, 0, 1);
+            this.centerTLP.Name = "centerTLP";
+            // 
+            // topPanel
+            // 
+            this.topPanel.Controls.Add(this.topTLP);
+            resources.ApplyResources(this.topPanel, "topPanel");
+            this.topPanel.Name = "topPanel";
+            // 
+            // topTLP
+            // 
+            resources.ApplyResources(this.topTLP, "topTLP");
+            this.topTLP.Controls.Add(this.topPanel2, 0, 0);
+            this.topTLP.Controls.Add(this.addressPanel, 0, 1);
+            this.topTLP.Name = "topTLP";
+            // 
+            // topPanel2
+            // 
+            this.topPanel2.Controls.Add(this.topTLP2);
+            resources.ApplyResources(this.topPanel2, "topPanel2");
+            this.topPanel2.Name = "topPanel2";
+            // 
+            // topTLP2
+            // 
+            resources.ApplyResources(this.topTLP2, "topTLP2");
+            this.topTLP2.Controls.Add(this.namePanel, 0, 0);
+            this.topTLP2.Controls.Add(this.positionPanel, 1, 0);
+            this.topTLP2.Name = "topTLP2";
+            // 
+            // namePanel
+            // 
+            this.namePanel.Controls.Add(this.nameTLP);
+            resources.ApplyResources(this.namePanel, "namePanel");
+            this.namePanel.Name = "namePanel";
+            // 
+            // nameTLP
+            // 
+            resources.ApplyResources(this.nameTLP, "nameTLP");
+            this.nameTLP.Controls.Add(this.nameLBPanel, 0, 0);
+            this.nameTLP.Controls.Add(this.nameTBPanel, 1, 0);
+            this.nameTLP.Name = "nameTLP";
+            // 
+            // nameLBPanel
+            // 
+            this.nameLBPanel.Controls.Add(this.nameLB);
+            resources.ApplyResources(this.nameLBPanel, "nameLBPanel");
+            this.nameLBPanel.Name = "nameLBPanel";
+            // 
+            // nameTBPanel
+            // 
+            this.nameTBPanel.Controls.Add(this.nameTB);
+            resources.ApplyResources(this.nameTBPanel, "nameTBPanel");
+            this.nameTBPanel.Name = "nameTBPanel";
+            // 
+            // positionPanel
+            // 
+            this.positionPanel.Controls.Add(this.positionTLP);
+            resources.ApplyResources(this.positionPanel, "positionPanel");
+            this.positionPanel.Name = "positionPanel";
+            // 
+            // positionTLP
+            // 
+            resources.ApplyResources(this.positionTLP, "positionTLP");
+            this.positionTLP.Controls.Add(this.positionLBPanel, 0, 0);
+            this.positionTLP.Controls.Add(this.positionTBPanel, 1, 0);
+            this.positionTLP.Name = "positionTLP";
+            // 
+            // positionLBPanel
+            // 
+            this.positionLBPanel.Controls.Add(this.positionLB);
+            resources.ApplyResources(this.positionLBPanel, "positionLBPanel");
+            this.positionLBPanel.Name = "positionLBPanel";
+            // 
+            // positionTBPanel
+            // 
+            this.positionTBPanel.Controls.Add(this.positionCBB);
+            resources.ApplyResources(this.positionTBPanel, "positionTBPanel");
+            this.positionTBPanel.Name = "positionTBPanel";
+            // 
+            // addressPanel
+            // 
+            resources.ApplyResources(this.addressPanel, "addressPanel");
+            this.addressPanel.Name = "addressPanel";
+            // 
+            // buttonPanel
+            // 
+            this.buttonPanel.Controls.Add(this.buttonTLP);
+            resources.ApplyResources(this.buttonPanel, "buttonPanel");
+            this.buttonPanel.Name = "buttonPanel";
+            // 
+            // buttonTLP
+            // 
+            resources.ApplyResources(this.buttonTLP, "buttonTLP");
+            this.buttonTLP.Controls.Add(this.hardwareReleaseLPPanel, 0, 1);
+            this.buttonTLP.Controls.Add(this.softwareReleaseLBPanel, 0, 2);
+            this.buttonTLP.Controls.Add(this.hardwareReleaseTBPanel, 1, 1);
+            this.buttonTLP.Controls.Add(this.softwarePanelTBPanel, 1, 2);
+            this.buttonTLP.Controls.Add(this.infoLBPanel, 0, 3);
+            this.buttonTLP.Controls.Add(this.infoTBPanel, 1, 3);
+            this.buttonTLP.Controls.Add(this.saerialNumberLBPanel, 0, 0);
+            this.buttonTLP.Controls.Add(this.serialNumberTBPanel, 1, 0);
+            this.buttonTLP.Name = "buttonTLP";
+            // 
+            // hardwareReleaseLPPanel
+            // 
+            this.hardwareReleaseLPPanel.Controls.Add(this.hardwareReleaseLB);
+            resources.ApplyResources(this.hardwareReleaseLPPanel, "hardwareReleaseLPPanel");
+            this.hardwareReleaseLPPanel.Name = "hardwareReleaseLPPanel";
+            // 
+            // hardwareReleaseLB
+            // 
+            resources.ApplyResources(this.hardwareReleaseLB, "hardwareReleaseLB");
+            this.hardwareReleaseLB.Name = "hardwareReleaseLB";
+            // 
+            // softwareReleaseLBPanel
+            // 
+            this.softwareReleaseLBPanel.Controls.Add(this.softwareVersionLB);
+            resources.ApplyResources(this.softwareReleaseLBPanel, "softwareReleaseLBPanel");
+            this.softwareReleaseLBPanel.Name = "softwareReleaseLBPanel";
+            // 
+            // softwareVersionLB
+            // 
+            resources.ApplyResources(this.softwareVersionLB, "softwareVersionLB");
+            this.softwareVersionLB.Name = "softwareVersionLB";
+            // 
+            // hardwareReleaseTBPanel
+            // 
+            this.hardwareReleaseTBPanel.Controls.Add(this.harewareRepleaseTB);
+            resources.ApplyResources(this.hardwareReleaseTBPanel, "hardwareReleaseTBPanel");
+            this.hardwareReleaseTBPanel.Name = "hardwareReleaseTBPanel";
+            // 
+            // harewareRepleaseTB
+            // 
+            resources.ApplyResources(this.harewareRepleaseTB, "harewareRepleaseTB");
+            this.harewareRepleaseTB.Name = "harewareRepleaseTB";
+            this.harewareRepleaseTB.ReadOnly = true;
+            // 
+            // softwarePanelTBPanel
+            // 
+            this.softwarePanelTBPanel.Controls.Add(this.softwwareReleaseTB);
+            resources.ApplyResources(this.softwarePanelTBPanel, "softwarePanelTBPanel");
+            this.softwarePanelTBPanel.Name = "softwarePanelTBPanel";
+            // 
+            // softwwareReleaseTB
+            // 
+            resources.ApplyResources(this.softwwareReleaseTB, "softwwareReleaseTB");
+            this.softwwareReleaseTB.Name = "softwwareReleaseTB";
+            this.softwwareReleaseTB.ReadOnly = true;
+            // 
+            // infoLBPanel
+            // 
+            this.infoLBPanel.Controls.Add(this.infoLB);
+            resources.ApplyResources(this.infoLBPanel, "infoLBPanel");
+            this.infoLBPanel.Name = "infoLBPanel";
+            // 
+            // infoTBPanel
+            // 
+            this.infoTBPanel.Controls.Add(this.infoRTB);
+            resources.ApplyResources(this.infoTBPanel, "infoTBPanel");
+            this.infoTBPanel.Name = "infoTBPanel";
+            // 
+            // saerialNumberLBPanel
+            // 
+            this.saerialNumberLBPanel.Controls.Add(this.serialNumberLB);
+            resources.ApplyResources(this.saerialNumberLBPanel, "saerialNumberLBPanel");
+            this.saerialNumberLBPanel.Name = "saerialNumberLBPanel";
+            // 
+            // serialNumberLB
+            // 
+            resources.ApplyResources(this.serialNumberLB, "serialNumberLB");
+            this.serialNumberLB.Name = "serialNumberLB";
+            // 
+            // serialNumberTBPanel
+            // 
+            this.serialNumberTBPanel.Controls.Add(this.serialNumberTB);
+            resources.ApplyResources(this.serialNumberTBPanel, "serialNumberTBPanel");
+            this.serialNumberTBPanel.Name = "serialNumberTBPanel";
+            // 
+            // serialNumberTB
+            // 
+            resources.ApplyResources(this.serialNumberTB, "serialNumberTB");
+            this.serialNumberTB.Name = "serialNumberTB";
+            this.serialNumberTB.ReadOnly = true;
+            // 
+            // ProfiNetSubModule2UpdatePageControl
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.Controls.Add(this.centerTLP);
+            this.Name = "ProfiNetSubModule2UpdatePageControl";
+            this.centerTLP.ResumeLayout(false);
+            this.topPanel.ResumeLayout(false);
+            this.topTLP.ResumeLayout(false);
+            this.topPanel2.ResumeLayout(false);
+            this.topTLP2.ResumeLayout(false);
+            this.namePanel.ResumeLayout(false);
+            this.nameTLP.ResumeLayout(false);
+            this.nameLBPanel.ResumeLayout(false);
+            this.nameLBPanel.PerformLayout();
+            this.nameTBPanel.ResumeLayout(false);
+            this.nameTBPanel.PerformLayout();
+            this.positionPanel.ResumeLayout(false);
+            this.positionTLP.ResumeLayout(false);
+            this.positionLBPanel.ResumeLayout(false);
+            this.positionLBPanel.PerformLayout();
+            this.positionTBPanel.ResumeLayout(false);
+            this.buttonPanel.ResumeLayout(false);
+            this.buttonTLP.ResumeLayout(false);
+            this.hardwareReleaseLPPanel.ResumeLayout(false);
+            this.hardwareReleaseLPPanel.PerformLayout();
+            this.softwareReleaseLBPanel.ResumeLayout(false);
+            this.softwareReleaseLBPanel.PerformLayout();
+            this.hardwareReleaseTBPanel.ResumeLayout(false);
+            this.hardwareReleaseTBPanel.PerformLayout();
+            this.softwarePanelTBPanel.ResumeLayout(false);
+            this.softwarePanelTBPanel.PerformLayout();
+            this.infoLBPanel.ResumeLayout(false);
+            this.infoLBPanel.PerformLayout();
+            this.infoTBPanel.ResumeLayout(false);
+            this.saerialNumberLBPanel.ResumeLayout(false);
+            this.saerialNumberLBPanel.PerformLayout();
+            this.serialNumberTBPanel.ResumeLayout(false);
+            this.serialNumberTBPanel.PerformLayout();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+        [Mimevan.Tools.App.Local.AppResourceAttribute]
+        public Mimevan.Tools.CSS.Local.IEventServerClient ServerClient;
+        [Mimevan.Tools.App.Local.AppResourceAttribute("LanguageHelper")]
+        public TorvoLin.ILanguageHelper LanguageHelper;
+        [Mimevan.Tools.App.Local.AppResourceAttribute("GUIStack")]
+        public TorvoLin.IGUIStack GUIStack;
+        [Mimevan.Tools.App.Local.AppResourceAttribute("ProfiNetVariableGroupHubEditPageControl")]
+        public ProfiNetVariableGroupHubEditPageControl VariableGroupHubPageControl;
+
+
+        private static NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
+        
+        #region Property
+
+        private System.Windows.Forms.Label nameLB;
+        private System.Windows.Forms.TextBox nameTB;
+
+        private System.Windows.Forms.Label positionLB;
+        private System.Windows.Forms.ComboBox positionCBB;
+
+        private System.Windows.Forms.Label infoLB;
+        private System.Windows.Forms.RichTextBox infoRTB;
+        
+
+        private System.Windows.Forms.TableLayoutPanel centerTLP;
+        private System.Windows.Forms.TableLayoutPanel topTLP;
+        private System.Windows.Forms.Panel topPanel;
+        private System.Windows.Forms.TableLayoutPanel topTLP2;
+        private System.Windows.Forms.Panel namePanel;
+        private System.Windows.Forms.Panel positionPanel;
+        private System.Windows.Forms.TableLayoutPanel nameTLP;
+        private System.Windows.Forms.TableLayoutPanel positionTLP;
+        private System.Windows.Forms.Panel nameLBPanel;
+        private System.Windows.Forms.Panel nameTBPanel;
+        private System.Windows.Forms.Panel positionLBPanel;
+        private System.Windows.Forms.Panel positionTBPanel;
+        private System.Windows.Forms.TableLayoutPanel buttonTLP;
+        private System.Windows.Forms.Panel addressPanel;
+        private System.Windows.Forms.Panel hardwareReleaseLPPanel;
+        private System.Windows.Forms.Panel softwareReleaseLBPanel;
+        private System.Windows.Forms.Panel hardwareReleaseTBPanel;
+        private System.Windows.Forms.Panel softwarePanelTBPanel;
+        private System.Windows.Forms.Panel infoLBPanel;
+        private System.Windows.Forms.Panel infoTBPanel;
+        private System.Windows.Forms.Label hardwareReleaseLB;
+        private System.Windows.Forms.Label softwareVersionLB;
+        private System.Windows.Forms.TextBox harewareRepleaseTB;
+        private System.Windows.Forms.TextBox softwwareReleaseTB;
+        private System.Windows.Forms.Panel buttonPanel;
+        private System.Windows.Forms.Panel topPanel2;
+        private System.Windows.Forms.Panel saerialNumberLBPanel;
+        private System.Windows.Forms.Panel serialNumberTBPanel;
+        private System.Windows.Forms.Label serialNumberLB;
+        private System.Windows.Forms.TextBox serialNumberTB;
+
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Same signature as the C allocation helper, kept as a separate contract.
+    /// </summary>
+    public interface IDataLinkProfiNetVirtualPortSubModulePositionDHelper
+    {
+        void AllocPosition(JToken param);
+    }
+}

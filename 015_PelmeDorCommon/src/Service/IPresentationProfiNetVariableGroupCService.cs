@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Same string-keyed group list as the business variant.
+    /// </summary>
+    public interface IPresentationProfiNetVariableGroupCService
+    {
+        JArray GetGroupList(string param);
+    }
+}

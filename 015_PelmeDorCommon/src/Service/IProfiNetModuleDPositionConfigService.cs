@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Same token-keyed free-position signature as variant C.
+    /// </summary>
+    public interface IProfiNetModuleDPositionConfigService
+    {
+        JArray GetFreePositionList(JToken param);
+    }
+}

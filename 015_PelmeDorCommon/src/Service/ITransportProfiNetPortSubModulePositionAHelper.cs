@@ -1,0 +1,15 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Position helper returning a port submodule position.
+    /// </summary>
+    public interface ITransportProfiNetPortSubModulePositionAHelper
+    {
+        /// <summary>
+        /// Both lookup input and result are untyped tokens.
+        /// </summary>
+        JToken GetPosition(JToken param);
+    }
+}

@@ -1,0 +1,15 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Position helper that changes a submodule position.
+    /// </summary>
+    public interface ITransportProfiNetSubModulePositionDHelper
+    {
+        /// <summary>
+        /// Updates an existing position from the given token.
+        /// </summary>
+        void UpdatePosition(JToken param);
+    }
+}

@@ -1,0 +1,107 @@
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using PelmeDor.API.Data;
+
+namespace PelmeDor.Common.Service.Impl
+{
+    /// <summary>  
+    /// PROFINET接口子模块的刷新实现
+    /// </summary>  
+    [AppService("DataLinkProfiNetInterfaceSubModuleRefreshAService", typeof(IDataLinkProfiNetInterfaceSubModuleRefreshAService))]
+    public class DataLinkProfiNetInterfaceSubModuleRefreshAServiceImpl : IDataLinkProfiNetInterfaceSubModuleRefreshAService
+    {
+        /// <summary>
+        /// 日志对象
+        /// </summary>
+        private static Logger log = LogManager.GetCurrentClassLogger();
+        /// <summary>
+        /// 服务端客户端对象
+        /// </summary>
+        [AppResource]
+        public IEventServerClient ServerClient;
+        /// <summary>
+        /// PROFINET接口子模块的刷新位置辅助对象
+        /// </summary>
+        [AppResource("DataLinkProfiNetInterfaceSubModuleRefreshPositionHelper")]
+        public IDataLinkProfiNetInterfaceSubModuleRefreshPositionHelper PositionHelper;
+
+        /// <summary>
+        /// 修改PROFINET接口子模块
+        /// </summary>
+        /// <param name="updateModuleParam">模块修改参数</param>
+        /// <param name="moduleJToken">导向头模块修改所需的信息</param>
+        public void UpdateModule(JToken updateModuleParam, JToken moduleJToken)
+        {
+            // Renames one interface submodule from its parent's new name and the name of its
+            // submodule slot.
+            log.Debug("修改PROFINET接口子模块...");
+
+            // 获取模块刷新参数的父级ID
+            string parentId = updateModuleParam.Value<string>("ParentId");
+            // 获取模块刷新参数的子级名称
+            string name = updateModuleParam.Value<string>("Name");
+            // 获取模块刷新参数的子级描述
+            string description = updateModuleParam.Value<string>("Description");
+            // 获取PROFINET接口子模块的子级ID
+            string id = moduleJToken.Value<string>("Id");
+
+            // 获取PROFINET接口子模块的位置
+            log.Debug("获取PROFINET接口子模块的位置");
+            // Position lookup needs both the parent ID and the submodule's own Id as DataId.
+            JToken refreshPositionParam = new JObject();
+            refreshPositionParam["ParentId"] = parentId;
+            refreshPositionParam["DataId"] = id;
+            JToken positionJToken = PositionHelper.GetPosition(refreshPositionParam);
+            // 位置为空的情况
+            if (positionJToken == null)
+            {
+                // Without a position the submodule keeps its old name and description.
+                log.Error("无法获取PROFINET接口子模块的位置");
+                log.Debug("修改完成");
+                return;
+            }
+
+            // 获取数据库接口子模块的位置名称
+            string positionName = positionJToken.Value<string>("Name");
+
+            // 获取修改后的名称
+            StringBuilder nameBuilder = new StringBuilder(name);
+            nameBuilder.Append("_ISM");
+            nameBuilder.Append(positionName);
+            name = nameBuilder.ToString();
+
+            // 获取修改后的描述
+            StringBuilder descriptionBuilder = new StringBuilder(description);
+            // Example: description "Desc" and position "1" give "Desc Interface Sub Module(1)".
+            descriptionBuilder.Append(" Interface Sub Module(");
+            descriptionBuilder.Append(positionName);
+            descriptionBuilder.Append(")");
+            description = descriptionBuilder.ToString();
+
+            // 调用数据库模块修改PROFINET接口子模块
+            log.Debug("调用数据库模块修改PROFINET接口子模块");
+
+            JToken dataLinkSubModuleParam = new JObject();
+            dataLinkSubModuleParam["ModuleId"] = id;
+            dataLinkSubModuleParam["Name"] = name;
+            dataLinkSubModuleParam["Description"] = description;
+            // A failed update is only logged; nothing is returned to the caller.
+            ServerClient.CreateRequest("/Refresh/ProfiNet/Interface/Sub/UpdateModule", dataLinkSubModuleParam)
+                .Success((_) =>
+                {
+                    log.Debug("数据库模块成功修改PROFINET接口子模块");
+                }).Error((ex) =>
+                {
+                    log.Error(ex, "数据库模块未能成功修改PROFINET接口子模块");
+                }).Request();
+
+            log.Debug("修改完成");
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using PelmeDor.API.Data.Link.ProfiNet.Service;
+using PelmeDor.API.Transport.ProfiNet.Helper;
+
+namespace PelmeDor.Common.Service.Impl
+{
+    [AppService(Name = "TransportProfiNetPortSubModulePositionDHelper", Type = typeof(ITransportProfiNetPortSubModulePositionDHelper))]
+    public class TransportProfiNetPortSubModulePositionDHelperImpl : ITransportProfiNetPortSubModulePositionDHelper
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        [AppResource("TransportProfiNetPortSubModulePositionAHelper")]
+        public ITransportProfiNetPortSubModulePositionAHelper PositionAHelper;
+
+        [AppResource("TransportProfiNetPortSubModulePositionBHelper")]
+        public ITransportProfiNetPortSubModulePositionBHelper PositionBHelper;
+
+        [AppResource("TransportProfiNetPortSubModulePositionCHelper")]
+        public ITransportProfiNetPortSubModulePositionCHelper PositionCHelper;
+
+        [AppResource("DataLinkProfiNetPortSubModuleRefreshBService")]
+        public IDataLinkProfiNetPortSubModuleRefreshBService ModuleService;
+
+        /// <summary>
+        /// Moves a submodule's data to PositionId. Does nothing if its current position under
+        /// ParentId cannot be found, or if it already equals PositionId.
+        /// </summary>
+        public void UpdatePosition(JToken param)
+        {
+            log.Debug("修改PROFINET端口子模块位置...");
+
+            string parentId = param.Value<string>("ParentId");
+            string positionId = param.Value<string>("PositionId");
+            string dataId = param.Value<string>("DataId");
+
+            JToken getParam = new JObject();
+            getParam["ParentId"] = parentId;
+            getParam["DataId"] = dataId;
+            JToken positionJToken = PositionAHelper.GetPosition(getParam);
+            if (null == positionJToken)
+            {
+                goto End;
+            }
+
+            string oldPositionId = positionJToken.Value<string>("Id");
+            if (oldPositionId == positionId)
+            {
+                log.Debug("PROFINET端口子模块位置没有被修改");
+                goto End;
+            }
+
+            // The old position is freed before the new one is allocated. The module is then
+            // refreshed by DataId.
+            PositionBHelper.FreePosition(oldPositionId);
+
+            JToken allocParam = new JObject();
+            allocParam["PositionId"] = positionId;
+            allocParam["DataId"] = dataId;
+            PositionCHelper.AllocPosition(allocParam);
+
+            ModuleService.UpdateModule(dataId);
+
+            End:
+            log.Debug("修改完成");
+        }
+    }
+}

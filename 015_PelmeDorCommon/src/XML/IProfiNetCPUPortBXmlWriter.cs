@@ -1,0 +1,22 @@
+using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace PelmeDor.Common.XML
+{
+    /// <summary>
+    /// Second CPU port writer with the same signatures as the first.
+    /// </summary>
+    public interface IProfiNetCPUPortBXmlWriter
+    {
+        /// <summary>
+        /// Array overload returns every node it creates as a list.
+        /// </summary>
+        List<XmlNode> ToNode(XmlDocument doc, XmlNode parentNode, JArray portJArray);
+
+        /// <summary>
+        /// Single token overload returns the one node created.
+        /// </summary>
+        XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken portJToken);
+    }
+}

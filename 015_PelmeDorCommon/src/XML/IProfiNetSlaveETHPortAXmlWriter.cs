@@ -1,0 +1,16 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+
+namespace PelmeDor.Common.XML
+{
+    /// <summary>
+    /// Writes a slave Ethernet port token as an XML node.
+    /// </summary>
+    public interface IProfiNetSlaveETHPortAXmlWriter
+    {
+        /// <summary>
+        /// The node is created from doc and returned to the caller.
+        /// </summary>
+        XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken portJToken);
+    }
+}

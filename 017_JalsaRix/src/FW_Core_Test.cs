@@ -1,0 +1,828 @@
+namespace JalsaRix {
+    [System.Iec61131Lib.FUNCTION("ANY_NUM")]
+    public class ABS {
+        /// <summary>
+        /// Generic ABS for any numeric type. The value type of each side is taken from its runtime
+        /// type handle and compared as a numeric code. A branch runs only when the result and the
+        /// input carry the same code; for any other pair, nothing is written to ABS.
+        /// </summary>
+        public static unsafe void __Process(ref System.Iec61131Lib.Any ABS, [System.Iec61131Lib.VAR_INPUT("ANY_NUM", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.Any IN1) {
+            ushort num, num2;
+            // For an enum, its underlying type's code is used, so an enum-typed operand is handled
+            // like its base integer type.
+            bool isEnum = Eclr.Helper.IsEnum(ABS.pRuntimeTypeHandle);
+            if (isEnum) {
+                num = Eclr.Helper.GetEnumUnderlyingType(ABS.pRuntimeTypeHandle);
+            } else {
+                num = Eclr.Helper.GetType(ABS.pRuntimeTypeHandle);
+            }
+            isEnum = Eclr.Helper.IsEnum(IN1.pRuntimeTypeHandle);
+            if (isEnum) {
+                num2 = Eclr.Helper.GetEnumUnderlyingType(IN1.pRuntimeTypeHandle);
+            } else {
+                num2 = Eclr.Helper.GetType(IN1.pRuntimeTypeHandle);
+            }
+            // Each branch reads and writes through a pointer of one width and signedness. The code
+            // pair decides that width, so both sides must really hold values of that size.
+            isEnum = (num == 4 && num2 == 4);
+            if (isEnum) {
+                sbyte* sp_ABS = (sbyte*)ABS.pValue;
+                sbyte* sp_IN1 = (sbyte*)IN1.pValue;
+                // Signed branches negate only negative inputs. For the type's minimum value the
+                // negation wraps back to the same minimum, and that result is stored as it is.
+                isEnum = (*sp_IN1 < 0);
+                if (isEnum) {
+                    *sp_ABS = (sbyte)(-1 * *sp_IN1);
+                } else {
+                    *sp_ABS = *sp_IN1;
+                }
+            } else {
+                isEnum = (num == 5 && num2 == 5);
+                if (isEnum) {
+                    // Unsigned branches copy the value unchanged, because it can never be
+                    // negative.
+                    byte* bp_ABS = (byte*)ABS.pValue;
+                    byte* bp_IN1 = (byte*)IN1.pValue;
+                    *bp_ABS = *bp_IN1;
+                } else {
+                    isEnum = (num == 6 && num2 == 6);
+                    if (isEnum) {
+                        short* wp_ABS = (short*)ABS.pValue;
+                        short* wp_IN1 = (short*)IN1.pValue;
+                        isEnum = (*wp_IN1 < 0);
+                        if (isEnum) {
+                            *wp_ABS = (short)(-1 * *wp_IN1);
+                        } else {
+                            *wp_ABS = *wp_IN1;
+                        }
+                    } else {
+                        isEnum = (num == 7 && num2 == 7);
+                        if (isEnum) {
+                            ushort* uip_ABS = (ushort*)ABS.pValue;
+                            ushort* uip_IN1 = (ushort*)IN1.pValue;
+                            *uip_ABS = *uip_IN1;
+                        } else {
+                            isEnum = (num == 8 && num2 == 8);
+                            if (isEnum) {
+                                int* dip_ABS = (int*)ABS.pValue;
+                                int* dip_IN1 = (int*)IN1.pValue;
+                                isEnum = (*dip_IN1 < 0);
+                                if (isEnum) {
+                                    *dip_ABS = -1 * *dip_IN1;
+                                } else {
+                                    *dip_ABS = *dip_IN1;
+                                }
+                            } else {
+                                isEnum = (num == 9 && num2 == 9);
+                                if (isEnum) {
+                                    uint* ud_ABS = (uint*)ABS.pValue;
+                                    uint* ud_IN1 = (uint*)IN1.pValue;
+                                    *ud_ABS = *ud_IN1;
+                                } else {
+                                    isEnum = (num == 10 && num2 == 10);
+                                    if (isEnum) {
+                                        long* ip_ABS = (long*)ABS.pValue;
+                                        long* ip_IN1 = (long*)IN1.pValue;
+                                        isEnum = (*ip_IN1 < 0L);
+                                        if (isEnum) {
+                                            *ip_ABS = -1L * *ip_IN1;
+                                        } else {
+                                            *ip_ABS = *ip_IN1;
+                                        }
+                                    } else {
+                                        isEnum = (num == 11 && num2 == 11);
+                                        if (isEnum) {
+                                            ulong* lud_ABS = (ulong*)ABS.pValue;
+                                            ulong* lud_IN1 = (ulong*)IN1.pValue;
+                                            *lud_ABS = *lud_IN1;
+                                        } else {
+                                            isEnum = (num == 12 && num2 == 12);
+                                            if (isEnum) {
+                                                float* fp_ABS = (float*)ABS.pValue;
+                                                float* fp_IN1 = (float*)IN1.pValue;
+                                                // NaN fails the "< 0" test and is copied through
+                                                // unchanged.
+                                                isEnum = (*fp_IN1 < 0f);
+                                                if (isEnum) {
+                                                    *fp_ABS = (float)(-1f * *fp_IN1);
+                                                } else {
+                                                    *fp_ABS = *fp_IN1;
+                                                }
+                                            } else {
+                                                isEnum = (num == 13 && num2 == 13);
+                                                if (isEnum) {
+                                                    double* lfp_ABS = (double*)ABS.pValue;
+                                                    double* lfp_IN1 = (double*)IN1.pValue;
+                                                    isEnum = (*lfp_IN1 < 0.0);
+                                                    if (isEnum) {
+                                                        *lfp_ABS = (double)(-1.0 * *lfp_IN1);
+                                                    } else {
+                                                        *lfp_ABS = *lfp_IN1;
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// ENO variants return true when the result is valid. For signed integers only the minimum
+        /// value fails: for example, -128 negates back to -128, so ABS is -128 and ENO is false.
+        /// </summary>
+        public static bool __Process_ENO(out sbyte ABS, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN1) {
+            if (IN1 >= 0) {
+                ABS = IN1;
+            } else {
+                ABS = (sbyte)(-IN1);
+            }
+            return IN1 != sbyte.MinValue;
+        }
+
+        /// <summary>
+        /// Unsigned inputs are already their own absolute value, so ENO is always true.
+        /// </summary>
+        public static bool __Process_ENO(out byte ABS, [System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN1) {
+            ABS = IN1;
+            return true;
+        }
+
+        public static bool __Process_ENO(out short ABS, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN1) {
+            if (IN1 >= 0) {
+                ABS = IN1;
+            } else {
+                ABS = (short)(-IN1);
+            }
+            return IN1 != short.MinValue;
+        }
+
+        public static bool __Process_ENO(out ushort ABS, [System.Iec61131Lib.NameVisibleAttribute(false)] [System.Iec61131Lib.VAR_INPUT("UINT", true)] ushort IN1) {
+            ABS = IN1;
+            return true;
+        }
+
+        public static bool __Process_ENO(out int ABS, [System.Iec61131Lib.VAR_INPUT("DINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] int IN1) {
+            if (IN1 >= 0) {
+                ABS = IN1;
+            } else {
+                ABS = -IN1;
+            }
+            return IN1 != int.MinValue;
+        }
+
+        public static bool __Process_ENO(out uint ABS, [System.Iec61131Lib.VAR_INPUT("UDINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN1) {
+            ABS = IN1;
+            return true;
+        }
+
+        public static bool __Process_ENO(out long ABS, [System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] long IN1) {
+            if (IN1 >= 0L) {
+                ABS = IN1;
+            } else {
+                ABS = -IN1;
+            }
+            return IN1 != long.MinValue;
+        }
+
+        /// <summary>
+        /// The input's raw bits are compared with fixed patterns after the sign bit is masked off.
+        /// Any other value, including ordinary negatives, gives ENO true. ABS is written before the
+        /// check, so it is set even when ENO is false.
+        /// </summary>
+        public static unsafe bool __Process_ENO(out float ABS, [System.Iec61131Lib.VAR_INPUT("REAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] float IN1) {
+            if (IN1 >= 0f) {
+                ABS = IN1;
+            } else {
+                ABS = -IN1;
+            }
+            // The float's bits are reinterpreted in place, not converted numerically.
+            uint value = *(uint*)(&IN1);
+            return (value & 0x7FFFFFFF) != 0x7F800000 && value != 0xff800000;
+        }
+
+        public static unsafe bool __Process_ENO(out double ABS, [System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN1) {
+            if (IN1 >= 0.0) {
+                ABS = IN1;
+            } else {
+                ABS = -IN1;
+            }
+            // Same idea for LREAL: the 64-bit pattern of the input is compared with three fixed
+            // values, and any match makes ENO false.
+            ulong num = (ulong)(*(long*)(&IN1));
+            return num != 9218868437227405312UL && num != 18442240474082181120UL && num != 18444492273895866368UL;
+        }
+    }
+    [System.Iec61131Lib.FUNCTION("DINT")]
+    public class BCD_TO_DINT {
+        /// <summary>
+        /// Decodes packed BCD, one decimal digit per nibble with the lowest nibble first. For
+        /// example, 0x1234 gives 4*1 + 3*10 + 2*100 + 1*1000 = 1234. If any nibble is above 9, the
+        /// result is -1. Input 0 skips the loop and gives 0.
+        /// </summary>
+        public static int __Process([System.Iec61131Lib.VAR_INPUT("DWORD")] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN) {
+            int num = -1;
+            uint num2 = 0u;
+            uint num3 = 0u;
+            uint num4 = 1u;
+            bool flag;
+            int result;
+            // The loop stops as soon as the remaining bits are zero, so leading zero nibbles cost
+            // nothing.
+            while (IN != 0u) {
+                num3 = (IN & 15u);
+                flag = num3 > 9u;
+                if (flag) {
+                    result = num;
+                    return result;
+                }
+                num2 += num3 * num4;
+                // The weight grows by ten per nibble. With at most eight nibbles it reaches 10^8,
+                // and the sum stays at most 99999999.
+                num4 *= 10u;
+                IN >>= 4;
+            }
+            // Sums above int.MaxValue map to the same -1 used for an invalid digit.
+            flag = (num2 > 2147483647u);
+            if (flag) {
+                result = num;
+            } else {
+                num = (int)num2;
+                result = num;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// OUT is preset to -1 and overwritten only on success. Callers therefore get -1 together
+        /// with ENO false for an invalid nibble.
+        /// </summary>
+        public static bool __Process_ENO(out int OUT, [System.Iec61131Lib.VAR_INPUT("DWORD")] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN) {
+            OUT = -1;
+            uint num = 0u;
+            uint num2 = 0u;
+            uint num3 = 1u;
+            bool flag = true;
+            bool flag2;
+            while (IN != 0u) {
+                num2 = (IN & 15u);
+                flag2 = num2 > 9u;
+                if (flag2) {
+                    flag = false;
+                    break;
+                }
+                num += num2 * num3;
+                num3 *= 10u;
+                IN >>= 4;
+            }
+            // An invalid digit and an out-of-range sum both end as ENO false.
+            flag2 = (num > 2147483647u || !flag);
+            if (flag2) {
+                flag = false;
+            }
+            flag2 = flag;
+            if (flag2) {
+                OUT = (int)num;
+            }
+            return flag;
+        }
+    }
+    [System.Iec61131Lib.FUNCTION("STRING")]
+    public class BYTE_TO_STRING {
+        public static unsafe void __Process(ref System.Iec61131Lib.IecStringEx BYTE_TO_STRING, [System.Iec61131Lib.VAR_INPUT("BYTE")] byte IN, [System.Iec61131Lib.VAR_INPUT("STRING", true)] ref System.Iec61131Lib.IecStringEx FORMAT) {
+            byte b = IN;
+            FWUtils.ValueToString(ref BYTE_TO_STRING, FWUtils.IecType.BYTE, ref FORMAT, &b);
+        }
+
+        public static unsafe bool __Process_ENO(ref System.Iec61131Lib.IecStringEx BYTE_TO_STRING, [System.Iec61131Lib.VAR_INPUT("BYTE")] byte IN, [System.Iec61131Lib.VAR_INPUT("STRING", true)] ref System.Iec61131Lib.IecStringEx FORMAT) {
+            bool result;
+            byte b = IN;
+            FWUtils.ValueToString(out result, ref BYTE_TO_STRING, FWUtils.IecType.BYTE, ref FORMAT, &b);
+            return result;
+        }
+    }
+    [System.Iec61131Lib.FUNCTION("DINT")]
+    public class B_BCD_TO_DINT {
+        /// <summary>
+        /// Byte-sized BCD: two nibbles, so the result is 0..99. For example, 0x42 gives 42, and
+        /// 0x4A gives -1 because A is above 9. Byte arithmetic cannot overflow here, since 9 + 9*10
+        /// = 99.
+        /// </summary>
+        public static int __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
+            int num = -1;
+            byte b = 0;
+            byte b2 = 0;
+            byte b3 = 1;
+            bool flag;
+            int result;
+            while (IN != 0) {
+                b2 = (byte)(IN & 15);
+                flag = b2 > 9;
+                if (flag) {
+                    result = num;
+                    return result;
+                }
+                b = (byte)(b + b2 * b3);
+                b3 *= 10;
+                IN >>= 4;
+            }
+            num = (int)b;
+            result = num;
+            return result;
+        }
+
+        /// <summary>
+        /// On an invalid nibble, OUT keeps its preset -1 and ENO is false.
+        /// </summary>
+        public static bool __Process_ENO(out int OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
+            OUT = -1;
+            byte b = 0;
+            byte b2 = 0;
+            byte b3 = 1;
+            bool flag = true;
+            bool flag2;
+            while (IN != 0) {
+                b2 = (byte)(IN & 15);
+                flag2 = b2 > 9;
+                if (flag2) {
+                    flag = false;
+                    break;
+                }
+                b = (byte)(b + b2 * b3);
+                b3 *= 10;
+                IN >>= 4;
+            }
+            flag2 = flag;
+            if (flag2) {
+                OUT = (int)b;
+            }
+            return flag;
+        }
+    }
+    [System.Iec61131Lib.FUNCTION("INT")]
+    public class B_BCD_TO_INT {
+        /// <summary>
+        /// Same byte BCD decoding with an INT result. The range 0..99 fits, and -1 signals an
+        /// invalid digit.
+        /// </summary>
+        public static short __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
+            short num = -1;
+            byte b = 0;
+            byte b2 = 0;
+            byte b3 = 1;
+            bool flag;
+            short result;
+            while (IN != 0) {
+                b2 = (byte)(IN & 15);
+                flag = b2 > 9;
+                if (flag) {
+                    result = num;
+                    return result;
+                }
+                b = (byte)(b + b2 * b3);
+                b3 *= 10;
+                IN >>= 4;
+            }
+            num = b;
+            result = num;
+            return result;
+        }
+
+        public static bool __Process_ENO(out short OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
+            OUT = -1;
+            byte b = 0;
+            byte b2 = 0;
+            byte b3 = 1;
+            bool flag = true;
+            bool flag2;
+            while (IN != 0) {
+                b2 = (byte)(IN & 15);
+                flag2 = b2 > 9;
+                if (flag2) {
+                    flag = false;
+                    break;
+                }
+                b = (byte)(b + b2 * b3);
+                b3 *= 10;
+                IN >>= 4;
+            }
+            flag2 = flag;
+            if (flag2) {
+                OUT = b;
+            }
+            return flag;
+        }
+    }
+    [System.Iec61131Lib.FUNCTION("SINT")]
+    public class B_BCD_TO_SINT {
+        /// <summary>
+        /// Same decoding into SINT. Every value from 0 to 99 fits below 127, so the narrowing cast
+        /// keeps it unchanged.
+        /// </summary>
+        public static sbyte __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
+            sbyte b = -1;
+            byte b2 = 0;
+            byte b3 = 0;
+            byte b4 = 1;
+            bool flag;
+            sbyte result;
+            while (IN != 0) {
+                b3 = (byte)(IN & 15);
+                flag = b3 > 9;
+                if (flag) {
+                    result = b;
+                    return result;
+                }
+                b2 = (byte)(b2 + b3 * b4);
+                b4 *= 10;
+                IN >>= 4;
+            }
+            b = (sbyte)b2;
+            result = b;
+            return result;
+        }
+
+        public static bool __Process_ENO(out sbyte OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
+            OUT = -1;
+            byte b = 0;
+            byte b2 = 0;
+            byte b3 = 1;
+            bool flag = true;
+            bool flag2;
+            while (IN != 0) {
+                b2 = (byte)(IN & 15);
+                flag2 = b2 > 9;
+                if (flag2) {
+                    flag = false;
+                    break;
+                }
+                b = (byte)(b + b2 * b3);
+                b3 *= 10;
+                IN >>= 4;
+            }
+            flag2 = flag;
+            if (flag2) {
+                OUT = (sbyte)b;
+            }
+            return flag;
+        }
+    }
+    [System.Iec61131Lib.FUNCTION("STRING")]
+    public class CONCAT {
+        /// <summary>
+        /// On failure (the result would exceed CONCAT's maximum length), this variant logs an error
+        /// and aborts the domain instead of returning. The ENO variant below only reports false.
+        /// </summary>
+        public static void __Process(ref System.Iec61131Lib.IecStringEx CONCAT, [System.Iec61131Lib.VAR_INPUT("STRING", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.IecStringEx IN1, [System.Iec61131Lib.VAR_INPUT("STRING", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.IecStringEx IN2) {
+            bool flag = Concat(ref CONCAT, ref IN1, ref IN2);
+            if (!flag) {
+                global::Eclr.ErrorLog.SetError(32768, 18, global::Eclr.Pcos.PcosDomain.GetHandle());
+                global::Eclr.Pcos.PcosDomain.Abort(9);
+            }
+        }
+
+        public static bool __Process_ENO(ref System.Iec61131Lib.IecStringEx CONCAT, [System.Iec61131Lib.VAR_INPUT("STRING", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.IecStringEx IN1, [System.Iec61131Lib.VAR_INPUT("STRING", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.IecStringEx IN2) {
+            return Concat(ref CONCAT, ref IN1, ref IN2);
+        }
+
+        /// <summary>
+        /// Writes IN1 followed by IN2 into CONCAT and leaves a zero byte after them. CONCAT is
+        /// untouched when the combined length exceeds its maximumLength. Empty inputs simply skip
+        /// their copy loop.
+        /// </summary>
+        private static unsafe bool Concat(ref System.Iec61131Lib.IecStringEx CONCAT, ref System.Iec61131Lib.IecStringEx IN1, ref System.Iec61131Lib.IecStringEx IN2) {
+            byte* iecString = IN1.GetIecString();
+            byte* iecString2 = IN2.GetIecString();
+            byte* iecString3 = CONCAT.GetIecString();
+            short currentLength = IN1.currentLength;
+            short currentLength2 = IN2.currentLength;
+            short num2;
+            // The lengths are added as int, so two short lengths cannot overflow before the
+            // comparison.
+            bool flag = CONCAT.maximumLength < currentLength + currentLength2;
+            bool result;
+            if (flag) {
+                result = false;
+            } else {
+                // A terminating zero is placed at index len1+len2, one past the last character.
+                iecString3[(int)(currentLength + currentLength2)] = 0;
+                // IN2 is copied first, to offsets starting at len1, and then IN1 is copied to the
+                // front. If CONCAT shares its buffer with IN1, IN1's characters still sit at their
+                // own indices when they are read, because the IN2 copy only writes at or beyond
+                // len1.
+                num2 = (short)(currentLength2 - 1);
+                while (num2 >= 0) {
+                    iecString3[(int)(currentLength + num2)] = iecString2[(int)num2];
+                    num2 --;
+                }
+                num2 = (short)(currentLength - 1);
+                while (num2 >= 0) {
+                    iecString3[(int)num2] = iecString[(int)num2];
+                    num2 --;
+                }
+                // The length is updated only after both copies are done.
+                CONCAT.currentLength = (short)(currentLength + currentLength2);
+                result = true;
+            }
+            return result;
+        }
+    }
+    [System.Iec61131Lib.FUNCTION("LINT")]
+    public class B_BCD_TO_LINT {
+        /// <summary>
+        /// Byte BCD into LINT: the result is 0..99, or -1 for a nibble above 9.
+        /// </summary>
+        public static long __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
+            long num = -1L;
+            byte b = 0;
+            byte b2 = 0;
+            byte b3 = 1;
+            bool flag;
+            long result;
+            while (IN != 0) {
+                b2 = (byte)(IN & 15);
+                flag = b2 > 9;
+                if (flag) {
+                    result = num;
+                    return result;
+                }
+                b = (byte)(b + b2 * b3);
+                b3 *= 10;
+                IN >>= 4;
+            }
+            num = b;
+            result = num;
+            return result;
+        }
+
+        /// <summary>
+        /// OUT stays -1 when a digit is invalid, and ENO is false then.
+        /// </summary>
+        public static bool __Process_ENO(out long OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
+            OUT = -1L;
+            byte b = 0;
+            byte b2 = 0;
+            byte b3 = 1;
+            bool flag = true;
+            bool flag2;
+            while (IN != 0) {
+                b2 = (byte)(IN & 15);
+                flag2 = b2 > 9;
+                if (flag2) {
+                    flag = false;
+                    break;
+                }
+                b = (byte)(b + b2 * b3);
+                b3 *= 10;
+                IN >>= 4;
+            }
+            flag2 = flag;
+            if (flag2) {
+                OUT = b;
+            }
+            return flag;
+        }
+    }
+    [System.Iec61131Lib.FUNCTION("ANY_REAL", IsInline = true)]
+    public static class ACOS {
+        /// <summary>
+        /// The generic ANY_REAL entry has no body. The typed REAL and LREAL overloads below carry
+        /// the work.
+        /// </summary>
+        public static void __Process(ref System.Iec61131Lib.Any ACOS, [System.Iec61131Lib.VAR_INPUT("ANY_REAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.Any IN1) {
+        }
+        /// <summary>
+        /// REAL is widened to double for Math.Acos, and the result is narrowed back to float.
+        /// </summary>
+        public static float __Process([System.Iec61131Lib.VAR_INPUT("REAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] float IN1) {
+            return (float)global::System.Math.Acos((double)IN1);
+        }
+
+        /// <summary>
+        /// ACOS is computed before validation, so it holds Math.Acos's result (NaN outside -1..1)
+        /// even when ENO is false. The range test also rejects NaN, because every comparison with
+        /// NaN is false.
+        /// </summary>
+        public static unsafe bool __Process_ENO(out float ACOS, [System.Iec61131Lib.VAR_INPUT("REAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] float IN1) {
+            ACOS = (float)global::System.Math.Acos((double)IN1);
+            uint value = *(uint*)(&IN1);
+            return (value & 0x7FFFFFFF) != 0x7F800000 && value != 0xff800000 && IN1 <= 1f && IN1 >= -1f;
+        }
+
+        public static double __Process([System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN1) {
+            return global::System.Math.Acos(IN1);
+        }
+
+        /// <summary>
+        /// LREAL version: a bit-pattern check plus the -1..1 range check, with the same rule that
+        /// ACOS is written before validation.
+        /// </summary>
+        public static unsafe bool __Process_ENO(out double ACOS, [System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN1) {
+            ACOS = System.Math.Acos(IN1);
+            ulong num = (ulong)(*(long*)(&IN1));
+            return num != 9218868437227405312UL && num != 18442240474082181120UL && num != 18444492273895866368UL && IN1 <= 1.0 && IN1 >= -1.0;
+        }
+    }
+    [System.Obsolete("Please use ADD_TIME instead.")] [System.Iec61131Lib.FUNCTION("TIME", IsInline = true)]
+    public static class ADD_T_T {
+        /// <summary>
+        /// TIME values are added as uint, and an overflow wraps without being reported.
+        /// </summary>
+        public static uint __Process([System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN1, [System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN2) {
+            return IN1 + IN2;
+        }
+
+        /// <summary>
+        /// The sum is formed in 64 bits so that the carry is kept for the range test. ADD receives
+        /// the low 32 bits either way.
+        /// </summary>
+        public static bool __Process_ENO(out uint ADD, [System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN1, [System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN2) {
+            ulong num = (ulong)IN1;
+            num += (ulong)IN2;
+            ADD = (uint)num;
+            ulong lowerRange = 2147483647UL;
+            uint upperRange = 2147483648U;
+            // The bound is 2147483647 + 2147483648 = 4294967295, which is uint.MaxValue. So ENO is
+            // false only when the true sum needs a 33rd bit. For example, 4294967295 + 1 gives ADD
+            // 0 and ENO false.
+            ulong num2 = lowerRange + upperRange;
+            return num >= 0UL && num <= num2;
+        }
+    }
+    [System.Iec61131Lib.ExtensibleAttribute(true)] [System.Iec61131Lib.FUNCTION("ANY_BIT", IsInline = true)]
+    public static class AND {
+        /// <summary>
+        /// The generic AND entry has no body here, and no typed overloads are shown.
+        /// </summary>
+        public static void __Process(ref System.Iec61131Lib.Any AND, [System.Iec61131Lib.VAR_INPUT("ANY_BIT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.Any IN1, [System.Iec61131Lib.VAR_INPUT("ANY_BIT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.Any IN2) {
+        }
+    }
+    [System.Iec61131Lib.ExtensibleAttribute(true)] [System.Iec61131Lib.FUNCTION("ANY_NUM", IsInline = true)]
+    public static class ADD {
+        /// <summary>
+        /// The generic ADD entry has no body. The typed overloads below do the arithmetic.
+        /// </summary>
+        public static void __Process(ref System.Iec61131Lib.Any ADD, [System.Iec61131Lib.VAR_INPUT("ANY_NUM", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.Any IN1, [System.Iec61131Lib.VAR_INPUT("ANY_NUM", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.Any IN2) {
+        }
+        /// <summary>
+        /// The byte operands are promoted to int, and the cast keeps the low 8 bits. For example,
+        /// 200 + 100 gives 44.
+        /// </summary>
+        public static byte __Process([System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN1, [System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN2) {
+            return (byte)(IN1 + IN2);
+        }
+
+        public static bool __Process_ENO(out byte ADD, [System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN1, [System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN2) {
+            // The sum is widened to uint so that the true value can be compared with 255, while
+            // ADD keeps the wrapped byte.
+            uint num = (uint)IN1;
+            num += (uint)IN2;
+            ADD = (byte)num;
+            return num <= 255U;
+        }
+
+        public static sbyte __Process([System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN1, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN2) {
+            return (sbyte)(IN1 + IN2);
+        }
+
+        public static bool __Process_ENO(out sbyte ADD, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN1, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN2) {
+            // The sum is computed in int. ENO is false when it leaves -128..127. For example, 100
+            // + 100 gives 200, so ADD is -56 and ENO false.
+            int num = (int)IN1;
+            num += (int)IN2;
+            ADD = (sbyte)num;
+            return num <= 127 && num >= -128;
+        }
+
+        public static ushort __Process([System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN1, [System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN2) {
+            return (ushort)(IN1 + IN2);
+        }
+
+        public static bool __Process_ENO(out ushort ADD, [System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN1, [System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN2) {
+            // Same scheme for UINT: the wide sum is checked against 65535.
+            uint num = (uint)IN1;
+            num += (uint)IN2;
+            ADD = (ushort)num;
+            return num <= 65535U;
+        }
+
+        public static short __Process([System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN1, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN2) {
+            return (short)(IN1 + IN2);
+        }
+
+        public static bool __Process_ENO(out short ADD, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN1, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN2) {
+            // Same scheme for INT: the wide sum is checked against -32768..32767.
+            int num = (int)IN1;
+            num += (int)IN2;
+            ADD = (short)num;
+            return num <= 32767 && num >= -32768;
+        }
+
+        public static uint __Process([System.Iec61131Lib.VAR_INPUT("UDINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN1, [System.Iec61131Lib.VAR_INPUT("UDINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN2) {
+            return IN1 + IN2;
+        }
+
+        public static bool __Process_ENO(out uint ADD, [System.Iec61131Lib.VAR_INPUT("UDINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN1, [System.Iec61131Lib.VAR_INPUT("UDINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN2) {
+            // ADD wraps modulo 2^32 and is assigned before the check, as in the other ENO
+            // variants.
+            ADD = IN1 + IN2;
+            // The test never computes the overflowing sum itself. For example, with IN2 = 10, any
+            // IN1 above 4294967285 fails. The two clauses are symmetric, so either one alone
+            // decides.
+            bool flag = IN1 > 4294967295U - IN2 || IN2 > 4294967295U - IN1;
+            bool result;
+            if (flag) {
+                result = false;
+            } else {
+                result = true;
+            }
+            return result;
+        }
+
+        public static int __Process([System.Iec61131Lib.VAR_INPUT("DINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] int IN1, [System.Iec61131Lib.VAR_INPUT("DINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] int IN2) {
+            return IN1 + IN2;
+        }
+
+        public static bool __Process_ENO(out int ADD, [System.Iec61131Lib.VAR_INPUT("DINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] int IN1, [System.Iec61131Lib.VAR_INPUT("DINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] int IN2) {
+            // DINT has no wider type in this check, so overflow is detected by comparing against
+            // the limits minus the other operand. A subtraction is done only when its sign makes
+            // it safe to do.
+            ADD = IN1 + IN2;
+            // Positive overflow is possible only when one operand is positive and the other is
+            // above MaxValue minus it.
+            bool flag = IN2 > 0 && IN1 > 2147483647 - IN2 || (IN1 > 0 && IN2 > 2147483647 - IN1);
+            bool result;
+            if (flag) {
+                result = false;
+            } else {
+                // Negative overflow is the mirror case. For example, IN2 = -1 with IN1 =
+                // int.MinValue fails, because MinValue - (-1) = -2147483647.
+                flag = (IN2 < 0 && IN1 < -2147483648 - IN2 || (IN1 < 0 && IN2 < -2147483648 - IN1));
+                if (flag) {
+                    result = false;
+                } else {
+                    result = true;
+                }
+            }
+            return result;
+        }
+
+        public static long __Process([System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] long IN1, [System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] long IN2) {
+            return IN1 + IN2;
+        }
+
+        public static bool __Process_ENO(out long ADD, [System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] long IN1, [System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] long IN2) {
+            // LINT uses the same limit-minus-operand tests, here against the 64-bit bounds.
+            ADD = IN1 + IN2;
+            bool flag = IN2 > 0L && IN1 > 9223372036854775807L - IN2 || (IN1 > 0L && IN2 > 9223372036854775807L - IN1);
+            bool result;
+            if (flag) {
+                result = false;
+            } else {
+                flag = (IN2 < 0L && IN1 < -9223372036854775808L - IN2 || (IN1 < 0L && IN2 < -9223372036854775808L - IN1));
+                if (flag) {
+                    result = false;
+                } else {
+                    result = true;
+                }
+            }
+            return result;
+        }
+
+        public static float __Process([System.Iec61131Lib.VAR_INPUT("REAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] float IN1, [System.Iec61131Lib.VAR_INPUT("REAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] float IN2) {
+            return (float)(IN1 + IN2);
+        }
+
+        public static unsafe bool __Process_ENO(out float ADD, [System.Iec61131Lib.VAR_INPUT("REAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] float IN1, [System.Iec61131Lib.VAR_INPUT("REAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] float IN2) {
+            // The float sum is checked together with both inputs. ENO is false when any of the
+            // three bit patterns matches the fixed values. Sums that round, or lose precision,
+            // still pass.
+            ADD = (float)(IN1 + IN2);
+            float value = ADD;
+            // The sum is copied to a local so that its bits can be read through its address.
+            uint value2 = *(uint*)(&value);
+            uint value3 = *(uint*)(&IN1);
+            uint value4 = *(uint*)(&IN2);
+            return (value2 & 0x7FFFFFFF) != 0x7F800000 && value2 != 0xff800000 && (value3 & 0x7FFFFFFF) != 0x7F800000 && value3 != 0xff800000 && (value4 & 0x7FFFFFFF) != 0x7F800000 && value4 != 0xff800000;
+        }
+
+        public static double __Process([System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN1, [System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN2) {
+            return (double)(IN1 + IN2);
+        }
+
+        public static unsafe bool __Process_ENO(out double ADD, [System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN1, [System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN2) {
+            // LREAL version: the result and both operands are each compared with the same three
+            // fixed 64-bit patterns used by ABS and ACOS.
+            ADD = (double)(IN1 + IN2);
+            double num = ADD;
+            ulong num2 = (ulong)(*(long*)(&num));
+            ulong num3 = (ulong)(*(long*)(&IN1));
+            ulong num4 = (ulong)(*(long*)(&IN2));
+            return num2 != 9218868437227405312UL && num2 != 18442240474082181120UL && num2 != 18444492273895866368UL && num3 != 9218868437227405312UL && num3 != 18442240474082181120UL && num3 != 18444492273895866368UL && num4 != 9218868437227405312UL && num4 != 18442240474082181120UL && num4 != 18444492273895866368UL;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using Eclr.Pcos;
+using Eclr;
+using System.Iec61131Lib;
+namespace JalsaRix
+{
+	/*******************************************************************************
+          SEL
+         ******************************************************************************/
+  [FUNCTION("DINT")]
+  [Obsolete("Please use SEL instead.")]
+  public class SEL_DINT
+  {
+    //------------------- IL - Method
+    static public int __Process([VAR_INPUT("BOOL")]bool G, [VAR_INPUT("DINT")]int IN0, [VAR_INPUT("DINT")]int IN1)
+    {
+      int retVal;
+      // G TRUE selects IN1 and G FALSE selects IN0, the reverse of the order in which the inputs
+      // are listed.
+      if (G)
+		    retVal = IN1;
+	  else
+		  retVal = IN0;
+      return retVal;
+    }
+  }
+}

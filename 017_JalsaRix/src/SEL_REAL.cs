@@ -1,0 +1,28 @@
+using System;
+using Eclr.Pcos;
+using Eclr;
+using System.Iec61131Lib;
+
+namespace JalsaRix
+{
+  /*******************************************************************************
+          SEL
+         ******************************************************************************/
+  [FUNCTION("REAL")]
+  [Obsolete("Please use SEL instead.")]
+  public class SEL_REAL
+  { 
+    //------------------- IL - Method
+    static public float __Process([VAR_INPUT("BOOL")]bool G, [VAR_INPUT("REAL")]float IN0, [VAR_INPUT("REAL")]float IN1)
+    {
+      float retVal;
+      // G TRUE selects IN1 and G FALSE selects IN0, the reverse of the order in which the inputs
+      // are listed.
+      if (G)
+		    retVal = IN1;
+      else
+		    retVal = IN0;
+      return retVal;
+    }
+  }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace JalsaRix
+{
+    /// <summary>
+    /// This is the DWORD-only form of SHL and is marked obsolete in favour of the generic SHL.
+    /// </summary>
+    [System.Iec61131Lib.FUNCTION("DWORD", IsInline = true)]
+    [Obsolete("Please use SHL instead.")]
+    public static class SHL_DWORD
+    {
+        /// <summary>
+        /// As shown, this method returns 0 whatever IN and N are.
+        /// </summary>
+        public static uint __Process([System.Iec61131Lib.VAR_INPUT("DWORD")] uint IN, [System.Iec61131Lib.VAR_INPUT("INT")] short N)
+        {
+            return (uint)0;
+        }
+    }
+}

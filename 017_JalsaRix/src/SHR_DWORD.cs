@@ -1,0 +1,20 @@
+using System;
+
+namespace JalsaRix
+{
+    /// <summary>
+    /// This is the DWORD-only form of SHR and is marked obsolete in favour of the generic SHR.
+    /// </summary>
+    [System.Iec61131Lib.FUNCTION("DWORD",IsInline=true)]
+    [Obsolete("Please use SHR instead.")]
+    public static class SHR_DWORD
+    {
+        /// <summary>
+        /// As shown, this method returns 0 whatever IN and N are.
+        /// </summary>
+        public static uint __Process([System.Iec61131Lib.VAR_INPUT("DWORD")] uint IN, [System.Iec61131Lib.VAR_INPUT("INT")] short N)
+        {
+            return (uint)0;
+        }
+    }
+}

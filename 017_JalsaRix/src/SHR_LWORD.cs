@@ -1,0 +1,20 @@
+using System;
+
+namespace JalsaRix
+{
+    /// <summary>
+    /// This is the LWORD-only form of SHR and is marked obsolete in favour of the generic SHR.
+    /// </summary>
+    [System.Iec61131Lib.FUNCTION("LWORD",IsInline=true)]
+    [Obsolete("Please use SHR instead.")]
+    public static class SHR_LWORD
+    {
+        /// <summary>
+        /// As shown, this method returns 0 whatever IN and N are.
+        /// </summary>
+        public static ulong __Process([System.Iec61131Lib.VAR_INPUT("LWORD")] ulong IN, [System.Iec61131Lib.VAR_INPUT("INT")] short N)
+        {
+            return (ulong)0;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Iec61131Lib;
+
+namespace JalsaRix
+{
+    [FUNCTION("ULINT")]
+    public class STRING_TO_ULINT
+    {
+        /// <summary>
+        /// Parses IN as ULINT; OUT starts at 0 so a parse that writes nothing returns 0.
+        /// </summary>
+        unsafe public static ulong __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN)
+        {
+            ulong OUT = 0;
+
+            FWUtils.StringToValue64((void*)&OUT, FWUtils.IecType.ULINT, ref IN);
+
+            return OUT;
+        }
+
+        unsafe public static bool __Process_ENO(out ulong OUT, [VAR_INPUT("STRING", true)] ref IecStringEx IN)
+        {
+            bool retVal = true;
+            ulong myOut = 0;
+
+            // This path parses with the LINT type and reinterprets the 64-bit result as unsigned,
+            // so its accepted range differs from __Process.
+            FWUtils.StringToValue64(out retVal, (void*)&myOut, FWUtils.IecType.LINT, ref IN);
+            OUT = retVal ? (ulong)(long)myOut : 0;
+
+            return retVal;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Iec61131Lib;
+using Iec61131Lib = System.Iec61131Lib;
+
+namespace JalsaRix
+{
+    [Iec61131Lib.FUNCTION("STRING")]
+    public class UDINT_TO_STRING
+    {
+        // default implementation
+        public static unsafe void __Process(
+                ref Iec61131Lib.IecStringEx UDINT_TO_STRING,
+                [Iec61131Lib.VAR_INPUT("UDINT")] UInt32 IN,
+                [Iec61131Lib.VAR_INPUT("STRING", true)] ref Iec61131Lib.IecStringEx FORMAT)
+        {
+            uint uIN = IN;
+            FWUtils.ValueToString(ref UDINT_TO_STRING, FWUtils.IecType.UDINT, ref FORMAT, &uIN);
+        }
+
+        // default implementation with eNo
+        public static unsafe bool __Process_ENO(
+                ref Iec61131Lib.IecStringEx UDINT_TO_STRING,
+                [Iec61131Lib.VAR_INPUT("UDINT")] UInt32 IN,
+                [Iec61131Lib.VAR_INPUT("STRING", true)] ref Iec61131Lib.IecStringEx FORMAT)
+        {
+            bool bSuccess;
+            uint uIN = IN;
+            FWUtils.ValueToString(out bSuccess,ref UDINT_TO_STRING, FWUtils.IecType.UDINT, ref FORMAT, &uIN);
+            return bSuccess;
+        }
+    }
+}

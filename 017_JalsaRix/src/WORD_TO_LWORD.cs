@@ -1,0 +1,23 @@
+using System.Iec61131Lib;
+
+namespace JalsaRix
+{
+    [FUNCTION("LWORD", IsInline = true)] 
+    public static class WORD_TO_LWORD
+    {
+        public static ulong __Process([VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
+        {
+#if DEBUG
+            return checked((ulong)(IN));
+#else
+            return ((ulong)(IN));
+#endif
+        }
+
+        public static bool __Process_ENO(out ulong OUT, [VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
+        {
+            OUT = IN;
+            return true;
+        }
+    }
+}

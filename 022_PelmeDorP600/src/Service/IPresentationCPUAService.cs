@@ -1,0 +1,12 @@
+namespace PelmeDor.P600.Service
+{
+    using Newtonsoft.Json.Linq;
+
+    /// <summary>
+    /// Reads a device by its string key.
+    /// </summary>
+    public interface IPresentationCPUAService
+    {
+        JToken GetDevice(string param);
+    }
+}

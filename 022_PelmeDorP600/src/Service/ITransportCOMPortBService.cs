@@ -1,0 +1,12 @@
+namespace PelmeDor.P600.Service
+{
+    using Newtonsoft.Json.Linq;
+
+    /// <summary>
+    /// Updates several ports in one call.
+    /// </summary>
+    public interface ITransportCOMPortBService
+    {
+        void UpdatePortList(JArray param);
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Contract for allocating variables; each call takes the context token first.
+    /// </summary>
+    public interface IPresentationMitsubishiPLCVariableService
+    {
+        void AllocVariableList(JToken contextJToken, JArray variableJArray);
+        void AllocVariable(JToken contextJToken, JToken variableJToken);
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Contract for storage-area configuration, with a lookup by data type.
+    /// </summary>
+    public interface IPresentationSiemensPLCStorageAreaConfigService
+    {
+        JArray GetAreaList();
+        JToken GetAreaByDataType(JToken param);
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Contract for deleting relations: a list by string argument, or one relation by JSON.
+    /// </summary>
+    public interface ITransportMitsubishiPLCVariableGroupRelationService
+    {
+        void DeleteRelationList(string param);
+        void DeleteRelation(JToken param);
+    }
+}

@@ -1,0 +1,18 @@
+using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace PelmeDor.Common.XML
+{
+    /// <summary>
+    /// Writes device JSON as XML nodes in the given document under the given parent node.
+    /// </summary>
+    public interface IPLCDeviceXmlWriter
+    {
+        /// <summary>
+        /// The array overload returns one node per array element.
+        /// </summary>
+        List<XmlNode> ToNode(XmlDocument doc, XmlNode parentNode, JArray deviceJArray);
+        XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken deviceJToken);
+    }
+}

@@ -1,0 +1,14 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+
+namespace PelmeDor.Common.XML
+{
+    /// <summary>
+    /// Reads variable XML into JSON: a node list gives a JArray and a single node gives a JToken.
+    /// </summary>
+    public interface IPLCVariableXmlReader
+    {
+        JArray ToView(XmlNodeList param);
+        JToken ToView(XmlNode param);
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace ValriNia
+{
+    /// <summary>
+    /// Produces ITApp instances. Disposing it releases the factory.
+    /// </summary>
+    public interface ITAppFactory : IDisposable
+    {
+        ITApp Generate();
+    }
+}

@@ -1,0 +1,30 @@
+using Mimevan.Tools.UI.Local;
+using System.Windows.Forms;
+using TorvoLin;
+using TorvoLin.Common.TATK;
+using TorvoLin.Common.TATK.TATKConfiguration;
+
+namespace PelmeDor.Common.Actuator
+{
+    /// <summary>
+    /// 删除默认MQTT变量任务界面
+    /// </summary>
+    public class DeleteDefaultMQTTVariableTaskPage : WaitingBoxForm, ITTUI, IAppUI, IAppUIRender, IAppUICloser, ILoggerGUI, ITTALLReporter, ITTReporter, ITTCancelReporter, ITTTimeReporter, ITTProgressReporter, ITTErrorReporter, ITTFailedReporter, ITTTimeoutReporter, ITTSucceedReporter, ITTShutdownReporter, ITTStatusReporter
+    {
+        /// <summary>
+        /// 任务UI类构造函数
+        /// </summary>
+        public DeleteDefaultMQTTVariableTaskPage() : base()
+        {
+            base.SuspendLayout();
+
+            // The key has to match an entry in the language resources, or the prompt will not be
+            // translated.
+            string prompt = LanguageHelper.Translate("${MQTT.Default.Actuator.DeleteVariable}");
+
+            base.Prompt = prompt;
+
+            base.ResumeLayout(true);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /*
+     * IDataLinkDefaultMQTTVariableObserverService接口定义了修改默认MQTT变量的服务契约，包括：
+     * 1. UpdateVariable(JToken param) - 修改变量，没有返回结果
+     */
+    public interface IDataLinkDefaultMQTTVariableObserverService
+    {
+        /// <summary>
+        /// Updates a variable and returns nothing.
+        /// </summary>
+        void UpdateVariable(JToken param);
+    }
+}

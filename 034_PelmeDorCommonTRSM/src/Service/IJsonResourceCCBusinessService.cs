@@ -1,0 +1,18 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.TRSM.Service
+{
+    /// <summary>
+    /// Same GetResourceByParentId contract as IJsonResourceCCService, taking a { "PARENT_ID":value
+    /// } JSON string and returning a ResourceInfo array.
+    /// </summary>
+    public interface IJsonResourceCCBusinessService
+    {
+        /// <summary>
+        /// 根据父Id查询资源
+        /// </summary>
+        /// <param name="param">json数据格式：{ "PARENT_ID":value }</param>
+        /// <returns>资源信息,返回 ResourceInfo 格式 json数组对象</returns>
+        JToken GetResourceByParentId(string param);
+    }
+}

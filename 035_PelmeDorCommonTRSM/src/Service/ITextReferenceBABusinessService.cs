@@ -1,0 +1,16 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.TRSM.Service
+{
+    /// <summary>
+    /// 文本引用业务服务接口
+    /// </summary>
+    public interface ITextReferenceBABusinessService
+    {
+        /// <summary>
+        /// 根据父项更新文本引用
+        /// </summary>
+        /// <param name="param">参数</param>
+        void UpdateReferenceByParentId(JToken param);
+    }
+}

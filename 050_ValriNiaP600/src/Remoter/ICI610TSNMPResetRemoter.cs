@@ -1,0 +1,14 @@
+namespace ValriNia.P600.Remoter
+{
+    public interface ICI610TSNMPResetRemoter
+    {
+        #region 方法
+
+        /// <summary>
+        /// Resets the device named by the string parameter, returning nothing.
+        /// </summary>
+        void ResetDevice(string param);
+
+        #endregion
+    }
+}

@@ -1,0 +1,18 @@
+namespace ValriNia.P600.Remoter
+{
+    using Newtonsoft.Json.Linq;
+    using System;
+
+    /// <summary>
+    /// Marked obsolete, so every use triggers an obsolete warning at build time.
+    /// </summary>
+    [Obsolete]
+    public interface IPU730ETHAACRemoter
+    {
+        #region 方法
+
+        JToken GetIPAddress(string param);
+
+        #endregion
+    }
+}

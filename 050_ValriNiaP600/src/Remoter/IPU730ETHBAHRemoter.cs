@@ -1,0 +1,16 @@
+namespace ValriNia.P600.Remoter
+{
+    using Newtonsoft.Json.Linq;
+
+    public interface IPU730ETHBAHRemoter
+    {
+        #region 方法
+
+        /// <summary>
+        /// Reads a name from the device named by the string parameter.
+        /// </summary>
+        JToken GetName(string param);
+
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+namespace ValriNia.P600.Remoter
+{
+    using Newtonsoft.Json.Linq;
+    using System;
+
+    /// <summary>
+    /// Marked obsolete, so every use triggers an obsolete warning at build time.
+    /// </summary>
+    [Obsolete]
+    public interface IPU730ETHBBERemoter
+    {
+        #region 方法
+        bool UpdateGateway(JToken param);
+
+        #endregion
+    }
+}

@@ -1,0 +1,18 @@
+namespace ValriNia.P600.Remoter
+{
+    using Newtonsoft.Json.Linq;
+    using System;
+
+    /// <summary>
+    /// Marked obsolete, so every use triggers an obsolete warning at build time.
+    /// </summary>
+    [Obsolete]
+    public interface IPU730ETHCBBRemoter
+    {
+        #region 方法
+
+        bool UpdateETHList(JToken param);
+
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+namespace ValriNia.P600.Remoter
+{
+    using Newtonsoft.Json.Linq;
+
+    public interface IPU730ETHCBCRemoter
+    {
+        #region 方法
+
+        /// <summary>
+        /// Writes the Ethernet port list but returns no success flag.
+        /// </summary>
+        void UpdateETHList(JToken param);
+
+        #endregion
+    }
+}

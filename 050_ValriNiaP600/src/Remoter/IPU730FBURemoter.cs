@@ -1,0 +1,16 @@
+namespace ValriNia.P600.Remoter
+{
+    using Newtonsoft.Json.Linq;
+
+    public interface IPU730FBURemoter
+    {
+        #region 方法
+
+        /// <summary>
+        /// Starts a batch firmware upgrade whose targets and file are described by the token.
+        /// </summary>
+        void BetchUpgradeFirmware(JToken param);
+
+        #endregion
+    }
+}

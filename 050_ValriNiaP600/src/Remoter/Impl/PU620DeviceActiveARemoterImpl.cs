@@ -1,0 +1,50 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.Common;
+using Lextm.SharpSnmpLib;
+using Lextm.SharpSnmpLib.Messaging;
+using Lextm.SharpSnmpLib.Security;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+
+using TorvoLin.API;
+using TorvoLin.P600.DCP;
+using TorvoLin.Common.Remote;
+using TorvoLin.Common.TATK;
+using ValriNia.Internal;
+using ValriNia.API;
+
+using ValriNia.API.Formula;
+using TorvoLin.Common.Inspection.ItemEvaluating.Datasheet;
+using System.Web;
+using System.Xml.Serialization;
+using TorvoLin.Common.Inspection;
+using System.Net.Sockets;
+using ICSharpCode.SharpZipLib.Zip;
+using Renci.SshNet;
+using System.Windows.Forms;
+using System.Xml.Xsl;
+
+namespace ValriNia.P600.Remoter.Impl
+{
+    [AppService(Name = "PU620DeviceActiveARemoter", Type = typeof(IPU620DeviceActiveARemoter))]
+    public class PU620DeviceActiveARemoterImpl
+        : IPU620DeviceActiveARemoter
+    {
+        [AppResource("PU620DeviceActiveAARemoter")]
+        public IPU620DeviceActiveAARemoter DeviceService;
+
+        /// <summary>
+        /// Passes the request straight on to the PU620 lookup service and returns its result
+        /// unchanged.
+        /// </summary>
+        public JToken GetStatus(JToken param)
+        {
+            var statusJToken = this.DeviceService.GetStatus(param);
+
+            return statusJToken;
+        }
+        private static NLog.Logger log = LogManager.GetCurrentClassLogger();
+    }
+}

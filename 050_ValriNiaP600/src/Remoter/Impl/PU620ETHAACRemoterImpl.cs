@@ -1,0 +1,200 @@
+using Mimevan.Tools.Bus.Local;
+using Lextm.SharpSnmpLib;
+using Lextm.SharpSnmpLib.Messaging;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+using System.Collections.Generic;
+using System.Net;
+
+namespace ValriNia.P600.Remoter.Impl
+{
+    /// <summary>
+    /// Marked Obsolete and not registered as an app service here.
+    /// </summary>
+    [Obsolete]
+    public class PU620ETHAACRemoterImpl : IPU620ETHAACRemoter
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        /// <summary>
+        /// Reads the device IP address through its own SNMP object. The result always has "Error"
+        /// and "IPAddress" keys.
+        /// </summary>
+        public JToken GetIPAddress(string param)
+        {
+            log.Debug("获取IP地址...");
+
+            bool err = true;
+            string result = null;
+
+            do
+            {
+                // A null or empty address returns Error=true without logging.
+                if(string.IsNullOrEmpty(param))
+                {
+                    break;
+                }
+
+                // 远程设备IP地址
+                IPAddress ipaddress = null;
+
+                try
+                {
+                    ipaddress = IPAddress.Parse(param);
+                }
+                catch (Exception err0)
+                {
+                    log.Error(err0, "远程设备的IP地址不合法: IPAddress: {0}", param);
+                    break;
+                }
+
+                // 方法
+                string requestMethodString = "1.3.6.1.4.1.99619.2.2.2.3";
+                ObjectIdentifier requestMethod = new ObjectIdentifier(requestMethodString);
+
+                // 响应变量列表
+                IList<Variable> responseVariableList = null;
+
+                try
+                {
+                    // This is an SNMPv1 GET to port 161, with a 3000 ms timeout and a one-variable
+                    // request built inline.
+                    responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddress, 161), new OctetString("sytavik"), new List<Variable>() { new Variable(requestMethod) }, 3000);
+                }
+                catch (Exception err1)
+                {
+                    log.Error(err1, "IP地址获取失败");
+                    break;
+                }
+
+                // Each structural check logs its own message number so the failing step can be
+                // told apart in the logs.
+                if(responseVariableList == null)
+                {
+                    log.Error("IP地址获取失败1");
+                    break;
+                }
+
+                if (responseVariableList.Count < 1)
+                {
+                    log.Error("IP地址获取失败2");
+                    break;
+                }
+                
+                Variable item1 = responseVariableList[0];
+
+                if (item1 == null)
+                {
+                    log.Error("IP地址获取失败3");
+                    break;
+                }
+
+                ObjectIdentifier responseMethod = item1.Id;
+
+                if(responseMethod == null)
+                {
+                    log.Error("无法获取响应的请求方法");
+                    break;
+                }
+
+                // The returned OID is compared as text with the requested one, so a reply for a
+                // different object is rejected.
+                string respMethodString = responseMethod.ToString();
+
+                if (string.IsNullOrEmpty(respMethodString))
+                {
+                    log.Error("无法获取响应方法的字符串");
+                    break;
+                }
+
+                if (respMethodString != requestMethodString)
+                {
+                    log.Error("请求方法和响应方法不同: {RequestMethod: [{0}], ResponseMethod: [{1}]}", requestMethodString, respMethodString);
+                    break;
+                }
+                
+                // From here on, Error is already false, so the checks on data that follow end with
+                // Error=false and a null IPAddress.
+                err = false;
+
+                ISnmpData data = item1.Data;
+
+                if (data == null)
+                {
+                    log.Error("无法获取响应数据");
+                    break;
+                }
+
+                // ToBytes returns the BER encoding of the value, which includes the tag and length
+                // bytes in front of the content.
+                byte[] byteArr = data.ToBytes();
+
+                if(byteArr == null)
+                {
+                    log.Error("无法获取响应数据字节数组");
+                    break;
+                }
+
+                int length = byteArr.Length;
+                // The full byte list is logged at debug level before the length check, so an
+                // unexpected reply can be inspected.
+                System.Text.StringBuilder sb = new System.Text.StringBuilder("ResponseDataByteArray: [");
+                if(length > 0)
+                {
+                    for(int i=0; i<length; i++)
+                    {
+                        if(i > 0)
+                        {
+                            sb.Append(", ");
+                        }
+                        sb.Append(byteArr[i].ToString());
+                    }
+                }
+                sb.Append("]");
+                log.Debug(sb.ToString());
+
+                // Only an encoding of exactly four bytes goes on to be read as an address.
+                if (length != 4)
+                {
+                    log.Error("响应数据字节数组长度异常: ResponseDataByteArrayLength: {0}", length);
+                    break;
+                }
+
+                byte[] ipaddressBArray = new byte[4];
+                
+                ipaddressBArray[0] = byteArr[0];
+                ipaddressBArray[1] = byteArr[1];
+                ipaddressBArray[2] = byteArr[2];
+                ipaddressBArray[3] = byteArr[3];
+
+                IPAddress ipaddresResp = null;
+
+                try
+                {
+                    ipaddresResp = new IPAddress(ipaddressBArray);
+                }
+                catch (Exception err2)
+                {
+                    log.Error(err2, "无法将字节数组转化为IP地址: IPAddressByteArray: [{0}, {1}, {2}, {4}]", ipaddressBArray[0], ipaddressBArray[1], ipaddressBArray[2], ipaddressBArray[3]);
+                    break;
+                }
+
+                err = false;
+                result = ipaddresResp.ToString();
+                
+            } while (false);
+
+            JToken jToken = new JObject();
+
+            jToken["Error"] = err;
+            jToken["IPAddress"] = result;
+
+            log.Debug("获取完成");
+
+            return jToken;
+        }
+
+    }
+
+}

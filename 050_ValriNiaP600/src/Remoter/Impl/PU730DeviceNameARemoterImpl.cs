@@ -1,0 +1,199 @@
+using Mimevan.Tools.Bus.Local;
+using Lextm.SharpSnmpLib;
+using Lextm.SharpSnmpLib.Messaging;
+using NLog;
+using Nunycode;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using ValriNia.P600.API.Remote;
+using TorvoLin.Common.Simple;
+using TorvoLin.Common.TATK;
+using ValriNia.P600.Task;
+using Newtonsoft.Json.Linq;
+using System.Windows.Forms;
+
+namespace ValriNia.P600.Remoter.Impl
+{
+    [Obsolete]
+    public class PU730DeviceNameARemoterImpl : IPU730DeviceNameARemoter
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+        #region IPU730DeviceNameARemoter接口方法
+
+        /// <summary>
+        /// Reads the unit's name over SNMP v2c and returns JSON {Error, DeviceName}. Every failed
+        /// check breaks out of the do/while(false) so the JSON is always built and returned, never
+        /// thrown.
+        /// </summary>
+        public JToken GetDeviceName(string param)
+        {
+            log.Debug("获取设备名称...");
+
+            // Error stays true until the unit has answered with the requested OID. After that
+            // point, failures only leave DeviceName null while Error is false.
+            bool result_error = true;
+            string result_deviceName = null;
+            do
+            {
+                // 检测远程设备，并获取IP地址
+                if (String.IsNullOrEmpty(param))
+                {
+                    break;
+                }
+
+                IPAddress ipAddress = null;
+                try
+                {
+                    ipAddress = IPAddress.Parse(param);
+                }
+                catch (Exception e)
+                {
+                    log.Error(e, "远程设备的IP地址不合法: IPAddress: {0}", param);
+                    break;
+                }
+
+                // The same OID is compared against the response below, so both must come from this
+                // one string.
+                string request_methodString = "1.3.6.1.4.1.99619.4.1.1";
+                ObjectIdentifier requestMethodID = new ObjectIdentifier(request_methodString);
+                IList<Variable> variableList = null;
+                try
+                {
+                    // Standard SNMP agent port 161, with a 3000 ms timeout. A timeout or transport
+                    // failure is caught and reported as Error true.
+                    variableList = Messenger.Get(VersionCode.V2,
+                                new IPEndPoint(ipAddress, 161),
+                                new OctetString("<snmp-community>"),
+                                new List<Variable> { new Variable(requestMethodID) },
+                                3000);
+                }
+                catch (Exception e)
+                {
+                    log.Error(e, "设备名称获取失败");
+                    break;
+                }
+
+                if (variableList == null)
+                {
+                    log.Error("设备名称获取失败1");
+                    break;
+                }
+                if (variableList.Count < 1)
+                {
+                    log.Error("设备名称获取失败2");
+                    break;
+                }
+
+                Variable responeVariable = variableList[0];
+                if (responeVariable == null)
+                {
+                    log.Error("设备名称获取失败3");
+                    break;
+                }
+
+                ObjectIdentifier responsedMethodID = responeVariable.Id;
+                if (responsedMethodID == null)
+                {
+                    log.Error("无法获取响应的请求方法");
+                    break;
+                }
+
+                string responseMethodString = responsedMethodID.ToString();
+                if (String.IsNullOrEmpty(responseMethodString))
+                {
+                    log.Error("无法获取响应方法的字符串");
+                    break;
+                }
+
+                // The OID is compared as dotted text. An answer for any other object is treated
+                // like no answer.
+                if (responseMethodString != request_methodString)
+                {
+                    log.Error("请求方法和响应方法不同: {RequestMethod: [{0}], ResponseMethod: [{1}]}", request_methodString, responseMethodString);
+                    break;
+                }
+
+                // From here on the unit is considered reachable, so later breaks leave Error
+                // false.
+                result_error = false;
+
+                ISnmpData responseData = responeVariable.Data;
+                if (responseData == null)
+                {
+                    log.Error("无法获取响应数据");
+                    break;
+                }
+
+                byte[] responseDataByteArray = responseData.ToBytes();
+
+                if(responseDataByteArray == null)
+                {
+                    log.Error("无法获取响应数据字节数组");
+                    break;
+                }
+
+                // Dumps the raw payload as decimal bytes at debug level, e.g.
+                // "ResponseDataByteArray: [104, 105]", to trace encoding issues.
+                int arrayLength = responseDataByteArray.Length;
+                StringBuilder arrayDataBuilder = new StringBuilder("ResponseDataByteArray: [");
+                if (arrayLength > 0)
+                {
+                    for (int index = 0; index < arrayLength; ++index)
+                    {
+                        if (index > 0)
+                        {
+                            arrayDataBuilder.Append(", ");
+                        }
+                        arrayDataBuilder.Append(responseDataByteArray[index].ToString());
+                    }
+                }
+                arrayDataBuilder.Append("]");
+                log.Debug(arrayDataBuilder.ToString());
+
+                OctetString responseOctetString = null;
+                try
+                {
+                    responseOctetString = new OctetString(responseDataByteArray);
+                }
+                catch (Exception e)
+                {
+                    log.Error(e, "无法将响应字节数组转化为字符串");
+                }
+                // The payload is read as UTF-8 text.
+                string responseString = responseOctetString.ToString(Encoding.UTF8);
+
+                if (String.IsNullOrEmpty(responseString))
+                {
+                    log.Error("无法获取设备名称字符串");
+                    break;
+                }
+
+                // Names stored on the unit in ASCII-compatible form carry the "xn--" prefix and
+                // are turned back into Unicode. Any other name is returned as read.
+                if (responseString.StartsWith("xn--"))
+                {
+                    result_deviceName = Punycode.ToUnicode(responseString);
+                }
+                else
+                {
+                    result_deviceName = responseString;
+                }
+
+            } while (false);
+
+            var rspJson = new JObject();
+            rspJson["Error"] = result_error;
+            rspJson["DeviceName"] = result_deviceName;
+
+            log.Debug("获取完成");
+
+            return rspJson;
+
+        }
+
+        #endregion IPU730DeviceNameARemoter接口方法
+    }
+}

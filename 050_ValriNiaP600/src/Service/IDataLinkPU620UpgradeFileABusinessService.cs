@@ -1,0 +1,21 @@
+namespace ValriNia.P600.Service
+{
+    using Newtonsoft.Json.Linq;
+
+    /// <summary>
+    /// The business-layer counterpart of the PU620 firmware file lookup, with the same signature.
+    /// </summary>
+    public interface IDataLinkPU620UpgradeFileABusinessService
+    {
+        #region 方法
+
+        /// <summary>
+        /// 获取固件文件
+        /// </summary>
+        /// <param name="param">描述参数</param>
+        /// <returns></returns>
+        JToken GetFile(string param);
+
+        #endregion
+    }
+}

@@ -1,0 +1,246 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.UI.Local;
+using System.IO;
+using System.Windows.Forms;
+using ValriNia.P600.GUI;
+using TorvoLin;
+
+namespace ValriNia.P600.Service.Impl
+{
+    /// <summary>
+    /// Entry point for a CI610 batch firmware upgrade: validates the device list, lets the user
+    /// pick a package, keeps only devices whose hardware version the package supports, confirms,
+    /// then forwards the batch.
+    /// </summary>
+    [AppUI(Name = "DataLinkCI610FBUAService", Type = typeof(IDataLinkCI610FBUAService))]
+    public class DataLinkCI610FBUAServiceImpl : IDataLinkCI610FBUAService, System.IDisposable
+    {
+        private static NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
+
+        private Newtonsoft.Json.Linq.JToken __ParamJToken = null;
+
+        [AppResource]
+        public IAppSession AppSession;
+
+        [AppResource]
+        public IEventServerClient ServerClient;
+
+        [AppResource("GUIStack")]
+        public IGUIStack GUIStack;
+
+        [AppResource("LanguageHelper")]
+        public ILanguageHelper LanguageHelper;
+
+        public Newtonsoft.Json.Linq.JToken ParamJToken
+        {
+            get { return __ParamJToken; }
+            set { __ParamJToken = value; }
+        }
+
+        /// <summary>
+        /// Runs off the UI thread: dialogs go through RootGUI.Invoke, which blocks until the user
+        /// answers, and notices use BeginInvoke so this method does not wait on them.
+        /// </summary>
+        public void Startup()
+        {
+            // Without parameters there is nothing to upgrade, so it returns silently with no
+            // message.
+            if (__ParamJToken == null)
+                return;
+
+            // 获取批量升级固件的设备列表
+            var DeviceList = __ParamJToken["DeviceList"] as Newtonsoft.Json.Linq.JArray;
+            if (DeviceList == null || DeviceList.Count < 1)
+            {
+                string WarningText = LanguageHelper.Translate("${P600.MessageType.Warning}");
+                string DeviceListEmptyText = LanguageHelper.Translate("${P600.FBU.DeviceListEmpty}");
+                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate ()
+                {
+                    MessageBox.Show(GUIStack.Peek(), DeviceListEmptyText, WarningText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }));
+                return;
+            }
+
+            // 选择升级文件
+            string filePath = null;
+            string fileFilter = LanguageHelper.Translate("${P600.FBU.FileFilter}");
+            // Invoke, not BeginInvoke, because filePath is read right after and must already be
+            // set when the dialog closes.
+            GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
+            {
+                OpenFileDialog openFileDialog = new OpenFileDialog();
+                openFileDialog.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+                openFileDialog.Filter = fileFilter;
+
+                DialogResult dialogResult = openFileDialog.ShowDialog(GUIStack.Peek());
+                if (dialogResult == DialogResult.OK)
+                    filePath = openFileDialog.FileName;
+            }));
+
+            // A cancelled dialog leaves filePath null, which ends the flow without a message.
+            if (string.IsNullOrEmpty(filePath))
+                return;
+
+            // 解析升级文件
+            Newtonsoft.Json.Linq.JToken fileJToken = null;
+            // The request is made on its own thread and joined at once, so Startup waits here.
+            // fileJToken is only set if Success runs before Request returns; if the callback comes
+            // later it stays null and the file error is shown.
+            System.Threading.Thread GetFileThread = new System.Threading.Thread(new System.Threading.ThreadStart(delegate ()
+            {
+                log.Debug("调用异步任务模块获取固件升级文件");
+                ServerClient.CreateRequest("/Actuator/Upgrade/CI610/GetFile", filePath)
+                    .Success(delegate (object fileObject)    // 异步执行完毕后触发该回调函数
+                    {
+                        log.Debug("异步任务模块成功获取固件升级文件");
+                        fileJToken = fileObject as Newtonsoft.Json.Linq.JToken;
+                    }).Error(delegate (System.Exception ex)  // 异步任务出错或者被取消时触发该回调函数
+                    {
+                        log.Error(ex, "异步任务模块未能成功获取固件升级文件");
+                    }).Request();   // 向任务栈中发起请求
+            }));
+            GetFileThread.Start();
+            GetFileThread.Join();
+
+            // A null result covers a failed request, a non-JToken result and a package GetFile
+            // could not parse.
+            if (fileJToken == null)
+            {
+                string FileErrorText = LanguageHelper.Translate("${P600.FBU.FileError}");
+                string ErroText = LanguageHelper.Translate("${P600.MessageType.Error}");
+                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate ()
+                {
+                    MessageBox.Show(GUIStack.Peek(), FileErrorText, ErroText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }));
+
+                return;
+            }
+
+            // 获取升级文件支持的硬件版本号列表
+            var HardwareVersionList = fileJToken["HardwareVersionList"] as Newtonsoft.Json.Linq.JArray;
+            // These failures are only logged; the user sees no message for them.
+            if (HardwareVersionList == null || HardwareVersionList.Count < 1)
+            {
+                log.Error("无法获取固件升级文件中支持的设备硬件版本号列表");
+                return;
+            }
+
+            // 解析硬件版本号列表JSON数组
+            System.Collections.Generic.List<string> HardwareVersionStringList = null;
+            try
+            {
+                HardwareVersionStringList = HardwareVersionList.ToObject<System.Collections.Generic.List<string>>();
+            }
+            catch (System.Exception ex)
+            {
+                log.Error(ex, "无法将设备硬件版本号列表JSON对象转化为字符串列表");
+            }
+
+            // ToObject failing leaves the list null, so this check also covers the catch above.
+            if (HardwareVersionStringList == null || HardwareVersionStringList.Count < 1)
+            {
+                log.Error("无法获取固件升级文件中支持的设备硬件版本号字符串列表");
+                return;
+            }
+
+            // 确定批量升级列表中的设备均支持此固件升级包
+            var deviceList = new Newtonsoft.Json.Linq.JArray();
+            // A device without a hardware version, or with one not in the package list, is skipped
+            // rather than aborting the batch. The match is exact and case-sensitive, e.g. "V1.0"
+            // does not match "v1.0".
+            foreach (Newtonsoft.Json.Linq.JToken deviceJToken in DeviceList)
+            {
+                string HardwareVersion = deviceJToken.Value<string>("HardwareVersion");
+                if (string.IsNullOrEmpty(HardwareVersion))
+                {
+                    log.Error("无法获取要升级固件的设备的硬件版本号");
+                    continue;
+                }
+
+                // 该设备的硬件版本号属于升级文件支持的范围
+                if (HardwareVersionStringList.Contains(HardwareVersion))
+                {
+                    // Cloned because a JToken that already has a parent is otherwise copied or
+                    // re-parented when added; the clone keeps the caller's DeviceList untouched.
+                    Newtonsoft.Json.Linq.JToken deviceJTokenClone = deviceJToken.DeepClone();
+                    deviceList.Add(deviceJTokenClone);
+                    continue;
+                }
+                else
+                {
+                    var DeviceName = deviceJToken.Value<string>("Name");
+                    var FileName = Path.GetFileName(filePath);
+                    log.Debug("该设备不支持该固件升级包: {DeviceName: [{0}], FileName: [{1}]", DeviceName, FileName);
+                }
+            }
+
+            // 过滤后的升级列表为空
+            if (deviceList.Count < 1)
+            {
+                string WarningText = LanguageHelper.Translate("${P600.MessageType.Warning}");
+                string DeviceListEmptyText = LanguageHelper.Translate("${P600.FBU.DeviceListEmpty}");
+                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate ()
+                {
+                    MessageBox.Show(GUIStack.Peek(), DeviceListEmptyText, WarningText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }));
+                return;
+            }
+
+            // 构造批量升级参数
+            Newtonsoft.Json.Linq.JToken fbuParam = fileJToken.DeepClone();
+            // The parameter is the parsed package info (FilePath, HardwareVersion,
+            // SoftwareVersion) plus the filtered devices, replacing any DeviceList key the file
+            // result had.
+            fbuParam["DeviceList"] = deviceList;
+
+            // 弹出批量升级固件窗体
+            DialogResult dialogResult1 = DialogResult.Cancel;
+            GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
+            {
+                // The form gets the whole parameter through Tag and is disposed after ShowDialog,
+                // so each run needs a usable instance from the session.
+                FBUForm deforeBetchUpgradeForm = AppSession.GetAppBean("FBUForm").GetValue<FBUForm>();
+                deforeBetchUpgradeForm.Tag = fbuParam;
+
+                dialogResult1 = deforeBetchUpgradeForm.ShowDialog(GUIStack.Peek());
+                deforeBetchUpgradeForm.Dispose();
+            }));
+
+            // Only Yes proceeds; any other result, including closing the form, cancels the
+            // upgrade.
+            if (dialogResult1 != DialogResult.Yes)
+                return;
+
+
+            // Waits only for the request to be issued; success or failure is only logged, never
+            // shown to the user.
+            System.Threading.Thread BetchUpgradeForwardThread = new System.Threading.Thread(new System.Threading.ThreadStart(delegate ()
+            {
+                log.Debug("调用远程任务模块批量升级固件");
+                ServerClient.CreateRequest("/Remoter/CI610/BetchUpgradeFirmware", fbuParam)
+                    .Success(delegate (object deviceResult)    // 异步执行完毕后触发该回调函数
+                    {
+                        log.Debug("远程任务模块成功开始批量升级固件");
+                    }).Error(delegate (System.Exception ex)  // 异步任务出错或者被取消时触发该回调函数
+                    {
+                        log.Error(ex, "远程任务模块未能成功开始批量升级固件");
+                    }).Request();   // 向任务栈中发起请求
+            }));
+            BetchUpgradeForwardThread.Start();
+            BetchUpgradeForwardThread.Join();
+        }
+
+        /// <summary>
+        /// Drops references only; it disposes none of the injected resources.
+        /// </summary>
+        public void Dispose()
+        {
+            AppSession = null;
+            ServerClient = null;
+            GUIStack = null;
+            LanguageHelper = null;
+            __ParamJToken = null;
+        }
+    }
+}

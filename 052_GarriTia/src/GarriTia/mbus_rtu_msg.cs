@@ -1,0 +1,32 @@
+using System.Iec61131Lib;
+using Eclr;
+
+namespace GarriTia {
+/// <summary>
+/// One master request to Slave on Port; RW picks read or write of Count items at Addr through
+/// DataPtr.
+/// </summary>
+[FUNCTION_BLOCK, Native]
+public class MBUS_RTU_MSG { 
+	[VAR_INPUT("BOOL")]public bool  EN;
+	[VAR_INPUT("BOOL")]public bool  First;
+	[VAR_INPUT("BYTE")]public byte  Port;
+	[VAR_INPUT("BYTE")]public byte  Slave;
+	[VAR_INPUT("BOOL")]public bool 	RW;
+	[VAR_INPUT("DWORD")]public int   Addr;
+	[VAR_INPUT("INT")]public short Count;
+	[VAR_INPUT("ANY")]public Any   DataPtr;
+
+	[VAR_OUTPUT("BOOL")]public bool Done;
+	[VAR_OUTPUT("BYTE")]public byte Error;
+
+	public void __Init()
+	{
+	}
+
+	public void __Process()
+	{
+	}
+}
+
+}

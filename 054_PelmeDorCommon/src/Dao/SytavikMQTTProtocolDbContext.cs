@@ -1,0 +1,15 @@
+using Mimevan.Tools.Db.Local;
+using Mimevan.Tools.DataBase.SQLite;
+using PelmeDor.Common.Entity;
+
+namespace PelmeDor.Common.Dao
+{
+    /// <summary>
+    /// Registered under its own class name. Lookups by that name resolve to a SQLite context for
+    /// protocol rows.
+    /// </summary>
+    [AppRepository(Names = new[] { "SytavikMQTTProtocolDbContext" }, Types = new[] { typeof(SytavikMQTTProtocolDbContext) })]
+    public class SytavikMQTTProtocolDbContext : BaseSQLiteDbContext<SytavikMQTTProtocolEntity>
+    {
+    }
+}

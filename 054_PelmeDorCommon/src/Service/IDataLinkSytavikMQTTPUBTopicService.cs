@@ -1,0 +1,23 @@
+using Newtonsoft.Json.Linq;
+
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Keeps publish topics in step between the data model and the linked view.
+    /// </summary>
+    public interface IDataLinkSytavikMQTTPUBTopicService
+    {
+        void AddTopicList(JToken addTopicListParam, JArray topicJArray, JArray topicTemplateJArray);
+        /// <summary>
+        /// The template token supplies defaults for the new topic, and the returned string
+        /// identifies the added topic.
+        /// </summary>
+        string AddTopic(JToken addTopicParam, JToken topicJToken, JToken topicTemplateJToken);
+        /// <summary>
+        /// Removes all topics under the owner identified by the string.
+        /// </summary>
+        void DeleteTopicList(string param);
+        void DeleteTopic(JToken param);
+    }
+}

@@ -1,0 +1,15 @@
+using Newtonsoft.Json.Linq;
+
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Pushes one changed system variable to the linked data view.
+    /// </summary>
+    public interface IDataLinkSytavikMQTTSystemVariableObserverService
+    {
+
+        void UpdateVariable(JToken param);
+
+    }
+}

@@ -1,0 +1,111 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System.Xml;
+
+namespace PelmeDor.Common.XML.Impl
+{
+    /// <summary>
+    /// Reads system TOPIC elements into Prefix, OrderNumber and an optional VariableList built by
+    /// the system variable reader.
+    /// </summary>
+    [AppService(Name = "SytavikMQTTSystemTopicXmlReaderA", Type = typeof(ISytavikMQTTSystemTopicXmlReaderA))]
+    public class SytavikMQTTSystemTopicXmlReaderAImpl : ISytavikMQTTSystemTopicXmlReaderA
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        [AppResource("SytavikMQTTSystemVariableXmlReaderA")]
+        public ISytavikMQTTSystemVariableXmlReaderA VariableXmlReader;
+        /// <summary>
+        /// Returns null rather than an empty array when there is nothing to convert.
+        /// </summary>
+        public JArray ToView(XmlNodeList param)
+        {
+            log.Debug("将博远MQTT系统主题节点列表转化为博远MQTT系统主题视图列表...");
+
+            JArray jtokenArray = new JArray();
+
+            foreach (XmlNode node in param)
+            {
+                JToken jToken = ToView(node);
+                if (jToken != null)
+                {
+                    jtokenArray.Add(jToken);
+                }
+            }
+
+            log.Debug("转化完成");
+
+            if (jtokenArray.Count > 0)
+            {
+                return jtokenArray;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// A missing name gives a null Prefix, and a missing or empty slot gives 0. A non-numeric
+        /// slot throws from int.Parse and stops the whole conversion.
+        /// </summary>
+        public JToken ToView(XmlNode param)
+        {
+            log.Debug("将博远MQTT系统主题节点转化为博远MQTT系统主题视图...");
+
+            JToken jTopicToken = new JObject();
+
+            string name = null;
+
+            //名称
+            XmlAttribute nameAtt = param.Attributes["name"];
+            if (nameAtt != null)
+            {
+                name = nameAtt.Value;
+            }
+            else
+            {
+                log.Warn("无法获取博远MQTT系统主题节点的name属性");
+            }
+            jTopicToken["Prefix"] = name;
+
+            int slot = 0;
+
+            //序号
+            XmlAttribute slotAtt = param.Attributes["slot"];
+            if (slotAtt != null)
+            {
+                string slotStr = slotAtt.Value;
+
+                if (slotStr != null && slotStr.Length > 0)
+                {
+                    slot = int.Parse(slotStr);
+                }
+                else
+                {
+                    log.Warn("无法获取博远MQTT系统主题节点的slot属性的值字符串");
+                }
+            }
+            else
+            {
+                log.Warn("无法获取博远MQTT系统主题节点的slot属性");
+            }
+            jTopicToken["OrderNumber"] = slot;
+
+            //系统变量列表
+            XmlNodeList variableNodeList = param.SelectNodes("VAR");
+            if (variableNodeList != null && variableNodeList.Count > 0)
+            {
+                JArray jVariableArray = VariableXmlReader.ToView(variableNodeList);
+                if (jVariableArray != null && jVariableArray.Count > 0)
+                {
+                    jTopicToken["VariableList"] = jVariableArray;
+                }
+            }
+
+            log.Debug("转化完成");
+
+            return jTopicToken;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.CompilerServices;
+
+namespace System
+{
+	/// <summary>
+	/// A delegate that takes two arguments and returns a value.
+	/// </summary>
+	public delegate TResult Func<T1, T2, TResult>(T1 arg1, T2 arg2);
+}

@@ -1,0 +1,7 @@
+namespace System.Globalization {
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class NamespaceDoc {
+    }
+}

@@ -1,0 +1,9 @@
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>
+    /// Not usable, just for generating proper documentation
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

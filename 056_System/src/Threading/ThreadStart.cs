@@ -1,0 +1,7 @@
+namespace System.Threading
+{
+	/// <summary>
+	/// A thread entry point that takes no arguments.
+	/// </summary>
+	public delegate void ThreadStart();
+}

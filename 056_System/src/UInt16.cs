@@ -1,0 +1,131 @@
+namespace System {
+using System;
+using System.Diagnostics.CodeDom;
+using System.Globalization;
+using System.Collections .Generic ;
+
+public partial struct UInt16 : IFormattable, IConvertible, IComparable, IComparable<ushort>, IEquatable<ushort> {
+	//
+	// Privates
+	//
+
+	ushort m_value;
+
+	//
+	// End of privates
+	//
+
+	[CLSCompliant(false)]
+	public const ushort MaxValue = (ushort) 65535;
+	[CLSCompliant(false)]
+	public const ushort MinValue = 0;
+
+	//
+	// Object overrides
+	//
+
+	public override string ToString ()
+	{
+		// With no arguments, the general "G" format and the current culture are used.
+		return ToString("G", CultureInfo.CurrentCulture);
+	}
+
+	public string ToString (string format)
+	{
+		return ToString (format, CultureInfo.CurrentCulture);
+	}
+
+	public string ToString (IFormatProvider formatProvider)
+	{
+		return ToString ("G", formatProvider);
+	}
+
+	//
+	// Parse methods:
+	// 
+	[CLSCompliant(false)]
+	public static ushort Parse (string input)
+	{
+		return Parse(input, NumberStyles.Integer, CultureInfo.CurrentCulture);
+	}
+
+	[CLSCompliant(false)]
+	public static ushort Parse (string input, IFormatProvider formatProvider)
+	{
+		return Parse(input, NumberStyles.Integer, formatProvider);
+	}
+
+	[CLSCompliant(false)]
+	public static ushort Parse (string input, NumberStyles numberStyle)
+	{
+		return Parse(input, numberStyle, NumberFormatInfo.GetInstance(CultureInfo.CurrentCulture));
+	}
+
+	[CLSCompliant(false)]
+	public static ushort Parse (string input, NumberStyles numberStyle, IFormatProvider formatProvider)
+	{
+		return Parse(input, numberStyle, NumberFormatInfo.GetInstance (formatProvider));
+	}
+
+	[CLSCompliant(false)]
+	public static bool TryParse (string input, out ushort result)
+	{
+		return TryParse (input, NumberStyles.Integer, CultureInfo.CurrentCulture, out result);
+	}
+
+	[CLSCompliant(false)]
+	public static bool TryParse (string input, NumberStyles numberStyle, IFormatProvider provider, out ushort result)
+	{
+		// Zeroed first so result is 0 on every false return.
+		result = 0;
+		ulong data = 0;
+		Exception ex;
+		if (! NumberParser.ParseULong (input, numberStyle, NumberFormatInfo.GetInstance(provider),false, out data, out ex))
+		{
+			return false;
+                }
+
+		// Parsing goes through ulong, so the range check happens here. For example, "70000" parses
+		// but exceeds 65535 and returns false.
+		if (data > MaxValue)
+		{
+			return false;
+		}
+
+		// Cannot overflow after the check above.
+		result = Convert.ToUInt16 (data);
+		return true;
+        }
+
+	internal static ushort Parse (string input, NumberStyles numberStyle, NumberFormatInfo formatInfo)
+	{
+		ulong result = 0;
+		Exception exc;
+
+		if (!NumberParser.ParseULong (input, numberStyle, formatInfo, false, out result, out exc))
+			throw exc;
+
+		// There is no range check here. A value such as 70000 makes Convert.ToUInt16 throw
+		// OverflowException, and parse errors throw the exception the parser built.
+		return Convert.ToUInt16 (result);
+	}
+	//
+        // IConvertible
+        //
+        public TypeCode GetTypeCode ()
+        {
+                return TypeCode.UInt16;
+        }
+
+        DateTime IConvertible.ToDateTime (IFormatProvider provider)
+        {
+                // A number never converts to a DateTime.
+                throw new InvalidCastException();
+        }
+
+        string IConvertible.ToString (IFormatProvider provider)
+        {
+                return ToString ("G", provider);
+        }
+}
+}

@@ -1,0 +1,17 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.DataBase.Local;
+using PelmeDor.P700.Entity;
+
+namespace PelmeDor.P700.Dao
+{
+    /// <summary>
+    /// Persists the layout splitter position.
+    /// </summary>
+    public interface IProjectMapper
+    {
+        /// <summary>
+        /// Returns the count of rows affected.
+        /// </summary>
+        int UpdateSplitterDistance(int param);
+    }
+}

@@ -1,0 +1,30 @@
+using Newtonsoft.Json.Linq;
+
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Log.Module;
+using Mimevan.Tools.Bus.Local;
+
+using TorvoLin.API.FPC;
+using TorvoLin.API.FPC.Reader;
+
+
+namespace PelmeDor.Common.TMMM.Service.Impl
+{
+	/// <summary>
+	/// Facade that asks MemoryVariableCountService for the absolute address of a variable.
+	/// </summary>
+	[AppService(Name = "MemoryVariableCountBusinessService", Type = typeof(IMemoryVariableCountBusinessService))]
+	public class MemoryVariableCountBusinessServiceImpl : IMemoryVariableCountBusinessService
+	{
+		[AppResource("MemoryVariableCountService")] public IMemoryVariableCountService BlockService;
+		
+		/// <summary>
+		/// The result comes straight from the underlying service, with no extra validation or
+		/// offset here.
+		/// </summary>
+		public int GetAbsoluteAddress(string param)
+		{
+			return BlockService.GetAbsoluteAddress(param);
+		}
+	}
+}

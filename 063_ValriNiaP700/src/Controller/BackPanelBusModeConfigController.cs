@@ -1,0 +1,29 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using ValriNia.P700.Service;
+
+namespace ValriNia.P700.Controller
+{
+    /// <summary>
+    /// Serves the bus mode list for the back panel.
+    /// </summary>
+    [AppController("/BusMode/BackPanel")]
+    public class BackPanelBusModeConfigController
+    {
+        [AppResource("BackPanelBusModeConfigService")]
+        public IBackPanelBusModeConfigService BusModeService;
+
+        [AppUri("GetBusModeList")]
+        public JArray GetBusModeList()
+        {
+            return BusModeService.GetBusModeList();
+        }
+
+        [AppUri("GetBusModeByValue")]
+        public JToken GetBusModeByValue([AppParameter] string param)
+        {
+            return BusModeService.GetBusModeByValue(param);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Windows.Forms;
+using ValriNia.Common.TATK;
+using Mimevan.Tools.UI.Local;
+
+namespace ValriNia.P700.Remoter
+{
+	/// <summary>
+	/// WaitTaskForm dialog shared by all module types while device data is read.
+	/// </summary>
+	public class GetDeviceRemoteTaskPage : WaitTaskForm, ITTUI, ILoggerGUI
+	{
+		public GetDeviceRemoteTaskPage()
+		{
+			SuspendLayout();
+			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.GettingDevice}");
+			this.Prompt = prompt;
+			ResumeLayout(true);
+		}
+		#region ITTUI 成员
+
+		/// <summary>
+		/// Forwards to the base form's Task so the framework and dialog share one task.
+		/// </summary>
+		object ITTUI.Task
+		{
+			get
+			{
+				return this.Task;
+			}
+			set
+			{
+				this.Task = value;
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,15 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+
+namespace ValriNia.P700.XML
+{
+    public interface ICM730ETHPortXmlReader
+    {
+        /// <summary>
+        /// Converts every CM730 Ethernet node into one array entry each.
+        /// </summary>
+        JArray ToView(XmlNodeList ethNodeList);
+
+        JToken ToView(XmlNode ethNode);
+    }
+}

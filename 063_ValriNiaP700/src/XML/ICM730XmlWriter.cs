@@ -1,0 +1,13 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+
+namespace ValriNia.P700.XML
+{
+    public interface ICM730XmlWriter
+    {
+        /// <summary>
+        /// Builds the CM730 node from param in doc under parentNode and returns it.
+        /// </summary>
+        XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken param);
+    }
+}

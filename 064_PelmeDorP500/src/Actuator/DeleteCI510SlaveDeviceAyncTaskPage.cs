@@ -1,0 +1,36 @@
+using System.Windows.Forms;
+using TorvoLin.Common.Task;
+using TorvoLin.Common.TATK;
+using System.Threading.Tasks;
+using TorvoLin.Common.Buffer;
+using TorvoLin.Common.Remote;
+using TorvoLin;
+using Newtonsoft.Json.Linq;
+using NLog;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.UI.Local;
+
+namespace PelmeDor.P500.Actuator
+{
+    /// <summary>
+    /// Waiting dialog shown while a CI510 slave device is being removed.
+    /// </summary>
+    public class DeleteCI510SlaveDeviceAyncTaskPage : WaitingBoxForm, ITTUI, IAppUI, IAppUIRender, IAppUICloser, ILoggerGUI,
+        ITTALLReporter, ITTReporter, ITTCancelReporter, ITTTimeReporter, ITTProgressReporter, ITTErrorReporter,
+        ITTFailedReporter, ITTTimeoutReporter, ITTSucceedReporter, ITTShutdownReporter, ITTStatusReporter
+    {
+        public DeleteCI510SlaveDeviceAyncTaskPage()
+        {
+            SuspendLayout();
+            // The prompt is fixed when the form is constructed.
+            string message = TATKConfiguration.LanguageHelper.Translate("${P500.Actuator.Slave.DeleteCI510Device}");
+            this.Prompt = message;
+            ResumeLayout(true);
+        }
+        /// <summary>
+        /// Passes the reporter's Task through to the form's base Task.
+        /// </summary>
+        object ITTReporter.Task { get => base.Task; set => base.Task = value; }
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.P500.Actuator
+{
+    /// <summary>
+    /// Updates a ModBus slave device from a JSON description.
+    /// </summary>
+    public interface IUpdateModBusSlaveDeviceActuator
+    {
+        void UpdateDevice(JToken param);
+    }
+}

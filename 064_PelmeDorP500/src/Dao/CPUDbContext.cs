@@ -1,0 +1,15 @@
+using Mimevan.Tools.Db.Local;
+using Mimevan.Tools.DataBase.SQLite;
+using PelmeDor.P500.Entity;
+
+namespace PelmeDor.P500.Dao
+{
+    /// <summary>
+    /// Registers this context with the local repository under the name "CPUDbContext" for lookup.
+    /// </summary>
+    [AppRepository(Name = "CPUDbContext", Type = typeof(CPUDbContext))]
+    public class CPUDbContext : BaseSQLiteDbContext<CPUEntity>
+    {
+
+    }
+}

@@ -1,0 +1,146 @@
+namespace PelmeDor.P500.GUI
+{
+    using NLog;
+    using Mimevan.Tools.App.Local;
+    using Mimevan.Tools.CSS.Local;
+    using Mimevan.Tools.UI.Local;
+    using Newtonsoft.Json.Linq;
+    using System;
+    using System.Windows.Forms;
+    using TorvoLin;
+
+    /// <summary>
+    /// 添加Modbus从机端口设备窗口
+    /// </summary>
+    [AppUI(Name = "AddModBusSlaveDevicePageForm", Type = typeof(AddModBusSlaveDevicePageForm))]
+    public partial class AddModBusSlaveDevicePageForm : Form, IAppUI, IAppUIRender, IAppUICloser
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+        /// <summary>
+        /// 事件服务器
+        /// </summary>
+        [AppResource]
+        public IEventServerClient ServerClient = null;
+        /// <summary>
+        /// 窗体堆栈
+        /// </summary>
+        [AppResource("GUIStack")]
+        public IGUIStack GUIStack = null;
+        /// <summary>
+        /// 从机控制器页面
+        /// </summary>
+        [AppResource("ModBusSlaveDevicePageControl")]
+        public ModBusSlaveDevicePageControl PageControl = null;
+        /// <summary>
+        /// 事件屏蔽
+        /// </summary>
+        private bool ShieldEvent = false;
+
+        /// <summary>
+        /// 在创建窗体后渲染UI的内容
+        /// </summary>
+        public void RenderUI()
+        {
+            // The page control is embedded only when Tag holds a JToken; the caller must set Tag
+            // before showing this form.
+            if (this.Tag is JToken Data)
+            {
+                this.PageControl.Tag = Data;
+                this.PageControl.Dock = DockStyle.Fill;
+                
+                this.markPanel.Controls.Add(this.PageControl);
+            }
+            // Push happens even without data, so CloseUI can always Pop exactly once.
+            this.GUIStack.Push(this);
+        }
+        /// <summary>
+        /// 关闭UI的释放工作
+        /// </summary>
+        public void CloseUI()
+        {
+            // CloseUI runs from FormClosing and nulls PageControl and GUIStack, so it must not run
+            // twice for one showing.
+            this.PageControl.CloseUI();
+            this.PageControl = null;
+            this.GUIStack.Pop();
+            this.GUIStack = null;
+            this.ServerClient = null;
+        }
+        #region 自定义代码
+
+        /// <summary>
+        /// 添加设备窗口
+        /// </summary>
+        public AddModBusSlaveDevicePageForm()
+        {
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// 窗体加载
+        /// </summary>
+        /// <param name="sender">事件源</param>
+        /// <param name="e">事件参数</param>
+        private void AddModBusSlaveDevicePageForm_Load(object sender, EventArgs e)
+        {
+            this.RenderUI();
+        }
+
+        /// <summary>
+        /// 关闭窗体
+        /// </summary>
+        /// <param name="sender">事件源</param>
+        /// <param name="e">事件参数</param>
+        private void AddModBusSlaveDevicePageForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            this.CloseUI();
+        }
+        /// <summary>
+        /// 退出按钮
+        /// </summary>
+        /// <param name="sender">事件源</param>
+        /// <param name="e">事件参数</param>
+        private void cancelBtn_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+        /// <summary>
+        /// 确认按钮
+        /// </summary>
+        /// <param name="sender">事件源</param>
+        /// <param name="e">事件参数</param>
+        private void okBtn_Click(object sender, EventArgs e)
+        {
+            log.Debug("添加ModBus从站设备的按钮的点击事件...");
+            // ShieldEvent drops re-entrant clicks while the add request is being built; it is
+            // cleared again afterwards.
+            if (this.ShieldEvent == false)
+            {
+                this.ShieldEvent = true;
+                // When Check returns no JToken the dialog stays open so the user can correct
+                // input.
+                if (this.PageControl.Check() is JToken DeviceData)
+                {
+                    log.Debug("调用数据库模块修改控制器设备");
+                    // The request is sent to "/Business/Slave/AddDevice" and the form closes
+                    // immediately; the callbacks only log, so the caller cannot learn the outcome.
+                    this.ServerClient.CreateRequest("/Business/Slave/AddDevice", DeviceData)
+                        .Success(_ =>
+                        {
+                            log.Debug("数据库模块成功修改控制器设备");
+                        })
+                        .Error(ex =>
+                        {
+                            log.Error(ex, "数据库模块未能成功修改控制器设备");
+                        }).Request();
+                    // Closing runs CloseUI through FormClosing, nulling fields before this handler
+                    // resumes.
+                    this.Close();
+                }
+                this.ShieldEvent = false;
+            }
+            log.Debug("事件完成");
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+
+namespace PelmeDor.P500.XML
+{
+    /// <summary>
+    /// Reads channel XML into JSON; a node list yields a JArray, a single node a JToken.
+    /// </summary>
+    public interface IChannelXmlReader 
+    {
+        JArray ToView(XmlNodeList param);
+        JToken ToView(XmlNode param);
+    }
+}

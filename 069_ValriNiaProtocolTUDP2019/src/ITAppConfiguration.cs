@@ -1,0 +1,62 @@
+using TorvoLin;
+
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Config.Local;
+
+namespace ValriNia.Protocol.TUDP2019
+{
+    /// <summary>
+    /// The shared services one settings object hands to the protocol code; each setter replaces the
+    /// service for later readers only.
+    /// </summary>
+    public interface ITAppConfiguration
+	{
+		string Language
+		{
+			get;
+			set;
+		}
+
+		ILanguageHelper LanguageHelper
+        {
+			get;
+			set;
+        }
+
+        IGUIStack GUIStack
+        {
+			get;
+			set;
+        }
+
+        ValriNia.Framework.Impl.ITDIFactoryManager TDIFactoryManager
+        {
+			get;
+			set;
+        }
+
+        ITDDFactoryManager TDDFactoryManager
+        {
+            get;
+            set;
+        }
+
+        ITDSIC TDSIC
+        {
+            get;
+            set;
+        }
+
+        ITDNCManager TDNCManager
+        {
+            get;
+            set;
+        }
+
+        ITAppEngine AppEngine
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Net.NetworkInformation;
+
+using Newtonsoft.Json.Linq;
+
+using TorvoLin.API;
+using TorvoLin.Common.Task;
+
+namespace ValriNia.Protocol.TUDP2019.Remoter
+{
+    /// <summary>
+    /// Startup and Scan take their options as one string.
+    /// </summary>
+    public interface INTPRemoter
+    {
+        void Startup(string param);
+    }
+
+    public interface IScanDeviceRemoter
+    {
+        void Scan(string param);
+        void Shutdown();
+    }
+}

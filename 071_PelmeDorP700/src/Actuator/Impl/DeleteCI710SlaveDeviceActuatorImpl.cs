@@ -1,0 +1,85 @@
+using NLog;
+
+using Mimevan.Tools.CSS.Local;
+
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+
+using TorvoLin.Common.TATK;
+using TorvoLin;
+
+namespace PelmeDor.P700.Actuator.Impl
+{
+    [AppService(Names = new string[] { "DeleteCI710SlaveDeviceActuator" }, Types = new System.Type[] { typeof(IDeleteCI710SlaveDeviceActuator) })]
+    public class DeleteCI710SlaveDeviceActuatorImpl : IDeleteCI710SlaveDeviceActuator
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        [AppResource]
+        public IEventServerClient ServerClient;
+        [AppResource("LoggerGUI")]
+        public ILoggerGUIProxy LoggerGUI;
+
+        public void DeleteDevice(string param)
+        {
+            log.Debug("删除CI710从站设备...");
+
+            // Each call builds its own task instance, so separate calls never share a dialog.
+            ITTInstance TI = new TTInstanceImpl();
+
+            ITTUIWorker UIW = new TTUIWorkerImpl();
+            UIW.OnCreateUI = () =>
+            {
+                return new DeleteCI710SlaveDeviceAyncTaskPage();
+            };
+            // The UI worker has to be added before Run so the dialog exists when the task starts.
+            TI.AddObject(UIW);
+
+            ITTMainWorker MTW = new TTMainWorkerImpl();
+            TI.AddObject(MTW);
+            TI.Run();
+
+            object TaskLock = TTLockHelper.GetTaskLock(TI);
+            // Without a lock the task cannot be driven, so it is shut down here instead of being
+            // left running.
+            if (TaskLock == null)
+            {
+                TI.Shutdown();
+                return;
+            }
+
+            lock (TaskLock)
+            {
+                ILoggerGUI SubLogger = TTUIHelper.GetTaskUI<ILoggerGUI>(TI);
+                // Routing the shared logger into this dialog makes business-layer logs, including
+                // the completion line below, appear there.
+                LoggerGUI.LoggerGUI = SubLogger;
+
+                log.Debug("调用业务模块删除CI710从站设备");
+
+                // Success and failure are both only logged; no exception escapes to the caller.
+                ServerClient.CreateRequest("/Business/Slave/CI710/DeleteDevice", param).
+                Success(_ =>
+                {
+                    log.Debug("业务模块成功删除CI710从站设备");
+                }).
+                Error(ex =>
+                {
+                    log.Error(ex, "业务模块未能成功删除CI710从站设备");
+                }).
+                Request();
+
+                log.Debug("删除完成");
+
+                // Reset before the task stops so later logs do not go to a closed dialog.
+                LoggerGUI.LoggerGUI = null;
+
+                // Stop status ends the task and closes the waiting dialog; it is set only after
+                // the request returns.
+                TI.UpdateStatus("Stop");
+
+                return;
+            }
+        }
+    }
+}

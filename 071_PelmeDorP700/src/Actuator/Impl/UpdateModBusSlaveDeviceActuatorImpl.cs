@@ -1,0 +1,84 @@
+using System;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PelmeDor.API.Remote;
+using NLog;
+using TorvoLin;
+using static TorvoLin.Common.TATK.TTFactory;
+using System.Windows.Forms;
+using TorvoLin.Common.TATK;
+
+namespace PelmeDor.P700.Actuator.Impl
+{
+    /// <summary>
+    /// Registered under one name and one interface type.
+    /// </summary>
+    [AppService(Names = new string[] { "UpdateModBusSlaveDeviceActuator" },
+        Types = new Type[] { typeof(IUpdateModBusSlaveDeviceActuator) })]
+    public class UpdateModBusSlaveDeviceActuatorImpl : IUpdateModBusSlaveDeviceActuator
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        [AppResource]
+        public IEventServerClient ServerClient;
+
+        [AppResource("LoggerGUI")]
+        public ILoggerGUIProxy LoggerGUI;
+
+        // Forwards the JSON device update to the business layer inside a tracked task.
+        public void UpdateDevice(JToken param)
+        {
+            var taskInstance = CreateInstance();
+
+            var uiWorker = CreateUIWorker();
+            uiWorker.OnCreateUI = () => new UpdateModBusSlaveDeviceAyncTaskPage();
+            taskInstance.AddObject(uiWorker);
+
+            var mainWorker = CreateMainWorker();
+            taskInstance.AddObject(mainWorker);
+
+            taskInstance.Run();
+
+            // The lock is read only after Run has started the task.
+            var lockObj = TTLockHelper.GetTaskLock(taskInstance);
+
+            if (lockObj == null)
+            {
+                // With no lock the task is shut down and no request is sent.
+                taskInstance.Shutdown();
+                return;
+            }
+
+            lock (lockObj)
+            {
+                var loggerUI = TTUIHelper.GetTaskUI<ILoggerGUI>(taskInstance);
+
+                // The log proxy is pointed at this task's window and reset before leaving the
+                // lock.
+                LoggerGUI.LoggerGUI = loggerUI;
+
+                log.Debug("调用业务模块修改ModBus从站设备");
+
+                Action<object> success = (_) =>
+                {
+                    log.Debug("业务模块成功修改ModBus从站设备");
+                };
+
+                Action<Exception> error = (ex) =>
+                {
+                    log.Error(ex, "业务模块未能成功修改ModBus从站设备");
+                };
+
+                // Both callbacks only log. The task is set to Stop after this call in every case.
+                ServerClient.CreateRequest("/Business/Slave/ModBus/UpdateDevice", param).Success(success).Error(error).Request();
+
+                LoggerGUI.LoggerGUI = null;
+
+                taskInstance.UpdateStatus("Stop");
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+using TorvoLin.Common.Task.Models;
+
+namespace PelmeDor.P700.Remoter
+{
+    /// <summary>
+    /// cpu XML读取器接口
+    /// </summary>
+    public interface ICPUXmlReader
+    {
+        /// <summary>
+        /// Converts one CPU XML node into its JSON view.
+        /// </summary>
+        JToken ToView(XmlNode param);
+    }
+}

@@ -1,0 +1,22 @@
+using Newtonsoft.Json.Linq;
+using System;
+
+namespace PelmeDor.P700.Remoter.Single.CI710
+{
+    /// <summary>
+    /// ETHXmlReader
+    /// </summary>
+    public interface IETHXmlReader
+    {
+        /// <summary>
+        /// Converts a list of CI710 ETH nodes into a JArray, one entry per node.
+        /// </summary>
+        JArray ToView(System.Xml.XmlNodeList ethNodeList);
+
+        /// <summary>
+        /// Converts one CI710 ETH node into its JSON view.
+        /// </summary>
+        JToken ToView(System.Xml.XmlNode ethNode);
+
+    }
+}

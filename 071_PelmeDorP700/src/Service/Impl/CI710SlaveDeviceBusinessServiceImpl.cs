@@ -1,0 +1,97 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.DataBase;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+
+namespace PelmeDor.P700.Service.Impl
+{
+    /// <summary>
+    /// 显示节点 - CI710从站设备<br/>
+    /// </summary>
+    [AppService(Names = new string[] { "CI710SlaveDeviceBusinessService" }, Types = new Type[] {
+        typeof(ICI710SlaveDeviceBusinessService)
+    })]
+    public class CI710SlaveDeviceBusinessServiceImpl : ICI710SlaveDeviceBusinessService
+    {
+        [AppResource]
+        public IEventServerClient ServerClient;
+
+        [AppResource("TransactionSqlSession")]
+        public ITransactionSqlSession SqlSession;
+
+        [AppResource("CI710SlaveDeviceService")]
+        public ICI710SlaveDeviceService DeviceService;
+
+        /// <summary>
+        /// 日志变量
+        /// </summary>
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        // Failures are rolled back and swallowed, so the caller does not see them.
+        public void UpdateDevice(JToken param)
+        {
+            log.Debug("修改设备...");
+            SqlSession.BeginTransaction();
+            try
+            {
+                DeviceService.UpdateDevice(param);
+                SqlSession.Commit();
+            }
+            catch (Exception e)
+            {
+                SqlSession.Rollback();
+                log.Error(e, "无法修改从站设备");
+            }
+            log.Debug("修改完成");
+        }
+
+        public void DeleteDevice(String param)
+        {
+            log.Debug("删除CI710从站设备...");
+
+            // 调用数据仓库模块，获取从站设备
+            log.Debug("调用数据库模块获取需要删除的从站设备");
+            JToken deviceJToken = null;
+
+            // The fetch runs outside the transaction. An error here is only logged, which leaves
+            // deviceJToken null and skips the delete.
+            ServerClient.CreateRequest("/Slave/GetDevice", param)
+                .Success((slaveObject) =>
+                {
+                    log.Debug("数据库模块成功获取需要删除的从站设备");
+                    deviceJToken = slaveObject as JToken;
+                })
+                .Error((Exception ex) =>
+                {
+                    log.Error(ex, "数据库模块未能成功获取需要删除的从站设备");
+                }).Request();
+
+            if(deviceJToken != null)
+            {
+                SqlSession.BeginTransaction();
+                try
+                {
+                    // The delete receives the full fetched record, not just the id.
+                    DeviceService.DeleteDevice(deviceJToken);
+                    SqlSession.Commit();
+                }
+                catch (Exception e)
+                {
+                    SqlSession.Rollback();
+                    log.Error(e, "错误：无法删除CI710从站设备");
+                }
+            }
+            else
+            {
+                log.Error("无法获取需要删除的CI710从站设备");
+            }
+
+            log.Debug("删除完成");
+        }
+
+    }
+
+}

@@ -1,0 +1,109 @@
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.DataBase;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+using PelmeDor.Common.Service;
+using PelmeDor.P700.Service;
+using PelmeDor.P700.Slave.ModBus.Service;
+
+namespace PelmeDor.P700.Service.Impl
+{
+    /// <summary>
+    /// 从站设备业务服务
+    /// </summary>
+    [AppService(
+        Names = new string[] {
+            "ModBusSlaveDeviceBusinessService"
+        },
+        Types = new Type[] {
+            typeof(IModBusSlaveDeviceBusinessService)
+        }
+    )]
+    public class ModBusSlaveDeviceBusinessServiceImpl : IModBusSlaveDeviceBusinessService
+    {
+
+        private static NLog.Logger log = LogManager.GetCurrentClassLogger();
+
+        [AppResource]
+        public IEventServerClient ServerClient;
+
+        [AppResource("TransactionSqlSession")]
+        public ITransactionSqlSession SqlSession;
+
+        [AppResource("ModBusSlaveDeviceService")]
+        public IModBusSlaveDeviceService DeviceService;
+
+        /// <summary>
+        /// 修改ModBus从站设备
+        /// </summary>
+        /// <param name="param"></param>
+        public void UpdateDevice(JToken param)
+        {
+            log.Debug("修改设备...");
+            // A failed update is rolled back and logged only; no exception reaches the caller.
+            SqlSession.BeginTransaction();
+            try
+            {
+                DeviceService.UpdateDevice(param);
+                SqlSession.Commit();
+            }
+            catch (Exception ex)
+            {
+                SqlSession.Rollback();
+                log.Error(ex, "无法修改从站设备");
+            }
+            log.Debug("修改完成");
+        }
+
+        /// <summary>
+        /// 删除ModBus从站设备
+        /// </summary>
+        /// <param name="param"></param>
+        public void DeleteDevice(string param)
+        {
+            log.Debug("删除ModBus从站设备...");
+            log.Debug("调用数据库模块获取需要删除的从站设备");
+            JToken deviceJToken = null;
+            // Lookup runs outside the transaction; an error here is logged, not thrown, and leaves
+            // deviceJToken null.
+            ServerClient.CreateRequest("/Slave/GetDevice", param)
+                .Success(slaveObject =>
+                {
+                    log.Debug("数据库模块成功获取需要删除的从站设备");
+                    deviceJToken = slaveObject as JToken;
+                })
+                .Error(ex =>
+                {
+                    log.Error(ex, "数据库模块未能成功获取需要删除的从站设备");
+                })
+                .Request();
+            // A null token means the lookup failed or returned a non-JToken; no transaction is
+            // opened then.
+            if (deviceJToken != null)
+            {
+                SqlSession.BeginTransaction();
+                try
+                {
+                    DeviceService.DeleteDevice(deviceJToken);
+                    SqlSession.Commit();
+                }
+                catch (Exception ex)
+                {
+                    // The exception is swallowed after rollback, so the caller sees the same
+                    // outcome as success.
+                    SqlSession.Rollback();
+                    log.Error(ex, "错误：无法删除ModBus从站设备");
+                }
+            }
+            else
+            {
+                log.Error("无法获取需要删除的ModBus从站设备");
+            }
+            log.Debug("删除完成");
+        }
+
+    }
+}

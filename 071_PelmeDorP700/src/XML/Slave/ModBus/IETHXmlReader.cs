@@ -1,0 +1,22 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+
+namespace PelmeDor.P700.XML.Slave.ModBus
+{
+    /// <summary>
+    /// 从站设备ModBus的ETH口XML文件读取器。
+    /// </summary>
+    public interface IETHXmlReader
+    {
+        /// <summary>
+        /// Converts a list of ModBus ETH nodes into a JArray.
+        /// </summary>
+        JArray ToView(XmlNodeList ethNodeList);
+
+        /// <summary>
+        /// Converts one ModBus ETH node into its JSON view.
+        /// </summary>
+        JToken ToView(XmlNode ethNode);
+
+    }
+}

@@ -1,0 +1,13 @@
+namespace PnConfigLib.Gsd.Interpreter.Checker
+{
+	/// <summary>
+	/// Holds no state and no members; creating an instance has no effect.
+	/// </summary>
+	internal class Resources
+	{
+		public Resources()
+		{
+		}
+	}
+
+}

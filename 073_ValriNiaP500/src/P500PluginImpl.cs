@@ -1,0 +1,111 @@
+using System;
+using Mimevan.Tools.Server;
+using ValriNia.Common;
+using System.IO;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Config.Local;
+using Mimevan.Tools.Custom.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+
+namespace ValriNia.P500
+{
+    public class P500PluginImpl : ITP, IDisposable
+    {
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        private IApplicationFactory AppFactory;
+        private IApplication App;
+
+        #region ITP implementation
+        public void Startup()
+        {
+            // The application must be generated before its session can take beans and serve
+            // factory lookups.
+            AppFactory = new P500AppScannerImpl().Scan();
+            App = AppFactory.GenerateApplication();
+            string language = TAppManager.TApp.Language;
+            string tempDirectory = TAppManager.TApp.TempDirectory;
+
+            ILanguageHelper languageHelper = TAppManager.TApp.LanguageHelper;
+            IGUIStack guiStack = TAppManager.TApp.GUIStack;
+            ITDDFactoryManager tddFactoryManager = TAppManager.TApp.TDDFactoryManager;
+            ITDDCFactoryManager tddcFactoryManager = TAppManager.TApp.TDDCFactoryManager;
+            ITDNFactoryManager tdnFactoryManager = TAppManager.TApp.TDNFactoryManager;
+            ITDTManager tdtManager = TAppManager.TApp.TDTManager;
+            ITFBUFactoryManager  tFBUFactoryManager = TAppManager.TApp.TFBUFactoryManager;
+
+            // The plug-in gets its own "P500" subfolder under the shared temp directory.
+            tempDirectory = Path.Combine(tempDirectory, "P500");
+
+            #region Global Utility
+            IAppSession appSession = App.AppSession;
+            // These beans are added before the factories are looked up, so beans that need
+            // language, temp directory, language helper or GUI stack can find them.
+            appSession.AddBean(new BaseAppCustomBean(language), new string[] { "Language" });
+            appSession.AddBean(new BaseAppCustomBean(tempDirectory), new string[] { "TempDirectory" });
+            appSession.AddBean(new BaseAppCustomBean(languageHelper), new string[] { "LanguageHelper" });
+            appSession.AddBean(new BaseAppCustomBean(guiStack), new string[] { "GUIStack" });
+            #endregion
+
+            #region  TDDF
+            // The factories are resolved by their generic names. The P500 aliases on their
+            // attributes would also work.
+            ITDDFactory tddFactory = appSession.GetAppBean("TDDFactory").GetValue<ITDDFactory>();
+            tddFactoryManager.AddFactory(tddFactory);
+            #endregion
+
+            #region  TDDCF
+            ITDDCFactory tddcFactory = appSession.GetAppBean("TDDCFactory").GetValue<ITDDCFactory>();
+            tddcFactoryManager.AddFactory(tddcFactory);
+            #endregion
+
+            #region  TDNF
+            ITDNFactory tdnFactory = appSession.GetAppBean("TDNFactory").GetValue<ITDNFactory>();
+            tdnFactoryManager.AddFactory(tdnFactory);
+            #endregion
+
+            #region  TDT 
+            // One device-type entry is registered for each supported controller. ScanType,
+            // Product, DeviceType and Protocol must match the values the factories check.
+            JToken pu510TDTParam = new JObject();
+            pu510TDTParam["Name"] = "PU510";
+            pu510TDTParam["Value"] = "PU510";
+            pu510TDTParam["ScanType"] = "Network";
+            pu510TDTParam["Product"] = "P500";
+            pu510TDTParam["DeviceType"] = "PU510";
+            pu510TDTParam["Protocol"] = "TUDP2019";
+            pu510TDTParam["FBUFactoryId"] = "P500FBUFactory";
+            tdtManager.AddTDT(pu510TDTParam);
+
+            JToken ci510TDTParam = new JObject();
+            ci510TDTParam["Name"] = "CI510";
+            ci510TDTParam["Value"] = "CI510";
+            ci510TDTParam["ScanType"] = "Network";
+            ci510TDTParam["Product"] = "P500";
+            ci510TDTParam["DeviceType"] = "CI510";
+            ci510TDTParam["Protocol"] = "TUDP2019";
+            ci510TDTParam["FBUFactoryId"] = "P500FBUFactory";
+            tdtManager.AddTDT(ci510TDTParam);
+            #endregion
+        }
+        #endregion
+
+        #region IDisposable implementation
+        public void Dispose()
+        {
+            // The App is disposed before the factory that created it.
+            if (App != null)
+            {
+                App.Dispose();
+                App = null;
+            }
+            if (AppFactory != null)
+            {
+                AppFactory.Dispose();
+                AppFactory = null;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,38 @@
+using Mimevan.App.Event.Local;
+using Mimevan.Tools.App.Local;
+using System.Windows.Forms;
+using TAP.CmdRunner;
+using ValriNia.Common.TATK;
+using ValriNia.P500.API;
+using ValriNia.P500.Bean;
+using ValriNia.P500.Entity;
+using ValriNia.P500.Util;
+
+namespace ValriNia.P500.Remoter
+{
+    /// <summary>
+    /// 获取IO状态的远程任务页
+    /// </summary>
+    public class GetIORemoteTaskPage : WaitTaskForm, ITTUI
+    {
+        /// <summary>
+        /// 构造方法
+        /// </summary>
+        public GetIORemoteTaskPage()
+        {
+            // Unlike the waiting-box pages, this page derives from WaitTaskForm. Its prompt is
+            // localized before the layout is resumed.
+            this.SuspendLayout();
+
+            string alertMsg = TAppManager.TApp.LanguageHelper.Translate("${P500.GettingIO}");
+            Prompt = alertMsg;
+            
+            this.ResumeLayout(true);
+        }
+
+        /// <summary>
+        /// 任务
+        /// </summary>
+        object ITTUI.Task { get => base.Task; set => base.Task = value; }
+    }
+}

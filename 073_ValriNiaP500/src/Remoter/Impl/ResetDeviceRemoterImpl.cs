@@ -1,0 +1,136 @@
+using Mimevan.Tools.Bus.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System.Text;
+using ValriNia.Common.TATK;
+
+namespace ValriNia.P500.Remoter.Impl
+{
+    /// <summary>
+    /// Sends a single factory-reset command; it has the same structure and timeout as the reboot
+    /// service.
+    /// </summary>
+    [AppService(Name = "ResetDeviceRemoter", Type = typeof(IResetDeviceRemoter))]
+    public class ResetDeviceRemoterImpl : IResetDeviceRemoter
+    {
+        private static NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
+
+        /// <summary>
+        /// 恢复出厂
+        /// </summary>
+        /// <param name="param"></param>
+        public void ResetDevice(JToken param)
+        {
+            var networkCardId = param.Value<string>("NetworkCardId");
+            var ipaddress = param.Value<string>("IPAddress");
+
+            var ti = new TTInstanceImpl();
+
+            ITTUIWorker tu = new TTUIWorkerImpl();
+            tu.Enable = true;
+            tu.OnCreateUI = () =>
+            {
+                return new ResetDeviceRemoteTaskPage();
+            };
+
+            ti.UIWorker = tu;
+
+            ITTTimeoutCheckWorker tc = new TTTimeoutCheckWorkerImpl();
+            tc.Enable = true;
+            tc.IsError = false;
+            tc.BackWait = false;
+            // The task times out after 5 units, and IsError false means running out of time is not
+            // treated as an error.
+            tc.Total = 5;   //超时控制时间
+
+            ti.TimeoutCheckWorker = tc;
+
+            ITTMainWorker tm = new TTMainWorkerImpl();
+
+            var nc = new NetworkConnectorImpl();
+            nc.NetworkCardId = networkCardId;  // 强制指定需要使用的网卡
+            nc.RemoteIPAddressString = ipaddress;
+
+            nc.OnDataReceived = OnDataReceived;
+            nc.Task = ti;
+
+            nc.RenderUI();
+
+            tm.AddResource("NetworkConnector", nc);
+
+
+            var requestID = RemoteTaskConstClass.GenerateRequestId();
+            var requestMethod = "sytavik.event.set.factory";
+            var time = RemoteTaskConstClass.GenerateTimestamp();
+
+            tm.AddResource("RequestId", requestID);
+            tm.AddResource("RequestMethod", requestMethod);
+
+            ti.MainWorker = tm;
+
+            ti.Run();
+
+            // The connector starts only after the task runs, so the reply handler can reach the
+            // main worker.
+            nc.Startup();
+
+
+            JToken Data = new JObject();
+            Data["id"] = requestID;
+            Data["method"] = requestMethod;
+            Data["time"] = time;
+            string json = Data.ToString();
+            var buffer = Encoding.UTF8.GetBytes(json);
+            nc.Send(buffer);
+        }
+        void OnDataReceived(object task, object source, byte[] dataBytes)
+        {
+            if (task == null) goto Outbound;
+            ITTInstance baseTask = (ITTInstance)task;
+            if (baseTask == null) goto Outbound;
+
+            ITTMainWorker mainWorker = baseTask.MainWorker;
+            if (mainWorker == null) goto Outbound;
+
+            // No "NetworkCardId" resource is registered in ResetDevice, so this is null and
+            // matches only replies without a card ID.
+            var networkCardId = mainWorker.GetResource("NetworkCardId") as string;
+            var requestId = mainWorker.GetResource("RequestId") as string;
+            var requestMethod = mainWorker.GetResource("RequestMethod") as string;
+
+            JToken taskResult = source as JToken;
+            if (taskResult == null) goto Outbound;
+
+            var remoteNetworkCardId = taskResult.Value<string>("NetworkCardId");
+
+            string jsonString = null;
+            if (RemoteTaskConstClass.TryGetJson(dataBytes, out jsonString))
+            {
+                JToken res = JObject.Parse(jsonString);
+                var method = res.Value<string>("method");
+                var id = res.Value<string>("id");
+                // Value<int> throws when "code" is missing or not an integer.
+                var ercode = res.Value<int>("code");
+
+                if (remoteNetworkCardId == networkCardId &&
+                    id == requestId &&
+                    method == requestMethod)
+                {
+                    if (ercode == 0)
+                    {
+                        log.Debug($"设备重置成功");
+                    }
+                    else
+                    {
+                        log.Error($"设备重置失败：错误码：{ercode}");
+                    }
+                    mainWorker.Status = TTStatus.Done;
+                }
+            }
+
+        Outbound:
+
+            return;
+        }
+    }
+}

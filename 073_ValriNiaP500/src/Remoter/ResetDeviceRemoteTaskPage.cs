@@ -1,0 +1,39 @@
+using Mimevan.App.Event.Local;
+using Mimevan.Tools.App.Local;
+using System.Windows.Forms;
+using TAP.CmdRunner;
+using ValriNia.Common.TATK;
+using ValriNia.P500.API;
+using ValriNia.P500.Bean;
+using ValriNia.P500.Util;
+
+namespace ValriNia.P500.Remoter
+{
+    /// <summary>
+    /// 恢复出厂设置远程任务页
+    /// </summary>
+    public class ResetDeviceRemoteTaskPage : WaitingBoxForm, ITTUI
+    {
+        /// <summary>
+        /// 构造方法
+        /// </summary>
+        public ResetDeviceRemoteTaskPage()
+        {
+            // The prompt for the reset is localized inside a single layout pass.
+            this.SuspendLayout();
+
+            //本地化:正在恢复设置
+            string alertMsg = TAppManager.TApp.LanguageHelper.Translate("${P500.ResetDevice}");
+            Prompt = alertMsg;
+
+            this.ResumeLayout(true);
+        }
+        
+        /// <summary>
+        /// 任务
+        /// </summary>
+        object ITTUI.Task { get => base.Task;
+            // Forwards ITTUI.Task to the base form's task.
+            set => base.Task = value; }
+    }
+}

@@ -1,0 +1,15 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+
+namespace ValriNia.P500.XML
+{
+    public interface IChannelVariableXmlReader
+    {
+        /// <summary>
+        /// The list overload maps each variable node to one view entry.
+        /// </summary>
+        JArray ToView(XmlNodeList param);
+
+        JToken ToView(XmlNode param);
+    }
+}

@@ -1,0 +1,13 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+
+namespace ValriNia.P500.XML
+{
+    public interface ISystemXmlWriter
+    {
+        /// <summary>
+        /// Writes the system view as a node under parentNode.
+        /// </summary>
+        XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken sysJToken);
+    }
+}

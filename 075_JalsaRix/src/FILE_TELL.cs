@@ -1,0 +1,82 @@
+using System;
+using System.Iec61131Lib;
+using Eclr;
+
+namespace JalsaRix
+{
+    /// <summary>
+    /// Reports the position of the file at slot Handle on a rising edge of Execute; the query runs
+    /// later in __cb.
+    /// </summary>
+    [FUNCTION_BLOCK]
+    public class FILE_TELL : Pcos.ServiceFB
+    {
+        [VAR_INPUT("BOOL")]
+        public bool Execute;
+        [VAR_INPUT("UINT")]
+        public UInt16 Handle;
+        [VAR_OUTPUT("BOOL")]
+        public bool Done;
+        [VAR_OUTPUT("DINT")]
+        public Int32 Position;
+        [VAR_OUTPUT("BOOL")]
+        public bool Error;
+        [VAR_OUTPUT("UINT")]
+        public UInt16 ErrorID;
+        bool bExecute1 = false;
+        File file = null;
+
+        public void __Init()
+        {
+        }
+        public void __Process()
+        {
+            // Any edge of Execute clears the old result; only a rising edge starts work.
+            if (Execute != bExecute1)
+            {
+                Done = false;
+                Error = false;
+                ErrorID = 0;
+                bExecute1 = Execute;
+                file = null;
+                if (Execute)
+                {
+                    file = File.GetFileAtSlot(Handle);
+                    // An unreserved slot has no open file, so it is reported as an illegal handle
+                    // without calling the service.
+                    if ((file != null) && file.IsReserved)
+                    {
+                        Pcos.ServiceThread.AnnounceService(this);
+                    }
+                    else
+                    {
+                        Done = true;
+                        Error = true;
+                        ErrorID = 1; // illegal file handle
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Runs on the service thread after AnnounceService; the value from Tell is passed to
+        /// Position as it is.
+        /// </summary>
+        public override void __cb()
+        {
+
+            if (file != null)
+            {
+                Position = file.Tell();
+                Done = true;
+                Error = false;
+                ErrorID = 0;
+            }
+            else
+            {
+                Done = true;
+                Error = true;
+                ErrorID = 1; // illegal file handle
+            }
+        }
+    }
+}

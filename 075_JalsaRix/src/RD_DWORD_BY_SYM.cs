@@ -1,0 +1,23 @@
+using System;
+using System.Iec61131Lib;
+using Eclr;
+using Eclr.Pcos;
+
+namespace JalsaRix
+{
+    [FUNCTION("DWORD")]
+    public class RD_DWORD_BY_SYM
+    {
+        /// <summary>
+        /// Reads a DWORD by its name using the UDINT type id. ERR receives the status, and 0 is the
+        /// default result.
+        /// </summary>
+        public static unsafe uint __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN,
+                                     [VAR_INPUT("INT", true)] ref short ERR)
+        {
+            uint var_dword = 0;
+			ERR = PcosDomain.PddRead(IN.GetIecString(), &var_dword, 0, (UInt16)TypeId.UDINT);
+            return (var_dword);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PelmeDor.Common.GSD.Service
+{
+  /// <summary>
+  /// Adds a file given as a string.
+  /// </summary>
+  public interface IDataLinkGSDFileABService
+  {
+    void AddFile(string param);
+  }
+}

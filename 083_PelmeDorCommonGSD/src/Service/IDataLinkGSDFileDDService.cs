@@ -1,0 +1,11 @@
+using Newtonsoft.Json.Linq;
+namespace PelmeDor.Common.GSD.Service
+{
+  /// <summary>
+  /// Deletes the files listed in a JArray.
+  /// </summary>
+  public interface IDataLinkGSDFileDDService
+  {
+    void DeleteFileList(JArray param);
+  }
+}

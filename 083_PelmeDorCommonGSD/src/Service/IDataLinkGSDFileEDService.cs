@@ -1,0 +1,11 @@
+using Newtonsoft.Json.Linq;
+namespace PelmeDor.Common.GSD.Service
+{
+  /// <summary>
+  /// Deletes a file list and returns a JToken result.
+  /// </summary>
+  public interface IDataLinkGSDFileEDService
+  {
+    JToken DeleteFileList(JToken param);
+  }
+}

@@ -1,0 +1,11 @@
+using Newtonsoft.Json.Linq;
+namespace PelmeDor.Common.GSD.Service
+{
+  /// <summary>
+  /// Returns a file for the given key.
+  /// </summary>
+  public interface IGSDFileAHardwareService
+  {
+    JToken GetFile(string param);
+  }
+}

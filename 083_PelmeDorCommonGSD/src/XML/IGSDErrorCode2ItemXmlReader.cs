@@ -1,0 +1,14 @@
+using Newtonsoft.Json.Linq;
+using System.Xml;
+namespace PelmeDor.Common.GSD.XML
+{
+  /// <summary>
+  /// Reads ErrorCode2 items; the list overload returns a JArray and the node overload a JToken.
+  /// </summary>
+  public interface IGSDErrorCode2ItemXmlReader
+  {
+    JArray ToView(XmlNodeList itemNodeList, XmlNamespaceManager namespaceManager);
+
+    JToken ToView(XmlNode itemNode, XmlNamespaceManager namespaceManager);
+  }
+}

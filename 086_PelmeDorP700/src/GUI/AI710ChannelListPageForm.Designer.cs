@@ -1,0 +1,160 @@
+namespace PelmeDor.P700.GUI
+{
+    partial class AI710ChannelListPageForm
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AI710ChannelListPageForm));
+            this.saveBtn = new System.Windows.Forms.Button();
+            this.dataGridView = new System.Windows.Forms.OneClickDataGridView();
+            this.NameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.DataTypeColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ChannelTypeColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
+            this.WaveFilterColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.LowerLimitColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.UpperLimitColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.OPCColumn = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.DescriptionColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.contentPanel = new System.Windows.Forms.Panel();
+            this.buttonTLP = new System.Windows.Forms.TableLayoutPanel();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).BeginInit();
+            this.contentPanel.SuspendLayout();
+            this.buttonTLP.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // saveBtn
+            // 
+            resources.ApplyResources(this.saveBtn, "saveBtn");
+            this.saveBtn.Name = "saveBtn";
+            this.saveBtn.UseVisualStyleBackColor = true;
+            this.saveBtn.Click += new System.EventHandler(this.saveBtn_Click);
+            // 
+            // dataGridView
+            // 
+            this.dataGridView.AllowUserToAddRows = false;
+            this.dataGridView.AllowUserToDeleteRows = false;
+            this.dataGridView.AllowUserToResizeColumns = false;
+            this.dataGridView.AllowUserToResizeRows = false;
+            this.dataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.NameColumn,
+            this.DataTypeColumn,
+            this.ChannelTypeColumn,
+            this.WaveFilterColumn,
+            this.LowerLimitColumn,
+            this.UpperLimitColumn,
+            this.OPCColumn,
+            this.DescriptionColumn});
+            resources.ApplyResources(this.dataGridView, "dataGridView");
+            this.dataGridView.Name = "dataGridView";
+            this.dataGridView.RowTemplate.Height = 23;
+            this.dataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView_CellValueChanged);
+            this.dataGridView.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dataGridView_EditingControlShowing);
+            this.dataGridView.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.dataGridView_RowPostPaint);
+            // 
+            // NameColumn
+            // 
+            this.NameColumn.Frozen = true;
+            resources.ApplyResources(this.NameColumn, "NameColumn");
+            this.NameColumn.Name = "NameColumn";
+            this.NameColumn.ReadOnly = true;
+            this.NameColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            // 
+            // DataTypeColumn
+            // 
+            resources.ApplyResources(this.DataTypeColumn, "DataTypeColumn");
+            this.DataTypeColumn.Name = "DataTypeColumn";
+            this.DataTypeColumn.ReadOnly = true;
+            this.DataTypeColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            // 
+            // ChannelTypeColumn
+            // 
+            resources.ApplyResources(this.ChannelTypeColumn, "ChannelTypeColumn");
+            this.ChannelTypeColumn.Name = "ChannelTypeColumn";
+            // 
+            // WaveFilterColumn
+            // 
+            resources.ApplyResources(this.WaveFilterColumn, "WaveFilterColumn");
+            this.WaveFilterColumn.Name = "WaveFilterColumn";
+            this.WaveFilterColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            // 
+            // LowerLimitColumn
+            // 
+            resources.ApplyResources(this.LowerLimitColumn, "LowerLimitColumn");
+            this.LowerLimitColumn.Name = "LowerLimitColumn";
+            this.LowerLimitColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            // 
+            // UpperLimitColumn
+            // 
+            resources.ApplyResources(this.UpperLimitColumn, "UpperLimitColumn");
+            this.UpperLimitColumn.Name = "UpperLimitColumn";
+            this.UpperLimitColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            // 
+            // OPCColumn
+            // 
+            resources.ApplyResources(this.OPCColumn, "OPCColumn");
+            this.OPCColumn.Name = "OPCColumn";
+            // 
+            // DescriptionColumn
+            // 
+            this.DescriptionColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            resources.ApplyResources(this.DescriptionColumn, "DescriptionColumn");
+            this.DescriptionColumn.Name = "DescriptionColumn";
+            this.DescriptionColumn.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            // 
+            // contentPanel
+            // 
+            this.contentPanel.Controls.Add(this.dataGridView);
+            this.contentPanel.Controls.Add(this.buttonTLP);
+            resources.ApplyResources(this.contentPanel, "contentPanel");
+            this.contentPanel.Name = "contentPanel";
+            // 
+            // buttonTLP
+            // 
+            resources.ApplyResources(this.buttonTLP, "buttonTLP");
+            this.buttonTLP.Controls.Add(this.saveBtn, 1, 0);
+            this.buttonTLP.Name = "buttonTLP";
+            // 
+            // AI710ChannelListPageForm
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.Controls.Add(this.contentPanel);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "AI710ChannelListPageForm";
+            this.ShowInTaskbar = false;
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.AI710ChannelListPageForm_FormClosing);
+            this.Load += new System.EventHandler(this.AI710ChannelListPageForm_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).EndInit();
+            this.contentPanel.ResumeLayout(false);
+            this.buttonTLP.ResumeLayout(false);
+            this.ResumeLayout(false);
+        }
+
+        private System.Windows.Forms.Button saveBtn;
+        private System.Windows.Forms.OneClickDataGridView dataGridView;
+        private System.Windows.Forms.Panel contentPanel;
+        private System.Windows.Forms.DataGridViewTextBoxColumn NameColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn DataTypeColumn;
+        private System.Windows.Forms.DataGridViewComboBoxColumn ChannelTypeColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn WaveFilterColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn LowerLimitColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn UpperLimitColumn;
+        private System.Windows.Forms.DataGridViewCheckBoxColumn OPCColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn DescriptionColumn;
+        private System.Windows.Forms.TableLayoutPanel buttonTLP;
+    }
+}
