@@ -12,6 +12,8 @@ namespace Mimevan.Tools.App.Local
     {
         public string Name;
 
+        public string Description;
+
         public AppResourceAttribute()
         {
 

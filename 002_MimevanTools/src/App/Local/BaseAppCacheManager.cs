@@ -5,7 +5,7 @@ namespace Mimevan.Tools.App.Local
     /// <summary>
     /// APP缓存管理器
     /// </summary>
-    public class BaseAppCacheManager : IAppCacheManager
+    public class BaseAppCacheManager : IAppCacheManager, IAppObject
     {
         private Dictionary<string, IAppCache> __CacheList = new Dictionary<string, IAppCache>();
         public Dictionary<string, IAppCache> CacheList { get => __CacheList; set => __CacheList = value; }

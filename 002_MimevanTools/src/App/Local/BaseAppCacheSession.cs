@@ -526,6 +526,11 @@ namespace Mimevan.Tools.App.Local
             {
                 this.__Bean = param;
             }
+
+            public void Dispose()
+            {
+                this.__Bean = null;
+            }
         }
 
         #endregion

@@ -9,7 +9,7 @@ namespace Mimevan.Tools.App.Local
     /// concurrent calls need outside locking.
     /// </summary>
     [DebuggerStepThrough]
-    public class BaseAppScopeManager : IAppScopeManager
+    public class BaseAppScopeManager : IAppScopeManager, IAppObject
     {
         private Dictionary<string, IAppCacheManager> __ScopeList = new Dictionary<string, IAppCacheManager>();
 

@@ -585,6 +585,11 @@ namespace Mimevan.Tools.App.Local
                 __ScopeId = scopeId;
             }
 
+            public void Dispose()
+            {
+                __Bean = null;
+            }
+
             #endregion
         }
 

@@ -3,7 +3,7 @@ namespace Mimevan.Tools.App.Local
     /// <summary>
     /// Builds an application object, with the reptile passed in for resolving what it needs.
     /// </summary>
-    public interface IAppFactory
+    public interface IAppFactory : System.IDisposable
     {
         IAppObject GenerateAppObject(IAppReptile param);
     }

@@ -5,7 +5,7 @@ namespace Mimevan.Tools.App.Local
     /// <summary>
     /// Holds factories keyed by factory id.
     /// </summary>
-    public interface IAppFactoryManager
+    public interface IAppFactoryManager : System.IDisposable
     {
         Dictionary<string, IAppFactory> FactoryList { get; }
 

@@ -5,7 +5,7 @@ namespace Mimevan.Tools.App.Local
     /// <summary>
     /// Registry that pairs factories with ids and lets any number of names point to one id.
     /// </summary>
-    public interface IAppFactoryReptile
+    public interface IAppFactoryReptile : System.IDisposable
     {
         IAppFactoryManager FactoryManager { get; }
 

@@ -5,7 +5,7 @@ namespace Mimevan.Tools.App.Local
     /// <summary>
     /// Maps names to object ids, so several names can refer to one object.
     /// </summary>
-    public interface IAppNamesManager
+    public interface IAppNamesManager : System.IDisposable
     {
         Dictionary<string, string> NameList { get; }
 

@@ -5,7 +5,7 @@ namespace Mimevan.Tools.App.Local
     /// <summary>
     /// Holds objects keyed by object id.
     /// </summary>
-    public interface IAppObjectManager
+    public interface IAppObjectManager : System.IDisposable
     {
         Dictionary<string, IAppObject> ObjectList { get; }
 

@@ -5,7 +5,7 @@ namespace Mimevan.Tools.App.Local
     /// <summary>
     /// Entry point for adding, looking up, injecting and releasing beans.
     /// </summary>
-    public interface IAppSession
+    public interface IAppSession : IDisposable
     {
         /// <summary>
         /// Registers the bean under every name in the array.

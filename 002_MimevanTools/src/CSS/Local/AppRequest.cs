@@ -43,7 +43,7 @@ namespace Mimevan.Tools.CSS.Local {
                         } else if (typeof(IConvertible).IsAssignableFrom(tmpType) && typeof(IConvertible).IsAssignableFrom(param)) {
                             // A string can fall into this branch and be converted, so "12" becomes
                             // the int 12, but "abc" throws FormatException.
-                            tmpRes = Convert.ChangeType(Data, param);
+                            tmpRes = System.Convert.ChangeType(Data, param);
                         } else {
                             string tmpData = null;
                             if (tmpType == tmpStringType) {

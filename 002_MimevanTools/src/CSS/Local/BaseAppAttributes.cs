@@ -22,6 +22,8 @@ namespace Mimevan.Tools.CSS.Local
         /// </summary>
         public string Name;
 
+        public string Description;
+
         /// <summary>
         /// The parameterless form leaves Name null; only the named constructor checks its argument.
         /// </summary>
@@ -49,6 +51,8 @@ namespace Mimevan.Tools.CSS.Local
         /// 名称
         /// </summary>
         public string Name;
+
+        public string Description;
 
         public AppUriAttribute() { }
 

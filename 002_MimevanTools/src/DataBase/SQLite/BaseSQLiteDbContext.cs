@@ -963,7 +963,7 @@ namespace Mimevan.Tools.DataBase.SQLite
             if (result.Count > 0)
             {
                 object count = result[0];
-                return Convert.ToInt32(count);
+                return System.Convert.ToInt32(count);
             }
             else
             {
@@ -1017,7 +1017,7 @@ namespace Mimevan.Tools.DataBase.SQLite
             if (result.Count > 0)
             {
                 object count = result[0];
-                return Convert.ToInt32(count);
+                return System.Convert.ToInt32(count);
             }
             else
             {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using Mimevan.Tools.IO.Text;
 
 namespace Mimevan.Tools.IO.INI
 {
