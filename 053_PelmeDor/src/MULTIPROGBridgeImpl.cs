@@ -49,7 +49,7 @@ namespace PelmeDor
         {
             if (__Application != null)
             {
-                Marshal.ReleaseComObject(__Application);
+                if (Marshal.IsComObject(__Application)) { Marshal.ReleaseComObject(__Application); }
                 __Application = null;
             }
         }

@@ -151,7 +151,7 @@ namespace PelmeDor
         {
             // Drops the runtime wrapper's reference to the host COM object so the host can free it
             // without waiting for garbage collection.
-            Marshal.ReleaseComObject(param);
+            if (Marshal.IsComObject(param)) { Marshal.ReleaseComObject(param); }
         }
     }
 }

@@ -128,7 +128,7 @@ namespace PelmeDor
 
         private void Free(object param)
         {
-            Marshal.ReleaseComObject(param);
+            if (Marshal.IsComObject(param)) { Marshal.ReleaseComObject(param); }
         }
     }
 }

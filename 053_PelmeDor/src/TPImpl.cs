@@ -116,8 +116,9 @@ namespace PelmeDor
         }
 
         /// <summary>
-        /// A changed resource keeps its handler while the processor type stays the same; a
-        /// different type needs a different factory, so the old handler is torn down and rebuilt.
+        /// A changed resource keeps its handler while its name and processor type stay the same; a
+        /// renamed resource or a different type (which needs a different factory) has its old
+        /// handler torn down and rebuilt.
         /// </summary>
         public void SwitchTR(JToken param)
         {
@@ -127,22 +128,21 @@ namespace PelmeDor
             string Resource = param.Value<String>("Resource");
             string ProcessorType = param.Value<String>("ProcessorType");
 
-            // Agents are looked up by configuration and resource name only, so a rename appears
-            // here as an unknown pair and takes the else branch.
+            // A renamed resource's agent still stands under its old name ("OldResource").
             JToken p = new JObject();
             p["Configuration"] = Configuration;
-            p["Resource"] = Resource;
+            p["Resource"] = param.Value<String>("OldResource") ?? Resource;
 
             ITRAgent agent = TRAgentManager.GetAgent(p);
             if (agent != null)
             {
                 string processorType = agent.ProcessorType;
                 // Plain string comparison: a change of case counts as a different processor type.
-                if (processorType != ProcessorType)
+                if (processorType != ProcessorType || agent.Resource != Resource)
                 {
                     JToken dp = new JObject();
                     dp["Configuration"] = Configuration;
-                    dp["Resource"] = Resource;
+                    dp["Resource"] = agent.Resource;
                     // Same order as DeleteTR: panel first, then the manager, then Close, then
                     // AddTR re-renders with the pair selected.
                     TPExplorer.DeleteTR(dp);
@@ -206,7 +206,7 @@ namespace PelmeDor
         /// </summary>
         private void Free(object param)
         {
-            Marshal.ReleaseComObject(param);
+            if (Marshal.IsComObject(param)) { Marshal.ReleaseComObject(param); }
         }
 
         /// <summary>

@@ -122,7 +122,7 @@ namespace PelmeDor
 
         private void Free(object param)
         {
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(param)) { System.Runtime.InteropServices.Marshal.ReleaseComObject(param); }
         }
     }
 }

@@ -17,6 +17,7 @@ namespace PelmeDor
     public class TRObserverImpl : ITRObserver, SYRITIALib.ISyritiaProjectStructureObserver, ITO
     {
         private int __Handle;
+        private string __OldResource;
         [AppResource("MULTIPROG")]
         public IMULTIPROGBridge MULTIPROG;
         [AppResource("TPManager")]
@@ -86,8 +87,13 @@ namespace PelmeDor
             }
         }
 
+        /// <summary>
+        /// AfterChange gets only the new object, so the old name is kept here for it.
+        /// </summary>
         public void BeforeChange(SYRITIALib.SyritiaObjectType ObjectType, object OldObject, object NewObject, ref bool Cancel)
         {
+            SYRITIALib.Resource resource = OldObject as SYRITIALib.Resource;
+            __OldResource = resource != null ? resource.Name : null;
         }
 
         public void AfterChange(SYRITIALib.SyritiaObjectType ObjectType, object NewObject)
@@ -120,6 +126,7 @@ namespace PelmeDor
                             p["ProcessorType"] = ProcessorType;
                             p["ResourcePath"] = ResourcePath;
                             p["Action"] = "Switch";
+                            p["OldResource"] = __OldResource;
 
                             ITP TP = ProjectManager.Project;
                             if (TP != null)
@@ -215,7 +222,7 @@ namespace PelmeDor
         /// </summary>
         private void Free(object param)
         {
-            Marshal.ReleaseComObject(param);
+            if (Marshal.IsComObject(param)) { Marshal.ReleaseComObject(param); }
         }
     }
 }

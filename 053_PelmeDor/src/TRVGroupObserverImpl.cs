@@ -400,7 +400,7 @@ namespace PelmeDor
 
         private void Free(object param)
         {
-            Marshal.ReleaseComObject(param);
+            if (Marshal.IsComObject(param)) { Marshal.ReleaseComObject(param); }
         }
 
         /// <summary>

@@ -348,7 +348,7 @@ namespace PelmeDor
         private void Free(object param)
         {
             // Frees the RCW
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(param)) { System.Runtime.InteropServices.Marshal.ReleaseComObject(param); }
         }
 
         /// <summary>

@@ -50,27 +50,27 @@ namespace PelmeDor
 
         public void OnConnection(object Application, SyritiaConnectMode ConnectMode, object AddInInst, ref Array Custom)
         {
-            AddIn.OnConnection(Application, ConnectMode, AddInInst, Custom);
+            AddIn.OnConnection(Application, ConnectMode, AddInInst, ref Custom);
         }
 
         public void OnDisconnection(SyritiaDisconnectMode RemoveMode, ref Array Custom)
         {
-            AddIn.OnDisconnection(RemoveMode, Custom);
+            AddIn.OnDisconnection(RemoveMode, ref Custom);
         }
 
         public void OnAddInsUpdate(ref Array Custom)
         {
-            AddIn.OnAddInsUpdate(Custom);
+            AddIn.OnAddInsUpdate(ref Custom);
         }
 
         public void OnStartupComplete(ref Array Custom)
         {
-            AddIn.OnStartupComplete(Custom);
+            AddIn.OnStartupComplete(ref Custom);
         }
 
         public void OnBeginShutdown(ref Array Custom)
         {
-            AddIn.OnBeginShutdown(Custom);
+            AddIn.OnBeginShutdown(ref Custom);
         }
     }
 }

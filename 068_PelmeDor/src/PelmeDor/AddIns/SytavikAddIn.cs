@@ -16,6 +16,15 @@ namespace PelmeDor.AddIns
     {
         public void OnConnection(object Application, SyritiaConnectMode ConnectMode, object AddInInst, ref System.Array Custom)
         {
+            // Logging and the add-in's application come first: everything below reaches the app.
+#if DEBUG
+            string logConfig = LogConfigurationManager.GetDevelopmentLogConfig();
+#else
+            string logConfig = LogConfigurationManager.GetProductionLogConfig();
+#endif
+            NLog.LogManager.Configuration = new NLog.Config.XmlLoggingConfiguration(System.Xml.XmlReader.Create(new System.IO.StringReader(logConfig)), null);
+            TAppManager.TApp = new TAppFactoryImpl().Generate();
+
             #region 获取MULTIPROG程序
             Debug.WriteLine("消息：获取MULTIPROG程序");
             var app = Application as SYRITIALib.Application;
@@ -37,9 +46,12 @@ namespace PelmeDor.AddIns
             {
                 Language = "zh-CN";
             }
-            Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo(Language);
             MULTIPROGBridge.Language = Language;
             #endregion
+
+            Property express = app.Properties.Item(SyritiaApplicationProperty.syritiaApIsMultiprogExpress);
+            MULTIPROGBridge.IsExpress = Convert.ToBoolean(express.Value);
 
             // Runs after the bridge's application and language are set, so services started here
             // see both.
