@@ -59,14 +59,12 @@ namespace SYRITIALib
         syritiaVarBlockVarGlobalFb = 13,
     }
 
-	[TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaIoGroupAccessType")]
 	public enum SyritiaIoGroupAccessType
 	{
         syritiaIgatInput = 1,
         syritiaIgatOutput = 2,
     }
 
-	[TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaIoGroupDataType")]
 	public enum SyritiaIoGroupDataType
 	{
         /// <summary>
@@ -85,7 +83,6 @@ namespace SYRITIALib
     /// reach the wrong member.
     /// </summary>
     [Guid("03000000-0108-2706-1039-0080C7AC3298")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Item")]
     public interface _IoGroups : IEnumerable

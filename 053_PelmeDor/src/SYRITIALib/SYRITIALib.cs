@@ -5,10 +5,9 @@ using System.Runtime.InteropServices;
 namespace SYRITIALib
 {
     /// <summary>
-    /// Embedded interop enum; the type identifier and member values must match the host type
+    /// Interop enum; the member values must match the host type
     /// library exactly.
     /// </summary>
-    [TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaCompileType")]
     public enum SyritiaCompileType
     {
         syritiaCtMake = 1,
@@ -21,7 +20,6 @@ namespace SYRITIALib
     /// <summary>
     /// Values are not contiguous; they come from the host library and must not be renumbered.
     /// </summary>
-    [TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaObjectType")]
     public enum SyritiaObjectType
     {
         syritiaOtApplication = 253,
@@ -46,7 +44,6 @@ namespace SYRITIALib
     /// <summary>
     /// Message categories passed to the host output window.
     /// </summary>
-    [TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaOutputWindowMessageType")]
     public enum SyritiaOutputWindowMessageType
     {
         syritiaOwMsgDefault = 0,
@@ -64,7 +61,6 @@ namespace SYRITIALib
     /// <summary>
     /// Variable declaration section kinds as the host numbers them.
     /// </summary>
-    [TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaVariableBlockType")]
     public enum SyritiaVariableBlockType
     {
         syritiaVarBlockVar = 1,
@@ -87,7 +83,6 @@ namespace SYRITIALib
     /// define its vtable.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("03000000-0108-2706-1094-0080C7AC3298")]
     public interface ISyritiaCompileExtension
@@ -103,7 +98,6 @@ namespace SYRITIALib
     /// Callback the host calls around project tree edits; method order must match the host vtable.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("03000000-0108-2706-1086-0080C7AC3298")]
     public interface ISyritiaProjectStructureObserver
@@ -134,7 +128,6 @@ namespace SYRITIALib
     /// Embedded view of the host application object; only the members used are declared, located by
     /// DispId.
     /// </summary>
-    [TypeIdentifier]
     [Guid("03000000-0108-2706-1010-0080C7AC3298")]
     [ComImport]
     public interface _Application

@@ -5,11 +5,10 @@ using System.Runtime.CompilerServices;
 namespace SYRITIALib
 {
     /// <summary>
-    /// Embedded interop type. The host matches it by Guid and TypeIdentifier, so these must match
+    /// Interop type. The host matches it by Guid, so it must match
     /// the host's type library.
     /// </summary>
     [Guid("289E9AF1-4973-11D1-AE81-00A0C90F26F4")]
-    [TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaConnectMode")]
     public enum SyritiaConnectMode
     {
         /// <summary>
@@ -22,7 +21,6 @@ namespace SYRITIALib
     }
 
     [Guid("289E9AF2-4973-11D1-AE81-00A0C90F26F4")]
-    [TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaDisconnectMode")]
     public enum SyritiaDisconnectMode
     {
         syritiaDmHostShutdown = 0,
@@ -33,7 +31,6 @@ namespace SYRITIALib
     /// this interface.
     /// </summary>
     [Guid("B65AD801-ABAF-11D0-BB8B-00A0C90F2744")]
-    [TypeIdentifier]
     [ComImport]
     public interface ISyritiaAddIn
     {
@@ -60,7 +57,6 @@ namespace SYRITIALib
         [MethodImpl(MethodImplOptions.InternalCall)]
         void OnBeginShutdown([In] ref Array Custom);
     }
-    [TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaApplicationProperty")]
     public enum SyritiaApplicationProperty
     {
         /// <summary>

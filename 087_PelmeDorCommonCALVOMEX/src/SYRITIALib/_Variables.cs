@@ -7,11 +7,11 @@ using System.Runtime.InteropServices;
 namespace SYRITIALib
 {
     /// <summary>
-    /// COM type equivalence depends on this IID and TypeIdentifier, and DefaultMember makes Item
+    /// The IID must match the host's interface, and DefaultMember makes Item
     /// the indexer.
     /// </summary>
     [Guid("03000000-0108-2706-1014-0080C7AC3298"), DefaultMember("Item")]
-    [ComImport, TypeIdentifier]
+    [ComImport]
     public interface _Variables : IEnumerable
     {
         /// <summary>
