@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 namespace SYRITIALib
 {
 
+#if !SYRITIALIB_ASSEMBLY // the SYRITIALib assembly takes these two enums from 053's copy
 	/// <summary>
 	/// The type identifier ties this enum to the COM type library; the values must match the
 	/// library's numbering, not declaration order.
@@ -58,6 +59,7 @@ namespace SYRITIALib
         syritiaVarBlockVarExternalFb = 12,
         syritiaVarBlockVarGlobalFb = 13,
     }
+#endif
 
 	public enum SyritiaIoGroupAccessType
 	{

@@ -38,6 +38,7 @@ namespace SYRITIALib
         VariableGroups Groups { [MethodImpl(MethodImplOptions.InternalCall), DispId(4)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
+#if !SYRITIALIB_ASSEMBLY // the SYRITIALib assembly takes this enum from 053's copy
     /// <summary>
     /// This type-equivalence identifier must match the server's type library, or the enum will not
     /// unify across assemblies.
@@ -64,4 +65,5 @@ namespace SYRITIALib
         syritiaVarBlockVarExternalFb,
         syritiaVarBlockVarGlobalFb
     }
+#endif
 }
