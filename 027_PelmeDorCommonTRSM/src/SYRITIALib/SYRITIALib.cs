@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 namespace SYRITIALib
 {
 
+#if !SYRITIALIB_ASSEMBLY // the SYRITIALib assembly takes these two enums from 053's copy
 	/// <summary>
 	/// The type identifier ties this enum to the COM type library; the values must match the
 	/// library's numbering, not declaration order.
@@ -58,15 +59,14 @@ namespace SYRITIALib
         syritiaVarBlockVarExternalFb = 12,
         syritiaVarBlockVarGlobalFb = 13,
     }
+#endif
 
-	[TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaIoGroupAccessType")]
 	public enum SyritiaIoGroupAccessType
 	{
         syritiaIgatInput = 1,
         syritiaIgatOutput = 2,
     }
 
-	[TypeIdentifier("05500000-0108-2706-1000-0080c7ac3298", "SYRITIALib.SyritiaIoGroupDataType")]
 	public enum SyritiaIoGroupDataType
 	{
         /// <summary>
@@ -85,7 +85,6 @@ namespace SYRITIALib
     /// reach the wrong member.
     /// </summary>
     [Guid("03000000-0108-2706-1039-0080C7AC3298")]
-    [TypeIdentifier]
     [ComImport]
     [DefaultMember("Item")]
     public interface _IoGroups : IEnumerable
