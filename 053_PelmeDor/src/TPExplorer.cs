@@ -6,7 +6,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using TorvoLin.API;
 
 namespace PelmeDor
 {

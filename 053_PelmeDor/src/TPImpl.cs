@@ -8,7 +8,6 @@ using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using TorvoLin.API;
 
 namespace PelmeDor
 {

@@ -4,7 +4,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
 using NLog;
 using Newtonsoft.Json.Linq;
-using TorvoLin.API;
 
 namespace PelmeDor
 {

@@ -5,7 +5,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using TorvoLin.API;
 
 namespace PelmeDor
 {

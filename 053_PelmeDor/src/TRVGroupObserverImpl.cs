@@ -102,7 +102,7 @@ namespace PelmeDor
                         try
                         {
                             iovg.AfterInsert(ObjectType
-                                            ,VariableGroup);
+                                            ,ref VariableGroup);
                         }
                         catch (System.Exception ex)
                         {
@@ -141,7 +141,7 @@ namespace PelmeDor
                                         try
                                         {
                                             iovg.AfterInsert(ObjectType
-                                                            ,VariableGroup);
+                                                            ,ref VariableGroup);
                                         }
                                         catch (System.Exception ex)
                                         {
