@@ -1,5 +1,4 @@
 using System;
-using Syritia.Components;
 
 /// <summary>
 /// a source label with attributes

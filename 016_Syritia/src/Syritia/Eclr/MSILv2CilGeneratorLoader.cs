@@ -7,7 +7,6 @@ using System.Security.Policy;
 using System.Security.Permissions;
 using System.Reflection;
 
-using Syritia.Eclr.VersionHandling;
 
 namespace Syritia.Eclr
 {
