@@ -1,0 +1,196 @@
+// Stand-in for the host's main window (the IEC programming environment can't be had): it creates
+// the add-in's COM shim and control as the host does, opens an in-memory project, and lets the
+// user add, rename and delete resources and compile, so the add-in's observers are called.
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+using PelmeDor;
+using SYRITIALib;
+
+namespace Host
+{
+    public class HostForm : Form
+    {
+        private readonly HostApplication __Application;
+        private SytavikAddin __AddIn;
+        private Array __Custom = new object[0];
+
+        private readonly TreeView __ProjectTree = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
+        private readonly TextBox __NameBox = new TextBox { Width = 110 };
+        private readonly TextBox __ProcessorTypeBox = new TextBox { Width = 80 };
+        private readonly TextBox __OutputBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
+        private readonly Panel __AddInPanel = new Panel { Dock = DockStyle.Fill, BorderStyle = BorderStyle.FixedSingle };
+
+        public HostForm()
+        {
+            Text = "Stand-in host";
+            ClientSize = new Size(1000, 680);
+            __Application = new HostApplication(Output, CultureInfo.CurrentUICulture.LCID, false);
+
+            FlowLayoutPanel commands = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 64 };
+            commands.Controls.Add(new Label { Text = "Resource", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
+            commands.Controls.Add(__NameBox);
+            commands.Controls.Add(new Label { Text = "Processor type", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
+            commands.Controls.Add(__ProcessorTypeBox);
+            commands.Controls.Add(Command("Add", AddResource));
+            commands.Controls.Add(Command("Change", ChangeResource));
+            commands.Controls.Add(Command("Delete", DeleteResource));
+            commands.Controls.Add(Command("Compile", Compile));
+            __ProjectTree.AfterSelect += (s, e) => ShowSelected();
+
+            SplitContainer project = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 380 };
+            project.Panel1.Controls.Add(__ProjectTree);
+            project.Panel1.Controls.Add(commands);
+            project.Panel2.Controls.Add(__AddInPanel);
+
+            SplitContainer main = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 480 };
+            main.Panel1.Controls.Add(project);
+            main.Panel2.Controls.Add(__OutputBox);
+            Controls.Add(main);
+
+            Shown += (s, e) => Startup();
+            FormClosing += (s, e) => Shutdown();
+        }
+
+        public HostApplication Application
+        {
+            get { return __Application; }
+        }
+
+        /// <summary>
+        /// As the host starts: the add-in connects, its control is shown, the host completes its
+        /// start and opens the project.
+        /// </summary>
+        private void Startup()
+        {
+            __AddIn = new SytavikAddin();
+            __AddIn.OnConnection(__Application, SyritiaConnectMode.syritiaCmStartup, null, ref __Custom);
+            __AddInPanel.Controls.Add(new SytavikControl { Dock = DockStyle.Fill });
+            __AddIn.OnStartupComplete(ref __Custom);
+
+            __Application.OpenProject(DemoProject());
+            ShowProject();
+        }
+
+        private void Shutdown()
+        {
+            __Application.CloseProject();
+            __AddIn.OnBeginShutdown(ref __Custom);
+            __AddIn.OnDisconnection(SyritiaDisconnectMode.syritiaDmHostShutdown, ref __Custom);
+            Console.WriteLine("Host: observers still advised: " + __Application.AdvisedCount);
+        }
+
+        /// <summary>
+        /// The in-memory project: one configuration with two resources, a variable group with a
+        /// variable and an IO group.
+        /// </summary>
+        public static HostProject DemoProject()
+        {
+            HostProject project = new HostProject(Path.Combine(Path.Combine(Path.GetTempPath(), "Host"), "Demo.mwt"));
+            HostConfiguration configuration = ((HostHardware)project.Hardware).AddConfiguration("Configuration1", "SytavikPLC");
+            foreach (string[] item in new[] { new[] { "Resource1", "P600" }, new[] { "Resource2", "P700" } })
+            {
+                HostResource resource = new HostResource(item[0], item[1], configuration.Resources);
+                configuration.HostResources.List.Add(resource);
+                VariableGroup group = resource.Variables.Groups.Create("Group1");
+                group.Variables.Create("Counter", "INT", SyritiaVariableBlockType.syritiaVarBlockVarGlobal, "Counter", "0", "%MW0");
+                resource.IoGroups.Create("IO1", SyritiaIoGroupAccessType.syritiaIgatInput, 8, "SytavikDriver");
+            }
+            return project;
+        }
+
+        private void AddResource()
+        {
+            HostConfiguration configuration = SelectedConfiguration();
+            if (configuration != null)
+            {
+                __Application.AddResource(configuration, __NameBox.Text, __ProcessorTypeBox.Text);
+                ShowProject();
+            }
+        }
+
+        private void ChangeResource()
+        {
+            HostResource resource = __ProjectTree.SelectedNode == null ? null : __ProjectTree.SelectedNode.Tag as HostResource;
+            if (resource != null)
+            {
+                __Application.ChangeResource(resource, __NameBox.Text, __ProcessorTypeBox.Text);
+                ShowProject();
+            }
+        }
+
+        private void DeleteResource()
+        {
+            HostResource resource = __ProjectTree.SelectedNode == null ? null : __ProjectTree.SelectedNode.Tag as HostResource;
+            if (resource != null)
+            {
+                __Application.DeleteResource(resource);
+                ShowProject();
+            }
+        }
+
+        private void Compile()
+        {
+            Output("Build", "Compiling project...");
+            bool errors = __Application.Compile(SyritiaCompileType.syritiaCtBuild);
+            Output("Build", errors ? "Compile failed." : "Compile succeeded.");
+        }
+
+        private HostConfiguration SelectedConfiguration()
+        {
+            TreeNode node = __ProjectTree.SelectedNode;
+            while (node != null && !(node.Tag is HostConfiguration))
+            {
+                node = node.Parent;
+            }
+            return node == null ? null : (HostConfiguration)node.Tag;
+        }
+
+        private void ShowSelected()
+        {
+            HostResource resource = __ProjectTree.SelectedNode.Tag as HostResource;
+            if (resource != null)
+            {
+                __NameBox.Text = resource.Name;
+                __ProcessorTypeBox.Text = resource.ProcessorType;
+            }
+        }
+
+        private void ShowProject()
+        {
+            __ProjectTree.Nodes.Clear();
+            HostProject project = __Application.Project;
+            if (project == null)
+            {
+                return;
+            }
+            TreeNode root = __ProjectTree.Nodes.Add(Path.GetFileName(project.FilePath));
+            foreach (HostConfiguration configuration in ((HostConfigurations)project.Hardware.Configurations).List)
+            {
+                TreeNode configurationNode = root.Nodes.Add(configuration.Name + " (" + configuration.PlcType + ")");
+                configurationNode.Tag = configuration;
+                foreach (HostResource resource in configuration.HostResources.List)
+                {
+                    configurationNode.Nodes.Add(new TreeNode(resource.Name + " (" + resource.ProcessorType + ")") { Tag = resource });
+                }
+            }
+            __ProjectTree.ExpandAll();
+        }
+
+        private void Output(string window, string text)
+        {
+            string line = "[" + window + "] " + text;
+            Console.WriteLine(line);
+            __OutputBox.AppendText(line + Environment.NewLine);
+        }
+
+        private static Button Command(string text, Action action)
+        {
+            Button button = new Button { Text = text, AutoSize = true };
+            button.Click += (s, e) => action();
+            return button;
+        }
+    }
+}

@@ -1,0 +1,345 @@
+// Stand-in for the host's project objects (SYRITIALib): an in-memory project the add-in reads.
+// The host (the IEC programming environment) can't be had; only what the add-in calls is here.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using SYRITIALib;
+
+namespace Host
+{
+    /// <summary>
+    /// A host collection: Item takes a 1-based index or a name, as the host's collections do.
+    /// </summary>
+    public class HostCollection<T> : IEnumerable where T : class
+    {
+        public readonly List<T> List = new List<T>();
+
+        private readonly Func<T, string> __Name;
+
+        public HostCollection(Func<T, string> name)
+        {
+            __Name = name;
+        }
+
+        public int Count
+        {
+            get { return List.Count; }
+        }
+
+        public T Item(object Index)
+        {
+            if (Index is string)
+            {
+                return List.Find(item => __Name(item) == (string)Index);
+            }
+            return List[Convert.ToInt32(Index) - 1];
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return List.GetEnumerator();
+        }
+    }
+
+    public class HostProject : Project
+    {
+        public HostProject(string path)
+        {
+            FilePath = path;
+            Hardware = new HostHardware();
+            Pous = new HostPous();
+            DataTypes = new HostDataTypes();
+        }
+
+        /// <summary>
+        /// The project file's path, as the host passes it to the project observers.
+        /// </summary>
+        public string FilePath { get; private set; }
+
+        public Hardware Hardware { get; private set; }
+
+        public Pous Pous { get; private set; }
+
+        public DataTypes DataTypes { get; private set; }
+
+        public string GetLogicalNameOfActiveView()
+        {
+            return null;
+        }
+    }
+
+    public class HostHardware : Hardware
+    {
+        private readonly HostConfigurations __Configurations = new HostConfigurations();
+
+        public Configurations Configurations
+        {
+            get { return __Configurations; }
+        }
+
+        public HostConfiguration AddConfiguration(string name, string plcType)
+        {
+            HostConfiguration configuration = new HostConfiguration(name, plcType);
+            __Configurations.List.Add(configuration);
+            return configuration;
+        }
+    }
+
+    public class HostConfigurations : HostCollection<Configuration>, Configurations
+    {
+        public HostConfigurations() : base(c => c.Name) { }
+    }
+
+    public class HostConfiguration : Configuration
+    {
+        public HostConfiguration(string name, string plcType)
+        {
+            Name = name;
+            PlcType = plcType;
+            HostResources = new HostResources(this);
+        }
+
+        public string Name { get; set; }
+
+        public string Path
+        {
+            get { return "Hardware." + Name; }
+        }
+
+        public string PlcType { get; private set; }
+
+        public HostResources HostResources { get; private set; }
+
+        public Resources Resources
+        {
+            get { return HostResources; }
+        }
+    }
+
+    public class HostResources : HostCollection<Resource>, Resources
+    {
+        public HostResources(Configuration parent) : base(r => r.Name)
+        {
+            Parent = parent;
+        }
+
+        public Configuration Parent { get; private set; }
+    }
+
+    public class HostResource : Resource
+    {
+        public HostResource(string name, string processorType, Resources parent)
+        {
+            Name = name;
+            ProcessorType = processorType;
+            Parent = parent;
+            Variables = new HostVariables(this);
+            IoGroups = new HostIoGroups();
+            Tasks = new HostTasks();
+        }
+
+        public string Name { get; set; }
+
+        public string Path
+        {
+            get { return Parent.Parent.Path + "." + Name; }
+        }
+
+        public string ProcessorType { get; set; }
+
+        public Resources Parent { get; private set; }
+
+        public Variables Variables { get; private set; }
+
+        public IoGroups IoGroups { get; private set; }
+
+        public Tasks Tasks { get; private set; }
+
+        /// <summary>
+        /// The resource as it stood before a change, for the observers' OldObject.
+        /// </summary>
+        public HostResource Copy()
+        {
+            HostResource copy = (HostResource)MemberwiseClone();
+            return copy;
+        }
+    }
+
+    public class HostTasks : HostCollection<Task>, Tasks
+    {
+        public HostTasks() : base(t => null) { }
+    }
+
+    public class HostPous : HostCollection<Pou>, Pous
+    {
+        public HostPous() : base(p => p.Name) { }
+    }
+
+    public class HostDataTypes : HostCollection<DataType>, DataTypes
+    {
+        public HostDataTypes() : base(d => d.Name) { }
+    }
+
+    public class HostVariables : HostCollection<Variable>, Variables
+    {
+        public HostVariables(object parent) : base(v => v.Name)
+        {
+            Parent = parent;
+            Groups = new HostVariableGroups(this);
+        }
+
+        public object Parent { get; private set; }
+
+        public VariableGroups Groups { get; private set; }
+
+        public Variable ItemById(int Id)
+        {
+            return List.Find(v => v.Id == Id);
+        }
+
+        public Variable Create(string Name, string Type, SyritiaVariableBlockType BlockType, string Description = null, string InitialValue = null, string IecAddress = null, bool Retain = false)
+        {
+            HostVariable variable = new HostVariable(this, null) { Name = Name, DataType = Type, Comment = Description, InitialValue = InitialValue, IecAddress = IecAddress };
+            List.Add(variable);
+            return variable;
+        }
+    }
+
+    public class HostVariable : Variable
+    {
+        private static int __NextId = 1;
+
+        private readonly Dictionary<int, object> __Attributes = new Dictionary<int, object>();
+
+        public HostVariable(HostVariables parent, VariableGroup group)
+        {
+            Id = __NextId++;
+            HostParent = parent;
+            Group = group;
+        }
+
+        public HostVariables HostParent { get; private set; }
+
+        public int Id { get; private set; }
+
+        public string Name { get; set; }
+
+        public string DataType { get; set; }
+
+        public string Comment { get; set; }
+
+        public string InitialValue { get; set; }
+
+        public string IecAddress { get; set; }
+
+        public bool OPC { get; set; }
+
+        public SyritiaVariableBlockType BlockType
+        {
+            get { return SyritiaVariableBlockType.syritiaVarBlockVarGlobal; }
+        }
+
+        public Variables Parent
+        {
+            get { return HostParent; }
+        }
+
+        public VariableGroup Group { get; private set; }
+
+        public object GetAttribute(int Id)
+        {
+            object value;
+            __Attributes.TryGetValue(Id, out value);
+            return value;
+        }
+
+        public void SetAttribute(int Id, object Value)
+        {
+            __Attributes[Id] = Value;
+        }
+
+        public void Delete()
+        {
+            HostParent.List.Remove(this);
+        }
+    }
+
+    public class HostVariableGroups : HostCollection<VariableGroup>, VariableGroups
+    {
+        public HostVariableGroups(object parent) : base(g => g.Name)
+        {
+            Parent = parent;
+        }
+
+        public object Parent { get; private set; }
+
+        public VariableGroup Create(string Name)
+        {
+            HostVariableGroup group = new HostVariableGroup(this) { Name = Name };
+            List.Add(group);
+            return group;
+        }
+    }
+
+    public class HostVariableGroup : VariableGroup
+    {
+        public HostVariableGroup(HostVariableGroups parent)
+        {
+            HostParent = parent;
+            Variables = new HostVariables(this);
+        }
+
+        public HostVariableGroups HostParent { get; private set; }
+
+        public string Name { get; set; }
+
+        public VariableGroups Parent
+        {
+            get { return HostParent; }
+        }
+
+        public Variables Variables { get; private set; }
+
+        public void Delete()
+        {
+            HostParent.List.Remove(this);
+        }
+    }
+
+    public class HostIoGroups : HostCollection<IoGroup>, IoGroups
+    {
+        public HostIoGroups() : base(g => g.Name) { }
+
+        public IoGroup Create(string Name, SyritiaIoGroupAccessType AccessType, int Length, string DriverName, string Owner = null, string TaskName = null, int StartAddress = -1, string Comment = null, SyritiaIoGroupDataType DataType = (SyritiaIoGroupDataType)(-1), int DriverParameter1 = 0, int DriverParameter2 = 0, int DriverParameter3 = 0, int DriverParameter4 = 0)
+        {
+            HostIoGroup group = new HostIoGroup(this) { Name = Name, Length = Length, DriverName = DriverName, StartAddress = StartAddress, Comment = Comment };
+            List.Add(group);
+            return group;
+        }
+    }
+
+    public class HostIoGroup : IoGroup
+    {
+        private readonly HostIoGroups __Parent;
+
+        public HostIoGroup(HostIoGroups parent)
+        {
+            __Parent = parent;
+        }
+
+        public string Name { get; set; }
+
+        public string Comment { get; set; }
+
+        public string DriverName { get; set; }
+
+        public int Length { get; set; }
+
+        public int StartAddress { get; set; }
+
+        public void Delete()
+        {
+            __Parent.List.Remove(this);
+        }
+    }
+}
