@@ -38,6 +38,7 @@ namespace Host
             commands.Controls.Add(Command("Change", ChangeResource));
             commands.Controls.Add(Command("Delete", DeleteResource));
             commands.Controls.Add(Command("Compile", Compile));
+            commands.Controls.Add(Command("Exit", Close));
             __ProjectTree.AfterSelect += (s, e) => ShowSelected();
 
             SplitContainer project = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 380 };
