@@ -182,8 +182,10 @@ namespace PelmeDor
                 TPExplorer.CloseUI();
             }
             
+            // The agent manager is this project's own: disposing it closes every agent.
             // After Close these are null, so any later AddTR, SwitchTR or enumeration will throw;
             // callers must not reuse this instance.
+            TRAgentManager.Dispose();
             TRAgentManager = null;
             TRFactoryManager = null;
             MULTIPROG = null;
