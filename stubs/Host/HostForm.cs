@@ -41,7 +41,7 @@ namespace Host
             commands.Controls.Add(Command("Exit", Close));
             __ProjectTree.AfterSelect += (s, e) => ShowSelected();
 
-            SplitContainer project = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 380 };
+            SplitContainer project = new SplitContainer { Dock = DockStyle.Fill };
             project.Panel1.Controls.Add(__ProjectTree);
             project.Panel1.Controls.Add(commands);
             project.Panel2.Controls.Add(__AddInPanel);
@@ -50,6 +50,7 @@ namespace Host
             main.Panel1.Controls.Add(project);
             main.Panel2.Controls.Add(__OutputBox);
             Controls.Add(main);
+            project.SplitterDistance = 460;
 
             Shown += (s, e) => Startup();
             FormClosing += (s, e) => Shutdown();
