@@ -30,7 +30,7 @@ namespace Program.Tests.AddIn
 
         public AddInTests()
         {
-            Application = new HostApplication((window, text) => Output.Add(window + ": " + text), 2052, true);
+            Application = new HostApplication((window, text) => Output.Add(window + ": " + text), 1033, true);
             Configuration = (HostConfiguration)Project.Hardware.Configurations.Item(1);
             ((HostResource)Configuration.Resources.Item("Resource1")).ProcessorType = "TestCPU";
             AddIn.OnConnection(Application, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
@@ -53,8 +53,8 @@ namespace Program.Tests.AddIn
         public void ConnectsAndShowsItsExplorer()
         {
             IMULTIPROGBridge bridge = TAppManager.TApp.GetService<IMULTIPROGBridge>("MULTIPROG");
-            Assert.Equal("zh-CN", bridge.Language);
-            Assert.Equal("zh-CN", System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
+            Assert.Equal("en-US", bridge.Language);
+            Assert.Equal("en-US", System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
             Assert.True(bridge.IsExpress);
             Assert.Same(TP.GetExplorer(), Explorer.Controls.Cast<System.Windows.Forms.Control>().Single());
         }
