@@ -7,11 +7,11 @@ using System.Runtime.InteropServices;
 namespace SYRITIALib
 {
     /// <summary>
-    /// COM type equivalence depends on this IID and TypeIdentifier, and DefaultMember makes Item
+    /// The IID must match the host's interface, and DefaultMember makes Item
     /// the indexer.
     /// </summary>
     [Guid("03000000-0108-2706-1014-0080C7AC3298"), DefaultMember("Item")]
-    [ComImport, TypeIdentifier]
+    [ComImport]
     public interface _Variables : IEnumerable
     {
         /// <summary>
@@ -38,6 +38,7 @@ namespace SYRITIALib
         VariableGroups Groups { [MethodImpl(MethodImplOptions.InternalCall), DispId(4)] [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
+#if !SYRITIALIB_ASSEMBLY // the SYRITIALib assembly takes this enum from 053's copy
     /// <summary>
     /// This type-equivalence identifier must match the server's type library, or the enum will not
     /// unify across assemblies.
@@ -64,4 +65,5 @@ namespace SYRITIALib
         syritiaVarBlockVarExternalFb,
         syritiaVarBlockVarGlobalFb
     }
+#endif
 }
