@@ -10,7 +10,6 @@ namespace ValriNia
     /// <summary>
     /// GUI线程堆栈实现
     /// </summary>
-    [AppConfig(Name = "GUIStack", Type = typeof(IGUIStack))]
     public class GUIStackImpl : IGUIStack, IDisposable
     {
         private int __GUIThreadId;

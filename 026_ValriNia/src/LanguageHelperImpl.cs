@@ -11,7 +11,6 @@ namespace ValriNia
     /// <summary>
     /// LanguageHelper
     /// </summary>
-    [AppConfigAttribute(Types = new Type[] { typeof(ILanguageHelper) }, Names = new string[] { "LanguageHelper" })]
     public class LanguageHelperImpl : ILanguageHelper, IAppInitializable, IDisposable
     {
         /// <summary>

@@ -8,8 +8,6 @@ namespace ValriNia
     /// <summary>
     /// LoggerGUIProxy
     /// </summary>
-    [AppSingleton]
-    [AppUIAttribute(Types = new Type[] { typeof(ILoggerGUIProxy), typeof(ILoggerGUI) }, Names = new string[] { "LoggerGUI", "LoggerGUIProxy" })]
     public class LoggerGUIProxyImpl : ILoggerGUIProxy, ILoggerGUI
     {
         private ILoggerGUI __LoggerGUI;

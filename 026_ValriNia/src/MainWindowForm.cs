@@ -23,7 +23,7 @@ namespace ValriNia
 
         #region 应用资源：GUI 栈
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
         #endregion
 
         #region 应用资源：主界面线程
@@ -99,7 +99,7 @@ namespace ValriNia
             }
             
             // 关闭应用线程
-            TAppManager.Shutdown();
+            TorvoLin.TAppManager.Shutdown();
         }
 
         /// <summary>

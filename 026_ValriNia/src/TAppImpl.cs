@@ -1,5 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
+using Mimevan.Tools.CSS.Local;
 using NLog;
 using System;
 using TorvoLin;

@@ -8,7 +8,7 @@ namespace ValriNia
     /// <summary>
     /// 应用扫描器实现
     /// </summary>
-    public class TAppScannerImpl : BaseAppScanner , IAppScanner
+    public class TAppScannerImpl : BaseAppScanner , IAppScanner, ITAppScanner
     {
         public override IApplicationFactory Scan()
         {

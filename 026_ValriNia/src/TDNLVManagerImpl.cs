@@ -98,7 +98,7 @@ namespace ValriNia
                 Control ctrl = tdnlv as Control;
                 if (ctrl != null)
                 {
-                    MainWindowForm mainWindowForm = AppSession.GetAppBean("MainWindow").GetValue<MainWindowForm>();
+                    ITMainWindow mainWindowForm = AppSession.GetAppBean("TMainWindow").GetValue<ITMainWindow>();
                     mainWindowForm.ShowControl(ctrl);
                 }
                 else
@@ -109,7 +109,7 @@ namespace ValriNia
             else
             {
                 log.Error($"无法获取需要显示的设备节点列表视图: ShowTDNLVParam: {param.ToString()}");
-                MainWindowForm mainWindowForm = AppSession.GetAppBean("MainWindow").GetValue<MainWindowForm>();
+                ITMainWindow mainWindowForm = AppSession.GetAppBean("TMainWindow").GetValue<ITMainWindow>();
                 // When no view can be had, the main window is asked to show nothing instead of
                 // keeping the previous view.
                 mainWindowForm.ShowControl(null);

@@ -55,13 +55,13 @@ namespace ValriNia
             configuration.Language = Thread.CurrentThread.CurrentUICulture.Name;
             
             // 设置 GUI 栈的根 GUI
-            IGUIStack guiStack = app.GetService<IGUIStack>("GUIStack");
+            TorvoLin.IGUIStack guiStack = app.GetService<TorvoLin.IGUIStack>("GUIStack");
             guiStack.RootGUI = this;
             // Shown runs on the UI thread, so this records the GUI thread's ID.
             guiStack.GUIThreadId = Thread.CurrentThread.ManagedThreadId;
             
             // 启动应用程序
-            TAppManager.Startup(app);
+            TorvoLin.TAppManager.Startup(app);
             
             // 执行窗体事件
             Application.DoEvents();

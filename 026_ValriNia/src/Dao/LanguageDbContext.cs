@@ -9,7 +9,6 @@ namespace ValriNia.Dao
     /// <summary>
     /// 語系檔資料庫
     /// </summary>
-    [AppRepository(Types = new Type[] { typeof(LanguageDbContext) }, Names = new string[] { "LanguageDbContext" })]
     public class LanguageDbContext : BaseSQLiteDbContext<LanguageEntity>
     {
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Mimevan.Tools.Config.Local;
-using ISC = Mimevan.Tools.Lang.Local.IStringContext;
 using NLog;
 using Newtonsoft.Json.Linq;
 

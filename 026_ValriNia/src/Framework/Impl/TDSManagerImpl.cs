@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
-using ISC = Mimevan.Tools.Lang.Local.IStringContext;
 using NLog;
 using Newtonsoft.Json.Linq;
 

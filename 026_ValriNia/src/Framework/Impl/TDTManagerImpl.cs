@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ISC = Mimevan.Tools.Lang.Local.IStringContext;
 using Mimevan.Tools.Config.Local;
 using NLog;
 using Newtonsoft.Json.Linq;

@@ -1,5 +1,4 @@
 using Mimevan.Tools.Config.Local;
-using Mimevan.Tools.Extensions;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

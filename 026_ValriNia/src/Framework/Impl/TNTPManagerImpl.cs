@@ -1,7 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
-using Mimevan.Tools.Extensions;
-using Mimevan.Tools.Json.Extensions;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

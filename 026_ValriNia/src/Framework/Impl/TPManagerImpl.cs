@@ -1,5 +1,4 @@
 using Mimevan.Tools.Config.Local;
-using Mimevan.Tools.Extensions;
 using NLog;
 using System;
 using System.Collections.Generic;

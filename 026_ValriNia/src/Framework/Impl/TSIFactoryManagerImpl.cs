@@ -1,6 +1,4 @@
 using Mimevan.Tools.Config.Local;
-using Mimevan.Tools.Extensions;
-using Mimevan.Tools.Json.Extensions;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

@@ -13,7 +13,6 @@ namespace ValriNia.Service.Impl
     /// <summary>
     /// 語系服務實作
     /// </summary>
-    [AppService(Types = new Type[] { typeof(ILanguageService) }, Names = new string[] { "LanguageService" })]
     public class LanguageServiceImpl : ILanguageService
     {
         /// <summary>

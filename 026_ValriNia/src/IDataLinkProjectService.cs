@@ -1,0 +1,8 @@
+namespace ValriNia
+{
+    public interface IDataLinkProjectService
+    {
+        void Startup();
+        void Shutdown();
+    }
+}

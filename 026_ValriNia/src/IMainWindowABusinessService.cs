@@ -1,0 +1,8 @@
+namespace ValriNia
+{
+    public interface IMainWindowABusinessService
+    {
+        void Startup();
+        void Shutdown();
+    }
+}

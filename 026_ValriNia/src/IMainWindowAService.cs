@@ -1,0 +1,8 @@
+namespace ValriNia
+{
+    public interface IMainWindowAService
+    {
+        void Startup();
+        void Shutdown();
+    }
+}

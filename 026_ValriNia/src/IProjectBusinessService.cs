@@ -1,0 +1,8 @@
+namespace ValriNia
+{
+    public interface IProjectBusinessService
+    {
+        void Startup();
+        void Shutdown();
+    }
+}

@@ -1,0 +1,8 @@
+using Mimevan.Tools.Server;
+
+namespace ValriNia
+{
+    public interface ITAppScanner : IAppScanner
+    {
+    }
+}

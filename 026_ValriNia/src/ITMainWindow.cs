@@ -1,0 +1,10 @@
+using System;
+using System.Windows.Forms;
+
+namespace ValriNia
+{
+    public interface ITMainWindow : IDisposable
+    {
+        void ShowControl(Control param);
+    }
+}

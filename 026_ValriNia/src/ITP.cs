@@ -1,0 +1,9 @@
+using System;
+
+namespace ValriNia
+{
+    public interface ITP : IDisposable
+    {
+        void Startup();
+    }
+}

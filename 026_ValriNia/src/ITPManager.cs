@@ -1,0 +1,9 @@
+using System;
+
+namespace ValriNia
+{
+    public interface ITPManager : IDisposable
+    {
+        void Startup();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ValriNia
+{
+    public interface ITSSTC : IDisposable
+    {
+        String ScanType { get; set; }
+    }
+}
