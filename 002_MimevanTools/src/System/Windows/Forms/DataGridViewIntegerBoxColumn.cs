@@ -1,0 +1,29 @@
+namespace System.Windows.Forms
+{
+    /// <summary>
+    /// Grid column whose cells are edited in IntegerBox.
+    /// </summary>
+    public class DataGridViewIntegerBoxColumn : DataGridViewColumn
+    {
+        public DataGridViewIntegerBoxColumn()
+            : base(new DataGridViewIntegerBoxCell())
+        {
+        }
+    }
+
+    /// <summary>
+    /// Grid cell holding a whole number as text, edited in IntegerBox.
+    /// </summary>
+    public class DataGridViewIntegerBoxCell : DataGridViewTextBoxCell
+    {
+        public override Type EditType
+        {
+            get { return typeof(IntegerBox); }
+        }
+
+        public override Type ValueType
+        {
+            get { return typeof(string); }
+        }
+    }
+}
