@@ -29,13 +29,13 @@ namespace IPAddressControlLib
                 field.KeyPress += Field_KeyPress;
                 field.TextChanged += Field_TextChanged;
                 fields[i] = field;
-                Controls.Add(field);
                 if (i < dots.Length)
                 {
                     dots[i] = new Label { Text = ".", AutoSize = false, TextAlign = ContentAlignment.MiddleCenter };
-                    Controls.Add(dots[i]);
                 }
             }
+            Controls.AddRange(fields);
+            Controls.AddRange(dots);
         }
 
         /// <summary>
@@ -63,10 +63,7 @@ namespace IPAddressControlLib
             set
             {
                 autoHeight = value;
-                if (value)
-                {
-                    Height = fields[0].PreferredHeight + Height - ClientSize.Height;
-                }
+                PerformLayout();
             }
         }
 
@@ -161,6 +158,10 @@ namespace IPAddressControlLib
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
+            if (autoHeight && Height != fields[0].PreferredHeight + Height - ClientSize.Height)
+            {
+                Height = fields[0].PreferredHeight + Height - ClientSize.Height;
+            }
             int dotWidth = 8;
             int fieldWidth = Math.Max(1, (ClientSize.Width - dotWidth * dots.Length) / fields.Length);
             int top = Math.Max(0, (ClientSize.Height - fields[0].Height) / 2);

@@ -14,16 +14,11 @@ namespace System.Windows.Forms
     /// <summary>
     /// Grid cell holding an IPv4 address as text, edited in IPAddressBox.
     /// </summary>
-    public class DataGridViewIPAddressBoxCell : DataGridViewTextBoxCell
+    public class DataGridViewIPAddressBoxCell : DataGridViewFilteredTextBoxCell
     {
         public override Type EditType
         {
             get { return typeof(IPAddressBox); }
-        }
-
-        public override Type ValueType
-        {
-            get { return typeof(string); }
         }
     }
 }

@@ -14,16 +14,11 @@ namespace System.Windows.Forms
     /// <summary>
     /// Grid cell holding a whole number as text, edited in IntegerBox.
     /// </summary>
-    public class DataGridViewIntegerBoxCell : DataGridViewTextBoxCell
+    public class DataGridViewIntegerBoxCell : DataGridViewFilteredTextBoxCell
     {
         public override Type EditType
         {
             get { return typeof(IntegerBox); }
-        }
-
-        public override Type ValueType
-        {
-            get { return typeof(string); }
         }
     }
 }

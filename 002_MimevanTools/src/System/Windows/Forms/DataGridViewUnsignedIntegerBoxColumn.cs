@@ -14,16 +14,11 @@ namespace System.Windows.Forms
     /// <summary>
     /// Grid cell holding a non-negative whole number as text, edited in UnsignedIntegerBox.
     /// </summary>
-    public class DataGridViewUnsignedIntegerBoxCell : DataGridViewTextBoxCell
+    public class DataGridViewUnsignedIntegerBoxCell : DataGridViewFilteredTextBoxCell
     {
         public override Type EditType
         {
             get { return typeof(UnsignedIntegerBox); }
-        }
-
-        public override Type ValueType
-        {
-            get { return typeof(string); }
         }
     }
 }

@@ -14,16 +14,11 @@ namespace System.Windows.Forms
     /// <summary>
     /// Grid cell holding a PLC variable address as text, edited in VariableAddressBox.
     /// </summary>
-    public class DataGridViewVariableAddressBoxCell : DataGridViewTextBoxCell
+    public class DataGridViewVariableAddressBoxCell : DataGridViewFilteredTextBoxCell
     {
         public override Type EditType
         {
             get { return typeof(VariableAddressBox); }
-        }
-
-        public override Type ValueType
-        {
-            get { return typeof(string); }
         }
     }
 }

@@ -14,16 +14,11 @@ namespace System.Windows.Forms
     /// <summary>
     /// Grid cell holding a variable name as text, edited in VariableNameBox.
     /// </summary>
-    public class DataGridViewVariableNameBoxCell : DataGridViewTextBoxCell
+    public class DataGridViewVariableNameBoxCell : DataGridViewFilteredTextBoxCell
     {
         public override Type EditType
         {
             get { return typeof(VariableNameBox); }
-        }
-
-        public override Type ValueType
-        {
-            get { return typeof(string); }
         }
     }
 }

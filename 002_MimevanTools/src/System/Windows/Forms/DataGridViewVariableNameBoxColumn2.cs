@@ -14,16 +14,11 @@ namespace System.Windows.Forms
     /// <summary>
     /// Grid cell holding a variable name as text, edited in VariableNameBox2.
     /// </summary>
-    public class DataGridViewVariableNameBoxCell2 : DataGridViewTextBoxCell
+    public class DataGridViewVariableNameBoxCell2 : DataGridViewFilteredTextBoxCell
     {
         public override Type EditType
         {
             get { return typeof(VariableNameBox2); }
-        }
-
-        public override Type ValueType
-        {
-            get { return typeof(string); }
         }
     }
 }
