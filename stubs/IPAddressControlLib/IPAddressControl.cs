@@ -13,7 +13,7 @@ namespace IPAddressControlLib
     public class IPAddressControl : UserControl
     {
         private readonly TextBox[] fields = new TextBox[4];
-        private readonly Label[] dots = new Label[3];
+        private const int DotWidth = 10;
         private bool allowInternalTab;
         private bool autoHeight;
 
@@ -29,13 +29,8 @@ namespace IPAddressControlLib
                 field.KeyPress += Field_KeyPress;
                 field.TextChanged += Field_TextChanged;
                 fields[i] = field;
-                if (i < dots.Length)
-                {
-                    dots[i] = new Label { Text = ".", AutoSize = false, TextAlign = ContentAlignment.MiddleCenter };
-                }
             }
             Controls.AddRange(fields);
-            Controls.AddRange(dots);
         }
 
         /// <summary>
@@ -158,21 +153,26 @@ namespace IPAddressControlLib
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
-            if (autoHeight && Height != fields[0].PreferredHeight + Height - ClientSize.Height)
+            if (autoHeight && ClientSize.Height != fields[0].PreferredHeight)
             {
                 Height = fields[0].PreferredHeight + Height - ClientSize.Height;
             }
-            int dotWidth = 8;
-            int fieldWidth = Math.Max(1, (ClientSize.Width - dotWidth * dots.Length) / fields.Length);
+            int fieldWidth = Math.Max(1, (ClientSize.Width - DotWidth * (fields.Length - 1)) / fields.Length);
             int top = Math.Max(0, (ClientSize.Height - fields[0].Height) / 2);
             for (int i = 0; i < fields.Length; i++)
             {
-                int left = i * (fieldWidth + dotWidth);
-                fields[i].SetBounds(left, top, fieldWidth, fields[i].Height);
-                if (i < dots.Length)
-                {
-                    dots[i].SetBounds(left + fieldWidth, 0, dotWidth, ClientSize.Height);
-                }
+                fields[i].SetBounds(i * (fieldWidth + DotWidth), top, fieldWidth, fields[i].Height);
+            }
+            Invalidate();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            for (int i = 0; i < fields.Length - 1; i++)
+            {
+                Rectangle dot = new Rectangle(fields[i].Right, 0, DotWidth, ClientSize.Height);
+                TextRenderer.DrawText(e.Graphics, ".", Font, dot, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
             }
         }
     }

@@ -22,7 +22,20 @@ namespace System.Windows.Forms
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
-            DataGridView.EditingControl.Text = initialFormattedValue as string;
+            TextBox textBox = (TextBox)DataGridView.EditingControl;
+            textBox.BorderStyle = BorderStyle.None;
+            textBox.Text = initialFormattedValue as string;
+        }
+
+        public override void DetachEditingControl()
+        {
+            base.DetachEditingControl();
+            // Mono's grid keeps the editing control among its own controls after the edit: hide it.
+            Control editingControl = DataGridView == null ? null : DataGridView.EditingControl;
+            if (editingControl != null && editingControl.Parent == DataGridView)
+            {
+                editingControl.Visible = false;
+            }
         }
 
         public override bool KeyEntersEditMode(KeyEventArgs e)
@@ -33,12 +46,17 @@ namespace System.Windows.Forms
 
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
-            bool selected = (cellState & DataGridViewElementStates.Selected) != 0;
+            bool editing = rowIndex >= 0 && IsInEditMode;
+            bool selected = (cellState & DataGridViewElementStates.Selected) != 0 && !editing;
             using (Brush brush = new SolidBrush(selected ? cellStyle.SelectionBackColor : cellStyle.BackColor))
             {
                 graphics.FillRectangle(brush, cellBounds);
             }
             PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
+            if (editing)
+            {
+                return;
+            }
             TextRenderer.DrawText(graphics, formattedValue as string, cellStyle.Font, Rectangle.Inflate(cellBounds, -2, 0), selected ? cellStyle.SelectionForeColor : cellStyle.ForeColor,
                 TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
         }

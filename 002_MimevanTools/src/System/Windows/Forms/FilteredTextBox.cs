@@ -77,7 +77,6 @@ namespace System.Windows.Forms
 
         void IDataGridViewEditingControl.ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
         {
-            BorderStyle = BorderStyle.None;
             Font = dataGridViewCellStyle.Font;
             ForeColor = dataGridViewCellStyle.ForeColor;
             BackColor = Color.FromArgb(255, dataGridViewCellStyle.BackColor);
