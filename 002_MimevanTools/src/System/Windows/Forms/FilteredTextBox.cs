@@ -3,8 +3,8 @@ using System.Drawing;
 namespace System.Windows.Forms
 {
     /// <summary>
-    /// Text box that refuses a keystroke when the text it would make is not acceptable, and
-    /// that serves as the editing control of the matching grid cell.
+    /// Text box that refuses a keystroke or a paste when the text it would make is not
+    /// acceptable, and that serves as the editing control of the matching grid cell.
     /// </summary>
     public abstract class FilteredTextBox : TextBox, IDataGridViewEditingControl
     {
@@ -20,15 +20,26 @@ namespace System.Windows.Forms
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
-            if (e.Handled || char.IsControl(e.KeyChar))
-            {
-                return;
-            }
-            string text = Text.Remove(SelectionStart, SelectionLength).Insert(SelectionStart, e.KeyChar.ToString());
-            if (!Accepts(text))
+            if (!e.Handled && !char.IsControl(e.KeyChar) && !Accepts(ReplaceSelection(e.KeyChar.ToString())))
             {
                 e.Handled = true;
             }
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (!e.Handled && ShortcutsEnabled && (e.KeyData == (Keys.Control | Keys.V) || e.KeyData == (Keys.Shift | Keys.Insert))
+                && !Accepts(ReplaceSelection(Clipboard.GetText())))
+            {
+                e.Handled = true;
+                e.SuppressKeyPress = true;
+            }
+        }
+
+        private string ReplaceSelection(string text)
+        {
+            return Text.Remove(SelectionStart, SelectionLength).Insert(SelectionStart, text);
         }
 
         protected override void OnTextChanged(EventArgs e)
