@@ -64,9 +64,9 @@ namespace System.Windows.Forms
             {
                 return;
             }
-            foreach (DataGridViewRow row in DataGridView.Rows)
+            for (int i = 0; i < DataGridView.Rows.Count; i++)
             {
-                DataGridViewRadioButtonCell cell = row.Cells[e.ColumnIndex] as DataGridViewRadioButtonCell;
+                DataGridViewRadioButtonCell cell = DataGridView.Rows[i].Cells[e.ColumnIndex] as DataGridViewRadioButtonCell;
                 if (cell != null && cell != this && cell.Checked)
                 {
                     cell.Checked = false;
