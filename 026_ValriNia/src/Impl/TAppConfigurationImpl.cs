@@ -55,6 +55,12 @@ namespace ValriNia.Impl
             set { this.__StaticDataDirectory = value; }
         }
 
+        [AppConfig(Name = "ImagesDirectoryPath")]
+        public String ImagesDirectoryPath
+        {
+            get { return Path.Combine(this.StaticDataDirectory, "Images"); }
+        }
+
         [AppConfig(Name = "ConfigPath")]
         public String ConfigDirectory
         {

@@ -17,6 +17,7 @@ namespace Program.Tests.DeviceManager
                 Assert.Same(app, TorvoLin.TAppManager.TApp);
                 Assert.NotNull(app.GetService<ValriNia.ITAppConfiguration>("AppConfiguration"));
                 Assert.NotNull(app.GetService<TorvoLin.IGUIStack>("GUIStack"));
+                Assert.NotNull(app.GetService<TorvoLin.IImageManager>("ImageManager"));
             }
             finally
             {
