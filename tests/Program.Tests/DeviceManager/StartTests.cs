@@ -1,4 +1,4 @@
-using TorvoLin;
+using System.Windows.Forms;
 using ValriNia;
 using Xunit;
 
@@ -6,14 +6,19 @@ namespace Program.Tests.DeviceManager
 {
     public class StartTests
     {
+        private static ValriNia.ITApp StartApp()
+        {
+            ValriNia.ITApp app = new TAppFactoryImpl().Generate();
+            TorvoLin.TAppManager.Startup(app);
+            return app;
+        }
+
         [Fact]
         public void GeneratedAppStartsAndResolvesItsServices()
         {
-            ITAppFactory factory = new TAppFactoryImpl();
-            ValriNia.ITApp app = factory.Generate();
+            ValriNia.ITApp app = StartApp();
             try
             {
-                TorvoLin.TAppManager.Startup(app);
                 Assert.Same(app, TorvoLin.TAppManager.TApp);
                 Assert.NotNull(app.GetService<ValriNia.ITAppConfiguration>("AppConfiguration"));
                 Assert.NotNull(app.GetService<TorvoLin.IGUIStack>("GUIStack"));
@@ -23,6 +28,18 @@ namespace Program.Tests.DeviceManager
             {
                 TorvoLin.TAppManager.Shutdown();
             }
+        }
+
+        [Fact]
+        public void ClosingTheMainWindowShutsTheAppDown()
+        {
+            ValriNia.ITApp app = StartApp();
+            MainWindowForm mainWindow = app.GetService<MainWindowForm>("MainWindowForm");
+            mainWindow.Show();
+            Application.DoEvents();
+            Assert.Same(mainWindow, app.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI);
+            mainWindow.Close();
+            Assert.Null(TorvoLin.TAppManager.TApp);
         }
     }
 }
