@@ -7,7 +7,6 @@ using NLog;
 
 using Newtonsoft.Json.Linq;
 
-using Mimevan.Tools.Auth.Local;
 
 namespace TorvoLin.Common.TATK
 {

@@ -1,12 +1,8 @@
-using Mimevan.Tools.Auth.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.SPR;
 
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.CSS.SPR;
 
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.SPR;
 
 using Newtonsoft.Json.Linq;
 
