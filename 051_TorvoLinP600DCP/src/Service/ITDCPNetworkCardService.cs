@@ -1,4 +1,3 @@
-using Mimevan.Tools.CSS.Remote;
 using Newtonsoft.Json.Linq;
 
 namespace TorvoLin.P600.DCP.Service
