@@ -18,6 +18,7 @@ namespace TorvoLin.P600.DCP
         private ILiveDevice __ReceiveServer;
         private ILiveDevice __SendClient;
         private string __ProtocolFilter;
+        private static readonly bool IsWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
 
 
         #region 属性
@@ -60,7 +61,9 @@ namespace TorvoLin.P600.DCP
             }
 
             // Open the device for capturing
-            DeviceModes modes = DeviceModes.NoCaptureLocal;
+            // Off Windows, libpcap has no pcap_open, which SharpPcap needs for the no-capture modes:
+            // there the card opens plainly and callers tell its own frames apart (DCPFrameHelper).
+            DeviceModes modes = IsWindows ? DeviceModes.NoCaptureLocal : DeviceModes.None;
 
             // Opened with a 1000 ms read timeout; the filter must be set after Open and before
             // StartCapture.
@@ -80,7 +83,7 @@ namespace TorvoLin.P600.DCP
                 return;
             }
 
-            modes = DeviceModes.NoCaptureRemote | DeviceModes.NoCaptureLocal;
+            modes = IsWindows ? DeviceModes.NoCaptureRemote | DeviceModes.NoCaptureLocal : DeviceModes.None;
 
             __SendClient.Open(modes, 1000);
             __SendClient.Filter = __ProtocolFilter;
