@@ -56,6 +56,9 @@ namespace Program.Tests.DCP
             Namespace = "tdcp" + id; CardName = "tdcpA" + id; DeviceEnd = "tdcpB" + id;
             Ip("netns add " + Namespace);
             Ip("link add " + CardName + " type veth peer name " + DeviceEnd + " address " + BitConverter.ToString(Mac).Replace("-", ":"));
+            // No IPv6 link-local address on either end, so the link carries only what the test sends.
+            Ip("link set " + CardName + " addrgenmode none");
+            Ip("link set " + DeviceEnd + " addrgenmode none");
             Ip("link set " + DeviceEnd + " netns " + Namespace);
             Ip("netns exec " + Namespace + " ip link set " + DeviceEnd + " up");
             // The card list takes only cards with an IPv4 address and a gateway: a route on this veth gives one.
