@@ -94,8 +94,8 @@ namespace Program.Tests.DCP
                 addr[0] = 17; addr[2] = 0x54; addr[3] = 0x48;
                 BitConverter.GetBytes((int)if_nametoindex(DeviceEnd)).CopyTo(addr, 4);
                 if (bind(socket, addr, addr.Length) != 0) { throw new InvalidOperationException("bind " + Marshal.GetLastWin32Error()); }
-                var timeout = new long[] { 0, 200000 };
-                setsockopt(socket, 1, 20, timeout, 16); // SOL_SOCKET, SO_RCVTIMEO
+                var timeout = new[] { IntPtr.Zero, (IntPtr)200000 };
+                setsockopt(socket, 1, 20, timeout, 2 * IntPtr.Size); // SOL_SOCKET, SO_RCVTIMEO
             }
             catch (Exception ex) { failure = ex; }
             ready.Set();
@@ -180,7 +180,7 @@ namespace Program.Tests.DCP
         [DllImport("libc", SetLastError = true)] static extern int setns(int fd, int nstype);
         [DllImport("libc", SetLastError = true, EntryPoint = "socket")] static extern int Socket(int domain, int type, int protocol);
         [DllImport("libc", SetLastError = true)] static extern int bind(int fd, byte[] addr, int length);
-        [DllImport("libc", SetLastError = true)] static extern int setsockopt(int fd, int level, int name, long[] value, int length);
+        [DllImport("libc", SetLastError = true)] static extern int setsockopt(int fd, int level, int name, IntPtr[] value, int length);
         [DllImport("libc", SetLastError = true)] static extern uint if_nametoindex(string name);
         [DllImport("libc", SetLastError = true)] static extern IntPtr recv(int fd, byte[] buffer, IntPtr length, int flags);
         [DllImport("libc", SetLastError = true)] static extern IntPtr send(int fd, byte[] buffer, IntPtr length, int flags);
