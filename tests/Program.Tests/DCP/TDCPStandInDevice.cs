@@ -163,8 +163,10 @@ namespace Program.Tests.DCP
                 send(socket, other, (IntPtr)other.Length, 0);
             }
             var frame = to.Concat(Mac).Concat(new byte[] { 0x54, 0x48, 0x00, 0x01, 0x01, mark, (byte)(block.Length >> 8), (byte)block.Length })
-                .Concat(xid).Concat(block).Concat(new byte[4]).ToArray();
-            send(socket, frame, (IntPtr)frame.Length, 0);
+                .Concat(xid).Concat(block).Concat(new byte[4]).ToList();
+            // Padded to Ethernet's 60-byte minimum, as a device's card sends it.
+            frame.AddRange(new byte[Math.Max(0, 60 - frame.Count)]);
+            send(socket, frame.ToArray(), (IntPtr)frame.Count, 0);
         }
 
         public void Dispose()
