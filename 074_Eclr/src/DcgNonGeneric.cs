@@ -7,7 +7,7 @@ namespace Eclr
     /// continue.
     /// </summary>
     [Managed]
-    public class DcgNonGeneric
+    public class DcgNonGeneric : IDcgNonGeneric
     {
         [Export]
         public virtual Boolean Prolog(Object o)

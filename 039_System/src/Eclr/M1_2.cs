@@ -16,6 +16,14 @@ namespace Eclr
             {
                 public static SysMem2 memory;
             }
+
+            /// <summary>
+            /// The runtime supplies the pointer to this M1 area; the body only returns null.
+            /// </summary>
+            public static unsafe void* GetMemPtr()
+            {
+                return null;
+            }
         }
     }
 }

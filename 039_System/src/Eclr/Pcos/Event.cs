@@ -6,7 +6,7 @@ namespace Eclr.Pcos
     /// Defines the Event Class.
     /// Invoking an event runs its EventProcess delegate, if one is set.
     /// </summary>
-    public class Event : Eclr.Pcos.DcgNonGeneric
+    public class Event : Eclr.DcgNonGeneric
     {
         public string Name;
         public ThreadStart EventProcess;

@@ -31,7 +31,7 @@ namespace Eclr.Pcos
             if (task == null)
             {
                 ThreadStart taskFunction = new ThreadStart(Exec);
-                task = Resource.CreateTask("ServiceThread", TaskType.NonCyclic, 1, taskFunction, null);
+                task = Resource.CreateTask("ServiceThread", TaskType.ServiceTask, 1, taskFunction, null);
             }
         }
 
