@@ -1,0 +1,267 @@
+// Stand-in for the controller's embedded runtime, the controller's part in running a block and
+// no more: loads a controller library, creates one block (a FUNCTION_BLOCK or a FUNCTION), writes
+// its inputs from the command line, calls __Init() once and __Process() once a cycle at the cycle
+// time (the blocks read the real clock), and prints the outputs after each cycle.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Iec61131Lib;
+
+namespace Runtime
+{
+    public static class Program
+    {
+        const string Usage = "usage: Runtime.exe <library path or assembly name> <block type> [NAME=value[,next cycles' values]|NAME=@OUTPUT]... [--cycles N] [--cycle T#10ms]";
+
+        public static int Main(string[] args)
+        {
+            return Run(args, Console.Out);
+        }
+
+        public static int Run(string[] args, TextWriter output)
+        {
+            Services.Log = output;
+            int cycles = 1;
+            uint cycleTime = 10;
+            var inputs = new List<KeyValuePair<string, string[]>>();
+            try
+            {
+                if (args.Length < 2) throw new FormatException("library and block are needed");
+                for (int i = 2; i < args.Length; i++)
+                {
+                    int eq = args[i].IndexOf('=');
+                    if (args[i] == "--cycles" && i + 1 < args.Length) cycles = int.Parse(args[++i]);
+                    else if (args[i] == "--cycle" && i + 1 < args.Length) cycleTime = (uint)Values.Parse(args[++i], typeof(uint));
+                    else if (eq > 0) inputs.Add(new KeyValuePair<string, string[]>(args[i].Substring(0, eq), args[i].Substring(eq + 1).Split(',')));
+                    else throw new FormatException("not NAME=value: " + args[i]);
+                }
+            }
+            catch (FormatException e)
+            {
+                output.WriteLine(e.Message);
+                output.WriteLine(Usage);
+                return 2;
+            }
+
+            Block block;
+            try
+            {
+                Assembly library = Load(args[0]);
+                Services.Install(library);
+                Type type = library.GetType(args[1]) ?? library.GetTypes().FirstOrDefault(t => t.Name == args[1]);
+                if (type == null) throw new ArgumentException("no block " + args[1] + " in " + library.GetName().Name);
+                block = Block.Create(type, inputs.Select(i => i.Key));
+                foreach (var input in inputs) block.Set(input.Key, input.Value[0]);
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IOException || e is OverflowException)
+            {
+                output.WriteLine(e.Message);
+                return 2;
+            }
+
+            try
+            {
+                block.Init();
+                Stopwatch clock = Stopwatch.StartNew();
+                for (int cycle = 1; cycle <= cycles; cycle++)
+                {
+                    long wait = (long)(cycle - 1) * cycleTime - clock.ElapsedMilliseconds;
+                    if (wait > 0) Thread.Sleep((int)wait);
+                    foreach (var input in inputs)
+                    {
+                        string literal = input.Value[Math.Min(cycle, input.Value.Length) - 1];
+                        if (cycle <= input.Value.Length || literal.StartsWith("@")) block.Set(input.Key, literal);
+                    }
+                    block.Process();
+                    output.WriteLine("cycle " + cycle + ": " + string.Join(" ", block.Outputs()));
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                AbortException abort = e.InnerException as AbortException;
+                output.WriteLine(abort != null ? abort.Message : "program stopped: " + e.InnerException);
+                return 1;
+            }
+            return 0;
+        }
+
+        /// <summary>A library by path, or by assembly name from the runtime's folder.</summary>
+        static Assembly Load(string library)
+        {
+            if (File.Exists(library)) return Assembly.LoadFrom(Path.GetFullPath(library));
+            try
+            {
+                return Assembly.Load(library);
+            }
+            catch (FileNotFoundException)
+            {
+                throw new ArgumentException("no library " + library);
+            }
+        }
+    }
+
+    /// <summary>One block as the runtime sees it: a FUNCTION_BLOCK instance or a FUNCTION's __Process.</summary>
+    public abstract class Block
+    {
+        public abstract void Set(string name, string literal);
+        public abstract void Init();
+        public abstract void Process();
+        public abstract IEnumerable<string> Outputs();
+
+        public static Block Create(Type type, IEnumerable<string> inputNames)
+        {
+            if (type.GetMethod("__Process", BindingFlags.Public | BindingFlags.Instance) != null)
+                return new FunctionBlock(type, inputNames);
+            MethodInfo function = type.GetMethods(BindingFlags.Public | BindingFlags.Static)
+                .FirstOrDefault(m => m.Name == "__Process" && inputNames.All(n => m.GetParameters().Any(p => p.Name == n)));
+            if (function == null) throw new ArgumentException(type.FullName + " has no __Process with inputs " + string.Join(", ", inputNames));
+            return new Function(function);
+        }
+
+        /// <summary>The IEC type of a variable's VAR_INPUT, VAR_OUTPUT, VAR_IN_OUT or FUNCTION attribute.</summary>
+        protected static string IecType(object[] attributes)
+        {
+            foreach (object a in attributes)
+            {
+                PropertyInfo p = a.GetType().GetProperty("IecType");
+                if (p != null && a.GetType().Namespace == "System.Iec61131Lib") return p.GetValue(a) as string;
+            }
+            return null;
+        }
+
+        protected static bool Has<T>(object[] attributes)
+        {
+            return attributes.Any(a => a is T);
+        }
+    }
+
+    class FunctionBlock : Block
+    {
+        readonly object instance;
+        readonly List<FieldInfo> outputs;
+
+        public FunctionBlock(Type type, IEnumerable<string> inputNames)
+        {
+            instance = Activator.CreateInstance(type, true);
+            FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
+            bool declared = fields.Any(f => Has<VAR_INPUT>(f.GetCustomAttributes(false)) || Has<VAR_OUTPUT>(f.GetCustomAttributes(false)));
+            outputs = fields.Where(f => declared
+                ? Has<VAR_OUTPUT>(f.GetCustomAttributes(false)) || Has<VAR_IN_OUT>(f.GetCustomAttributes(false))
+                : !inputNames.Contains(f.Name)).ToList();
+        }
+
+        public override void Set(string name, string literal)
+        {
+            FieldInfo f = instance.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance);
+            if (f == null) throw new ArgumentException("no input " + name + " in " + instance.GetType().Name);
+            // @NAME wires the input to an output of the block, as the program that stores a
+            // block's state in its own variables does: the input takes the last cycle's value.
+            FieldInfo source = literal.StartsWith("@") ? instance.GetType().GetField(literal.Substring(1)) : null;
+            if (literal.StartsWith("@") && source == null) throw new ArgumentException("no output " + literal.Substring(1));
+            f.SetValue(instance, source != null ? source.GetValue(instance) : Values.Parse(literal, f.FieldType));
+        }
+
+        public override void Init()
+        {
+            MethodInfo init = instance.GetType().GetMethod("__Init", Type.EmptyTypes);
+            if (init != null) init.Invoke(instance, null);
+        }
+
+        public override void Process()
+        {
+            instance.GetType().GetMethod("__Process", Type.EmptyTypes).Invoke(instance, null);
+        }
+
+        public override IEnumerable<string> Outputs()
+        {
+            return outputs.Select(f => f.Name + "=" + Values.Format(f.GetValue(instance), IecType(f.GetCustomAttributes(false))));
+        }
+    }
+
+    class Function : Block
+    {
+        readonly MethodInfo method;
+        readonly ParameterInfo[] parameters;
+        readonly object[] args;
+        readonly Type[] anyTypes;
+        readonly string[] anyIecTypes;
+        readonly HashSet<string> inputs = new HashSet<string>();
+        object result;
+
+        public Function(MethodInfo method)
+        {
+            this.method = method;
+            parameters = method.GetParameters();
+            args = new object[parameters.Length];
+            anyTypes = new Type[parameters.Length];
+            anyIecTypes = new string[parameters.Length];
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                Type t = Element(i);
+                if (t != typeof(Any) && t.IsValueType) args[i] = Activator.CreateInstance(t);
+            }
+        }
+
+        Type Element(int i)
+        {
+            Type t = parameters[i].ParameterType;
+            return t.IsByRef ? t.GetElementType() : t;
+        }
+
+        public override void Set(string name, string literal)
+        {
+            int i = Array.FindIndex(parameters, p => p.Name == name);
+            if (Element(i) == typeof(Any))
+            {
+                string iecType;
+                Type t = Values.TypeOfLiteral(literal, out iecType);
+                if (anyTypes[i] == null) { anyTypes[i] = t; anyIecTypes[i] = iecType; args[i] = Values.NewAny(null, t); }
+                Values.WriteAny((Any)args[i], Values.Parse(literal, anyTypes[i]));
+            }
+            else args[i] = Values.Parse(literal, Element(i));
+            if (!IsOutput(i)) inputs.Add(name);
+        }
+
+        bool IsOutput(int i)
+        {
+            return parameters[i].IsOut || parameters[i].Name == method.DeclaringType.Name
+                || Has<VAR_OUTPUT>(parameters[i].GetCustomAttributes(false)) || Has<VAR_IN_OUT>(parameters[i].GetCustomAttributes(false));
+        }
+
+        public override void Init()
+        {
+            // A result given as ANY takes the type of the first ANY input.
+            int first = Array.FindIndex(anyTypes, t => t != null);
+            for (int i = 0; i < parameters.Length; i++)
+                if (Element(i) == typeof(Any) && anyTypes[i] == null)
+                {
+                    if (first < 0) throw new ArgumentException("no type for ANY " + parameters[i].Name);
+                    anyTypes[i] = anyTypes[first];
+                    anyIecTypes[i] = anyIecTypes[first];
+                    args[i] = Values.NewAny(null, anyTypes[i]);
+                }
+        }
+
+        public override void Process()
+        {
+            result = method.Invoke(null, args);
+        }
+
+        public override IEnumerable<string> Outputs()
+        {
+            if (method.ReturnType != typeof(void))
+                yield return method.DeclaringType.Name + "=" + Values.Format(result, IecType(method.DeclaringType.GetCustomAttributes(false)));
+            for (int i = 0; i < parameters.Length; i++)
+                if (IsOutput(i) && !inputs.Contains(parameters[i].Name))
+                {
+                    object value = Element(i) == typeof(Any) ? Values.ReadAny((Any)args[i], anyTypes[i]) : args[i];
+                    string iecType = Element(i) == typeof(Any) ? anyIecTypes[i] : IecType(parameters[i].GetCustomAttributes(false));
+                    yield return parameters[i].Name + "=" + Values.Format(value, iecType);
+                }
+        }
+    }
+}

@@ -1,0 +1,195 @@
+// Stand-in for the native services of the controller's embedded runtime (eCLR/PCOS kernel):
+// the memory areas M0..M3 behind the [AT_Mx] classes' GetMemPtr(), the retain area behind
+// Eclr.Pcos.Retain.Alloc, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType,
+// and the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort.
+// The libraries hold placeholder bodies for these; the stand-in replaces them at start (Harmony).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using HarmonyLib;
+
+namespace Runtime
+{
+    /// <summary>Thrown by PcosDomain.Abort: the controller stops the program.</summary>
+    public class AbortException : Exception
+    {
+        public readonly int Code;
+        public AbortException(int code) : base("program aborted with code " + code) { Code = code; }
+    }
+
+    public static unsafe class Services
+    {
+        const int AreaSize = 64 * 1024;
+        static readonly Harmony harmony = new Harmony("Runtime.Services");
+        static readonly HashSet<MethodBase> patched = new HashSet<MethodBase>();
+        static readonly Dictionary<int, IntPtr> areas = new Dictionary<int, IntPtr>();
+        static readonly List<Type> types = new List<Type>();
+        static IntPtr retain;
+        static int retainUsed;
+
+        /// <summary>Where SetError writes its entries.</summary>
+        public static TextWriter Log = Console.Out;
+
+        /// <summary>Puts the runtime's services behind the placeholders of Eclr, System.Iec61131Lib and the given library.</summary>
+        public static void Install(Assembly library)
+        {
+            Patch(typeof(Eclr.Helper).GetMethod("GetType", new[] { typeof(UIntPtr) }), nameof(GetType));
+            Patch(typeof(Eclr.Helper).GetMethod("IsEnum"), nameof(IsEnum));
+            Patch(typeof(Eclr.Helper).GetMethod("GetEnumUnderlyingType"), nameof(GetEnumUnderlyingType));
+            Patch(typeof(Eclr.Pcos.Retain).GetMethod("Alloc"), nameof(Alloc));
+            Patch(typeof(Eclr.ErrorLog).GetMethod("SetError", new[] { typeof(ushort), typeof(ushort), typeof(ushort) }), nameof(SetError));
+            Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Abort2", BindingFlags.Static | BindingFlags.NonPublic), nameof(Abort2));
+            foreach (Assembly a in new[] { typeof(Eclr.Pcos.Retain).Assembly, library })
+                foreach (Type t in a.GetTypes())
+                    if (AreaOf(t) != null && t.GetMethod("GetMemPtr", Type.EmptyTypes) != null)
+                        Patch(t.GetMethod("GetMemPtr", Type.EmptyTypes), nameof(GetMemPtr));
+        }
+
+        static void Patch(MethodBase original, string prefix)
+        {
+            lock (patched)
+            {
+                if (!patched.Add(original)) return;
+                harmony.Patch(original, new HarmonyMethod(typeof(Services).GetMethod(prefix, BindingFlags.Static | BindingFlags.NonPublic)));
+            }
+        }
+
+        /// <summary>The [AT_Mx(start, size)] attribute of a class: area number, start and size.</summary>
+        static int[] AreaOf(Type t)
+        {
+            foreach (object a in t.GetCustomAttributes(false))
+            {
+                string name = a.GetType().Name;
+                if (a.GetType().Namespace == "System.Iec61131Lib" && name.StartsWith("AT_M") && name.Length == 5)
+                    return new[] { name[4] - '0', (int)a.GetType().GetProperty("StartAddress").GetValue(a), (int)a.GetType().GetProperty("Size").GetValue(a) };
+            }
+            return null;
+        }
+
+        /// <summary>The address of a memory area Mx at a byte offset; each area is zeroed at first use.</summary>
+        public static IntPtr Area(int area, int start, int size)
+        {
+            lock (areas)
+            {
+                IntPtr p;
+                if (!areas.TryGetValue(area, out p))
+                {
+                    p = Zeroed(Math.Max(AreaSize, start + size));
+                    areas[area] = p;
+                }
+                return p + start;
+            }
+        }
+
+        static IntPtr Zeroed(int size)
+        {
+            IntPtr p = Marshal.AllocHGlobal(size);
+            for (int i = 0; i < size; i++) Marshal.WriteByte(p, i, 0);
+            return p;
+        }
+
+        /// <summary>The handle the runtime gives a type (Any.pRuntimeTypeHandle).</summary>
+        public static UIntPtr TypeHandle(Type t)
+        {
+            lock (types)
+            {
+                int i = types.IndexOf(t);
+                if (i < 0) { types.Add(t); i = types.Count - 1; }
+                return (UIntPtr)(uint)(i + 1);
+            }
+        }
+
+        static Type TypeOf(UIntPtr handle)
+        {
+            lock (types)
+            {
+                ulong i = (ulong)handle;
+                return i >= 1 && i <= (ulong)types.Count ? types[(int)i - 1] : null;
+            }
+        }
+
+        /// <summary>The runtime's type code (Eclr.TypeCode) of a type.</summary>
+        public static ushort TypeCodeOf(Type t)
+        {
+            if (t == null) return (ushort)Eclr.TypeCode.Empty;
+            switch (System.Type.GetTypeCode(t))
+            {
+                case System.TypeCode.Boolean: return (ushort)Eclr.TypeCode.Boolean;
+                case System.TypeCode.Char: return (ushort)Eclr.TypeCode.Char;
+                case System.TypeCode.SByte: return (ushort)Eclr.TypeCode.SByte;
+                case System.TypeCode.Byte: return (ushort)Eclr.TypeCode.Byte;
+                case System.TypeCode.Int16: return (ushort)Eclr.TypeCode.Int16;
+                case System.TypeCode.UInt16: return (ushort)Eclr.TypeCode.UInt16;
+                case System.TypeCode.Int32: return (ushort)Eclr.TypeCode.Int32;
+                case System.TypeCode.UInt32: return (ushort)Eclr.TypeCode.UInt32;
+                case System.TypeCode.Int64: return (ushort)Eclr.TypeCode.Int64;
+                case System.TypeCode.UInt64: return (ushort)Eclr.TypeCode.UInt64;
+                case System.TypeCode.Single: return (ushort)Eclr.TypeCode.Single;
+                case System.TypeCode.Double: return (ushort)Eclr.TypeCode.Double;
+                case System.TypeCode.String: return (ushort)Eclr.TypeCode.String;
+            }
+            if (t == typeof(System.Iec61131Lib.IecStringEx)) return (ushort)Eclr.TypeCode.String;
+            return (ushort)(t.IsValueType ? Eclr.TypeCode.ValueType : Eclr.TypeCode.Object);
+        }
+
+        // Eclr.Helper.GetType(UIntPtr rthndl)
+        static bool GetType(ref ushort __result, UIntPtr rthndl)
+        {
+            __result = TypeCodeOf(TypeOf(rthndl));
+            return false;
+        }
+
+        // Eclr.Helper.IsEnum(UIntPtr rthndl)
+        static bool IsEnum(ref bool __result, UIntPtr rthndl)
+        {
+            Type t = TypeOf(rthndl);
+            __result = t != null && t.IsEnum;
+            return false;
+        }
+
+        // Eclr.Helper.GetEnumUnderlyingType(UIntPtr rthndl)
+        static bool GetEnumUnderlyingType(ref ushort __result, UIntPtr rthndl)
+        {
+            Type t = TypeOf(rthndl);
+            __result = TypeCodeOf(t != null && t.IsEnum ? Enum.GetUnderlyingType(t) : null);
+            return false;
+        }
+
+        // GetMemPtr() of a class marked [AT_Mx(start, size)]
+        static bool GetMemPtr(ref void* __result, MethodBase __originalMethod)
+        {
+            int[] a = AreaOf(__originalMethod.DeclaringType);
+            __result = (void*)Area(a[0], a[1], a[2]);
+            return false;
+        }
+
+        // Eclr.Pcos.Retain.Alloc(Int32 size, Int32 align): zeroed memory of the retain area
+        static bool Alloc(ref void* __result, int size, int align)
+        {
+            lock (areas)
+            {
+                if (retain == IntPtr.Zero) retain = Zeroed(AreaSize);
+                int start = align > 1 ? (retainUsed + align - 1) / align * align : retainUsed;
+                if (size < 0 || start + size > AreaSize) { __result = null; return false; }
+                retainUsed = start + size;
+                __result = (void*)(retain + start);
+            }
+            return false;
+        }
+
+        // Eclr.ErrorLog.SetError(UInt16 errorQualifier, UInt16 errorIdentifier, UInt16 uModuleHandle)
+        static bool SetError(ushort errorQualifier, ushort errorIdentifier, ushort uModuleHandle)
+        {
+            Log.WriteLine("error 16#{0:X4} {1}", errorQualifier, errorIdentifier);
+            return false;
+        }
+
+        // Eclr.Pcos.PcosDomain.Abort2(Int32 ev, void* pFrame): the program stops
+        static bool Abort2(int ev)
+        {
+            throw new AbortException(ev);
+        }
+    }
+}
