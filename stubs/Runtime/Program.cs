@@ -8,6 +8,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Iec61131Lib;
 
@@ -80,10 +82,10 @@ namespace Runtime
                     output.WriteLine("cycle " + cycle + ": " + string.Join(" ", block.Outputs()));
                 }
             }
-            catch (TargetInvocationException e)
+            catch (Exception e) when (!(e is ArgumentException || e is FormatException))
             {
-                AbortException abort = e.InnerException as AbortException;
-                output.WriteLine(abort != null ? abort.Message : "program stopped: " + e.InnerException);
+                Exception error = e is TargetInvocationException ? e.InnerException : e;
+                output.WriteLine(error is AbortException ? error.Message : "program stopped: " + error);
                 return 1;
             }
             return 0;
@@ -152,6 +154,19 @@ namespace Runtime
             outputs = fields.Where(f => declared
                 ? Has<VAR_OUTPUT>(f.GetCustomAttributes(false)) || Has<VAR_IN_OUT>(f.GetCustomAttributes(false))
                 : !inputNames.Contains(f.Name)).ToList();
+            // The runtime lays out each STRING(n) variable empty, with its capacity.
+            foreach (FieldInfo f in fields.Where(f => Values.IsStringType(f.FieldType)))
+                InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), ""));
+        }
+
+        /// <summary>Works on the memory of a STRING(n) field: its head and characters.</summary>
+        void InString(FieldInfo f, bool store, Action<IntPtr> use)
+        {
+            object box = f.GetValue(instance);
+            GCHandle pinned = GCHandle.Alloc(box, GCHandleType.Pinned);
+            try { use(pinned.AddrOfPinnedObject()); }
+            finally { pinned.Free(); }
+            if (store) f.SetValue(instance, box);
         }
 
         public override void Set(string name, string literal)
@@ -162,7 +177,9 @@ namespace Runtime
             // block's state in its own variables does: the input takes the last cycle's value.
             FieldInfo source = literal.StartsWith("@") ? instance.GetType().GetField(literal.Substring(1)) : null;
             if (literal.StartsWith("@") && source == null) throw new ArgumentException("no output " + literal.Substring(1));
-            f.SetValue(instance, source != null ? source.GetValue(instance) : Values.Parse(literal, f.FieldType));
+            if (source == null && Values.IsStringType(f.FieldType))
+                InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), Values.Unquote(literal)));
+            else f.SetValue(instance, source != null ? source.GetValue(instance) : Values.Parse(literal, f.FieldType));
         }
 
         public override void Init()
@@ -178,32 +195,40 @@ namespace Runtime
 
         public override IEnumerable<string> Outputs()
         {
-            return outputs.Select(f => f.Name + "=" + Values.Format(f.GetValue(instance), IecType(f.GetCustomAttributes(false))));
+            foreach (FieldInfo f in outputs)
+            {
+                object value = f.GetValue(instance);
+                if (Values.IsStringType(f.FieldType)) InString(f, false, p => value = Values.ReadString(p));
+                yield return f.Name + "=" + Values.Format(value, IecType(f.GetCustomAttributes(false)));
+            }
         }
     }
 
     class Function : Block
     {
+        const int StringLength = 80;
         readonly MethodInfo method;
         readonly ParameterInfo[] parameters;
-        readonly object[] args;
+        readonly object[] values;
+        readonly IntPtr[] slots;
         readonly Type[] anyTypes;
         readonly string[] anyIecTypes;
         readonly HashSet<string> inputs = new HashSet<string>();
+        Func<object[], IntPtr[], object> call;
         object result;
 
         public Function(MethodInfo method)
         {
             this.method = method;
             parameters = method.GetParameters();
-            args = new object[parameters.Length];
+            values = new object[parameters.Length];
+            slots = new IntPtr[parameters.Length];
             anyTypes = new Type[parameters.Length];
             anyIecTypes = new string[parameters.Length];
             for (int i = 0; i < parameters.Length; i++)
-            {
-                Type t = Element(i);
-                if (t != typeof(Any) && t.IsValueType) args[i] = Activator.CreateInstance(t);
-            }
+                if (!parameters[i].ParameterType.IsByRef) values[i] = Activator.CreateInstance(Element(i));
+                else if (Element(i) == typeof(IecStringEx)) slots[i] = Values.NewString(StringLength, "");
+                else if (Element(i) != typeof(Any)) slots[i] = Values.NewSlot(Element(i));
         }
 
         Type Element(int i)
@@ -219,10 +244,17 @@ namespace Runtime
             {
                 string iecType;
                 Type t = Values.TypeOfLiteral(literal, out iecType);
-                if (anyTypes[i] == null) { anyTypes[i] = t; anyIecTypes[i] = iecType; args[i] = Values.NewAny(null, t); }
-                Values.WriteAny((Any)args[i], Values.Parse(literal, anyTypes[i]));
+                if (anyTypes[i] == null) { anyTypes[i] = t; anyIecTypes[i] = iecType; slots[i] = Values.NewSlot(typeof(Any)); Marshal.StructureToPtr(Values.NewAny(null, t), slots[i], false); }
+                Values.WriteAny(Marshal.PtrToStructure<Any>(slots[i]), Values.Parse(literal, anyTypes[i]));
             }
-            else args[i] = Values.Parse(literal, Element(i));
+            else if (Element(i) == typeof(IecStringEx))
+            {
+                string text = Values.Unquote(literal);
+                if (text.Length > StringLength) slots[i] = Values.NewString(text.Length, text);
+                else Values.WriteString(slots[i], StringLength, text);
+            }
+            else if (slots[i] != IntPtr.Zero) Values.WriteSlot(slots[i], Values.Parse(literal, Element(i)));
+            else values[i] = Values.Parse(literal, Element(i));
             if (!IsOutput(i)) inputs.Add(name);
         }
 
@@ -242,13 +274,35 @@ namespace Runtime
                     if (first < 0) throw new ArgumentException("no type for ANY " + parameters[i].Name);
                     anyTypes[i] = anyTypes[first];
                     anyIecTypes[i] = anyIecTypes[first];
-                    args[i] = Values.NewAny(null, anyTypes[i]);
+                    slots[i] = Values.NewSlot(typeof(Any));
+                    Marshal.StructureToPtr(Values.NewAny(null, anyTypes[i]), slots[i], false);
                 }
+            call = Caller(method);
+        }
+
+        /// <summary>Calls the function with its by-reference parameters in the runtime's memory.</summary>
+        static Func<object[], IntPtr[], object> Caller(MethodInfo method)
+        {
+            var dynamic = new DynamicMethod("call_" + method.DeclaringType.Name, typeof(object), new[] { typeof(object[]), typeof(IntPtr[]) }, typeof(Function).Module, true);
+            ILGenerator il = dynamic.GetILGenerator();
+            ParameterInfo[] parameters = method.GetParameters();
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                il.Emit(parameters[i].ParameterType.IsByRef ? OpCodes.Ldarg_1 : OpCodes.Ldarg_0);
+                il.Emit(OpCodes.Ldc_I4, i);
+                if (parameters[i].ParameterType.IsByRef) il.Emit(OpCodes.Ldelem_I);
+                else { il.Emit(OpCodes.Ldelem_Ref); il.Emit(OpCodes.Unbox_Any, parameters[i].ParameterType); }
+            }
+            il.Emit(OpCodes.Call, method);
+            if (method.ReturnType == typeof(void)) il.Emit(OpCodes.Ldnull);
+            else il.Emit(OpCodes.Box, method.ReturnType);
+            il.Emit(OpCodes.Ret);
+            return (Func<object[], IntPtr[], object>)dynamic.CreateDelegate(typeof(Func<object[], IntPtr[], object>));
         }
 
         public override void Process()
         {
-            result = method.Invoke(null, args);
+            result = call(values, slots);
         }
 
         public override IEnumerable<string> Outputs()
@@ -258,8 +312,10 @@ namespace Runtime
             for (int i = 0; i < parameters.Length; i++)
                 if (IsOutput(i) && !inputs.Contains(parameters[i].Name))
                 {
-                    object value = Element(i) == typeof(Any) ? Values.ReadAny((Any)args[i], anyTypes[i]) : args[i];
                     string iecType = Element(i) == typeof(Any) ? anyIecTypes[i] : IecType(parameters[i].GetCustomAttributes(false));
+                    object value = Element(i) == typeof(Any) ? Values.ReadAny(Marshal.PtrToStructure<Any>(slots[i]), anyTypes[i])
+                        : Element(i) == typeof(IecStringEx) ? Values.ReadString(slots[i])
+                        : Values.ReadSlot(slots[i], Element(i));
                     yield return parameters[i].Name + "=" + Values.Format(value, iecType);
                 }
         }

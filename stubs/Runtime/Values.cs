@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Iec61131Lib;
 
@@ -102,10 +103,77 @@ namespace Runtime
         public static string Format(object value, string iecType)
         {
             if (value is bool) return (bool)value ? "TRUE" : "FALSE";
+            if (value is string) return "'" + value + "'";
             if (string.Equals(iecType, "TIME", StringComparison.OrdinalIgnoreCase)) return "T#" + Convert.ToUInt64(value) + "ms";
             if (value is float) return ((float)value).ToString("R", CultureInfo.InvariantCulture);
             if (value is double) return ((double)value).ToString("R", CultureInfo.InvariantCulture);
             return Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Memory the runtime owns for a variable passed by reference, zeroed.</summary>
+        public static IntPtr NewSlot(Type type)
+        {
+            int size = type == typeof(bool) ? 1 : Marshal.SizeOf(type);
+            IntPtr p = Marshal.AllocHGlobal(size);
+            for (int i = 0; i < size; i++) Marshal.WriteByte(p, i, 0);
+            return p;
+        }
+
+        public static void WriteSlot(IntPtr p, object value)
+        {
+            if (value is bool) Marshal.WriteByte(p, (bool)value ? (byte)1 : (byte)0);
+            else Marshal.StructureToPtr(value, p, false);
+        }
+
+        public static object ReadSlot(IntPtr p, Type type)
+        {
+            return type == typeof(bool) ? Marshal.ReadByte(p) != 0 : Marshal.PtrToStructure(p, type);
+        }
+
+        /// <summary>A STRING variable: the IecStringEx head, room for the characters and the terminating zero.</summary>
+        public static unsafe IntPtr NewString(int capacity, string text)
+        {
+            IntPtr p = Marshal.AllocHGlobal(sizeof(IecStringEx) + capacity + 1);
+            WriteString(p, capacity, text);
+            return p;
+        }
+
+        /// <summary>Writes a STRING variable of the given capacity; longer text is cut.</summary>
+        public static unsafe void WriteString(IntPtr p, int capacity, string text)
+        {
+            IecStringEx* s = (IecStringEx*)p;
+            int length = Math.Min(capacity, text.Length);
+            s->maximumLength = (short)capacity;
+            s->currentLength = (short)length;
+            byte* chars = s->GetIecString();
+            for (int i = 0; i < length; i++) chars[i] = (byte)text[i];
+            chars[length] = 0;
+        }
+
+        public static unsafe string ReadString(IntPtr p)
+        {
+            IecStringEx* s = (IecStringEx*)p;
+            byte* chars = s->GetIecString();
+            var text = new char[Math.Max((int)s->currentLength, 0)];
+            for (int i = 0; i < text.Length; i++) text[i] = (char)chars[i];
+            return new string(text);
+        }
+
+        /// <summary>A structure holding a STRING(n) (IecString80 ...): its IecStringEx s at offset 0 and n + 1 bytes behind it.</summary>
+        public static bool IsStringType(Type t)
+        {
+            FieldInfo s = t.IsValueType ? t.GetField("s") : null;
+            return s != null && s.FieldType == typeof(IecStringEx);
+        }
+
+        public static unsafe int Capacity(Type stringType)
+        {
+            return Marshal.SizeOf(stringType) - sizeof(IecStringEx) - 1;
+        }
+
+        public static string Unquote(string literal)
+        {
+            return literal.Length >= 2 && literal[0] == '\'' && literal[literal.Length - 1] == '\'' ? literal.Substring(1, literal.Length - 2) : literal;
         }
 
         /// <summary>An ANY parameter: the value in memory the runtime owns, with its type handle.</summary>
