@@ -1,7 +1,8 @@
 // Stand-in for the native services of the controller's embedded runtime (eCLR/PCOS kernel):
 // the memory areas M0..M3 behind the [AT_Mx] classes' GetMemPtr(), the retain area behind
 // Eclr.Pcos.Retain.Alloc, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType,
-// and the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort.
+// and the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort
+// (files and C strings: Files.cs).
 // The libraries hold placeholder bodies for these; the stand-in replaces them at start (Harmony).
 using System;
 using System.Collections.Generic;
@@ -41,6 +42,7 @@ namespace Runtime
             Patch(typeof(Eclr.Pcos.Retain).GetMethod("Alloc"), nameof(Alloc));
             Patch(typeof(Eclr.ErrorLog).GetMethod("SetError", new[] { typeof(ushort), typeof(ushort), typeof(ushort) }), nameof(SetError));
             Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Abort2", BindingFlags.Static | BindingFlags.NonPublic), nameof(Abort2));
+            Files.Install();
             foreach (Assembly a in new[] { typeof(Eclr.Pcos.Retain).Assembly, library })
                 foreach (Type t in a.GetTypes())
                     if (AreaOf(t) != null && t.GetMethod("GetMemPtr", Type.EmptyTypes) != null)
@@ -49,10 +51,16 @@ namespace Runtime
 
         static void Patch(MethodBase original, string prefix)
         {
+            Patch(original, typeof(Services), prefix);
+        }
+
+        /// <summary>Runs the owner's static method of that name in place of the placeholder body.</summary>
+        public static void Patch(MethodBase original, Type owner, string prefix)
+        {
             lock (patched)
             {
                 if (!patched.Add(original)) return;
-                harmony.Patch(original, new HarmonyMethod(typeof(Services).GetMethod(prefix, BindingFlags.Static | BindingFlags.NonPublic)));
+                harmony.Patch(original, new HarmonyMethod(owner.GetMethod(prefix, BindingFlags.Static | BindingFlags.NonPublic)));
             }
         }
 
