@@ -59,7 +59,7 @@ namespace Runtime
                 block = Block.Create(type, inputs.Select(i => i.Key));
                 foreach (var input in inputs) block.Set(input.Key, input.Value[0]);
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IOException || e is OverflowException)
+            catch (Exception e) when (BadInput(e) || e is IOException)
             {
                 output.WriteLine(e.Message);
                 return 2;
@@ -82,13 +82,23 @@ namespace Runtime
                     output.WriteLine("cycle " + cycle + ": " + string.Join(" ", block.Outputs()));
                 }
             }
-            catch (Exception e) when (!(e is ArgumentException || e is FormatException))
+            catch (Exception e) when (BadInput(e))
+            {
+                output.WriteLine(e.Message);
+                return 2;
+            }
+            catch (Exception e)
             {
                 Exception error = e is TargetInvocationException ? e.InnerException : e;
                 output.WriteLine(error is AbortException ? error.Message : "program stopped: " + error);
                 return 1;
             }
             return 0;
+        }
+
+        static bool BadInput(Exception e)
+        {
+            return e is ArgumentException || e is FormatException || e is OverflowException || e is InvalidCastException;
         }
 
         /// <summary>A library by path, or by assembly name from the runtime's folder.</summary>
@@ -145,6 +155,7 @@ namespace Runtime
     {
         readonly object instance;
         readonly List<FieldInfo> outputs;
+        readonly Dictionary<FieldInfo, KeyValuePair<Type, string>> anyTypes = new Dictionary<FieldInfo, KeyValuePair<Type, string>>();
 
         public FunctionBlock(Type type, IEnumerable<string> inputNames)
         {
@@ -177,7 +188,19 @@ namespace Runtime
             // block's state in its own variables does: the input takes the last cycle's value.
             FieldInfo source = literal.StartsWith("@") ? instance.GetType().GetField(literal.Substring(1)) : null;
             if (literal.StartsWith("@") && source == null) throw new ArgumentException("no output " + literal.Substring(1));
-            if (source == null && Values.IsStringType(f.FieldType))
+            if (source == null && f.FieldType == typeof(Any))
+            {
+                // An ANY input points at memory the runtime holds, of the type the literal shows.
+                if (!anyTypes.ContainsKey(f))
+                {
+                    string iecType;
+                    Type t = Values.TypeOfLiteral(literal, out iecType);
+                    anyTypes[f] = new KeyValuePair<Type, string>(t, iecType);
+                    f.SetValue(instance, Values.NewAny(null, t));
+                }
+                Values.WriteAny((Any)f.GetValue(instance), Values.Parse(literal, anyTypes[f].Key));
+            }
+            else if (source == null && Values.IsStringType(f.FieldType))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), Values.Unquote(literal)));
             else f.SetValue(instance, source != null ? source.GetValue(instance) : Values.Parse(literal, f.FieldType));
         }
@@ -198,8 +221,15 @@ namespace Runtime
             foreach (FieldInfo f in outputs)
             {
                 object value = f.GetValue(instance);
+                string iecType = IecType(f.GetCustomAttributes(false));
+                if (f.FieldType == typeof(Any))
+                {
+                    if (!anyTypes.ContainsKey(f)) continue;
+                    value = Values.ReadAny((Any)value, anyTypes[f].Key);
+                    iecType = anyTypes[f].Value;
+                }
                 if (Values.IsStringType(f.FieldType)) InString(f, false, p => value = Values.ReadString(p));
-                yield return f.Name + "=" + Values.Format(value, IecType(f.GetCustomAttributes(false)));
+                yield return f.Name + "=" + Values.Format(value, iecType);
             }
         }
     }
