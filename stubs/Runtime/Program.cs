@@ -38,7 +38,7 @@ namespace Runtime
                     int eq = args[i].IndexOf('=');
                     if (args[i] == "--cycles" && i + 1 < args.Length) cycles = int.Parse(args[++i]);
                     else if (args[i] == "--cycle" && i + 1 < args.Length) cycleTime = (uint)Values.Parse(args[++i], typeof(uint));
-                    else if (eq > 0) inputs.Add(new KeyValuePair<string, string[]>(args[i].Substring(0, eq), args[i].Substring(eq + 1).Split(',')));
+                    else if (eq > 0) inputs.Add(new KeyValuePair<string, string[]>(args[i].Substring(0, eq), Cycles(args[i].Substring(eq + 1))));
                     else throw new FormatException("not NAME=value: " + args[i]);
                 }
             }
@@ -94,6 +94,21 @@ namespace Runtime
                 return 1;
             }
             return 0;
+        }
+
+        /// <summary>The values of the cycles, split at commas outside 'text'.</summary>
+        static string[] Cycles(string values)
+        {
+            var cycles = new List<string>();
+            bool quoted = false;
+            int start = 0;
+            for (int i = 0; i < values.Length; i++)
+            {
+                if (values[i] == '\'') quoted = !quoted;
+                else if (values[i] == ',' && !quoted) { cycles.Add(values.Substring(start, i - start)); start = i + 1; }
+            }
+            cycles.Add(values.Substring(start));
+            return cycles.ToArray();
         }
 
         static bool BadInput(Exception e)
@@ -155,7 +170,7 @@ namespace Runtime
     {
         readonly object instance;
         readonly List<FieldInfo> outputs;
-        readonly Dictionary<FieldInfo, KeyValuePair<Type, string>> anyTypes = new Dictionary<FieldInfo, KeyValuePair<Type, string>>();
+        readonly Dictionary<FieldInfo, AnyType> anyTypes = new Dictionary<FieldInfo, AnyType>();
 
         public FunctionBlock(Type type, IEnumerable<string> inputNames)
         {
@@ -193,12 +208,10 @@ namespace Runtime
                 // An ANY input points at memory the runtime holds, of the type the literal shows.
                 if (!anyTypes.ContainsKey(f))
                 {
-                    string iecType;
-                    Type t = Values.TypeOfLiteral(literal, out iecType);
-                    anyTypes[f] = new KeyValuePair<Type, string>(t, iecType);
-                    f.SetValue(instance, Values.NewAny(null, t));
+                    anyTypes[f] = new AnyType(literal);
+                    f.SetValue(instance, Values.NewAny(anyTypes[f]));
                 }
-                Values.WriteAny((Any)f.GetValue(instance), Values.Parse(literal, anyTypes[f].Key));
+                Values.WriteAny((Any)f.GetValue(instance), anyTypes[f], literal);
             }
             else if (source == null && Values.IsStringType(f.FieldType))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), Values.Unquote(literal)));
@@ -224,9 +237,8 @@ namespace Runtime
                 string iecType = IecType(f.GetCustomAttributes(false));
                 if (f.FieldType == typeof(Any))
                 {
-                    if (!anyTypes.ContainsKey(f)) continue;
-                    value = Values.ReadAny((Any)value, anyTypes[f].Key);
-                    iecType = anyTypes[f].Value;
+                    if (anyTypes.ContainsKey(f)) yield return f.Name + "=" + Values.FormatAny((Any)value, anyTypes[f]);
+                    continue;
                 }
                 if (Values.IsStringType(f.FieldType)) InString(f, false, p => value = Values.ReadString(p));
                 yield return f.Name + "=" + Values.Format(value, iecType);
@@ -236,13 +248,11 @@ namespace Runtime
 
     class Function : Block
     {
-        const int StringLength = 80;
         readonly MethodInfo method;
         readonly ParameterInfo[] parameters;
         readonly object[] values;
         readonly IntPtr[] slots;
-        readonly Type[] anyTypes;
-        readonly string[] anyIecTypes;
+        readonly AnyType[] anyTypes;
         readonly HashSet<string> inputs = new HashSet<string>();
         Func<object[], IntPtr[], object> call;
         object result;
@@ -253,11 +263,10 @@ namespace Runtime
             parameters = method.GetParameters();
             values = new object[parameters.Length];
             slots = new IntPtr[parameters.Length];
-            anyTypes = new Type[parameters.Length];
-            anyIecTypes = new string[parameters.Length];
+            anyTypes = new AnyType[parameters.Length];
             for (int i = 0; i < parameters.Length; i++)
                 if (!parameters[i].ParameterType.IsByRef) values[i] = Activator.CreateInstance(Element(i));
-                else if (Element(i) == typeof(IecStringEx)) slots[i] = Values.NewString(StringLength, "");
+                else if (Element(i) == typeof(IecStringEx)) slots[i] = Values.NewString(Values.StringLength, "");
                 else if (Element(i) != typeof(Any)) slots[i] = Values.NewSlot(Element(i));
         }
 
@@ -272,16 +281,14 @@ namespace Runtime
             int i = Array.FindIndex(parameters, p => p.Name == name);
             if (Element(i) == typeof(Any))
             {
-                string iecType;
-                Type t = Values.TypeOfLiteral(literal, out iecType);
-                if (anyTypes[i] == null) { anyTypes[i] = t; anyIecTypes[i] = iecType; slots[i] = Values.NewSlot(typeof(Any)); Marshal.StructureToPtr(Values.NewAny(null, t), slots[i], false); }
-                Values.WriteAny(Marshal.PtrToStructure<Any>(slots[i]), Values.Parse(literal, anyTypes[i]));
+                if (anyTypes[i] == null) NewAny(i, new AnyType(literal));
+                Values.WriteAny(Marshal.PtrToStructure<Any>(slots[i]), anyTypes[i], literal);
             }
             else if (Element(i) == typeof(IecStringEx))
             {
                 string text = Values.Unquote(literal);
-                if (text.Length > StringLength) slots[i] = Values.NewString(text.Length, text);
-                else Values.WriteString(slots[i], StringLength, text);
+                if (text.Length > Values.StringLength) slots[i] = Values.NewString(text.Length, text);
+                else Values.WriteString(slots[i], Values.StringLength, text);
             }
             else if (slots[i] != IntPtr.Zero) Values.WriteSlot(slots[i], Values.Parse(literal, Element(i)));
             else values[i] = Values.Parse(literal, Element(i));
@@ -302,12 +309,16 @@ namespace Runtime
                 if (Element(i) == typeof(Any) && anyTypes[i] == null)
                 {
                     if (first < 0) throw new ArgumentException("no type for ANY " + parameters[i].Name);
-                    anyTypes[i] = anyTypes[first];
-                    anyIecTypes[i] = anyIecTypes[first];
-                    slots[i] = Values.NewSlot(typeof(Any));
-                    Marshal.StructureToPtr(Values.NewAny(null, anyTypes[i]), slots[i], false);
+                    NewAny(i, anyTypes[first]);
                 }
             call = Caller(method);
+        }
+
+        void NewAny(int i, AnyType type)
+        {
+            anyTypes[i] = type;
+            slots[i] = Values.NewSlot(typeof(Any));
+            Marshal.StructureToPtr(Values.NewAny(type), slots[i], false);
         }
 
         /// <summary>Calls the function with its by-reference parameters in the runtime's memory.</summary>
@@ -342,11 +353,13 @@ namespace Runtime
             for (int i = 0; i < parameters.Length; i++)
                 if (IsOutput(i) && !inputs.Contains(parameters[i].Name))
                 {
-                    string iecType = Element(i) == typeof(Any) ? anyIecTypes[i] : IecType(parameters[i].GetCustomAttributes(false));
-                    object value = Element(i) == typeof(Any) ? Values.ReadAny(Marshal.PtrToStructure<Any>(slots[i]), anyTypes[i])
-                        : Element(i) == typeof(IecStringEx) ? Values.ReadString(slots[i])
-                        : Values.ReadSlot(slots[i], Element(i));
-                    yield return parameters[i].Name + "=" + Values.Format(value, iecType);
+                    if (Element(i) == typeof(Any))
+                    {
+                        yield return parameters[i].Name + "=" + Values.FormatAny(Marshal.PtrToStructure<Any>(slots[i]), anyTypes[i]);
+                        continue;
+                    }
+                    object value = Element(i) == typeof(IecStringEx) ? Values.ReadString(slots[i]) : Values.ReadSlot(slots[i], Element(i));
+                    yield return parameters[i].Name + "=" + Values.Format(value, IecType(parameters[i].GetCustomAttributes(false)));
                 }
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the native services of the controller's embedded runtime (eCLR/PCOS kernel):
 // the memory areas M0..M3 behind the [AT_Mx] classes' GetMemPtr(), the retain area behind
-// Eclr.Pcos.Retain.Alloc, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType,
+// Eclr.Pcos.Retain.Alloc, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType
+// and Eclr.Pcos.TypeInfo.IsIecString/IsIecArray/GetIecArrayProperty,
 // and the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort
 // (files and C strings: Files.cs).
 // The libraries hold placeholder bodies for these; the stand-in replaces them at start (Harmony).
@@ -26,7 +27,7 @@ namespace Runtime
         static readonly Harmony harmony = new Harmony("Runtime.Services");
         static readonly HashSet<MethodBase> patched = new HashSet<MethodBase>();
         static readonly Dictionary<int, IntPtr> areas = new Dictionary<int, IntPtr>();
-        static readonly List<Type> types = new List<Type>();
+        static readonly List<KeyValuePair<Type, int>> types = new List<KeyValuePair<Type, int>>();
         static IntPtr retain;
         static int retainUsed;
 
@@ -40,6 +41,9 @@ namespace Runtime
             Patch(typeof(Eclr.Helper).GetMethod("IsEnum"), nameof(IsEnum));
             Patch(typeof(Eclr.Helper).GetMethod("GetEnumUnderlyingType"), nameof(GetEnumUnderlyingType));
             Patch(typeof(Eclr.Pcos.Retain).GetMethod("Alloc"), nameof(Alloc));
+            Patch(typeof(Eclr.Pcos.TypeInfo).GetMethod("IsIecString"), nameof(IsIecString));
+            Patch(typeof(Eclr.Pcos.TypeInfo).GetMethod("IsIecArray"), nameof(IsIecArray));
+            Patch(typeof(Eclr.Pcos.TypeInfo).GetMethod("GetIecArrayProperty"), nameof(GetIecArrayProperty));
             Patch(typeof(Eclr.ErrorLog).GetMethod("SetError", new[] { typeof(ushort), typeof(ushort), typeof(ushort) }), nameof(SetError));
             Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Abort2", BindingFlags.Static | BindingFlags.NonPublic), nameof(Abort2));
             Files.Install();
@@ -98,24 +102,34 @@ namespace Runtime
             return p;
         }
 
-        /// <summary>The handle the runtime gives a type (Any.pRuntimeTypeHandle).</summary>
-        public static UIntPtr TypeHandle(Type t)
+        /// <summary>The handle the runtime gives a type, or an array of length elements (Any.pRuntimeTypeHandle).</summary>
+        public static UIntPtr TypeHandle(Type t, int length = -1)
         {
             lock (types)
             {
-                int i = types.IndexOf(t);
-                if (i < 0) { types.Add(t); i = types.Count - 1; }
+                int i = types.IndexOf(new KeyValuePair<Type, int>(t, length));
+                if (i < 0) { types.Add(new KeyValuePair<Type, int>(t, length)); i = types.Count - 1; }
                 return (UIntPtr)(uint)(i + 1);
+            }
+        }
+
+        /// <summary>The type of a handle; an array's element type with its length, else length -1.</summary>
+        static Type TypeOf(UIntPtr handle, out int length)
+        {
+            lock (types)
+            {
+                ulong i = (ulong)handle;
+                bool known = i >= 1 && i <= (ulong)types.Count;
+                length = known ? types[(int)i - 1].Value : -1;
+                return known ? types[(int)i - 1].Key : null;
             }
         }
 
         static Type TypeOf(UIntPtr handle)
         {
-            lock (types)
-            {
-                ulong i = (ulong)handle;
-                return i >= 1 && i <= (ulong)types.Count ? types[(int)i - 1] : null;
-            }
+            int length;
+            Type t = TypeOf(handle, out length);
+            return length < 0 ? t : typeof(Array);
         }
 
         /// <summary>The runtime's type code (Eclr.TypeCode) of a type.</summary>
@@ -139,6 +153,7 @@ namespace Runtime
                 case System.TypeCode.String: return (ushort)Eclr.TypeCode.String;
             }
             if (t == typeof(System.Iec61131Lib.IecStringEx)) return (ushort)Eclr.TypeCode.String;
+            if (t == typeof(Array)) return (ushort)Eclr.TypeCode.Object;
             return (ushort)(t.IsValueType ? Eclr.TypeCode.ValueType : Eclr.TypeCode.Object);
         }
 
@@ -162,6 +177,32 @@ namespace Runtime
         {
             Type t = TypeOf(rthndl);
             __result = TypeCodeOf(t != null && t.IsEnum ? Enum.GetUnderlyingType(t) : null);
+            return false;
+        }
+
+        // Eclr.Pcos.TypeInfo.IsIecString(UIntPtr rthndl)
+        static bool IsIecString(ref bool __result, UIntPtr rthndl)
+        {
+            __result = TypeOf(rthndl) == typeof(System.Iec61131Lib.IecStringEx);
+            return false;
+        }
+
+        // Eclr.Pcos.TypeInfo.IsIecArray(UIntPtr rtthndl)
+        static bool IsIecArray(ref bool __result, UIntPtr rtthndl)
+        {
+            __result = TypeOf(rtthndl) == typeof(Array);
+            return false;
+        }
+
+        // Eclr.Pcos.TypeInfo.GetIecArrayProperty(UIntPtr rtthArray, out UIntPtr rtthElem, out Int32 length, out Int32 loBounds):
+        // the runtime's arrays start at index 0
+        static bool GetIecArrayProperty(ref bool __result, UIntPtr rtthArray, ref UIntPtr rtthElem, ref int length, ref int loBounds)
+        {
+            Type element = TypeOf(rtthArray, out length);
+            __result = element != null && length >= 0;
+            rtthElem = __result ? TypeHandle(element) : UIntPtr.Zero;
+            if (!__result) length = 0;
+            loBounds = 0;
             return false;
         }
 

@@ -11,13 +11,16 @@ namespace Runtime
 {
     public static class Values
     {
+        /// <summary>The length of a STRING the runtime lays out without a given one.</summary>
+        public const int StringLength = 80;
+
         static readonly Dictionary<string, Type> iecTypes = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
         {
             { "BOOL", typeof(bool) }, { "SINT", typeof(sbyte) }, { "INT", typeof(short) }, { "DINT", typeof(int) },
             { "LINT", typeof(long) }, { "USINT", typeof(byte) }, { "UINT", typeof(ushort) }, { "UDINT", typeof(uint) },
             { "ULINT", typeof(ulong) }, { "BYTE", typeof(byte) }, { "WORD", typeof(ushort) }, { "DWORD", typeof(uint) },
             { "LWORD", typeof(ulong) }, { "REAL", typeof(float) }, { "LREAL", typeof(double) }, { "TIME", typeof(uint) },
-            { "T", typeof(uint) },
+            { "T", typeof(uint) }, { "STRING", typeof(IecStringEx) },
         };
 
         /// <summary>The type a literal names (DINT#5, T#1s) or shows (TRUE, 1.5, 7).</summary>
@@ -176,27 +179,83 @@ namespace Runtime
             return literal.Length >= 2 && literal[0] == '\'' && literal[literal.Length - 1] == '\'' ? literal.Substring(1, literal.Length - 2) : literal;
         }
 
-        /// <summary>An ANY parameter: the value in memory the runtime owns, with its type handle.</summary>
-        public static unsafe Any NewAny(object value, Type type)
+        /// <summary>Makes an ANY variable of the kind a literal shows, in memory the runtime owns.</summary>
+        public static unsafe Any NewAny(AnyType type)
         {
-            int size = type == typeof(bool) ? 1 : Marshal.SizeOf(type);
-            IntPtr p = Marshal.AllocHGlobal(size);
-            for (int i = 0; i < size; i++) Marshal.WriteByte(p, i, 0);
-            Any any = new Any((void*)p, (uint)size, Services.TypeHandle(type));
-            if (value != null) WriteAny(any, value);
-            return any;
+            IntPtr p = Marshal.AllocHGlobal(type.Size);
+            for (int i = 0; i < type.Size; i++) Marshal.WriteByte(p, i, 0);
+            if (type.Type == typeof(IecStringEx))
+                for (int i = 0; i < Math.Max(type.Length, 1); i++) WriteString(p + i * type.ElementSize, StringLength, "");
+            return new Any((void*)p, (uint)type.Size, Services.TypeHandle(type.Type, type.Length));
         }
 
-        public static unsafe void WriteAny(Any any, object value)
+        public static unsafe void WriteAny(Any any, AnyType type, string literal)
         {
-            if (value is bool) *(byte*)any.pValue = (bool)value ? (byte)1 : (byte)0;
-            else Marshal.StructureToPtr(value, (IntPtr)any.pValue, false);
+            IntPtr p = (IntPtr)any.pValue;
+            if (type.Length < 0) WriteElement(p, type, literal);
+            else if (type.Items(literal) != null)
+            {
+                string[] values = type.Items(literal);
+                for (int i = 0; i < values.Length; i++) WriteElement(p + i * type.ElementSize, type, values[i]);
+            }
         }
 
-        public static unsafe object ReadAny(Any any, Type type)
+        static void WriteElement(IntPtr p, AnyType type, string literal)
         {
-            if (type == typeof(bool)) return *(byte*)any.pValue != 0;
-            return Marshal.PtrToStructure((IntPtr)any.pValue, type);
+            if (type.Type == typeof(IecStringEx)) WriteString(p, StringLength, Unquote(literal));
+            else WriteSlot(p, Parse(literal, type.Type));
         }
+
+        public static unsafe string FormatAny(Any any, AnyType type)
+        {
+            IntPtr p = (IntPtr)any.pValue;
+            Func<int, string> element = i => Format(type.Type == typeof(IecStringEx) ? ReadString(p + i * type.ElementSize)
+                : ReadSlot(p + i * type.ElementSize, type.Type), type.IecType);
+            if (type.Length < 0) return element(0);
+            var items = new string[type.Length];
+            for (int i = 0; i < items.Length; i++) items[i] = element(i);
+            return "[" + string.Join(",", items) + "]";
+        }
+    }
+
+    /// <summary>
+    /// What an ANY variable holds, read off its literal: an elementary value (DINT#5, 1.5), a
+    /// STRING ('text'), or an array, BYTE[8] with eight zeros or BYTE[16#12;16#34] with its values.
+    /// </summary>
+    public class AnyType
+    {
+        public Type Type;
+        public string IecType;
+        public int Length = -1;
+
+        public AnyType(string literal)
+        {
+            int open = literal.IndexOf('[');
+            string iecType;
+            if (literal.StartsWith("'")) { Type = typeof(IecStringEx); IecType = "STRING"; }
+            else if (open > 0 && literal.EndsWith("]"))
+            {
+                Type = Values.TypeOfLiteral(literal.Substring(0, open) + "#0", out iecType);
+                IecType = iecType;
+                string[] values = Items(literal);
+                Length = values != null ? values.Length : int.Parse(literal.Substring(open + 1, literal.Length - open - 2), CultureInfo.InvariantCulture);
+            }
+            else { Type = Values.TypeOfLiteral(literal, out iecType); IecType = iecType; }
+        }
+
+        /// <summary>The element values of an array literal, or null where it gives only a length.</summary>
+        public string[] Items(string literal)
+        {
+            int open = literal.IndexOf('[');
+            if (open < 0 || !literal.Contains(";")) return null;
+            return literal.Substring(open + 1, literal.Length - open - 2).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        public unsafe int ElementSize
+        {
+            get { return Type == typeof(bool) ? 1 : Type == typeof(IecStringEx) ? sizeof(IecStringEx) + Values.StringLength + 1 : Marshal.SizeOf(Type); }
+        }
+
+        public int Size { get { return ElementSize * Math.Max(Length, 1); } }
     }
 }
