@@ -343,7 +343,8 @@ namespace Runtime
 
         public override void Process()
         {
-            result = call(values, slots);
+            try { result = call(values, slots); }
+            catch (Exception e) { throw new TargetInvocationException(e); }
         }
 
         public override IEnumerable<string> Outputs()

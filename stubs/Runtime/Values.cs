@@ -36,7 +36,7 @@ namespace Runtime
             }
             if (text.Equals("TRUE", StringComparison.OrdinalIgnoreCase) || text.Equals("FALSE", StringComparison.OrdinalIgnoreCase))
             { iecType = "BOOL"; return typeof(bool); }
-            if (text.Contains(".") || text.Contains("E") || text.Contains("e"))
+            if (!text.Contains("#") && (text.Contains(".") || text.Contains("E") || text.Contains("e")))
             { iecType = "REAL"; return typeof(float); }
             iecType = "DINT";
             return typeof(int);
