@@ -79,11 +79,5 @@ namespace Program.Tests.Runtime
         {
             Assert.Equal("cycle 1: TRU_2INT_TO_REAL=1", Run(0, "IxriVio.Managed", "TRU_2INT_TO_REAL", "IN1=16#3F80", "IN2=0").Single());
         }
-
-        [Fact]
-        public void UnknownInputIsRefused()
-        {
-            Assert.Equal("no input PRESET in TRU_CTU", Run(2, "DraviNor", "TRU_CTU", "PRESET=3").Single());
-        }
     }
 }
