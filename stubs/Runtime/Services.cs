@@ -3,7 +3,7 @@
 // Eclr.Pcos.Retain.Alloc, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType
 // and Eclr.Pcos.TypeInfo.IsIecString/IsIecArray/GetIecArrayProperty,
 // and the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort
-// (files and C strings: Files.cs).
+// (files: Files.cs, C strings: Strings.cs).
 // The libraries hold placeholder bodies for these; the stand-in replaces them at start (Harmony).
 using System;
 using System.Collections.Generic;
@@ -47,6 +47,7 @@ namespace Runtime
             Patch(typeof(Eclr.ErrorLog).GetMethod("SetError", new[] { typeof(ushort), typeof(ushort), typeof(ushort) }), nameof(SetError));
             Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Abort2", BindingFlags.Static | BindingFlags.NonPublic), nameof(Abort2));
             Files.Install();
+            Strings.Install();
             foreach (Assembly a in new[] { typeof(Eclr.Pcos.Retain).Assembly, library })
                 foreach (Type t in a.GetTypes())
                     if (AreaOf(t) != null && t.GetMethod("GetMemPtr", Type.EmptyTypes) != null)
