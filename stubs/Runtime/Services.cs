@@ -48,7 +48,10 @@ namespace Runtime
             Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Abort2", BindingFlags.Static | BindingFlags.NonPublic), nameof(Abort2));
             Files.Install();
             Strings.Install();
-            foreach (Assembly a in new[] { typeof(Eclr.Pcos.Retain).Assembly, library })
+            var libraries = new List<Assembly> { typeof(Eclr.Pcos.Retain).Assembly, library };
+            foreach (AssemblyName name in library.GetReferencedAssemblies())
+                if (!name.Name.StartsWith("System") && name.Name != "mscorlib" && name.Name != "Eclr") libraries.Add(Assembly.Load(name));
+            foreach (Assembly a in libraries)
                 foreach (Type t in a.GetTypes())
                     if (AreaOf(t) != null && t.GetMethod("GetMemPtr", Type.EmptyTypes) != null)
                         Patch(t.GetMethod("GetMemPtr", Type.EmptyTypes), nameof(GetMemPtr));
