@@ -17,7 +17,15 @@ namespace Runtime
 {
     public static class Program
     {
-        const string Usage = "usage: Runtime.exe <library path or assembly name> <block type> [NAME=value[,next cycles' values]|NAME=@OUTPUT]... [--cycles N] [--cycle T#10ms]";
+        const string Usage = "usage: Runtime.exe <library path or assembly name> [NAME:]<block type> [INPUT=value[,next cycles' values]|INPUT=@[NAME.]OUTPUT]... [[NAME:]<block type> [INPUT=...]...]... [--cycles N] [--cycle T#10ms]";
+
+        /// <summary>A block of the program the runtime runs, with its inputs.</summary>
+        class Instance
+        {
+            public string Name, TypeName;
+            public Block Block;
+            public readonly List<KeyValuePair<string, string[]>> Inputs = new List<KeyValuePair<string, string[]>>();
+        }
 
         public static int Main(string[] args)
         {
@@ -29,18 +37,23 @@ namespace Runtime
             Services.Log = output;
             int cycles = 1;
             uint cycleTime = 10;
-            var inputs = new List<KeyValuePair<string, string[]>>();
+            var program = new List<Instance>();
             try
             {
-                if (args.Length < 2) throw new FormatException("library and block are needed");
-                for (int i = 2; i < args.Length; i++)
+                for (int i = 1; i < args.Length; i++)
                 {
                     int eq = args[i].IndexOf('=');
                     if (args[i] == "--cycles" && i + 1 < args.Length) cycles = int.Parse(args[++i]);
                     else if (args[i] == "--cycle" && i + 1 < args.Length) cycleTime = (uint)Values.Parse(args[++i], typeof(uint));
-                    else if (eq > 0) inputs.Add(new KeyValuePair<string, string[]>(args[i].Substring(0, eq), Cycles(args[i].Substring(eq + 1))));
+                    else if (eq > 0 && program.Count > 0) program.Last().Inputs.Add(new KeyValuePair<string, string[]>(args[i].Substring(0, eq), Cycles(args[i].Substring(eq + 1))));
+                    else if (eq < 0 && !args[i].StartsWith("-"))
+                    {
+                        int colon = args[i].IndexOf(':');
+                        program.Add(new Instance { Name = colon > 0 ? args[i].Substring(0, colon) : args[i], TypeName = args[i].Substring(colon + 1) });
+                    }
                     else throw new FormatException("not NAME=value: " + args[i]);
                 }
+                if (program.Count == 0) throw new FormatException("library and block are needed");
             }
             catch (FormatException e)
             {
@@ -49,15 +62,18 @@ namespace Runtime
                 return 2;
             }
 
-            Block block;
             try
             {
                 Assembly library = Load(args[0]);
                 Services.Install(library);
-                Type type = library.GetType(args[1]) ?? library.GetTypes().FirstOrDefault(t => t.Name == args[1]);
-                if (type == null) throw new ArgumentException("no block " + args[1] + " in " + library.GetName().Name);
-                block = Block.Create(type, inputs.Select(i => i.Key));
-                foreach (var input in inputs) block.Set(input.Key, input.Value[0]);
+                foreach (Instance block in program)
+                {
+                    Type type = library.GetType(block.TypeName) ?? library.GetTypes().FirstOrDefault(t => t.Name == block.TypeName);
+                    if (type == null) throw new ArgumentException("no block " + block.TypeName + " in " + library.GetName().Name);
+                    block.Block = Block.Create(type, block.Inputs.Select(i => i.Key));
+                }
+                foreach (Instance block in program)
+                    foreach (var input in block.Inputs) Set(program, block, input.Key, input.Value[0]);
             }
             catch (Exception e) when (BadInput(e) || e is IOException)
             {
@@ -67,19 +83,22 @@ namespace Runtime
 
             try
             {
-                block.Init();
+                foreach (Instance block in program) block.Block.Init();
                 Stopwatch clock = Stopwatch.StartNew();
                 for (int cycle = 1; cycle <= cycles; cycle++)
                 {
                     long wait = (long)(cycle - 1) * cycleTime - clock.ElapsedMilliseconds;
                     if (wait > 0) Thread.Sleep((int)wait);
-                    foreach (var input in inputs)
+                    foreach (Instance block in program)
                     {
-                        string literal = input.Value[Math.Min(cycle, input.Value.Length) - 1];
-                        if (cycle <= input.Value.Length || literal.StartsWith("@")) block.Set(input.Key, literal);
+                        foreach (var input in block.Inputs)
+                        {
+                            string literal = input.Value[Math.Min(cycle, input.Value.Length) - 1];
+                            if (cycle <= input.Value.Length || literal.StartsWith("@")) Set(program, block, input.Key, literal);
+                        }
+                        block.Block.Process();
+                        output.WriteLine("cycle " + cycle + (program.Count > 1 ? " " + block.Name : "") + ": " + string.Join(" ", block.Block.Outputs()));
                     }
-                    block.Process();
-                    output.WriteLine("cycle " + cycle + ": " + string.Join(" ", block.Outputs()));
                 }
             }
             catch (Exception e) when (BadInput(e))
@@ -94,6 +113,20 @@ namespace Runtime
                 return 1;
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Writes an input: a literal, or with @[NAME.]OUTPUT the last value of an output of this
+        /// or another block, as the program wires them (a block's state kept in the program's own
+        /// variables, one block's result handed to the next).
+        /// </summary>
+        static void Set(List<Instance> program, Instance block, string input, string literal)
+        {
+            if (!literal.StartsWith("@")) { block.Block.Set(input, literal); return; }
+            int dot = literal.IndexOf('.');
+            Instance source = dot < 0 ? block : program.FirstOrDefault(b => b.Name == literal.Substring(1, dot - 1));
+            if (source == null) throw new ArgumentException("no block " + literal.Substring(1, dot - 1));
+            block.Block.Put(input, source.Block.Get(literal.Substring(dot + 1)));
         }
 
         /// <summary>The values of the cycles, split at commas outside 'text'.</summary>
@@ -138,6 +171,16 @@ namespace Runtime
         public abstract void Init();
         public abstract void Process();
         public abstract IEnumerable<string> Outputs();
+
+        public virtual object Get(string name)
+        {
+            throw new ArgumentException("only a function block's variables can be wired");
+        }
+
+        public virtual void Put(string name, object value)
+        {
+            throw new ArgumentException("only a function block's variables can be wired");
+        }
 
         public static Block Create(Type type, IEnumerable<string> inputNames)
         {
@@ -195,15 +238,27 @@ namespace Runtime
             if (store) f.SetValue(instance, box);
         }
 
-        public override void Set(string name, string literal)
+        FieldInfo Field(string name)
         {
             FieldInfo f = instance.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance);
-            if (f == null) throw new ArgumentException("no input " + name + " in " + instance.GetType().Name);
-            // @NAME wires the input to an output of the block, as the program that stores a
-            // block's state in its own variables does: the input takes the last cycle's value.
-            FieldInfo source = literal.StartsWith("@") ? instance.GetType().GetField(literal.Substring(1)) : null;
-            if (literal.StartsWith("@") && source == null) throw new ArgumentException("no output " + literal.Substring(1));
-            if (source == null && f.FieldType == typeof(Any))
+            if (f == null) throw new ArgumentException("no variable " + name + " in " + instance.GetType().Name);
+            return f;
+        }
+
+        public override object Get(string name)
+        {
+            return Field(name).GetValue(instance);
+        }
+
+        public override void Put(string name, object value)
+        {
+            Field(name).SetValue(instance, value);
+        }
+
+        public override void Set(string name, string literal)
+        {
+            FieldInfo f = Field(name);
+            if (f.FieldType == typeof(Any))
             {
                 // An ANY input points at memory the runtime holds, of the type the literal shows.
                 if (!anyTypes.ContainsKey(f))
@@ -213,9 +268,9 @@ namespace Runtime
                 }
                 Values.WriteAny((Any)f.GetValue(instance), anyTypes[f], literal);
             }
-            else if (source == null && Values.IsStringType(f.FieldType))
+            else if (Values.IsStringType(f.FieldType))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), Values.Unquote(literal)));
-            else f.SetValue(instance, source != null ? source.GetValue(instance) : Values.Parse(literal, f.FieldType));
+            else f.SetValue(instance, Values.Parse(literal, f.FieldType));
         }
 
         public override void Init()
