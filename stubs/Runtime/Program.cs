@@ -126,7 +126,7 @@ namespace Runtime
             int dot = literal.IndexOf('.');
             Instance source = dot < 0 ? block : program.FirstOrDefault(b => b.Name == literal.Substring(1, dot - 1));
             if (source == null) throw new ArgumentException("no block " + literal.Substring(1, dot - 1));
-            block.Block.Put(input, source.Block.Get(literal.Substring(dot + 1)));
+            block.Block.Put(input, source.Block.Get(literal.Substring(dot < 0 ? 1 : dot + 1)));
         }
 
         /// <summary>The values of the cycles, split at commas outside 'text'.</summary>
