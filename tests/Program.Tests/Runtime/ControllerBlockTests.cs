@@ -49,8 +49,8 @@ namespace Program.Tests.Runtime
             double x = 0;
             for (int cycle = 0; cycle < 300; cycle++)
             {
-                pid.Set("ErrNextIn", "@ErrNext");
-                pid.Set("ErrLastIn", "@ErrLast");
+                pid.Put("ErrNextIn", pid.Get("ErrNext"));
+                pid.Put("ErrLastIn", pid.Get("ErrLast"));
                 pid.Set("X", x.ToString("R", CultureInfo.InvariantCulture));
                 pid.Process();
                 double y = double.Parse(pid.Outputs().First().Substring("Yout=".Length), CultureInfo.InvariantCulture);
