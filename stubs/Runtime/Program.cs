@@ -83,12 +83,14 @@ namespace Runtime
 
             try
             {
+                Services.SetTicks(0);
                 foreach (Instance block in program) block.Block.Init();
                 Stopwatch clock = Stopwatch.StartNew();
                 for (int cycle = 1; cycle <= cycles; cycle++)
                 {
                     long wait = (long)(cycle - 1) * cycleTime - clock.ElapsedMilliseconds;
                     if (wait > 0) Thread.Sleep((int)wait);
+                    Services.SetTicks((uint)((cycle - 1) * cycleTime));
                     foreach (Instance block in program)
                     {
                         foreach (var input in block.Inputs)
@@ -209,7 +211,7 @@ namespace Runtime
         }
     }
 
-    class FunctionBlock : Block
+    unsafe class FunctionBlock : Block
     {
         readonly object instance;
         readonly List<FieldInfo> outputs;
@@ -223,6 +225,13 @@ namespace Runtime
             outputs = fields.Where(f => declared
                 ? Has<VAR_OUTPUT>(f.GetCustomAttributes(false)) || Has<VAR_IN_OUT>(f.GetCustomAttributes(false))
                 : !inputNames.Contains(f.Name)).ToList();
+            // Each [Retain] pointer gets its variables in the retain area.
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+                if (f.FieldType.IsPointer && f.GetCustomAttributes(typeof(Eclr.RetainAttribute), false).Length > 0)
+                {
+                    IntPtr p = Services.Retain(Marshal.SizeOf(f.FieldType.GetElementType()), 8);
+                    f.SetValue(instance, p);
+                }
             // The runtime lays out each STRING(n) variable empty, with its capacity.
             foreach (FieldInfo f in fields.Where(f => Values.IsStringType(f.FieldType)))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), ""));
@@ -273,10 +282,14 @@ namespace Runtime
             else f.SetValue(instance, Values.Parse(literal, f.FieldType));
         }
 
+        /// <summary>A cold start: the retain variables get their initial values (__RInit), then __Init runs.</summary>
         public override void Init()
         {
-            MethodInfo init = instance.GetType().GetMethod("__Init", Type.EmptyTypes);
-            if (init != null) init.Invoke(instance, null);
+            foreach (string name in new[] { "__RInit", "__Init" })
+            {
+                MethodInfo init = instance.GetType().GetMethod(name, Type.EmptyTypes);
+                if (init != null) init.Invoke(instance, null);
+            }
         }
 
         public override void Process()

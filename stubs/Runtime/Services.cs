@@ -1,6 +1,6 @@
 // Stand-in for the native services of the controller's embedded runtime (eCLR/PCOS kernel):
 // the memory areas M0..M3 behind the [AT_Mx] classes' GetMemPtr(), the retain area behind
-// Eclr.Pcos.Retain.Alloc, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType
+// Eclr.Pcos.Retain.Alloc and the [Retain] pointers of blocks, the system tick counter in M1, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType
 // and Eclr.Pcos.TypeInfo.IsIecString/IsIecArray/GetIecArrayProperty,
 // and the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort
 // (files: Files.cs, C strings: Strings.cs).
@@ -221,15 +221,33 @@ namespace Runtime
         // Eclr.Pcos.Retain.Alloc(Int32 size, Int32 align): zeroed memory of the retain area
         static bool Alloc(ref void* __result, int size, int align)
         {
+            __result = (void*)Retain(size, align);
+            return false;
+        }
+
+        /// <summary>Zeroed memory of the retain area, or zero when it is full.</summary>
+        public static IntPtr Retain(int size, int align)
+        {
             lock (areas)
             {
                 if (retain == IntPtr.Zero) retain = Zeroed(AreaSize);
                 int start = align > 1 ? (retainUsed + align - 1) / align * align : retainUsed;
-                if (size < 0 || start + size > AreaSize) { __result = null; return false; }
+                if (size < 0 || start + size > AreaSize) return IntPtr.Zero;
                 retainUsed = start + size;
-                __result = (void*)(retain + start);
+                return retain + start;
             }
-            return false;
+        }
+
+        /// <summary>
+        /// The system variables the runtime keeps in M1: the tick counter (DINT at 0, one tick a
+        /// millisecond) and the ticks per second (usTickPerSec of SysMem2 at 2000, its DINT at 2036).
+        /// </summary>
+        public static void SetTicks(uint milliseconds)
+        {
+            IntPtr m1 = Area(1, 0, 16);
+            Marshal.WriteInt32(m1, 0, (int)milliseconds);
+            Marshal.WriteInt16(m1, 2000, 1000);
+            Marshal.WriteInt32(m1, 2036, 1000);
         }
 
         // Eclr.ErrorLog.SetError(UInt16 errorQualifier, UInt16 errorIdentifier, UInt16 uModuleHandle)
