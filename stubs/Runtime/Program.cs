@@ -224,7 +224,7 @@ namespace Runtime
             bool declared = fields.Any(f => Has<VAR_INPUT>(f.GetCustomAttributes(false)) || Has<VAR_OUTPUT>(f.GetCustomAttributes(false)));
             outputs = fields.Where(f => declared
                 ? Has<VAR_OUTPUT>(f.GetCustomAttributes(false)) || Has<VAR_IN_OUT>(f.GetCustomAttributes(false))
-                : !inputNames.Contains(f.Name)).ToList();
+                : !inputNames.Contains(f.Name) && !f.FieldType.IsPointer).ToList();
             // Each [Retain] pointer gets its variables in the retain area.
             foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
                 if (f.FieldType.IsPointer && f.GetCustomAttributes(typeof(Eclr.RetainAttribute), false).Length > 0)
