@@ -16,7 +16,6 @@ namespace Program.Tests.AddIn
     /// The add-in in the stand-in host's Application, started as the host starts it: OnConnection,
     /// the control, OnStartupComplete, the project opened.
     /// </summary>
-    [Collection("TAppManager")]
     public class AddInTests : IDisposable
     {
         private readonly List<string> Output = new List<string>();
