@@ -160,8 +160,7 @@ namespace Host
         /// </summary>
         public HostResource Copy()
         {
-            HostResource copy = (HostResource)MemberwiseClone();
-            return copy;
+            return (HostResource)MemberwiseClone();
         }
     }
 
