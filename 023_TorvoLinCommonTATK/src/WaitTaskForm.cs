@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace TorvoLin.Common.TATK
 {
     [ToolboxItem(false)]
-    public class WaitTaskForm : WaitingBoxForm
+    public partial class WaitTaskForm : WaitingBoxForm
     {
         public override bool CanCancel
         {
