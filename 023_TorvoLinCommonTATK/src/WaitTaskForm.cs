@@ -54,6 +54,9 @@ namespace TorvoLin.Common.TATK
         private void WaitTaskForm_Load(object sender, EventArgs e)
         {
             this.cancelBtn.BackColor = this.InnerBackColor;
+            // Mono scales the form for its font after the last Resize, which leaves the anchored
+            // button outside the form; placing it again here keeps it in the corner.
+            WaitTaskForm_Resize(sender, e);
         }
 
         private void WaitTaskForm_Resize(object sender, EventArgs e)
