@@ -103,7 +103,7 @@ namespace PelmeDor.P600.Remoter.Impl
             lock (taskLock)
             {
                 ITTResourceWorker resourceWorker = null;
-                task.TryGetObject("ResourceWorker", ref resourceWorker);
+                task.TryGetObject("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     task.Shutdown();

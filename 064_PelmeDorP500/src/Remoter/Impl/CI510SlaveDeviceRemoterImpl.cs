@@ -103,7 +103,7 @@ namespace PelmeDor.P500.Remoter.Impl
             lock (lockObject)
             {
                 ITTResourceWorker taskResource = null;
-                task.TryGetObject<ITTResourceWorker>("ResourceWorker", ref taskResource);
+                task.TryGetObject<ITTResourceWorker>("ResourceWorker", out taskResource);
                 if (taskResource != null)
                 {
                     var networkConnector = new NetworkConnectorImpl();
@@ -172,7 +172,7 @@ namespace PelmeDor.P500.Remoter.Impl
                 return result;
 
             ITTResourceWorker taskResource = null;
-            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", ref taskResource);
+            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", out taskResource);
             if (taskResource == null)
                 return result;
 
@@ -231,7 +231,7 @@ namespace PelmeDor.P500.Remoter.Impl
                 return true;
 
             ITTResourceWorker taskResource = null;
-            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", ref taskResource);
+            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", out taskResource);
             if (taskResource == null)
                 return true;
 
@@ -271,22 +271,22 @@ namespace PelmeDor.P500.Remoter.Impl
                 return;
 
             ITTMainWorker taskWorker = null;
-            taskInstance.TryGetObject<ITTMainWorker>("MainWorker", ref taskWorker);
+            taskInstance.TryGetObject<ITTMainWorker>("MainWorker", out taskWorker);
             if (taskWorker == null)
                 return;
 
             ITTResourceWorker taskResource = null;
-            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", ref taskResource);
+            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", out taskResource);
             if (taskResource == null)
                 return;
 
             ITTCheckWorker resourceCheck = null;
-            taskInstance.TryGetObject<ITTCheckWorker>("CheckWorker", ref resourceCheck);
+            taskInstance.TryGetObject<ITTCheckWorker>("CheckWorker", out resourceCheck);
             if (resourceCheck == null)
                 return;
 
             ITTUIWorker taskUI = null;
-            taskInstance.TryGetObject<ITTUIWorker>("UIWorker", ref taskUI);
+            taskInstance.TryGetObject<ITTUIWorker>("UIWorker", out taskUI);
             if (taskUI == null)
                 return;
 
@@ -307,7 +307,7 @@ namespace PelmeDor.P500.Remoter.Impl
             lock (lockObject)
             {
                 string dataJson = null;
-                if (RemoteTaskConstClass.TryGetJson(dataBytes, ref dataJson))
+                if (RemoteTaskConstClass.TryGetJson(dataBytes, out dataJson))
                 {
                     // An early return here leaves the status unchanged, so only the check worker
                     // can move the task on.
@@ -572,7 +572,7 @@ namespace PelmeDor.P500.Remoter.Impl
                 else
                 {
                     object dataObject = null;
-                    if (RemoteTaskConstClass.TryGetObject(dataBytes, typeof(ReceiveFileDataStruct), ref dataObject))
+                    if (RemoteTaskConstClass.TryGetObject(dataBytes, typeof(ReceiveFileDataStruct), out dataObject))
                     {
                         // Checking is turned back on with every frame, including frames that are
                         // then dropped by the filters below.
@@ -628,7 +628,7 @@ namespace PelmeDor.P500.Remoter.Impl
                 return;
 
             ITTResourceWorker taskResource = null;
-            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", ref taskResource);
+            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", out taskResource);
             if (taskResource == null)
                 return;
 
@@ -671,7 +671,7 @@ namespace PelmeDor.P500.Remoter.Impl
                 return;
 
             ITTResourceWorker taskResource = null;
-            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", ref taskResource);
+            taskInstance.TryGetObject<ITTResourceWorker>("ResourceWorker", out taskResource);
             if (taskResource == null)
                 return;
 

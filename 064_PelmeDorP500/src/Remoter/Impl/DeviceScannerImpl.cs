@@ -127,7 +127,7 @@ namespace PelmeDor.P500.Remoter.Impl
                     ITTResourceWorker resourceWorker = null;
                     // Every resource below is looked up by name in OnDataReceived, so these keys
                     // must match there exactly.
-                    task.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+                    task.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
                     // 资源操作者不存在
                     if (resourceWorker == null)
                     {
@@ -254,7 +254,7 @@ namespace PelmeDor.P500.Remoter.Impl
 
             // 尝试获取资源操作员
             ITTResourceWorker resourceWorker = null;
-            _task.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+            _task.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
             // 资源操作员对象创建失败
             if (resourceWorker == null) { return; }
 
@@ -268,7 +268,7 @@ namespace PelmeDor.P500.Remoter.Impl
             {
                 // 解码出Json格式字符串
                 string Json = null;
-                if (!RemoteTaskConstClass.TryGetJson(dataBytes, ref Json))
+                if (!RemoteTaskConstClass.TryGetJson(dataBytes, out Json))
                 {
                     // 变成Json数据格式错误，不是完整的Json数据
                     return;

@@ -103,7 +103,7 @@ namespace PelmeDor.P500.Remoter.Abs
             lock (taskLockObject)
             {
                 var resourceWorker = null as ITTResourceWorker;
-                instance.TryGetObject("ResourceWorker", ref resourceWorker);
+                instance.TryGetObject("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                     goto Failed;
                 var ipAddressJT = GetIPAddress(param);
@@ -177,7 +177,7 @@ namespace PelmeDor.P500.Remoter.Abs
             if (taskInstance == null)
                 goto End;
             var resourceWorker = null as ITTResourceWorker;
-            taskInstance.TryGetObject("ResourceWorker", ref resourceWorker);
+            taskInstance.TryGetObject("ResourceWorker", out resourceWorker);
             if (resourceWorker == null)
                 goto End;
             var printReceiveBuffer = resourceWorker.GetResource<IFileReceiveBuffer>("DataBuffer");
@@ -253,7 +253,7 @@ namespace PelmeDor.P500.Remoter.Abs
             if (taskInstance == null)
                 goto End;
             var resourceWorker = null as ITTResourceWorker;
-            taskInstance.TryGetObject("ResourceWorker", ref resourceWorker);
+            taskInstance.TryGetObject("ResourceWorker", out resourceWorker);
             if (resourceWorker == null)
                 goto End;
             var networkConnector = resourceWorker.GetResource<INetworkConnector>("NetworkConnector");
@@ -293,19 +293,19 @@ namespace PelmeDor.P500.Remoter.Abs
             if (taskLockObject == null)
                 return;
             var mainWorker = null as ITTMainWorker;
-            taskInstance.TryGetObject("MainWorker", ref mainWorker);
+            taskInstance.TryGetObject("MainWorker", out mainWorker);
             if (mainWorker == null)
                 return;
             var resourceWorker = null as ITTResourceWorker;
-            taskInstance.TryGetObject("ResourceWorker", ref resourceWorker);
+            taskInstance.TryGetObject("ResourceWorker", out resourceWorker);
             if (resourceWorker == null)
                 return;
             var checkWorker = null as ITTCheckWorker;
-            taskInstance.TryGetObject("CheckWorker", ref checkWorker);
+            taskInstance.TryGetObject("CheckWorker", out checkWorker);
             if (checkWorker == null)
                 return;
             var uiWorker = null as ITTUIWorker;
-            taskInstance.TryGetObject("UIWorker", ref uiWorker);
+            taskInstance.TryGetObject("UIWorker", out uiWorker);
             if (uiWorker == null)
                 return;
             var form = uiWorker.TaskUI as Form;
@@ -321,7 +321,7 @@ namespace PelmeDor.P500.Remoter.Abs
             {
                 string jsonString = null;
                 // An empty JSON string is ignored, and the task keeps waiting.
-                if (RemoteTaskConstClass.TryGetJson(dataBytes, ref jsonString))
+                if (RemoteTaskConstClass.TryGetJson(dataBytes, out jsonString))
                 {
                     if (string.IsNullOrEmpty(jsonString))
                         goto Succeed;
@@ -419,7 +419,7 @@ namespace PelmeDor.P500.Remoter.Abs
                 else
                 {
                     object bufferObject = null;
-                    if (RemoteTaskConstClass.TryGetObject(dataBytes, typeof(ReceiveFileDataStruct), ref bufferObject))
+                    if (RemoteTaskConstClass.TryGetObject(dataBytes, typeof(ReceiveFileDataStruct), out bufferObject))
                     {
                         // Any valid frame re-arms the watchdog, so it can turn it back on after an
                         // error path disabled it.
@@ -478,7 +478,7 @@ namespace PelmeDor.P500.Remoter.Abs
             if (taskInstance == null)
                 goto End;
             var resourceWorker = null as ITTResourceWorker;
-            taskInstance.TryGetObject("ResourceWorker", ref resourceWorker);
+            taskInstance.TryGetObject("ResourceWorker", out resourceWorker);
             if (resourceWorker == null)
                 goto End;
             var dataBufferObject = resourceWorker.GetResource<IFileReceiveBuffer>("DataBuffer");
@@ -516,7 +516,7 @@ namespace PelmeDor.P500.Remoter.Abs
             if (taskInstance == null)
                 goto End;
             var resourceWorker = null as ITTResourceWorker;
-            taskInstance.TryGetObject("ResourceWorker", ref resourceWorker);
+            taskInstance.TryGetObject("ResourceWorker", out resourceWorker);
             if (resourceWorker == null)
                 goto End;
             var dataBufferObject = resourceWorker.GetResource<IFileReceiveBuffer>("DataBuffer");

@@ -169,7 +169,7 @@ namespace PelmeDor.P700.Remoter.Abs
                 lock (lockObj)
                 {
                     ITTResourceWorker resource_worker = null;
-                    task.TryGetObject("ResourceWorker", ref resource_worker);
+                    task.TryGetObject("ResourceWorker", out resource_worker);
 
                     if (resource_worker != null)
                     {
@@ -272,7 +272,7 @@ namespace PelmeDor.P700.Remoter.Abs
                 return next;
 
             ITTResourceWorker resource_worker = null;
-            task_inst.TryGetObject("ResourceWorker", ref resource_worker);
+            task_inst.TryGetObject("ResourceWorker", out resource_worker);
             if (null == resource_worker)
                 return next;
 
@@ -362,7 +362,7 @@ namespace PelmeDor.P700.Remoter.Abs
                 return true;
 
             ITTResourceWorker resource_worker = null;
-            task_inst.TryGetObject("ResourceWorker", ref resource_worker);
+            task_inst.TryGetObject("ResourceWorker", out resource_worker);
             if (null == resource_worker)
                 return true;
 
@@ -408,22 +408,22 @@ namespace PelmeDor.P700.Remoter.Abs
                 return;
 
             ITTMainWorker main_worker = null;
-            task_inst.TryGetObject("MainWorker", ref main_worker);
+            task_inst.TryGetObject("MainWorker", out main_worker);
             if (null == main_worker)
                 return;
 
             ITTResourceWorker resource_worker = null;
-            task_inst.TryGetObject("ResourceWorker", ref resource_worker);
+            task_inst.TryGetObject("ResourceWorker", out resource_worker);
             if (null == resource_worker)
                 return;
 
             ITTCheckWorker check_worker = null;
-            task_inst.TryGetObject("CheckWorker", ref check_worker);
+            task_inst.TryGetObject("CheckWorker", out check_worker);
             if (null == check_worker)
                 return;
 
             ITTUIWorker ui_worker = null;
-            task_inst.TryGetObject("UIWorker", ref ui_worker);
+            task_inst.TryGetObject("UIWorker", out ui_worker);
             if (null == ui_worker)
                 return;
 
@@ -448,7 +448,7 @@ namespace PelmeDor.P700.Remoter.Abs
             {
                 #region 数据接收
                 Object obj = null;
-                if (RemoteTaskConstClass.TryGetObject(dataBytes, typeof(FileDataStruct), ref obj))
+                if (RemoteTaskConstClass.TryGetObject(dataBytes, typeof(FileDataStruct), out obj))
                 {
                     if (null == obj)
                         return;
@@ -622,7 +622,7 @@ namespace PelmeDor.P700.Remoter.Abs
                 return;
 
             ITTResourceWorker resource_worker = null;
-            task_inst.TryGetObject("ResourceWorker", ref resource_worker);
+            task_inst.TryGetObject("ResourceWorker", out resource_worker);
             if (null == resource_worker)
                 return;
 
@@ -666,7 +666,7 @@ namespace PelmeDor.P700.Remoter.Abs
                 return;
 
             ITTResourceWorker resource_worker = null;
-            task_inst.TryGetObject("ResourceWorker", ref resource_worker);
+            task_inst.TryGetObject("ResourceWorker", out resource_worker);
             if (null == resource_worker)
                 return;
 
