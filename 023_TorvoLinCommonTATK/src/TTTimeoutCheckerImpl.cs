@@ -6,7 +6,7 @@ namespace TorvoLin.Common.TATK
     /// <summary>
     /// 超时检测：检查线程每秒调用一次Run，每次计一秒；
     /// 不等待后半段时，计满Total秒即超时；等待后半段时，计满FrontTotal秒关闭任务界面（任务在后台继续），计满BackTotal秒超时；
-    /// 超时时IsError为true则任务进入Timeout状态，否则只停止检测；
+    /// 超时时IsError为true则任务进入Timeout状态（报告超时），否则进入Stop状态（不报告，关闭界面并结束任务）；
     /// </summary>
     public class TTTimeoutCheckerImpl : ITTTimeoutChecker, ITTObject, IDisposable
     {
@@ -70,9 +70,9 @@ namespace TorvoLin.Common.TATK
                 return true;
             }
             log.Debug("任务超时: Time: {0}", __TimeCount);
-            if (IsError && tti != null)
+            if (tti != null)
             {
-                tti.UpdateStatus("Timeout");
+                tti.UpdateStatus(IsError ? "Timeout" : "Stop");
             }
             return false;
         }
