@@ -42,11 +42,16 @@ namespace Program.Tests.TATK
 
         public void Dispose()
         {
+            TAppManager.TApp = null;
             Stack.RootGUI.BeginInvoke((MethodInvoker)(() => Application.ExitThread()));
             Gui.Join(5000);
         }
     }
 
+    /// <summary>
+    /// Runs apart from the other tests, since it hands TAppManager an application of its own.
+    /// </summary>
+    [Collection("Windows Forms")]
     public class TaskToolkitTests : IClassFixture<GuiFixture>
     {
         private class ProgressPage : ProgressTaskForm, ITTUI
