@@ -3,7 +3,6 @@ using System.Iec61131Lib;
 using Eclr;
 using Eclr.Pcos;
 using System.Diagnostics.CodeAnalysis;
-using Eclr.Util;
 
 namespace JalsaRix
 {

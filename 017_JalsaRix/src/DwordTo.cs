@@ -1,4 +1,5 @@
 using System;
+using Iec61131Lib = System.Iec61131Lib;
 namespace JalsaRix
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Iec61131Lib;
 using Eclr;
 using Eclr.Pcos;
 using System.Diagnostics.CodeAnalysis;
-using Eclr.Util;
 
 namespace JalsaRix
 {

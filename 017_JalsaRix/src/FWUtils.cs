@@ -21,6 +21,19 @@ namespace JalsaRix
             public IecStringEx s;
         }
 
+        /// <summary>
+        /// IEEE 754 bit patterns of the special REAL and LREAL values, as the runtime produces them.
+        /// </summary>
+        public static class BinaryRepresentation
+        {
+            public const uint NonSignMask = 0x7FFFFFFF;
+            public const uint Infinity = 0x7F800000;
+            public const uint NaN = 0xFFC00000;
+            public const ulong DoublePositiveInfinity = 0x7FF0000000000000;
+            public const ulong DoubleNegativeInfinity = 0xFFF0000000000000;
+            public const ulong DoubleNaN = 0xFFF8000000000000;
+        }
+
         ///////////////////////////////////////////////////////////////////////////////
         // VALUE <-> STRING
         ///////////////////////////////////////////////////////////////////////////////
@@ -783,7 +796,7 @@ namespace JalsaRix
                 }
                 else
                 {
-                    OUT = (Int16) *(UInt16*) IN.pValue;
+                    OUT = (Int16)(*(UInt16*) IN.pValue);
                 }
             }
             else if (tmpType == 8)    // Int32
@@ -800,7 +813,7 @@ namespace JalsaRix
                 }
                 else
                 {
-                    OUT = (Int16) *(Int32*) IN.pValue;
+                    OUT = (Int16)(*(Int32*) IN.pValue);
                 }
             }
             else if (tmpType == 9)    // UInt32
@@ -811,7 +824,7 @@ namespace JalsaRix
                 }
                 else
                 {
-                    OUT = (Int16) *(UInt32*) IN.pValue;
+                    OUT = (Int16)(*(UInt32*) IN.pValue);
                 }
             }
             else if (tmpType == 10)    // Int64
@@ -826,7 +839,7 @@ namespace JalsaRix
                 }
                 else
                 {
-                    OUT = (Int16) *(Int64*) IN.pValue;
+                    OUT = (Int16)(*(Int64*) IN.pValue);
                 }
             }
             else if (tmpType == 11)    // UInt64
@@ -837,7 +850,7 @@ namespace JalsaRix
                 }
                 else
                 {
-                    OUT = (Int16) *(Int64*) IN.pValue;
+                    OUT = (Int16)(*(Int64*) IN.pValue);
                 }
             }
             else

@@ -7,7 +7,6 @@
 using System.Iec61131Lib;
 using Eclr;
 using Eclr.Pcos;
-using Eclr.Adi;
 
 namespace JalsaRix
 {

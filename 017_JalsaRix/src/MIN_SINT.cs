@@ -6,7 +6,6 @@ using System.Iec61131Lib;
 using System.Diagnostics;
 using Eclr;
 using Eclr.Pcos;
-using Eclr.Adi;
 
 namespace JalsaRix
 {

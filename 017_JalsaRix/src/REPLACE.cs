@@ -6,7 +6,6 @@ using System.Iec61131Lib;
 using System.Diagnostics;
 using Eclr;
 using Eclr.Pcos;
-using Eclr.Adi;
 
 namespace JalsaRix
 {
@@ -86,7 +85,7 @@ namespace JalsaRix
             // convert L and P to short and record all errors
             short strLen;
             short L1;
-            short P1;
+            short P1 = 0;
             // L and P, of any integer width, are narrowed to short. A failure raises error 23.
             bool noError = (FWUtils.CheckAnyIntLimited(ref L, out L1) && FWUtils.CheckAnyIntLimited(ref P, out P1));
             if (!noError)

@@ -1,6 +1,7 @@
 using System;
 using Eclr;
 using System.Iec61131Lib;
+using Environment = System.Environment;
 
 namespace JalsaRix
 {

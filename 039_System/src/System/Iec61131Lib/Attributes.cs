@@ -28,6 +28,13 @@ namespace System.Iec61131Lib
         private string m_sIecType;
         private bool m_bIsByReference;
 
+        /// <summary>
+        /// For the named form VAR_INPUT(dataType = ..., inlineAllowed = ...).
+        /// </summary>
+        public VAR_INPUT()
+        {
+        }
+
         public VAR_INPUT(string sIecType)
         {
             m_sIecType = sIecType;
@@ -55,6 +62,47 @@ namespace System.Iec61131Lib
             get
             {
                 return m_bIsByReference;
+            }
+        }
+
+        /// <summary>
+        /// The IEC type, as a named argument.
+        /// </summary>
+        public string dataType
+        {
+            get { return m_sIecType; }
+            set { m_sIecType = value; }
+        }
+
+        /// <summary>
+        /// The input may be passed by reference (inline), as a named argument.
+        /// </summary>
+        public bool inlineAllowed
+        {
+            get { return m_bIsByReference; }
+            set { m_bIsByReference = value; }
+        }
+    }
+
+    /// <summary>
+    /// Specifies the IEC type of a function's return value.
+    /// </summary>
+    [SkipAttribute]
+    [AttributeUsage(AttributeTargets.ReturnValue)]
+    public class RETURN : Attribute
+    {
+        private string m_sIecType;
+
+        public RETURN(string sIecType)
+        {
+            m_sIecType = sIecType;
+        }
+
+        public string IecType
+        {
+            get
+            {
+                return m_sIecType;
             }
         }
     }

@@ -6,7 +6,7 @@ namespace System.Iec61131Lib
     /// This attribute specifies whether the names in the program are visible at runtime.
     /// </summary>
     [Eclr.SkipAttribute]
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Parameter)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Parameter | AttributeTargets.Method | AttributeTargets.ReturnValue)]
     public class NameVisibleAttribute : Attribute
     {
         private bool isVisible;
