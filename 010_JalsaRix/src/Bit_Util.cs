@@ -1,6 +1,7 @@
 using System;
 using System.Iec61131Lib;
 using Eclr;
+using Pcos = Eclr.Pcos;
 namespace JalsaRix
 {
 [FUNCTION("BOOL")]
@@ -468,7 +469,7 @@ public class GET_CHAR
         }
         else 
         {
-                ErrorLog.SetError((UInt16)0x8000, (UInt16)19, (Int16)Pcos.PcosDomain.GetHandle());
+                ErrorLog.SetError((UInt16)0x8000, (UInt16)19, (UInt16)Pcos.PcosDomain.GetHandle());
                 Pcos.PcosDomain.Abort((UInt16)9);
         }
         
@@ -829,7 +830,7 @@ public class STRING_TO_BUFFER
 		Int16 returnValue = StringToBuffer(ref STR_IN, ref BUFFER, BUF_LEN, out errorID, out errorQ);
 		if (errorID != 0)
 		{
-			ErrorLog.SetError((UInt16)0x8000, (UInt16)19, (Int16)Pcos.PcosDomain.GetHandle());
+			ErrorLog.SetError((UInt16)0x8000, (UInt16)19, (UInt16)Pcos.PcosDomain.GetHandle());
 			Pcos.PcosDomain.Abort((UInt16)9);
 		}
 
