@@ -28,7 +28,7 @@ public Any BUFFER;
 		{
 		}				
 	
-			public void __Process()
+			public unsafe void __Process()
 		{
 			// Work is done only on the rising edge of REQ. Holding REQ high repeats nothing, and
 			// DONE, ERROR and STATUS keep their values until REQ falls.
@@ -234,7 +234,7 @@ namespace JalsaRix
 		}
 				
 	
-					public void __Process()
+					public unsafe void __Process()
 		{
 			// Rising-edge triggered like STRING_TO_BUF, with the same status codes 1, 11, 3 and 2
 			// checked in the same order.
@@ -358,7 +358,7 @@ namespace JalsaRix
 		}
 				
 	
-					public void __Process()
+					public unsafe void __Process()
 		{
 			if(REQ && (!lastVal))
 			{
@@ -474,7 +474,7 @@ namespace JalsaRix
 		{
 		}				
 	
-					public void __Process()
+					public unsafe void __Process()
 		{
 			if(REQ && (!lastVal))
 			{
@@ -591,7 +591,7 @@ namespace JalsaRix
 		{
 		}				
 	
-					public void __Process()
+					public unsafe void __Process()
 		{
 			if(REQ && (!lastVal))
 			{			
@@ -665,7 +665,7 @@ public class WARM_RESTART
 	   // The restart is requested only while COND is true. The return value only echoes COND and
 	   // says nothing about whether the restart succeeded.
 	   if(COND)
-			 Eclr.Pcos.Resource.RestartProcess(Eclr.Pcos.ProgramStartMode.Warmstart);
+			 Eclr.Pcos.Resource.RestartProcess(Eclr.Pcos.ProgramStartMode.WarmStart);
 	   return COND;
 	}
 	}
@@ -700,7 +700,7 @@ namespace JalsaRix
 		{
 		}				
 	
-					public void __Process()
+					public unsafe void __Process()
 		{
 			if(REQ && (!lastVal))
 			{

@@ -1,6 +1,7 @@
 using System;
 using System.Iec61131Lib;
 using Eclr;
+using Pcos = Eclr.Pcos;
 
 namespace JalsaRix
 {

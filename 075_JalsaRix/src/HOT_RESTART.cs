@@ -14,7 +14,7 @@ namespace JalsaRix
 		{
             // Restart with start mode: hot
             if (COND == true) 
-				Resource.RestartProcess(ProgramStartMode.Hot);	
+				Resource.RestartProcess(ProgramStartMode.HotStart);	
 			
             return COND;
         }

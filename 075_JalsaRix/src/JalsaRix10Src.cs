@@ -418,7 +418,7 @@ namespace JalsaRix
 		{
 			if (COND)
 			{
-				Resource.RestartProcess(ProgramStartMode.cold);
+				Resource.RestartProcess(ProgramStartMode.ColdStart);
 			}
 			return COND;
 		}
@@ -439,7 +439,7 @@ namespace JalsaRix
 		{
 			if (COND)
 			{
-				Resource.RestartProcess(ProgramStartMode.hot);
+				Resource.RestartProcess(ProgramStartMode.HotStart);
 			}
 			return COND;
 		}
@@ -954,8 +954,6 @@ namespace JalsaRix
 	using Eclr;
 	using System;
 	using System.Iec61131Lib;
-	using System.Iec61131Lib.SysTypes;
-	using System.Iec61131Lib.SysDataTypes;
 	public static class DataTransferHelper
 	{
 		/// <summary>
@@ -1032,7 +1030,6 @@ namespace JalsaRix
 namespace JalsaRix
 {
 	using System;
-	using System.Iec61131Lib.SysDataTypes;
 	using System.Iec61131Lib;
 	using Eclr.Pcos;
 	[FUNCTION("INT")]
@@ -1042,7 +1039,7 @@ namespace JalsaRix
 		{
 			// The fourth argument is a type code. LWORD and ULINT share 11, so a write passes the
 			// same 8 bytes through whichever of the two is used.
-			return PcosDomain.PddWrite(((string)(IN_STR.GetIecString())), ((void*)(&IN_VAL)), 0, 10);
+			return PcosDomain.PddWrite(IN_STR.GetIecString(), ((void*)(&IN_VAL)), 0, 10);
 		}
 	}
 	[FUNCTION("INT")]
@@ -1050,7 +1047,7 @@ namespace JalsaRix
 	{
 		public static unsafe short __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN_STR, [VAR_INPUT("LWORD")] UInt64 IN_VAL)
 		{
-			return PcosDomain.PddWrite(((string)(IN_STR.GetIecString())), ((void*)(&IN_VAL)), 0, 11);
+			return PcosDomain.PddWrite(IN_STR.GetIecString(), ((void*)(&IN_VAL)), 0, 11);
 		}
 	}
 	[FUNCTION("INT")]
@@ -1058,7 +1055,7 @@ namespace JalsaRix
 	{
 		public static unsafe short __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN_STR, [VAR_INPUT("LREAL")] Double IN_VAL)
 		{
-			return PcosDomain.PddWrite(((string)(IN_STR.GetIecString())), ((void*)(&IN_VAL)), 0, 13);
+			return PcosDomain.PddWrite(IN_STR.GetIecString(), ((void*)(&IN_VAL)), 0, 13);
 		}
 	}
 	[FUNCTION("INT")]
@@ -1066,7 +1063,7 @@ namespace JalsaRix
 	{
 		public static unsafe short __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN_STR, [VAR_INPUT("ULINT")] UInt64 IN_VAL)
 		{
-			return PcosDomain.PddWrite(((string)(IN_STR.GetIecString())), ((void*)(&IN_VAL)), 0, 11);
+			return PcosDomain.PddWrite(IN_STR.GetIecString(), ((void*)(&IN_VAL)), 0, 11);
 		}
 	}
 	[FUNCTION("LINT")]
