@@ -1,9 +1,7 @@
-// Stand-in for the controller runtime's file system and C string services: the native bodies of
-// Eclr.File (Open, Read, Write, Seek, Tell, Close, Delete) on files of the current directory, and
-// Eclr.Helper.StrCmp, StrStr, Move, StoF2, StoD2 and DTNow.
+// Stand-in for the controller runtime's file system: the native bodies of Eclr.File (Open, Read,
+// Write, Seek, Tell, Close, Delete) on files of the current directory.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 
@@ -15,18 +13,9 @@ namespace Runtime
 
         public static void Install()
         {
-            Type file = typeof(Eclr.File), helper = typeof(Eclr.Helper);
+            Type file = typeof(Eclr.File);
             foreach (string name in new[] { "Open", "Read", "Write", "Seek", "Tell", "Close", "Delete" })
                 Services.Patch(file.GetMethod(name), typeof(Files), name);
-            foreach (string name in new[] { "StrCmp", "StrStr", "Move", "StoF2", "StoD2", "DTNow" })
-                Services.Patch(helper.GetMethod(name), typeof(Files), name);
-        }
-
-        static string Text(byte* s)
-        {
-            int n = 0;
-            while (s[n] != 0) n++;
-            return new string((sbyte*)s, 0, n);
         }
 
         static FileStream Stream(Eclr.File file)
@@ -42,7 +31,7 @@ namespace Runtime
         static bool Open(Eclr.File __instance, ref bool __result, byte* pathName, ushort fileMode)
         {
             Close(__instance, ref __result);
-            string path = Text(pathName);
+            string path = Strings.Text(pathName);
             try
             {
                 FileStream stream;
@@ -137,12 +126,12 @@ namespace Runtime
         // Eclr.File.Delete(byte* pathName): an open file of that name is closed and its slot freed
         static bool Delete(ref bool __result, byte* pathName)
         {
-            string path = Text(pathName);
+            string path = Strings.Text(pathName);
             for (ushort slot = 1; slot <= 8; slot++)
             {
                 Eclr.File file = Eclr.File.GetFileAtSlot(slot);
                 bool closed = false;
-                if (file != null && file.IsUsed && Text(file.FileName) == path)
+                if (file != null && file.IsUsed && Strings.Text(file.FileName) == path)
                 {
                     Close(file, ref closed);
                     file.IsReserved = false;
@@ -150,56 +139,6 @@ namespace Runtime
             }
             __result = File.Exists(path);
             if (__result) File.Delete(path);
-            return false;
-        }
-
-        // Eclr.Helper.StrCmp(byte* string1, byte* string2)
-        static bool StrCmp(ref int __result, byte* string1, byte* string2)
-        {
-            while (*string1 != 0 && *string1 == *string2) { string1++; string2++; }
-            __result = *string1 - *string2;
-            return false;
-        }
-
-        // Eclr.Helper.StrStr(byte* buffer, byte* search): the first occurrence, or null
-        static bool StrStr(ref byte* __result, byte* buffer, byte* search)
-        {
-            int at = Text(buffer).IndexOf(Text(search), StringComparison.Ordinal);
-            __result = at < 0 ? null : buffer + at;
-            return false;
-        }
-
-        // Eclr.Helper.Move(void* dst, void* src, UInt32 size): a copy that may overlap
-        static bool Move(void* dst, void* src, uint size)
-        {
-            byte* d = (byte*)dst, s = (byte*)src;
-            if (d > s) for (uint i = size; i > 0; i--) d[i - 1] = s[i - 1];
-            else for (uint i = 0; i < size; i++) d[i] = s[i];
-            return false;
-        }
-
-        // Eclr.Helper.StoF2(byte* buffer, Boolean* bConversionPerformed)
-        static bool StoF2(ref float __result, byte* buffer, bool* bConversionPerformed)
-        {
-            double value = 0;
-            *bConversionPerformed = double.TryParse(Text(buffer).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-            __result = (float)value;
-            return false;
-        }
-
-        // Eclr.Helper.StoD2(byte* buffer, Boolean* bConversionPerformed)
-        static bool StoD2(ref double __result, byte* buffer, bool* bConversionPerformed)
-        {
-            double value = 0;
-            *bConversionPerformed = double.TryParse(Text(buffer).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-            __result = value;
-            return false;
-        }
-
-        // Eclr.Helper.DTNow(ref System.DateTime dateTime): the controller's clock
-        static bool DTNow(ref DateTime dateTime)
-        {
-            dateTime = DateTime.Now;
             return false;
         }
     }

@@ -17,7 +17,15 @@ namespace Runtime
 {
     public static class Program
     {
-        const string Usage = "usage: Runtime.exe <library path or assembly name> <block type> [NAME=value[,next cycles' values]|NAME=@OUTPUT]... [--cycles N] [--cycle T#10ms]";
+        const string Usage = "usage: Runtime.exe <library path or assembly name> [NAME:]<block type> [INPUT=value[,next cycles' values]|INPUT=@[NAME.]OUTPUT]... [[NAME:]<block type> [INPUT=...]...]... [--cycles N] [--cycle T#10ms]";
+
+        /// <summary>A block of the program the runtime runs, with its inputs.</summary>
+        class Instance
+        {
+            public string Name, TypeName;
+            public Block Block;
+            public readonly List<KeyValuePair<string, string[]>> Inputs = new List<KeyValuePair<string, string[]>>();
+        }
 
         public static int Main(string[] args)
         {
@@ -29,18 +37,23 @@ namespace Runtime
             Services.Log = output;
             int cycles = 1;
             uint cycleTime = 10;
-            var inputs = new List<KeyValuePair<string, string[]>>();
+            var program = new List<Instance>();
             try
             {
-                if (args.Length < 2) throw new FormatException("library and block are needed");
-                for (int i = 2; i < args.Length; i++)
+                for (int i = 1; i < args.Length; i++)
                 {
                     int eq = args[i].IndexOf('=');
                     if (args[i] == "--cycles" && i + 1 < args.Length) cycles = int.Parse(args[++i]);
                     else if (args[i] == "--cycle" && i + 1 < args.Length) cycleTime = (uint)Values.Parse(args[++i], typeof(uint));
-                    else if (eq > 0) inputs.Add(new KeyValuePair<string, string[]>(args[i].Substring(0, eq), args[i].Substring(eq + 1).Split(',')));
+                    else if (eq > 0 && program.Count > 0) program.Last().Inputs.Add(new KeyValuePair<string, string[]>(args[i].Substring(0, eq), Cycles(args[i].Substring(eq + 1))));
+                    else if (eq < 0 && !args[i].StartsWith("-"))
+                    {
+                        int colon = args[i].IndexOf(':');
+                        program.Add(new Instance { Name = colon > 0 ? args[i].Substring(0, colon) : args[i], TypeName = args[i].Substring(colon + 1) });
+                    }
                     else throw new FormatException("not NAME=value: " + args[i]);
                 }
+                if (program.Count == 0) throw new FormatException("library and block are needed");
             }
             catch (FormatException e)
             {
@@ -49,15 +62,18 @@ namespace Runtime
                 return 2;
             }
 
-            Block block;
             try
             {
                 Assembly library = Load(args[0]);
                 Services.Install(library);
-                Type type = library.GetType(args[1]) ?? library.GetTypes().FirstOrDefault(t => t.Name == args[1]);
-                if (type == null) throw new ArgumentException("no block " + args[1] + " in " + library.GetName().Name);
-                block = Block.Create(type, inputs.Select(i => i.Key));
-                foreach (var input in inputs) block.Set(input.Key, input.Value[0]);
+                foreach (Instance block in program)
+                {
+                    Type type = library.GetType(block.TypeName) ?? library.GetTypes().FirstOrDefault(t => t.Name == block.TypeName);
+                    if (type == null) throw new ArgumentException("no block " + block.TypeName + " in " + library.GetName().Name);
+                    block.Block = Block.Create(type, block.Inputs.Select(i => i.Key));
+                }
+                foreach (Instance block in program)
+                    foreach (var input in block.Inputs) Set(program, block, input.Key, input.Value[0]);
             }
             catch (Exception e) when (BadInput(e) || e is IOException)
             {
@@ -67,19 +83,24 @@ namespace Runtime
 
             try
             {
-                block.Init();
+                Services.SetTicks(0);
+                foreach (Instance block in program) block.Block.Init();
                 Stopwatch clock = Stopwatch.StartNew();
                 for (int cycle = 1; cycle <= cycles; cycle++)
                 {
                     long wait = (long)(cycle - 1) * cycleTime - clock.ElapsedMilliseconds;
                     if (wait > 0) Thread.Sleep((int)wait);
-                    foreach (var input in inputs)
+                    Services.SetTicks((uint)((cycle - 1) * cycleTime));
+                    foreach (Instance block in program)
                     {
-                        string literal = input.Value[Math.Min(cycle, input.Value.Length) - 1];
-                        if (cycle <= input.Value.Length || literal.StartsWith("@")) block.Set(input.Key, literal);
+                        foreach (var input in block.Inputs)
+                        {
+                            string literal = input.Value[Math.Min(cycle, input.Value.Length) - 1];
+                            if (cycle <= input.Value.Length || literal.StartsWith("@")) Set(program, block, input.Key, literal);
+                        }
+                        block.Block.Process();
+                        output.WriteLine("cycle " + cycle + (program.Count > 1 ? " " + block.Name : "") + ": " + string.Join(" ", block.Block.Outputs()));
                     }
-                    block.Process();
-                    output.WriteLine("cycle " + cycle + ": " + string.Join(" ", block.Outputs()));
                 }
             }
             catch (Exception e) when (BadInput(e))
@@ -94,6 +115,35 @@ namespace Runtime
                 return 1;
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Writes an input: a literal, or with @[NAME.]OUTPUT the last value of an output of this
+        /// or another block, as the program wires them (a block's state kept in the program's own
+        /// variables, one block's result handed to the next).
+        /// </summary>
+        static void Set(List<Instance> program, Instance block, string input, string literal)
+        {
+            if (!literal.StartsWith("@")) { block.Block.Set(input, literal); return; }
+            int dot = literal.IndexOf('.');
+            Instance source = dot < 0 ? block : program.FirstOrDefault(b => b.Name == literal.Substring(1, dot - 1));
+            if (source == null) throw new ArgumentException("no block " + literal.Substring(1, dot - 1));
+            block.Block.Put(input, source.Block.Get(literal.Substring(dot < 0 ? 1 : dot + 1)));
+        }
+
+        /// <summary>The values of the cycles, split at commas outside 'text'.</summary>
+        static string[] Cycles(string values)
+        {
+            var cycles = new List<string>();
+            bool quoted = false;
+            int start = 0;
+            for (int i = 0; i < values.Length; i++)
+            {
+                if (values[i] == '\'') quoted = !quoted;
+                else if (values[i] == ',' && !quoted) { cycles.Add(values.Substring(start, i - start)); start = i + 1; }
+            }
+            cycles.Add(values.Substring(start));
+            return cycles.ToArray();
         }
 
         static bool BadInput(Exception e)
@@ -124,6 +174,16 @@ namespace Runtime
         public abstract void Process();
         public abstract IEnumerable<string> Outputs();
 
+        public virtual object Get(string name)
+        {
+            throw new ArgumentException("only a function block's variables can be wired");
+        }
+
+        public virtual void Put(string name, object value)
+        {
+            throw new ArgumentException("only a function block's variables can be wired");
+        }
+
         public static Block Create(Type type, IEnumerable<string> inputNames)
         {
             if (type.GetMethod("__Process", BindingFlags.Public | BindingFlags.Instance) != null)
@@ -151,11 +211,11 @@ namespace Runtime
         }
     }
 
-    class FunctionBlock : Block
+    unsafe class FunctionBlock : Block
     {
         readonly object instance;
         readonly List<FieldInfo> outputs;
-        readonly Dictionary<FieldInfo, KeyValuePair<Type, string>> anyTypes = new Dictionary<FieldInfo, KeyValuePair<Type, string>>();
+        readonly Dictionary<FieldInfo, AnyType> anyTypes = new Dictionary<FieldInfo, AnyType>();
 
         public FunctionBlock(Type type, IEnumerable<string> inputNames)
         {
@@ -164,7 +224,14 @@ namespace Runtime
             bool declared = fields.Any(f => Has<VAR_INPUT>(f.GetCustomAttributes(false)) || Has<VAR_OUTPUT>(f.GetCustomAttributes(false)));
             outputs = fields.Where(f => declared
                 ? Has<VAR_OUTPUT>(f.GetCustomAttributes(false)) || Has<VAR_IN_OUT>(f.GetCustomAttributes(false))
-                : !inputNames.Contains(f.Name)).ToList();
+                : !inputNames.Contains(f.Name) && !f.FieldType.IsPointer).ToList();
+            // Each [Retain] pointer gets its variables in the retain area.
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+                if (f.FieldType.IsPointer && f.GetCustomAttributes(typeof(Eclr.RetainAttribute), false).Length > 0)
+                {
+                    IntPtr p = Services.Retain(Marshal.SizeOf(f.FieldType.GetElementType()), 8);
+                    f.SetValue(instance, p);
+                }
             // The runtime lays out each STRING(n) variable empty, with its capacity.
             foreach (FieldInfo f in fields.Where(f => Values.IsStringType(f.FieldType)))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), ""));
@@ -180,35 +247,49 @@ namespace Runtime
             if (store) f.SetValue(instance, box);
         }
 
-        public override void Set(string name, string literal)
+        FieldInfo Field(string name)
         {
             FieldInfo f = instance.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance);
-            if (f == null) throw new ArgumentException("no input " + name + " in " + instance.GetType().Name);
-            // @NAME wires the input to an output of the block, as the program that stores a
-            // block's state in its own variables does: the input takes the last cycle's value.
-            FieldInfo source = literal.StartsWith("@") ? instance.GetType().GetField(literal.Substring(1)) : null;
-            if (literal.StartsWith("@") && source == null) throw new ArgumentException("no output " + literal.Substring(1));
-            if (source == null && f.FieldType == typeof(Any))
+            if (f == null) throw new ArgumentException("no variable " + name + " in " + instance.GetType().Name);
+            return f;
+        }
+
+        public override object Get(string name)
+        {
+            return Field(name).GetValue(instance);
+        }
+
+        public override void Put(string name, object value)
+        {
+            Field(name).SetValue(instance, value);
+        }
+
+        public override void Set(string name, string literal)
+        {
+            FieldInfo f = Field(name);
+            if (f.FieldType == typeof(Any))
             {
                 // An ANY input points at memory the runtime holds, of the type the literal shows.
                 if (!anyTypes.ContainsKey(f))
                 {
-                    string iecType;
-                    Type t = Values.TypeOfLiteral(literal, out iecType);
-                    anyTypes[f] = new KeyValuePair<Type, string>(t, iecType);
-                    f.SetValue(instance, Values.NewAny(null, t));
+                    anyTypes[f] = new AnyType(literal);
+                    f.SetValue(instance, Values.NewAny(anyTypes[f]));
                 }
-                Values.WriteAny((Any)f.GetValue(instance), Values.Parse(literal, anyTypes[f].Key));
+                Values.WriteAny((Any)f.GetValue(instance), anyTypes[f], literal);
             }
-            else if (source == null && Values.IsStringType(f.FieldType))
+            else if (Values.IsStringType(f.FieldType))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), Values.Unquote(literal)));
-            else f.SetValue(instance, source != null ? source.GetValue(instance) : Values.Parse(literal, f.FieldType));
+            else f.SetValue(instance, Values.Parse(literal, f.FieldType));
         }
 
+        /// <summary>A cold start: the retain variables get their initial values (__RInit), then __Init runs.</summary>
         public override void Init()
         {
-            MethodInfo init = instance.GetType().GetMethod("__Init", Type.EmptyTypes);
-            if (init != null) init.Invoke(instance, null);
+            foreach (string name in new[] { "__RInit", "__Init" })
+            {
+                MethodInfo init = instance.GetType().GetMethod(name, Type.EmptyTypes);
+                if (init != null) init.Invoke(instance, null);
+            }
         }
 
         public override void Process()
@@ -224,9 +305,8 @@ namespace Runtime
                 string iecType = IecType(f.GetCustomAttributes(false));
                 if (f.FieldType == typeof(Any))
                 {
-                    if (!anyTypes.ContainsKey(f)) continue;
-                    value = Values.ReadAny((Any)value, anyTypes[f].Key);
-                    iecType = anyTypes[f].Value;
+                    if (anyTypes.ContainsKey(f)) yield return f.Name + "=" + Values.FormatAny((Any)value, anyTypes[f]);
+                    continue;
                 }
                 if (Values.IsStringType(f.FieldType)) InString(f, false, p => value = Values.ReadString(p));
                 yield return f.Name + "=" + Values.Format(value, iecType);
@@ -236,13 +316,11 @@ namespace Runtime
 
     class Function : Block
     {
-        const int StringLength = 80;
         readonly MethodInfo method;
         readonly ParameterInfo[] parameters;
         readonly object[] values;
         readonly IntPtr[] slots;
-        readonly Type[] anyTypes;
-        readonly string[] anyIecTypes;
+        readonly AnyType[] anyTypes;
         readonly HashSet<string> inputs = new HashSet<string>();
         Func<object[], IntPtr[], object> call;
         object result;
@@ -253,11 +331,10 @@ namespace Runtime
             parameters = method.GetParameters();
             values = new object[parameters.Length];
             slots = new IntPtr[parameters.Length];
-            anyTypes = new Type[parameters.Length];
-            anyIecTypes = new string[parameters.Length];
+            anyTypes = new AnyType[parameters.Length];
             for (int i = 0; i < parameters.Length; i++)
                 if (!parameters[i].ParameterType.IsByRef) values[i] = Activator.CreateInstance(Element(i));
-                else if (Element(i) == typeof(IecStringEx)) slots[i] = Values.NewString(StringLength, "");
+                else if (Element(i) == typeof(IecStringEx)) slots[i] = Values.NewString(Values.StringLength, "");
                 else if (Element(i) != typeof(Any)) slots[i] = Values.NewSlot(Element(i));
         }
 
@@ -272,16 +349,14 @@ namespace Runtime
             int i = Array.FindIndex(parameters, p => p.Name == name);
             if (Element(i) == typeof(Any))
             {
-                string iecType;
-                Type t = Values.TypeOfLiteral(literal, out iecType);
-                if (anyTypes[i] == null) { anyTypes[i] = t; anyIecTypes[i] = iecType; slots[i] = Values.NewSlot(typeof(Any)); Marshal.StructureToPtr(Values.NewAny(null, t), slots[i], false); }
-                Values.WriteAny(Marshal.PtrToStructure<Any>(slots[i]), Values.Parse(literal, anyTypes[i]));
+                if (anyTypes[i] == null) NewAny(i, new AnyType(literal));
+                Values.WriteAny(Marshal.PtrToStructure<Any>(slots[i]), anyTypes[i], literal);
             }
             else if (Element(i) == typeof(IecStringEx))
             {
                 string text = Values.Unquote(literal);
-                if (text.Length > StringLength) slots[i] = Values.NewString(text.Length, text);
-                else Values.WriteString(slots[i], StringLength, text);
+                if (text.Length > Values.StringLength) slots[i] = Values.NewString(text.Length, text);
+                else Values.WriteString(slots[i], Values.StringLength, text);
             }
             else if (slots[i] != IntPtr.Zero) Values.WriteSlot(slots[i], Values.Parse(literal, Element(i)));
             else values[i] = Values.Parse(literal, Element(i));
@@ -302,12 +377,16 @@ namespace Runtime
                 if (Element(i) == typeof(Any) && anyTypes[i] == null)
                 {
                     if (first < 0) throw new ArgumentException("no type for ANY " + parameters[i].Name);
-                    anyTypes[i] = anyTypes[first];
-                    anyIecTypes[i] = anyIecTypes[first];
-                    slots[i] = Values.NewSlot(typeof(Any));
-                    Marshal.StructureToPtr(Values.NewAny(null, anyTypes[i]), slots[i], false);
+                    NewAny(i, anyTypes[first]);
                 }
             call = Caller(method);
+        }
+
+        void NewAny(int i, AnyType type)
+        {
+            anyTypes[i] = type;
+            slots[i] = Values.NewSlot(typeof(Any));
+            Marshal.StructureToPtr(Values.NewAny(type), slots[i], false);
         }
 
         /// <summary>Calls the function with its by-reference parameters in the runtime's memory.</summary>
@@ -332,7 +411,8 @@ namespace Runtime
 
         public override void Process()
         {
-            result = call(values, slots);
+            try { result = call(values, slots); }
+            catch (Exception e) { throw new TargetInvocationException(e); }
         }
 
         public override IEnumerable<string> Outputs()
@@ -342,11 +422,13 @@ namespace Runtime
             for (int i = 0; i < parameters.Length; i++)
                 if (IsOutput(i) && !inputs.Contains(parameters[i].Name))
                 {
-                    string iecType = Element(i) == typeof(Any) ? anyIecTypes[i] : IecType(parameters[i].GetCustomAttributes(false));
-                    object value = Element(i) == typeof(Any) ? Values.ReadAny(Marshal.PtrToStructure<Any>(slots[i]), anyTypes[i])
-                        : Element(i) == typeof(IecStringEx) ? Values.ReadString(slots[i])
-                        : Values.ReadSlot(slots[i], Element(i));
-                    yield return parameters[i].Name + "=" + Values.Format(value, iecType);
+                    if (Element(i) == typeof(Any))
+                    {
+                        yield return parameters[i].Name + "=" + Values.FormatAny(Marshal.PtrToStructure<Any>(slots[i]), anyTypes[i]);
+                        continue;
+                    }
+                    object value = Element(i) == typeof(IecStringEx) ? Values.ReadString(slots[i]) : Values.ReadSlot(slots[i], Element(i));
+                    yield return parameters[i].Name + "=" + Values.Format(value, IecType(parameters[i].GetCustomAttributes(false)));
                 }
         }
     }

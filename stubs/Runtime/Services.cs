@@ -1,8 +1,9 @@
 // Stand-in for the native services of the controller's embedded runtime (eCLR/PCOS kernel):
 // the memory areas M0..M3 behind the [AT_Mx] classes' GetMemPtr(), the retain area behind
-// Eclr.Pcos.Retain.Alloc, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType,
+// Eclr.Pcos.Retain.Alloc and the [Retain] pointers of blocks, the system tick counter in M1, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType
+// and Eclr.Pcos.TypeInfo.IsIecString/IsIecArray/GetIecArrayProperty,
 // and the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort
-// (files and C strings: Files.cs).
+// (files: Files.cs, C strings: Strings.cs).
 // The libraries hold placeholder bodies for these; the stand-in replaces them at start (Harmony).
 using System;
 using System.Collections.Generic;
@@ -26,7 +27,7 @@ namespace Runtime
         static readonly Harmony harmony = new Harmony("Runtime.Services");
         static readonly HashSet<MethodBase> patched = new HashSet<MethodBase>();
         static readonly Dictionary<int, IntPtr> areas = new Dictionary<int, IntPtr>();
-        static readonly List<Type> types = new List<Type>();
+        static readonly List<KeyValuePair<Type, int>> types = new List<KeyValuePair<Type, int>>();
         static IntPtr retain;
         static int retainUsed;
 
@@ -40,10 +41,17 @@ namespace Runtime
             Patch(typeof(Eclr.Helper).GetMethod("IsEnum"), nameof(IsEnum));
             Patch(typeof(Eclr.Helper).GetMethod("GetEnumUnderlyingType"), nameof(GetEnumUnderlyingType));
             Patch(typeof(Eclr.Pcos.Retain).GetMethod("Alloc"), nameof(Alloc));
+            Patch(typeof(Eclr.Pcos.TypeInfo).GetMethod("IsIecString"), nameof(IsIecString));
+            Patch(typeof(Eclr.Pcos.TypeInfo).GetMethod("IsIecArray"), nameof(IsIecArray));
+            Patch(typeof(Eclr.Pcos.TypeInfo).GetMethod("GetIecArrayProperty"), nameof(GetIecArrayProperty));
             Patch(typeof(Eclr.ErrorLog).GetMethod("SetError", new[] { typeof(ushort), typeof(ushort), typeof(ushort) }), nameof(SetError));
             Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Abort2", BindingFlags.Static | BindingFlags.NonPublic), nameof(Abort2));
             Files.Install();
-            foreach (Assembly a in new[] { typeof(Eclr.Pcos.Retain).Assembly, library })
+            Strings.Install();
+            var libraries = new List<Assembly> { typeof(Eclr.Pcos.Retain).Assembly, library };
+            foreach (AssemblyName name in library.GetReferencedAssemblies())
+                if (!name.Name.StartsWith("System") && name.Name != "mscorlib" && name.Name != "Eclr") libraries.Add(Assembly.Load(name));
+            foreach (Assembly a in libraries)
                 foreach (Type t in a.GetTypes())
                     if (AreaOf(t) != null && t.GetMethod("GetMemPtr", Type.EmptyTypes) != null)
                         Patch(t.GetMethod("GetMemPtr", Type.EmptyTypes), nameof(GetMemPtr));
@@ -98,24 +106,34 @@ namespace Runtime
             return p;
         }
 
-        /// <summary>The handle the runtime gives a type (Any.pRuntimeTypeHandle).</summary>
-        public static UIntPtr TypeHandle(Type t)
+        /// <summary>The handle the runtime gives a type, or an array of length elements (Any.pRuntimeTypeHandle).</summary>
+        public static UIntPtr TypeHandle(Type t, int length = -1)
         {
             lock (types)
             {
-                int i = types.IndexOf(t);
-                if (i < 0) { types.Add(t); i = types.Count - 1; }
+                int i = types.IndexOf(new KeyValuePair<Type, int>(t, length));
+                if (i < 0) { types.Add(new KeyValuePair<Type, int>(t, length)); i = types.Count - 1; }
                 return (UIntPtr)(uint)(i + 1);
+            }
+        }
+
+        /// <summary>The type of a handle; an array's element type with its length, else length -1.</summary>
+        static Type TypeOf(UIntPtr handle, out int length)
+        {
+            lock (types)
+            {
+                ulong i = (ulong)handle;
+                bool known = i >= 1 && i <= (ulong)types.Count;
+                length = known ? types[(int)i - 1].Value : -1;
+                return known ? types[(int)i - 1].Key : null;
             }
         }
 
         static Type TypeOf(UIntPtr handle)
         {
-            lock (types)
-            {
-                ulong i = (ulong)handle;
-                return i >= 1 && i <= (ulong)types.Count ? types[(int)i - 1] : null;
-            }
+            int length;
+            Type t = TypeOf(handle, out length);
+            return length < 0 ? t : typeof(Array);
         }
 
         /// <summary>The runtime's type code (Eclr.TypeCode) of a type.</summary>
@@ -139,6 +157,7 @@ namespace Runtime
                 case System.TypeCode.String: return (ushort)Eclr.TypeCode.String;
             }
             if (t == typeof(System.Iec61131Lib.IecStringEx)) return (ushort)Eclr.TypeCode.String;
+            if (t == typeof(Array)) return (ushort)Eclr.TypeCode.Object;
             return (ushort)(t.IsValueType ? Eclr.TypeCode.ValueType : Eclr.TypeCode.Object);
         }
 
@@ -165,6 +184,32 @@ namespace Runtime
             return false;
         }
 
+        // Eclr.Pcos.TypeInfo.IsIecString(UIntPtr rthndl)
+        static bool IsIecString(ref bool __result, UIntPtr rthndl)
+        {
+            __result = TypeOf(rthndl) == typeof(System.Iec61131Lib.IecStringEx);
+            return false;
+        }
+
+        // Eclr.Pcos.TypeInfo.IsIecArray(UIntPtr rtthndl)
+        static bool IsIecArray(ref bool __result, UIntPtr rtthndl)
+        {
+            __result = TypeOf(rtthndl) == typeof(Array);
+            return false;
+        }
+
+        // Eclr.Pcos.TypeInfo.GetIecArrayProperty(UIntPtr rtthArray, out UIntPtr rtthElem, out Int32 length, out Int32 loBounds):
+        // the runtime's arrays start at index 0
+        static bool GetIecArrayProperty(ref bool __result, UIntPtr rtthArray, ref UIntPtr rtthElem, ref int length, ref int loBounds)
+        {
+            Type element = TypeOf(rtthArray, out length);
+            __result = element != null && length >= 0;
+            rtthElem = __result ? TypeHandle(element) : UIntPtr.Zero;
+            if (!__result) length = 0;
+            loBounds = 0;
+            return false;
+        }
+
         // GetMemPtr() of a class marked [AT_Mx(start, size)]
         static bool GetMemPtr(ref void* __result, MethodBase __originalMethod)
         {
@@ -176,15 +221,33 @@ namespace Runtime
         // Eclr.Pcos.Retain.Alloc(Int32 size, Int32 align): zeroed memory of the retain area
         static bool Alloc(ref void* __result, int size, int align)
         {
+            __result = (void*)Retain(size, align);
+            return false;
+        }
+
+        /// <summary>Zeroed memory of the retain area, or zero when it is full.</summary>
+        public static IntPtr Retain(int size, int align)
+        {
             lock (areas)
             {
                 if (retain == IntPtr.Zero) retain = Zeroed(AreaSize);
                 int start = align > 1 ? (retainUsed + align - 1) / align * align : retainUsed;
-                if (size < 0 || start + size > AreaSize) { __result = null; return false; }
+                if (size < 0 || start + size > AreaSize) return IntPtr.Zero;
                 retainUsed = start + size;
-                __result = (void*)(retain + start);
+                return retain + start;
             }
-            return false;
+        }
+
+        /// <summary>
+        /// The system variables the runtime keeps in M1: the tick counter (DINT at 0, one tick a
+        /// millisecond) and the ticks per second (usTickPerSec of SysMem2 at 2000, its DINT at 2036).
+        /// </summary>
+        public static void SetTicks(uint milliseconds)
+        {
+            IntPtr m1 = Area(1, 0, 16);
+            Marshal.WriteInt32(m1, 0, (int)milliseconds);
+            Marshal.WriteInt16(m1, 2000, 1000);
+            Marshal.WriteInt32(m1, 2036, 1000);
         }
 
         // Eclr.ErrorLog.SetError(UInt16 errorQualifier, UInt16 errorIdentifier, UInt16 uModuleHandle)

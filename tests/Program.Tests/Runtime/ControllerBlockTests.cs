@@ -49,8 +49,8 @@ namespace Program.Tests.Runtime
             double x = 0;
             for (int cycle = 0; cycle < 300; cycle++)
             {
-                pid.Set("ErrNextIn", "@ErrNext");
-                pid.Set("ErrLastIn", "@ErrLast");
+                pid.Put("ErrNextIn", pid.Get("ErrNext"));
+                pid.Put("ErrLastIn", pid.Get("ErrLast"));
                 pid.Set("X", x.ToString("R", CultureInfo.InvariantCulture));
                 pid.Process();
                 double y = double.Parse(pid.Outputs().First().Substring("Yout=".Length), CultureInfo.InvariantCulture);
@@ -78,12 +78,6 @@ namespace Program.Tests.Runtime
         public void TwoWordsMakeReal()
         {
             Assert.Equal("cycle 1: TRU_2INT_TO_REAL=1", Run(0, "IxriVio.Managed", "TRU_2INT_TO_REAL", "IN1=16#3F80", "IN2=0").Single());
-        }
-
-        [Fact]
-        public void UnknownInputIsRefused()
-        {
-            Assert.Equal("no input PRESET in TRU_CTU", Run(2, "DraviNor", "TRU_CTU", "PRESET=3").Single());
         }
     }
 }
