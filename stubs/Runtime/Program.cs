@@ -215,6 +215,7 @@ namespace Runtime
     {
         readonly object instance;
         readonly List<FieldInfo> outputs;
+        readonly List<KeyValuePair<FieldInfo, IntPtr>> retained = new List<KeyValuePair<FieldInfo, IntPtr>>();
         readonly Dictionary<FieldInfo, AnyType> anyTypes = new Dictionary<FieldInfo, AnyType>();
 
         public FunctionBlock(Type type, IEnumerable<string> inputNames)
@@ -230,11 +231,27 @@ namespace Runtime
                 if (f.FieldType.IsPointer && f.GetCustomAttributes(typeof(Eclr.RetainAttribute), false).Length > 0)
                 {
                     IntPtr p = Services.Retain(Marshal.SizeOf(f.FieldType.GetElementType()), 8);
-                    f.SetValue(instance, p);
+                    StorePointer(f, p);
+                    // Its VAR_OUTPUT variables are outputs of the block.
+                    foreach (FieldInfo v in f.FieldType.GetElementType().GetFields())
+                        if (Has<VAR_OUTPUT>(v.GetCustomAttributes(false))) retained.Add(new KeyValuePair<FieldInfo, IntPtr>(v, p + (int)Marshal.OffsetOf(v.DeclaringType, v.Name)));
                 }
             // The runtime lays out each STRING(n) variable empty, with its capacity.
             foreach (FieldInfo f in fields.Where(f => Values.IsStringType(f.FieldType)))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), ""));
+        }
+
+        /// <summary>Writes a pointer field, which reflection cannot do on Mono.</summary>
+        void StorePointer(FieldInfo f, IntPtr p)
+        {
+            var store = new DynamicMethod("store_" + f.Name, null, new[] { typeof(object), typeof(IntPtr) }, typeof(FunctionBlock).Module, true);
+            ILGenerator il = store.GetILGenerator();
+            il.Emit(OpCodes.Ldarg_0);
+            il.Emit(OpCodes.Castclass, f.DeclaringType);
+            il.Emit(OpCodes.Ldarg_1);
+            il.Emit(OpCodes.Stfld, f);
+            il.Emit(OpCodes.Ret);
+            store.Invoke(null, new object[] { instance, p });
         }
 
         /// <summary>Works on the memory of a STRING(n) field: its head and characters.</summary>
@@ -311,6 +328,8 @@ namespace Runtime
                 if (Values.IsStringType(f.FieldType)) InString(f, false, p => value = Values.ReadString(p));
                 yield return f.Name + "=" + Values.Format(value, iecType);
             }
+            foreach (var v in retained)
+                yield return v.Key.Name + "=" + Values.Format(Values.ReadSlot(v.Value, v.Key.FieldType), IecType(v.Key.GetCustomAttributes(false)));
         }
     }
 
