@@ -1,19 +1,20 @@
 using Eclr;
 using System.Iec61131Lib;
 using Eclr.Pcos;
+using ReadOnlyAttribute = Eclr.Pcos.ReadOnlyAttribute;
 #pragma warning disable 1591, 169, 649
 namespace JalsaRix {
-   [AT_M1(0x1388, 128)] public unsafe class __TInfo0 {public static TInfo TI;}
+   [AT_M1(0x1388, 128)] public unsafe class __TInfo0 {public static TInfo TI; public static void* GetMemPtr() {return null;}}
    /// <summary>
    /// This slot starts at 0x1388 + 0x80, the end of the first 128-byte slot, so the slots sit back
    /// to back.
    /// </summary>
-   [AT_M1(0x1408, 128)] public unsafe class __TInfo1 {public static TInfo TI;}
+   [AT_M1(0x1408, 128)] public unsafe class __TInfo1 {public static TInfo TI; public static void* GetMemPtr() {return null;}}
    /// <summary>
    /// All these 128-byte task info slots share one dummy TInfo. They run from 0x1488 to 0x2308 in
    /// steps of 0x80, right after the two real slots.
    /// </summary>
-   [AT_M1(0x2308, 128)] [AT_M1(0x1508, 128)] [AT_M1(0x1588, 128)] [AT_M1(0x1608, 128)] [AT_M1(0x1688, 128)] [AT_M1(0x1708, 128)] [AT_M1(0x1788, 128)] [AT_M1(0x1808, 128)] [AT_M1(0x1888, 128)] [AT_M1(0x1908, 128)] [AT_M1(0x1988, 128)] [AT_M1(0x1A08, 128)] [AT_M1(0x1A88, 128)] [AT_M1(0x1B08, 128)] [AT_M1(0x1B88, 128)] [AT_M1(0x1C08, 128)] [AT_M1(0x1C88, 128)] [AT_M1(0x1D08, 128)] [AT_M1(0x1D88, 128)] [AT_M1(0x1E08, 128)] [AT_M1(0x1E88, 128)] [AT_M1(0x1F08, 128)] [AT_M1(0x1F88, 128)] [AT_M1(0x2008, 128)] [AT_M1(0x2088, 128)] [AT_M1(0x2108, 128)] [AT_M1(0x2188, 128)] [AT_M1(0x2208, 128)] [AT_M1(0x2288, 128)] [AT_M1(0x1488, 128)] public unsafe class __TInfoDummy {public static TInfo TI;}
+   [AT_M1(0x2308, 128)] [AT_M1(0x1508, 128)] [AT_M1(0x1588, 128)] [AT_M1(0x1608, 128)] [AT_M1(0x1688, 128)] [AT_M1(0x1708, 128)] [AT_M1(0x1788, 128)] [AT_M1(0x1808, 128)] [AT_M1(0x1888, 128)] [AT_M1(0x1908, 128)] [AT_M1(0x1988, 128)] [AT_M1(0x1A08, 128)] [AT_M1(0x1A88, 128)] [AT_M1(0x1B08, 128)] [AT_M1(0x1B88, 128)] [AT_M1(0x1C08, 128)] [AT_M1(0x1C88, 128)] [AT_M1(0x1D08, 128)] [AT_M1(0x1D88, 128)] [AT_M1(0x1E08, 128)] [AT_M1(0x1E88, 128)] [AT_M1(0x1F08, 128)] [AT_M1(0x1F88, 128)] [AT_M1(0x2008, 128)] [AT_M1(0x2088, 128)] [AT_M1(0x2108, 128)] [AT_M1(0x2188, 128)] [AT_M1(0x2208, 128)] [AT_M1(0x2288, 128)] [AT_M1(0x1488, 128)] public unsafe class __TInfoDummy {public static TInfo TI; public static void* GetMemPtr() {return null;}}
    public unsafe class __DataAreas {
       /// <summary>
       /// Each field name holds the base offset and byte length of its area. M1_000007d0_00000040
@@ -36,7 +37,7 @@ namespace JalsaRix {
          M2_00000000_00000004 = M2_1.GetMemPtr();
       }
    }
-   [ResGlobalVars] public unsafe class ResGlobalVars {
+   [System.Iec61131Lib.ResGlobalVars] public unsafe class ResGlobalVars {
       [AT(LocationPrefix.M1, "DINT", 0)] [ReadOnly] public static int* PLC_SYS_TICK_CNT;
       [AT(LocationPrefix.M1, "INT", 4)] [ReadOnly] public static short* PLC_TASK_DEFINED;
       [AT(LocationPrefix.M1, "BOOL", 0x7E0, 0)] [ReadOnly] public static bool* PLCMODE_ON;

@@ -2,12 +2,14 @@
 // the memory areas M0..M3 behind the [AT_Mx] classes' GetMemPtr(), the retain area behind
 // Eclr.Pcos.Retain.Alloc and the [Retain] pointers of blocks, the system tick counter in M1, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType
 // and Eclr.Pcos.TypeInfo.IsIecString/IsIecArray/GetIecArrayProperty,
-// and the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort
+// the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort, and an
+// application's __DataAreas and ResGlobalVars set up at its start
 // (files: Files.cs, C strings: Strings.cs).
 // The libraries hold placeholder bodies for these; the stand-in replaces them at start (Harmony).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using HarmonyLib;
@@ -55,6 +57,16 @@ namespace Runtime
                 foreach (Type t in a.GetTypes())
                     if (AreaOf(t) != null && t.GetMethod("GetMemPtr", Type.EmptyTypes) != null)
                         Patch(t.GetMethod("GetMemPtr", Type.EmptyTypes), nameof(GetMemPtr));
+            // An application's data at its cold start: the pointers to its memory areas
+            // (__DataAreas.ctor), then its global variables on them (ResGlobalVars).
+            foreach (Assembly a in libraries)
+            {
+                Type areas = a.GetTypes().FirstOrDefault(t => t.Name == "__DataAreas");
+                if (areas != null) areas.GetMethod("ctor").Invoke(null, null);
+                foreach (Type t in a.GetTypes().Where(t => t.GetCustomAttributes(typeof(System.Iec61131Lib.ResGlobalVars), false).Length > 0))
+                    foreach (string name in new[] { "ctor", "__RInit", "__Init" })
+                        t.GetMethod(name, Type.EmptyTypes).Invoke(null, null);
+            }
         }
 
         static void Patch(MethodBase original, string prefix)

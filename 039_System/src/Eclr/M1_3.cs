@@ -29,6 +29,14 @@ namespace Eclr
             {
                 public static M1_3Layout mem;
             }
+
+            /// <summary>
+            /// The runtime supplies the pointer to this M1 area; the body only returns null.
+            /// </summary>
+            public static unsafe void* GetMemPtr()
+            {
+                return null;
+            }
         }
     }
 }

@@ -1252,6 +1252,14 @@ namespace Eclr.Pcos
     public static class M1_1
     {
         public static SysMem1 m1_1;
+
+        /// <summary>
+        /// The runtime supplies the pointer to this M1 area; the body only returns null.
+        /// </summary>
+        public static unsafe void* GetMemPtr()
+        {
+            return null;
+        }
     }
 
 
@@ -1762,5 +1770,13 @@ namespace Eclr.Pcos
     public static class M2_1
     {
         public static Sys2Mem2 m2_1;
+
+        /// <summary>
+        /// The runtime supplies the pointer to this M2 area; the body only returns null.
+        /// </summary>
+        public static unsafe void* GetMemPtr()
+        {
+            return null;
+        }
     }
 }

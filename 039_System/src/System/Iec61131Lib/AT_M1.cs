@@ -4,7 +4,7 @@ using Eclr.Pcos;
 namespace System.Iec61131Lib
 {
     [Eclr.SkipAttribute]
-    [AttributeUsage(AttributeTargets.Class)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class AT_M1 : Attribute
     {
         private int startAddress;
