@@ -3,10 +3,11 @@ namespace JalsaRix
 	using System;
 	using Eclr;
 	using Eclr.Pcos;
+	using ReadOnlyAttribute = Eclr.Pcos.ReadOnlyAttribute;
 	using System.Iec61131Lib;
 	
 	
-	      	[ResGlobalVars()]
+	      	[System.Iec61131Lib.ResGlobalVars()]
 	      	public class ResGlobalVars
 	      	{
 			/// <summary>

@@ -11,5 +11,13 @@ namespace JalsaRix
 	public class __TInfo0 // (5000, 128)
 	{
 	    public static TInfo TI;
+
+	    /// <summary>
+	    /// The runtime supplies the pointer to this M1 area; the body only returns null.
+	    /// </summary>
+	    public static unsafe void* GetMemPtr()
+	    {
+	        return null;
+	    }
 	}
 }

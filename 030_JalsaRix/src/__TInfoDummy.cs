@@ -45,5 +45,13 @@ namespace JalsaRix
 	    /// Single backing record for all tasks 2..32.
 	    /// </summary>
 	    public static TInfo TI;
+
+	    /// <summary>
+	    /// The runtime supplies the pointer to this M1 area; the body only returns null.
+	    /// </summary>
+	    public static unsafe void* GetMemPtr()
+	    {
+	        return null;
+	    }
 	}
 }

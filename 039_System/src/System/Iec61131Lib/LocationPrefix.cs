@@ -30,6 +30,15 @@ namespace System.Iec61131Lib
         /// <summary>
         /// Specifies marker 3 location
         /// </summary>
-        M3
+        M3,
+        /// <summary>
+        /// Marker 1 and 2 locations under the names older applications give them
+        /// </summary>
+        Multi1 = M1,
+        Multi2 = M2,
+        /// <summary>
+        /// Specifies a word location that the runtime addresses indirectly
+        /// </summary>
+        IndirectWord = M3 + 1
     }
 }
