@@ -1,6 +1,5 @@
 namespace JalsaRix {
 	using System.Iec61131Lib;
-	using System.PCOS;
 	using Eclr.Pcos;
 
 	[TASK]

@@ -5,7 +5,7 @@ namespace JalsaRix
 	/// <summary>
 	/// Dummy class from which to instantiate.
 	/// </summary>
-	[System.Iec61131Lib.TASKAttribute()]
+	[System.Iec61131Lib.TASK()]
 	public class __default
 	{
 		/// <summary>
@@ -28,9 +28,9 @@ namespace JalsaRix
 		/// <summary>
 		/// Each program is a static field, shared by every instance of this task class.
 		/// </summary>
-		[System.Iec61131Lib.PROGRAMAttribute()]
+		[System.Iec61131Lib.PROGRAM()]
 		public static test test;
-		[System.Iec61131Lib.PROGRAMAttribute()]
+		[System.Iec61131Lib.PROGRAM()]
 		public static README_Logic readnr;
 		#endregion
 		

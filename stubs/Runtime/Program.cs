@@ -221,7 +221,8 @@ namespace Runtime
         public FunctionBlock(Type type, IEnumerable<string> inputNames)
         {
             instance = Activator.CreateInstance(type, true);
-            FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
+            CreateDeclared(type, instance);
+            FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !IsDeclaredInstance(f)).ToArray();
             bool declared = fields.Any(f => Has<VAR_INPUT>(f.GetCustomAttributes(false)) || Has<VAR_OUTPUT>(f.GetCustomAttributes(false)));
             outputs = fields.Where(f => declared
                 ? Has<VAR_OUTPUT>(f.GetCustomAttributes(false)) || Has<VAR_IN_OUT>(f.GetCustomAttributes(false))
@@ -239,6 +240,24 @@ namespace Runtime
             // The runtime lays out each STRING(n) variable empty, with its capacity.
             foreach (FieldInfo f in fields.Where(f => Values.IsStringType(f.FieldType)))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), ""));
+        }
+
+        /// <summary>A block, program or task that a program, task or resource declares ([FUNCTION_BLOCK], [PROGRAM], [TASK]).</summary>
+        static bool IsDeclaredInstance(FieldInfo f)
+        {
+            return f.FieldType.IsClass && f.GetCustomAttributes(false).Any(a => a is FUNCTION_BLOCK || a is PROGRAM || a is TASK);
+        }
+
+        /// <summary>Creates the declared instances of an instance (or of a class's statics), and theirs in turn.</summary>
+        static void CreateDeclared(Type type, object owner)
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance))
+                if (IsDeclaredInstance(f) && (f.IsStatic || owner != null) && f.GetValue(owner) == null)
+                {
+                    object declared = Activator.CreateInstance(f.FieldType, true);
+                    f.SetValue(owner, declared);
+                    CreateDeclared(f.FieldType, declared);
+                }
         }
 
         /// <summary>Writes a pointer field, which reflection cannot do on Mono.</summary>
