@@ -166,7 +166,7 @@ namespace Runtime
         }
     }
 
-    /// <summary>One block as the runtime sees it: a FUNCTION_BLOCK instance or a FUNCTION's __Process.</summary>
+    /// <summary>One block as the runtime sees it: a FUNCTION_BLOCK instance, a FUNCTION's __Process or a whole RESOURCE.</summary>
     public abstract class Block
     {
         public abstract void Set(string name, string literal);
@@ -186,6 +186,8 @@ namespace Runtime
 
         public static Block Create(Type type, IEnumerable<string> inputNames)
         {
+            if (type.GetCustomAttributes(typeof(RESOURCE), false).Length > 0)
+                return new Resource(type);
             if (type.GetMethod("__Process", BindingFlags.Public | BindingFlags.Instance) != null)
                 return new FunctionBlock(type, inputNames);
             MethodInfo function = type.GetMethods(BindingFlags.Public | BindingFlags.Static)
@@ -208,6 +210,24 @@ namespace Runtime
         protected static bool Has<T>(object[] attributes)
         {
             return attributes.Any(a => a is T);
+        }
+
+        /// <summary>A block, program or task that a program, task or resource declares ([FUNCTION_BLOCK], [PROGRAM], [TASK]).</summary>
+        protected static bool IsDeclaredInstance(FieldInfo f)
+        {
+            return f.FieldType.IsClass && f.GetCustomAttributes(false).Any(a => a is FUNCTION_BLOCK || a is PROGRAM || a is TASK);
+        }
+
+        /// <summary>Creates the declared instances of an instance (or of a class's statics), and theirs in turn.</summary>
+        protected static void CreateDeclared(Type type, object owner)
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance))
+                if (IsDeclaredInstance(f) && (f.IsStatic || owner != null) && f.GetValue(owner) == null)
+                {
+                    object declared = Activator.CreateInstance(f.FieldType, true);
+                    f.SetValue(owner, declared);
+                    CreateDeclared(f.FieldType, declared);
+                }
         }
     }
 
@@ -240,24 +260,6 @@ namespace Runtime
             // The runtime lays out each STRING(n) variable empty, with its capacity.
             foreach (FieldInfo f in fields.Where(f => Values.IsStringType(f.FieldType)))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), ""));
-        }
-
-        /// <summary>A block, program or task that a program, task or resource declares ([FUNCTION_BLOCK], [PROGRAM], [TASK]).</summary>
-        static bool IsDeclaredInstance(FieldInfo f)
-        {
-            return f.FieldType.IsClass && f.GetCustomAttributes(false).Any(a => a is FUNCTION_BLOCK || a is PROGRAM || a is TASK);
-        }
-
-        /// <summary>Creates the declared instances of an instance (or of a class's statics), and theirs in turn.</summary>
-        static void CreateDeclared(Type type, object owner)
-        {
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance))
-                if (IsDeclaredInstance(f) && (f.IsStatic || owner != null) && f.GetValue(owner) == null)
-                {
-                    object declared = Activator.CreateInstance(f.FieldType, true);
-                    f.SetValue(owner, declared);
-                    CreateDeclared(f.FieldType, declared);
-                }
         }
 
         /// <summary>Writes a pointer field, which reflection cannot do on Mono.</summary>
@@ -468,6 +470,57 @@ namespace Runtime
                     object value = Element(i) == typeof(IecStringEx) ? Values.ReadString(slots[i]) : Values.ReadSlot(slots[i], Element(i));
                     yield return parameters[i].Name + "=" + Values.Format(value, IecType(parameters[i].GetCustomAttributes(false)));
                 }
+        }
+    }
+
+    /// <summary>
+    /// A RESOURCE of an application: its tasks ([TASK]) with their programs, started cold and run
+    /// once a cycle each through the resource's __Process_TASK; the outputs are the resource's
+    /// global variables (ResGlobalVars).
+    /// </summary>
+    class Resource : Block
+    {
+        readonly Type type;
+        readonly List<FieldInfo> tasks;
+        readonly List<FieldInfo> globals = new List<FieldInfo>();
+
+        public Resource(Type type)
+        {
+            this.type = type;
+            CreateDeclared(type, null);
+            const BindingFlags statics = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+            tasks = type.GetFields(statics).Where(IsDeclaredInstance).ToList();
+            // The runtime's simulation I/O of a resource run in the simulator.
+            foreach (FieldInfo f in type.GetFields(statics).Where(f => f.FieldType == typeof(Eclr.Pcos.SimulationIO)))
+                f.SetValue(null, new Eclr.Pcos.SimulationIO());
+            foreach (Assembly a in new[] { type.Assembly }.Concat(type.Assembly.GetReferencedAssemblies().Select(Assembly.Load)))
+                foreach (Type t in a.GetTypes().Where(t => t.GetCustomAttributes(typeof(ResGlobalVars), false).Length > 0))
+                    globals.AddRange(t.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsPointer));
+        }
+
+        public override void Set(string name, string literal)
+        {
+            FieldInfo f = globals.FirstOrDefault(g => g.Name == name);
+            if (f == null) throw new ArgumentException("no global variable " + name + " in " + type.Name);
+            f.SetValue(null, Values.Parse(literal, f.FieldType));
+        }
+
+        public override void Init()
+        {
+            foreach (FieldInfo task in tasks)
+                foreach (string name in new[] { "__RInit", "__Init" })
+                    task.FieldType.GetMethod(name, Type.EmptyTypes).Invoke(task.GetValue(null), null);
+        }
+
+        public override void Process()
+        {
+            foreach (FieldInfo task in tasks)
+                type.GetMethod("__Process_" + task.Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).Invoke(null, null);
+        }
+
+        public override IEnumerable<string> Outputs()
+        {
+            return globals.Select(f => f.Name + "=" + Values.Format(f.GetValue(null), IecType(f.GetCustomAttributes(false))));
         }
     }
 }
