@@ -1,20 +1,13 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
+using static Program.Tests.Runtime.StandInRuntime;
 
 namespace Program.Tests.Runtime
 {
     /// <summary>Blocks of the generated applications (025, 030, 040, 047, 049, 077, 078, 081, 085), run through the stand-in runtime.</summary>
     public class ApplicationTests
     {
-        static string[] Run(int exitCode, params string[] args)
-        {
-            var output = new StringWriter();
-            Assert.Equal(exitCode, global::Runtime.Program.Run(args, output));
-            return output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-        }
-
         [Fact]
         public void PulseToggles()
         {

@@ -1,6 +1,6 @@
 using System;
-using System.IO;
 using Xunit;
+using static Program.Tests.Runtime.StandInRuntime;
 
 namespace Program.Tests.Runtime
 {
@@ -8,13 +8,6 @@ namespace Program.Tests.Runtime
     public class BitFunctionTests
     {
         const string Library = "JalsaRix.BitUtil";
-
-        static string[] Run(int exitCode, params string[] args)
-        {
-            var output = new StringWriter();
-            Assert.Equal(exitCode, global::Runtime.Program.Run(args, output));
-            return output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-        }
 
         [Fact]
         public void BitsAreTestedSetAndBytesSwapped()

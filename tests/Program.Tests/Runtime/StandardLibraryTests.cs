@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using Xunit;
-
-// The stand-in runtime is one per process (its log, memory areas and retain): blocks run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using static Program.Tests.Runtime.StandInRuntime;
 
 namespace Program.Tests.Runtime
 {
@@ -11,13 +8,6 @@ namespace Program.Tests.Runtime
     public class StandardLibraryTests
     {
         const string Library = "JalsaRix.Iec61131Standard";
-
-        static string[] Run(int exitCode, params string[] args)
-        {
-            var output = new StringWriter();
-            Assert.Equal(exitCode, global::Runtime.Program.Run(args, output));
-            return output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-        }
 
         [Fact]
         public void TimersDelayStretchAndPulse()

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static Program.Tests.Runtime.StandInRuntime;
 
 namespace Program.Tests.Runtime
 {
@@ -10,13 +11,6 @@ namespace Program.Tests.Runtime
     public class SystemLibraryTests
     {
         const string Library = "JalsaRix.SystemLib";
-
-        static string[] Run(int exitCode, params string[] args)
-        {
-            var output = new StringWriter();
-            Assert.Equal(exitCode, global::Runtime.Program.Run(args, output));
-            return output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-        }
 
         static float Last(string[] lines, string output)
         {
