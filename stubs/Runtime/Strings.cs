@@ -1,5 +1,5 @@
 // Stand-in for the controller runtime's C string services: the native bodies of Eclr.Helper.StrCmp,
-// StrStr, Move, StoF2, StoD2, DTNow, and ItoS, FtoS, DtoS (C printf formats).
+// StrStr, Move, StoF2, StoD2, DTNow, and ItoS, FtoS, DtoS, DTtoS (C printf formats).
 using System;
 using System.Globalization;
 
@@ -10,7 +10,7 @@ namespace Runtime
         public static void Install()
         {
             Type helper = typeof(Eclr.Helper);
-            foreach (string name in new[] { "StrCmp", "StrStr", "Move", "StoF2", "StoD2", "DTNow", "FtoS", "DtoS" })
+            foreach (string name in new[] { "StrCmp", "StrStr", "Move", "StoF2", "StoD2", "DTNow", "DTtoS", "FtoS", "DtoS" })
                 Services.Patch(helper.GetMethod(name), typeof(Strings), name);
             Services.Patch(helper.GetMethod("ItoS", new[] { typeof(byte*), typeof(byte*), typeof(int) }), typeof(Strings), "ItoS32");
             Services.Patch(helper.GetMethod("ItoS", new[] { typeof(byte*), typeof(byte*), typeof(long) }), typeof(Strings), "ItoS64");
@@ -100,7 +100,14 @@ namespace Runtime
         /// <summary>C printf of one value: %[-+ 0#][width][.precision][h|l|ll|L](d|i|u|o|x|X|c|e|E|f|g|G), %%.</summary>
         static string Printf(string format, object value, int bits)
         {
+            return Printf(format, new[] { value }, bits);
+        }
+
+        /// <summary>C printf of values in the order of the conversions; the last serves the conversions beyond them.</summary>
+        static string Printf(string format, object[] values, int bits)
+        {
             var text = new System.Text.StringBuilder();
+            int next = 0;
             for (int i = 0; i < format.Length; i++)
             {
                 if (format[i] != '%') { text.Append(format[i]); continue; }
@@ -112,7 +119,7 @@ namespace Runtime
                 if (i < format.Length && format[i] == '.') { precision = 0; while (++i < format.Length && char.IsDigit(format[i])) precision = precision * 10 + format[i] - '0'; }
                 while (i < format.Length && "hlL".IndexOf(format[i]) >= 0) i++;
                 if (i >= format.Length) break;
-                string digits = Convert(format[i], value, bits, precision, flags);
+                string digits = Convert(format[i], values[Math.Min(next++, values.Length - 1)], bits, precision, flags);
                 bool left = flags.Contains("-"), zero = flags.Contains("0") && !left && "cs".IndexOf(format[i]) < 0;
                 if (zero && digits.Length < width)
                 {
@@ -171,6 +178,14 @@ namespace Runtime
         static bool DTNow(ref DateTime dateTime)
         {
             dateTime = DateTime.Now;
+            return false;
+        }
+
+        // Eclr.Helper.DTtoS(byte* buffer, byte* format, ref System.DateTime dateTime): year, month,
+        // day, hour, minute, second and millisecond in the format's conversions
+        static bool DTtoS(byte* buffer, byte* format, ref DateTime dateTime)
+        {
+            Put(buffer, Printf(Text(format), new object[] { dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.Millisecond }, 32));
             return false;
         }
     }

@@ -77,6 +77,13 @@ namespace Program.Tests.Runtime
         }
 
         [Fact]
+        public void ClockIsReadAsDateAndTime()
+        {
+            string line = Run(0, Library, "RTC_S", "EN=TRUE").Single();
+            Assert.Matches(@"^cycle 1: Q=TRUE CDT='DT#" + DateTime.Now.ToString("yyyy-MM-dd") + @"-\d\d:\d\d:\d\d\.\d\d'$", line);
+        }
+
+        [Fact]
         public void IntegralSumsAndDerivativeFollowsRamp()
         {
             Assert.Equal(new[] { "cycle 1: Q=FALSE XOUT=1", "cycle 2: Q=TRUE XOUT=1.2" },
