@@ -19,7 +19,7 @@ namespace Program.Tests.Runtime
             Assert.Equal("cycle 2: Q=TRUE ET=T#0ms", off[1]);
             Assert.Equal("cycle 12: Q=FALSE ET=T#30ms", off[11]);
             string[] pulse = Run(0, Library, "TP", "IN=FALSE,TRUE,FALSE", "PT=T#30ms", "--cycles", "12", "--cycle", "T#10ms");
-            Assert.Equal("cycle 3: Q=TRUE", pulse[2].Substring(0, "cycle 3: Q=TRUE".Length));
+            Assert.Equal("cycle 2: Q=TRUE ET=T#0ms", pulse[1]);
             Assert.Equal("cycle 12: Q=FALSE ET=T#0ms", pulse[11]);
             string[] retained = Run(0, Library, "TON_R", "IN=FALSE,TRUE", "PT=T#40ms", "--cycles", "12", "--cycle", "T#10ms");
             Assert.Equal(new[] { "cycle 2: Q=FALSE ET=T#0ms", "cycle 12: Q=TRUE ET=T#40ms" }, new[] { retained[1], retained[11] });
