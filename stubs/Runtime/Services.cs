@@ -65,7 +65,7 @@ namespace Runtime
                 if (areas != null) areas.GetMethod("ctor").Invoke(null, null);
                 foreach (Type t in a.GetTypes().Where(t => t.GetCustomAttributes(typeof(System.Iec61131Lib.ResGlobalVars), false).Length > 0))
                     foreach (string name in new[] { "ctor", "__RInit", "__Init" })
-                        t.GetMethod(name, Type.EmptyTypes).Invoke(null, null);
+                        t.GetMethod(name, Type.EmptyTypes)?.Invoke(null, null);
             }
         }
 
