@@ -72,6 +72,8 @@ namespace Runtime
                     if (type == null) throw new ArgumentException("no block " + block.TypeName + " in " + library.GetName().Name);
                     block.Block = Block.Create(type, block.Inputs.Select(i => i.Key));
                 }
+                Symbols.Blocks.Clear();
+                foreach (Instance block in program) Symbols.Blocks[block.Name] = block.Block;
                 foreach (Instance block in program)
                     foreach (var input in block.Inputs) Set(program, block, input.Key, input.Value[0]);
             }

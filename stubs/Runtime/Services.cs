@@ -4,7 +4,7 @@
 // and Eclr.Pcos.TypeInfo.IsIecString/IsIecArray/GetIecArrayProperty,
 // the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort, and an
 // application's __DataAreas and ResGlobalVars set up at its start
-// (files: Files.cs, C strings: Strings.cs).
+// (files: Files.cs, C strings: Strings.cs, symbolic reads and writes: Symbols.cs).
 // The libraries hold placeholder bodies for these; the stand-in replaces them at start (Harmony).
 using System;
 using System.Collections.Generic;
@@ -50,6 +50,7 @@ namespace Runtime
             Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Abort2", BindingFlags.Static | BindingFlags.NonPublic), nameof(Abort2));
             Files.Install();
             Strings.Install();
+            Symbols.Install();
             var libraries = new List<Assembly> { typeof(Eclr.Pcos.Retain).Assembly, library };
             foreach (AssemblyName name in library.GetReferencedAssemblies())
                 if (!name.Name.StartsWith("System") && name.Name != "mscorlib" && name.Name != "Eclr") libraries.Add(Assembly.Load(name));

@@ -77,6 +77,16 @@ namespace Program.Tests.Runtime
         }
 
         [Fact]
+        public void VariablesAreReadAndWrittenBySymbol()
+        {
+            string[] cycles = Run(0, Library, "src:INTEGRAL", "ENABLE=TRUE", "RUN=TRUE", "R1=FALSE", "XIN=2", "CYCLE=T#100ms",
+                "rd:RD_REAL_BY_SYM", "IN='src.XOUT'", "wr:WR_REAL_BY_SYM", "IN_STR='src.XIN'", "IN_VAL=5",
+                "unknown:WR_REAL_BY_SYM", "IN_STR='src.XIN2'", "IN_VAL=5", "--cycles", "2", "--cycle", "0");
+            Assert.Equal(new[] { "cycle 1 rd: RD_REAL_BY_SYM=0.2", "cycle 1 wr: WR_REAL_BY_SYM=0", "cycle 1 unknown: WR_REAL_BY_SYM=1" }, cycles.Skip(1).Take(3));
+            Assert.Equal("cycle 2 rd: RD_REAL_BY_SYM=0.7", cycles[5]);
+        }
+
+        [Fact]
         public void ClockIsReadAsDateAndTime()
         {
             string line = Run(0, Library, "RTC_S", "EN=TRUE").Single();
