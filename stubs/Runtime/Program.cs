@@ -86,6 +86,8 @@ namespace Runtime
             try
             {
                 Services.SetTicks(0);
+                Services.StopRequested = false;
+                Services.RestartRequested = null;
                 foreach (Instance block in program) block.Block.Init();
                 Stopwatch clock = Stopwatch.StartNew();
                 for (int cycle = 1; cycle <= cycles; cycle++)
@@ -103,6 +105,9 @@ namespace Runtime
                         block.Block.Process();
                         output.WriteLine("cycle " + cycle + (program.Count > 1 ? " " + block.Name : "") + ": " + string.Join(" ", block.Block.Outputs()));
                     }
+                    // The program asked the runtime in this cycle to stop it or to restart it: this run ends.
+                    if (Services.StopRequested) { output.WriteLine("program stopped"); break; }
+                    if (Services.RestartRequested != null) { output.WriteLine("program restarts: " + Services.RestartRequested); break; }
                 }
             }
             catch (Exception e) when (BadInput(e))

@@ -2,8 +2,8 @@
 // the memory areas M0..M3 behind the [AT_Mx] classes' GetMemPtr(), the retain area behind
 // Eclr.Pcos.Retain.Alloc and the [Retain] pointers of blocks, the system tick counter in M1, the type handles behind Eclr.Helper.GetType/IsEnum/GetEnumUnderlyingType
 // and Eclr.Pcos.TypeInfo.IsIecString/IsIecArray/GetIecArrayProperty,
-// the error log and abort behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort, and an
-// application's __DataAreas and ResGlobalVars set up at its start
+// the error log, abort, stop and restart behind Eclr.ErrorLog.SetError and Eclr.Pcos.PcosDomain.Abort,
+// Stop and Restart, and an application's __DataAreas and ResGlobalVars set up at its start
 // (files: Files.cs, C strings: Strings.cs, symbolic reads and writes: Symbols.cs).
 // The libraries hold placeholder bodies for these; the stand-in replaces them at start (Harmony).
 using System;
@@ -48,6 +48,8 @@ namespace Runtime
             Patch(typeof(Eclr.Pcos.TypeInfo).GetMethod("GetIecArrayProperty"), nameof(GetIecArrayProperty));
             Patch(typeof(Eclr.ErrorLog).GetMethod("SetError", new[] { typeof(ushort), typeof(ushort), typeof(ushort) }), nameof(SetError));
             Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Abort2", BindingFlags.Static | BindingFlags.NonPublic), nameof(Abort2));
+            Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Stop"), nameof(Stop));
+            Patch(typeof(Eclr.Pcos.PcosDomain).GetMethod("Restart"), nameof(Restart));
             Files.Install();
             Strings.Install();
             Symbols.Install();
@@ -267,6 +269,25 @@ namespace Runtime
         static bool SetError(ushort errorQualifier, ushort errorIdentifier, ushort uModuleHandle)
         {
             Log.WriteLine("error 16#{0:X4} {1}", errorQualifier, errorIdentifier);
+            return false;
+        }
+
+        /// <summary>The program asked to stop (PcosDomain.Stop) or to restart (PcosDomain.Restart) after this cycle.</summary>
+        public static bool StopRequested;
+        public static Eclr.Pcos.ProgramStartMode? RestartRequested;
+
+        // Eclr.Pcos.PcosDomain.Stop(): the program stops after this cycle
+        static bool Stop()
+        {
+            StopRequested = true;
+            return false;
+        }
+
+        // Eclr.Pcos.PcosDomain.Restart(UInt16 mode): the program restarts cold, warm or hot after this
+        // cycle; the run of the stand-in ends there
+        static bool Restart(ushort mode)
+        {
+            RestartRequested = (Eclr.Pcos.ProgramStartMode)mode;
             return false;
         }
 

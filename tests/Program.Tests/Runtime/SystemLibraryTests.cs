@@ -87,6 +87,14 @@ namespace Program.Tests.Runtime
         }
 
         [Fact]
+        public void ProgramStopsOrRestartsOnRisingRequest()
+        {
+            Assert.Equal(new[] { "cycle 1: ", "cycle 2: ", "program stopped" }, Run(0, Library, "PLC_STOP", "IN=FALSE,TRUE", "--cycles", "5"));
+            Assert.Equal(new[] { "cycle 1: WARM_RESTART=FALSE", "cycle 2: WARM_RESTART=TRUE", "program restarts: WarmStart" },
+                Run(0, Library, "WARM_RESTART", "COND=FALSE,TRUE", "--cycles", "5"));
+        }
+
+        [Fact]
         public void ClockIsReadAsDateAndTime()
         {
             string line = Run(0, Library, "RTC_S", "EN=TRUE").Single();
