@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 using static Program.Tests.Runtime.StandInRuntime;
 
@@ -41,6 +42,13 @@ namespace Program.Tests.Runtime
         {
             Assert.Equal(new[] { "cycle 1: Q=FALSE", "cycle 2: Q=TRUE", "cycle 3: Q=FALSE" }, Run(0, Library, "R_TRIG", "CLK=FALSE,TRUE,TRUE", "--cycles", "3"));
             Assert.Equal(new[] { "cycle 1: Q=FALSE", "cycle 2: Q=TRUE", "cycle 3: Q=FALSE" }, Run(0, Library, "F_TRIG", "CLK=TRUE,FALSE,FALSE", "--cycles", "3"));
+        }
+
+        [Fact]
+        public void ByteOrderIsSwappedOnlyTowardsBigEndian()
+        {
+            Assert.Equal("cycle 1: TO_BIG_ENDIAN=13330", Run(0, Library, "TO_BIG_ENDIAN", "IN=INT#16#1234").Single());          // 16#3412
+            Assert.Equal("cycle 1: TO_LITTLE_ENDIAN=4660", Run(0, Library, "TO_LITTLE_ENDIAN", "IN=INT#16#1234").Single());
         }
 
         [Fact]
