@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using Xunit;
 
-// The stand-in runtime is one per process (its log, memory areas and retain): blocks run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Program.Tests.Runtime
 {
