@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Xunit;
 
-
 namespace Program.Tests.Runtime
 {
     /// <summary>Runs blocks through the stand-in runtime as from its command line.</summary>
