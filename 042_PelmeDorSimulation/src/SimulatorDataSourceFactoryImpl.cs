@@ -1,7 +1,5 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Check;
 using Mimevan.Tools.Config.Local;
-using Mimevan.Tools.Generate;
 using Mimevan.Tools.IO.INI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -10,7 +8,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using TorvoLin.TAppManager;
+using static TorvoLin.TAppManager;
 
 namespace PelmeDor.Simulation
 {

@@ -1,4 +1,3 @@
-using Mimevan.Tools.Print.Extensions;
 
 namespace PelmeDor.Simulation
 {

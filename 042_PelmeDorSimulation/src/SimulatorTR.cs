@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Help;
 using Mimevan.Tools.Server;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;

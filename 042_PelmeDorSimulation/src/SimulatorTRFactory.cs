@@ -1,5 +1,4 @@
-using Mimevan.Tools.App;
-using Mimevan.Tools.Generate.Extensions;
+using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
 using System;

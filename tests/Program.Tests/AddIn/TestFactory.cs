@@ -13,7 +13,7 @@ namespace Program.Tests.AddIn
     {
         public ITRInstance Generate(JToken param)
         {
-            return new TestInstance { Resource = param.Value<string>("Resource") };
+            return new TestInstance { Resource = param.Value<string>("Resource"), Param = param };
         }
 
         public void Dispose()
@@ -27,6 +27,7 @@ namespace Program.Tests.AddIn
     public class TestInstance : ITRInstance, ITCD, ISyritiaCompileExtension
     {
         public string Resource;
+        public JToken Param;
         public bool Open, Closed, Compiled;
 
         public string Category => "Test";

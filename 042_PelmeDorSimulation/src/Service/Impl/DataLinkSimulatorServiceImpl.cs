@@ -6,7 +6,6 @@ using NLog;
 using System;
 using PelmeDor.Simulation.Entity;
 using Mimevan.Tools.DataBase.Dao;
-using Mimevan.Tools.Link.Local;
 using TorvoLin;
 
 namespace PelmeDor.Simulation.Service.Impl {
@@ -166,16 +165,14 @@ namespace PelmeDor.Simulation.Service.Impl {
                         ITRFactory factory = TRFactoryManager.GetFactory(processorType);
                         if (factory != null) {
                             //配置模块获取模拟器配置
-                            JToken conf = null;
+                            JToken conf = new JObject();
                             JToken tmpConf = Config.Config;
                             if (tmpConf != null) {
                                 // The shared configuration is cloned so that setting IsSimulation
                                 // does not change Config.Config for other users.
                                 conf = tmpConf.DeepClone();
-                                conf["IsSimulation"] = true;
                             }
-                            // When the configuration is null, Generate receives null and
-                            // IsSimulation is never set.
+                            conf["IsSimulation"] = true;
                             ITRInstance instance = factory.Generate(conf);
                             if (instance != null) {
                                 //打开
