@@ -1,6 +1,5 @@
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
-using PelmeDor.Common.Vision.Service;
 using Mimevan.Tools.App.Local;
 
 namespace PelmeDor.Common.TRSM.Controller

@@ -2,7 +2,7 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
 using System;
 using TorvoLin;
-using TorvoLin.TAppManager;
+using static TorvoLin.TAppManager;
 
 namespace PelmeDor.Common.TRSM.Impl
 {
@@ -14,6 +14,7 @@ namespace PelmeDor.Common.TRSM.Impl
         private String __ResourcePath;
         private String __PlcType;
         private String __ProcessorType;
+        private IMULTIPROGBridge __MULTIPROG;
 
         [AppResource]
         public IAppSession AppSession;

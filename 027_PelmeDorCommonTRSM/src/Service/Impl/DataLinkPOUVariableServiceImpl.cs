@@ -1,12 +1,10 @@
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Remote;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Runtime.InteropServices;
-using PelmeDor.API.PADDB;
 
 namespace PelmeDor.Common.TRSM.Service.Impl
 {
@@ -27,6 +25,9 @@ namespace PelmeDor.Common.TRSM.Service.Impl
          */
         [AppResource("TRSMConfiguration")]
         public ITRSMConfiguration Config;
+
+        [AppResource("TRSM.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
 
         /// <summary>
         /// Must run on the GUI thread; any exception is logged and swallowed, returning whatever

@@ -1,7 +1,6 @@
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Remote;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
@@ -25,6 +24,9 @@ namespace PelmeDor.Common.TRSM.Service.Impl
          */
         [AppResource("TRSMConfiguration")]
         public ITRSMConfiguration Config;
+
+        [AppResource("TRSM.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
 
         /// <summary>
         /// Needs both the configuration and resource names from Config; if either is empty, no COM

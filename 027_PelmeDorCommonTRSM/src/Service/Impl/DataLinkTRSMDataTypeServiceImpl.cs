@@ -3,8 +3,6 @@ using Newtonsoft.Json;
 using NLog;
 using System;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API;
-using TorvoLin.TAPIManager;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 
@@ -19,6 +17,9 @@ namespace PelmeDor.Common.TRSM.Service.Impl
 
         [AppResource("TRSMConfiguration")]
         public ITRSMConfiguration Config;
+
+        [AppResource("TRSM.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
 
         public JArray GetDataTypeList() 
         {

@@ -17,6 +17,9 @@ namespace PelmeDor.Common.TRSM.Service.Impl
         [AppResource("TRSMConfiguration")]
         public ITRSMConfiguration Config;
 
+        [AppResource("TRSM.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
+
         /// <summary>
         /// Writes an input group named Name+"IN" and an output group named Name+"OUT" on the
         /// configured resource. The same Length, StartIndex and DriverName apply to both; for

@@ -1,7 +1,6 @@
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Remote;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

@@ -2,10 +2,8 @@ using NLog;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
-using TorvoLin.TAPIManager;
 using TorvoLin;
-using PelmeDor.API;
-using TorvoLin.TAppManager;
+using static TorvoLin.TAppManager;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
 

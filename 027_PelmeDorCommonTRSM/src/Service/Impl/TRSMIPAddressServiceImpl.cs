@@ -5,10 +5,7 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Text.RegularExpressions;
-using PelmeDor.API.SPC;
-using TorvoLin.API;
 using System.IO;
-using PelmeDor.API.PADDB;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 

@@ -1,13 +1,11 @@
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Remote;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using PelmeDor.API.PADDB;
 using TorvoLin;
 
 namespace PelmeDor.Common.TRSM.Service.Impl

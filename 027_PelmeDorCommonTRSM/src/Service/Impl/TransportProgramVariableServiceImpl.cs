@@ -1,16 +1,11 @@
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Remote;
 using NLog;
 using System;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using PelmeDor.API.SPC;
-using PelmeDor.API.PADDB;
-using PelmeDor.API.TALS;
-using TorvoLin.API;
 
 namespace PelmeDor.Common.TRSM.Service.Impl
 {
@@ -275,6 +270,9 @@ namespace PelmeDor.Common.TRSM.Service.Impl
          */
         [AppResource("TRSMConfiguration")]
         public ITRSMConfiguration Config;
+
+        [AppResource("TRSM.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
 
         /**
          * 程序实例IO组服务接口实现类

@@ -2,9 +2,8 @@ using NLog;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Threading;
-using PelmeDor.API;
 using TorvoLin;
-using TorvoLin.TAppManager;
+using static TorvoLin.TAppManager;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 

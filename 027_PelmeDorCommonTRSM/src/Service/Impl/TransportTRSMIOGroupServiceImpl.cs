@@ -2,11 +2,10 @@ using NLog;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Threading;
-using PelmeDor.API;
 using TorvoLin;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using TorvoLin.TAppManager;
+using static TorvoLin.TAppManager;
 
 namespace PelmeDor.Common.TRSM.Service.Impl
 {
