@@ -84,7 +84,7 @@ namespace PelmeDor.Common.TRSM.Service.Impl
         /// </summary>
         private void Free(object param)
         {
-            Marshal.ReleaseComObject(param);
+            if (Marshal.IsComObject(param)) Marshal.ReleaseComObject(param);
         }
 
     }
