@@ -1,8 +1,5 @@
 using SYRITIALib;
-using SYRITIALib.Object;
 using Newtonsoft.Json.Linq;
-using PelmeDor.Constant.Value;
-using TorvoLin.API;
 
 namespace PelmeDor.Common.Observers
 {

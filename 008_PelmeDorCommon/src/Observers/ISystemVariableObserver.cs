@@ -1,6 +1,4 @@
 using Newtonsoft.Json.Linq;
-using PelmeDor.Constant.Value;
-using TorvoLin.API;
 using SYRITIALib;
 
 namespace PelmeDor.Common.Observers
