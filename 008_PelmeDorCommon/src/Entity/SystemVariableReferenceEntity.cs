@@ -9,8 +9,7 @@ namespace PelmeDor.Common.Entity
     [Table(Name = "system_variable_references")]
     public class SystemVariableReferenceEntity
     {
-        //内容ID和主键ID是不同的
-        [Column(Name = "id", DbType = "VARCHAR(50)", CanBeNull = true)]
+        [Column(Name = "id", IsPrimaryKey = true, DbType = "VARCHAR(50)")]
         public String Id { get; set; }
         [Column(Name = "parent_id", DbType = "VARCHAR(50) NOT NULL")]
         public String ParentId { get; set; }
