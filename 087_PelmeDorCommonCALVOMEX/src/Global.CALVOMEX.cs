@@ -4,7 +4,6 @@ using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.DataBase.Dao;
 using Mimevan.Tools.DataBase.SQLite;
 using Mimevan.Tools.Db.Local;
-using Mimevan.Tools.Reflect.Extend;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Data.Linq.Mapping;
@@ -1042,6 +1041,7 @@ namespace PelmeDor.Common.CALVOMEX.Impl
             }
             set { __Resource = value; }
         }
+        private IMULTIPROGBridge __MULTIPROG;
         /// <summary>
         /// SytavikMULTIPROG的桥接
         /// </summary>

@@ -18,6 +18,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
     {
         [AppResource("CALVOMEXConfiguration")]
         public ITGVMConfiguration Config;
+        [AppResource("CALVOMEX.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
 
         [AppResource("LanguageHelper")]
         public ILanguageHelper LanguageHelper;

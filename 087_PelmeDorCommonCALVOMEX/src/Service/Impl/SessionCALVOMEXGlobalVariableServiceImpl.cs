@@ -18,6 +18,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		[AppResource("CALVOMEXConfiguration")]
 		public ITGVMConfiguration Config;
+		[AppResource("CALVOMEX.MULTIPROG")]
+		public IMULTIPROGBridge MULTIPROG;
 
 		/// <summary>
 		/// Returns one entry per group that has at least one listed variable, or null when nothing

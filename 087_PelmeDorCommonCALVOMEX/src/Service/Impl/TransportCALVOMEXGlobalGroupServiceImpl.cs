@@ -18,6 +18,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		[AppResource("CALVOMEXConfiguration")]
 		public ITGVMConfiguration Config;
+		[AppResource("CALVOMEX.MULTIPROG")]
+		public IMULTIPROGBridge MULTIPROG;
 
 		/// <summary>
 		/// Returns an object with GroupName, or null when the configuration, resource or name is

@@ -16,6 +16,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
     {
         [AppResource("CALVOMEXConfiguration")]
         public ITGVMConfiguration Config;
+        [AppResource("CALVOMEX.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
 
         private static Logger log = LogManager.GetCurrentClassLogger();
 
