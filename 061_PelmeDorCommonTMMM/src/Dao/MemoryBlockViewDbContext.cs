@@ -1,7 +1,5 @@
 using Mimevan.Tools.Db.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Local.Def;
-using Mimevan.Tools.DataBase.Base;
 using Mimevan.Tools.DataBase.SQLite;
 
 using PelmeDor.Common.TMMM.Entity;

@@ -205,6 +205,15 @@ namespace PelmeDor.Common.TMMM.Service.Impl
             return isSuccess;
         }
 
+        /// <summary>
+        /// 移动指定的内存块：交给第一个能够移动它的模块
+        /// </summary>
+        /// <param name="param">要移动的内存块的参数</param>
+        public void Move(JToken param)
+        {
+            TryMove(param);
+        }
+
         private static Logger log = LogManager.GetCurrentClassLogger();
     }
 }

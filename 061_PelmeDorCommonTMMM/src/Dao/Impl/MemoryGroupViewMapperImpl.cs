@@ -1,12 +1,9 @@
 using System.Text;
 
-using Mimevan.Tools.Log.Module;
 
 using Mimevan.Tools.Db.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Local.Def;
 using Mimevan.Tools.DataBase.Dao;
-using Mimevan.Tools.DataBase.Base;
 
 using PelmeDor.Common.TMMM.Entity;
 

@@ -1,11 +1,8 @@
 using Newtonsoft.Json.Linq;
 
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Log.Module;
 using Mimevan.Tools.Bus.Local;
 
-using TorvoLin.API.FPC;
-using TorvoLin.API.FPC.Reader;
 
 
 namespace PelmeDor.Common.TMMM.Service.Impl
