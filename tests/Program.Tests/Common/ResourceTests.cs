@@ -1,0 +1,76 @@
+using System.IO;
+using Host;
+using Newtonsoft.Json.Linq;
+using SYRITIALib;
+using Xunit;
+
+namespace Program.Tests.Common
+{
+    /// <summary>
+    /// 027 PelmeDor.Common.Resource (TRSM): the bridge to the host resource, through its routes.
+    /// </summary>
+    public class ResourceTests : System.IDisposable
+    {
+        private readonly CommonApp App = new CommonApp("PelmeDor.Common.Resource");
+
+        [Fact]
+        public void IOGroupsAppearInTheHostResource()
+        {
+            App.Call("/TRSM/IO/AddGroup", new JObject { ["Name"] = "DP", ["Length"] = 16, ["StartIndex"] = 4 });
+
+            IoGroup input = App.Resource.IoGroups.Item("DPIN");
+            IoGroup output = App.Resource.IoGroups.Item("DPOUT");
+            Assert.Equal(new object[] { 16, 4, "SytavikIO" }, new object[] { input.Length, input.StartAddress, input.DriverName });
+            Assert.Equal(16, output.Length);
+        }
+
+        [Fact]
+        public void AGroupShorterThanOneIsRefused()
+        {
+            App.Call("/TRSM/IO/AddGroup", new JObject { ["Name"] = "Profinet", ["Length"] = 0 });
+
+            Assert.Null(App.Resource.IoGroups.Item("ProfinetIN"));
+            Assert.Equal(1, App.Resource.IoGroups.Count);
+        }
+
+        [Fact]
+        public void ADataTypesSizeComesFromTheHostForTheResourcesPlc()
+        {
+            ((HostDataTypes)App.Project.DataTypes).List.Add(new SizedDataType { Name = "Motor", Size = 12 });
+
+            JToken dataType = (JToken)App.Call("/TRSM/GetDataTypeByName", "Motor");
+
+            Assert.Equal(12, dataType.Value<int>("Size"));
+            Assert.Equal("P600", dataType.Value<string>("ProcessorType"));
+            Assert.Null(App.Call("/TRSM/GetDataTypeByName", "Pump"));
+        }
+
+        [Fact]
+        public void TheCpusIPAddressIsSavedAndReadBack()
+        {
+            string set = Path.Combine(App.ResourcePath, "Resource1.SET");
+            File.WriteAllText(set, "[Resource]\r\nIP=10.0.0.1\r\nPort=2000\r\n");
+
+            App.Call("/TRSM/UpdateIPAddress", "127.0.0.2");
+
+            Assert.Equal("127.0.0.2", App.Call("/TRSM/GetIPAddress"));
+            Assert.Equal("[Resource]\r\nIP=127.0.0.2\r\nPort=2000\r\n", File.ReadAllText(set));
+        }
+
+        public void Dispose()
+        {
+            App.Dispose();
+        }
+
+        /// <summary>
+        /// A data type of the host project whose size the host knows.
+        /// </summary>
+        private class SizedDataType : DataType
+        {
+            public string Name { get; set; }
+            public int Size;
+            public int GetSizeOnPlc(string PlcType, string ProcessorType) => PlcType == "SytavikPLC" ? Size : 0;
+            public string GetSizePrefix(string PlcType, string ProcessorType) => "B";
+        }
+    }
+}
