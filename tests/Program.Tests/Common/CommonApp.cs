@@ -132,6 +132,7 @@ namespace Program.Tests.Common
         [AppConfig(Name = "ResourcePath")] public string Path => ResourcePath;
         [AppConfig(Name = "PlcType")] public string PlcType => "SytavikPLC";
         [AppConfig(Name = "ProcessorType")] public string ProcessorType => "P600";
+        [AppConfig(Name = "IsSimulation")] public bool IsSimulation => false;
         [AppConfig(Name = "ProductFamily")] public string ProductFamily => "P600";
         [AppConfig(Name = "DataPath")] public string DataPath => System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sytavik", "Data");
         [AppConfig(Name = "GUIStack")] public IGUIStack GUIStack => TAppManager.TApp.GetService<IGUIStack>("GUIStack");

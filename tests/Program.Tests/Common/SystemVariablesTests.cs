@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Host;
+using Newtonsoft.Json.Linq;
+using PelmeDor.Common.Observers;
+using PelmeDor.Common.Service;
+using SYRITIALib;
+using Xunit;
+
+namespace Program.Tests.Common
+{
+    /// <summary>
+    /// 008 PelmeDor.Common.SystemVariables: the system variables a CPU gets, as global variables
+    /// of the host resource, and the edits of them that the variable observer refuses.
+    /// </summary>
+    public class SystemVariablesTests : IDisposable
+    {
+        private readonly CommonApp App = new CommonApp("PelmeDor.Common.Resource", "PelmeDor.Common.CALVOMEX", "PelmeDor.Common.Global.B",
+            "PelmeDor.Common.Global.C", "PelmeDor.Common.Global.D", "PelmeDor.Common.SystemVariables");
+
+        public SystemVariablesTests()
+        {
+            foreach (string[] type in new[] { new[] { "BOOL", "X" }, new[] { "UDINT", "D" }, new[] { "UINT", "W" } })
+            {
+                ((HostDataTypes)App.Project.DataTypes).List.Add(new ElementaryType { Name = type[0], Prefix = type[1] });
+            }
+        }
+
+        /// <summary>
+        /// A CPU added by a plug-in (022's DataLinkCPUAAService) gets its system variable group.
+        /// </summary>
+        private VariableGroup AddCpu()
+        {
+            App.Bean<IDataLinkSystemVariableGroupAService>("DataLinkSystemVariableGroupAService").AddGroup(new JObject { ["ParentId"] = "CPU1" }, null);
+            return App.Resource.Variables.Groups.Item("PLC_System_Variables");
+        }
+
+        [Fact]
+        public void SystemVariablesAreCreatedWithACpu()
+        {
+            VariableGroup group = AddCpu();
+
+            Assert.Equal(new[] { "SYS_RUN", "SYS_CYCLE_TIME", "SYS_USER_CODE" }, ((HostVariables)group.Variables).List.Select(v => v.Name));
+            Assert.Equal("%MD2.4", group.Variables.Item("SYS_CYCLE_TIME").IecAddress);
+            JToken stored = (JToken)App.Call("/System/GetVariableByName", new JObject { ["ParentId"] = ((JToken)App.Call("/System/Variable/GetGroupByParentId", "CPU1")).Value<string>("Id"), ["Name"] = "SYS_RUN" });
+            Assert.Equal("M2", stored.Value<string>("StorageArea"));
+        }
+
+        [Theory]
+        [InlineData("SYS_RUNNING", "BOOL", "%MX0.0", "${SystemVariables.Observer.VariableNameError}")]
+        [InlineData("SYS_RUN", "INT", "%MX0.0", "${SystemVariables.Observer.DataTypeError}")]
+        [InlineData("SYS_RUN", "BOOL", "%MX9.0", "${SystemVariables.Observer.AddressError}")]
+        public void AForbiddenEditIsRefusedWithItsMessage(string name, string dataType, string address, string message)
+        {
+            Variable variable = AddCpu().Variables.Item("SYS_RUN");
+            Variable edited = new HostVariable((HostVariables)variable.Parent, variable.Group) { Name = name, DataType = dataType, IecAddress = address };
+            bool cancel = false;
+
+            List<string> shown = AnswerMessageBoxes(() => Observe(variable, edited, ref cancel));
+
+            Assert.True(cancel);
+            Assert.Equal(new[] { "${SystemVariables.MessageType.Warning}: " + message }, shown);
+        }
+
+        [Fact]
+        public void AnAllowedEditIsSaved()
+        {
+            Variable variable = AddCpu().Variables.Item("SYS_USER_CODE");
+            Variable edited = new HostVariable((HostVariables)variable.Parent, variable.Group) { Name = variable.Name, DataType = variable.DataType, IecAddress = "%MW20", OPC = true, Comment = "Alarm code" };
+            bool cancel = false;
+
+            Assert.Empty(AnswerMessageBoxes(() => Observe(variable, edited, ref cancel)));
+
+            Assert.False(cancel);
+            JToken token = (JToken)App.Call("/CALVOMEX/GetVariableByName", variable.Name);
+            JToken stored = (JToken)App.Call("/System/GetVariable", token.Value<string>("DataId"));
+            Assert.Equal(new object[] { true, "Alarm code" }, new object[] { stored.Value<bool>("OPC"), stored.Value<string>("Description") });
+        }
+
+        /// <summary>
+        /// What a plug-in's variable observer does before the host changes a global variable.
+        /// </summary>
+        private void Observe(Variable variable, Variable edited, ref bool cancel)
+        {
+            JToken token = (JToken)App.Call("/CALVOMEX/GetVariableByName", variable.Name);
+            Assert.Equal("SystemVariable", token.Value<string>("Category"));
+            token["Address"] = variable.IecAddress;
+            App.Bean<ISystemVariableObserver>("SystemVariableObserver").BeforeChange(token, ref edited, ref cancel);
+        }
+
+        /// <summary>
+        /// Closes each message box the action shows; returns "caption: text" of each.
+        /// </summary>
+        private static List<string> AnswerMessageBoxes(Action action)
+        {
+            List<string> shown = new List<string>();
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        string text = form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form)).FirstOrDefault(t => t != null && t.StartsWith("${"));
+                        shown.Add(form.Text + ": " + text);
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return shown;
+        }
+
+        public void Dispose()
+        {
+            App.Dispose();
+        }
+
+        private class ElementaryType : DataType
+        {
+            public string Name { get; set; }
+            public string Prefix;
+            public int GetSizeOnPlc(string PlcType, string ProcessorType) => 0;
+            public string GetSizePrefix(string PlcType, string ProcessorType) => Prefix;
+        }
+    }
+}
