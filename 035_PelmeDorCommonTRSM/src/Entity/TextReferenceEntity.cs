@@ -21,7 +21,7 @@ namespace PelmeDor.Common.TRSM.Entity {
         /// the mapper's SQL update.
         /// </summary>
         [Column(Name = "name", DbType = "VARCHAR(200) NOT NULL")]
-        private string Name { get; set; }
+        public string Name { get; set; }
 
         [Column(Name = "description", DbType = "VARCHAR(200)", CanBeNull = true)]
         public string Description { get; set; }
