@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Host;
 using Newtonsoft.Json.Linq;
 using SYRITIALib;
@@ -55,6 +56,17 @@ namespace Program.Tests.Common
 
             Assert.Equal("127.0.0.2", App.Call("/TRSM/GetIPAddress"));
             Assert.Equal("[Resource]\r\nIP=127.0.0.2\r\nPort=2000\r\n", File.ReadAllText(set));
+        }
+
+        [Fact]
+        public void AProgramInstancesVariablesAreListedWithThoseOfItsBlocks()
+        {
+            App.AddProgram();
+
+            JToken group = ((JArray)App.Call("/TRSM/Program/GetVariableList")).Single();
+
+            Assert.Equal("Main1", group.Value<string>("Name"));
+            Assert.Equal(new[] { "Main1.Speed", "Main1.Valve", "Main1.Valve.Open" }, group["VariableList"].Select(v => v.Value<string>("Name")));
         }
 
         public void Dispose()

@@ -18,6 +18,7 @@ namespace Program.Tests.Common
         [Fact]
         public void UserVariablesAreWrittenAtCompile()
         {
+            App.AddProgram();
             JToken list = App.Bean<IUserVariableListBuilder>("UserVariableListBuilder").GetVariableList();
             XmlDocument doc = new XmlDocument();
             XmlElement cpu = doc.CreateElement("CPU");
@@ -26,7 +27,8 @@ namespace Program.Tests.Common
             XmlElement counter = (XmlElement)cpu.SelectSingleNode("VARIABLE/GLOBLE/GROUP[@name='Group1']/channel");
             Assert.Equal("Counter", counter.GetAttribute("name"));
             Assert.Equal("INT", counter.GetAttribute("mode"));
-            Assert.Null(cpu.SelectSingleNode("VARIABLE/LOCAL"));
+            XmlElement speed = (XmlElement)cpu.SelectSingleNode("VARIABLE/LOCAL/GROUP[@name='Main1']/*");
+            Assert.Equal("Main1.Speed", speed.GetAttribute("name"));
         }
 
         public void Dispose()
