@@ -80,6 +80,27 @@ namespace Program.Tests.Common
             Assert.Equal(new object[] { true, "Alarm code" }, new object[] { stored.Value<bool>("OPC"), stored.Value<string>("Description") });
         }
 
+        [Fact]
+        public void TheGroupTakesANewNameButNotOneInUse()
+        {
+            VariableGroup group = AddCpu();
+            App.Call("/CALVOMEX/AddGroup", new JObject { ["DataId"] = "Alarms1", ["Name"] = "Alarms", ["Category"] = "User" });
+            JToken token = (JToken)App.Call("/CALVOMEX/GetGroupByName", group.Name);
+            ISystemVariableGroupObserver observer = App.Bean<ISystemVariableGroupObserver>("SystemVariableGroupObserver");
+            bool cancel = false;
+            VariableGroup taken = new HostVariableGroup((HostVariableGroups)group.Parent) { Name = "Alarms" };
+
+            Assert.Equal(new[] { "${SystemVariables.MessageType.Warning}: ${SystemVariables.Observer.VariableGroupNameRepeat}" },
+                AnswerMessageBoxes(() => observer.BeforeChange(token, ref taken, ref cancel)));
+            Assert.True(cancel);
+
+            cancel = false;
+            VariableGroup renamed = new HostVariableGroup((HostVariableGroups)group.Parent) { Name = "PLC_Status" };
+            Assert.Empty(AnswerMessageBoxes(() => observer.BeforeChange(token, ref renamed, ref cancel)));
+            Assert.False(cancel);
+            Assert.Equal("PLC_Status", ((JToken)App.Call("/System/Variable/GetGroupByParentId", "CPU1")).Value<string>("Name"));
+        }
+
         /// <summary>
         /// What a plug-in's variable observer does before the host changes a global variable.
         /// </summary>
