@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
+using PelmeDor.Common.Builder;
+using PelmeDor.Common.XML;
 using Host;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.Observers;
@@ -47,6 +50,20 @@ namespace Program.Tests.Common
             Assert.Equal("%MD2.4", group.Variables.Item("SYS_CYCLE_TIME").IecAddress);
             JToken stored = (JToken)App.Call("/System/GetVariableByName", new JObject { ["ParentId"] = ((JToken)App.Call("/System/Variable/GetGroupByParentId", "CPU1")).Value<string>("Id"), ["Name"] = "SYS_RUN" });
             Assert.Equal("M2", stored.Value<string>("StorageArea"));
+        }
+
+        [Fact]
+        public void SystemVariablesAreWrittenAtCompile()
+        {
+            AddCpu();
+            XmlDocument doc = new XmlDocument();
+            XmlElement cpu = doc.CreateElement("CPU");
+
+            JArray list = App.Bean<ISystemVariableBuilder>("SystemVariableBuilder").GetVariableList("CPU1");
+            App.Bean<ISystemVariableXmlWriter>("SystemVariableXmlWriter").ToNode(doc, cpu, list).ForEach(node => cpu.AppendChild(node));
+
+            Assert.Equal("SYS_RUN,BOOL SYS_CYCLE_TIME,UDINT SYS_USER_CODE,UINT",
+                string.Join(" ", cpu.SelectNodes("VAR").Cast<XmlElement>().OrderBy(v => v.GetAttribute("slot")).Select(v => v.GetAttribute("name") + "," + v.GetAttribute("mode"))));
         }
 
         [Theory]
