@@ -1,7 +1,6 @@
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Remote;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
@@ -85,7 +84,7 @@ namespace PelmeDor.Common.TRSM.Service.Impl
         /// </summary>
         private void Free(object param)
         {
-            Marshal.ReleaseComObject(param);
+            if (Marshal.IsComObject(param)) Marshal.ReleaseComObject(param);
         }
 
     }
