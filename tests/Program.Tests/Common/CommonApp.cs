@@ -133,6 +133,7 @@ namespace Program.Tests.Common
         [AppConfig(Name = "PlcType")] public string PlcType => "SytavikPLC";
         [AppConfig(Name = "ProcessorType")] public string ProcessorType => "P600";
         [AppConfig(Name = "ProductFamily")] public string ProductFamily => "P600";
+        [AppConfig(Name = "IsSimulation")] public bool IsSimulation => false;
         [AppConfig(Name = "DataPath")] public string DataPath => System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sytavik", "Data");
         [AppConfig(Name = "GUIStack")] public IGUIStack GUIStack => TAppManager.TApp.GetService<IGUIStack>("GUIStack");
         [AppConfig(Name = "LanguageHelper")] public ILanguageHelper LanguageHelper => TAppManager.TApp.GetService<ILanguageHelper>("LanguageHelper");

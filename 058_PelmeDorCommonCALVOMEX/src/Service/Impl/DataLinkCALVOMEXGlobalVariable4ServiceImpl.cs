@@ -90,13 +90,13 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
         /// <returns>全局变量</returns>
         public JToken GetVariable(JToken param)
         {
-            // Value<int> and Value<bool> throw when a key is missing or null, so Id, AddrOffset,
+            // Value<int> and Value<bool> throw when a key is null, so VariableId, AddrOffset,
             // BitOffset and OPC must be present in every row.
             log.Debug("获取全局变量...");
             JToken variableJson = new JObject();
             //获取字段
             string dataId = param.Value<string>("DataId");
-            int id = param.Value<int>("Id");
+            int id = param.Value<int>("VariableId");
             string name = param.Value<string>("Name");
             string groupName = param.Value<string>("GroupName");
             string dataType = param.Value<string>("DataType");
@@ -133,8 +133,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                 .Request();
             //添加字段
             variableJson["DataId"] = dataId;
-            // The database Id is renamed VariableId here; the manager returns the IDs it assigns
-            // keyed by DataId.
+            // The host variable's id as stored; the manager returns the IDs it assigns keyed by
+            // DataId.
             variableJson["VariableId"] = id;
             variableJson["VariableName"] = name;
             variableJson["GroupName"] = groupName;

@@ -229,7 +229,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 					if (project != null)
 					{
 						projectName = project.GetLogicalNameOfActiveView();
-						Marshal.ReleaseComObject(project);
+						if (Marshal.IsComObject(project)) Marshal.ReleaseComObject(project);
 					}
 				}
 				catch (Exception ex)
@@ -443,7 +443,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		private void Free(object param)
 		{
-			Marshal.ReleaseComObject(param);
+			if (Marshal.IsComObject(param)) Marshal.ReleaseComObject(param);
 		}
 	}
 }

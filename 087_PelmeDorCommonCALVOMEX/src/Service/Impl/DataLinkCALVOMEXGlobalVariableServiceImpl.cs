@@ -817,7 +817,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
         /// </summary>
         private void Free(Object param)
         {
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(param)) System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
         }
     }
 }

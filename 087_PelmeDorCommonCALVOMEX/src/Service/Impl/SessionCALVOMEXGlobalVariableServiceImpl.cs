@@ -175,7 +175,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		private void Free(object param)
 		{
-			Marshal.ReleaseComObject(param);
+			if (Marshal.IsComObject(param)) Marshal.ReleaseComObject(param);
 		}
 	}
 }

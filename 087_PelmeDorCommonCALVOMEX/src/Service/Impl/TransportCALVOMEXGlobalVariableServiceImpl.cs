@@ -416,7 +416,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
         private void Free(Object param)
         {
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(param)) System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
         }
     }
 }
