@@ -92,7 +92,7 @@ namespace Program.Tests.Common
             Assert.Empty(AnswerMessageBoxes(() => Observe(variable, edited, ref cancel)));
 
             Assert.False(cancel);
-            JToken token = (JToken)App.Call("/CALVOMEX/GetVariableByName", variable.Name);
+            JToken token = (JToken)App.Call("/CALVOMEX/GetVariableById", variable.Id);
             JToken stored = (JToken)App.Call("/System/GetVariable", token.Value<string>("DataId"));
             Assert.Equal(new object[] { true, "Alarm code" }, new object[] { stored.Value<bool>("OPC"), stored.Value<string>("Description") });
         }
@@ -123,7 +123,7 @@ namespace Program.Tests.Common
         /// </summary>
         private void Observe(Variable variable, Variable edited, ref bool cancel)
         {
-            JToken token = (JToken)App.Call("/CALVOMEX/GetVariableByName", variable.Name);
+            JToken token = (JToken)App.Call("/CALVOMEX/GetVariableById", variable.Id);
             Assert.Equal("SystemVariable", token.Value<string>("Category"));
             token["Address"] = variable.IecAddress;
             App.Bean<ISystemVariableObserver>("SystemVariableObserver").BeforeChange(token, ref edited, ref cancel);
