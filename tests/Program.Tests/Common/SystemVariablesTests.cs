@@ -79,7 +79,7 @@ namespace Program.Tests.Common
             List<string> shown = AnswerMessageBoxes(() => Observe(variable, edited, ref cancel));
 
             Assert.True(cancel);
-            Assert.Equal(new[] { "${SystemVariables.MessageType.Warning}: " + message }, shown);
+            Assert.Equal(new[] { Text("${SystemVariables.MessageType.Warning}") + ": " + Text(message) }, shown);
         }
 
         [Fact]
@@ -107,7 +107,7 @@ namespace Program.Tests.Common
             bool cancel = false;
             VariableGroup taken = new HostVariableGroup((HostVariableGroups)group.Parent) { Name = "Alarms" };
 
-            Assert.Equal(new[] { "${SystemVariables.MessageType.Warning}: ${SystemVariables.Observer.VariableGroupNameRepeat}" },
+            Assert.Equal(new[] { Text("${SystemVariables.MessageType.Warning}") + ": " + Text("${SystemVariables.Observer.VariableGroupNameRepeat}") },
                 AnswerMessageBoxes(() => observer.BeforeChange(token, ref taken, ref cancel)));
             Assert.True(cancel);
 
@@ -117,6 +117,11 @@ namespace Program.Tests.Common
             Assert.False(cancel);
             Assert.Equal("PLC_Status", ((JToken)App.Call("/System/Variable/GetGroupByParentId", "CPU1")).Value<string>("Name"));
         }
+
+        /// <summary>
+        /// A text in the add-in's language (Sytavik\Data\Languages, loaded at the add-in's first start).
+        /// </summary>
+        private string Text(string key) => App.Bean<TorvoLin.ILanguageHelper>("LanguageHelper").Translate(key);
 
         /// <summary>
         /// What a plug-in's variable observer does before the host changes a global variable.
@@ -141,8 +146,7 @@ namespace Program.Tests.Common
                 {
                     foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
-                        string text = form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                            .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form)).FirstOrDefault(t => t != null && t.StartsWith("${"));
+                        string text = (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                         shown.Add(form.Text + ": " + text);
                         form.Close();
                     }
