@@ -73,6 +73,20 @@ namespace Program.Tests.Common
         }
 
         [Fact]
+        public void EditsMadeInTheHostReachTheDatabase()
+        {
+            App.Call("/CALVOMEX/AddGroup", new JObject { ["DataId"] = "G1", ["Name"] = "Channels" });
+            AddVariable(App, "V1", "Run", "BOOL", "I", 0, 0);
+
+            App.Call("/Global/Observer/UpdateGroup", new JObject { ["DataId"] = "G1", ["Name"] = "Motors" });
+            App.Call("/CALVOMEX/Observer/UpdateVariable", new JObject { ["DataId"] = "V1", ["Name"] = "Greeting", ["DataType"] = "STRING", ["DefaultValue"] = "'Hi'" });
+
+            Assert.Equal("Motors", (string)((JToken)App.Call("/Global/GetGroupByDataId", "G1"))["Name"]);
+            JToken variable = (JToken)App.Call("/Global/GetVariableByDataId", "V1");
+            Assert.Equal(new[] { "Greeting", "STRING", "'Hi'" }, new[] { (string)variable["Name"], (string)variable["DataType"], (string)variable["DefaultValue"] });
+        }
+
+        [Fact]
         public void AddressesAreSplitIntoBytesAndBitsAndJoinedByArea()
         {
             Assert.Equal(new[] { "0.0", "0.7", "1.0", "11264.0" }, new[] { 0, 7, 8, 90112 }.Select(bit => { JToken a = (JToken)App.Call("/CALVOMEX/GenerateAddress", bit); return a["AddrOffset"] + "." + a["BitOffset"]; }));

@@ -21,12 +21,6 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
             string dataType = param.Value<string>("DataType");
             bool opc = param.Value<bool>("OPC");
             string defaultValue = param.Value<string>("DefaultValue");
-            // Only the default value has its quotes doubled before it reaches the mapper. Name and
-            // description are passed raw, so any quoting for them must happen in the mapper.
-            if (!String.IsNullOrEmpty(defaultValue))
-            {
-                defaultValue = defaultValue.Replace("'", "''");
-            }
             string desc = param.Value<string>("Description");
             VariableMapper.UpdateVariable(dataId, name, dataType, opc, defaultValue, desc);
         }
