@@ -1,3 +1,5 @@
+using System.Data.SQLite;
+using System.IO;
 using System.Linq;
 using Host;
 using Newtonsoft.Json.Linq;
@@ -17,11 +19,29 @@ namespace Program.Tests.Common
         private readonly CommonApp App = Start(new CommonApp(Assemblies));
 
         /// <summary>
-        /// The host project's elementary types (their size prefixes make the addresses) and the
-        /// texts, as the add-in's first start loads them into its database.
+        /// The project database's tables as the template declares them (Data/CALVOMEX.TMMM.sql).
+        /// </summary>
+        public static CommonApp Schema(CommonApp app)
+        {
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + ResourceConfiguration.Database + ";Version=3;"))
+            {
+                connection.Open();
+                using (SQLiteCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Common", "Data", "CALVOMEX.TMMM.sql"));
+                    command.ExecuteNonQuery();
+                }
+            }
+            return app;
+        }
+
+        /// <summary>
+        /// The project database, the host project's elementary types (their size prefixes make the
+        /// addresses) and the texts, as the add-in's first start loads them into its database.
         /// </summary>
         public static CommonApp Start(CommonApp app)
         {
+            Schema(app);
             HostDataTypes types = (HostDataTypes)app.Project.DataTypes;
             types.List.Add(new ElementaryType { Name = "BOOL", Prefix = "X" });
             types.List.Add(new ElementaryType { Name = "INT", Prefix = "W" });
