@@ -25,7 +25,8 @@ namespace Program.Tests.Common
     /// runs in the stand-in host with its demo project, the assemblies are scanned by name as
     /// 022's AppScannerImpl scans them, an application is generated, and its routes are called
     /// through the event server client. ResourceConfiguration plays the plug-in configuration's
-    /// part (the resource's names and folders, the add-in's services, the project database).
+    /// part (the resource's names and folders, the add-in's services, the project database with
+    /// the tables of Data/TRSM.sql, and those of other scanned entities made from their attributes).
     /// </summary>
     public class CommonApp : IDisposable
     {
@@ -50,6 +51,15 @@ namespace Program.Tests.Common
             Directory.CreateDirectory(ResourcePath);
 
             ResourceConfiguration.Database = Path.Combine(ResourcePath, "Project.db");
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + ResourceConfiguration.Database + ";Version=3;"))
+            {
+                connection.Open();
+                using (SQLiteCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Common", "Data", "TRSM.sql"));
+                    command.ExecuteNonQuery();
+                }
+            }
             ResourceConfiguration.ResourcePath = ResourcePath;
             CommonScanner scanner = new CommonScanner(assemblies);
             Application = scanner.Scan().GenerateApplication();
