@@ -64,7 +64,7 @@ namespace Program.Tests.DCP
             // The card list takes only cards with an IPv4 address and a gateway: a route on this veth gives one.
             Ip("addr add " + Gateway + "/30 dev " + CardName);
             Ip("link set " + CardName + " up");
-            Ip("route add 203.0.113.0/24 via " + IP + " dev " + CardName);
+            Ip("route replace 203.0.113.0/24 via " + IP + " dev " + CardName);
             thread = new Thread(Run) { IsBackground = true };
             thread.Start();
             ready.Wait(5000);

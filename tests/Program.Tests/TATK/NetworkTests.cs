@@ -33,7 +33,7 @@ namespace Program.Tests.TATK
             Ip("link set " + Card + " up");
             Ip("-n tatktest addr add 10.211.7.2/30 dev tatkt1");
             Ip("-n tatktest link set tatkt1 up");
-            Ip("route add 10.211.8.0/24 via 10.211.7.2 dev " + Card);
+            Ip("route replace 10.211.8.0/24 via 10.211.7.2 dev " + Card);
         }
 
         public void Dispose()

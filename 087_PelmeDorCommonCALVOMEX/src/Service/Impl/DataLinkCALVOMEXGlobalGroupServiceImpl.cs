@@ -19,6 +19,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		[AppResource("CALVOMEXConfiguration")]
 		public ITGVMConfiguration Config;
+		[AppResource("CALVOMEX.MULTIPROG")]
+		public IMULTIPROGBridge MULTIPROG;
 
 		/// <summary>
 		/// Creates the group named in GroupName unless it already exists, so repeated calls add
@@ -227,7 +229,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 					if (project != null)
 					{
 						projectName = project.GetLogicalNameOfActiveView();
-						Marshal.ReleaseComObject(project);
+						if (Marshal.IsComObject(project)) Marshal.ReleaseComObject(project);
 					}
 				}
 				catch (Exception ex)
@@ -441,7 +443,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		private void Free(object param)
 		{
-			Marshal.ReleaseComObject(param);
+			if (Marshal.IsComObject(param)) Marshal.ReleaseComObject(param);
 		}
 	}
 }

@@ -17,6 +17,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
     {
         [AppResource("CALVOMEXConfiguration")]
         public ITGVMConfiguration Config;
+        [AppResource("CALVOMEX.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
 
         private static Logger log = LogManager.GetCurrentClassLogger();
 
@@ -815,7 +817,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
         /// </summary>
         private void Free(Object param)
         {
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(param)) System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
         }
     }
 }

@@ -18,6 +18,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
     {
         [AppResource("CALVOMEXConfiguration")]
         public ITGVMConfiguration Config;
+        [AppResource("CALVOMEX.MULTIPROG")]
+        public IMULTIPROGBridge MULTIPROG;
 
         [AppResource("LanguageHelper")]
         public ILanguageHelper LanguageHelper;
@@ -292,7 +294,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
         private void Free(Object param)
         {
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(param)) System.Runtime.InteropServices.Marshal.ReleaseComObject(param);
         }
     }
 }

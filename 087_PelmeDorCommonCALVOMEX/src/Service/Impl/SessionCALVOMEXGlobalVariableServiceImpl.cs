@@ -18,6 +18,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		[AppResource("CALVOMEXConfiguration")]
 		public ITGVMConfiguration Config;
+		[AppResource("CALVOMEX.MULTIPROG")]
+		public IMULTIPROGBridge MULTIPROG;
 
 		/// <summary>
 		/// Returns one entry per group that has at least one listed variable, or null when nothing
@@ -173,7 +175,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		private void Free(object param)
 		{
-			Marshal.ReleaseComObject(param);
+			if (Marshal.IsComObject(param)) Marshal.ReleaseComObject(param);
 		}
 	}
 }

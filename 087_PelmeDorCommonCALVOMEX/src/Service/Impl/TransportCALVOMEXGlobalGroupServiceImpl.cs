@@ -18,6 +18,8 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
 		[AppResource("CALVOMEXConfiguration")]
 		public ITGVMConfiguration Config;
+		[AppResource("CALVOMEX.MULTIPROG")]
+		public IMULTIPROGBridge MULTIPROG;
 
 		/// <summary>
 		/// Returns an object with GroupName, or null when the configuration, resource or name is
@@ -232,7 +234,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
         }
         private void Free(object param)
 		{
-			Marshal.ReleaseComObject(param);
+			if (Marshal.IsComObject(param)) Marshal.ReleaseComObject(param);
 		}
 	}
 }
