@@ -36,8 +36,8 @@ namespace Program.Tests.Common
         }
 
         /// <summary>
-        /// The project database, the host project's elementary types (their size prefixes make the
-        /// addresses) and the texts, as the add-in's first start loads them into its database.
+        /// The project database and the host project's elementary types (their size prefixes make
+        /// the addresses).
         /// </summary>
         public static CommonApp Start(CommonApp app)
         {
@@ -45,8 +45,6 @@ namespace Program.Tests.Common
             HostDataTypes types = (HostDataTypes)app.Project.DataTypes;
             types.List.Add(new ElementaryType { Name = "BOOL", Prefix = "X" });
             types.List.Add(new ElementaryType { Name = "INT", Prefix = "W" });
-            var addIn = TorvoLin.TAppManager.TApp.GetService<Mimevan.Tools.CSS.Local.IEventServerClient>("EventServerClient");
-            addIn.CreateRequest("/Hardware/GetLanguageList", null).Success(list => addIn.CreateRequest("/Business/AddLanguageList", list).Request()).Request();
             return app;
         }
 
