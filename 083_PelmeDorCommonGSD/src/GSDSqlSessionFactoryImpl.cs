@@ -140,7 +140,7 @@ namespace PelmeDor.Common.GSD
                 // The transaction session wraps the single-connection session, so both share one
                 // connection.
                 this.__SqlSession = new BaseSingleConnectionSqlSession( Connection );
-                ITransactionSqlSession transactionSqlSession = new BaseTransactionSqlSession();
+                BaseTransactionSqlSession transactionSqlSession = new BaseTransactionSqlSession();
                 transactionSqlSession.AddSqlSession( this.__SqlSession );
                 this.__TransactionSqlSession = transactionSqlSession;
             } while( false );
@@ -202,9 +202,9 @@ namespace PelmeDor.Common.GSD
                 IINISection iniSection = null;
                 // Either a missing file or a missing [Version] section or key leaves the result
                 // null.
-                if( iniDocument.TryGetSection( "Version", ref iniSection ) && iniSection != null )
+                if( iniDocument.TryGetSection( "Version", out iniSection ) && iniSection != null )
                 {
-                    iniSection.TryGetValue( "Version", ref projectVersion );
+                    iniSection.TryGetValue( "Version", out projectVersion );
                 }
             }
 
@@ -238,9 +238,9 @@ namespace PelmeDor.Common.GSD
                 IINIDocument iniDocument = new INIDocument();
                 iniDocument.Load( versionPath );
                 IINISection iniSection = null;
-                if( iniDocument.TryGetSection( "Version", ref iniSection ) && iniSection != null )
+                if( iniDocument.TryGetSection( "Version", out iniSection ) && iniSection != null )
                 {
-                    iniSection.TryGetValue( "Version", ref templateVersion );
+                    iniSection.TryGetValue( "Version", out templateVersion );
                 }
             }
 

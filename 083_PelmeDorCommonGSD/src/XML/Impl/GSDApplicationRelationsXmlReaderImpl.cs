@@ -3,9 +3,6 @@ using Mimevan.Tools.Bus.Local;
 using NLog;
 using System;
 using System.Xml;
-using PelmeDor.Common.GSD.Core;
-using PelmeDor.Common.GSD.Data;
-using PelmeDor.Common.GSD.View.Impl;
 
 namespace PelmeDor.Common.GSD.XML.Impl
 {

@@ -5,9 +5,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Data.SQLite;
 using System.Xml;
-using PelmeDor.Common.GSD.Core;
-using PelmeDor.Common.GSD.Data;
-using PelmeDor.Common.GSD.View.Impl;
 
 namespace PelmeDor.Common.GSD.XML.Impl
 {
