@@ -1,4 +1,3 @@
-using FluentNHibernate.Mapping;
 using NLog;
 using System;
 using Mimevan.Tools.Db.Local;

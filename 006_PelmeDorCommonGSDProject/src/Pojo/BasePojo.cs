@@ -1,10 +1,6 @@
 using Newtonsoft.Json.Linq;
 
-using PelmeDor.Common.GSD.Util.Constant.LibType;
 
-using TorvoLin.API.Pojo;
-using TorvoLin.Util.Constant.Common;
-using TorvoLin.Util.Helper;
 
 namespace PelmeDor.Common.GSD.Project.Pojo {
   /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Newtonsoft.Json.Linq;
 
-using TorvoLin.Util.Constant.Common;
 
 namespace PelmeDor.Common.GSD.Project.Pojo {
   /// <summary>

@@ -2,7 +2,6 @@ using System;
 using NLog;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.WFCF.Local;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.CSS.Local;
 

@@ -3,8 +3,6 @@ using System.Linq;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.App.Local.Command;
-using Mimevan.Tools.SIS.Comm;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -2,8 +2,6 @@ using System;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.App.Local.Command;
-using Mimevan.Tools.SIS.Comm;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

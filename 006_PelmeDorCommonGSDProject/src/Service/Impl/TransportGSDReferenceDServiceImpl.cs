@@ -3,15 +3,11 @@ using System.Linq;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.App.Local.Command;
-using Mimevan.Tools.SIS.Comm;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TorvoLin.API;
 
 using TorvoLin.Common;
-using TorvoLin.API.Common;
 
 namespace PelmeDor.Common.GSD.Project.Service.Impl
 {

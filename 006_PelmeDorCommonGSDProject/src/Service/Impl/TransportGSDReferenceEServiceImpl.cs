@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.Local.Command;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.SIS.Comm;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
