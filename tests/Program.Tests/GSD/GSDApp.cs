@@ -35,13 +35,17 @@ namespace Program.Tests.GSD
         public GSDApp()
         {
             // The system library keeps its files and gsds.db under the common documents, which Mono gives as
-            // the current folder: each run starts from an empty library. The add-in loads its texts (with the
-            // GSD texts) when it makes its database: each run starts as a first install.
+            // the current folder: each run starts from an empty library.
             if (Directory.Exists(Path.Combine("Sytavik", "PelmeDor")))
                 Directory.Delete(Path.Combine("Sytavik", "PelmeDor"), true);
-            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Sytavik", "PelmeDor", "PelmeDor.db"));
             AddIn.OnConnection(Host, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
             AddIn.OnStartupComplete(ref Custom);
+            // The add-in reads its texts (with the GSD texts) into its database when it first makes it; one
+            // made earlier, without them, gets them as a first install does.
+            var addInClient = TAppManager.TApp.GetService<IEventServerClient>("EventServerClient");
+            JArray languages = null;
+            addInClient.CreateRequest("/Hardware/GetLanguageList").Success(l => languages = (JArray)l).Request();
+            addInClient.CreateRequest("/Business/AddLanguageList", languages).Request();
             Directory.CreateDirectory(Folder);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GSD", "GSDProject.db"), Path.Combine(Folder, "project.db"));
             P600StandIn.ResourcePath = Folder;
