@@ -58,6 +58,16 @@ namespace PelmeDor.Common.GSD.Project.Controller
         }
 
         /// <summary>
+        /// 删除GSD种类 (called by Project.DataLinkGSDCategoryBService for each category of a deleted file)
+        /// </summary>
+        /// <param name="param">种类ID</param>
+        [AppUri("DeleteCategory", Description = "删除GSD种类")]
+        public void DeleteCategory([AppParameter()] string param)
+        {
+            CategoryService.DeleteCategory(param);
+        }
+
+        /// <summary>
         /// 获取种类列表
         /// </summary>
         /// <param name="param">通用参数，id</param>

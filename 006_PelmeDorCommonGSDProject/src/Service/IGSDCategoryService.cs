@@ -12,6 +12,8 @@ namespace PelmeDor.Common.GSD.Project.Service
         JToken GetCategoryByGSDId(JToken param);
 
         void DeleteCategoryList(string param);
+
+        void DeleteCategory(string param);
         /// <summary>
         /// Returns several categories as an array for the given string argument.
         /// </summary>

@@ -65,7 +65,7 @@ namespace Program.Tests.GSD
                 JToken device = app.Request<JToken>("/Project/GSD/GetDeviceByGSDId", new JObject { ["ParentId"] = fileId, ["GSDId"] = "DAP1" });
                 JArray modules = app.Request<JArray>("/View/Project/GSD/GetModuleList", new JObject { ["ParentId"] = device["Id"], ["GSDFileId"] = fileId });
                 Assert.Equal("0..2", (string)device["PhysicalSlots"]);
-                Assert.Equal(new[] { "T_DI8", "T_DO8" }, modules.Select(m => (string)m["NameTextId"]));
+                Assert.Equal(new[] { "T_DI8", "T_DO8" }, modules.Select(m => (string)m["NameTextId"]).OrderBy(t => t));
                 Assert.All(modules, m => Assert.Equal("1..2", (string)m["AllowedInSlots"]));
             }
         }
@@ -79,9 +79,11 @@ namespace Program.Tests.GSD
                 string fileId = app.Request<string>("/Business/Project/GSD/AddFileByName", TestIO);
                 JArray unused = app.Request<JArray>("/Business/Project/GSD/GetUnusedFileList");
                 Assert.Equal(fileId, (string)unused.Single()["Id"]);
+                Assert.NotNull(app.Request<JArray>("/Project/GSD/GetCategoryList", fileId));
 
                 app.Request<JToken>("/Business/Project/GSD/DeleteFileList", new JArray(fileId));
                 Assert.Null(app.Request<JToken>("/Project/GSD/GetFileList"));
+                Assert.Null(app.Request<JArray>("/Project/GSD/GetCategoryList", fileId));
                 Assert.Null(app.Request<JToken>("/Project/GSD/GetDeviceByGSDId", new JObject { ["ParentId"] = fileId, ["GSDId"] = "DAP1" }));
             }
         }

@@ -76,6 +76,14 @@ namespace PelmeDor.Common.GSD.Project.Service.Impl
         }
 
         /// <summary>
+        /// 删除GSD分类
+        /// </summary>
+        public void DeleteCategory(string param)
+        {
+            CategoryDbContext.DeleteByPrimaryKey(param);
+        }
+
+        /// <summary>
         /// 获取GSD分类列表
         /// </summary>
         public JArray GetCategoryList(string param)
