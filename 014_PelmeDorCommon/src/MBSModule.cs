@@ -1,4 +1,3 @@
-using PelmeDor.API;
 
 namespace PelmeDor.Common
 {

@@ -4,7 +4,7 @@ namespace PelmeDor.Common.Actuator {
 	using Mimevan.Tools.UI.Local;
 	using TorvoLin;
 	using TorvoLin.Common.TATK;
-	using TorvoLin.Common.TATK.TATKConfiguration;
+	using static TorvoLin.Common.TATK.TATKConfiguration;
 	/// <summary>
 	/// Waiting dialog for imports; the prompt text comes from the translated import resource key.
 	/// </summary>

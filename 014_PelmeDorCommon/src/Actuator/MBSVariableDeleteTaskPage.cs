@@ -4,7 +4,7 @@ namespace PelmeDor.Common.Actuator {
 	using Mimevan.Tools.UI.Local;
 	using TorvoLin;
 	using TorvoLin.Common.TATK;
-	using TorvoLin.Common.TATK.TATKConfiguration;
+	using static TorvoLin.Common.TATK.TATKConfiguration;
 
 	/// <summary>
 	/// Waiting dialog for deleting one variable; the prompt comes from its own resource key.

@@ -4,7 +4,7 @@ namespace PelmeDor.Common.Actuator {
 	using Mimevan.Tools.UI.Local;
 	using TorvoLin;
 	using TorvoLin.Common.TATK;
-	using TorvoLin.Common.TATK.TATKConfiguration;
+	using static TorvoLin.Common.TATK.TATKConfiguration;
 
 	/// <summary>
 	/// Waiting dialog for adding several variables; the prompt key selects the translated text.

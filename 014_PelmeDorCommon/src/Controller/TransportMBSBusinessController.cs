@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using PelmeDor.Common.Dao;
 using PelmeDor.Common.Entity;
-using PelmeDor.Common.Interface;
 using PelmeDor.Common.Service;
 using PelmeDor.Common.XML;
 

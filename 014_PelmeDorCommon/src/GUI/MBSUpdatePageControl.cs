@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API.GUI;
 using NLog;
 using System;
 using System.Collections.Generic;

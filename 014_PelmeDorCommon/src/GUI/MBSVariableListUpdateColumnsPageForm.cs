@@ -4,11 +4,9 @@ using System.Data;
 using System.Windows.Forms;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using PelmeDor.API;
 using Mimevan.Tools.UI.Local;
 using NLog;
 using Newtonsoft.Json.Linq;
-using Mimevan.Tools.Data.Local;
 using Newtonsoft.Json;
 using TorvoLin;
 

@@ -9,7 +9,7 @@ using Mimevan.Tools.CSS.Local;
 namespace PelmeDor.Common.Actuator.Impl {
 	using TorvoLin;
 	using TorvoLin.Common.TATK;
-	using TorvoLin.Common.TATK.TATKConfiguration;
+	using static TorvoLin.Common.TATK.TATKConfiguration;
 
 	[AppService (Name = "ExportMBSVariableActuator", Type = typeof (IExportMBSVariableActuator))]
 	public class ExportMBSVariableActuatorImpl : IExportMBSVariableActuator {

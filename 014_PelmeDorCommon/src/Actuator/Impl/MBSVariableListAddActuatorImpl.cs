@@ -1,17 +1,7 @@
 using System;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.Remote;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Conf.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Data.Local;
-using Mimevan.Tools.DB.Local;
-using Mimevan.Tools.FW.Local;
-using Mimevan.Tools.Log.Local;
-using Mimevan.Tools.Log.Remote;
-using Mimevan.Tools.Net.Local;
-using Mimevan.Tools.Serial.Local;
-using Mimevan.Tools.Util.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;

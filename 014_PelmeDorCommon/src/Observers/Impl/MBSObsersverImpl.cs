@@ -13,7 +13,7 @@ namespace PelmeDor.Common.Observers.Impl
     /// <summary>
     /// Registered under the interface's short name so other services resolve it by that name.
     /// </summary>
-    [AppService(Name = nameof(MBSObsersver), Type = typeof(IMBSObsersver))]
+    [AppService(Name = "MBSObsersver", Type = typeof(IMBSObsersver))]
     public class MBSObsersverImpl : IMBSObsersver
     {
         ///<summary>获取或设置通讯客户端</summary>

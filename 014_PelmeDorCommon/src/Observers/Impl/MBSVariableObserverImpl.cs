@@ -10,7 +10,7 @@ using TorvoLin;
 
 namespace PelmeDor.Common.Observers.Impl
 {
-    [AppService(Name = nameof(MBSVariableObserver), Type = typeof(IMBSVariableObserver))]
+    [AppService(Name = "MBSVariableObserver", Type = typeof(IMBSVariableObserver))]
     public class MBSVariableObserverImpl : IMBSVariableObserver
     {
         ///<summary>获取或设置通讯客户端</summary>

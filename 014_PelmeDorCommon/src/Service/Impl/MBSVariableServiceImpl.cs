@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.DataBase.Page;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.Dao;
 using PelmeDor.Common.Entity;

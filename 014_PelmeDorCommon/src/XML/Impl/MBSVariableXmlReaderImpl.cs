@@ -5,12 +5,11 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Xml;
-using PelmeDor.API;
 using TorvoLin;
 
 namespace PelmeDor.Common.XML.Impl
 {
-    [AppService(Name = nameof(MBSVariableXmlReader), Type = typeof(IMBSVariableXmlReader))]
+    [AppService(Name = "MBSVariableXmlReader", Type = typeof(IMBSVariableXmlReader))]
     public class MBSVariableXmlReaderImpl : IMBSVariableXmlReader
     {
         /// <summary>

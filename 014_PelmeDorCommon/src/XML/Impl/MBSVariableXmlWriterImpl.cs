@@ -7,7 +7,7 @@ using Mimevan.Tools.Bus.Local;
 
 namespace PelmeDor.Common.XML.Impl
 {
-    [AppService(Name = nameof(MBSVariableXmlWriter), Type = typeof(IMBSVariableXmlWriter))]
+    [AppService(Name = "MBSVariableXmlWriter", Type = typeof(IMBSVariableXmlWriter))]
     public class MBSVariableXmlWriterImpl : IMBSVariableXmlWriter
     {
         /// <summary>

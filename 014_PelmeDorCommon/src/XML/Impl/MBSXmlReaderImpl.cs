@@ -6,10 +6,10 @@ using System.Xml;
 
 namespace PelmeDor.Common.XML.Impl
 {
-    [AppService(Name = nameof(MBSXmlReader), Type = typeof(IMBSXmlReader))]
+    [AppService(Name = "MBSXmlReader", Type = typeof(IMBSXmlReader))]
     public class MBSXmlReaderImpl : IMBSXmlReader
     {
-        [AppResource(nameof(MBSVariableXmlReader))]
+        [AppResource("MBSVariableXmlReader")]
         public IMBSVariableXmlReader VariableXmlReader;
 
         /// <summary>

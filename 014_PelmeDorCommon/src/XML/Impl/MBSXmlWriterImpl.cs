@@ -7,11 +7,11 @@ using System.Xml;
 
 namespace PelmeDor.Common.XML.Impl
 {
-    [AppService(Name = nameof(MBSXmlWriter), Type = typeof(IMBSXmlWriter))]
+    [AppService(Name = "MBSXmlWriter", Type = typeof(IMBSXmlWriter))]
     public class MBSXmlWriterImpl : IMBSXmlWriter
     {
         ///<summary>获取或设置变量默认Xml写入器</summary>
-        [AppResource(nameof(MBSVariableXmlWriter))]
+        [AppResource("MBSVariableXmlWriter")]
         public IMBSVariableXmlWriter VariableXmlWriter;
 
         /// <summary>
