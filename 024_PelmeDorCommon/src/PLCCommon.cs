@@ -14,15 +14,9 @@ using Newtonsoft.Json.Linq;
 using SYRITIALib;
 
 using TorvoLin;
-using TorvoLin.TATK;
 using TorvoLin.Common;
-using TorvoLin.API.CALVOMEX;
-using TorvoLin.API.Business;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.PLC;
 
-using PelmeDor.API;
-using PelmeDor.API.PLC;
 
 namespace PelmeDor.Common {
     /// <summary>

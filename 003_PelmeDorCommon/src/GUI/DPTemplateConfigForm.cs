@@ -1,7 +1,6 @@
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Extend.JSON;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
@@ -468,8 +467,8 @@ namespace PelmeDor.Common.GUI
 
             // Ceiling rounds up so that fractional scales never make the column narrower than 100
             // logical px.
-            NameColumn.Width = Convert.ToInt32(Math.Ceiling(100 * dpiX));
-            PositionColumn.Width = Convert.ToInt32(Math.Ceiling(100 * dpiX));
+            NameColumn.Width = System.Convert.ToInt32(Math.Ceiling(100 * dpiX));
+            PositionColumn.Width = System.Convert.ToInt32(Math.Ceiling(100 * dpiX));
         }
 
         protected override void Dispose(bool disposing)

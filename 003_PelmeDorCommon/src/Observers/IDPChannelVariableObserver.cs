@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Remote;
 using SYRITIALib;
 using PelmeDor.Common.Service;
 

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TorvoLin.Common.EFD;
 
 namespace PelmeDor.Common.Service
 {

@@ -1,7 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Exception;
-using Mimevan.Tools.Util;
 using Newtonsoft.Json.Linq;
 using NLog;
 using PelmeDor.Common.Service;

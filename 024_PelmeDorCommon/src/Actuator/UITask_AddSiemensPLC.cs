@@ -7,17 +7,10 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 
 using TorvoLin;
-using TorvoLin.API;
-using TorvoLin.API.FRP;
-using TorvoLin.API.SRP;
-using TorvoLin.API.PMS;
 using TorvoLin.Common;
-using TorvoLin.Common.TaskTool;
-using TorvoLin.Common.TaskTool.PredefinedServiceHandler;
 using TorvoLin.Common.TATK;
 
 
-using PelmeDor.API;
 using PelmeDor.Common;
 
 namespace PelmeDor.Common.Actuator

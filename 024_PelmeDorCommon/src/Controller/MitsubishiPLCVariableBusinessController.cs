@@ -3,7 +3,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using NLog;
 using Newtonsoft.Json.Linq;
-using Mimevan.Tools.Report;
 using PelmeDor.Common.Service;
 
 namespace PelmeDor.Common.Controller

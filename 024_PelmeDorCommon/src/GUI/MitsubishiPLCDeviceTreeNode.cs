@@ -6,16 +6,11 @@ using Newtonsoft.Json.Linq;
 
 using Mimevan.Tools;
 using Mimevan.Tools.App;
-using Mimevan.Tools.Interface;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.Interface.UI;
 
 using TorvoLin;
-using TorvoLin.TATK;
-using TorvoLin.Common.PLC;
 
-using PelmeDor.API.PLC;
 
 using TorvoLin.Common.TATK;
 

@@ -72,7 +72,7 @@ namespace PelmeDor.Common.GUI {
 						log.Debug("数据库模块成功获取三菱PLC变量列表");
 						variableJArray = variableListObject as JArray;
 					})
-					.Error<Exception>(ex => {
+					.Error(ex => {
 						log.Error(ex,"数据库模块未能成功获取三菱PLC变量列表");
 					})
 					.Request();
@@ -104,7 +104,7 @@ namespace PelmeDor.Common.GUI {
 								log.Debug("配置模块成功获取三菱PLC读写类型");
 								ioTypeJToken = ioTypeObject as JToken;
 							})
-							.Error<Exception>(ex => {
+							.Error(ex => {
 								log.Error(ex, "配置模块未能成功获取三菱PLC读写类型");
 							})
 							.Request();
@@ -155,7 +155,7 @@ namespace PelmeDor.Common.GUI {
 						log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
 						count = (int)countObject!;
 					})
-					.Error<Exception>(ex => {
+					.Error(ex => {
 						log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 					})
 					.Request();
@@ -240,7 +240,7 @@ namespace PelmeDor.Common.GUI {
 									log.Debug("数据库模块成功获取PLC变量");
 									variableJToken = variableObject as JToken;
 								})
-								.Error<Exception>(ex => {
+								.Error(ex => {
 									log.Error(ex,"数据库模块未能成功获取PLC变量");
 								})
 								.Request();
@@ -267,7 +267,7 @@ namespace PelmeDor.Common.GUI {
 										log.Debug("配置模块成功获取三菱PLC读写类型");
 										ioTypeJToken = ioTypeObject as JToken;
 									})
-									.Error<Exception>(ex => {
+									.Error(ex => {
 										log.Error(ex, "配置模块未能成功获取三菱PLC读写类型");
 									})
 									.Request();
@@ -311,7 +311,7 @@ namespace PelmeDor.Common.GUI {
 										log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
 										count = (int)countObject!;
 									})
-									.Error<Exception>(ex => {
+									.Error(ex => {
 										log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 									})
 									.Request();
@@ -350,7 +350,7 @@ namespace PelmeDor.Common.GUI {
 								log.Debug("业务模块成功检查是否能够删除三菱PLC变量");
 								check = (bool)checkObject!;
 							})
-							.Error<Exception>(ex => {
+							.Error(ex => {
 								log.Error(ex,"业务模块未能成功检查是否能够删除三菱PLC变量");
 							})
 							.Request();
@@ -366,7 +366,7 @@ namespace PelmeDor.Common.GUI {
 										.Success<object?>(_ => {
 											log.Debug("异步任务模块成功删除三菱PLC变量");
 										})
-										.Error<Exception>(ex => {
+										.Error(ex => {
 											log.Error(ex,"异步任务模块未能成功删除三菱PLC变量");
 										})
 										.Request();
@@ -383,7 +383,7 @@ namespace PelmeDor.Common.GUI {
 													log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
 													count = (int)countObject!;
 												})
-												.Error<Exception>(ex => {
+												.Error(ex => {
 													log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 												})
 												.Request();
@@ -431,7 +431,7 @@ namespace PelmeDor.Common.GUI {
 								log.Debug("数据库模块成功获取三菱PLC变量");
 								variableJToken = variableObject as JToken;
 							})
-							.Error<Exception>(ex => {
+							.Error(ex => {
 								log.Error(ex,"数据库模块未能成功获取三菱PLC变量");
 							})
 							.Request();
@@ -457,7 +457,7 @@ namespace PelmeDor.Common.GUI {
 									log.Debug("配置模块成功获取三菱PLC读写类型");
 									ioTypeJToken = ioTypeObject as JToken;
 								})
-								.Error<Exception>(ex => {
+								.Error(ex => {
 									log.Error(ex, "配置模块未能成功获取三菱PLC读写类型");
 								})
 								.Request();
@@ -515,7 +515,7 @@ namespace PelmeDor.Common.GUI {
 									log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
 									count = (int)countObject!;
 								})
-								.Error<Exception>(ex => {
+								.Error(ex => {
 									log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 								})
 								.Request();
@@ -569,7 +569,7 @@ namespace PelmeDor.Common.GUI {
 									log.Debug("数据库模块成功获取三菱PLC变量");
 									variableJToken = variableObject as JToken;
 								})
-								.Error<Exception>(ex => {
+								.Error(ex => {
 									log.Error(ex,"数据库模块未能成功获取三菱PLC变量");
 								})
 								.Request();
@@ -593,7 +593,7 @@ namespace PelmeDor.Common.GUI {
 										log.Debug("配置模块成功获取三菱PLC读写类型");
 										ioTypeJToken = ioTypeObject as JToken;
 									})
-									.Error<Exception>(ex => {
+									.Error(ex => {
 										log.Error(ex,"配置模块未能成功获取三菱PLC读写类型");
 									})
 									.Request();
@@ -641,7 +641,7 @@ namespace PelmeDor.Common.GUI {
 								log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
 								count = (int)countObject!;
 							})
-							.Error<Exception>(ex => {
+							.Error(ex => {
 								log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 							})
 							.Request();
@@ -692,7 +692,7 @@ namespace PelmeDor.Common.GUI {
 									// token is kept and re-displayed.
 									variableJToken = variableObject as JToken;
 								})
-								.Error<Exception>(ex => {
+								.Error(ex => {
 									log.Error(ex,"数据库模块未能成功获取三菱PLC变量");
 								})
 								.Request();
@@ -716,7 +716,7 @@ namespace PelmeDor.Common.GUI {
 									log.Debug("配置模块成功获取三菱PLC读写类型");
 									ioTypeJToken = ioTypeObject as JToken;
 								})
-								.Error<Exception>(ex => {
+								.Error(ex => {
 									log.Error(ex,"配置模块未能成功获取三菱PLC读写类型");
 								})
 								.Request();
@@ -759,7 +759,7 @@ namespace PelmeDor.Common.GUI {
 								log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
 								count = (int)countObject!;
 							})
-							.Error<Exception>(ex => {
+							.Error(ex => {
 								log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 							})
 							.Request();
@@ -833,7 +833,7 @@ namespace PelmeDor.Common.GUI {
 										log.Debug("业务模块成功检查是否能够删除三菱PLC变量列表");
 										check = (bool)checkObject!;
 									})
-									.Error<Exception>(ex => {
+									.Error(ex => {
 										log.Error(ex,"业务模块未能成功检查是否能够删除三菱PLC变量列表");
 									})
 									.Request();
@@ -845,7 +845,7 @@ namespace PelmeDor.Common.GUI {
 											.Success<object?>(_ => {
 												log.Debug("远程任务模块成功删除三菱PLC变量列表");
 											})
-											.Error<Exception>(ex => {
+											.Error(ex => {
 												log.Error(ex,"远程任务模块未能成功删除三菱PLC变量列表");
 											})
 											.Request();
@@ -871,7 +871,7 @@ namespace PelmeDor.Common.GUI {
 													log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
 													count = (int)countObject!;
 												})
-												.Error<Exception>(ex => {
+												.Error(ex => {
 													log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 												})
 												.Request();

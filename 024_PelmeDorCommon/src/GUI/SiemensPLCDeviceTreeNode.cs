@@ -42,7 +42,7 @@ namespace PelmeDor.Common.GUI
                 this.PageControl.RenderUI();
 
                 // When no TRExplorer bean is registered the page is still rendered but not shown.
-                var trexplorer = Mimevan.Tools.App.Local.AppSession.GetAppBean("TRExplorer").GetValue<BaseTRExplorer>();
+                var trexplorer = this.AppSession.GetAppBean("TRExplorer").GetValue<BaseTRExplorer>();
                 if(trexplorer != null)
                 {
                     trexplorer.ShowControl(this.PageControl);
@@ -73,7 +73,7 @@ namespace PelmeDor.Common.GUI
             {
                 // The form is taken from the app session and shown modally over the window on top
                 // of GUIStack.
-                var form = Mimevan.Tools.App.Local.AppSession.GetAppBean("SiemensPLCVariableBrowsePageForm").GetValue<SiemensPLCVariableBrowsePageForm>();
+                var form = this.AppSession.GetAppBean("SiemensPLCVariableBrowsePageForm").GetValue<SiemensPLCVariableBrowsePageForm>();
                 form.Tag = device;
                 form.ShowDialog(this.GUIStack.Peek());
             }

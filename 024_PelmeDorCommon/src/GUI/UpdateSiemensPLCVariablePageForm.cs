@@ -1,4 +1,3 @@
-using Mimevan.CSS.Local.Services.Request;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;

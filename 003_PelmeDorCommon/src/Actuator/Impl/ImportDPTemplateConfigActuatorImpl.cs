@@ -3,17 +3,13 @@ using NLog;
 
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.CSS.Remote;
 using Mimevan.Tools.CSS.Local;
 using TorvoLin;
-using TorvoLin.API;
-using PelmeDor.API;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TorvoLin.Common.TATK;
 using PelmeDor.Common.Actuator;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.UI.Remote;
 using System.Windows.Forms;
 namespace PelmeDor.Common.Actuator.Impl
 {

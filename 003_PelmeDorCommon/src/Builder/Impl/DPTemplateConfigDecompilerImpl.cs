@@ -9,10 +9,7 @@ using Newtonsoft.Json.Linq;
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.CSS.Remote;
 using Mimevan.Tools.CSS.Local;
-using TorvoLin.API;
-using PelmeDor.API;
 using PelmeDor.Common.Builder;
 namespace PelmeDor.Common.Builder.Impl
 {

@@ -1,7 +1,6 @@
 using Mimevan.Tools.Db.Local;
 using Mimevan.Tools.DataBase.Dao;
 using System.Text;
-using PelmeDor.Common.Dao.IMapper;
 
 namespace PelmeDor.Common.Dao.Impl
 {

@@ -2,13 +2,10 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.DataBase;
-using Mimevan.Tools.Entity;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using PelmeDor.Common.Entity;
-using TorvoLin.Common.Entity;
-using TorvoLin.Common.Task;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -4,9 +4,7 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API.DL.DP.Service;
 using TorvoLin;
-using TorvoLin.API.Data.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -6,7 +6,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using TorvoLin;
-using TorvoLin.API;
 
 namespace PelmeDor.Common.Service.Impl
 {

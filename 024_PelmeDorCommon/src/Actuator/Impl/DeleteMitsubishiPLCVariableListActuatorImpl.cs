@@ -5,9 +5,7 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API;
 using TorvoLin;
-using TorvoLin.API;
 using TorvoLin.Common.TATK;
 
 namespace PelmeDor.Common.Actuator.Impl;

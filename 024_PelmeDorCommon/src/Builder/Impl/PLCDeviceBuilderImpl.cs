@@ -1,12 +1,9 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Exception;
-using Mimevan.Tools.Util;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
-using TorvoLin.API;
 
 namespace PelmeDor.Common.Builder.Impl
 {

@@ -1,9 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Exception;
-using Mimevan.Tools.Util;
-using TorvoLin.API;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

@@ -6,8 +6,6 @@ using Mimevan.Tools.App;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Configuration;
-using Mimevan.Tools.Interface.Local;
 
 using NLog;
 using SYRITIALib;
@@ -15,10 +13,7 @@ using SYRITIALib;
 using Newtonsoft.Json.Linq;
 
 using TorvoLin;
-using TorvoLin.API;
-using TorvoLin.TATK;
 
-using PelmeDor.API.PLC;
 
 using PelmeDor.Common;
 

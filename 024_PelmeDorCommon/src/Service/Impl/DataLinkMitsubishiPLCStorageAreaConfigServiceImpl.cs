@@ -2,8 +2,6 @@ using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System.Collections.Generic;
-using PelmeDor.Common.API.Service;
-using PelmeDor.Common.API.Service.PLCDataProcess.DataLink.Mitsubishi;
 using TorvoLin.Common.TATK;
 
 namespace PelmeDor.Common.Service.Impl

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Mimevan.Tools.Bus.Local;
 using NLog;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API.Common.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

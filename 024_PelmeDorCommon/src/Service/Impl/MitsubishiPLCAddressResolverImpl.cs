@@ -6,8 +6,6 @@ using NLog;
 using System;
 using System.Linq;
 using System.Text;
-using PelmeDor.Common.API.Service;
-using PelmeDor.Common.API.Service.PLCDataProcess.DataLink.Mitsubishi;
 
 namespace PelmeDor.Common.Service.Impl
 {

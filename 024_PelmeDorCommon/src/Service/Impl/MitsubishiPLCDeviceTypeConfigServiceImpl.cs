@@ -3,8 +3,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Collections.Generic;
-using PelmeDor.Common.API.Service;
-using PelmeDor.Common.API.Service.PLCDataProcess.DataLink.Mitsubishi;
 
 namespace PelmeDor.Common.Service.Impl
 {

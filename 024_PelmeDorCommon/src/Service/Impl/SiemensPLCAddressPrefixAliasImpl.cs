@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PelmeDor.API.PLC.Siemens.Service;
 using NLog;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;

@@ -5,8 +5,6 @@ using Mimevan.Tools.Bus.Local;
 using NLog;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.CSS.Local;
-using PelmeDor.API;
-using PelmeDor.API.PLC.Siemens.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

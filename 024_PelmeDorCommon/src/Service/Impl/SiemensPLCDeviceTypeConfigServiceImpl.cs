@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using PelmeDor.API.PLC.Siemens.Service;
 using NLog;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API;
 using TorvoLin.Common.TATK;
 
 namespace PelmeDor.Common.Service.Impl

@@ -3,7 +3,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Collections.Generic;
-using PelmeDor.API.MQ;
 
 namespace PelmeDor.Common.Service.Impl
 {

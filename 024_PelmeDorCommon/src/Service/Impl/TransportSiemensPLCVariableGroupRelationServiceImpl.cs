@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
-using PelmeDor.Common.PLC;
 
 namespace PelmeDor.Common.Service.Impl
 {

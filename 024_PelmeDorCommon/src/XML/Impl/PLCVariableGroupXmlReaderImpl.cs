@@ -7,16 +7,11 @@ using Mimevan.Tools.Bus;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Interface.XML;
 
 using NLog;
 using Newtonsoft.Json.Linq;
 
-using TorvoLin.TATK;
-using TorvoLin.Common.Task;
-using TorvoLin.Common.PLC;
 
-using PelmeDor.API.PLC;
 
 namespace PelmeDor.Common.XML.Impl {
     /// <summary>
