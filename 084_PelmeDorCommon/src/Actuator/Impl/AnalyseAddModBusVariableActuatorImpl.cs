@@ -78,7 +78,7 @@ namespace PelmeDor.Common.Actuator.Impl
 
             tTask.Run();
 
-            object mlock = tTask.GetTaskLock();
+            object mlock = TTLockHelper.GetTaskLock(tTask);
             // Without a task lock there is nothing to synchronise with, so the task is shut down
             // and null returned.
             if (mlock == null)
@@ -92,7 +92,7 @@ namespace PelmeDor.Common.Actuator.Impl
             lock (mlock)
             {
                 //从Task任务中获得GUI；
-                ILoggerGUI loggerGUI = tTask.GetTaskUI<ILoggerGUI>();
+                ILoggerGUI loggerGUI = TTUIHelper.GetTaskUI<ILoggerGUI>(tTask);
                 // Routes log output to the task's dialog for the duration of the request.
                 LoggerGUI.LoggerGUI = loggerGUI;
 

@@ -69,7 +69,7 @@ namespace PelmeDor.Common.Actuator.Impl
 
             // A null lock means the task is not usable; it is shut down and the export silently
             // skipped.
-            object mlock = tTask.GetTaskLock();
+            object mlock = TTLockHelper.GetTaskLock(tTask);
             if (mlock == null)
             {
                 tTask.Shutdown();
@@ -79,7 +79,7 @@ namespace PelmeDor.Common.Actuator.Impl
             lock (mlock)
             {
                 //从Task任务中获得GUI；
-                ILoggerGUI loggerGUI = tTask.GetTaskUI<ILoggerGUI>();
+                ILoggerGUI loggerGUI = TTUIHelper.GetTaskUI<ILoggerGUI>(tTask);
                 // The shared proxy points at this task's dialog until it is cleared below.
                 LoggerGUI.LoggerGUI = loggerGUI;
 

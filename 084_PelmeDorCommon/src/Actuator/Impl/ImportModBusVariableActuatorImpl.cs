@@ -70,7 +70,7 @@ namespace PelmeDor.Common.Actuator.Impl
             tTask.Run();
 
             // With no lock the task is shut down and null is returned without importing.
-            object mlock = tTask.GetTaskLock();
+            object mlock = TTLockHelper.GetTaskLock(tTask);
             if (mlock == null)
             {
                 tTask.Shutdown();
@@ -80,7 +80,7 @@ namespace PelmeDor.Common.Actuator.Impl
             lock (mlock)
             {
                 //从Task任务中获得GUI；
-                ILoggerGUI loggerGUI = tTask.GetTaskUI<ILoggerGUI>();
+                ILoggerGUI loggerGUI = TTUIHelper.GetTaskUI<ILoggerGUI>(tTask);
                 // Log messages of the import show in the waiting dialog meanwhile.
                 LoggerGUI.LoggerGUI = loggerGUI;
 

@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Mimevan.Tools.Bus;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -5,7 +5,6 @@ using Mimevan.Tools.CSS.Local;
 using NLog;
 using PelmeDor.Common.Service;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.Util;
 using static System.Net.Mime.MediaTypeNames;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
