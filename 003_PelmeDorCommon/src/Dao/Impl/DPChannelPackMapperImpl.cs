@@ -15,7 +15,7 @@ namespace PelmeDor.Common.Dao.Impl
         /// <returns></returns>
         public int UpdatePack(string packId, string description)
         {
-            StringBuilder sb = new StringBuilder("UPDATE pc_channel_packs SET description = ");
+            StringBuilder sb = new StringBuilder("UPDATE dp_channel_packs SET description = ");
 
             // An empty or null description is stored as NULL.
             if (description != null && description.Length > 0)
