@@ -27,13 +27,19 @@ namespace Program.Tests.Common
             Assert.True(((JToken)App.Request("/MBS/GetMBS", id)).Value<bool>("Enable"));
 
             var variable = new JObject { ["ParentId"] = id, ["Name"] = "Speed", ["DataType"] = "INT", ["IOType"] = "1", ["AddrOffset"] = 4, ["BitOffset"] = 0, ["OPC"] = true, ["Description"] = "motor" };
-            Assert.NotNull(App.Request("/Business/MBS/AddVariable", variable));
+            string variableId = (string)App.Request("/Business/MBS/AddVariable", variable);
             string csv = Path.Combine(App.ResourcePath, "mbs.csv");
             App.Request("/Business/MBS/ExportVariableList", new JObject { ["FileType"] = "MCGSPro", ["FilePath"] = csv, ["ParentId"] = id });
+            App.Request("/Business/MBS/DeleteVariable", variableId);
+            Assert.Equal(0, App.Request("/MBS/GetVariableCount", id));
+
+            // Imported rows fill the add-list screen, whose OK adds them.
             JArray imported = (JArray)App.Request("/Business/MBS/ImportVariableList", new JObject { ["FileType"] = "MCGSPro", ["FilePath"] = csv, ["ParentId"] = id });
-            JToken back = imported.Single();
-            Assert.Equal("Speed", back.Value<string>("Name"));
-            Assert.Equal(4, back.Value<int>("AddrOffset"));
+            App.Request("/Business/MBS/AddVariableList", new JObject { ["ParentId"] = id, ["VariableList"] = imported });
+            JToken back = ((JArray)App.Request("/MBS/GetVariableList", id)).Single();
+            // MCGSPro files carry no OPC column.
+            Assert.Equal(new object[] { "Speed", "INT", 4, false, "motor" },
+                new object[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<int>("AddrOffset"), back.Value<bool>("OPC"), back.Value<string>("Description") });
         }
     }
 }
