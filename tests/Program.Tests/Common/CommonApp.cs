@@ -58,7 +58,10 @@ namespace Program.Tests.Common
             AddIn.OnConnection(Host, SYRITIALib.SyritiaConnectMode.syritiaCmStartup, null, ref custom);
             new SytavikExplorer();
             AddIn.OnStartupComplete(ref custom);
-            Host.OpenProject(HostForm.DemoProject());
+            HostProject project = HostForm.DemoProject();
+            ((HostDataTypes)project.DataTypes).List.AddRange(new[] { "BOOL:1:X", "BYTE:8:B", "WORD:16:W", "DWORD:32:D", "INT:16:W", "UINT:16:W",
+                "DINT:32:D", "UDINT:32:D", "REAL:32:D", "LREAL:64:L", "STRING:648:B" }.Select(t => new ElementaryType(t.Split(':'))));
+            Host.OpenProject(project);
             // The add-in copies the language files into its database at its first start only; one kept
             // in the common application data from an earlier start gets the modules' texts the same way.
             var addInClient = TAppManager.TApp.GetService<IEventServerClient>("EventServerClient");
@@ -78,6 +81,18 @@ namespace Program.Tests.Common
             config.MULTIPROG = TAppManager.TApp.GetService<IMULTIPROGBridge>("MULTIPROG");
             config.UserRole = TAppManager.TApp.GetService<int>("UserRole");
             Client = Session.GetAppBean("EventServerClient").GetValue<IEventServerClient>();
+        }
+
+        /// <summary>
+        /// An IEC elementary type of the project in the host, with its size in bits on the controller.
+        /// </summary>
+        private class ElementaryType : SYRITIALib.DataType
+        {
+            private readonly string[] Type;
+            public ElementaryType(string[] type) { Type = type; }
+            public string Name => Type[0];
+            public int GetSizeOnPlc(string PlcType, string ProcessorType) => int.Parse(Type[1]);
+            public string GetSizePrefix(string PlcType, string ProcessorType) => Type[2];
         }
 
         [AppConfig]

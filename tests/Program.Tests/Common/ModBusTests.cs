@@ -1,0 +1,43 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using PelmeDor.Common.Service;
+using Xunit;
+
+namespace Program.Tests.Common
+{
+    /// <summary>
+    /// 084 ModBusModule: ModBus devices, their storage areas and variables, and the address checks the
+    /// variable screens ask for.
+    /// </summary>
+    [Collection("Windows Forms")]
+    public class ModBusTests : System.IDisposable
+    {
+        private readonly CommonApp App = new CommonApp();
+
+        public void Dispose() => App.Dispose();
+
+        [Fact]
+        public void DeviceTakesVariablesAtCheckedAddressesAndRefusesABadOne()
+        {
+            // As the plug-ins' device services add a device: the device, then one storage area a function code.
+            string device = (string)App.Request("/ModBusDevice/AddDevice", new JObject { ["ParentId"] = "CPU1", ["Name"] = "Device_1", ["AddrType"] = "1", ["Status"] = 1, ["Description"] = "pump" });
+            App.Session.GetAppBean("DataLinkModBusStorageAreaService").GetValue<IDataLinkModBusStorageAreaService>().AddAreaList(new JObject { ["ParentId"] = device });
+            JArray areas = (JArray)App.Request("/ModBusStorageArea/GetAreaList", device);
+            Assert.NotEmpty(areas);
+
+            var check = new JObject { ["AddrType"] = "1", ["DataType"] = "INT", ["FuncCode"] = areas[0].Value<string>("Name"), ["Address"] = "70000" };
+            JToken address = (JToken)App.Request("/ModBus/AddressCheck/Check", check);
+            Assert.True(address.Value<bool>("Result"));
+            Assert.Equal("65535", address.Value<string>("Address"));
+
+            var variables = App.Session.GetAppBean("DataLinkModBusVariableService").GetValue<IDataLinkModBusVariableService>();
+            string id = variables.AddVariable(new JObject { ["ParentId"] = device }, new JObject { ["Name"] = "Flow", ["DataType"] = "INT", ["IOType"] = areas[0].Value<string>("IOType"),
+                ["ModBusStorageArea"] = areas[0].Value<string>("Name"), ["AddrOffset"] = address.Value<int>("Address"), ["Description"] = "flow" });
+            JToken stored = (JToken)App.Request("/ModBusVariable/GetVariable", id);
+            Assert.Equal(new object[] { device, "Flow", 65535 }, new object[] { stored.Value<string>("ParentId"), stored.Value<string>("Name"), stored.Value<int>("AddrOffset") });
+
+            check["Address"] = "4x12";
+            Assert.ThrowsAny<System.Exception>(() => App.Request("/ModBus/AddressCheck/Check", check));
+        }
+    }
+}
