@@ -1,163 +1,216 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Linq.Mapping;
 using System.Data.SQLite;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using Host;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
 using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.DataBase;
+using Mimevan.Tools.DataBase.SQLite;
+using Mimevan.Tools.Db.Local;
 using Mimevan.Tools.Server;
-using Newtonsoft.Json.Linq;
 using PelmeDor;
 using PelmeDor.AddIns;
-using PelmeDor.P500;
 using PelmeDor.UI;
+using SYRITIALib;
 using TorvoLin;
 
 namespace Program.Tests.Common
 {
     /// <summary>
-    /// The shared PelmeDor.Common modules joined as a controller plug-in joins them: the add-in runs in
-    /// the stand-in host, the assemblies are scanned as 048's AppScannerImpl scans them (with 048's own
-    /// configuration, data source, SQL session and server client classes, linked into this project), the
-    /// application is generated and its configuration handed the add-in's services, as 022's factory does.
-    /// The project database (048's data source installs it from its template) is made here.
+    /// The shared PelmeDor.Common assemblies joined as a controller plug-in joins them: the add-in
+    /// runs in the stand-in host with its demo project, the assemblies are scanned by name as
+    /// 022's AppScannerImpl scans them, an application is generated, and its routes are called
+    /// through the event server client. ResourceConfiguration plays the plug-in configuration's
+    /// part (the resource's names and folders, the add-in's services, the project database).
     /// </summary>
     public class CommonApp : IDisposable
     {
-        private readonly SytavikAddIn AddIn = new SytavikAddIn();
-        private readonly HostApplication Host;
-        private readonly IApplicationFactory Factory;
-        public readonly IAppSession Session;
-        public readonly IEventServerClient Client;
+        public readonly List<string> Output = new List<string>();
+        public readonly HostApplication Host;
+        public readonly HostProject Project = HostForm.DemoProject();
+        public readonly HostResource Resource;
         public readonly string ResourcePath = Path.Combine(Path.GetTempPath(), "CommonApp" + Guid.NewGuid().ToString("N"));
+        public readonly IApplication Application;
+        public readonly IEventServerClient Client;
+        private readonly SytavikAddIn AddIn = new SytavikAddIn();
+        private Array Custom = new object[0];
 
-        private class Scanner : BaseAppScanner
+        public CommonApp(params string[] assemblies)
         {
-            public override IApplicationFactory Scan()
-            {
-                var reptile = new BaseAppFactoryReptile();
-                foreach (string name in new[] { "PelmeDor.Common.Resource", "PelmeDor.Common.Position", "TorvoLin.Common.Network",
-                    "PelmeDor.Common.CALVOMEX", "PelmeDor.Common.Global.B", "PelmeDor.Common.Global.C", "PelmeDor.Common.Global.D",
-                    "PelmeDor.Common.Memory", "PelmeDor.Common.Memory.Pointer", "PelmeDor.Common.Memory.B",
-                    "PelmeDor.Common.SystemVariables", "PelmeDor.Common.UserVariables" })
-                    ScanAssembly(Assembly.Load(name), reptile);
-                foreach (Type module in new[] { typeof(PelmeDor.Common.MBSModule), typeof(PelmeDor.Common.ModBusModule),
-                    typeof(PelmeDor.Common.PLCModule), typeof(PelmeDor.Common.DPModule), typeof(P500SqlSessionFactoryImpl) })
-                    ScanAssembly(module.Assembly, reptile);
-                return new BaseApplicationFactory(reptile);
-            }
-        }
-
-        public CommonApp()
-        {
-            Array custom = new object[0];
-            Host = new HostApplication((window, text) => { }, 1033, true);
-            AddIn.OnConnection(Host, SYRITIALib.SyritiaConnectMode.syritiaCmStartup, null, ref custom);
+            Host = new HostApplication((window, text) => Output.Add(window + ": " + text), 1033, true);
+            AddIn.OnConnection(Host, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
             new SytavikExplorer();
-            AddIn.OnStartupComplete(ref custom);
-            HostProject project = HostForm.DemoProject();
-            ((HostDataTypes)project.DataTypes).List.AddRange(new[] { "BOOL:1:X", "BYTE:8:B", "WORD:16:W", "DWORD:32:D", "INT:16:W", "UINT:16:W",
-                "DINT:32:D", "UDINT:32:D", "REAL:32:D", "LREAL:64:L", "STRING:648:B" }.Select(t => new ElementaryType(t.Split(':'))));
-            Host.OpenProject(project);
-            // The add-in copies the language files into its database at its first start only; one kept
-            // in the common application data from an earlier start gets the modules' texts the same way.
-            var addInClient = TAppManager.TApp.GetService<IEventServerClient>("EventServerClient");
-            object languages = null;
-            addInClient.CreateRequest("/Hardware/GetLanguageList").Success(list => languages = list).Request();
-            addInClient.CreateRequest("/Business/AddLanguageList", languages).Request();
+            AddIn.OnStartupComplete(ref Custom);
+            Host.OpenProject(Project);
+            Resource = (HostResource)Project.Hardware.Configurations.Item("Configuration1").Resources.Item("Resource1");
+            Directory.CreateDirectory(ResourcePath);
 
-            DataSource.Value = "Data Source=" + MakeDatabase(ResourcePath) + ";Version=3;";
-            Factory = new Scanner().Scan();
-            Session = Factory.GenerateApplication().AppSession;
-            var config = Session.GetAppBean("P500Configuration").GetValue<IP500Configuration>();
-            config.Config = new JObject { ["Configuration"] = "Configuration1", ["Resource"] = "Resource1", ["ResourcePath"] = ResourcePath,
-                ["PlcType"] = "SytavikPLC", ["ProcessorType"] = "P500" };
-            config.LanguageHelper = TAppManager.TApp.GetService<ILanguageHelper>("LanguageHelper");
-            config.GUIStack = TAppManager.TApp.GetService<IGUIStack>("GUIStack");
-            config.LoggerGUI = TAppManager.TApp.GetService<ILoggerGUIProxy>("LoggerGUI");
-            config.MULTIPROG = TAppManager.TApp.GetService<IMULTIPROGBridge>("MULTIPROG");
-            config.UserRole = TAppManager.TApp.GetService<int>("UserRole");
-            Client = Session.GetAppBean("EventServerClient").GetValue<IEventServerClient>();
+            ResourceConfiguration.Database = Path.Combine(ResourcePath, "Project.db");
+            ResourceConfiguration.ResourcePath = ResourcePath;
+            CommonScanner scanner = new CommonScanner(assemblies);
+            Application = scanner.Scan().GenerateApplication();
+            Client = Application.AppSession.GetAppBean("EventServerClient").GetValue<IEventServerClient>();
         }
 
         /// <summary>
-        /// An IEC elementary type of the project in the host, with its size in bits on the controller.
+        /// Calls a route and returns its result; a failed call throws its error.
         /// </summary>
-        private class ElementaryType : SYRITIALib.DataType
-        {
-            private readonly string[] Type;
-            public ElementaryType(string[] type) { Type = type; }
-            public string Name => Type[0];
-            public int GetSizeOnPlc(string PlcType, string ProcessorType) => int.Parse(Type[1]);
-            public string GetSizePrefix(string PlcType, string ProcessorType) => Type[2];
-        }
-
-        [AppConfig]
-        public class DataSource
-        {
-            public static string Value;
-
-            [AppConfig(Name = "DataSource")]
-            public string Source => Value;
-        }
-
-        /// <summary>
-        /// The project database: the modules' shipped schemas, and the other modules' tables from their entities.
-        /// </summary>
-        private static string MakeDatabase(string resourcePath)
-        {
-            string db = Path.Combine(resourcePath, "Sytavik", "P500", "1", "P500.db");
-            Directory.CreateDirectory(Path.GetDirectoryName(db));
-            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
-            var sql = new System.Text.StringBuilder();
-            foreach (string file in new[] { "014_PelmeDorCommon/Data/Schema/MBS.sql", "084_PelmeDorCommon/Data/Schema/ModBus.sql",
-                "024_PelmeDorCommon/Data/Schema/PLC.sql", "003_PelmeDorCommon/Data/Schema/DP.sql" })
-                sql.AppendLine(File.ReadAllText(Path.Combine(root, file)));
-            // The CPU's serial port, as the P500 CPU module (064) records it.
-            sql.AppendLine("CREATE TABLE com_ports (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50), name VARCHAR(50), port_type_name VARCHAR(50), path VARCHAR(50), order_number INTEGER);");
-            sql.AppendLine("INSERT INTO com_ports VALUES ('PORT1', 'CPU1', 'COM1', 'RS485', 'ttymxc4', 0);");
-            foreach (string name in new[] { "PelmeDor.Common.Resource", "PelmeDor.Common.Position", "PelmeDor.Common.CALVOMEX",
-                "PelmeDor.Common.Global.B", "PelmeDor.Common.Global.C", "PelmeDor.Common.Global.D", "PelmeDor.Common.Memory",
-                "PelmeDor.Common.Memory.Pointer", "PelmeDor.Common.Memory.B", "PelmeDor.Common.SystemVariables", "PelmeDor.Common.UserVariables" })
-                foreach (Type type in Assembly.Load(name).GetTypes())
-                {
-                    var table = type.GetCustomAttribute<TableAttribute>();
-                    if (table == null) continue;
-                    var columns = type.GetProperties().Select(p => p.GetCustomAttribute<ColumnAttribute>()).Where(c => c != null)
-                        .Select(c => c.Name + " " + (c.DbType ?? "VARCHAR(50)").Replace("DEFALUT", "DEFAULT") + (c.IsPrimaryKey && !(c.DbType ?? "").ToUpper().Contains("PRIMARY") ? " PRIMARY KEY" : ""));
-                    sql.AppendLine("CREATE TABLE IF NOT EXISTS " + table.Name + " (" + string.Join(", ", columns) + ");");
-                }
-            using (var connection = new SQLiteConnection("Data Source=" + db + ";Version=3;"))
-            {
-                connection.Open();
-                using (var command = connection.CreateCommand())
-                {
-                    command.CommandText = sql.ToString();
-                    command.ExecuteNonQuery();
-                }
-            }
-            return db;
-        }
-
-        public object Request(string uri, object param = null)
+        public object Call(string url, object param = null)
         {
             object result = null;
             Exception error = null;
-            Client.CreateRequest(uri, param).Success(r => result = r).Error(e => error = e).Request();
-            if (error != null) throw new Exception(uri + " failed", error);
+            Client.CreateRequest(url, param).Success(r => result = r).Error(e => error = e).Request();
+            if (error != null)
+            {
+                throw new Exception(url + " failed", error);
+            }
             return result;
+        }
+
+        /// <summary>
+        /// Adds to the demo project what the stand-in host does not hold: a program "Main" (INT
+        /// Speed, a block "Valve" of type "Gate"), the block "Gate" (BOOL Open), and a task of
+        /// Resource1 running Main as "Main1".
+        /// </summary>
+        public void AddProgram()
+        {
+            foreach (string type in new[] { "INT", "BOOL" })
+            {
+                ((HostDataTypes)Project.DataTypes).List.Add(new ProgramPart { Name = type });
+            }
+            ProgramPart main = new ProgramPart { Name = "Main", PouType = SyritiaObjectType.syritiaOtProgram, Variables = new HostVariables(null) };
+            main.Variables.Create("Speed", "INT", SyritiaVariableBlockType.syritiaVarBlockVarGlobal);
+            main.Variables.Create("Valve", "Gate", SyritiaVariableBlockType.syritiaVarBlockVarGlobal);
+            ProgramPart gate = new ProgramPart { Name = "Gate", PouType = SyritiaObjectType.syritiaOtFunctionBlock, Variables = new HostVariables(null) };
+            gate.Variables.Create("Open", "BOOL", SyritiaVariableBlockType.syritiaVarBlockVarGlobal);
+            ((HostPous)Project.Pous).List.AddRange(new Pou[] { main, gate });
+            ((HostTasks)Resource.Tasks).List.Add(new ProgramPart { Name = "Main1", Type = "Main" });
+        }
+
+        /// <summary>
+        /// A data type, POU, task or program instance of the host project (one of each, by use).
+        /// </summary>
+        private class ProgramPart : DataType, Pou, Task, ProgramInstances, ProgramInstance
+        {
+            public string Name { get; set; }
+            public string Type { get; set; }
+            public SyritiaObjectType PouType { get; set; }
+            public Variables Variables { get; set; }
+            public FbInstances FbInstances => null;
+            public ProgramInstances ProgramInstances => this;
+            public int Count => 1;
+            public ProgramInstance Item(object Index) => this;
+            public int GetSizeOnPlc(string PlcType, string ProcessorType) => 0;
+            public string GetSizePrefix(string PlcType, string ProcessorType) => null;
+        }
+
+        public T Bean<T>(string name)
+        {
+            return Application.AppSession.GetAppBean(name).GetValue<T>();
         }
 
         public void Dispose()
         {
-            Array custom = new object[0];
-            Factory.Dispose();
+            Application.Dispose();
             Host.CloseProject();
-            AddIn.OnBeginShutdown(ref custom);
+            AddIn.OnBeginShutdown(ref Custom);
             try { Directory.Delete(ResourcePath, true); } catch (IOException) { }
+        }
+
+        private class CommonScanner : BaseAppScanner
+        {
+            private readonly string[] __Assemblies;
+
+            public CommonScanner(string[] assemblies)
+            {
+                __Assemblies = assemblies;
+            }
+
+            public override IApplicationFactory Scan()
+            {
+                BaseAppFactoryReptile reptile = new BaseAppFactoryReptile();
+                foreach (string name in __Assemblies)
+                {
+                    Assembly assembly = Assembly.Load(name);
+                    ScanAssembly(assembly, reptile);
+                    ResourceConfiguration.Entities.AddRange(Array.FindAll(assembly.GetTypes(), t => t.IsDefined(typeof(TableAttribute), false)));
+                }
+                ScanType(typeof(ResourceConfiguration), reptile);
+                return new BaseApplicationFactory(reptile);
+            }
+        }
+    }
+
+    /// <summary>
+    /// What a controller plug-in's configuration hands to the shared assemblies: the host
+    /// resource "Configuration1"/"Resource1" (P600), its folder, the add-in's services and a
+    /// project database whose tables are made from the scanned entities.
+    /// </summary>
+    [AppConfig(Name = "ResourceConfiguration", Type = typeof(ISqlSessionFactory))]
+    public class ResourceConfiguration : ISqlSessionFactory
+    {
+        public static string Database;
+        public static string ResourcePath;
+        public static readonly List<Type> Entities = new List<Type>();
+
+        [AppResource]
+        public IServerSession ServerSession;
+
+        private IEventServerClient __EventServerClient;
+        private SQLiteConnection __Connection;
+        private ISingleConnectionSqlSession __SqlSession;
+
+        [AppConfig(Name = "ConfigurationName")] public string ConfigurationName => "Configuration1";
+        [AppConfig(Name = "ResourceName")] public string ResourceName => "Resource1";
+        [AppConfig(Name = "ResourcePath")] public string Path => ResourcePath;
+        [AppConfig(Name = "PlcType")] public string PlcType => "SytavikPLC";
+        [AppConfig(Name = "ProcessorType")] public string ProcessorType => "P600";
+        [AppConfig(Name = "IsSimulation")] public bool IsSimulation => false;
+        [AppConfig(Name = "ProductFamily")] public string ProductFamily => "P600";
+        [AppConfig(Name = "DataPath")] public string DataPath => System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sytavik", "Data");
+        [AppConfig(Name = "GUIStack")] public IGUIStack GUIStack => TAppManager.TApp.GetService<IGUIStack>("GUIStack");
+        [AppConfig(Name = "LanguageHelper")] public ILanguageHelper LanguageHelper => TAppManager.TApp.GetService<ILanguageHelper>("LanguageHelper");
+        [AppConfig(Name = "LoggerGUI", Types = new[] { typeof(ILoggerGUIProxy), typeof(ILoggerGUI) })] public ILoggerGUIProxy LoggerGUI => TAppManager.TApp.GetService<ILoggerGUIProxy>("LoggerGUI");
+
+        [AppConfig(Names = new[] { "EventServerClient", "ServerClient" }, Types = new[] { typeof(IEventServerClient) })]
+        public IEventServerClient EventServerClient
+        {
+            get { return __EventServerClient ?? (__EventServerClient = new BaseConcurrentEventServerClient(ServerSession)); }
+        }
+
+        public ISqlSession GetSession()
+        {
+            if (__SqlSession == null)
+            {
+                __Connection = new SQLiteConnection("Data Source=" + Database + ";Version=3;");
+                __Connection.Open();
+                foreach (Type entity in Entities)
+                {
+                    using (var command = __Connection.CreateCommand())
+                    {
+                        command.CommandText = new CreateTableSqlBuilder().Create(entity).Build().Replace("CREATE TABLE ", "CREATE TABLE IF NOT EXISTS ");
+                        command.ExecuteNonQuery();
+                    }
+                }
+                __SqlSession = new BaseSingleConnectionSqlSession(__Connection);
+            }
+            return __SqlSession;
+        }
+
+        public ISqlSession GetSession(string param) => GetSession();
+
+        public ISqlSession GetSession(Type param) => GetSession();
+
+        public void Dispose()
+        {
+            __EventServerClient?.Dispose();
+            __SqlSession?.Dispose();
+            __Connection?.Close();
+            Entities.Clear();
         }
     }
 }

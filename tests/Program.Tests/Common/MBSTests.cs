@@ -12,7 +12,7 @@ namespace Program.Tests.Common
     [Collection("Windows Forms")]
     public class MBSTests : System.IDisposable
     {
-        private readonly CommonApp App = new CommonApp();
+        private readonly PlugInApp App = new PlugInApp();
 
         public void Dispose() => App.Dispose();
 
