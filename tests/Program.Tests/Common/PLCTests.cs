@@ -22,10 +22,13 @@ namespace Program.Tests.Common
             App.Request("/TMMM/AppendGroup", new JObject { ["DataId"] = "CPU1", ["ParentId"] = m3, ["StorageArea"] = "M3", ["Category"] = "PLC", ["Size"] = 8UL, ["MinSize"] = 8UL });
         }
 
+        /// <summary>
+        /// A Siemens word address starts at an even byte (VW3 is refused); QQ77 names no Mitsubishi area.
+        /// </summary>
         [Theory]
-        [InlineData("Siemens", "S7-200", "DB1.DBW4", "INT")]
-        [InlineData("Mitsubishi", "FX3U", "D100", "INT")]
-        public void DeviceTakesAVariableAtACheckedAddress(string brand, string type, string address, string dataType)
+        [InlineData("Siemens", "S7-200", "VW4", "VW3", "INT")]
+        [InlineData("Mitsubishi", "FX3U", "D100", "QQ77", "INT")]
+        public void DeviceTakesAVariableAtACheckedAddress(string brand, string type, string address, string badAddress, string dataType)
         {
             CPUMemory();
             string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = "CPU1", ["Brand"] = brand, ["DeviceType"] = type, ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000", ["Description"] = "line" });
@@ -39,7 +42,7 @@ namespace Program.Tests.Common
             JToken stored = (JToken)App.Request("/PLC/GetVariable", id);
             Assert.Equal(new object[] { "Level", checkedAddress.Value<string>("PLCAddress") }, new object[] { stored.Value<string>("Name"), stored.Value<string>("PLCAddress") });
 
-            Assert.Null(App.Request("/Config/PLC/" + brand + "/CheckPLCAddress", "QQ77"));
+            Assert.Null(App.Request("/Config/PLC/" + brand + "/CheckPLCAddress", badAddress));
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Program.Tests.Common
                 foreach (Type module in new[] { typeof(PelmeDor.Common.MBSModule), typeof(PelmeDor.Common.ModBusModule),
                     typeof(PelmeDor.Common.PLCModule), typeof(PelmeDor.Common.DPModule) })
                     ScanAssembly(module.Assembly, reptile);
-                foreach (Type config in new[] { typeof(PelmeDor.P500.Impl.P500ConfigurationImpl), typeof(P500SqlSessionFactoryImpl), typeof(ServerClientFactoryImpl), typeof(DataSource) })
+                foreach (Type config in new[] { typeof(PelmeDor.P500.Impl.P500ConfigurationImpl), typeof(P500SqlSessionFactoryImpl), typeof(PelmeDor.P500.ServerClientFactoryImpl), typeof(DataSource) })
                     ScanType(config, reptile);
                 return new BaseApplicationFactory(reptile);
             }
