@@ -90,7 +90,7 @@ namespace PelmeDor.Common.GUI
                     {
                         break;
                     }
-                    string parentId = stationPage.Value<string>("ParentId");
+                    string parentId = stationPage.Value<string>("Id");
 
                     //调用数据库模块，获取MBS变量数量
                     log.Debug("调用数据库模块获取MBS变量数量");
