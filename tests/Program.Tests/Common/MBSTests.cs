@@ -41,5 +41,35 @@ namespace Program.Tests.Common
             Assert.Equal(new object[] { "Speed", "INT", 4, false, "motor" },
                 new object[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<int>("AddrOffset"), back.Value<bool>("OPC"), back.Value<string>("Description") });
         }
+
+        /// <summary>
+        /// A slave address is a V prefix naming the data type, a byte offset and, for BOOL only, a bit 0-7.
+        /// </summary>
+        [Fact]
+        public void AddressesResolveToTypeAndOffsetsAndBadOnesAreRefused()
+        {
+            JToken word = (JToken)App.Request("/Config/MBS/Address/Resolve", "w10.3");
+            Assert.Equal(new object[] { "VW10", "INT", 10 }, new object[] { word.Value<string>("Address"), word.Value<string>("DataType"), word.Value<int>("AddrOffset") });
+            Assert.Equal("VX3.5", App.Request("/Config/MBS/Address/Merge", new JObject { ["DataType"] = "BOOL", ["AddrOffset"] = 3, ["BitOffset"] = 5 }));
+            foreach (string bad in new[] { "VW", "VX3.8", "V1W2", "VQ4" })
+                Assert.Null(App.Request("/Config/MBS/Address/Resolve", bad));
+        }
+
+        /// <summary>
+        /// The Modbus CSV numbers BOOL variables as coils from 48000 (8 a byte) and the others as holding
+        /// registers from 6000 (2 bytes a register).
+        /// </summary>
+        [Fact]
+        public void ModbusCSVNumbersCoilsAndHoldingRegisters()
+        {
+            App.Session.GetAppBean("DataLinkMBSDService").GetValue<IDataLinkMBSDService>().AddMBS(new JObject { ["ParentId"] = "CPU1" }, null);
+            string id = ((JToken)App.Request("/MBS/GetMBSByParentId", "CPU1")).Value<string>("Id");
+            App.Request("/Business/MBS/AddVariable", new JObject { ["ParentId"] = id, ["Name"] = "Run", ["DataType"] = "BOOL", ["IOType"] = "0", ["AddrOffset"] = 3, ["BitOffset"] = 5 });
+            App.Request("/Business/MBS/AddVariable", new JObject { ["ParentId"] = id, ["Name"] = "Speed", ["DataType"] = "INT", ["IOType"] = "1", ["AddrOffset"] = 10 });
+            string csv = Path.Combine(App.ResourcePath, "modbus.csv");
+            App.Request("/Business/MBS/ExportVariableList", new JObject { ["FileType"] = "Modbus", ["FilePath"] = csv, ["ParentId"] = id });
+            string[] rows = File.ReadAllLines(csv, System.Text.Encoding.GetEncoding("gb2312")).Skip(1).Select(r => string.Join(",", r.Split(',').Where((_, i) => i == 1 || i == 5))).ToArray();
+            Assert.Equal(new[] { "Run,48029", "Speed,6005" }, rows);
+        }
     }
 }

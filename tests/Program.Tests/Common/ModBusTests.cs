@@ -39,5 +39,20 @@ namespace Program.Tests.Common
             check["Address"] = "4x12";
             Assert.ThrowsAny<System.Exception>(() => App.Request("/ModBus/AddressCheck/Check", check));
         }
+
+        /// <summary>
+        /// An address is clamped into its range: from 0 or 1 by the address type, up to 65535 less the
+        /// registers a value spans beyond one; an empty address takes the lowest.
+        /// </summary>
+        [Fact]
+        public void AddressCheckClampsIntoTheRangeOfTheAddressAndDataType()
+        {
+            JToken Check(string addrType, string dataType, string address) =>
+                (JToken)App.Request("/ModBus/AddressCheck/Check", new JObject { ["AddrType"] = addrType, ["DataType"] = dataType, ["Address"] = address });
+            Assert.Equal("65533", Check("1", "DINT", "70000").Value<string>("Address"));
+            Assert.Equal("0", Check("0", "INT", "").Value<string>("Address"));
+            Assert.Equal("1", Check("1", "INT", "0").Value<string>("Address"));
+            Assert.False(Check("1", "NOTYPE", "5").Value<bool>("Result"));
+        }
     }
 }

@@ -119,8 +119,8 @@ namespace Program.Tests.Common
                 "024_PelmeDorCommon/Data/Schema/PLC.sql", "003_PelmeDorCommon/Data/Schema/DP.sql" })
                 sql.AppendLine(File.ReadAllText(Path.Combine(root, file)));
             // The CPU's serial port, as the P500 CPU module (064) records it.
-            sql.AppendLine("CREATE TABLE com_ports (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50), name VARCHAR(50), port_type_name VARCHAR(50), path VARCHAR(50), order_number INTEGER);");
-            sql.AppendLine("INSERT INTO com_ports VALUES ('PORT1', 'CPU1', 'COM1', 'RS485', 'ttymxc4', 0);");
+            sql.AppendLine("CREATE TABLE com_ports (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50), name VARCHAR(50), port_type VARCHAR(50), port_type_name VARCHAR(50), path VARCHAR(50), order_number INTEGER);");
+            sql.AppendLine("INSERT INTO com_ports VALUES ('PORT1', 'CPU1', 'COM1', '0', 'RS485', 'ttymxc4', 0);");
             foreach (string name in new[] { "PelmeDor.Common.Resource", "PelmeDor.Common.Position", "PelmeDor.Common.CALVOMEX",
                 "PelmeDor.Common.Global.B", "PelmeDor.Common.Global.C", "PelmeDor.Common.Global.D", "PelmeDor.Common.Memory",
                 "PelmeDor.Common.Memory.Pointer", "PelmeDor.Common.Memory.B", "PelmeDor.Common.SystemVariables", "PelmeDor.Common.UserVariables" })
