@@ -8,7 +8,8 @@ using Xunit;
 namespace Program.Tests.Common
 {
     /// <summary>
-    /// 003 DPModule: DP template configurations (.nxd files) imported under the CM720 node.
+    /// 003 DPModule: DP template configurations (.nxd files) imported under the CM720 node, and their
+    /// slaves placed as DP devices with channel groups and channels.
     /// </summary>
     [Collection("Windows Forms")]
     public class DPTests : IDisposable
@@ -39,7 +40,7 @@ namespace Program.Tests.Common
         }
 
         [Fact]
-        public void TemplateImportReadsItsSlaves()
+        public void TemplateImportReadsItsSlavesAndPlacesThemAsDevices()
         {
             App.Request("/Position/AddResource", new JObject { ["ParentId"] = "CM1", ["Category"] = "DP", ["Name"] = "DP1", ["OrderNumber"] = 0 });
             string file = Path.Combine(App.ResourcePath, "Line.nxd");
@@ -48,6 +49,19 @@ namespace Program.Tests.Common
             Assert.True(File.Exists(Path.Combine(App.ResourcePath, "Sytavik", "P500", "DP", "Templates", "DP1.nxd")));
             JToken device = ((JArray)App.Request("/DP/Template/GetDeviceList", config)).Single();
             Assert.Equal(new object[] { "Valve_3", "Valve", 3, 1 }, new object[] { device.Value<string>("Name"), device.Value<string>("DeviceType"), device.Value<int>("Position"), device.Value<int>("ModuleCount") });
+
+            // The CM720 places the template's slaves in its input and output memory, as 071's CM720 service does.
+            string input = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CM720", ["StorageArea"] = "I", ["Category"] = "I", ["StartIndex"] = 0UL, ["Size"] = 256UL, ["MinSize"] = 256UL });
+            string output = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CM720", ["StorageArea"] = "Q", ["Category"] = "Q", ["StartIndex"] = 0UL, ["Size"] = 256UL, ["MinSize"] = 256UL });
+            string placed = App.Session.GetAppBean("DataLinkDPConfigService").GetValue<PelmeDor.Common.Service.IDataLinkDPConfigService>().AddConfig(
+                new JObject { ["ParentId"] = "CM720", ["ParentIMBlockId"] = input, ["ParentQMBlockId"] = output, ["ParentGGroupName"] = "CM720", ["ParentGVariableName"] = "CM720", ["ParentDescription"] = "CM720" },
+                (JToken)App.Request("/DP/Template/GetConfig", config));
+            JToken slave = ((JArray)App.Request("/DP/GetDeviceList", placed)).Single();
+            Assert.Equal("Valve_3", slave.Value<string>("Name"));
+            JToken group = ((JArray)App.Request("/DP/GetGroupListByDeviceId", slave.Value<string>("Id"))).Single();
+            // One byte of inputs gives eight BOOL channels.
+            JArray channels = (JArray)App.Request("/DP/GetChannelList", group.Value<string>("Id"));
+            Assert.Equal(Enumerable.Range(0, 8).Select(i => "CM720_DP_3_IN_0_CH" + i + " BOOL"), channels.Select(c => c.Value<string>("Name") + " " + c.Value<string>("DataType")));
         }
     }
 }
