@@ -13,10 +13,10 @@ namespace PelmeDor.Common.Service.Impl
     public class PLCDataTypeConfigServiceImpl : IPLCDataTypeConfigService
     {
 
-        [AppResource("SiemensDataTypeConfigService")]
+        [AppResource("DataLinkSiemensPLCDataTypeConfigService")]
         public IDataLinkSiemensPLCDataTypeConfigService SiemensService;
 
-        [AppResource("MitsubishiDataTypeConfigService")]
+        [AppResource("DataLinkMitsubishiPLCDataTypeConfigService")]
         public IDataLinkMitsubishiPLCDataTypeConfigService MitsubishiService;
 
         public JArray GetDataTypeList(JToken param)

@@ -13,10 +13,10 @@ namespace PelmeDor.Common.Service.Impl
     public class PLCIOTypeConfigServiceImpl : IPLCIOTypeConfigService
     {
 
-        [AppResource("SiemensIOTypeConfigService")]
+        [AppResource("SiemensPLCIOTypeConfigService")]
         public ISiemensPLCIOTypeConfigService SiemensService;
 
-        [AppResource("MitsubishiIOTypeConfigService")]
+        [AppResource("MitsubishiPLCIOTypeConfigService")]
         public IMitsubishiPLCIOTypeConfigService MitsubishiService;
 
         public JArray GetIOTypeList(JToken param)

@@ -12,9 +12,9 @@ namespace PelmeDor.Common.Service.Impl
     [AppService(Name = "PLCStorageAreaConfigService", Type = typeof(IPLCStorageAreaConfigService))]
     public class PLCStorageAreaConfigServiceImpl : IPLCStorageAreaConfigService
     {
-        [AppResource("SiemensStorageAreaConfigService")]
+        [AppResource("SiemensPLCAddressPrefixConfigService")]
         public ISiemensPLCAddressPrefixConfigService SiemensService;
-        [AppResource("MitsubishiStorageAreaConfigService")]
+        [AppResource("MitsubishiPLCAddressPrefixConfigService")]
         public IMitsubishiPLCAddressPrefixConfigService MitsubishiService;
 
         /// <summary>
