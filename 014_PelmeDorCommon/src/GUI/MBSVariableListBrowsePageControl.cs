@@ -185,7 +185,7 @@ namespace PelmeDor.Common.GUI
                 JToken jToken = this.Tag as JToken;
                 if (jToken != null)
                 {
-                    var _MBSVariableListBrowsePageForm = AppSession.GetAppBean("MBSVariableListBrowsePageForm1");
+                    var _MBSVariableListBrowsePageForm = AppSession.GetAppBean("MBSVariableListBrowsePageForm");
 
                     MBSVariableListBrowsePageForm MBSVariableListBrowsePageForm = _MBSVariableListBrowsePageForm.GetValue<MBSVariableListBrowsePageForm>();
                     MBSVariableListBrowsePageForm.Tag = jToken;
