@@ -72,6 +72,8 @@ namespace Runtime
                     if (type == null) throw new ArgumentException("no block " + block.TypeName + " in " + library.GetName().Name);
                     block.Block = Block.Create(type, block.Inputs.Select(i => i.Key));
                 }
+                Symbols.Blocks.Clear();
+                foreach (Instance block in program) Symbols.Blocks[block.Name] = block.Block;
                 foreach (Instance block in program)
                     foreach (var input in block.Inputs) Set(program, block, input.Key, input.Value[0]);
             }
@@ -84,6 +86,8 @@ namespace Runtime
             try
             {
                 Services.SetTicks(0);
+                Services.StopRequested = false;
+                Services.RestartRequested = null;
                 foreach (Instance block in program) block.Block.Init();
                 Stopwatch clock = Stopwatch.StartNew();
                 for (int cycle = 1; cycle <= cycles; cycle++)
@@ -101,6 +105,9 @@ namespace Runtime
                         block.Block.Process();
                         output.WriteLine("cycle " + cycle + (program.Count > 1 ? " " + block.Name : "") + ": " + string.Join(" ", block.Block.Outputs()));
                     }
+                    // The program asked the runtime in this cycle to stop it or to restart it: this run ends.
+                    if (Services.StopRequested) { output.WriteLine("program stopped"); break; }
+                    if (Services.RestartRequested != null) { output.WriteLine("program restarts: " + Services.RestartRequested); break; }
                 }
             }
             catch (Exception e) when (BadInput(e))
@@ -166,7 +173,7 @@ namespace Runtime
         }
     }
 
-    /// <summary>One block as the runtime sees it: a FUNCTION_BLOCK instance or a FUNCTION's __Process.</summary>
+    /// <summary>One block as the runtime sees it: a FUNCTION_BLOCK instance, a FUNCTION's __Process or a whole RESOURCE.</summary>
     public abstract class Block
     {
         public abstract void Set(string name, string literal);
@@ -186,6 +193,8 @@ namespace Runtime
 
         public static Block Create(Type type, IEnumerable<string> inputNames)
         {
+            if (type.GetCustomAttributes(typeof(RESOURCE), false).Length > 0)
+                return new Resource(type);
             if (type.GetMethod("__Process", BindingFlags.Public | BindingFlags.Instance) != null)
                 return new FunctionBlock(type, inputNames);
             MethodInfo function = type.GetMethods(BindingFlags.Public | BindingFlags.Static)
@@ -209,18 +218,38 @@ namespace Runtime
         {
             return attributes.Any(a => a is T);
         }
+
+        /// <summary>A block, program or task that a program, task or resource declares ([FUNCTION_BLOCK], [PROGRAM], [TASK]).</summary>
+        protected static bool IsDeclaredInstance(FieldInfo f)
+        {
+            return f.FieldType.IsClass && f.GetCustomAttributes(false).Any(a => a is FUNCTION_BLOCK || a is PROGRAM || a is TASK);
+        }
+
+        /// <summary>Creates the declared instances of an instance (or of a class's statics), and theirs in turn.</summary>
+        protected static void CreateDeclared(Type type, object owner)
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance))
+                if (IsDeclaredInstance(f) && (f.IsStatic || owner != null) && f.GetValue(owner) == null)
+                {
+                    object declared = Activator.CreateInstance(f.FieldType, true);
+                    f.SetValue(owner, declared);
+                    CreateDeclared(f.FieldType, declared);
+                }
+        }
     }
 
     unsafe class FunctionBlock : Block
     {
         readonly object instance;
         readonly List<FieldInfo> outputs;
+        readonly List<KeyValuePair<FieldInfo, IntPtr>> retained = new List<KeyValuePair<FieldInfo, IntPtr>>();
         readonly Dictionary<FieldInfo, AnyType> anyTypes = new Dictionary<FieldInfo, AnyType>();
 
         public FunctionBlock(Type type, IEnumerable<string> inputNames)
         {
             instance = Activator.CreateInstance(type, true);
-            FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
+            CreateDeclared(type, instance);
+            FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !IsDeclaredInstance(f)).ToArray();
             bool declared = fields.Any(f => Has<VAR_INPUT>(f.GetCustomAttributes(false)) || Has<VAR_OUTPUT>(f.GetCustomAttributes(false)));
             outputs = fields.Where(f => declared
                 ? Has<VAR_OUTPUT>(f.GetCustomAttributes(false)) || Has<VAR_IN_OUT>(f.GetCustomAttributes(false))
@@ -230,11 +259,27 @@ namespace Runtime
                 if (f.FieldType.IsPointer && f.GetCustomAttributes(typeof(Eclr.RetainAttribute), false).Length > 0)
                 {
                     IntPtr p = Services.Retain(Marshal.SizeOf(f.FieldType.GetElementType()), 8);
-                    f.SetValue(instance, p);
+                    StorePointer(f, p);
+                    // Its VAR_OUTPUT variables are outputs of the block.
+                    foreach (FieldInfo v in f.FieldType.GetElementType().GetFields())
+                        if (Has<VAR_OUTPUT>(v.GetCustomAttributes(false))) retained.Add(new KeyValuePair<FieldInfo, IntPtr>(v, p + (int)Marshal.OffsetOf(v.DeclaringType, v.Name)));
                 }
             // The runtime lays out each STRING(n) variable empty, with its capacity.
             foreach (FieldInfo f in fields.Where(f => Values.IsStringType(f.FieldType)))
                 InString(f, true, p => Values.WriteString(p, Values.Capacity(f.FieldType), ""));
+        }
+
+        /// <summary>Writes a pointer field, which reflection cannot do on Mono.</summary>
+        void StorePointer(FieldInfo f, IntPtr p)
+        {
+            var store = new DynamicMethod("store_" + f.Name, null, new[] { typeof(object), typeof(IntPtr) }, typeof(FunctionBlock).Module, true);
+            ILGenerator il = store.GetILGenerator();
+            il.Emit(OpCodes.Ldarg_0);
+            il.Emit(OpCodes.Castclass, f.DeclaringType);
+            il.Emit(OpCodes.Ldarg_1);
+            il.Emit(OpCodes.Stfld, f);
+            il.Emit(OpCodes.Ret);
+            store.Invoke(null, new object[] { instance, p });
         }
 
         /// <summary>Works on the memory of a STRING(n) field: its head and characters.</summary>
@@ -311,6 +356,8 @@ namespace Runtime
                 if (Values.IsStringType(f.FieldType)) InString(f, false, p => value = Values.ReadString(p));
                 yield return f.Name + "=" + Values.Format(value, iecType);
             }
+            foreach (var v in retained)
+                yield return v.Key.Name + "=" + Values.Format(Values.ReadSlot(v.Value, v.Key.FieldType), IecType(v.Key.GetCustomAttributes(false)));
         }
     }
 
@@ -430,6 +477,57 @@ namespace Runtime
                     object value = Element(i) == typeof(IecStringEx) ? Values.ReadString(slots[i]) : Values.ReadSlot(slots[i], Element(i));
                     yield return parameters[i].Name + "=" + Values.Format(value, IecType(parameters[i].GetCustomAttributes(false)));
                 }
+        }
+    }
+
+    /// <summary>
+    /// A RESOURCE of an application: its tasks ([TASK]) with their programs, started cold and run
+    /// once a cycle each through the resource's __Process_TASK; the outputs are the resource's
+    /// global variables (ResGlobalVars).
+    /// </summary>
+    class Resource : Block
+    {
+        readonly Type type;
+        readonly List<FieldInfo> tasks;
+        readonly List<FieldInfo> globals = new List<FieldInfo>();
+
+        public Resource(Type type)
+        {
+            this.type = type;
+            CreateDeclared(type, null);
+            const BindingFlags statics = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
+            tasks = type.GetFields(statics).Where(IsDeclaredInstance).ToList();
+            // The runtime's simulation I/O of a resource run in the simulator.
+            foreach (FieldInfo f in type.GetFields(statics).Where(f => f.FieldType == typeof(Eclr.Pcos.SimulationIO)))
+                f.SetValue(null, new Eclr.Pcos.SimulationIO());
+            foreach (Assembly a in new[] { type.Assembly }.Concat(type.Assembly.GetReferencedAssemblies().Select(Assembly.Load)))
+                foreach (Type t in a.GetTypes().Where(t => t.GetCustomAttributes(typeof(ResGlobalVars), false).Length > 0))
+                    globals.AddRange(t.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsPointer));
+        }
+
+        public override void Set(string name, string literal)
+        {
+            FieldInfo f = globals.FirstOrDefault(g => g.Name == name);
+            if (f == null) throw new ArgumentException("no global variable " + name + " in " + type.Name);
+            f.SetValue(null, Values.Parse(literal, f.FieldType));
+        }
+
+        public override void Init()
+        {
+            foreach (FieldInfo task in tasks)
+                foreach (string name in new[] { "__RInit", "__Init" })
+                    task.FieldType.GetMethod(name, Type.EmptyTypes).Invoke(task.GetValue(null), null);
+        }
+
+        public override void Process()
+        {
+            foreach (FieldInfo task in tasks)
+                type.GetMethod("__Process_" + task.Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).Invoke(null, null);
+        }
+
+        public override IEnumerable<string> Outputs()
+        {
+            return globals.Select(f => f.Name + "=" + Values.Format(f.GetValue(null), IecType(f.GetCustomAttributes(false))));
         }
     }
 }
