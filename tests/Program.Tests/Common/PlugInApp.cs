@@ -21,7 +21,7 @@ namespace Program.Tests.Common
     /// <summary>
     /// The shared PelmeDor.Common modules joined as a controller plug-in joins them: the add-in runs in
     /// the stand-in host, the assemblies are scanned as 048's AppScannerImpl scans them (with 048's own
-    /// configuration, data source, SQL session and server client classes, linked into this project), the
+    /// configuration, SQL session and server client classes, linked into this project), the
     /// application is generated and its configuration handed the add-in's services, as 022's factory does.
     /// The project database (048's data source installs it from its template) is made here.
     /// </summary>
