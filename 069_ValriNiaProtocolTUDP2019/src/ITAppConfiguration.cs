@@ -17,19 +17,19 @@ namespace ValriNia.Protocol.TUDP2019
 			set;
 		}
 
-		ILanguageHelper LanguageHelper
+		TorvoLin.ILanguageHelper LanguageHelper
         {
 			get;
 			set;
         }
 
-        IGUIStack GUIStack
+        TorvoLin.IGUIStack GUIStack
         {
 			get;
 			set;
         }
 
-        ValriNia.Framework.Impl.ITDIFactoryManager TDIFactoryManager
+        ITDIFactoryManager TDIFactoryManager
         {
 			get;
 			set;

@@ -8,7 +8,9 @@ using NLog;
 using ValriNia.Framework.Impl;
 
 using TorvoLin;
-using TorvoLin.TAppManager;
+using static TorvoLin.TAppManager;
+
+[assembly: ValriNia.TP(Types = new[] { typeof(ValriNia.Protocol.TUDP2019.PluginImpl) })]
 
 namespace ValriNia.Protocol.TUDP2019
 {
@@ -34,9 +36,9 @@ namespace ValriNia.Protocol.TUDP2019
 
             //系统组件(核心组件-LPF)
             string language = TApp.GetService<string>("Language");
-            ILanguageHelper languageHelper = TApp
-                .GetService<ILanguageHelper>("LanguageHelper");
-            IGUIStack guiStack = TApp.GetService<IGUIStack>("GUIStack");
+            TorvoLin.ILanguageHelper languageHelper = TApp
+                .GetService<TorvoLin.ILanguageHelper>("LanguageHelper");
+            TorvoLin.IGUIStack guiStack = TApp.GetService<TorvoLin.IGUIStack>("GUIStack");
             //-TNTP
             ITNTPManager tnpm = TApp.GetService<ITNTPManager>("TNTPManager");
             //-TSIFactory
@@ -46,7 +48,7 @@ namespace ValriNia.Protocol.TUDP2019
             //-TDS
             ITDSManager tdsm = TApp.GetService<ITDSManager>("TDSManager");
             //-TDIFactory
-            ValriNia.Framework.Impl.ITDIFactoryManager tdifm = TApp.GetService<ValriNia.Framework.Impl.ITDIFactoryManager>("TDIFactoryManager");
+            ITDIFactoryManager tdifm = TApp.GetService<ITDIFactoryManager>("TDIFactoryManager");
             //-TDDFactory
             ITDDFactoryManager tddfm = TApp.GetService<ITDDFactoryManager>("TDDFactoryManager");
             //-TDSIC

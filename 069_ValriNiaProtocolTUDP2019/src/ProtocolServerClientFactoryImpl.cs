@@ -3,7 +3,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
 using Mimevan.Tools.CSS.Local;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.Task;
 
 namespace ValriNia.Protocol.TUDP2019
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 using ValriNia.Protocol.TUDP2019;
-using TorvoLin.Common.Network;
 using TorvoLin.Common.TATK;
 
 namespace ValriNia.Protocol.TUDP2019

@@ -8,7 +8,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 
 using TorvoLin;
-using TorvoLin.Common.Task;
 
 using Mimevan.Tools.UI.Local;
 using Mimevan.Tools.App.Local;
@@ -28,10 +27,10 @@ namespace ValriNia.Protocol.TUDP2019.GUI
         /// AppResource attribute, and they must be set before RenderUI or any list call runs.
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("TDSIC")]
         public ITDSIC TDSIC;

@@ -20,11 +20,11 @@ namespace ValriNia.Protocol.TUDP2019.Impl
 
         private string __Language;
 
-        private ILanguageHelper __LanguageHelper;
+        private TorvoLin.ILanguageHelper __LanguageHelper;
 
-        private IGUIStack __GUIStack;
+        private TorvoLin.IGUIStack __GUIStack;
 
-        private ValriNia.Framework.Impl.ITDIFactoryManager __TDIFactoryManager;
+        private ITDIFactoryManager __TDIFactoryManager;
 
         private ITDDFactoryManager __TDDFactoryManager;
 
@@ -47,8 +47,8 @@ namespace ValriNia.Protocol.TUDP2019.Impl
             }
 		}
 
-		[AppConfig(Name = "LanguageHelper", Type = typeof(ILanguageHelper))]
-        public ILanguageHelper LanguageHelper
+		[AppConfig(Name = "LanguageHelper", Type = typeof(TorvoLin.ILanguageHelper))]
+        public TorvoLin.ILanguageHelper LanguageHelper
 		{
             get
 			{
@@ -60,8 +60,8 @@ namespace ValriNia.Protocol.TUDP2019.Impl
             }
         }
 
-        [AppConfig(Name= "GUIStack", Type = typeof(IGUIStack))]
-        public IGUIStack GUIStack
+        [AppConfig(Name= "GUIStack", Type = typeof(TorvoLin.IGUIStack))]
+        public TorvoLin.IGUIStack GUIStack
 		{
             get
 			{
@@ -73,8 +73,8 @@ namespace ValriNia.Protocol.TUDP2019.Impl
             }
         }
 
-		[AppConfig(Name = "TDIFactoryManager", Type = typeof(ValriNia.Framework.Impl.ITDIFactoryManager))]
-		public ValriNia.Framework.Impl.ITDIFactoryManager TDIFactoryManager
+		[AppConfig(Name = "TDIFactoryManager", Type = typeof(ITDIFactoryManager))]
+		public ITDIFactoryManager TDIFactoryManager
 		{
 			get
 			{

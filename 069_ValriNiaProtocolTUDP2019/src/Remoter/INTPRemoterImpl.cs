@@ -2,8 +2,6 @@ using System.Net.NetworkInformation;
 
 using Newtonsoft.Json.Linq;
 
-using TorvoLin.API;
-using TorvoLin.Common.Task;
 
 namespace ValriNia.Protocol.TUDP2019.Remoter
 {

@@ -8,9 +8,7 @@ using Newtonsoft.Json.Linq;
 
 using ValriNia.Framework.Impl;
 
-using TorvoLin.Common.Network;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.Task;
 
 namespace ValriNia.Protocol.TUDP2019.Remoter.Impl
 {
@@ -22,7 +20,7 @@ namespace ValriNia.Protocol.TUDP2019.Remoter.Impl
         /// (核心组件-TDIFM)
         /// </summary>
         [AppResourceAttribute("TDIFactoryManager")]
-        public ValriNia.Framework.Impl.ITDIFactoryManager TDIFManager;
+        public ITDIFactoryManager TDIFManager;
 
         /// <summary>
         /// (核心组件-TDDFM)
