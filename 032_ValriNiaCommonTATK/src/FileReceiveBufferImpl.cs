@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
-using ValriNia.API.TATK;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using NLog;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ValriNia.API.TATK;
 using Newtonsoft.Json.Linq;
 using NLog;
 

@@ -6,7 +6,7 @@ namespace ValriNia.Common.TATK
     /// <summary>
     /// Progress dialog for a task, with time, timeout, error and progress callbacks.
     /// </summary>
-    public interface ITTUI : IAppUI, ILoggerGUI
+    public interface ITTUI : IAppUI, TorvoLin.ILoggerGUI
     {
         object Task { get; set; }
 

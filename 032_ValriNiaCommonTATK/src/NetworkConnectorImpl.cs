@@ -3,9 +3,7 @@ using System.Linq;
 using System.Threading;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
-using ValriNia.API.TATK;
 using ValriNia.Common.TATK;
-using ValriNia.API.Services;
 using System.Net;
 using System.Net.Sockets;
 using NLog;
@@ -358,7 +356,7 @@ namespace ValriNia.Common.TATK
             // IPAddress.Parse throws when the remote address string is null or malformed, and
             // nothing here catches it.
             this.__RemoteIPEndPoint = new IPEndPoint(IPAddress.Parse(this.__RemoteIPAddressString), this.__RemoteReceiverPort);
-            JToken ports = NetworkTaskConstClass.GeneratePorts(this.__LocalIPAddressString);
+            JToken ports = TorvoLin.Common.TATK.NetworkTaskConstClass.GeneratePorts(this.__LocalIPAddressString);
             // If no port pair is produced, both local endpoints stay null, with the same effect as
             // a missing card address.
             if(ports == null)

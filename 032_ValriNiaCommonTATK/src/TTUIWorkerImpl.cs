@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using NLog;
+using TorvoLin;
 
 namespace ValriNia.Common.TATK
 {
@@ -64,7 +65,7 @@ namespace ValriNia.Common.TATK
                     {
                         // Invoke blocks until the window is created on the UI thread, so the null
                         // check below sees the result.
-                        TAppManager.TApp.GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                        TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.Invoke(new MethodInvoker(() =>
                         {
                             //调用任务执行界面创建委托方法
                             try
@@ -111,12 +112,12 @@ namespace ValriNia.Common.TATK
                         {
                             // BeginInvoke is used because ShowDialog blocks until the dialog
                             // closes; Show returns at once and the timer can then start.
-                            TAppManager.TApp.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                            TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.BeginInvoke(new MethodInvoker(() =>
                             {
                                 //显示任务对话框
                                 try
                                 {
-                                    frmTask.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+                                    frmTask.ShowDialog(TAppManager.TApp.GetService<IGUIStack>("GUIStack").Peek());
                                 }
                                 catch (Exception ex)
                                 {
@@ -160,7 +161,7 @@ namespace ValriNia.Common.TATK
                     Form frmTask = __TaskUI as Form;
                     if (frmTask != null)
                     {
-                        TAppManager.TApp.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                        TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.BeginInvoke(new MethodInvoker(() =>
                         {
                             try
                             {
@@ -187,7 +188,7 @@ namespace ValriNia.Common.TATK
             {
                 // Tick updates are posted asynchronously so the timer thread does not wait on the
                 // UI thread while it holds the timer lock.
-                TAppManager.TApp.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.BeginInvoke(new MethodInvoker(() =>
                 {
                     try
                     {
@@ -210,7 +211,7 @@ namespace ValriNia.Common.TATK
             ITTUI ui = __TaskUI as ITTUI;
             if (ui != null)
             {
-                TAppManager.TApp.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.BeginInvoke(new MethodInvoker(() =>
                 {
                     try
                     {
@@ -234,7 +235,7 @@ namespace ValriNia.Common.TATK
             if (ui != null)
             {
                 // Invoke waits until the UI timeout handler finishes before the check continues.
-                TAppManager.TApp.GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.Invoke(new MethodInvoker(() =>
                 {
                     try
                     {
@@ -257,7 +258,7 @@ namespace ValriNia.Common.TATK
             ITTUI ui = __TaskUI as ITTUI;
             if (ui != null)
             {
-                TAppManager.TApp.GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.Invoke(new MethodInvoker(() =>
                 {
                     try
                     {
