@@ -1,4 +1,5 @@
 using TorvoLin;
+using ValriNia.Framework;
 
 
 namespace ValriNia.Instance
@@ -22,12 +23,12 @@ namespace ValriNia.Instance
         /// <summary>
         /// 多语言管理器
         /// </summary>
-        ILanguageHelper LanguageHelper { get; set; }
+        TorvoLin.ILanguageHelper LanguageHelper { get; set; }
 
         /// <summary>
         /// GUI容器管理器
         /// </summary>
-        IGUIStack GUIStack { get; set; }
+        TorvoLin.IGUIStack GUIStack { get; set; }
 
         /// <summary>
         /// GUI任务管理器
@@ -42,7 +43,7 @@ namespace ValriNia.Instance
         /// <summary>
         /// GUI日志
         /// </summary>
-        ILoggerGUIProxy LoggerGUI { get; set; }
+        TorvoLin.ILoggerGUIProxy LoggerGUI { get; set; }
 
         /// <summary>
         /// 主窗口

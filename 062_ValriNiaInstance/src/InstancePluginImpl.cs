@@ -1,9 +1,11 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Server;
 using System;
-using Sytavik;
 using TorvoLin;
+using ValriNia.Framework;
 using ValriNia.Instance.GUI;
+
+[assembly: ValriNia.TP(Types = new[] { typeof(ValriNia.Instance.InstancePluginImpl) })]
 
 namespace ValriNia.Instance
 {
@@ -25,36 +27,36 @@ namespace ValriNia.Instance
             this.App = this.AppFactory.GenerateApplication();
 
             //获取宿主服务
-            string _language = TAppManager.TApp.GetService<string>("Language");
+            string _language = TorvoLin.TAppManager.TApp.GetService<string>("Language");
             // GetService<int> yields a plain int, so a missing role cannot be told apart from
             // whatever value the host returns.
-            int _userrole = TAppManager.TApp.GetService<int>("UserRole");
-            ILanguageHelper _languagehelper = TAppManager.TApp.GetService<ILanguageHelper>("LanguageHelper");
-            IGUIStack _guistack = TAppManager.TApp.GetService<IGUIStack>("GUIStack");
-            IGUITask _guitask = TAppManager.TApp.GetService<IGUITask>("GUITask");
-            ITMessageManager _messagemanager = TAppManager.TApp.GetService<ITMessageManager>("MessageManager");
-            ILoggerGUIProxy _loggergui = TAppManager.TApp.GetService<ILoggerGUIProxy>("LoggerGUI");
-            ITMainWindow _mainwindow = TAppManager.TApp.GetService<ITMainWindow>("TMainWindow");
-            ITSIFactoryManager _tsifactorymanager = TAppManager.TApp.GetService<ITSIFactoryManager>("TSIFactoryManager");
-            ITDSManager _tdsmanager = TAppManager.TApp.GetService<ITDSManager>("TDSManager");
-            ITSTManager _tstmanager = TAppManager.TApp.GetService<ITSTManager>("TSTManager");
-            ITDTManager _tdtmanager = TAppManager.TApp.GetService<ITDTManager>("TDTManager");
-            ITDDFManager _tddfmanager = TAppManager.TApp.GetService<ITDDFManager>("TDDFManager");
-            ITFBUFactoryManager _tfbufactorymanager = TAppManager.TApp.GetService<ITFBUFactoryManager>("TFBUFactoryManager");
-            ITNTPManager _tntpmanager = TAppManager.TApp.GetService<ITNTPManager>("TNTPManager");
-            ITDDLVManager _tddlvmanager = TAppManager.TApp.GetService<ITDDLVManager>("TDDLVManager");
+            int _userrole = TorvoLin.TAppManager.TApp.GetService<int>("UserRole");
+            TorvoLin.ILanguageHelper _languagehelper = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper");
+            TorvoLin.IGUIStack _guistack = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack");
+            IGUITask _guitask = TorvoLin.TAppManager.TApp.GetService<IGUITask>("GUITask");
+            ITMessageManager _messagemanager = TorvoLin.TAppManager.TApp.GetService<ITMessageManager>("MessageManager");
+            TorvoLin.ILoggerGUIProxy _loggergui = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILoggerGUIProxy>("LoggerGUI");
+            ITMainWindow _mainwindow = TorvoLin.TAppManager.TApp.GetService<ITMainWindow>("TMainWindow");
+            ITSIFactoryManager _tsifactorymanager = TorvoLin.TAppManager.TApp.GetService<ITSIFactoryManager>("TSIFactoryManager");
+            ITDSManager _tdsmanager = TorvoLin.TAppManager.TApp.GetService<ITDSManager>("TDSManager");
+            ITSTManager _tstmanager = TorvoLin.TAppManager.TApp.GetService<ITSTManager>("TSTManager");
+            ITDTManager _tdtmanager = TorvoLin.TAppManager.TApp.GetService<ITDTManager>("TDTManager");
+            ITDDFManager _tddfmanager = TorvoLin.TAppManager.TApp.GetService<ITDDFManager>("TDDFManager");
+            ITFBUFactoryManager _tfbufactorymanager = TorvoLin.TAppManager.TApp.GetService<ITFBUFactoryManager>("TFBUFactoryManager");
+            ITNTPManager _tntpmanager = TorvoLin.TAppManager.TApp.GetService<ITNTPManager>("TNTPManager");
+            ITDDLVManager _tddlvmanager = TorvoLin.TAppManager.TApp.GetService<ITDDLVManager>("TDDLVManager");
             // The host registers these under their T-prefixed keys, while the configuration stores
             // them as RSIC, VSIC and DSIC.
-            ITSTC _tstc = TAppManager.TApp.GetService<ITSTC>("TSTC");
-            ITRSIC _trsic = TAppManager.TApp.GetService<ITRSIC>("TRSIC");
-            ITVSIC _tvsic = TAppManager.TApp.GetService<ITVSIC>("TVSIC");
-            ITDSIC _tdsic = TAppManager.TApp.GetService<ITDSIC>("TDSIC");
-            ITDDCManager _tddcmanager = TAppManager.TApp.GetService<ITDDCManager>("TDDCManager");
-            ITDNFactoryManager _tdnfactorymanager = TAppManager.TApp.GetService<ITDNFactoryManager>("TDNFactoryManager");
-            ITDNCManager _tdncmanager = TAppManager.TApp.GetService<ITDNCManager>("TDNCManager");
+            ITSTC _tstc = TorvoLin.TAppManager.TApp.GetService<ITSTC>("TSTC");
+            ITRSIC _trsic = TorvoLin.TAppManager.TApp.GetService<ITRSIC>("TRSIC");
+            ITVSIC _tvsic = TorvoLin.TAppManager.TApp.GetService<ITVSIC>("TVSIC");
+            ITDSIC _tdsic = TorvoLin.TAppManager.TApp.GetService<ITDSIC>("TDSIC");
+            ITDDCManager _tddcmanager = TorvoLin.TAppManager.TApp.GetService<ITDDCManager>("TDDCManager");
+            ITDNFactoryManager _tdnfactorymanager = TorvoLin.TAppManager.TApp.GetService<ITDNFactoryManager>("TDNFactoryManager");
+            ITDNCManager _tdncmanager = TorvoLin.TAppManager.TApp.GetService<ITDNCManager>("TDNCManager");
             // The toolbar manager is used only to add items below and is not written into the
             // configuration.
-            ITTSIManager _ttsimanager = TAppManager.TApp.GetService<ITTSIManager>("TTSIManager");
+            ITTSIManager _ttsimanager = TorvoLin.TAppManager.TApp.GetService<ITTSIManager>("TTSIManager");
 
             //写入插件配置
             IAppSession _appsession = this.App.AppSession;

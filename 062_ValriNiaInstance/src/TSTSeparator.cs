@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Sytavik;
 using TorvoLin;
-using TorvoLin.Helper;
 
 namespace ValriNia.Instance
 {

@@ -1,6 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.UI.GForm;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
@@ -9,6 +8,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
 using TorvoLin;
+using ValriNia.Framework;
 
 namespace ValriNia.Instance.GUI {
     [ToolboxItem(false)]
@@ -30,10 +30,10 @@ namespace ValriNia.Instance.GUI {
         public IEventServerClient ServerClient = null;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper = null;
+        public TorvoLin.ILanguageHelper LanguageHelper = null;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack = null;
+        public TorvoLin.IGUIStack GUIStack = null;
 
         private bool ShieldEvent = false;
 

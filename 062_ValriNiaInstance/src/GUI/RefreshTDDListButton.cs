@@ -8,9 +8,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using Sytavik;
 using TorvoLin;
-using TorvoLin.Common.Task;
 
 namespace ValriNia.Instance.GUI
 {
@@ -28,7 +26,7 @@ namespace ValriNia.Instance.GUI
         public IEventServerClient ServerClient;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("MessageManager")]
         public ITMessageManager MessageManager;

@@ -14,8 +14,6 @@ using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using Utils.ValriNia.GUI;
-using Utils.ValriNia.GUI.InterfaceAndEvent;
 
 #endregion
 

@@ -1,6 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.UI.GForm;
 using Mimevan.Tools.UI.Local;
 using NLog;
 using System;

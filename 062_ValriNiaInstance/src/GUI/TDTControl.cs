@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Sytavik;
 
 namespace ValriNia.Instance.GUI
 {

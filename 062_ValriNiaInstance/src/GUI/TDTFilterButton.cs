@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Sytavik;
 
 namespace ValriNia.Instance.GUI
 {

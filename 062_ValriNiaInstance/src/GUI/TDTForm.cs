@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.UI.GForm;
 using Mimevan.Tools.UI.Local;
 using NLog;
 using Newtonsoft.Json.Linq;

@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.UI.GForm;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
@@ -24,10 +23,10 @@ namespace ValriNia.Instance.GUI {
         public IAppSession AppSession = null;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper = null;
+        public TorvoLin.ILanguageHelper LanguageHelper = null;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack = null;
+        public TorvoLin.IGUIStack GUIStack = null;
 
         private bool ShieldEvent = false;
 

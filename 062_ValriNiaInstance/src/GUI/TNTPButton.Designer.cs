@@ -1,7 +1,7 @@
 namespace ValriNia.Instance.GUI
 {
     [global::System.ComponentModel.ToolboxItem(false)]
-    public partial class TNTPButton : System.Windows.Forms.ToolStripButton, Mimevan.Tools.UI.Local.IAppUI, Mimevan.Tools.UI.Local.IAppUIRender, Mimevan.Tools.UI.Local.IAppUICloser, ValriNia.Instance.GUI.ITTSI
+    public partial class TNTPButton : System.Windows.Forms.ToolStripButton, Mimevan.Tools.UI.Local.IAppUI, Mimevan.Tools.UI.Local.IAppUIRender, Mimevan.Tools.UI.Local.IAppUICloser, ValriNia.ITTSI
     {
         [Mimevan.Tools.App.Local.AppResource]
         public Mimevan.Tools.App.Local.IAppSession AppSession;
@@ -57,7 +57,7 @@ namespace ValriNia.Instance.GUI
             getDDLVParam["CreateIfNotExist"] = false;
 
             // 获取设备数据列表视图
-            var tddlvManager = AppSession.GetAppBean("TDDLVManager").GetValue<ValriNia.Instance.GUI.ITDDLVManager>();
+            var tddlvManager = AppSession.GetAppBean("TDDLVManager").GetValue<ValriNia.ITDDLVManager>();
             var tddlv = tddlvManager.GetTDDLV(getDDLVParam);
 
             // 如果设备列表视图不存在则返回

@@ -5,7 +5,7 @@ namespace ValriNia.Instance.GUI
 {
     [Mimevan.Tools.App.Local.AppSingleton]
     [Mimevan.Tools.UI.Local.AppUI(Name = "TNTPButton", Type = typeof(ValriNia.Instance.GUI.TNTPButton))]
-    public partial class TNTPButton : System.Windows.Forms.ToolStripButton, Mimevan.Tools.UI.Local.IAppUIRender, ValriNia.Instance.GUI.ITTSI
+    public partial class TNTPButton : System.Windows.Forms.ToolStripButton, Mimevan.Tools.UI.Local.IAppUIRender, ValriNia.ITTSI
     {
         /// <summary>
         /// 获取父工具

@@ -1,7 +1,7 @@
 namespace ValriNia.Instance.GUI
 {
     [global::System.ComponentModel.ToolboxItem(false)]
-    public partial class TSIComboBox : System.Windows.Forms.ToolStripComboBox, Mimevan.Tools.UI.Local.IAppUI, Mimevan.Tools.UI.Local.IAppUIRender, Mimevan.Tools.UI.Local.IAppUICloser, ValriNia.Instance.GUI.ITTSI
+    public partial class TSIComboBox : System.Windows.Forms.ToolStripComboBox, Mimevan.Tools.UI.Local.IAppUI, Mimevan.Tools.UI.Local.IAppUIRender, Mimevan.Tools.UI.Local.IAppUICloser, ValriNia.ITTSI
     {
         [Mimevan.Tools.App.Local.AppResource]
         public Mimevan.Tools.App.Local.IAppSession AppSession;
@@ -19,6 +19,9 @@ namespace ValriNia.Instance.GUI
         public TSIComboBox()
         {
             this.InitializeComponent();
+            // Under Mono the hosted ComboBox gets its parent, and so a BindingContext, only when the
+            // tool strip lays out; RenderUI binds its DataSource before that.
+            this.ComboBox.BindingContext = new System.Windows.Forms.BindingContext();
         }
 
         [System.Obsolete]
@@ -54,7 +57,7 @@ namespace ValriNia.Instance.GUI
             getDDLVParam["CreateIfNotExist"] = false;
 
             // 获取设备数据列表视图
-            var tddlvManager = AppSession.GetAppBean("TDDLVManager").GetValue<ValriNia.Instance.GUI.ITDDLVManager>();
+            var tddlvManager = AppSession.GetAppBean("TDDLVManager").GetValue<ValriNia.ITDDLVManager>();
             var tddlv = tddlvManager.GetTDDLV(getDDLVParam);
 
             if (tddlv == null)
@@ -84,7 +87,7 @@ namespace ValriNia.Instance.GUI
                 }
 
                 // 显示一个设备数据列表
-                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.Instance.GUI.ITMainWindow>();
+                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.ITMainWindow>();
                 tMainWindow.ShowControl(tddlvControl);
 
                 log.Debug("调用异步任务模块获取设备列表");
@@ -121,7 +124,7 @@ namespace ValriNia.Instance.GUI
             }
 
             // 应用设备数据列表视图扩展过滤器
-            var tddfManager = AppSession.GetAppBean("TDDFManager").GetValue<ValriNia.Instance.GUI.ITDDFManager>();
+            var tddfManager = AppSession.GetAppBean("TDDFManager").GetValue<ValriNia.ITDDFManager>();
             var tddfFilter = tddfManager.Filter;
             tddlv.ApplyFilter(tddfFilter);
 
@@ -144,7 +147,7 @@ namespace ValriNia.Instance.GUI
                 }
 
                 // 显示一个设备数据列表
-                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.Instance.GUI.ITMainWindow>();
+                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.ITMainWindow>();
                 tMainWindow.ShowControl(tddlvControl);
             }
 
@@ -186,7 +189,7 @@ namespace ValriNia.Instance.GUI
             ComboBox.SuspendLayout();
 
             // 获取扫描接口列表
-            var tsiFactoryManager = AppSession.GetAppBean("TSIFactoryManager").GetValue<ValriNia.Instance.GUI.ITSIFactoryManager>();
+            var tsiFactoryManager = AppSession.GetAppBean("TSIFactoryManager").GetValue<ValriNia.ITSIFactoryManager>();
             var getTSIsParam = new Newtonsoft.Json.Linq.JObject();
             getTSIsParam["ScanType"] = scanType;
             var tsiJList = tsiFactoryManager.GetTSIList(getTSIsParam);
@@ -198,7 +201,7 @@ namespace ValriNia.Instance.GUI
             }
 
             // 更新扫描端口mac地址对应关系
-            var tstcviewProcessor = AppSession.GetAppBean("TSTC").GetValue<ValriNia.Instance.GUI.ITSTC>();
+            var tstcviewProcessor = AppSession.GetAppBean("TSTC").GetValue<ValriNia.ITSTC>();
             tstcviewProcessor.UpdateTST(scanType, tsiJList);
 
             System.String lastSelectedScanInterface = null;
@@ -284,7 +287,7 @@ namespace ValriNia.Instance.GUI
             getDDLVParam["CreateIfNotExist"] = false;
 
             // 获取设备数据列表视图
-            var tddlvManager = AppSession.GetAppBean("TDDLVManager").GetValue<ValriNia.Instance.GUI.ITDDLVManager>();
+            var tddlvManager = AppSession.GetAppBean("TDDLVManager").GetValue<ValriNia.ITDDLVManager>();
             var tddlv = tddlvManager.GetTDDLV(getDDLVParam);
 
             if (tddlv == null)
@@ -314,7 +317,7 @@ namespace ValriNia.Instance.GUI
                 }
 
                 // 显示一个设备数据列表
-                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.Instance.GUI.ITMainWindow>();
+                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.ITMainWindow>();
                 tMainWindow.ShowControl(tddlvControl);
 
                 log.Debug("调用异步任务模块获取设备列表");
@@ -351,7 +354,7 @@ namespace ValriNia.Instance.GUI
             }
 
             // 应用设备数据列表视图扩展过滤器
-            var tddfManager = AppSession.GetAppBean("TDDFManager").GetValue<ValriNia.Instance.GUI.ITDDFManager>();
+            var tddfManager = AppSession.GetAppBean("TDDFManager").GetValue<ValriNia.ITDDFManager>();
             var tddfFilter = tddfManager.Filter;
             tddlv.ApplyFilter(tddfFilter);
 
@@ -374,7 +377,7 @@ namespace ValriNia.Instance.GUI
                 }
 
                 // 显示一个设备数据列表
-                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.Instance.GUI.ITMainWindow>();
+                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.ITMainWindow>();
                 tMainWindow.ShowControl(tddlvControl);
             }
 

@@ -8,7 +8,7 @@ namespace ValriNia.Instance.GUI
 {
     [Mimevan.Tools.App.Local.AppSingleton]
     [Mimevan.Tools.UI.Local.AppUI(Name = "TSIComboBox", Type = typeof(ValriNia.Instance.GUI.TSIComboBox))]
-    public partial class TSIComboBox : System.Windows.Forms.ToolStripComboBox, Mimevan.Tools.UI.Local.IAppUIRender, ValriNia.Instance.GUI.ITTSI
+    public partial class TSIComboBox : System.Windows.Forms.ToolStripComboBox, Mimevan.Tools.UI.Local.IAppUIRender, ValriNia.ITTSI
     {
         /// <summary>
         /// 获取父工具
@@ -74,7 +74,7 @@ namespace ValriNia.Instance.GUI
                 ComboBox.SuspendLayout();
 
                 // 获取扫描接口列表
-                var tsiFactoryManager = AppSession.GetAppBean("TSIFactoryManager").GetValue<ValriNia.Instance.GUI.ITSIFactoryManager>();
+                var tsiFactoryManager = AppSession.GetAppBean("TSIFactoryManager").GetValue<ValriNia.ITSIFactoryManager>();
                 var getTSIsParam = new Newtonsoft.Json.Linq.JObject();
                 getTSIsParam["ScanType"] = scanType;
                 var tsiJList = tsiFactoryManager.GetTSIList(getTSIsParam);
@@ -87,7 +87,7 @@ namespace ValriNia.Instance.GUI
                 }
 
                 // 更新扫描端口mac地址对应关系
-                var tstcviewProcessor = AppSession.GetAppBean("TSTC").GetValue<ValriNia.Instance.GUI.ITSTC>();
+                var tstcviewProcessor = AppSession.GetAppBean("TSTC").GetValue<ValriNia.ITSTC>();
                 // The scan port to MAC address mapping is refreshed on each render so that it
                 // matches the list just fetched.
                 tstcviewProcessor.UpdateTST(scanType, tsiJList);
@@ -135,7 +135,7 @@ namespace ValriNia.Instance.GUI
                 getDDLVParam["CreateIfNotExist"] = true;
 
                 // 获取设备数据列表视图
-                var tddlvManager = AppSession.GetAppBean("TDDLVManager").GetValue<ValriNia.Instance.GUI.ITDDLVManager>();
+                var tddlvManager = AppSession.GetAppBean("TDDLVManager").GetValue<ValriNia.ITDDLVManager>();
                 var tddlv = tddlvManager.GetTDDLV(getDDLVParam);
 
                 var tddlvControl = tddlv as System.Windows.Forms.Control;
@@ -155,7 +155,7 @@ namespace ValriNia.Instance.GUI
                 }
 
                 // 显示一个设备数据列表
-                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.Instance.GUI.ITMainWindow>();
+                var tMainWindow = AppSession.GetAppBean("TMainWindow").GetValue<ValriNia.ITMainWindow>();
                 tMainWindow.ShowControl(tddlvControl);
 
                 // The scan is queued on the GUI task and then runs on a new thread, so the UI

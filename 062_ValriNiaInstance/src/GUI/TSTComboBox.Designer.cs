@@ -1,7 +1,7 @@
 namespace ValriNia.Instance.GUI
 {
     [global::System.ComponentModel.ToolboxItem(false)]
-    public partial class TSTComboBox : System.Windows.Forms.ToolStripComboBox, Mimevan.Tools.UI.Local.IAppUI, Mimevan.Tools.UI.Local.IAppUIRender, Mimevan.Tools.UI.Local.IAppUICloser, ValriNia.Instance.GUI.ITTSI
+    public partial class TSTComboBox : System.Windows.Forms.ToolStripComboBox, Mimevan.Tools.UI.Local.IAppUI, Mimevan.Tools.UI.Local.IAppUIRender, Mimevan.Tools.UI.Local.IAppUICloser, ValriNia.ITTSI
     {
         [Mimevan.Tools.App.Local.AppResource]
         public Mimevan.Tools.App.Local.IAppSession AppSession;
@@ -16,6 +16,9 @@ namespace ValriNia.Instance.GUI
         public TSTComboBox()
         {
             this.InitializeComponent();
+            // Under Mono the hosted ComboBox gets its parent, and so a BindingContext, only when the
+            // tool strip lays out; RenderUI binds its DataSource before that.
+            this.ComboBox.BindingContext = new System.Windows.Forms.BindingContext();
         }
 
         private void TSTComboBox_SelectedIndexChanged(object sender, System.EventArgs e)

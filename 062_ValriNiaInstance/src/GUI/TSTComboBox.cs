@@ -7,7 +7,7 @@ namespace ValriNia.Instance.GUI
 {
     [Mimevan.Tools.App.Local.AppSingleton]
     [Mimevan.Tools.UI.Local.AppUI(Name = "TSTComboBox", Type = typeof(ValriNia.Instance.GUI.TSTComboBox))]
-    public partial class TSTComboBox : System.Windows.Forms.ToolStripComboBox, Mimevan.Tools.UI.Local.IAppUIRender, ValriNia.Instance.GUI.ITTSI
+    public partial class TSTComboBox : System.Windows.Forms.ToolStripComboBox, Mimevan.Tools.UI.Local.IAppUIRender, ValriNia.ITTSI
     {
         /// <summary>
         /// 获取父工具
@@ -52,7 +52,7 @@ namespace ValriNia.Instance.GUI
             // 使用容器对象来处理
             {
                 // 获取扫描类型的工厂实例
-                ValriNia.Instance.GUI.ITSTManager tstFactoryManager = AppSession.GetAppBean("TSTManager").GetValue<ValriNia.Instance.GUI.ITSTManager>();
+                ValriNia.ITSTManager tstFactoryManager = AppSession.GetAppBean("TSTManager").GetValue<ValriNia.ITSTManager>();
 
                 ComboBox.SuspendLayout();
 

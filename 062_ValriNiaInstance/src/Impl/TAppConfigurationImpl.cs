@@ -1,6 +1,7 @@
 using Mimevan.Tools.Config.Local;
 using System;
 using TorvoLin;
+using ValriNia.Framework;
 
 
 namespace ValriNia.Instance.Impl
@@ -25,12 +26,12 @@ namespace ValriNia.Instance.Impl
         /// <summary>
         /// 多语言管理器
         /// </summary>
-        private ILanguageHelper __LanguageHelper;
+        private TorvoLin.ILanguageHelper __LanguageHelper;
 
         /// <summary>
         /// GUI容器管理器
         /// </summary>
-        private IGUIStack __GUIStack;
+        private TorvoLin.IGUIStack __GUIStack;
 
         /// <summary>
         /// GUI任务管理器
@@ -44,7 +45,7 @@ namespace ValriNia.Instance.Impl
         /// <summary>
         /// GUI日志
         /// </summary>
-        private ILoggerGUIProxy __LoggerGUI;
+        private TorvoLin.ILoggerGUIProxy __LoggerGUI;
 
         /// <summary>
         /// 主窗口
@@ -150,7 +151,7 @@ namespace ValriNia.Instance.Impl
         /// 多语言管理器
         /// </summary>
         [AppConfig(Name = "LanguageHelper")]
-        public ILanguageHelper LanguageHelper
+        public TorvoLin.ILanguageHelper LanguageHelper
         {
             get { return __LanguageHelper; }
             set { __LanguageHelper = value; }
@@ -160,7 +161,7 @@ namespace ValriNia.Instance.Impl
         /// GUI容器管理器
         /// </summary>
         [AppConfig(Name = "GUIStack")]
-        public IGUIStack GUIStack
+        public TorvoLin.IGUIStack GUIStack
         {
             get { return __GUIStack; }
             set { __GUIStack = value; }
@@ -189,7 +190,7 @@ namespace ValriNia.Instance.Impl
         /// GUI日志
         /// </summary>
         [AppConfig(Names = new string[] { "LoggerGUIProxy", "LoggerGUI" })]
-        public ILoggerGUIProxy LoggerGUI
+        public TorvoLin.ILoggerGUIProxy LoggerGUI
         {
             get { return __LoggerGUI; }
             set { __LoggerGUI = value; }

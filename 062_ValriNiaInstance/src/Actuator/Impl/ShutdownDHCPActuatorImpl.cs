@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.HTTP.Local;
 using NLog;
 using System;
 using TorvoLin;
@@ -31,7 +30,7 @@ namespace ValriNia.Instance.Actuator.Impl
         /// 语言管理器
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         /// <summary>
         /// 关闭Dhcp服务
         /// </summary>

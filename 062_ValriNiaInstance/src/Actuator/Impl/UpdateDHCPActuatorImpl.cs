@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.HTTP.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
@@ -32,13 +31,13 @@ namespace ValriNia.Instance.Actuator.Impl
         /// 语言管理器
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         /// <summary>
         /// 日志UI
         /// </summary>
         [AppResource("LoggerGUIProxy")]
-        public ILoggerGUIProxy LoggerGUI;
+        public TorvoLin.ILoggerGUIProxy LoggerGUI;
 
         /// <summary>
         /// 更改DHCP
@@ -73,7 +72,7 @@ namespace ValriNia.Instance.Actuator.Impl
 
             // Messages sent through the GUI logger now go to this task's page. The cast yields
             // null if the page is not an ILoggerGUI.
-            LoggerGUI.LoggerGUI = taskUIWorker.TaskUI as ILoggerGUI;
+            LoggerGUI.LoggerGUI = taskUIWorker.TaskUI as TorvoLin.ILoggerGUI;
 
             log.Debug("调用公共模块获取DHCP状态");
             // If the status query fails, this stays false, so the card is treated as having DHCP
