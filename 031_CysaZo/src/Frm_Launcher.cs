@@ -150,8 +150,10 @@ namespace CysaZo
                     // be started.
                     if (!_BothStart)
                     {
-                        this.Hide();
+                        // ShowInTaskbar first: under Mono changing it recreates the window, which
+                        // shows a hidden form again.
                         this.ShowInTaskbar = false;
+                        this.Hide();
                     }
                 }));
             });

@@ -13,8 +13,9 @@ namespace Program.Tests.DeviceManager
     public class LauncherTests
     {
         /// <summary>
-        /// The UDP button starts the UDP device manager; when it exits the launcher counts the run and
-        /// lets the user start one again. A short script stands in for ValriNia.exe.
+        /// The UDP button starts the UDP device manager and hides the launcher; when it exits the
+        /// launcher comes back, counts the run and lets the user start one again. A short script
+        /// stands in for ValriNia.exe.
         /// </summary>
         [Fact]
         public void UdpButtonStartsTheDeviceManagerAndReturnsWhenItExits()
@@ -23,7 +24,7 @@ namespace Program.Tests.DeviceManager
             foreach (string folder in new[] { "UDPDeviceManager", "DCPDeviceManager" })
             {
                 Directory.CreateDirectory(Path.Combine(baseDir, folder));
-                File.WriteAllText(Path.Combine(baseDir, folder, "ValriNia.exe"), "#!/bin/sh\nsleep 1\n");
+                File.WriteAllText(Path.Combine(baseDir, folder, "ValriNia.exe"), "#!/bin/sh\nsleep 4\n");
                 Process.Start("chmod", "+x " + Path.Combine(baseDir, folder, "ValriNia.exe")).WaitForExit();
             }
 
@@ -46,12 +47,8 @@ namespace Program.Tests.DeviceManager
                 launcher.Invoke(new Action(() => udp.PerformClick()));
 
                 Assert.False((bool)launcher.Invoke(new Func<bool>(() => udp.Enabled)));
-                DateTime end = DateTime.Now.AddSeconds(20);
-                while (Get<int>(launcher, "_UDPStartCount") == 0 && DateTime.Now < end)
-                {
-                    Thread.Sleep(100);
-                }
-                Assert.Equal(1, Get<int>(launcher, "_UDPStartCount"));
+                Assert.True(WaitFor(() => !(bool)launcher.Invoke(new Func<bool>(() => launcher.Visible))));
+                Assert.True(WaitFor(() => Get<int>(launcher, "_UDPStartCount") == 1));
                 Assert.True((bool)launcher.Invoke(new Func<bool>(() => udp.Enabled && launcher.Visible)));
             }
             finally
@@ -59,6 +56,16 @@ namespace Program.Tests.DeviceManager
                 launcher.Invoke(new Action(() => launcher.Close()));
                 ui.Join(10000);
             }
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!condition() && DateTime.Now < end)
+            {
+                Thread.Sleep(100);
+            }
+            return condition();
         }
 
         private static T Get<T>(Frm_Launcher launcher, string name)
