@@ -31,6 +31,9 @@ namespace Program.Tests.DeviceManager
 
         private UdpClient __Socket;
 
+        /// <summary>When set, the device answers with this id instead of the request's.</summary>
+        public string AnswerId;
+
         /// <summary>Every request the device received, in order.</summary>
         public readonly BlockingCollection<JObject> Requests = new BlockingCollection<JObject>();
 
@@ -93,7 +96,7 @@ namespace Program.Tests.DeviceManager
                     JObject request = JObject.Parse(Encoding.UTF8.GetString(socket.Receive(ref from)));
                     Requests.Add(request);
                     JObject answer = new JObject();
-                    answer["id"] = request["id"];
+                    answer["id"] = AnswerId ?? (string)request["id"];
                     answer["method"] = request["method"];
                     answer["time"] = DateTime.Now.ToString("o");
                     answer["status"] = "ok";

@@ -34,6 +34,21 @@ namespace Program.Tests.DeviceManager
         }
 
         [Fact]
+        public void ScanDropsAnAnswerToAnotherRequest()
+        {
+            using (var device = new StandInDevice())
+            {
+                device.AnswerId = "1";
+                var formatter = new RecordingTDDFactory();
+                RunWithPlugin(app => app.GetService<ITDDFactoryManager>("TDDFactoryManager").AddFactory(formatter),
+                    session => session.GetAppBean("TDS").GetValue<ITDS>().Startup(CardParam()));
+
+                Assert.True(device.Requests.TryTake(out JObject request, 10000));
+                Assert.False(formatter.Formatted.TryTake(out JToken found, 3000));
+            }
+        }
+
+        [Fact]
         public void TimeSyncSendsTheSetTimeRequestOnTheCard()
         {
             using (var device = new StandInDevice())
