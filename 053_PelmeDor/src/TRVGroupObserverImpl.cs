@@ -102,7 +102,7 @@ namespace PelmeDor
                         try
                         {
                             iovg.AfterInsert(ObjectType
-                                            ,VariableGroup);
+                                            ,ref VariableGroup);
                         }
                         catch (System.Exception ex)
                         {
@@ -141,7 +141,7 @@ namespace PelmeDor
                                         try
                                         {
                                             iovg.AfterInsert(ObjectType
-                                                            ,VariableGroup);
+                                                            ,ref VariableGroup);
                                         }
                                         catch (System.Exception ex)
                                         {
@@ -400,7 +400,7 @@ namespace PelmeDor
 
         private void Free(object param)
         {
-            Marshal.ReleaseComObject(param);
+            if (Marshal.IsComObject(param)) { Marshal.ReleaseComObject(param); }
         }
 
         /// <summary>
