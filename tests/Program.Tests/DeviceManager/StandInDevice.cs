@@ -20,8 +20,13 @@ namespace Program.Tests.DeviceManager
     /// </summary>
     internal sealed class StandInDevice : IDisposable
     {
-        public const string Card = "ptv0";
-        private const string Namespace = "pt-dev";
+        // Names and addresses carry the process id, so that test runs side by side on one machine
+        // do not meet.
+        private static readonly int Id = Process.GetCurrentProcess().Id;
+        public static readonly string Card = "ptv" + Id;
+        private static readonly string Peer = "ptp" + Id;
+        private static readonly string Namespace = "pt-dev-" + Id;
+        private static readonly string Subnet = "10.79." + (Id % 250);
 
         [DllImport("libc", SetLastError = true)]
         private static extern int open(string path, int flags);
@@ -42,13 +47,13 @@ namespace Program.Tests.DeviceManager
             Ip("link del " + Card, false);
             Ip("netns del " + Namespace, false);
             Ip("netns add " + Namespace);
-            Ip("link add " + Card + " type veth peer name ptv1 netns " + Namespace);
-            Ip("addr add 10.79.0.1/24 dev " + Card);
+            Ip("link add " + Card + " type veth peer name " + Peer + " netns " + Namespace);
+            Ip("addr add " + Subnet + ".1/24 dev " + Card);
             Ip("link set " + Card + " up");
-            Ip("-n " + Namespace + " addr add 10.79.0.2/24 dev ptv1");
-            Ip("-n " + Namespace + " link set ptv1 up");
+            Ip("-n " + Namespace + " addr add " + Subnet + ".2/24 dev " + Peer);
+            Ip("-n " + Namespace + " link set " + Peer + " up");
             // The network card list takes only cards that have a gateway.
-            Ip("route add 10.79.1.0/24 via 10.79.0.2 dev " + Card);
+            Ip("route add 10.80." + (Id % 250) + ".0/24 via " + Subnet + ".2 dev " + Card);
 
             Exception error = null;
             var opened = new ManualResetEvent(false);
