@@ -29,12 +29,12 @@ namespace ValriNia.P600
         /// <summary>
         /// 语言助手
         /// </summary>
-        ILanguageHelper LanguageHelper { get; set; }
+        TorvoLin.ILanguageHelper LanguageHelper { get; set; }
 
         /// <summary>
         /// GUI堆栈
         /// </summary>
-        IGUIStack GUIStack { set; get; }
+        TorvoLin.IGUIStack GUIStack { set; get; }
 
         /// <summary>
         /// TDI工厂管理者

@@ -52,10 +52,10 @@ namespace ValriNia.P600
         /// All service references below are injected by the plug-in Startup from host services;
         /// this class only holds them.
         /// </summary>
-        private ILanguageHelper __LanguageHelper = null;
+        private TorvoLin.ILanguageHelper __LanguageHelper = null;
 
-        [AppConfig(Name = "LanguageHelper", Type = typeof(ILanguageHelper))]
-        public ILanguageHelper LanguageHelper
+        [AppConfig(Name = "LanguageHelper", Type = typeof(TorvoLin.ILanguageHelper))]
+        public TorvoLin.ILanguageHelper LanguageHelper
         {
             get
             {
@@ -67,10 +67,10 @@ namespace ValriNia.P600
             }
         }
 
-        private IGUIStack __GUIStack = null;
+        private TorvoLin.IGUIStack __GUIStack = null;
 
-        [AppConfig(Name = "GUIStack", Type = typeof(IGUIStack))]
-        public IGUIStack GUIStack
+        [AppConfig(Name = "GUIStack", Type = typeof(TorvoLin.IGUIStack))]
+        public TorvoLin.IGUIStack GUIStack
         {
             get
             {

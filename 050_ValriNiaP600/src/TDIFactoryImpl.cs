@@ -62,7 +62,7 @@ namespace ValriNia.P600
                     if (receiverAddress != null)
                     {
                         string receiverMac = null;
-                        receiverAddress.GetValue(ref receiverMac);
+                        receiverAddress.GetValue(out receiverMac);
                         // A frame with no receiver address is dropped, since the result must say
                         // which side the reply was sent to.
                         if (!String.IsNullOrEmpty(receiverMac))
@@ -71,7 +71,7 @@ namespace ValriNia.P600
                             if (senderAddress != null)
                             {
                                 string senderMac = null;
-                                senderAddress.GetValue(ref senderMac);
+                                senderAddress.GetValue(out senderMac);
                                 // A frame with no sender address is dropped as well; Sender and
                                 // Receiver are both required fields in the result.
                                 if (!String.IsNullOrEmpty(senderMac))
@@ -90,7 +90,7 @@ namespace ValriNia.P600
                                                 // leaves it unchanged, so 0 in the result can mean
                                                 // either a real id of 0 or an id that could not be
                                                 // read.
-                                                requestId.GetValue(ref requestIdValue);
+                                                requestId.GetValue(out requestIdValue);
 
                                                 DCPDataBlock._DCPValue dcpDataBlock = dcpDataFrame.Data;
                                                 if (dcpDataBlock != null)
@@ -149,7 +149,7 @@ namespace ValriNia.P600
                                                                                         DCPAddress._DCPValue macData = macDataBlock.Data as DCPAddress._DCPValue;
                                                                                         if (macData != null)
                                                                                         {
-                                                                                            macData.GetValue(ref deviceMac);
+                                                                                            macData.GetValue(out deviceMac);
                                                                                         }
                                                                                     }
 
@@ -166,19 +166,19 @@ namespace ValriNia.P600
                                                                                             DCPIPAddress._DCPValue deviceIpAddress = ipData.IPAddress;
                                                                                             if (deviceIpAddress != null)
                                                                                             {
-                                                                                                deviceIpAddress.GetValue(ref ipAddress);
+                                                                                                deviceIpAddress.GetValue(out ipAddress);
                                                                                             }
 
                                                                                             DCPIPAddress._DCPValue gateway = ipData.Gateway;
                                                                                             if (gateway != null)
                                                                                             {
-                                                                                                gateway.GetValue(ref gatewayAddress);
+                                                                                                gateway.GetValue(out gatewayAddress);
                                                                                             }
 
                                                                                             DCPIPAddress._DCPValue subnet = ipData.Subnet;
                                                                                             if (subnet != null)
                                                                                             {
-                                                                                                subnet.GetValue(ref subNetMask);
+                                                                                                subnet.GetValue(out subNetMask);
                                                                                             }
                                                                                         }
                                                                                     }

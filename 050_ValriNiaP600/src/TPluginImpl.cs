@@ -4,7 +4,7 @@ using NLog;
 using ValriNia.Framework.Impl;
 using ValriNia.P600;
 using TorvoLin;
-using TorvoLin.TAppManager;
+using static TorvoLin.TAppManager;
 
 namespace ValriNia.P600
 {
@@ -25,8 +25,8 @@ namespace ValriNia.P600
 
             string Language = TApp.GetService<string>("Language");
             int UserRole = TApp.GetService<int>("UserRole");
-            ILanguageHelper LanguageHelper = TApp.GetService<ILanguageHelper>("LanguageHelper");
-            IGUIStack GUIStack = TApp.GetService<IGUIStack>("GUIStack");
+            TorvoLin.ILanguageHelper LanguageHelper = TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper");
+            TorvoLin.IGUIStack GUIStack = TApp.GetService<TorvoLin.IGUIStack>("GUIStack");
             MainWindowForm mainWindow = TApp.GetService<MainWindowForm>("MainWindowForm");
             // Appends to the host window title on every Startup call, so repeated starts repeat
             // the suffix.

@@ -6,14 +6,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.UI.Event;
 using Mimevan.Tools.UI.Local;
 using NLog;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TorvoLin.P600.DCP;
-using TorvoLin.P600.DCP.Model;
-using TorvoLin.Common.Task;
 
 namespace ValriNia.P600.GUI
 {

@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Athena.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using NLog;
@@ -9,7 +8,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.Remote;
 
 namespace ValriNia.P600.GUI
 {

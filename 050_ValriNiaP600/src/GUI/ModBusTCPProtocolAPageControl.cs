@@ -6,7 +6,6 @@ using Renci.SshNet.Messages;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ValriNia.API;
 using TorvoLin;
 
 namespace ValriNia.P600.GUI {

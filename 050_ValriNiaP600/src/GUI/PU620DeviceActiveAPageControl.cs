@@ -7,11 +7,7 @@ using System.ComponentModel;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using ValriNia.P600.Hardware;
 using TorvoLin;
-using TorvoLin.Common.Task.Local;
-using TorvoLin.P600.DCP.Config.Hardware;
-using TorvoLin.P600.DCP.Hardware;
 
 namespace ValriNia.P600.GUI
 {

@@ -1,13 +1,10 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.Utils;
 using Newtonsoft.Json.Linq;
 using Nunycode;
 using System;
 using System.Text;
-using ValriNia.API;
-using TorvoLin.P600.DCP.GUI;
 
 namespace ValriNia.P600.GUI
 {

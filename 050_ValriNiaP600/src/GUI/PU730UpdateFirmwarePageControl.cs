@@ -5,13 +5,11 @@ using NLog;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ValriNia.API;
 using TorvoLin;
 using Newtonsoft.Json.Linq;
 using System.Net.NetworkInformation;
 using System.Collections.Generic;
 using System.Threading;
-using TorvoLin.Common.Remote;
 
 namespace ValriNia.P600.GUI
 {

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.Remote;
 using TorvoLin.P600.DCP;
 
 namespace ValriNia.P600.GUI

@@ -1,12 +1,8 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.CSS.Remote;
-using Mimevan.Tools.Nodes.Remote;
 using Newtonsoft.Json.Linq;
 using NLog;
-using ValriNia.P600.API.Event.Helper;
-using ValriNia.P600.API.Module.Helper;
 
 namespace ValriNia.P600.Remoter
 {

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TorvoLin.Common.Task;
 using TorvoLin.Common.TATK;
 using TorvoLin.P600.DCP;
 

@@ -1,6 +1,5 @@
 using TorvoLin.Common.TATK;
 using Mimevan.Tools.UI.Local;
-using TorvoLin.Common.Task;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using TorvoLin.Common.TATK;
 using Mimevan.Tools.UI.Local;
-using TorvoLin.Common.Task;
 using Newtonsoft.Json.Linq;
 using NLog;
 

@@ -4,7 +4,7 @@ namespace ValriNia.P600.Remoter {
   using System.Windows.Forms;
 
   using TorvoLin.Common.TATK;
-  using TorvoLin.Common.TATK.TATKConfiguration;
+  using static TorvoLin.Common.TATK.TATKConfiguration;
 
   /// <summary>
   /// Progress page for a firmware upgrade; each task outcome is answered with a localized message

@@ -5,14 +5,12 @@ using System.Text;
 
 using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
-using Lextm.SharpSnmpLib.Security;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using NLog;
 
-using TorvoLin.Common.Task;
 using TorvoLin.Common.TATK;
 
 namespace ValriNia.P600.Remoter.Impl

@@ -87,7 +87,7 @@ namespace ValriNia.P600.Remoter.Impl
                 do
                 {
                     ITTResourceWorker resourceWorker = null;
-                    parentTask.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+                    parentTask.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
                     if (resourceWorker == null)
                     {
                         log.Error("无法获取资源任务");
@@ -233,7 +233,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
 
                 ITTResourceWorker resourceWorker = null;
-                parentTask.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+                parentTask.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取资源任务");
@@ -381,7 +381,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
 
                 ITTResourceWorker resourceWorker = null;
-                parentTask.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+                parentTask.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取资源任务");
@@ -490,7 +490,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
 
                 ITTResourceWorker resourceWorker = null;
-                parentTask.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+                parentTask.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取资源任务");
@@ -741,7 +741,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
 
                 ITTSharedWorker sharedWorker = null;
-                parentTask.TryGetObject<ITTSharedWorker>("SharedWorker", ref sharedWorker);
+                parentTask.TryGetObject<ITTSharedWorker>("SharedWorker", out sharedWorker);
                 if (sharedWorker == null)
                 {
                     log.Error("无法获取共享任务");
@@ -827,7 +827,7 @@ namespace ValriNia.P600.Remoter.Impl
                     task.AddObject(mainWorker);
 
                     ITTResourceWorker resourceWorker = null;
-                    task.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+                    task.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
                     if (resourceWorker == null)
                     {
                         log.Error("无法获取子任务的资源任务");
@@ -894,7 +894,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
 
                 ITTResourceWorker resourceWorker = null;
-                childTask.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+                childTask.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取子任务的资源任务");
@@ -969,7 +969,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
 
                 ITTResourceWorker resourceWorker = null;
-                childTask.TryGetObject<ITTResourceWorker>("ResourceWorker", ref resourceWorker);
+                childTask.TryGetObject<ITTResourceWorker>("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取子任务的资源任务");

@@ -8,10 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Net;
 using System.Text;
-using ValriNia.Common.Tools;
-using ValriNia.P600.Remoter.API;
 using ValriNia.P600.Remoter.Impl;
-using TorvoLin.Common.Task;
 namespace ValriNia.P600.Remoter.Impl
 {
     /// <summary>

@@ -92,7 +92,7 @@ namespace ValriNia.P600.Remoter.Impl
 
                 //获取资源任务
                 ITTResourceWorker ResourceWorker = null;
-                ParentInstance.TryGetObject("ResourceWorker", ref ResourceWorker);
+                ParentInstance.TryGetObject("ResourceWorker", out ResourceWorker);
                 if (ResourceWorker == null)
                 {
                     log.Error("无法获取父任务的资源任务");
@@ -229,7 +229,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             //获取资源任务
             ITTResourceWorker ResourceWorker = null;
-            ParentInstance.TryGetObject("ResourceWorker", ref ResourceWorker);
+            ParentInstance.TryGetObject("ResourceWorker", out ResourceWorker);
             if (ResourceWorker == null)
             {
                 log.Error("无法获取资源任务");
@@ -310,7 +310,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             //获取资源任务
             ITTResourceWorker ResourceWorker = null;
-            ParentInstance.TryGetObject("ResourceWorker", ref ResourceWorker);
+            ParentInstance.TryGetObject("ResourceWorker", out ResourceWorker);
             if (ResourceWorker == null)
             {
                 log.Error("无法获取资源任务");
@@ -397,7 +397,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             //获取共享任务
             ITTSharedWorker SharedWorker = null;
-            ParentInstance.TryGetObject("SharedWorker", ref SharedWorker);
+            ParentInstance.TryGetObject("SharedWorker", out SharedWorker);
             if (SharedWorker == null)
             {
                 log.Error("无法获取共享任务");
@@ -467,7 +467,7 @@ namespace ValriNia.P600.Remoter.Impl
 
                 //添加资源
                 ITTResourceWorker _ResourceWorker = null;
-                SubInstance.TryGetObject("ResourceWorker", ref _ResourceWorker);
+                SubInstance.TryGetObject("ResourceWorker", out _ResourceWorker);
                 if (_ResourceWorker == null)
                 {
                     log.Error("无法获取子任务的资源任务");
@@ -548,7 +548,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             //获取资源任务
             ITTResourceWorker ResourceWorker = null;
-            SubInstance.TryGetObject("ResourceWorker", ref ResourceWorker);
+            SubInstance.TryGetObject("ResourceWorker", out ResourceWorker);
             if (ResourceWorker == null)
             {
                 log.Error("无法获取资源任务");
@@ -622,7 +622,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             //获取资源任务
             ITTResourceWorker ResourceWorker = null;
-            SubInstance.TryGetObject("ResourceWorker", ref ResourceWorker);
+            SubInstance.TryGetObject("ResourceWorker", out ResourceWorker);
             if (ResourceWorker == null)
             {
                 log.Error("无法获取资源任务");

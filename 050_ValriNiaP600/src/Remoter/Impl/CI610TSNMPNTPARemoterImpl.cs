@@ -8,9 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using TorvoLin;
-using TorvoLin.Action;
 using TorvoLin.Common.TATK;
-using TorvoLin.Daq;
 
 namespace ValriNia.P600.Remoter.Impl
 {

@@ -247,7 +247,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             string receiverValue =
                 null;
-            receiver.GetValue(ref receiverValue);
+            receiver.GetValue(out receiverValue);
             if (string.IsNullOrEmpty(receiverValue))
                 return;
 
@@ -258,7 +258,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             string senderValue =
                 null;
-            sender.GetValue(ref senderValue);
+            sender.GetValue(out senderValue);
             if (string.IsNullOrEmpty(senderValue))
                 return;
 
@@ -297,7 +297,7 @@ namespace ValriNia.P600.Remoter.Impl
                 0;
             // requestId keeps 0 if the XID holds no value; stored ids below 1 are rejected below,
             // so such a frame never matches.
-            setResponseODCPXID.GetValue(ref requestId);
+            setResponseODCPXID.GetValue(out requestId);
 
             DCPDataBlock._DCPValue setResponseFrameDataBlock =
                 receiveFrameData.Data;

@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using TorvoLin.Common.TATK;
-using TorvoLin.P600.DCP.Utility;
 
 namespace ValriNia.P600.Remoter.Impl
 {

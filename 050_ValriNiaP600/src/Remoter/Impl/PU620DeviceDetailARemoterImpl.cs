@@ -17,7 +17,6 @@ using System.Net;
 using System.Text;
 using System.Windows.Forms;
 
-using ValriNia.API;
 
 using TorvoLin.Common.TATK;
 

@@ -13,7 +13,6 @@ using System.Text;
 using System.Windows.Forms;
 using TorvoLin;
 using TorvoLin.Common.TATK;
-using ValriNia.Remote;
 
 namespace ValriNia.P600.Remoter.Impl
 {

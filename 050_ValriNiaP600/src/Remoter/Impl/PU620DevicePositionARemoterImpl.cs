@@ -7,10 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text;
-using ValriNia.P600.API.Remote;
-using TorvoLin.Common.Simple;
 using TorvoLin.Common.TATK;
-using ValriNia.P600.Task;
 using Newtonsoft.Json.Linq;
 
 namespace ValriNia.P600.Remoter.Impl

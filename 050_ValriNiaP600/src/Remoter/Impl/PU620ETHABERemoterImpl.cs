@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using NLog;
-using Tools;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
 using System.Net;
 using NLog;
-using Tools;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;

@@ -1,4 +1,3 @@
-using Mimevan.Tools.Constraint;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

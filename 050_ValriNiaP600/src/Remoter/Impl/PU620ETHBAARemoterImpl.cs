@@ -1,5 +1,4 @@
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Constraint;
 using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
 using Newtonsoft.Json.Linq;

@@ -1,4 +1,3 @@
-using Mimevan.Tools.Constraint;
 using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
 using Newtonsoft.Json.Linq;

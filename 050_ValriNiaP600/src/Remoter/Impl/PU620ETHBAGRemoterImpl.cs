@@ -3,11 +3,8 @@ using System;
 using NLog;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Mimevan.Tools.Java;
-using Mimevan.Tools.Text;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using ValriNia.API.Services.P600.Hardware.Remoter;
 
 
 namespace ValriNia.P600.Remoter.Impl

@@ -8,8 +8,6 @@ using Lextm.SharpSnmpLib.Messaging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.Bus.Local;
-using TorvoLin.API.Communication;
-using ValriNia.API.Services.P600.Hardware.Remoter;
 
 
 namespace ValriNia.P600.Remoter.Impl

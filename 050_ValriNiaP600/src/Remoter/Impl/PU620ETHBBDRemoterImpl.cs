@@ -9,11 +9,7 @@ using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Mimevan.Tools.Java;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Text;
-using TorvoLin.API.Communication;
-using ValriNia.API.Services.P600.Hardware.Remoter;
 
 
 namespace ValriNia.P600.Remoter.Impl

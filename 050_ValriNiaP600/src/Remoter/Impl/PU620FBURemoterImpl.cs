@@ -98,7 +98,7 @@ namespace ValriNia.P600.Remoter.Impl
 
                 // 获取父任务的资源任务
                 ITTResourceWorker taskRSWorker = null;
-                objParentTask.TryGetObject("ResourceWorker", ref taskRSWorker);
+                objParentTask.TryGetObject("ResourceWorker", out taskRSWorker);
                 if (taskRSWorker == null)
                 {
                     log.Error("无法获取父任务的资源任务");
@@ -252,7 +252,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             // 获取资源任务
             ITTResourceWorker taskRSWorker = null;
-            objInstance.TryGetObject("ResourceWorker", ref taskRSWorker);
+            objInstance.TryGetObject("ResourceWorker", out taskRSWorker);
             if (taskRSWorker == null)
             {
                 log.Error("无法获取资源任务");
@@ -340,7 +340,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             // 获取资源任务
             ITTResourceWorker taskRSWorker = null;
-            objInstance.TryGetObject("ResourceWorker", ref taskRSWorker);
+            objInstance.TryGetObject("ResourceWorker", out taskRSWorker);
             if (taskRSWorker == null)
             {
                 log.Error("无法获取资源任务");
@@ -440,7 +440,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             // 获取父任务的共享工作任务对象
             ITTSharedWorker taskShared = null;
-            taskParent.TryGetObject("SharedWorker", ref taskShared);
+            taskParent.TryGetObject("SharedWorker", out taskShared);
             if (taskShared == null)
             {
                 log.Error("无法获取共享任务");
@@ -516,7 +516,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             // 获取资源任务
             ITTResourceWorker taskRSWorker = null;
-            ret.TryGetObject("ResourceWorker", ref taskRSWorker);
+            ret.TryGetObject("ResourceWorker", out taskRSWorker);
             if (taskRSWorker == null)
             {
                 log.Error("无法获取子任务的资源任务");
@@ -607,7 +607,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             // 获取资源任务
             ITTResourceWorker taskRSWorker = null;
-            objInstance.TryGetObject("ResourceWorker", ref taskRSWorker);
+            objInstance.TryGetObject("ResourceWorker", out taskRSWorker);
             if (taskRSWorker == null)
             {
                 log.Error("无法获取资源任务");
@@ -688,7 +688,7 @@ namespace ValriNia.P600.Remoter.Impl
 
             // 获取资源任务
             ITTResourceWorker taskRSWorker = null;
-            objInstance.TryGetObject("ResourceWorker", ref taskRSWorker);
+            objInstance.TryGetObject("ResourceWorker", out taskRSWorker);
             if (taskRSWorker == null)
             {
                 log.Error("无法获取资源任务");

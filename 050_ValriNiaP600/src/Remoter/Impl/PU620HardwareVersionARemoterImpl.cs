@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Text;
-using TorvoLin.Common.Remote;
 
 namespace ValriNia.P600.Remoter.Impl
 {

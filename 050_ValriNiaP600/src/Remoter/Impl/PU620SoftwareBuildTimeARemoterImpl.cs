@@ -1,7 +1,6 @@
 using Mimevan.Tools.Bus.Local;
 using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
-using Lextm.SharpSnmpLib.Security;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

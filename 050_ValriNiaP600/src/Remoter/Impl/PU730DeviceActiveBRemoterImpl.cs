@@ -1,10 +1,8 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Common;
 using Mimevan.Tools.CSS.Local;
 using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
-using Lextm.SharpSnmpLib.Security;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
@@ -13,18 +11,11 @@ using System.Data;
 using System.Net;
 using System.Text;
 
-using TorvoLin.API;
 using TorvoLin.P600.DCP;
-using TorvoLin.Common.Remote;
 using TorvoLin.Common.TATK;
-using ValriNia.Internal;
-using ValriNia.API;
 
-using ValriNia.API.Formula;
-using TorvoLin.Common.Inspection.ItemEvaluating.Datasheet;
 using System.Web;
 using System.Xml.Serialization;
-using TorvoLin.Common.Inspection;
 using System.Threading;
 using System.Net.Sockets;
 using ICSharpCode.SharpZipLib.Zip;

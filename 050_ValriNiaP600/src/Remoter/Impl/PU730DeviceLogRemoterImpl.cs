@@ -75,7 +75,7 @@ namespace ValriNia.P600.Remoter.Impl
                     do
                     {
                         ITTResourceWorker resourceWorker = null;
-                        parentTask.TryGetObject("ResourceWorker", ref resourceWorker);
+                        parentTask.TryGetObject("ResourceWorker", out resourceWorker);
                         if (resourceWorker == null)
                         {
                             log.Error("无法获取资源任务");
@@ -191,7 +191,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 //获取资源任务
                 ITTResourceWorker resourceWorker = null;
-                parentTask.TryGetObject("ResourceWorker", ref resourceWorker);
+                parentTask.TryGetObject("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取资源任务");
@@ -314,7 +314,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 //获取资源任务
                 ITTResourceWorker resourceWorker = null;
-                parentTask.TryGetObject("ResourceWorker", ref resourceWorker);
+                parentTask.TryGetObject("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取资源任务");
@@ -402,7 +402,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 //获取资源任务
                 ITTResourceWorker resourceWorker = null;
-                parentTask.TryGetObject("ResourceWorker", ref resourceWorker);
+                parentTask.TryGetObject("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取资源任务");
@@ -619,7 +619,7 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
                 ITTSharedWorker sharedWorker = null;
-                parnetInstance.TryGetObject("SharedWorker", ref sharedWorker);
+                parnetInstance.TryGetObject("SharedWorker", out sharedWorker);
                 if (sharedWorker == null)
                 {
                     log.Error("无法获取共享任务");
@@ -704,7 +704,7 @@ namespace ValriNia.P600.Remoter.Impl
                     // The resource worker is read back from the new instance rather than added, so
                     // TTInstanceImpl is expected to provide one itself; if it does not, the child
                     // is dropped and null is returned, which OnChildTaskOver treats as all done.
-                    newInstance.TryGetObject("ResourceWorker", ref resourceWorker);
+                    newInstance.TryGetObject("ResourceWorker", out resourceWorker);
                     if (resourceWorker == null)
                     {
                         log.Error("无法获取子任务的资源任务");
@@ -756,7 +756,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 //获取当前子任务的资源
                 ITTResourceWorker resourceWorker = null;
-                childInstance.TryGetObject("ResourceWorker", ref resourceWorker);
+                childInstance.TryGetObject("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取子任务的资源任务");
@@ -818,7 +818,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 //获取资源任务
                 ITTResourceWorker resourceWorker = null;
-                childInstance.TryGetObject("ResourceWorker", ref resourceWorker);
+                childInstance.TryGetObject("ResourceWorker", out resourceWorker);
                 if (resourceWorker == null)
                 {
                     log.Error("无法获取子任务的资源任务");

@@ -7,7 +7,6 @@ using NLog;
 using Newtonsoft.Json.Linq;
 using Lextm.SharpSnmpLib;
 using System.Net;
-using Lextm.SharpSnmpLib.Security;
 using Lextm.SharpSnmpLib.Messaging;
 
 using Mimevan.Tools.Bus.Local;

@@ -1,7 +1,5 @@
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.TaskExecution;
-using Mimevan.Utilities;
 using Newtonsoft.Json.Linq;
 using NLog;
 using Renci.SshNet;
@@ -13,7 +11,6 @@ using System.Net;
 using System.Text;
 using TorvoLin;
 using TorvoLin.Common.TATK;
-using TorvoLin.Utilities;
 
 namespace ValriNia.P600.Remoter.Impl
 {

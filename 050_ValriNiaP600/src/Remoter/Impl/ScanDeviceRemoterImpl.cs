@@ -21,7 +21,7 @@ namespace ValriNia.P600.Remoter.Impl
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("TDIFactoryManager")]
-        public Framework.Impl.ITDIFactoryManager TDIFManager;
+        public ITDIFactoryManager TDIFManager;
 
         [AppResource("TDDFactoryManager")]
         public ITDDFactoryManager TDDFManager;

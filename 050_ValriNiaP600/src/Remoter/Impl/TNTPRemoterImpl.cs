@@ -232,13 +232,13 @@ namespace ValriNia.P600.Remoter.Impl
                 return;
             }
             string smac = null;
-            sAddressValue.GetValue(ref smac);
+            sAddressValue.GetValue(out smac);
             if (string.IsNullOrEmpty(smac))
             {
                 return;
             }
             string tmac = null;
-            tAddressValue.GetValue(ref tmac);
+            tAddressValue.GetValue(out tmac);
             // Drops frames this PC sent itself, such as its own broadcast seen again on the card.
             if (smac == mac)
             {
@@ -265,7 +265,7 @@ namespace ValriNia.P600.Remoter.Impl
                 return;
             }
             int value = 0;
-            xidValue.GetValue(ref value);
+            xidValue.GetValue(out value);
             if (requestId != value)
             {
                 return;

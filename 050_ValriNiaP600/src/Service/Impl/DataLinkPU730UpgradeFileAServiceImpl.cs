@@ -8,7 +8,6 @@ using Mimevan.Tools.Bus.Local;
 
 using Newtonsoft.Json.Linq;
 
-using ValriNia.API;
 using ValriNia.P600.Service;
 using ValriNia.P600.Service.Impl;
 

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using ValriNia.P600.XML;
-using TorvoLin.Common.Task;
 
 namespace ValriNia.P600.Service.Impl
 {
