@@ -39,7 +39,7 @@ namespace ValriNia.P600
             //子系统数据源管理器
             ITDSManager TDSManager = TApp.GetService<ITDSManager>("TDSManager");
             //TDI工厂管理器
-            ITDIFactoryManager TDIFactoryManager = TApp.GetService<ValriNia.Framework.Impl.ITDIFactoryManager>("TDIFactoryManager");
+            ITDIFactoryManager TDIFactoryManager = TApp.GetService<ITDIFactoryManager>("TDIFactoryManager");
             //TDD工厂管理器
             ITDDFactoryManager TDDFactoryManager = TApp.GetService<ITDDFactoryManager>("TDDFactoryManager");
             //TDDC工厂管理器

@@ -184,6 +184,7 @@ namespace Lextm.SharpSnmpLib
     {
         private readonly byte[] _raw;
         public OctetString(string text) : this(Encoding.UTF8.GetBytes(text ?? throw new ArgumentNullException(nameof(text)))) { }
+        public OctetString(string text, Encoding encoding) : this((encoding ?? throw new ArgumentNullException(nameof(encoding))).GetBytes(text ?? throw new ArgumentNullException(nameof(text)))) { }
         public OctetString(byte[] raw) { _raw = (byte[])(raw ?? throw new ArgumentNullException(nameof(raw))).Clone(); }
         public SnmpType TypeCode => SnmpType.OctetString;
         public byte[] GetRaw() => (byte[])_raw.Clone();

@@ -23,6 +23,9 @@ namespace ValriNia.P600.GUI
     {
         private static Logger log = LogManager.GetCurrentClassLogger();
 
+        /// <summary>Positions of the grid's columns, in the designer's order.</summary>
+        private enum ChannelColumn { ChannelName, ChannelType, ChannelDescription }
+
         [AppResource] public Mimevan.Tools.CSS.Local.IEventServerClient ServerClient;
         [AppResource("LanguageHelper")]
         public TorvoLin.ILanguageHelper LanguageHelper;
@@ -113,7 +116,7 @@ namespace ValriNia.P600.GUI
             // The value is read right after Request() returns. This relies on the Success or Error
             // callback having run by then. If the list is missing or empty, the combo box stays
             // empty and no channels are shown.
-            ServerClient.CreateRequest("/Hardware/Channel/DX/GetGroupList").
+            ServerClient.CreateRequest("/Hardware/Channel/DX/GetGroupList", null).
                 Success((groupListObject) =>
                 {
                     log.Debug("硬件配置模块成功获取DX通道分组列表");

@@ -78,7 +78,7 @@ namespace ValriNia.P600.Remoter.Impl
                   // once a complete result is built.
                   var reset_device_status = true;
                   TTResourceWorkerImpl resourceWorker;
-                  if(ttInst.TryGetObject<TTResourceWorkerImpl>(TTResourceWorkerImpl.ObjectName, out resourceWorker))
+                  if(ttInst.TryGetObject<TTResourceWorkerImpl>("ResourceWorker", out resourceWorker))
                   {
                     // The address is stored as a task resource because each query reads it back
                     // from the instance, not from param.

@@ -1128,7 +1128,7 @@ namespace ValriNia.P600.Remoter.Impl
 
                 double now = downloaded + param;
                 long total = TTParentHelper.GetSharedResource<long>(childTask, "TotalSize");
-                double totalValue = Convert.ToDouble(total);
+                double totalValue = System.Convert.ToDouble(total);
                 double currentValue = now / totalValue;
                 float progressValue = (float)currentValue;
 

@@ -67,7 +67,7 @@ namespace ValriNia.P600.Remoter.Impl
                 // obtained the started task is shut down rather than left running.
                 instance.Run();
 
-                var lockObj = instance.GetTaskLock();
+                var lockObj = TTLockHelper.GetTaskLock(instance);
 
                 if (lockObj == null)
                 {
@@ -625,7 +625,7 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                var taskLock = instance.GetTaskLock();
+                var taskLock = TTLockHelper.GetTaskLock(instance);
 
                 if(taskLock == null)
                 {

@@ -118,7 +118,7 @@ namespace ValriNia.P600.Service.Impl
             }
 
             //加载配置文件
-            INIDocument iniDocument = new INIDocument();
+            ValriNia.P600.IO.INI.INIDocument iniDocument = new ValriNia.P600.IO.INI.INIDocument();
             iniDocument.Load(infoFileName);
 
             retValue = new JObject();
