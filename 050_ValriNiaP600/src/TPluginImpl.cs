@@ -6,8 +6,6 @@ using ValriNia.P600;
 using TorvoLin;
 using static TorvoLin.TAppManager;
 
-[assembly: ValriNia.TP(Types = new[] { typeof(ValriNia.P600.TPluginImpl) })]
-
 namespace ValriNia.P600
 {
     /// <summary>
@@ -74,12 +72,6 @@ namespace ValriNia.P600
             //TSI
             ITSIFactory TSIFactory = AppSession.GetAppBean("TSIFactory").GetValue<ITSIFactory>();
             TSIFactoryManager.AddFactory(TSIFactory);
-            //TST: the scan type of the TSI factory, which the toolbar lists
-            JToken tst = new JObject();
-            tst["Name"] = LanguageHelper.Translate("${P600.ScanType.Network.Name}");
-            tst["Value"] = TSIFactory.ScanType;
-            tst["OrderNumber"] = 0;
-            TApp.GetService<ITSTManager>("TSTManager").AddTST(tst);
             //TDI
             ITDIFactory TDIFactory = AppSession.GetAppBean("TDIFactory").GetValue<ITDIFactory>();
             TDIFactoryManager.AddFactory(TDIFactory);
