@@ -6,6 +6,8 @@ using ValriNia.P600;
 using TorvoLin;
 using static TorvoLin.TAppManager;
 
+[assembly: ValriNia.TP(Types = new[] { typeof(ValriNia.P600.TPluginImpl) })]
+
 namespace ValriNia.P600
 {
     /// <summary>
