@@ -224,7 +224,7 @@ namespace Lextm.SharpSnmpLib
         }
 
         public SnmpType TypeCode => SnmpType.ObjectIdentifier;
-        public uint[] ToNumerical() => (uint[])_ids.Clone();
+        internal uint[] ToNumerical() => (uint[])_ids.Clone();
 
         public byte[] ToBytes()
         {

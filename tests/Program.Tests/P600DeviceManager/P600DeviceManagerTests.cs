@@ -1,0 +1,127 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Lextm.SharpSnmpLib;
+using Newtonsoft.Json.Linq;
+using Program.Tests.DCP;
+using Xunit;
+
+namespace Program.Tests.P600DeviceManager
+{
+    /// <summary>
+    /// The P600 jobs of the DCP device manager through the plug-in's routes, against a stand-in
+    /// device (TDCP frames and an SNMP agent) on a veth pair in a namespace of the test's own.
+    /// </summary>
+    [Collection("Windows Forms")]
+    public class P600DeviceManagerTests : IClassFixture<P600Fixture>
+    {
+        readonly P600Fixture dm;
+
+        public P600DeviceManagerTests(P600Fixture fixture) { dm = fixture; }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 50 && !done(); i++) { Thread.Sleep(100); }
+        }
+
+        [NetnsFact]
+        public void ScanListsTheDeviceWithItsAddressNameAndType()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                JToken found = dm.Scan(device);
+                Assert.NotNull(found);
+                Assert.Equal("198.51.100.2", found.Value<string>("IPAddress"));
+                Assert.Equal("press-left", found.Value<string>("Name"));
+                Assert.Equal("PU620", found.Value<string>("DeviceType"));
+                Assert.Equal("TDCP2024", found.Value<string>("ScanProtocol"));
+            }
+        }
+
+        [NetnsFact]
+        public void BlinkReachesTheScannedDevice()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                JToken found = dm.Scan(device);
+                dm.Request("/Remoter/TDCP/Blink", new JObject { ["NetworkCardId"] = found["NetworkCardId"], ["MACAddress"] = found["MACAddress"] });
+                WaitFor(() => { lock (device.TDCP.Blinks) { return device.TDCP.Blinks.Count > 0; } });
+                Assert.Single(device.TDCP.Blinks);
+            }
+        }
+
+        [NetnsFact]
+        public void SetIPChangesTheDeviceAddressAndABadMaskIsRefused()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                JToken found = dm.Scan(device);
+                JObject param(string ip, string mask) => new JObject
+                {
+                    ["NetworkCardId"] = found["NetworkCardId"], ["MACAddress"] = found["MACAddress"],
+                    ["IPAddress"] = ip, ["SubNetMask"] = mask, ["Gateway"] = "198.51.100.1",
+                };
+                dm.Request("/Remoter/TDCP/UpdateIPAddress", param("198.51.100.6", "255.0.255.0"));
+                Thread.Sleep(1000);
+                Assert.Equal("198.51.100.2", device.TDCP.IP.ToString());
+                dm.Request("/Remoter/TDCP/UpdateIPAddress", param("198.51.100.6", "255.255.255.0"));
+                WaitFor(() => device.TDCP.IP.ToString() == "198.51.100.6");
+                Assert.Equal("198.51.100.6", device.TDCP.IP.ToString());
+                Assert.Equal("255.255.255.0", device.TDCP.Mask.ToString());
+            }
+        }
+
+        [NetnsFact]
+        public void DetailTabReadsTheDeviceOverSnmpAndDecodesAPunycodeName()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                device.Put("1.3.6.1.4.1.99619.2.1.1", new OctetString("xn--press-gauche-feb\n"));
+                device.Put("1.3.6.1.4.1.99619.2.1.2", new OctetString("PU620\n"));
+                device.Put("1.3.6.1.4.1.99619.2.1.4", new OctetString("V1.2.3\n"));
+                device.Put("1.3.6.1.4.1.99619.2.1.6", new OctetString("PU620-0042"));
+                device.Put("1.3.6.1.4.1.99619.2.1.7", new TimeTicks(123456));
+                var detail = (JToken)dm.Request("/Remoter/PU620/GetDeviceDetail", device.Address);
+                Assert.Equal("pressé-gauche", detail.Value<string>("DeviceName"));
+                Assert.Equal("PU620", detail.Value<string>("DeviceType"));
+                Assert.Equal("V1.2.3", detail.Value<string>("SoftwareVersion"));
+                Assert.Equal("PU620-0042", detail.Value<string>("SerialNumber"));
+            }
+        }
+
+        [NetnsFact]
+        public void RenameSendsTheNameAsPunycode()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                dm.Request("/Remoter/PU620/UpdateDeviceName", new JObject { ["IPAddress"] = device.Address, ["DeviceName"] = "pressé-gauche" });
+                Assert.StartsWith("xn--press-gauche-feb", device.Get("1.3.6.1.4.1.99619.2.1.1").ToString());
+            }
+        }
+
+        [NetnsFact]
+        public void TimeSyncSetsTheDeviceClockToNow()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                long stamp = Convert.ToInt64(dm.Request("/Remoter/TSNMP/NTP/PU620/Startup", device.Address));
+                var set = (TimeTicks)device.Get("1.3.6.1.4.1.99619.2.1.8");
+                double now = (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+                Assert.InRange((double)set.ToUInt32(), now - 60, now + 1);
+                Assert.NotEqual(0, stamp);
+            }
+        }
+
+        [NetnsFact]
+        public void RestartAndResetEachSetTheirCommand()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                dm.Request("/Remoter/TSNMP/PU620/RestartDevice", device.Address);
+                dm.Request("/Remoter/TSNMP/PU620/ResetDevice", device.Address);
+                Assert.Equal(new[] { "1.3.6.1.4.1.99619.2.6.4", "1.3.6.1.4.1.99619.2.6.5" }, device.Sets.Select(s => s.Item2.Id.ToString()).ToArray());
+                Assert.Equal(1, ((Integer32)device.Get("1.3.6.1.4.1.99619.2.6.4")).ToInt32());
+            }
+        }
+    }
+}
