@@ -95,6 +95,7 @@ namespace Program.Tests.P600DeviceManager
             using (var device = new P600StandInDevice())
             {
                 dm.Request("/Remoter/PU620/UpdateDeviceName", new JObject { ["IPAddress"] = device.Address, ["DeviceName"] = "pressé-gauche" });
+                Assert.Equal("${P600.MessageType.Info}|${P600.Remoter.UpdateDeviceName.Succeed}", dm.NextMessage());
                 Assert.StartsWith("xn--press-gauche-feb", device.Get("1.3.6.1.4.1.99619.2.1.1").ToString());
             }
         }

@@ -33,6 +33,10 @@ namespace Program.Tests.P600DeviceManager
             public void AddTDD(JToken param) { Devices.Add(param); }
         }
 
+        /// <summary>The message boxes the jobs showed (title, then text), each closed as its user would.</summary>
+        public readonly BlockingCollection<string> Messages = new BlockingCollection<string>();
+        System.Threading.Timer closer;
+
         public ITApp App;
         public IApplication P600App;
         MainWindowForm Main;
@@ -69,6 +73,27 @@ namespace Program.Tests.P600DeviceManager
             Gui.Start();
             ready.WaitOne();
             if (failure != null) { throw failure; }
+            closer = new System.Threading.Timer(_ => CloseMessageBoxes(), null, 200, 200);
+        }
+
+        void CloseMessageBoxes()
+        {
+            try
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    form.BeginInvoke((MethodInvoker)(() => { if (form.Visible) { Messages.Add(form.Text + "|" + text?.GetValue(form)); form.Close(); } }));
+                }
+            }
+            catch (InvalidOperationException) { }
+        }
+
+        /// <summary>The next message box shown, within a few seconds.</summary>
+        public string NextMessage()
+        {
+            string message;
+            return Messages.TryTake(out message, 8000) ? message : null;
         }
 
         public T Bean<T>(string name) { return P600App.AppSession.GetAppBean(name).GetValue<T>(); }
@@ -112,6 +137,7 @@ namespace Program.Tests.P600DeviceManager
 
         public void Dispose()
         {
+            closer.Dispose();
             if (Main != null) { Main.BeginInvoke((MethodInvoker)(() => Main.Close())); }
             Gui.Join(5000);
         }
