@@ -76,7 +76,7 @@ namespace Program.Tests.P600DeviceManager
         {
             using (var device = new P600StandInDevice())
             {
-                device.Put("1.3.6.1.4.1.99619.2.1.1", new OctetString("xn--press-gauche-feb\n"));
+                device.Put("1.3.6.1.4.1.99619.2.1.1", new OctetString("xn--press-gauche-feb"));
                 device.Put("1.3.6.1.4.1.99619.2.1.2", new OctetString("PU620\n"));
                 device.Put("1.3.6.1.4.1.99619.2.1.4", new OctetString("V1.2.3\n"));
                 device.Put("1.3.6.1.4.1.99619.2.1.6", new OctetString("PU620-0042"));
