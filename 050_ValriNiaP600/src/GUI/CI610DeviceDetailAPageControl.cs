@@ -22,9 +22,9 @@ namespace ValriNia.P600.GUI
         [AppResource]
         public IEventServerClient ServerClient;
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// Re-entrancy guard for the handlers below. A MessageBox pumps messages, so events can

@@ -15,7 +15,7 @@ namespace ValriNia.P600.GUI
     public partial class CI610DeviceDetailAPageForm : Form, IAppUI, IAppUIRender, IAppUICloser
     {
         [AppResource("UserRole")] public int UserRole;
-        [AppResource("GUIStack")] public IGUIStack GUIStack;
+        [AppResource("GUIStack")] public TorvoLin.IGUIStack GUIStack;
         [AppResource("CI610DeviceDetailAPageControl")] public CI610DeviceDetailAPageControl DeviceDetailPageControl;
         [AppResource("CI610ETHAPageControl")] public CI610ETHAPageControl ETHPageControl;
         [AppResource("ModBusIOAPageControl")] public ModBusIOAPageControl ModBusIOPageControl;

@@ -22,7 +22,7 @@ namespace ValriNia.P600.GUI
         public IEventServerClient ServerClient;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         public void RenderUI()
         {

@@ -24,10 +24,10 @@ namespace ValriNia.P600.GUI
         public IEventServerClient ServerClient;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 防止用户重复提交操作。

@@ -29,10 +29,10 @@ namespace ValriNia.P600.GUI
         public IEventServerClient ServerClient;
         //语言助手
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         //GUI堆栈
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         #region 显示语言
         //错误文本

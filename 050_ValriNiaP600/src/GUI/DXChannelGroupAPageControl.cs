@@ -30,7 +30,7 @@ namespace ValriNia.P600.GUI
         [AppResource("LanguageHelper")]
         public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace ValriNia.P600.GUI
         /// [公開訊號] 語言服務
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper = null;
+        public TorvoLin.ILanguageHelper LanguageHelper = null;
 
         /// <summary>
         /// 更新版本中文

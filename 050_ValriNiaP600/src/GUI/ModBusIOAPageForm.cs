@@ -27,7 +27,7 @@ namespace ValriNia.P600.GUI
         public IEventServerClient ServerClient;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("ModBusProtocolAPageControl")]
         public ModBusProtocolAPageControl ProtocolPageControl;

@@ -23,9 +23,9 @@ namespace ValriNia.P600.GUI
         [AppResource]
         public IEventServerClient ServerClient;
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private bool ShieldEvent = false;
         private string ErrorText;

@@ -24,9 +24,9 @@ namespace ValriNia.P600.GUI
 		[AppResource]
 		public IEventServerClient ServerClient;
 		[AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 		[AppResource("GUIStack")]
-		public IGUIStack GUIStack;
+		public TorvoLin.IGUIStack GUIStack;
 		
 		public void RenderUI()
 		{

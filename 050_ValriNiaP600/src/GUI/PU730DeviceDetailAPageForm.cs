@@ -27,7 +27,7 @@ namespace ValriNia.P600.GUI
         [AppResource("UserRole")]
         public int UserRole;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("PU730DeviceDetailAPageControl")]
         public PU730DeviceDetailAPageControl DeviceDetailPageControl;

@@ -41,11 +41,11 @@ namespace ValriNia.P600.GUI
         public IEventServerClient ServerClient;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
 
         /// <summary>

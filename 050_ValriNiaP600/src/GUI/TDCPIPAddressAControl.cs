@@ -19,9 +19,9 @@ namespace ValriNia.P600.GUI
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private string ErrorText = null;
         private string IPAddressNULLText = null;

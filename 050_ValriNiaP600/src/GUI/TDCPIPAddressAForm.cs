@@ -21,7 +21,7 @@ namespace ValriNia.P600.GUI
         [AppResource]
         public IEventServerClient ServerClient;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
         [AppResource("TDCPIPAddressAControl")]
         public TDCPIPAddressAControl PageControl;
 

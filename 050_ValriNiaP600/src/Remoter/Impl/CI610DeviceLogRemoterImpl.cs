@@ -23,10 +23,10 @@ namespace ValriNia.P600.Remoter.Impl
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private Object __ParentTask;
 

@@ -29,11 +29,11 @@ namespace ValriNia.P600.Remoter.Impl
 
         //多语言
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         //GUIStack
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         //父任务实例
         private object __ParentInstance;

@@ -19,7 +19,7 @@ namespace ValriNia.P600.Remoter.Impl
     public class CI610TSNMPNTPARemoterImpl : ICI610TSNMPNTPARemoter
     {
         [AppResource]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         /// <summary>
         /// Runs one SNMP time sync against the device at the IP address in param. Returns the
         /// device-reported time as a DateTime.ToBinary value of local time, or 0 when param is null

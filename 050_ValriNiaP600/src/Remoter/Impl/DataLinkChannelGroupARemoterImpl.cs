@@ -43,13 +43,13 @@ namespace ValriNia.P600.Remoter.Impl {
         /// 语言帮助组件
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         /// <summary>
         /// GUI堆栈
         /// </summary>
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// MODBUS的IO配置文件读取工具

@@ -22,10 +22,10 @@ namespace ValriNia.P600.Remoter.Impl
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [Mimevan.Tools.App.Local.AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [Mimevan.Tools.App.Local.AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         #region GetDeviceLog
 

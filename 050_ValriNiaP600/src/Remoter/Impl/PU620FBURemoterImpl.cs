@@ -27,9 +27,9 @@ namespace ValriNia.P600.Remoter.Impl
         [AppResource]
         public IEventServerClient ServerClient;
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private object __ParentInstance = null;
 

@@ -25,10 +25,10 @@ namespace ValriNia.P600.Remoter.Impl
         public IEventServerClient ServerClient = null;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper = null;
+        public TorvoLin.ILanguageHelper LanguageHelper = null;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack = null;
+        public TorvoLin.IGUIStack GUIStack = null;
 
         #endregion
 

@@ -22,9 +22,9 @@ namespace ValriNia.P600.Remoter.Impl
     public class PU730DeviceLogRemoterImpl : IPU730DeviceLogRemoter
     {
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
         //代表组合运行任务对象，包含待执行任务集合
         private object __ParentTask;
         public void GetDeviceLog(JToken param)

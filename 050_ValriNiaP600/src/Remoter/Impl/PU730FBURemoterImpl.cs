@@ -29,12 +29,12 @@ namespace ValriNia.P600.Remoter.Impl
         /// 语言支持助手
         /// </summary>
         [Mimevan.Tools.App.Local.AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         /// <summary>
         /// 界面容器对象引用
         /// </summary>
         [Mimevan.Tools.App.Local.AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 批量升级的日志记录器

@@ -26,10 +26,10 @@ namespace ValriNia.P600.Service.Impl
         public IEventServerClient ServerClient;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         public Newtonsoft.Json.Linq.JToken ParamJToken
         {
