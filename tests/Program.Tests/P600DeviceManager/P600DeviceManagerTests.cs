@@ -94,6 +94,8 @@ namespace Program.Tests.P600DeviceManager
         {
             using (var device = new P600StandInDevice())
             {
+                string earlier;
+                while (dm.Messages.TryTake(out earlier)) { }
                 dm.Request("/Remoter/PU620/UpdateDeviceName", new JObject { ["IPAddress"] = device.Address, ["DeviceName"] = "pressé-gauche" });
                 Assert.Equal("${P600.MessageType.Info}|${P600.Remoter.UpdateDeviceName.Succeed}", dm.NextMessage());
                 Assert.StartsWith("xn--press-gauche-feb", device.Get("1.3.6.1.4.1.99619.2.1.1").ToString());
@@ -123,6 +125,55 @@ namespace Program.Tests.P600DeviceManager
                 Assert.Equal(new[] { "1.3.6.1.4.1.99619.2.6.4", "1.3.6.1.4.1.99619.2.6.5" }, device.Sets.Select(s => s.Item2.Id.ToString()).ToArray());
                 Assert.Equal(1, ((Integer32)device.Get("1.3.6.1.4.1.99619.2.6.4")).ToInt32());
             }
+        }
+    
+        [NetnsFact]
+        public void ActivationSendsTheCodeAndReadsTheStatusBack()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                device.Put("1.3.6.1.4.1.99619.2.6.6.1", new OctetString("Activate"));
+                device.Put("1.3.6.1.4.1.99619.2.6.6.2", new Integer32(1000));
+                device.Put("1.3.6.1.4.1.99619.2.6.6.3", new Integer32(2000));
+                device.Put("1.3.6.1.4.1.99619.2.6.6.4", new Integer32(1000));
+                device.Put("1.3.6.1.4.1.99619.2.6.6.5", new OctetString(""));
+                var status = (JToken)dm.Request("/Remoter/Device/PU620/Activate", new JObject { ["IPAddress"] = device.Address, ["Code"] = "ABCD-1234" });
+                Assert.Equal("ABCD-1234", device.Get("1.3.6.1.4.1.99619.2.6.6.5").ToString());
+                Assert.Equal("ABCD-1234", status.Value<string>("Code"));
+                Assert.Equal("Activate", status.Value<string>("Status"));
+            }
+        }
+
+        static string TarGz(string dir, string name, string info)
+        {
+            string root = System.IO.Path.Combine(dir, "content");
+            if (info != null)
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(root, "system_update", "image"));
+                System.IO.File.WriteAllText(System.IO.Path.Combine(root, "system_update", "image", "upgrade_package_info"), info);
+            }
+            else { System.IO.Directory.CreateDirectory(System.IO.Path.Combine(root, "other")); }
+            string file = System.IO.Path.Combine(dir, name);
+            var tar = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("tar", "czf " + file + " -C " + root + " .") { UseShellExecute = false });
+            tar.WaitForExit();
+            return file;
+        }
+
+        [Fact]
+        public void FirmwareFileGivesItsVersionsAndAFileWithoutPackageInfoNone()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p600fw" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                string good = TarGz(System.IO.Path.Combine(dir, "a"), "PU730_V2.0.0.tar.gz", "hardware_version=\"{HW-B,HW-C}\"\nsoftware_version=\"V2.0.0\"\n");
+                var file = (JToken)dm.Request("/Actuator/Upgrade/PU730/GetFile", good);
+                Assert.Equal("HW-B;HW-C", file.Value<string>("HardwareVersion"));
+                Assert.Equal("V2.0.0", file.Value<string>("SoftwareVersion"));
+                Assert.Equal(good, file.Value<string>("FilePath"));
+                string bad = TarGz(System.IO.Path.Combine(dir, "b"), "PU730_V2.0.1.tar.gz", null);
+                Assert.Null(dm.Request("/Actuator/Upgrade/PU730/GetFile", bad));
+            }
+            finally { System.IO.Directory.Delete(dir, true); }
         }
     }
 }
