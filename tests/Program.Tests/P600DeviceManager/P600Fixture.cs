@@ -63,13 +63,14 @@ namespace Program.Tests.P600DeviceManager
                     P600App = (IApplication)typeof(ValriNia.P600.TPluginImpl).GetField("App", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
                     P600App.AppSession.Inject(caller);
                     Main = App.GetService<MainWindowForm>("MainWindowForm");
-                    Main.CreateControl();
+                    // The main window becomes the GUI stack's root when shown: the jobs start after that.
+                    Main.Shown += (sender, e) => ready.Set();
                 }
                 catch (Exception e) { failure = e; }
-                ready.Set();
-                if (failure == null) { Application.Run(Main); }
+                if (failure == null) { Application.Run(Main); } else { ready.Set(); }
             });
             Gui.SetApartmentState(ApartmentState.STA);
+            Gui.IsBackground = true;
             Gui.Start();
             ready.WaitOne();
             if (failure != null) { throw failure; }
@@ -135,11 +136,21 @@ namespace Program.Tests.P600DeviceManager
             finally { field.SetValue(remoter, before); }
         }
 
+        /// <summary>
+        /// Closes the task pages a job left open, as their user would. The main window stays until the
+        /// test process ends (its GUI thread is a background one): a job's task that is still counting
+        /// its time reports to the root window, which must outlive it.
+        /// </summary>
         public void Dispose()
         {
             closer.Dispose();
-            if (Main != null) { Main.BeginInvoke((MethodInvoker)(() => Main.Close())); }
-            Gui.Join(5000);
+            if (Main != null)
+            {
+                Main.Invoke((MethodInvoker)(() =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().Where(f => f != Main).ToList()) { form.Close(); }
+                }));
+            }
         }
     }
 }
