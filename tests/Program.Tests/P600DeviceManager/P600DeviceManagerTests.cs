@@ -175,5 +175,23 @@ namespace Program.Tests.P600DeviceManager
             }
             finally { System.IO.Directory.Delete(dir, true); }
         }
+    
+        [NetnsFact]
+        public void FirmwareUpgradeToADeviceWithoutSftpEndsInAnError()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p600fw" + Guid.NewGuid().ToString("N"));
+                try
+                {
+                    string file = TarGz(dir, "PU620_V2.0.0.tar.gz", "hardware_version=\"{HW-B}\"\nsoftware_version=\"V2.0.0\"\n");
+                    string earlier;
+                    while (dm.Messages.TryTake(out earlier)) { }
+                    dm.Request("/Remoter/PU620/UpgradeFirmware", new JObject { ["IPAddress"] = device.Address, ["FilePath"] = file });
+                    Assert.StartsWith("${Common.MessageType.Error}|", dm.NextMessage());
+                }
+                finally { System.IO.Directory.Delete(dir, true); }
+            }
+        }
     }
 }
