@@ -4,7 +4,9 @@ using NLog;
 using ValriNia.Framework.Impl;
 using ValriNia.P600;
 using TorvoLin;
-using TorvoLin.TAppManager;
+using static TorvoLin.TAppManager;
+
+[assembly: ValriNia.TP(Types = new[] { typeof(ValriNia.P600.TPluginImpl) })]
 
 namespace ValriNia.P600
 {
@@ -25,8 +27,8 @@ namespace ValriNia.P600
 
             string Language = TApp.GetService<string>("Language");
             int UserRole = TApp.GetService<int>("UserRole");
-            ILanguageHelper LanguageHelper = TApp.GetService<ILanguageHelper>("LanguageHelper");
-            IGUIStack GUIStack = TApp.GetService<IGUIStack>("GUIStack");
+            TorvoLin.ILanguageHelper LanguageHelper = TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper");
+            TorvoLin.IGUIStack GUIStack = TApp.GetService<TorvoLin.IGUIStack>("GUIStack");
             MainWindowForm mainWindow = TApp.GetService<MainWindowForm>("MainWindowForm");
             // Appends to the host window title on every Startup call, so repeated starts repeat
             // the suffix.
@@ -39,7 +41,7 @@ namespace ValriNia.P600
             //子系统数据源管理器
             ITDSManager TDSManager = TApp.GetService<ITDSManager>("TDSManager");
             //TDI工厂管理器
-            ITDIFactoryManager TDIFactoryManager = TApp.GetService<ValriNia.Framework.Impl.ITDIFactoryManager>("TDIFactoryManager");
+            ITDIFactoryManager TDIFactoryManager = TApp.GetService<ITDIFactoryManager>("TDIFactoryManager");
             //TDD工厂管理器
             ITDDFactoryManager TDDFactoryManager = TApp.GetService<ITDDFactoryManager>("TDDFactoryManager");
             //TDDC工厂管理器

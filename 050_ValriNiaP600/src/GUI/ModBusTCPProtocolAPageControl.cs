@@ -6,7 +6,6 @@ using Renci.SshNet.Messages;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ValriNia.API;
 using TorvoLin;
 
 namespace ValriNia.P600.GUI {
@@ -19,10 +18,10 @@ namespace ValriNia.P600.GUI {
         public IEventServerClient ServerClient;
 
         [AppResource(@"LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource(@"GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         bool ShieldEvent = false;
 

@@ -7,11 +7,7 @@ using System.ComponentModel;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using ValriNia.P600.Hardware;
 using TorvoLin;
-using TorvoLin.Common.Task.Local;
-using TorvoLin.P600.DCP.Config.Hardware;
-using TorvoLin.P600.DCP.Hardware;
 
 namespace ValriNia.P600.GUI
 {
@@ -28,10 +24,10 @@ namespace ValriNia.P600.GUI
         public Mimevan.Tools.CSS.Local.IEventServerClient ServerClient;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private bool ShieldEvent;
 

@@ -1,8 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.UI.Local.Controls;
-using Mimevan.Tools.UI.Local.Controls.Themes;
-using Mimevan.Tools.UI.Local.Dialog;
 using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel;
@@ -10,20 +7,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Mimevan.Tools;
-using ValriNia.API;
-using ValriNia.API.Device;
 using TorvoLin;
-using TorvoLin.API;
-using TorvoLin.API.Ext;
-using ValriNia.P600.Task.AccountData;
-using ValriNia.API.OTM;
 using System.Collections.Concurrent;
 using System.Xml.Linq;
-using TorvoLin.Common.Task;
-using ValriNia.P600.GUI.View;
 using NLog;
-using ValriNia.P600.Task.DCP;
-using ValriNia.P600.DCP;
 using ValriNia.P600.GUI;
 using TorvoLin.P600.DCP;
 
@@ -40,7 +27,7 @@ namespace ValriNia.P600.GUI
         [AppResource("UserRole")]
         public int UserRole;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("PU730DeviceDetailAPageControl")]
         public PU730DeviceDetailAPageControl DeviceDetailPageControl;

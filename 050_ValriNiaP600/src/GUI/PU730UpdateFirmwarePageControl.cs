@@ -5,13 +5,11 @@ using NLog;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ValriNia.API;
 using TorvoLin;
 using Newtonsoft.Json.Linq;
 using System.Net.NetworkInformation;
 using System.Collections.Generic;
 using System.Threading;
-using TorvoLin.Common.Remote;
 
 namespace ValriNia.P600.GUI
 {
@@ -43,11 +41,11 @@ namespace ValriNia.P600.GUI
         public IEventServerClient ServerClient;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
 
         /// <summary>

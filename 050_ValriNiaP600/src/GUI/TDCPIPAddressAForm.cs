@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.Remote;
 using TorvoLin.P600.DCP;
 
 namespace ValriNia.P600.GUI
@@ -22,7 +21,7 @@ namespace ValriNia.P600.GUI
         [AppResource]
         public IEventServerClient ServerClient;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
         [AppResource("TDCPIPAddressAControl")]
         public TDCPIPAddressAControl PageControl;
 

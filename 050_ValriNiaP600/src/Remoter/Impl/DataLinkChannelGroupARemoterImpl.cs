@@ -7,13 +7,10 @@ using Renci.SshNet.Sftp;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.IDS.Local;
 using TorvoLin;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.Remote;
 using ValriNia.P600;
 using ValriNia.P600.XML;
-using ValriNia.P600.DCP;
 using Lextm.SharpSnmpLib.Messaging;
 using Lextm.SharpSnmpLib;
 using System.Collections.Generic;
@@ -46,13 +43,13 @@ namespace ValriNia.P600.Remoter.Impl {
         /// 语言帮助组件
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         /// <summary>
         /// GUI堆栈
         /// </summary>
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// MODBUS的IO配置文件读取工具

@@ -1,7 +1,5 @@
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.TaskExecution;
-using Mimevan.Utilities;
 using Newtonsoft.Json.Linq;
 using NLog;
 using Renci.SshNet;
@@ -13,7 +11,6 @@ using System.Net;
 using System.Text;
 using TorvoLin;
 using TorvoLin.Common.TATK;
-using TorvoLin.Utilities;
 
 namespace ValriNia.P600.Remoter.Impl
 {
@@ -32,12 +29,12 @@ namespace ValriNia.P600.Remoter.Impl
         /// 语言支持助手
         /// </summary>
         [Mimevan.Tools.App.Local.AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         /// <summary>
         /// 界面容器对象引用
         /// </summary>
         [Mimevan.Tools.App.Local.AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 批量升级的日志记录器

@@ -8,7 +8,6 @@ using Mimevan.Tools.Bus.Local;
 
 using Newtonsoft.Json.Linq;
 
-using ValriNia.API;
 using ValriNia.P600.Service;
 using ValriNia.P600.Service.Impl;
 
@@ -119,7 +118,7 @@ namespace ValriNia.P600.Service.Impl
             }
 
             //加载配置文件
-            INIDocument iniDocument = new INIDocument();
+            ValriNia.P600.IO.INI.INIDocument iniDocument = new ValriNia.P600.IO.INI.INIDocument();
             iniDocument.Load(infoFileName);
 
             retValue = new JObject();
