@@ -34,6 +34,11 @@ namespace Program.Tests.TATK
             Gui.Start();
             ready.WaitOne();
             TAppManager.TApp = this;
+            // The toolkit keeps the GUI stack and language helper it read first; earlier tests' apps are gone.
+            foreach (string field in new[] { "__GUIStack", "__LanguageHelper" })
+            {
+                typeof(TorvoLin.Common.TATK.TATKConfiguration).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            }
         }
 
         public void Startup() { }
