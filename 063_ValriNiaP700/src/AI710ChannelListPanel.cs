@@ -66,11 +66,11 @@ namespace ValriNia.P700
                 // string. Any category other than AI, DI, AO or DO leaves it null.
                 if (category == "AI" || category == "DI")
                 {
-                    ioType = ((int)IOType.Input).ToString();
+                    ioType = ChannelIOTypeEnum.InputTypeStr;
                 }
                 else if (category == "AO" || category == "DO")
                 {
-                    ioType = ((int)IOType.Ouput).ToString();
+                    ioType = ChannelIOTypeEnum.OutputTypeStr;
                 }
                 else
                 { 
@@ -273,11 +273,11 @@ namespace ValriNia.P700
                     string ioType = null;
                     if (category == "AI" || category == "DI")
                     {
-                        ioType = ((int)IOType.Input).ToString();
+                        ioType = ChannelIOTypeEnum.InputTypeStr;
                     }
                     else if (category == "AO" || category == "DO")
                     {
-                        ioType = ((int)IOType.Ouput).ToString();
+                        ioType = ChannelIOTypeEnum.OutputTypeStr;
                     }
                     else
                     {
@@ -321,7 +321,7 @@ namespace ValriNia.P700
                     // Only the window on top of GUIStack is notified, and only when it is an
                     // ISytavikEditingForm. Otherwise the change is kept in the token but not
                     // reported.
-                    var editingForm = TAppManager.TApp.GUIStack.Peek() as ISytavikEditingForm;
+                    var editingForm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as ISytavikEditingForm;
                     if (editingForm != null)
                     {
                         //通知主窗体有修改      
@@ -337,7 +337,7 @@ namespace ValriNia.P700
                     // read in RenderUI.
                     item["WaveFilter"] = cellTextBox.Value.ToString();
 
-                    var editingForm = TAppManager.TApp.GUIStack.Peek() as ISytavikEditingForm;
+                    var editingForm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as ISytavikEditingForm;
                     if (editingForm != null)
                     {
                         //通知主窗体有修改      

@@ -1,6 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.Util.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
@@ -16,7 +15,7 @@ namespace ValriNia.P700
         #region appresource
         //语言资源
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         #endregion
 
         #region 渲染界面

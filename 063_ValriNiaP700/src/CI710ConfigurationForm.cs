@@ -132,7 +132,7 @@ namespace ValriNia.P700
         {
             // The form pushes itself so that child panels can find it as the top of the GUI stack.
             // FormClosing pops it, so the push and pop must stay paired.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
 
             // 获取窗体设置。
             JToken item = this.Tag as JToken;
@@ -281,7 +281,7 @@ namespace ValriNia.P700
         /// <param name="e">事件参数。</param>
         private void CI710ConfigurationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
 
             // Clearing the client after the form closes means a save thread still running would
             // find ServerClient null.
@@ -303,7 +303,7 @@ namespace ValriNia.P700
                 // the application's UI culture for any localized text.
                 new Thread(new ThreadStart(() =>
                 {
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     this.ServerClient.CreateRequest("/Remote/CI710/UpdateDevice", deviceJToken)
                     .Success(_ =>
                     {

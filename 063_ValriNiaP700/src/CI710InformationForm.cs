@@ -1,18 +1,11 @@
 using ICSharpCode.SharpZipLib.Core;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Common;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Text;
 using System.Windows.Forms;
-using ValriNia.API.Framework;
-using ValriNia.API.Framework.Extension;
-using ValriNia.API.ProductAPI;
-using ValriNia.API.ScriptAPI;
-using ValriNia.Common.Platform;
-using ValriNia.Common.Utility;
 
 namespace ValriNia.P700
 {
@@ -67,10 +60,10 @@ namespace ValriNia.P700
                 seconds = seconds - hour * 3600;
                 long min = seconds / 60;
                 long second = seconds % 60;
-                string dayStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Time.Days}");
-                string hourStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Time.Hours}");
-                string minStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Time.Minutes}");
-                string secondStr1 = TAppManager.TApp.LanguageHelper.Translate("${P700.Time.Seconds}");
+                string dayStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Time.Days}");
+                string hourStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Time.Hours}");
+                string minStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Time.Minutes}");
+                string secondStr1 = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Time.Seconds}");
                 StringBuilder sb = new StringBuilder();
                 sb.Append(day.ToString());
                 sb.Append(dayStr);
@@ -95,13 +88,13 @@ namespace ValriNia.P700
         {
             // This form is pushed onto the GUI stack here and popped in FormClosing, so every Load
             // must be matched by exactly one close.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             RenderUI();
         }
 
         private void CI710InformationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
         private void configButton_Click(object sender, EventArgs e)
         {
@@ -110,7 +103,7 @@ namespace ValriNia.P700
             configForm.Tag = this.Tag;
             // The configuration dialog is owned by the top of the GUI stack, which is this form
             // while it is open.
-            configForm.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            configForm.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
         }
 
         private void channelGroupBtn_Click(object sender, EventArgs e)

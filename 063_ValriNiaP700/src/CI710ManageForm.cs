@@ -4,15 +4,11 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using Mimevan.Tools;
-using Mimevan.Tools.Auth.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.Extension.Json;
-using Mimevan.Tools.Logging.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ValriNia.P700;
-using IPAddressControlLib;
 using Mimevan.Tools.CSS.Local;
 using NLog;
 using System.Threading;
@@ -34,7 +30,7 @@ namespace ValriNia.P700
             InitializeComponent();
             // Users with a role value above 2 never see the activation tab, so actBtn_Click cannot
             // be reached for them.
-            if (TAppManager.TApp.UserRole > 2)
+            if (TorvoLin.TAppManager.TApp.GetService<int>("UserRole") > 2)
             {
                 this.tabControl.TabPages.Remove(deviceActivationTB);
             }
@@ -47,8 +43,8 @@ namespace ValriNia.P700
             JToken DeviceBasicInfo = this.Tag as JToken;
             if (DeviceBasicInfo != null)
             {
-                string actStatusInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Activated}");
-                string noActStatusInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.NotActive}");
+                string actStatusInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Activated}");
+                string noActStatusInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.NotActive}");
                 // Switching primary/standby is offered only while the device reports itself as
                 // host.
                 bool deviceIsHost = DeviceBasicInfo.Value<bool>("IsHost");
@@ -117,7 +113,7 @@ namespace ValriNia.P700
                     // This sets the worker thread's UI culture to the application language, so any
                     // text resolved on this thread follows the chosen language and not the system
                     // default.
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     this.ServerClient.CreateRequest("/Remote/BlinkDevice", JObject.FromObject(blinkParam))
                             .Success(_ =>
                             {
@@ -142,7 +138,7 @@ namespace ValriNia.P700
                 switchHostParam.Add("NetworkCardId", DeviceBasicInfo.Value<string>("NetworkCardId"));
                 switchHostParam.Add("IPAddress", DeviceBasicInfo.Value<string>("IPAddress"));
                 Thread switchHostThread = new Thread(new ThreadStart(() => {
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     this.ServerClient.CreateRequest("/Remote/SwitchHost", JObject.FromObject(switchHostParam))
                                                 .Success(_ =>
                                                 {
@@ -163,7 +159,7 @@ namespace ValriNia.P700
             if (DeviceBasicInfo != null) {
                 // The top of the GUI stack owns the dialog. Load pushed this form, so while it is
                 // open that is normally this form itself.
-                DialogResult result = this.deviceLogSFD.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+                DialogResult result = this.deviceLogSFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
                 if (result == DialogResult.OK)
                 {
                     string filePath = this.deviceLogSFD.FileName; 
@@ -175,7 +171,7 @@ namespace ValriNia.P700
                         downloadFileParam.Add("IPAddress", DeviceBasicInfo.Value<string>("IPAddress"));
                         downloadFileParam.Add("FilePath", filePath);
                         Thread downloadFileThread = new Thread(new ThreadStart(() => {
-                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                             this.ServerClient.CreateRequest("/Remote/GetDeviceLog", JObject.FromObject(downloadFileParam))
                                                         .Success(_ =>
                                                         {
@@ -197,13 +193,13 @@ namespace ValriNia.P700
         {
             JToken DeviceBasicInfo = this.Tag as JToken;
             if (DeviceBasicInfo != null) {
-                    string messageBoxTitle = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                    string actCodeNullInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Active.CodeNULL}");
+                    string messageBoxTitle = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                    string actCodeNullInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Active.CodeNULL}");
                     string actCode = this.actCodeTB.Text.Trim();
                     // An empty or whitespace-only code shows an error and sends no request.
                     if (actCode == null || actCode.Length < 1)
                     {
-                        MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), actCodeNullInfo, messageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), actCodeNullInfo, messageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else
                     {
@@ -213,7 +209,7 @@ namespace ValriNia.P700
                         activeDeviceParam.Add("IPAddress", DeviceBasicInfo.Value<string>("IPAddress"));
                         activeDeviceParam.Add("ActivationCode", actCode);
                         Thread activeThread = new Thread(new ThreadStart(() => {
-                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                             this.ServerClient.CreateRequest("/Remote/ActiveDevice", JObject.FromObject(activeDeviceParam))
                                         .Success(_ =>
                                         {
@@ -233,13 +229,13 @@ namespace ValriNia.P700
         // to updateBtn_Click.
         private void openFileBtn_Click(object sender, EventArgs e)
         {
-            DialogResult result = this.upgradeFirmwareOFD.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            DialogResult result = this.upgradeFirmwareOFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
             if (result == DialogResult.OK) {
                 string filePath = this.upgradeFirmwareOFD.FileName;
                 if (filePath != null && filePath.Length > 0) {
                     log.Debug("调用业务模块分析固件升级文件");
                     Thread analyzeFileThread = new Thread(new ThreadStart(() => {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         JToken fileInfoJToken = null;
                         // Unlike the other requests, this one sends the bare file path string
                         // instead of a JSON object.
@@ -279,16 +275,16 @@ namespace ValriNia.P700
             JToken DeviceBasicInfo = this.Tag as JToken;
             if (DeviceBasicInfo != null)
             {
-                string messageBoxTitle = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string filePath_NullInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FilePathNULL}");
-                string hardwareVersion_NullInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
-                string softwareVersion_NullInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
-                string updateHardwareVersion_NullInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
-                string updateSoftwareVersion_NullInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
-                string unSupportHardwareVersion_ErrorInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionError}");
-                string lessVersionInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.LessVersion}");
-                string equalVersionInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.EqualVersion}");
-                string fileNotExistInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FileNotExist}");
+                string messageBoxTitle = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string filePath_NullInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FilePathNULL}");
+                string hardwareVersion_NullInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
+                string softwareVersion_NullInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
+                string updateHardwareVersion_NullInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
+                string updateSoftwareVersion_NullInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
+                string unSupportHardwareVersion_ErrorInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionError}");
+                string lessVersionInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.LessVersion}");
+                string equalVersionInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.EqualVersion}");
+                string fileNotExistInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FileNotExist}");
 
                 bool doUpgradeFlag = true;
 
@@ -429,8 +425,8 @@ namespace ValriNia.P700
             JToken DeviceBasicInfo = this.Tag as JToken;
             if (DeviceBasicInfo != null)
             {
-                string messageBoxTitle = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string messageBoxText = TAppManager.TApp.LanguageHelper.Translate("${P700.RestoreFactorySettings}");
+                string messageBoxTitle = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string messageBoxText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestoreFactorySettings}");
                 // Factory reset asks for confirmation first, and any answer other than Yes sends
                 // nothing.
                 DialogResult result = MessageBox.Show(this, messageBoxText, messageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -440,7 +436,7 @@ namespace ValriNia.P700
                     resetDeviceParam.Add("NetworkCardId", DeviceBasicInfo.Value<string>("NetworkCardId"));
                     resetDeviceParam.Add("IPAddress", DeviceBasicInfo.Value<string>("IPAddress"));
                     Thread resetThread = new Thread(new ThreadStart(() => {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         this.ServerClient.CreateRequest("/Remote/ResetDevice", JObject.FromObject(resetDeviceParam))
                                         .Success(_ =>
                                         {
@@ -461,8 +457,8 @@ namespace ValriNia.P700
             JToken DeviceBasicInfo = this.Tag as JToken;
             if (DeviceBasicInfo != null)
             {
-                string messageBoxTitle = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string messageBoxText = TAppManager.TApp.LanguageHelper.Translate("${P700.RestartDevice}");
+                string messageBoxTitle = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string messageBoxText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestartDevice}");
                 // Reboot uses the same confirmation as reset. The variable names are reused, but
                 // the request goes to RestartDevice.
                 DialogResult result = MessageBox.Show(this, messageBoxText, messageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -473,7 +469,7 @@ namespace ValriNia.P700
                     resetDeviceParam.Add("NetworkCardId", DeviceBasicInfo.Value<string>("NetworkCardId"));
                     resetDeviceParam.Add("IPAddress", DeviceBasicInfo.Value<string>("IPAddress"));
                     Thread resetThread = new Thread(new ThreadStart(() => {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         this.ServerClient.CreateRequest("/Remote/RestartDevice", JObject.FromObject(resetDeviceParam))
                                         .Success(_ =>
                                         {
@@ -493,7 +489,7 @@ namespace ValriNia.P700
         {
             // The form pushes itself before Fill, so dialogs opened from here can use
             // GUIStack.Peek() as their owner. This push is paired with the Pop in FormClosing.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             Fill();
         }
 
@@ -501,7 +497,7 @@ namespace ValriNia.P700
         {
             // This removes the entry pushed in Load. The stack stays balanced only if forms close
             // in the reverse order they were loaded.
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
 
     }

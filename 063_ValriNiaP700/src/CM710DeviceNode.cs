@@ -4,16 +4,9 @@ using System.Windows.Forms;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Transaction;
 using Newtonsoft.Json;
 using NLog;
-using Mimevan.Tools.Session;
 using Newtonsoft.Json.Linq;
-using Mimevan.Tools.Container.ExceptionHandler;
-using Mimevan.Tools.Script.Local;
-using Mimevan.Tools.Setting.Local;
-using Mimevan.Tools.Path.Local;
-using Mimevan.Tools.NetDisk.Local;
 using System.Threading;
 #endregion
 
@@ -35,7 +28,7 @@ namespace ValriNia.P700
         public IEventServerClient ServerClient;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         public override void OnDoubleClick()
         {

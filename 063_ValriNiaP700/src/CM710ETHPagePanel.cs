@@ -59,15 +59,15 @@ namespace ValriNia.P700 {
             bool result = true;
 
             if (!__ReadOnly) {
-                string errTitle = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
+                string errTitle = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
 
-                string errStr = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.IPAddressNULL}");
-                string errStr1 = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.SubnetMaskNULL}");
-                string errStr2 = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.GatewayNULL}");
+                string errStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.IPAddressNULL}");
+                string errStr1 = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.SubnetMaskNULL}");
+                string errStr2 = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.GatewayNULL}");
 
-                string errStr3 = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.IPAddressError}");
-                string errStr4 = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.SubnetMaskError}");
-                string errStr5 = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.GatewayError}");
+                string errStr3 = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.IPAddressError}");
+                string errStr4 = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.SubnetMaskError}");
+                string errStr5 = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.GatewayError}");
 
                 string errMessage = null;
 
@@ -129,7 +129,7 @@ namespace ValriNia.P700 {
 
                 if (errMessage != null && errMessage.Length > 0) {
                     // The message box is owned by the form on top of GUIStack.
-                    System.Windows.Forms.MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), errMessage, errTitle,
+                    System.Windows.Forms.MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), errMessage, errTitle,
                                             MessageBoxButtons.OK,
                                            MessageBoxIcon.Error);
                 }
@@ -172,7 +172,7 @@ namespace ValriNia.P700 {
         /// </summary>
         private void ipAddressTB_TextChanged(object sender, EventArgs e) {
             if (!ShieldEvent) {
-                var f = TAppManager.TApp.GUIStack.Peek();
+                var f = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek();
                 ISytavikEditingForm editingForm = f as ISytavikEditingForm;
                 if (editingForm != null) {
                     editingForm.OnChanged();
@@ -182,7 +182,7 @@ namespace ValriNia.P700 {
 
         private void maskAddressTB_TextChanged(object sender, EventArgs e) {
             if (!ShieldEvent) {
-                var f = TAppManager.TApp.GUIStack.Peek();
+                var f = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek();
                 ISytavikEditingForm editingForm = f as ISytavikEditingForm;
                 if (editingForm != null) {
                     editingForm.OnChanged();
@@ -192,7 +192,7 @@ namespace ValriNia.P700 {
 
         private void gatewayTB_TextChanged(object sender, EventArgs e) {
             if (!ShieldEvent) {
-                var f = TAppManager.TApp.GUIStack.Peek();
+                var f = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek();
                 ISytavikEditingForm editingForm = f as ISytavikEditingForm;
                 if (editingForm != null) {
                     editingForm.OnChanged();

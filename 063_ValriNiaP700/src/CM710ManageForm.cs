@@ -80,7 +80,7 @@ namespace ValriNia.P700
             InitializeComponent();
             // Roles numbered above 2 lose the activation tab entirely, so actBtn cannot be reached
             // for them.
-            if (TAppManager.TApp.UserRole > 2)
+            if (TorvoLin.TAppManager.TApp.GetService<int>("UserRole") > 2)
             {
                 tabControl.TabPages.Remove(deviceActivationTB);
             }
@@ -94,8 +94,8 @@ namespace ValriNia.P700
             var device = this.Tag as JToken;
             if (device != null)
             {
-                var activeText = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Activated}");
-                var notActiveText = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.NotActive}");
+                var activeText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Activated}");
+                var notActiveText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.NotActive}");
 
                 // Switching primary and backup is offered only when the device reports itself as
                 // host. The button is disabled otherwise.
@@ -174,7 +174,7 @@ namespace ValriNia.P700
                 {
                     // The worker thread gets the application's language as its UI culture, so
                     // anything localized during the request uses the same language as the form.
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     // The blink time travels as an int, while the other commands send string-only
                     // dictionaries.
                     ServerClient.CreateRequest("/Remote/BlinkDevice", JObject.FromObject(blinkParam))
@@ -202,7 +202,7 @@ namespace ValriNia.P700
                 switchHostParam.Add("IPAddress", device.Value<string>("IPAddress"));
                 var thread = new Thread(() =>
                 {
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     ServerClient.CreateRequest("/Remote/SwitchHost", JObject.FromObject(switchHostParam))
                        .Success((object _) =>
                        {
@@ -224,7 +224,7 @@ namespace ValriNia.P700
             {
                 // The dialog's owner is the top of GUIStack, which is this form once Load has
                 // pushed it.
-                DialogResult ret = deviceLogSFD.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+                DialogResult ret = deviceLogSFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
                 if (ret == DialogResult.OK)
                 {
                     var selectPath = deviceLogSFD.FileName;
@@ -241,7 +241,7 @@ namespace ValriNia.P700
                         downloadFileParam.Add("FilePath", selectPath);
                         var thread = new Thread(() =>
                         {
-                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                             ServerClient.CreateRequest("/Remote/GetDeviceLog", JObject.FromObject(downloadFileParam))
                                 .Success((object _) =>
                                 {
@@ -263,13 +263,13 @@ namespace ValriNia.P700
             var device = this.Tag as JToken;
             if (device != null)
             {
-                var warningText = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                var activeCodeNullInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Active.CodeNULL}");
+                var warningText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                var activeCodeNullInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Active.CodeNULL}");
                 var activeCodeText = actCodeTB.Text.Trim();
                 if (activeCodeText == null || activeCodeText.Length < 1)
                 {
                     // An empty code is rejected locally before any thread is started.
-                    MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), activeCodeNullInfo, warningText, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), activeCodeNullInfo, warningText, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
                 log.Debug("调用远程任务模块激活设备");
@@ -281,7 +281,7 @@ namespace ValriNia.P700
                 activeDeviceParam.Add("ActivationCode", activeCodeText);
                 var thread = new Thread(() =>
                 {
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     ServerClient.CreateRequest("/Remote/ActiveDevice", JObject.FromObject(activeDeviceParam))
                         .Success((object _) =>
                         {
@@ -299,7 +299,7 @@ namespace ValriNia.P700
         private void openFileBtn_Click(object sender, EventArgs e)
         {
             //打开固件升级文件并分析
-            DialogResult ret = upgradeFirmwareOFD.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            DialogResult ret = upgradeFirmwareOFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
             if (ret == DialogResult.OK)
             {
                 var filePath = upgradeFirmwareOFD.FileName;
@@ -309,7 +309,7 @@ namespace ValriNia.P700
                     log.Debug("调用业务模块分析固件升级文件");
                     var thread = new Thread(() =>
                     {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         JToken fileInfoJToken = null;
                         // The analysis request receives the raw chosen path rather than a JSON
                         // object.
@@ -352,17 +352,17 @@ namespace ValriNia.P700
             var device = this.Tag as JToken;
             if (device != null)
             {
-                var warningText = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
+                var warningText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
 
-                var filePathNULLInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FilePathNULL}");
-                var hardwareVersionNULLInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
-                var softwareVersionNULLInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
-                var updateHardwareVersionNULLInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
-                var updateSoftwareVersionNULLInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
-                var hardwareVersionNotMatch = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionError}"); 
-                var lessVersionInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.LessVersion}");
-                var equalVersionInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.EqualVersion}");
-                var fileNotExistInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FileNotExist}");
+                var filePathNULLInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FilePathNULL}");
+                var hardwareVersionNULLInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
+                var softwareVersionNULLInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
+                var updateHardwareVersionNULLInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
+                var updateSoftwareVersionNULLInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
+                var hardwareVersionNotMatch = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionError}"); 
+                var lessVersionInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.LessVersion}");
+                var equalVersionInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.EqualVersion}");
+                var fileNotExistInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FileNotExist}");
 
                 bool checkSuccess = true;
                 string errorInfo = null;
@@ -512,8 +512,8 @@ namespace ValriNia.P700
             var device = this.Tag as JToken;
             if (device != null)
             {
-                var warningText = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                var restoreFactorySettingInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.RestoreFactorySettings}");
+                var warningText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                var restoreFactorySettingInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestoreFactorySettings}");
                 // Factory reset needs an explicit Yes. Closing the box or choosing No sends
                 // nothing.
                 DialogResult ret = MessageBox.Show(this, restoreFactorySettingInfo, warningText, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -526,7 +526,7 @@ namespace ValriNia.P700
                     resetDeviceParam.Add("IPAddress", device.Value<string>("IPAddress"));
                     var thread = new Thread(() =>
                     {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         ServerClient.CreateRequest("/Remote/ResetDevice", JObject.FromObject(resetDeviceParam))
                         .Success((object _) =>
                         {
@@ -546,8 +546,8 @@ namespace ValriNia.P700
             var device = this.Tag as JToken;
             if (device != null)
             {
-                var warningText = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                var restartDeviceInfo = TAppManager.TApp.LanguageHelper.Translate("${P700.RestartDevice}");
+                var warningText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                var restartDeviceInfo = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestartDevice}");
                 // Restart is confirmed the same way as reset, and only Yes sends the request.
                 DialogResult ret = MessageBox.Show(this, restartDeviceInfo, warningText, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (ret == DialogResult.Yes)
@@ -559,7 +559,7 @@ namespace ValriNia.P700
                     resetDeviceParam.Add("IPAddress", device.Value<string>("IPAddress"));
                     var thread = new Thread(() =>
                     {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         ServerClient.CreateRequest("/Remote/RestartDevice", JObject.FromObject(resetDeviceParam))
                         .Success((object _) =>
                         {
@@ -579,7 +579,7 @@ namespace ValriNia.P700
             // The form pushes itself so dialogs and message boxes elsewhere can use
             // GUIStack.Peek() as their owner. It must come before Fill and before any button can
             // open a dialog.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             Fill();
         }
 
@@ -587,7 +587,7 @@ namespace ValriNia.P700
         {
             // This pops whatever is on top of the stack. It relies on this form still being the
             // top entry when it closes, matching the push in Load.
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
 
         protected override void Dispose(bool disposing)

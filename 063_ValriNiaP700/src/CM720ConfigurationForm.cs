@@ -79,7 +79,7 @@ namespace ValriNia.P700
         private void CM720ConfigurationForm_Load(object sender, EventArgs e)
         {
             // 操作栈
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
 
             // Without a JToken in Tag the panels keep their default values and the check box stays
             // unchecked.
@@ -103,7 +103,7 @@ namespace ValriNia.P700
         private void CM720ConfigurationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // 操作栈
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace ValriNia.P700
                 {
                     // A new thread does not take the UI culture of the main thread, so it is set
                     // here for any text produced during the request.
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
 
                     ServerClient.CreateRequest("/Remote/CM720/UpdateDevice", deviceJToken)
                     .Success((_) =>

@@ -59,13 +59,13 @@ namespace ValriNia.P700
             // In read-only mode nothing is checked or written back and the result is always true.
             if (!__ReadOnly)
             {
-                string caption = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string textIP_NULL = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.IPAddressNULL}");
-                string textSubnetMask_NULL = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.SubnetMaskNULL}");
-                string textGateWay_NULL = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.GatewayNULL}");
-                string textIP_Error = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.IPAddressError}");
-                string textSubnetMask_Error = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.SubnetMaskError}");
-                string textGateWay_Error = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.GatewayError}");
+                string caption = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string textIP_NULL = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.IPAddressNULL}");
+                string textSubnetMask_NULL = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.SubnetMaskNULL}");
+                string textGateWay_NULL = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.GatewayNULL}");
+                string textIP_Error = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.IPAddressError}");
+                string textSubnetMask_Error = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.SubnetMaskError}");
+                string textGateWay_Error = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.GatewayError}");
 
                 string messageStr = null;
                 string ipAddress = ipAddressTB.Text;
@@ -141,7 +141,7 @@ namespace ValriNia.P700
                 {
                     // The message box is owned by the form on top of the GUI stack, which is the
                     // dialog that pushed itself on Load.
-                    MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), messageStr, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), messageStr, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
 
@@ -185,7 +185,7 @@ namespace ValriNia.P700
             // button when it is an editing form.
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 if (form is ISytavikEditingForm sytavikEditingForm)
                 {
                     sytavikEditingForm.OnChanged();
@@ -200,7 +200,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 if (form is ISytavikEditingForm sytavikEditingForm)
                 {
                     sytavikEditingForm.OnChanged();
@@ -215,7 +215,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 if (form is ISytavikEditingForm sytavikEditingForm)
                 {
                     sytavikEditingForm.OnChanged();

@@ -38,7 +38,7 @@ namespace ValriNia.P700
         {
             // Pushed on load and popped on closing, so while this dialog is open it is the top of
             // the GUI stack.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             Fill();
         }
 
@@ -105,7 +105,7 @@ namespace ValriNia.P700
 
         private void CM720InformationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
 
         private void configButton_Click(object sender, EventArgs e)
@@ -116,7 +116,7 @@ namespace ValriNia.P700
 
             // Peek returns this form while it is open, so the configuration dialog is owned by it
             // just like the manage dialog.
-            form.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            form.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
         }
 
         private void manageBtn_Click(object sender, EventArgs e)

@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.APP.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using NLog;
@@ -11,7 +10,6 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using TAppManager = Mimevan.Tools.APP.Local.AppManager;
 
 namespace ValriNia.P700 {
 
@@ -80,7 +78,7 @@ namespace ValriNia.P700 {
             InitializeComponent();
             // Roles numbered above 2 never see the activation tab. Removing it from TabPages hides
             // actBtn as well, so activation can't be reached from this form by those roles.
-            if (TAppManager.TApp.UserRole > 2) {
+            if (TorvoLin.TAppManager.TApp.GetService<int>("UserRole") > 2) {
                 tabControl.TabPages.Remove(deviceActivationTB);
             }
         }
@@ -92,8 +90,8 @@ namespace ValriNia.P700 {
             
             if (data != null)
             {
-                string activated = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Activated}");
-                string nonactivation = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.NotActive}");
+                string activated = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Activated}");
+                string nonactivation = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.NotActive}");
                 bool isHost = data.Value<bool>("IsHost");
                 // Switching between primary and standby is allowed only from the unit marked
                 // IsHost.
@@ -175,7 +173,7 @@ namespace ValriNia.P700 {
                     
                     // Worker threads don't take on the app language, so it is set again here for
                     // anything the request localises.
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     
                     ServerClient.CreateRequest("/Remote/BlinkDevice", JObject.FromObject(blinkParam))
                        .Success(_ =>
@@ -209,7 +207,7 @@ namespace ValriNia.P700 {
                 new Thread(() =>
                     {
                         
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         ServerClient.CreateRequest("/Remote/SwitchHost", JObject.FromObject(switchHostParam))
                             .Success(_ =>
                                 {
@@ -234,7 +232,7 @@ namespace ValriNia.P700 {
                 // The dialog is owned by the form on top of the GUI stack. The chosen path is sent
                 // in the request, and the log file is written there by whatever handles it, not by
                 // this form.
-                DialogResult r = deviceLogSFD.ShowDialog(TAppManager.TApp.GUIStack.Peek() as IWin32Window);
+                DialogResult r = deviceLogSFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as IWin32Window);
                 if(r == DialogResult.OK){
                     string filePath = deviceLogSFD.FileName;
                     if (filePath != null && filePath.Length > 0)
@@ -249,7 +247,7 @@ namespace ValriNia.P700 {
                         new Thread(() =>
                             {
                                 
-                                Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                                Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                                 ServerClient.CreateRequest("/Remote/GetDeviceLog", JObject.FromObject(downloadFileParam))
                                 .Success(_ =>
                                     {
@@ -274,15 +272,15 @@ namespace ValriNia.P700 {
 
             if (data != null)
             {
-                string messageWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string nullActivationCodeWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Active.CodeNULL}");
+                string messageWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string nullActivationCodeWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Active.CodeNULL}");
 
                 // The code is trimmed, so a code made only of spaces counts as empty and gets the
                 // warning instead of a request.
                 string actCode = actCodeTB.Text.Trim();
                 if (actCode == null || actCode.Length < 1)
                 {
-                    System.Windows.Forms.MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), nullActivationCodeWarning, messageWarning, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    System.Windows.Forms.MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), nullActivationCodeWarning, messageWarning, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
                 {
@@ -295,7 +293,7 @@ namespace ValriNia.P700 {
                     new Thread(() =>
                     {
                         
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         // NetworkCardId and IPAddress come from the device record in Tag, the same
                         // as for every other remote command.
                         ServerClient.CreateRequest("/Remote/ActiveDevice", JObject.FromObject(activeDeviceParam))
@@ -319,7 +317,7 @@ namespace ValriNia.P700 {
         {
             // Picking a file only fills the version and path boxes from the server's analysis.
             // Nothing is sent to the device until updateBtn_Click is used.
-            DialogResult r = upgradeFirmwareOFD.ShowDialog(TAppManager.TApp.GUIStack.Peek() as IWin32Window);
+            DialogResult r = upgradeFirmwareOFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as IWin32Window);
             if (r == DialogResult.OK)
             {
                 string filePath =upgradeFirmwareOFD.FileName;
@@ -329,7 +327,7 @@ namespace ValriNia.P700 {
 
                     new Thread(() => {
 
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         JToken fileInfoJToken = null;
                         
                         // The raw path string is sent as the request body, not a JSON object.
@@ -375,17 +373,17 @@ namespace ValriNia.P700 {
 
             if (data != null)
             {
-                string messageWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
+                string messageWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
 
-                string nullUpdateFileWarning= TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FilePathNULL}");
-                string nullHardwareVersionWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
-                string nullSoftwareVersionWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
-                string nullUpdateHardwareVersionWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
-                string nullUpdateSoftwareVersionWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
-                string errorHardwareVersionWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionError}");
-                string lessVersionWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.LessVersion}");
-                string equalVersionWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.EqualVersion}");
-                string notExistFileWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FileNotExist}");
+                string nullUpdateFileWarning= TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FilePathNULL}");
+                string nullHardwareVersionWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
+                string nullSoftwareVersionWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
+                string nullUpdateHardwareVersionWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
+                string nullUpdateSoftwareVersionWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
+                string errorHardwareVersionWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionError}");
+                string lessVersionWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.LessVersion}");
+                string equalVersionWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.EqualVersion}");
+                string notExistFileWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FileNotExist}");
 
                 // The checks below run in a fixed order and stop at the first failure.
                 // errorMessage therefore holds only that first reason, and check stays false so
@@ -545,8 +543,8 @@ namespace ValriNia.P700 {
 
             if (data != null)
             {
-                string messageWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string resetDevice = TAppManager.TApp.LanguageHelper.Translate("${P700.RestoreFactorySettings}");
+                string messageWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string resetDevice = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestoreFactorySettings}");
                 DialogResult result = System.Windows.Forms.MessageBox.Show(this, resetDevice, messageWarning, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
@@ -558,7 +556,7 @@ namespace ValriNia.P700 {
                     
                     new Thread(() =>
                     {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         ServerClient.CreateRequest("/Remote/ResetDevice", JObject.FromObject(resetDeviceParam))
                             .Success(_ => {
                                 log.Debug("远程任务模块成功重置设备");
@@ -585,8 +583,8 @@ namespace ValriNia.P700 {
 
             if (data != null)
             {
-                string messageWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string resetDevice = TAppManager.TApp.LanguageHelper.Translate("${P700.RestartDevice}");
+                string messageWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string resetDevice = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestartDevice}");
                 DialogResult result = System.Windows.Forms.MessageBox.Show(this, resetDevice, messageWarning, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
@@ -598,7 +596,7 @@ namespace ValriNia.P700 {
 
                     new Thread(() =>
                     {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         ServerClient.CreateRequest("/Remote/RestartDevice", JObject.FromObject(resetDeviceParam))
                             .Success(_ => {
                                 log.Debug("远程任务模块成功重启设备");
@@ -621,7 +619,7 @@ namespace ValriNia.P700 {
             // Pushed here and popped in FormClosing, so the stack top is this form while it is
             // open. The file dialogs and the empty-code warning use that top entry as their owner
             // window.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             Fill();
         }
 
@@ -629,7 +627,7 @@ namespace ValriNia.P700 {
         {
             // Pops without checking which form is on top. It relies on pushes and pops pairing up
             // in Load/Close order.
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         } 
 
         protected override void Dispose(bool disposing)

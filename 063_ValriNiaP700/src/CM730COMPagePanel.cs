@@ -196,13 +196,13 @@ namespace ValriNia.P700
             JToken jToken = Tag as JToken;
             if (jToken != null)
             {
-                string title = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
+                string title = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
                 //错误提示信息
-                string baudrateWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.BaudRateNULL}");
-                string databitWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.DataBitNULL}");
-                string checkbitWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.CheckBitNULL}");
-                string stopbitWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.StopBitNULL}");
-                string timeoutWarning = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.TimeoutNULL}");
+                string baudrateWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.BaudRateNULL}");
+                string databitWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.DataBitNULL}");
+                string checkbitWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.CheckBitNULL}");
+                string stopbitWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.StopBitNULL}");
+                string timeoutWarning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.TimeoutNULL}");
                 //验证
                 string message = null;
                 string baudrate = this.baudrateCBB.SelectedItem as string;
@@ -263,7 +263,7 @@ namespace ValriNia.P700
                 if (message != null && message.Length > 0)
                 {
                     // The message box is owned by the form on top of GUIStack.
-                    MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             return ok;
@@ -308,7 +308,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm editingForm = form as ISytavikEditingForm;
                 if (editingForm != null)
                 {
@@ -321,7 +321,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm editingForm = form as ISytavikEditingForm;
                 if (editingForm != null)
                 {
@@ -334,7 +334,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm editingForm = form as ISytavikEditingForm;
                 if (editingForm != null)
                 {
@@ -347,7 +347,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm editingForm = form as ISytavikEditingForm;
                 if (editingForm != null)
                 {
@@ -360,7 +360,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm editingForm = form as ISytavikEditingForm;
                 if (editingForm != null)
                 {

@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.Util.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
@@ -49,7 +48,7 @@ namespace ValriNia.P700
         {
             // Pushed on load and popped in FormClosing, so every open form must close to keep the
             // stack balanced.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             var device = Tag as JToken;
             if (device != null)
             {
@@ -72,7 +71,7 @@ namespace ValriNia.P700
 
         private void CM730ConfigurationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
         #endregion
 
@@ -90,7 +89,7 @@ namespace ValriNia.P700
                 // thread's UI culture is set so messages follow the application language.
                 new Thread(() =>
                 {
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     ServerClient
                         .CreateRequest("/Remote/CM730/UpdateDevice", deviceJToken)
                         .Success((_) =>

@@ -6,7 +6,6 @@ using NLog;
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using ValriNia.API;
 
 namespace ValriNia.P700
 {
@@ -20,7 +19,7 @@ namespace ValriNia.P700
         [AppResource]
         public IEventServerClient ServerClient;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         // The request runs on a new thread, and Tag is sent as its payload. If the request fails
         // or returns something that is not a JToken, only a log line is written and no dialog

@@ -1,4 +1,3 @@
-using Mimevan.Tools.Util.Local;
 using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
 

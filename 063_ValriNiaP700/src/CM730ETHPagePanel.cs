@@ -76,13 +76,13 @@ namespace ValriNia.P700
             bool boo = true;
             if (!__ReadOnly)
             {
-                string captionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string IPAddressNULL = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.IPAddressNULL}");
-                string subnetMaskNULL = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.SubnetMaskNULL}");
-                string gatewayNULL = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.GatewayNULL}");
-                string IPAddressError = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.IPAddressError}");
-                string subnetMaskError = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.SubnetMaskError}");
-                string gatewayError = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.GatewayError}");
+                string captionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string IPAddressNULL = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.IPAddressNULL}");
+                string subnetMaskNULL = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.SubnetMaskNULL}");
+                string gatewayNULL = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.GatewayNULL}");
+                string IPAddressError = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.IPAddressError}");
+                string subnetMaskError = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.SubnetMaskError}");
+                string gatewayError = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.GatewayError}");
                 string textStr = null;
 
                 string ip = ipAddressTB.Text;
@@ -155,7 +155,7 @@ namespace ValriNia.P700
 
                 // The message box is owned by the form on top of GUIStack, so it opens over the
                 // dialog that holds this panel.
-                if (textStr != null && textStr.Length > 0) { MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), textStr, captionStr, MessageBoxButtons.OK, MessageBoxIcon.Error); }
+                if (textStr != null && textStr.Length > 0) { MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), textStr, captionStr, MessageBoxButtons.OK, MessageBoxIcon.Error); }
             }
 
             return boo;
@@ -199,7 +199,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form frm = TAppManager.TApp.GUIStack.Peek();
+                Form frm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm da = frm as ISytavikEditingForm;
                 if (da != null) da.OnChanged();
             }
@@ -209,7 +209,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form frm = TAppManager.TApp.GUIStack.Peek();
+                Form frm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm da = frm as ISytavikEditingForm;
                 if (da != null) da.OnChanged();
             }
@@ -219,7 +219,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form frm = TAppManager.TApp.GUIStack.Peek();
+                Form frm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm da = frm as ISytavikEditingForm;
                 if (da != null) da.OnChanged();
             }

@@ -123,13 +123,13 @@ namespace ValriNia.P700
         // find this form as their owner.
         private void CM730InformationForm_Load(object sender, EventArgs e)
         {
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             Fill();
         }
 
         private void CM730InformationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
 
         // The configuration dialog receives the same Tag object, so its edits change the data this
@@ -138,7 +138,7 @@ namespace ValriNia.P700
         {
             CM730ConfigurationForm frm = AppSession.GetAppBean("CM730ConfigurationForm").GetValue<ValriNia.P700.CM730ConfigurationForm>();
             frm.Tag = Tag;
-            frm.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            frm.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
         }
 
         private void manageBtn_Click(object sender, EventArgs e)

@@ -1,18 +1,9 @@
 using ICSharpCode.SharpZipLib.Zip;
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Collection;
-using Mimevan.Tools.Common;
 using Mimevan.Tools.CSS;
-using Mimevan.Tools.CSS.Impl;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.CSS.Remote;
-using Mimevan.Tools.IPC;
-using Mimevan.Tools.IPC.Remote;
-using Mimevan.Tools.Magic.Local;
-using Mimevan.Tools.Magic.Remote;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.UI.Remote;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
@@ -27,7 +18,6 @@ using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using TAppManager = Mimevan.Tools.UI.Local.TAppManager;
 
 namespace ValriNia.P700
 {
@@ -44,7 +34,7 @@ namespace ValriNia.P700
 			this.InitializeComponent();
 
 			// Roles above 2 lose the activation tab entirely, so they cannot reach actBtn.
-			if (TAppManager.TApp.UserRole > 2)
+			if (TorvoLin.TAppManager.TApp.GetService<int>("UserRole") > 2)
 			{
 				tabControl.TabPages.Remove(deviceActivationTB);
 			}
@@ -57,8 +47,8 @@ namespace ValriNia.P700
             JToken @params = this.Tag as JToken;
             if (@params != null)
             {
-                string activatedStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Activated}");
-                string noActivatedStr = TAppManager.TApp.LanguageHelper.Translate("${P700.DeviceNotActive}");
+                string activatedStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Activated}");
+                string noActivatedStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.DeviceNotActive}");
 
                 // Value<bool> throws if IsHost is absent, because the result is a non-nullable
                 // bool. Switching between primary and backup is only offered on the host unit.
@@ -136,7 +126,7 @@ namespace ValriNia.P700
                 {
                     // The worker thread sets the app's UI culture, so any localized text the
                     // request produces matches the operator's language.
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     ServerClient.CreateRequest("/Remote/BlinkDevice", JObject.FromObject(blinkParam)).Success(_ =>
                     {
                         log.Debug("远程任务模块成功使设备闪烁");
@@ -163,7 +153,7 @@ namespace ValriNia.P700
 
                 new Thread(() =>
                 {
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     ServerClient.CreateRequest("/Remote/SwitchHost", JObject.FromObject(switchHostParam)).Success(_ =>
                     {
                         log.Debug("远程任务模块成功切换主备机");
@@ -182,7 +172,7 @@ namespace ValriNia.P700
             {
                 // The dialog is owned by the top form on the GUI stack. That is this form once
                 // Load has pushed it.
-                DialogResult dr = deviceLogSFD.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+                DialogResult dr = deviceLogSFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
                 if (dr == DialogResult.OK)
                 {
                     string logPath = deviceLogSFD.FileName;
@@ -199,7 +189,7 @@ namespace ValriNia.P700
 
                         new Thread(() =>
                         {
-                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                             ServerClient.CreateRequest("/Remote/GetDeviceLog", JObject.FromObject(downloadFileParam)).Success(_ =>
                             {
                                 log.Debug("远程任务模块成功下载设备日志");
@@ -218,14 +208,14 @@ namespace ValriNia.P700
             JToken @params = this.Tag as JToken;
             if (@params != null)
             {
-                string warningStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string actCodeIsNullStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Active.CodeNULL}");
+                string warningStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string actCodeIsNullStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Active.CodeNULL}");
 
                 string activeCode = actCodeTB.Text.Trim();
                 // An empty activation code is rejected on the form before any request is made.
                 if (activeCode == null || activeCode.Length < 1)
                 {
-                    MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), actCodeIsNullStr, warningStr, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), actCodeIsNullStr, warningStr, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
 
@@ -238,7 +228,7 @@ namespace ValriNia.P700
 
                 new Thread(() =>
                 {
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     ServerClient.CreateRequest("/Remote/ActiveDevice", JObject.FromObject(activeDeviceParam)).Success(_ =>
                     {
                         log.Debug("远程任务模块成功激活设备");
@@ -254,7 +244,7 @@ namespace ValriNia.P700
 		{
             // openFileBtn does not require Tag. It only asks the back end to inspect the chosen
             // file and fills in the package version boxes.
-            DialogResult dr = upgradeFirmwareOFD.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            DialogResult dr = upgradeFirmwareOFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
             if (dr == DialogResult.OK)
             {
                 string filePath = upgradeFirmwareOFD.FileName;
@@ -263,7 +253,7 @@ namespace ValriNia.P700
                     log.Debug("调用业务模块分析固件升级文件");
                     new Thread(() =>
                     {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         JToken fileInfoJToken = null;
                         // The raw path string is the request body here, unlike the other calls,
                         // which send a JObject.
@@ -304,16 +294,16 @@ namespace ValriNia.P700
             JToken @params = this.Tag as JToken;
             if (@params != null)
             {
-                string warningStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string fileNULLStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FilePathNULL}");
-                string hardwareVersionNULLStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
-                string softwareVersionNULLStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
-                string updateHardwareVersionNULLStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
-                string updateSoftwareVersionNULLStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
-                string hardwareVersionNotMatchStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionError}");
-                string lessVersionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.LessVersion}");
-                string equalVersionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.EqualVersion}");
-                string fileNotExistStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FileNotExist}");
+                string warningStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string fileNULLStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FilePathNULL}");
+                string hardwareVersionNULLStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
+                string softwareVersionNULLStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
+                string updateHardwareVersionNULLStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
+                string updateSoftwareVersionNULLStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
+                string hardwareVersionNotMatchStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionError}");
+                string lessVersionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.LessVersion}");
+                string equalVersionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.EqualVersion}");
+                string fileNotExistStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FileNotExist}");
 
                 bool valid = true;
                 string errorMsg = null;
@@ -467,8 +457,8 @@ namespace ValriNia.P700
             JToken @params = this.Tag as JToken;
             if (@params != null)
             {
-                string warningStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string resetWaringInfoStr = TAppManager.TApp.LanguageHelper.Translate("${P700.RestoreFactorySettings}");
+                string warningStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string resetWaringInfoStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestoreFactorySettings}");
                 // Factory reset runs only after an explicit Yes. Any other answer sends nothing.
                 DialogResult msgResult = MessageBox.Show(this, resetWaringInfoStr, warningStr, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (msgResult == DialogResult.Yes)
@@ -481,7 +471,7 @@ namespace ValriNia.P700
 
                     new Thread(() =>
                     {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         ServerClient.CreateRequest("/Remote/ResetDevice", JObject.FromObject(resetDeviceParam)).Success(_ =>
                         {
                             log.Debug("远程任务模块成功重置设备");
@@ -499,8 +489,8 @@ namespace ValriNia.P700
             JToken @params = this.Tag as JToken;
             if (@params != null)
             {
-                string warningStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string resetWaringInfoStr = TAppManager.TApp.LanguageHelper.Translate("${P700.RestartDevice}");
+                string warningStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string resetWaringInfoStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestartDevice}");
                 // The restart prompt reuses the reset variable names, but it loads the
                 // RestartDevice text and calls /Remote/RestartDevice.
                 DialogResult msgResult = MessageBox.Show(this, resetWaringInfoStr, warningStr, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -514,7 +504,7 @@ namespace ValriNia.P700
 
                     new Thread(() =>
                     {
-                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         ServerClient.CreateRequest("/Remote/RestartDevice", JObject.FromObject(resetDeviceParam)).Success(_ =>
                         {
                             log.Debug("远程任务模块成功重启设备");
@@ -532,7 +522,7 @@ namespace ValriNia.P700
 			// The form pushes itself so that dialogs and message boxes opened through
 			// GUIStack.Peek() are owned by it. FormClosing pops it, so the pushes and pops must
 			// stay paired.
-			TAppManager.TApp.GUIStack.Push(this);
+			TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
 
 			// Fill runs after the push. Tag must therefore be set before the form is shown.
 			Fill();
@@ -542,7 +532,7 @@ namespace ValriNia.P700
 		{
 			// Pop has no check that this form is on top. This relies on each form closing in
 			// reverse order of opening.
-			TAppManager.TApp.GUIStack.Pop();
+			TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
 		}
 	}
 }

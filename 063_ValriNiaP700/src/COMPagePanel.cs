@@ -6,7 +6,6 @@ using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ValriNia.Common.CS.GUI;
 using NLog;
 
 namespace ValriNia.P700
@@ -294,12 +293,12 @@ namespace ValriNia.P700
 
             if (jToken != null)
             {
-                string messageType = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string baudrateNULLMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.BaudRateNULL}");
-                string databitNULLMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.DataBitNULL}");
-                string checkbitNULLMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.CheckBitNULL}");
-                string stopbitNULLMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.StopBitNULL}");
-                string timeoutNULLMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.COM.TimeoutNULL}");
+                string messageType = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string baudrateNULLMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.BaudRateNULL}");
+                string databitNULLMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.DataBitNULL}");
+                string checkbitNULLMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.CheckBitNULL}");
+                string stopbitNULLMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.StopBitNULL}");
+                string timeoutNULLMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.COM.TimeoutNULL}");
                 string message = null;
                 string portTypeName = jToken.Value<string>("PortTypeName");
 
@@ -398,7 +397,7 @@ namespace ValriNia.P700
                 {
                     // Shown only when a check failed. message is set only together with result =
                     // false.
-                    MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), message, messageType, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), message, messageType, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
 
@@ -448,7 +447,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm sytavikEditingForm = form as ISytavikEditingForm;
                 if (sytavikEditingForm != null)
                 {
@@ -461,7 +460,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm sytavikEditingForm = form as ISytavikEditingForm;
                 if (sytavikEditingForm != null)
                 {
@@ -474,7 +473,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm sytavikEditingForm = form as ISytavikEditingForm;
                 if (sytavikEditingForm != null)
                 {
@@ -487,7 +486,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm sytavikEditingForm = form as ISytavikEditingForm;
                 if (sytavikEditingForm != null)
                 {
@@ -500,7 +499,7 @@ namespace ValriNia.P700
         {
             if (!ShieldEvent)
             {
-                Form form = TAppManager.TApp.GUIStack.Peek();
+                Form form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
                 ISytavikEditingForm sytavikEditingForm = form as ISytavikEditingForm;
                 if (sytavikEditingForm != null)
                 {

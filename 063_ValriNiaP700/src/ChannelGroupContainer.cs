@@ -75,10 +75,10 @@ namespace ValriNia.P700
         {
             string result = null;
 
-            string channel_nonexist = TAppManager.TApp.LanguageHelper.Translate("${P700.IO.NoExist}");
-            string channel_nonconfigured = TAppManager.TApp.LanguageHelper.Translate("${P700.IO.NotConfigured}");
-            string channel_configured = TAppManager.TApp.LanguageHelper.Translate("${P700.IO.Configured}");
-            string channel_nomatch = TAppManager.TApp.LanguageHelper.Translate("${P700.IO.NoMatch}");
+            string channel_nonexist = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.IO.NoExist}");
+            string channel_nonconfigured = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.IO.NotConfigured}");
+            string channel_configured = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.IO.Configured}");
+            string channel_nomatch = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.IO.NoMatch}");
 
             JToken first = null;
             if (__User != null)

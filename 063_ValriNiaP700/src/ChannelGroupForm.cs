@@ -105,7 +105,7 @@ namespace ValriNia.P700
         private void Compare()
         {
             ShieldEvent = true;
-            string empty_string = TAppManager.TApp.LanguageHelper.Translate("${P700.IO.Empty}");
+            string empty_string = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.IO.Empty}");
             foreach (DataGridViewRow datagridrow in dataGridView.Rows)
             {
                 ChannelGroupContainer default_ChannelGroupContainer = datagridrow.Tag as ChannelGroupContainer;
@@ -139,11 +139,11 @@ namespace ValriNia.P700
 
         private void ChannelGroupForm_Load(object sender, EventArgs e)
         {
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
 
             ShieldEvent = true;
-            string empty_string = TAppManager.TApp.LanguageHelper.Translate("${P700.IO.Empty}");
-            string configured_string = TAppManager.TApp.LanguageHelper.Translate("${P700.IO.Configured}");
+            string empty_string = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.IO.Empty}");
+            string configured_string = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.IO.Configured}");
             log.Debug("调用硬件模块加载扩展模块列表");
             List<string> groupList = null;
             // Request() is expected to finish before this method continues, because groupList is
@@ -286,7 +286,7 @@ namespace ValriNia.P700
             }
             // This pops the entry that Load pushed onto GUIStack, so every Load must be matched by
             // one close.
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
 
         private void dataGridView_CellClick(object sender, DataGridViewCellEventArgs e)
@@ -316,7 +316,7 @@ namespace ValriNia.P700
 
             if (e.ColumnIndex == 1)
             {
-                string empty_string = TAppManager.TApp.LanguageHelper.Translate("${P700.IO.Empty}");
+                string empty_string = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.IO.Empty}");
                 DataGridViewRow datagridrow = dataGridView.Rows[e.RowIndex];
                 ChannelGroupContainer default_ChannelGroupContainer = datagridrow.Tag as ChannelGroupContainer;
                 DataGridViewComboBoxCell datagridview_typecell = datagridrow.Cells[e.ColumnIndex] as DataGridViewComboBoxCell;
@@ -376,7 +376,7 @@ namespace ValriNia.P700
                 // language.
                 new System.Threading.Thread(() =>
                 {
-                    System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
 
                     JToken iocJToken = null;
                     JToken param = new JObject();
@@ -477,7 +477,7 @@ namespace ValriNia.P700
             // was just edited, and on failure the error is only logged.
             new System.Threading.Thread(() =>
             {
-                System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
 
                 ServerClient.CreateRequest("/Remote/ChannelGroup/UpdateIOC", deviceJToken)
                     .Success((object _) =>

@@ -6,13 +6,6 @@ using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Log.Local;
-using Mimevan.Tools.Object;
-using Mimevan.Tools.Object.Local;
-using Mimevan.Tools.Options;
-using Mimevan.Tools.Options.Local;
-using Mimevan.Tools.Threading;
-using Mimevan.Tools.Threading.Local;
 using Mimevan.Tools.UI;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
@@ -108,7 +101,7 @@ namespace ValriNia.P700
         {
             // Pushed on load and popped on closing; the pair must stay balanced because other
             // forms use GUIStack.Peek() as the owner for their dialogs.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
 
             JToken jtoken = Tag as JToken;
 
@@ -143,7 +136,7 @@ namespace ValriNia.P700
         /// <param name="e"></param>
         private void CM710ConfigurationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
 
         /// <summary>
@@ -163,7 +156,7 @@ namespace ValriNia.P700
                 {
                     // A new thread does not take on the form's UI culture, so the application
                     // language is set here for any text produced during the request.
-                    System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                    System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
 
                     // 发送配置到模块上
                     ServerClient.CreateRequest("/Remote/CM710/UpdateDevice", deviceJToken)

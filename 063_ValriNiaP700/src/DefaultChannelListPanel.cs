@@ -1,7 +1,6 @@
 using NLog;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using ValriNia.Common.Local.UI;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using System;
@@ -50,9 +49,9 @@ namespace ValriNia.P700 {
                 // AI and DI map to Input, AO and DO to Output; any other category leaves iOType
                 // null, and it is sent as null to the service.
                 if (category == "AI" || category == "DI")
-                    iOType = ((int)ValriNia.API.Local.IOType.Input).ToString();
+                    iOType = ChannelIOTypeEnum.InputTypeStr;
                 else if (category == "AO" || category == "DO")
-                    iOType = ((int)ValriNia.API.Local.IOType.Output).ToString();
+                    iOType = ChannelIOTypeEnum.OutputTypeStr;
                 else {
 
                 }
@@ -193,9 +192,9 @@ namespace ValriNia.P700 {
                     string category = channelListJToken.Value<string>("Category");
                     string iOType = null;
                     if (category == "AI" || category == "DI")
-                        iOType = ((int)ValriNia.API.Local.IOType.Input).ToString();
+                        iOType = ChannelIOTypeEnum.InputTypeStr;
                     else if (category == "AO" || category == "DO")
-                        iOType = ((int)ValriNia.API.Local.IOType.Output).ToString();
+                        iOType = ChannelIOTypeEnum.OutputTypeStr;
                     else {
 
                     }
@@ -227,7 +226,7 @@ namespace ValriNia.P700 {
                     }
                     #endregion
                     //设计器发生了改变，需要保存设计
-                    ISytavikEditingForm stackedEditor = TAppManager.TApp.GUIStack.Peek() as ISytavikEditingForm;
+                    ISytavikEditingForm stackedEditor = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as ISytavikEditingForm;
                     if (stackedEditor != null) {
                         stackedEditor.OnChanged();
                     }

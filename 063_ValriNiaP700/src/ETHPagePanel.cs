@@ -116,15 +116,15 @@ namespace ValriNia.P700
             if (!this.__ReadOnly)
             {
                 // 未填写地址提醒。
-                string title = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string ipAddressNULLMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.IPAddressNULL}");
-                string maskAddressNULLMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.SubnetMaskNULL}");
-                string gatewayNULLMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.GatewayNULL}");
+                string title = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string ipAddressNULLMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.IPAddressNULL}");
+                string maskAddressNULLMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.SubnetMaskNULL}");
+                string gatewayNULLMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.GatewayNULL}");
 
                 // 地址格式错误提醒。
-                string ipAddressMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.IPAddressError}");
-                string maskAddressMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.SubnetMaskError}");
-                string gatewayMessage = TAppManager.TApp.LanguageHelper.Translate("${P700.ETH.GatewayError}");
+                string ipAddressMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.IPAddressError}");
+                string maskAddressMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.SubnetMaskError}");
+                string gatewayMessage = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ETH.GatewayError}");
                 string message = null;
 
                 string ipAddress = this.ipAddressTB.Text;
@@ -203,7 +203,7 @@ namespace ValriNia.P700
                 {
                     // The dialog is owned by the form on top of the GUI stack. The panel therefore
                     // expects to be used inside a form that has pushed itself onto that stack.
-                    MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
 
@@ -236,7 +236,7 @@ namespace ValriNia.P700
             if (!this.ShieldEvent)
             {
                 // 通知编辑窗体值已改变。
-                var form = TAppManager.TApp.GUIStack.Peek();
+                var form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek();
                 if (form is ISytavikEditingForm)
                 {
                     ((ISytavikEditingForm)form).OnChanged();
@@ -254,7 +254,7 @@ namespace ValriNia.P700
             if (!this.ShieldEvent)
             {
                 // 通知编辑窗体值已改变。
-                var form = TAppManager.TApp.GUIStack.Peek();
+                var form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek();
                 if (form is ISytavikEditingForm)
                 {
                     ((ISytavikEditingForm)form).OnChanged();
@@ -272,7 +272,7 @@ namespace ValriNia.P700
             if (!this.ShieldEvent)
             {
                 // 通知编辑窗体值已改变。
-                var form = TAppManager.TApp.GUIStack.Peek();
+                var form = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek();
                 if (form is ISytavikEditingForm)
                 {
                     ((ISytavikEditingForm)form).OnChanged();

@@ -9,19 +9,11 @@ using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Log.Local;
-using Mimevan.Tools.Object;
-using Mimevan.Tools.Object.Local;
-using Mimevan.Tools.Options;
-using Mimevan.Tools.Options.Local;
-using Mimevan.Tools.Threading;
-using Mimevan.Tools.Threading.Local;
 using Mimevan.Tools.UI;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using ValriNia.Common;
-using ValriNia.Common.Properties;
 
 namespace ValriNia.P700
 {
@@ -165,14 +157,14 @@ namespace ValriNia.P700
         {
             // Pushing this form here makes it the top of GUIStack, so the configuration dialog
             // opened from this form is owned by it.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
 
             Fill();
         }
 
         private void CM710InformationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
 
         /// <summary>
@@ -186,7 +178,7 @@ namespace ValriNia.P700
             // changes this form's Tag.
             CM710ConfigurationForm configForm = AppSession.GetAppBean("CM710ConfigurationForm").GetValue<CM710ConfigurationForm>();
             configForm.Tag = Tag;
-            configForm.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            configForm.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
         }
 
         /// <summary>

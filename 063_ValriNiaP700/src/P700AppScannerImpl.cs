@@ -25,7 +25,7 @@ namespace ValriNia.P700
             IAppFactoryReptile reptile = new BaseAppFactoryReptile();
 
             //1、扫描公共DLL
-            Assembly util_assembly = typeof(Util).Assembly;
+            Assembly util_assembly = typeof(DHCPModule).Assembly;
             ScanAssembly(util_assembly, reptile);
 
             //2、扫描本地DLL

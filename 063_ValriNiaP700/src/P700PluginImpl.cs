@@ -5,17 +5,14 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.Custom;
 using Mimevan.Tools.Custom.Local;
-using Mimevan.Tools.EventDog.Local;
-using Mimevan.Tools.Language;
-using Mimevan.Tools.SDO.Local;
 using Mimevan.Tools.Server;
-using Mimevan.Tools.Setting.Local;
-using Mimevan.Tools.Transaction;
 using Microsoft.Win32;
 using NLog;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 #endregion
+
+[assembly: ValriNia.TP(Types = new[] { typeof(ValriNia.P700.P700PluginImpl) })]
 
 namespace ValriNia.P700
 {
@@ -50,20 +47,20 @@ namespace ValriNia.P700
             App = AppFactory.GenerateApplication();
 
             //更新窗体名字
-            MainWindowForm mainWindow = TAppManager.TApp.MainWindow;
+            MainWindowForm mainWindow = TorvoLin.TAppManager.TApp.GetService<MainWindowForm>("MainWindowForm");
             // The suffix is appended, so each call to Startup adds it to the title once more.
             mainWindow.Text += "------UDP";
 
             //获取应用工具
-            string language = TAppManager.TApp.Language;
-            string tempDirectory = TAppManager.TApp.TempDirectory;
-            ILanguageHelper languageHelper = TAppManager.TApp.LanguageHelper;
-            IGUIStack GUIstack = TAppManager.TApp.GUIStack;
-            ITDDFactoryManager DDFactoryManager = TAppManager.TApp.TDDFactoryManager;
-            ITDDCFactoryManager DDCFactoryManager = TAppManager.TApp.TDDCFactoryManager;
-            ITDNFactoryManager TDNFactoryManager = TAppManager.TApp.TDNFactoryManager;
-            ITDTManager TDTManager = TAppManager.TApp.TDTManager;
-            ITFBUFactoryManager TFBUFactoryManager = TAppManager.TApp.TFBUFactoryManager;
+            string language = TorvoLin.TAppManager.TApp.GetService<string>("Language");
+            string tempDirectory = TorvoLin.TAppManager.TApp.GetService<string>("TempPath");
+            TorvoLin.ILanguageHelper languageHelper = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper");
+            TorvoLin.IGUIStack GUIstack = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack");
+            ITDDFactoryManager DDFactoryManager = TorvoLin.TAppManager.TApp.GetService<ITDDFactoryManager>("TDDFactoryManager");
+            ITDDCFactoryManager DDCFactoryManager = TorvoLin.TAppManager.TApp.GetService<ITDDCFactoryManager>("TDDCFactoryManager");
+            ITDNFactoryManager TDNFactoryManager = TorvoLin.TAppManager.TApp.GetService<ITDNFactoryManager>("TDNFactoryManager");
+            ITDTManager TDTManager = TorvoLin.TAppManager.TApp.GetService<ITDTManager>("TDTManager");
+            ITFBUFactoryManager TFBUFactoryManager = TorvoLin.TAppManager.TApp.GetService<ITFBUFactoryManager>("TFBUFactoryManager");
 
             //设置P700应用的临时目录
             tempDirectory = Path.Combine(tempDirectory, "P700");
@@ -72,10 +69,10 @@ namespace ValriNia.P700
             IAppSession appSession = App.AppSession;
             // These beans have to be added before anything resolves them by name; for example, the
             // device nodes inject "GUIStack" through their AppResource attribute.
-            appSession.AddBean(new BaseAppCustomBean(language), "Language");
-            appSession.AddBean(new BaseAppCustomBean(tempDirectory), "TempDirectory");
-            appSession.AddBean(new BaseAppCustomBean(languageHelper), "LanguageHelper");
-            appSession.AddBean(new BaseAppCustomBean(GUIstack), "GUIStack");
+            appSession.AddBean(new BaseAppCustomBean(language), new string[] { "Language" });
+            appSession.AddBean(new BaseAppCustomBean(tempDirectory), new string[] { "TempDirectory" });
+            appSession.AddBean(new BaseAppCustomBean(languageHelper), new string[] { "LanguageHelper" });
+            appSession.AddBean(new BaseAppCustomBean(GUIstack), new string[] { "GUIStack" });
 
             //注册TDD工厂 
             ITDDFactory tddFactory = appSession.GetAppBean("TDDFactory").GetValue<ITDDFactory>();

@@ -21,7 +21,7 @@ namespace ValriNia.P700
         public IAppSession AppSession;
 
         private string __Id = "P700TDDCFactory";
-        public string Id
+        public string Name
         {
             get
             {

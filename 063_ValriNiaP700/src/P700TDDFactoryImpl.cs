@@ -10,8 +10,6 @@ using NLog;
 using Newtonsoft.Json.Linq;
 
 using ValriNia.Common;
-using ValriNia.SDK.Local;
-using ValriNia.API;
 
 namespace ValriNia.P700
 {
@@ -43,7 +41,7 @@ namespace ValriNia.P700
         }
 
         private string __Protocol = "TUDP2019";
-        public string Protocol
+        public string ScanProtocol
         {
             get
             {

@@ -35,7 +35,7 @@ namespace ValriNia.P700
         }
 
         private string __Protocol = "TUDP2019";
-        public string Protocol
+        public string ScanProtocol
         {
             get
             {
@@ -48,7 +48,7 @@ namespace ValriNia.P700
         }
 
         private string __Product = "P700";
-        public string Product
+        public string ProductFamily
         {
             get
             {
@@ -61,7 +61,7 @@ namespace ValriNia.P700
         }
 
         private string __Id = "P700TDNFactory";
-        public string Id
+        public string Name
         {
             get
             {
@@ -99,7 +99,7 @@ namespace ValriNia.P700
                 return node_create;
             }
 
-            string Protocol = param.Value<string>("Protocol");
+            string Protocol = param.Value<string>("ScanProtocol");
             if (Protocol == null || Protocol.Length < 1)
             {
                 log.Error("无法获取设备数据的通信协议");
@@ -108,7 +108,7 @@ namespace ValriNia.P700
 
             // Product is only checked for presence; it is not compared with this factory's own
             // Product value.
-            string Product = param.Value<string>("Product");
+            string Product = param.Value<string>("ProductFamily");
             if (Product == null || Product.Length < 1)
             {
                 log.Error("无法获取设备数据的项目");

@@ -34,10 +34,10 @@ namespace ValriNia.P700
         public IEventServerClient ServerClient;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private List<string> DeviceTypeList;
  
@@ -81,7 +81,7 @@ namespace ValriNia.P700
         }
 
         private string __Id = "P700FBUFactory";
-        public string Id
+        public string Name
         {
             get
             {

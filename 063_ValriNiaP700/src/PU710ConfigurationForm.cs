@@ -99,7 +99,7 @@ namespace ValriNia.P700
         /// <param name="e"></param>
         private void PU710ConfigurationForm_Load(object sender, EventArgs e)
         {
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             JToken node = this.Tag as JToken;
             if (node is not null)
             {
@@ -144,7 +144,7 @@ namespace ValriNia.P700
         {
             // Load pushes this form and closing pops it, so the GUI stack stays balanced only
             // while every close goes through this handler.
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
         /// <summary>
         /// 保存按钮
@@ -163,7 +163,7 @@ namespace ValriNia.P700
                 {
                     // A new thread does not take on the UI culture, so it is set from the app
                     // language for any text produced during the request.
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     ServerClient.CreateRequest("/Remote/PU710/UpdateDevice", deviceJToken).Success((object obj) =>
                     {
                         log.Debug("远程任务模块成功保存设备配置");

@@ -136,7 +136,7 @@ namespace ValriNia.P700
         {
             // Pushing this form makes it the owner that child dialogs find on top of the GUI
             // stack; FormClosing pops it.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             this.Fill();
         }
         /// <summary>
@@ -146,7 +146,7 @@ namespace ValriNia.P700
         /// <param name="e"></param>
         private void PU710InformationForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
         /// <summary>
         /// 配置按钮点击
@@ -161,7 +161,7 @@ namespace ValriNia.P700
             form.Tag = this.Tag;
             // The owner is taken from the top of the GUI stack, which is this form while it is
             // open, as Load pushed it.
-            form.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            form.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
         }
         /// <summary>
         /// 接插件组表格按钮点击

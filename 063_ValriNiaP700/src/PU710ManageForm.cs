@@ -2,11 +2,9 @@ using System;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using IPAddressControlLib;
 using NLog;
 using System.IO;
 using System.Threading;
-using TAppManager = Mimevan.Tools.App.Local.TAppManager;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 using Mimevan.Tools.CSS.Local;
@@ -26,7 +24,7 @@ namespace ValriNia.P700
             InitializeComponent();
             // Users with a role number above 2 never see the activation tab. Its controls still
             // exist but cannot be reached.
-            if (TAppManager.TApp.UserRole > 2)
+            if (TorvoLin.TAppManager.TApp.GetService<int>("UserRole") > 2)
             {
                 this.tabControl.TabPages.Remove(this.deviceActivationTB);
             }
@@ -37,8 +35,8 @@ namespace ValriNia.P700
             // needs the device does nothing when Tag is not a JToken.
             JToken deviceInfoJToken = this.Tag as JToken;
             if (deviceInfoJToken != null) {
-                String actStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Activated}");
-                String nonStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.NotActive}");
+                String actStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Activated}");
+                String nonStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.NotActive}");
 
                 Boolean isHost = deviceInfoJToken.Value<Boolean>("IsHost");
                 // Switching primary and backup is only offered from the unit that reports IsHost.
@@ -98,7 +96,7 @@ namespace ValriNia.P700
                 // dialog. The thread's UI culture is set to the app language so culture-dependent
                 // text produced on it matches the rest of the app.
                 Thread activeThread = new Thread(new ThreadStart(() => {
-                    Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     this.ServerClient
                         .CreateRequest("/Remote/BlinkDevice", JObject.FromObject(blinkParam))
                         .Success((object _) =>
@@ -127,7 +125,7 @@ namespace ValriNia.P700
                 switchHostParam.Add("NetworkCardId", netCardId);
                 switchHostParam.Add("IPAddress", ipAddress);
                 Thread activeThread = new Thread(new ThreadStart(() => {
-                    Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     this.ServerClient
                         .CreateRequest("/Remote/SwitchHost", JObject.FromObject(switchHostParam))
                         .Success((object _) =>
@@ -149,7 +147,7 @@ namespace ValriNia.P700
             if (deviceInfoJToken != null) {
                 // The dialog is owned by the top of GUIStack, which is this form once Load has
                 // pushed it.
-                DialogResult result = this.deviceLogSFD.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+                DialogResult result = this.deviceLogSFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
                 if (result == DialogResult.OK)
                 {
                     String filePath = this.deviceLogSFD.FileName;
@@ -167,7 +165,7 @@ namespace ValriNia.P700
                         // request.
                         downloadFileParam.Add("FilePath", filePath);
                         Thread activeThread = new Thread(new ThreadStart(() => {
-                            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                             this.ServerClient
                                 .CreateRequest("/Remote/GetDeviceLog", JObject.FromObject(downloadFileParam))
                                 .Success((object _) =>
@@ -191,15 +189,15 @@ namespace ValriNia.P700
         private void actBtn_Click(object sender, EventArgs e) {
             JToken deviceInfoJToken = this.Tag as JToken;
             if (deviceInfoJToken != null) {
-                String warningClaseStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                String codeNLLStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Active.CodeNULL}");
+                String warningClaseStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                String codeNLLStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Active.CodeNULL}");
                 
                 String netCardId = deviceInfoJToken.Value<String>("NetworkCardId");
                 String ipAddress = deviceInfoJToken.Value<String>("IPAddress");
                 String actCode = this.actCodeTB.Text.Trim();
                 if (actCode == null || actCode.Length < 1)
                 {
-                    MessageBox.Show(TAppManager.TApp.GUIStack.Peek(), codeNLLStr, warningClaseStr, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek(), codeNLLStr, warningClaseStr, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Nothing is sent when the code is empty.
                     return;
                 }
@@ -211,7 +209,7 @@ namespace ValriNia.P700
                     activeDeviceParam.Add("IPAddress", ipAddress);
                     activeDeviceParam.Add("ActivationCode", actCode);
                     Thread activeThread = new Thread(new ThreadStart(() => {
-                        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         this.ServerClient
                             .CreateRequest("/Remote/ActiveDevice", JObject.FromObject(activeDeviceParam))
                             .Success((object _) =>
@@ -232,7 +230,7 @@ namespace ValriNia.P700
         // Asks the server to read the chosen firmware file. Its hardware version, software version
         // and path then fill the read-only upgrade boxes that updateBtn_Click checks.
         private void openFileBtn_Click(object sender, EventArgs e) {
-            DialogResult result = this.upgradeFirmwareOFD.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+            DialogResult result = this.upgradeFirmwareOFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
             if (result == DialogResult.OK)
             {
                 String filePath = this.upgradeFirmwareOFD.FileName;
@@ -240,7 +238,7 @@ namespace ValriNia.P700
                 {
                     log.Debug("调用业务模块分析固件升级文件");
                     Thread activeThread = new Thread(new ThreadStart(() => {
-                        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         JToken fileInfoJToken = null;
                         this.ServerClient
                             .CreateRequest("/UpgradeFirmwareFile/GetFileInfo", filePath)
@@ -285,16 +283,16 @@ namespace ValriNia.P700
         private void updateBtn_Click(object sender, EventArgs e) {
             JToken deviceInfoJToken = this.Tag as JToken;
             if (deviceInfoJToken != null) {
-                string warningClaseStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                string pathNLLStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FilePathNULL}");
-                string hardwareVersionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
-                string softwareVersionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
-                string updateHardwareVersionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
-                string updateSoftwareVersionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
-                string hardwareVersionNMTStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.HardwareVersionError}");
-                string lessVersionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.LessVersion}");
-                string eqVersionStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.EqualVersion}");
-                string noFileStr = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.FileNotExist}");
+                string warningClaseStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                string pathNLLStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FilePathNULL}");
+                string hardwareVersionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionNULL}");
+                string softwareVersionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.SoftwareVersionNULL}");
+                string updateHardwareVersionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateHardwareVersionNULL}");
+                string updateSoftwareVersionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
+                string hardwareVersionNMTStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.HardwareVersionError}");
+                string lessVersionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.LessVersion}");
+                string eqVersionStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.EqualVersion}");
+                string noFileStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.FileNotExist}");
 
                 Boolean verifyState = true;
                 String verifyMsg = null;
@@ -435,8 +433,8 @@ namespace ValriNia.P700
         private void resetBtn_Click(object sender, EventArgs e) {
             JToken deviceInfoJToken = this.Tag as JToken;
             if (deviceInfoJToken != null) {
-                String warningClaseStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                String reinitStr = TAppManager.TApp.LanguageHelper.Translate("${P700.RestoreFactorySettings}");
+                String warningClaseStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                String reinitStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestoreFactorySettings}");
                 // A factory reset runs only after the user answers Yes.
                 DialogResult result = MessageBox.Show(this, reinitStr, warningClaseStr , MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
@@ -449,7 +447,7 @@ namespace ValriNia.P700
                     resetDeviceParam.Add("NetworkCardId", netCardId);
                     resetDeviceParam.Add("IPAddress", ipAddress);
                     Thread activeThread = new Thread(new ThreadStart(() => {
-                        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         this.ServerClient
                             .CreateRequest("/Remote/ResetDevice", JObject.FromObject(resetDeviceParam))
                             .Success((object _) =>
@@ -470,8 +468,8 @@ namespace ValriNia.P700
         private void rebootPLCBtn_Click(object sender, EventArgs e) {
             JToken deviceInfoJToken = this.Tag as JToken;
             if (deviceInfoJToken != null) {
-                String warningClaseStr = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Warning}");
-                String restartStr = TAppManager.TApp.LanguageHelper.Translate("${P700.RestartDevice}");
+                String warningClaseStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Warning}");
+                String restartStr = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestartDevice}");
                 // A restart runs only after the user answers Yes.
                 DialogResult result = MessageBox.Show(this, restartStr, warningClaseStr, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
@@ -484,7 +482,7 @@ namespace ValriNia.P700
                     resetDeviceParam.Add("NetworkCardId", netCardId);
                     resetDeviceParam.Add("IPAddress", ipAddress);
                     Thread activeThread = new Thread(new ThreadStart(() => {
-                        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                        Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                         this.ServerClient
                             .CreateRequest("/Remote/RestartDevice", JObject.FromObject(resetDeviceParam))
                             .Success((object _) =>
@@ -506,7 +504,7 @@ namespace ValriNia.P700
         {
             // Pushing here and popping in FormClosing must stay paired, because dialogs opened
             // from this form use GUIStack.Peek() as their owner.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
             // Fill runs after the push, so the controls already show the device data when the form
             // appears.
             this.Fill();
@@ -516,7 +514,7 @@ namespace ValriNia.P700
         {
             // This pops whatever is on top of the stack, so it relies on this form still being the
             // topmost entry when it closes.
-            TAppManager.TApp.GUIStack.Pop();
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Pop();
         }
     }
 }

@@ -16,8 +16,8 @@ namespace ValriNia.P700
         [AppResource]
         public IServerSession ServerSession;
 
-        [AppConfig(Names= new string[]{"ResultServerClient"}, Types= new Type[] { typeof(IResultServerClient) })]
-        public IResultServerClient ResultServerClient;
+        [AppConfig(Names= new string[]{"ResultServerClient"}, Types= new Type[] { typeof(IServerClient) })]
+        public IServerClient ResultServerClient;
 
         [AppConfig(Names = new string[] { "EventServerClient" }, Types = new Type[] { typeof(IEventServerClient) })]
         public IEventServerClient EventServerClient;
@@ -28,7 +28,7 @@ namespace ValriNia.P700
         /// </summary>
         public void Initialization()
         {            
-            ResultServerClient = new BaseResultServerClient(ServerSession);
+            ResultServerClient = new BaseServerClient(ServerSession);
             // The event client is the concurrent variant; the firmware upgrade factory uses it
             // from several threads.
             EventServerClient = new BaseConcurrentEventServerClient(ServerSession);

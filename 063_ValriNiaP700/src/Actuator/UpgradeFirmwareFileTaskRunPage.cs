@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using ValriNia.Common.TATK;
-using ValriNia.Local;
 
 namespace ValriNia.P700.Actuator
 {
@@ -8,14 +7,14 @@ namespace ValriNia.P700.Actuator
     /// Waiting dialog shown while an upgrade package is analysed; it also exposes the task object
     /// through ITTUI.
     /// </summary>
-    public class UpgradeFirmwareFileTaskRunPage : WaitingBoxForm, ITTUI
+    public class UpgradeFirmwareFileTaskRunPage : TorvoLin.Common.TATK.WaitingBoxForm, ITTUI
     {
         public UpgradeFirmwareFileTaskRunPage()
         {
             this.SuspendLayout();
             // The prompt is a translation key resolved at construction, so it follows the language
             // active when the dialog is created.
-            var title = TAppManager.TApp.LanguageHelper.Translate("${P700.Firmware.Upgrade.AnalyzingFile}");
+            var title = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Firmware.Upgrade.AnalyzingFile}");
             this.Prompt = title;
             this.ResumeLayout(true);
         }
@@ -35,5 +34,8 @@ namespace ValriNia.P700.Actuator
                 base.Task = value;
             }
         }
+        bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+        void ITTUI.OnTimeout(object param) => OnTimeout(param);
+        void ITTUI.OnError(object param) => OnError(param);
     }
 }

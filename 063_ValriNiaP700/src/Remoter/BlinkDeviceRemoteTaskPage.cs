@@ -8,12 +8,12 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// Waiting dialog shown while the device blinks; the prompt is a translated language key.
 	/// </summary>
-	public class BlinkDeviceRemoteTaskPage : WaitingBoxForm, ITTUI, ILoggerGUI
+	public class BlinkDeviceRemoteTaskPage : TorvoLin.Common.TATK.WaitingBoxForm, ITTUI, ILoggerGUI
 	{
 		public BlinkDeviceRemoteTaskPage()
 		{
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.BlinkDevice}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.BlinkDevice}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -34,6 +34,9 @@ namespace ValriNia.P700.Remoter
 			}
 		}
 
+		bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

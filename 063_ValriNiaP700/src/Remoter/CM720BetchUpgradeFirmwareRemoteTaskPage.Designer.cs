@@ -44,7 +44,7 @@ namespace ValriNia.P700.Remoter
         private BetchUpgradeFirmwareRowRemoteTaskPage betchUpgradeFirmwareRowRemoteTaskPage10;
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BetchUpgradeFirmwareRemoteTaskPage));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CM720BetchUpgradeFirmwareRemoteTaskPage));
             this.topPanel = new System.Windows.Forms.Panel();
             this.topTLP = new System.Windows.Forms.TableLayoutPanel();
             this.deviceNamePanel = new System.Windows.Forms.Panel();

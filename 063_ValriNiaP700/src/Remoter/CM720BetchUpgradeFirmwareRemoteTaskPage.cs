@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using ValriNia.API;
 using ValriNia.Common.TATK;
 
 using Newtonsoft.Json.Linq;
@@ -66,7 +65,7 @@ namespace ValriNia.P700.Remoter
             }
             set
             {
-                TAppManager.TApp.GUIStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(()=>
+                TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(()=>
                     {
                         cancelBtn.Enabled = value;
                     }
@@ -88,7 +87,7 @@ namespace ValriNia.P700.Remoter
 
                 // Rows is created before the deferred call, so it exists but stays empty until the
                 // UI thread runs this block.
-                TAppManager.TApp.GUIStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(()=>
+                TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(()=>
                     {
                         this.contentFLP.SuspendLayout();
                         // Clears the rows placed by the designer so only one row per device token

@@ -1,7 +1,6 @@
 using System;
 
 using ValriNia.Common.TATK;
-using ValriNia.API;
 
 using Mimevan.Tools.UI.Local;
 
@@ -10,7 +9,7 @@ namespace ValriNia.P700.Remoter
     /// <summary>
     /// To show FirmwareUpgrade Progress TaskPage.
     /// </summary>
-    public class CM720UpgradeFirmwareRemoteTaskPage : ProgressTaskForm, ITTUI, IAppUI, ILoggerGUI
+    public class CM720UpgradeFirmwareRemoteTaskPage : TorvoLin.Common.TATK.ProgressTaskForm, ITTUI, IAppUI, ILoggerGUI
     {
         #region >>> Constructors <<<
 
@@ -24,7 +23,7 @@ namespace ValriNia.P700.Remoter
             // immediate layout pass.
             base.SuspendLayout();
 
-            String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.UpgradeFirmware}");
+            String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.UpgradeFirmware}");
             base.Prompt = prompt;
             
             base.ResumeLayout(true);
@@ -54,14 +53,16 @@ namespace ValriNia.P700.Remoter
         {
             get
             {
-                return base.CanCancle;
+                return base.CanCancel;
             }
             set
             {
-                base.CanCancle = value;
+                base.CanCancel = value;
             }
         }
 
+        void ITTUI.OnTimeout(object param) => OnTimeout(param);
+        void ITTUI.OnError(object param) => OnError(param);
         #endregion
     }
 }

@@ -9,13 +9,13 @@ namespace ValriNia.P700.Remoter
 	/// Waiting dialog shown during device activation. The prompt is a language key, so it follows
 	/// the current UI language.
 	/// </summary>
-	public class DeviceActivationRemoteTaskPage : WaitingBoxForm, ITTUI, ILoggerGUI
+	public class DeviceActivationRemoteTaskPage : TorvoLin.Common.TATK.WaitingBoxForm, ITTUI, ILoggerGUI
 	{
 		public DeviceActivationRemoteTaskPage()
 		{
 			// Layout is suspended while Prompt changes so the form lays out only once.
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.ActivatingDevice}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ActivatingDevice}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -36,6 +36,9 @@ namespace ValriNia.P700.Remoter
 			}
 		}
 
+		bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

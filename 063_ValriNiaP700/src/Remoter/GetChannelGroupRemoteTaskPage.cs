@@ -9,12 +9,12 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// WaitTaskForm dialog shown while IO channel groups are read.
 	/// </summary>
-	public class GetChannelGroupRemoteTaskPage : WaitTaskForm, ITTUI, ILoggerGUI
+	public class GetChannelGroupRemoteTaskPage : TorvoLin.Common.TATK.WaitTaskForm, ITTUI, ILoggerGUI
 	{
 		public GetChannelGroupRemoteTaskPage()
 		{
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.GettingIO}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.GettingIO}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -36,6 +36,9 @@ namespace ValriNia.P700.Remoter
 			}
 		}
 
+		bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

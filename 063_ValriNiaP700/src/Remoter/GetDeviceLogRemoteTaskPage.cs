@@ -9,12 +9,12 @@ namespace ValriNia.P700.Remoter
 	/// ProgressTaskForm dialog for log retrieval. Unlike the other dialogs it also exposes
 	/// CanCancle.
 	/// </summary>
-	public class GetDeviceLogRemoteTaskPage : ProgressTaskForm, ITTUI, ILoggerGUI
+	public class GetDeviceLogRemoteTaskPage : TorvoLin.Common.TATK.ProgressTaskForm, ITTUI, ILoggerGUI
 	{
 		public GetDeviceLogRemoteTaskPage()
 		{
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.GettingDeviceLog}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.GettingDeviceLog}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -43,14 +43,16 @@ namespace ValriNia.P700.Remoter
 		{
 			get
 			{
-				return this.CanCancle;
+				return this.CanCancel;
 			}
 			set
 			{
-				this.CanCancle = value;
+				this.CanCancel = value;
 			}
 		}
 
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

@@ -8,12 +8,12 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// WaitTaskForm dialog shared by all module types while device data is read.
 	/// </summary>
-	public class GetDeviceRemoteTaskPage : WaitTaskForm, ITTUI, ILoggerGUI
+	public class GetDeviceRemoteTaskPage : TorvoLin.Common.TATK.WaitTaskForm, ITTUI, ILoggerGUI
 	{
 		public GetDeviceRemoteTaskPage()
 		{
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.GettingDevice}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.GettingDevice}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -34,6 +34,9 @@ namespace ValriNia.P700.Remoter
 			}
 		}
 
+		bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

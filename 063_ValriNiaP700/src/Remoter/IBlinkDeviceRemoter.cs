@@ -1,9 +1,6 @@
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
-using ValriNia.Common.ATK;
-using ValriNia.Common.Bus;
 using ValriNia.Common.TATK;
-using ValriNia.Local;
 
 namespace ValriNia.P700.Remoter
 {

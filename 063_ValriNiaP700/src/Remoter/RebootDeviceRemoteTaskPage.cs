@@ -8,12 +8,12 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// Waiting dialog shown while the device restarts.
 	/// </summary>
-	public class RebootDeviceRemoteTaskPage : WaitingBoxForm, ITTUI, ILoggerGUI
+	public class RebootDeviceRemoteTaskPage : TorvoLin.Common.TATK.WaitingBoxForm, ITTUI, ILoggerGUI
 	{
 		public RebootDeviceRemoteTaskPage()
 		{
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.RestartingDevice}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.RestartingDevice}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -34,6 +34,9 @@ namespace ValriNia.P700.Remoter
 			}
 		}
 
+		bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

@@ -8,12 +8,12 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// Waiting dialog shown while the device is reset.
 	/// </summary>
-	public class ResetDeviceRemoteTaskPage : WaitingBoxForm, ITTUI, ILoggerGUI
+	public class ResetDeviceRemoteTaskPage : TorvoLin.Common.TATK.WaitingBoxForm, ITTUI, ILoggerGUI
 	{
 		public ResetDeviceRemoteTaskPage()
 		{
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.ResetDevice}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.ResetDevice}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -35,6 +35,9 @@ namespace ValriNia.P700.Remoter
 		}
 
 
+		bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

@@ -9,12 +9,12 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// WaitTaskForm dialog shown while IO channel groups are written.
 	/// </summary>
-	public class UpdateChannelGroupRemoteTaskPage : WaitTaskForm, ITTUI, ILoggerGUI
+	public class UpdateChannelGroupRemoteTaskPage : TorvoLin.Common.TATK.WaitTaskForm, ITTUI, ILoggerGUI
 	{
 		public UpdateChannelGroupRemoteTaskPage()
 		{
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.UpdateIO}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.UpdateIO}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -36,6 +36,9 @@ namespace ValriNia.P700.Remoter
 			}
 		}
 
+		bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

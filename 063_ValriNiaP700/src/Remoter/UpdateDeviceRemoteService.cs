@@ -1,7 +1,6 @@
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
-using ValriNia.P700.Common;
 using Newtonsoft.Json.Linq;
 
 namespace ValriNia.P700.Remoter

@@ -8,12 +8,12 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// WaitTaskForm dialog shared by all module types while device configuration is written.
 	/// </summary>
-	public class UpdateDeviceRemoteTaskRage : WaitTaskForm, ITTUI, ILoggerGUI
+	public class UpdateDeviceRemoteTaskRage : TorvoLin.Common.TATK.WaitTaskForm, ITTUI, ILoggerGUI
 	{
 		public UpdateDeviceRemoteTaskRage()
 		{
 			SuspendLayout();
-			String prompt = TAppManager.TApp.LanguageHelper.Translate("${P700.UpdateDeviceConfiguration}");
+			String prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.UpdateDeviceConfiguration}");
 			this.Prompt = prompt;
 			ResumeLayout(true);
 		}
@@ -34,6 +34,10 @@ namespace ValriNia.P700.Remoter
 				this.Task = value;
 			}
 		}
+
+		bool ITTUI.CanCancle { get => CanCancel; set => CanCancel = value; }
+		void ITTUI.OnTimeout(object param) => OnTimeout(param);
+		void ITTUI.OnError(object param) => OnError(param);
 		#endregion
 	}
 }

@@ -66,7 +66,7 @@ namespace ValriNia.P700.Actuator.Impl
             var result = GetFileInfoInner(param1);
             // Reached only if GetFileInfoInner returns; an exception thrown past it leaves the
             // status unchanged.
-            mainWorker.Status = TTMainWorkerStatus.COMPLETED;
+            mainWorker.Status = TaskStatusEnum.Stop;
 
             return result;
         }

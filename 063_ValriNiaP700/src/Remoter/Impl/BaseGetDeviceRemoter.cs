@@ -16,10 +16,10 @@ namespace ValriNia.P700.Remoter.Impl
     public abstract class BaseGetDeviceRemoter : IGetDeviceRemoter
     {
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private static ILogger log = LogManager.GetCurrentClassLogger();
 
@@ -244,7 +244,7 @@ namespace ValriNia.P700.Remoter.Impl
             lock (taskLock)
             {
                 object tmp = default;
-                if (!RemoteTaskConstClass.TryGetObject(data, typeof(FileDataStruct), ref tmp))
+                if (!RemoteTaskConstClass.TryGetObject(data, typeof(FileDataStruct), out tmp))
                     return;
 
                 if (tmp is not FileDataStruct)

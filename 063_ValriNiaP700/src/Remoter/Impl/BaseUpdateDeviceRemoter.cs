@@ -12,9 +12,6 @@ using NLog;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.Config.Local;
-using Mimevan.Tools.ListView.Local;
-using Mimevan.Tools.TreeView.Local;
-using Mimevan.Tools.Utility.Local;
 
 using ValriNia.Common.TATK;
 using ValriNia.Common;
@@ -30,10 +27,10 @@ namespace ValriNia.P700.Remoter.Impl
 		private static Logger log = LogManager.GetCurrentClassLogger();
 
 		[AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 
 		[AppResource("GUIStack")]
-		public IGUIStack GUIStack;
+		public TorvoLin.IGUIStack GUIStack;
 
 		/// <summary>
 		/// 获取设备XML
@@ -351,7 +348,7 @@ namespace ValriNia.P700.Remoter.Impl
                             else
                             {
                                 // All frames are acknowledged, so the upload is complete.
-                                mainWorker.Status = TTMainWorkerStatusFlag.SucceedStatus;
+                                mainWorker.Status = TaskStatusEnum.Stop;
                             }
                         }
                         else
@@ -371,7 +368,7 @@ namespace ValriNia.P700.Remoter.Impl
 
 							// SucceedStatus here only ends the task; the error has already been
 							// shown to the user.
-							mainWorker.Status = TTMainWorkerStatusFlag.SucceedStatus;
+							mainWorker.Status = TaskStatusEnum.Stop;
                         }
 					}
 					else
@@ -388,7 +385,7 @@ namespace ValriNia.P700.Remoter.Impl
 						);
 
 						// A nonzero code also ends the task after the error is shown.
-						mainWorker.Status = TTMainWorkerStatusFlag.SucceedStatus;
+						mainWorker.Status = TaskStatusEnum.Stop;
 					}
 				}
 			}

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using ValriNia.API;
 using ValriNia.Common.TATK;
 using NLog;
 
@@ -35,7 +34,7 @@ namespace ValriNia.P700.Remoter.Impl
             uiWorker.Enable = true;
             // The device array goes to the page through Tag, so the page can build its row queue
             // that CreateSubTask dequeues from.
-            uiWorker.OnCreateUI = () => { var o = new BetchUpgradeFirmwareRemoteTaskPage(); o.Tag = deviceJArray; return o; };
+            uiWorker.OnCreateUI = () => { var o = new CM720BetchUpgradeFirmwareRemoteTaskPage(); o.Tag = deviceJArray; return o; };
             //绑定至任务实例
             task.UIWorker = uiWorker;
 
@@ -61,7 +60,7 @@ namespace ValriNia.P700.Remoter.Impl
             //绑定至任务实例
             task.SharedWorker = sharedWorker;
             task.Run();
-            var pi = uiWorker.TaskUI as BetchUpgradeFirmwareRemoteTaskPage;
+            var pi = uiWorker.TaskUI as CM720BetchUpgradeFirmwareRemoteTaskPage;
             // Cancel stays disabled until the first child task has sent its first frame;
             // CreateSubTask enables it again.
             pi.CanCancle = false;
@@ -93,7 +92,7 @@ namespace ValriNia.P700.Remoter.Impl
             var uiWorker = task.UIWorker;
             if (uiWorker == null)
                 return;
-            var pi = uiWorker.TaskUI as BetchUpgradeFirmwareRemoteTaskPage;
+            var pi = uiWorker.TaskUI as CM720BetchUpgradeFirmwareRemoteTaskPage;
             if (pi == null)
                 return;
             if (pi.CanCancle)
@@ -102,9 +101,8 @@ namespace ValriNia.P700.Remoter.Impl
             // worker ends the whole batch.
             if (pi.Rows == null || pi.Rows.Count < 1)
             {
-                var mainWorker = task.MainWorker;
-                if (mainWorker != null)
-                    mainWorker.Status = ValriNia.Common.TATK.TaskStatus.STOPPED;
+                if (task.MainWorker != null)
+                    task.MainWorker.Status = TaskStatusEnum.Stop;
                 return;
             }
             pi.CurrentRow = pi.Rows.Dequeue();
@@ -311,7 +309,7 @@ namespace ValriNia.P700.Remoter.Impl
             lock (locker)
             {
                 var content = null as string;
-                if (RemoteTaskConstClass.TryGetJson(dataBytes, ref content))
+                if (RemoteTaskConstClass.TryGetJson(dataBytes, out content))
                 {
                     if (content == null || content.Length < 1)
                         return;
@@ -356,21 +354,21 @@ namespace ValriNia.P700.Remoter.Impl
                                 taskUI.OnProgress(1);
                                 // Stopping the child's main worker is what lets the parent start
                                 // the next device.
-                                main.Status = ValriNia.Common.TATK.TaskStatus.STOPPED;
+                                main.Status = TaskStatusEnum.Stop;
                             }
                         }
                         else
                         {
                             log.Warn("文件传输异常，文件位置无法对应：[" + fileSeek + "," + buffer.Frame.FileSeek + "]");
                             taskUI.OnError();
-                            main.Status = ValriNia.Common.TATK.TaskStatus.STOPPED;
+                            main.Status = TaskStatusEnum.Stop;
                         }
                     }
                     else
                     {
                         log.Error("文件传输错误，错误码：" + code);
                         taskUI.OnError();
-                        main.Status = ValriNia.Common.TATK.TaskStatus.STOPPED;
+                        main.Status = TaskStatusEnum.Stop;
                     }
                 }
             }

@@ -2,8 +2,6 @@ using Mimevan.Tools;
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Debug;
-using Mimevan.Tools.Win;
 using NLog;
 using Newtonsoft.Json.Linq;
 using System;

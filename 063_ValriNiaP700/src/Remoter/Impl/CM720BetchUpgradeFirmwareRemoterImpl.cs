@@ -1,30 +1,18 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Helper;
-using Mimevan.Tools.Mssql.Local;
 using Mimevan.Tools.UI.Local;
 using NLog;
 using System;
 using Mimevan.Tools.UI;
 using System.IO;
 using System.Windows.Forms;
-using Mimevan.Tools.Http.Local;
 using ValriNia.Common;
-using ValriNia.Common.UI;
-using Mimevan.Tools.EMail.Local;
-using Mimevan.Tools.IO.OSS.Local;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.IO.INI;
 using System.Diagnostics;
-using Mimevan.Tools.Authorization;
-using ValriNia.Common.Network;
 using Mimevan.Tools.IO;
-using ValriNia.P700.Utilities;
 using ValriNia.P700.Remoter;
-using ValriNia.Common.UI.Dialogs;
-using Mimevan.Tools.ExceptionHandler.Local;
 using ValriNia.Common.TATK;
-using Mimevan.Tools.Data;
 
 namespace ValriNia.P700.Remoter.Impl
 {
@@ -39,10 +27,10 @@ namespace ValriNia.P700.Remoter.Impl
         static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("TempDirectory")]
         public string TempDirectory;

@@ -25,13 +25,13 @@ namespace ValriNia.P700.Remoter.Impl
         /// 多语言转换器
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         /// <summary>
         /// 界面堆栈
         /// </summary>
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 临时文件目录

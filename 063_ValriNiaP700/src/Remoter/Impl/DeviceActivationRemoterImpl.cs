@@ -2,8 +2,6 @@ using Mimevan.Tools;
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Debug;
-using Mimevan.Tools.Win;
 using NLog;
 using Newtonsoft.Json.Linq;
 using System;
@@ -28,13 +26,13 @@ namespace ValriNia.P700.Remoter.Impl
         /// 多国语言转换器
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         /// <summary>
         /// GUI栈
         /// </summary>
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 激活设备
@@ -313,7 +311,7 @@ namespace ValriNia.P700.Remoter.Impl
 
                 // The task ends whether activation succeeded or failed; only unmatched replies
                 // keep it open.
-                mainWorker.Status = TT.OVER;
+                mainWorker.Status = TaskStatusEnum.Stop;
             }
 
             #endregion 任务处理

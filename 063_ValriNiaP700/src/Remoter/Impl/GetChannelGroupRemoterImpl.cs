@@ -2,8 +2,6 @@ using Mimevan.Tools;
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Debug;
-using Mimevan.Tools.Win;
 using NLog;
 using Newtonsoft.Json.Linq;
 using System;
@@ -12,9 +10,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using ValriNia.Common.TATK;
-using ValriNia.P700.Hardware.Local;
-using ValriNia.P700.Hardware.Local.Bean;
-using ValriNia.P700.Hardware.Local.Component;
 using ValriNia.P700.XML;
 
 namespace ValriNia.P700.Remoter.Impl
@@ -29,13 +24,13 @@ namespace ValriNia.P700.Remoter.Impl
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 多国语言转换器
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         /// <summary>
         /// 通道设备配置XML读取器
@@ -611,7 +606,7 @@ namespace ValriNia.P700.Remoter.Impl
 
                     // The task is marked over even on failure, which releases GetIOC with a null
                     // result.
-                    mainWorker.Status = TT.OVER;
+                    mainWorker.Status = TaskStatusEnum.Stop;
 
                     #endregion 任务结束
                 }

@@ -16,9 +16,9 @@ namespace ValriNia.P700.Remoter.Impl
     {
         private static NLog.Logger log=NLog.LogManager.GetCurrentClassLogger();
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
         /// <summary>
         /// Starts one log download. It reads NetworkCardId, IPAddress and FilePath from param,
         /// wires the task page, the timeout check, cancel handling and the UDP connector into one
@@ -177,7 +177,7 @@ namespace ValriNia.P700.Remoter.Impl
                         jtContent["method"] = requestMethod;
                         jtContent["cmd"] = "cancel";
                         jtContent["time"] = timestamp;
-                        var data = jtContent.ToByteArray();
+                        var data = RemoteTaskConstClass.ToByteArray(jtContent);
                         networkConnector.Send(data);
                     }
                 }
@@ -218,7 +218,7 @@ namespace ValriNia.P700.Remoter.Impl
                                             lock (taskLock)
                                             {
                                                 object obj = null;
-                                                if (data.TryGetObject(typeof(FileDataStruct), out obj))
+                                                if (RemoteTaskConstClass.TryGetObject(data, typeof(FileDataStruct), out obj))
                                                 {
                                                     if (obj is FileDataStruct fileData)
                                                     {
@@ -302,8 +302,8 @@ namespace ValriNia.P700.Remoter.Impl
                                                                 {
                                                                     if (Directory.Exists(indexPath))
                                                                     {
-                                                                        var InfoText = TAppManager.TApp.LanguageHelper.Translate("${P700.MessageType.Question}");
-                                                                        var OpenFileIndexText = TAppManager.TApp.LanguageHelper.Translate("${P700.Device.Log.OpenFileIndex}");
+                                                                        var InfoText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Question}");
+                                                                        var OpenFileIndexText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Log.OpenFileIndex}");
                                                                         GUIStack.RootGUI.BeginInvoke((Delegate)new System.Windows.Forms.MethodInvoker(() =>
                                                                         {
                                                                             System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(form, OpenFileIndexText, InfoText, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
@@ -372,7 +372,7 @@ namespace ValriNia.P700.Remoter.Impl
                             jtContent["cmd"] = "begin";
                             jtContent["file_seek"] = 0;
                             jtContent["time"] = timestamp;
-                            var data = jtContent.ToByteArray();
+                            var data = RemoteTaskConstClass.ToByteArray(jtContent);
                             networkConnector.Send(data);
                         }
                     }
@@ -406,7 +406,7 @@ namespace ValriNia.P700.Remoter.Impl
                             // this point after that holds.
                             jtContent["file_seek"] = dataBuffer.FileSeek.Value;
                             jtContent["time"] = timestamp;
-                            var data = jtContent.ToByteArray();
+                            var data = RemoteTaskConstClass.ToByteArray(jtContent);
                             networkConnector.Send(data);
                         }
                     }

@@ -104,7 +104,7 @@ namespace ValriNia.P700.Remoter.Impl
             lock (taskLock)
             {
                 string tmp = default;
-                if (!RemoteTaskConstClass.TryGetJson(dataBytes, ref tmp))
+                if (!RemoteTaskConstClass.TryGetJson(dataBytes, out tmp))
                     return;
 
                 if (string.IsNullOrEmpty(tmp))

@@ -9,8 +9,6 @@ using NLog;
 
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Exe.Local;
-using Mimevan.Tools.Utility.Local;
 
 using ValriNia.Common.TATK;
 
@@ -164,7 +162,7 @@ namespace ValriNia.P700.Remoter.Impl
 					}
                     // The task is marked finished on success and on failure alike, so the UI
                     // closes once any matching reply is seen.
-                    mainWorker.Status = TTMainWorkerStatusFlag.SucceedStatus;
+                    mainWorker.Status = TaskStatusEnum.Stop;
 				}
 			}
 		}

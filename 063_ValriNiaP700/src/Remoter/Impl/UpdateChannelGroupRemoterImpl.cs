@@ -20,10 +20,10 @@ namespace ValriNia.P700.Remoter.Impl
     public class UpdateChannelGroupRemoterImpl : IUpdateChannelGroupRemoter
     {
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("IOCXmlWriter")]
         public IIOCXmlWriter IOCXmlWriter;
@@ -45,7 +45,7 @@ namespace ValriNia.P700.Remoter.Impl
             uiWorker.Enable = true;
             uiWorker.OnCreateUI = new Func<object>(() =>
             {
-                return new P700.UpdateChannelGroupRemoteTaskPage();
+                return new UpdateChannelGroupRemoteTaskPage();
             });
             task.UIWorker = uiWorker;
             #endregion

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Reflection;
 using System.Threading.Tasks;
-using ValriNia.API;
 using ValriNia.Common.TATK;
 using NLog;
 using System.Windows.Forms;
@@ -21,9 +20,9 @@ namespace ValriNia.P700.Remoter.Impl
     {
         private static Logger log = LogManager.GetCurrentClassLogger();
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
         /// <summary>
         /// 升级单个设备的固件
         /// </summary>
@@ -38,7 +37,7 @@ namespace ValriNia.P700.Remoter.Impl
             //创建UI构造器
             ITTUIWorker uiWorker = new TTUIWorkerImpl();
             uiWorker.Enable = true;
-            uiWorker.OnCreateUI = () => new UpgradeFirmwareRemoteTaskPage();
+            uiWorker.OnCreateUI = () => new CM720UpgradeFirmwareRemoteTaskPage();
             //绑定至任务实例
             task.UIWorker = uiWorker;
             //创建检查线程
@@ -237,7 +236,7 @@ namespace ValriNia.P700.Remoter.Impl
             lock (locker)
             {
                 var content = null as string;
-                if (RemoteTaskConstClass.TryGetJson(dataBytes, ref content))
+                if (RemoteTaskConstClass.TryGetJson(dataBytes, out content))
                 {
                     if (string.IsNullOrEmpty(content))
                         return;
@@ -291,7 +290,7 @@ namespace ValriNia.P700.Remoter.Impl
                                     MessageBox.Show(form, MessageText, InfoMessage,
                                         MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 }));
-                                mainWorker.Status = ValriNia.Common.TATK.TaskStatus.STOPPED;
+                                mainWorker.Status = TaskStatusEnum.Stop;
                             }
                         }
                         else
@@ -304,7 +303,7 @@ namespace ValriNia.P700.Remoter.Impl
                                 MessageBox.Show(form, message, title,
                                     MessageBoxButtons.OK, MessageBoxIcon.Error); ;
                             }));
-                            mainWorker.Status = ValriNia.Common.TATK.TaskStatus.STOPPED;
+                            mainWorker.Status = TaskStatusEnum.Stop;
                         }
                     }
                     else
@@ -317,7 +316,7 @@ namespace ValriNia.P700.Remoter.Impl
                             MessageBox.Show(form, message, title,
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }));
-                        mainWorker.Status = ValriNia.Common.TATK.TaskStatus.STOPPED;
+                        mainWorker.Status = TaskStatusEnum.Stop;
                     }
                 }
             }

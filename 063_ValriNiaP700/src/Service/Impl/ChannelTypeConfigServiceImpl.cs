@@ -17,7 +17,7 @@ namespace ValriNia.P700.Service.Impl
         private XmlDocument ConfigDoc;
 
         [Mimevan.Tools.App.Local.AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         // Lists every channel type for the module and direction, but only if the current
         // ChannelType is among them. Otherwise a single "not configurable" entry echoing

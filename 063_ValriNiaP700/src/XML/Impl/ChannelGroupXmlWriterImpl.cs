@@ -5,7 +5,6 @@ using System.Xml;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Util;
 using Newtonsoft.Json.Linq;
 #endregion
 

@@ -1,0 +1,9 @@
+namespace ValriNia.P700.Remoter
+{
+    /// <summary>
+    /// The PU710's own GetDeviceRemoter bean, routed under /Remote/PU710.
+    /// </summary>
+    public interface IPU710GetDeviceRemoter : IGetDeviceRemoter
+    {
+    }
+}
