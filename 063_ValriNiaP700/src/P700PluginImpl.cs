@@ -91,11 +91,11 @@ namespace ValriNia.P700
             tdtJToken["Name"] = "PU710";
             tdtJToken["Value"] = "PU710";
             tdtJToken["ScanType"] = "Network";
-            tdtJToken["Product"] = "P700";
+            tdtJToken["ProductFamily"] = "P700";
             tdtJToken["DeviceType"] = "PU710";
-            tdtJToken["Protocol"] = "TUDP2019";
+            tdtJToken["ScanProtocol"] = "TUDP2019";
             // Must match the id of the FBU factory registered at the end of this method.
-            tdtJToken["FBUFactoryId"] = "P700FBUFactory";
+            tdtJToken["TFBUFactory"] = "P700FBUFactory";
             TDTManager.AddTDT(tdtJToken);
 
             //注册PU730设备信息
@@ -103,10 +103,10 @@ namespace ValriNia.P700
             pu730JToken["Name"] = "PU730";
             pu730JToken["Value"] = "PU730";
             pu730JToken["ScanType"] = "Network";
-            pu730JToken["Product"] = "P700";
+            pu730JToken["ProductFamily"] = "P700";
             pu730JToken["DeviceType"] = "PU730";
-            pu730JToken["Protocol"] = "TUDP2019";
-            pu730JToken["FBUFactoryId"] = "P700FBUFactory";
+            pu730JToken["ScanProtocol"] = "TUDP2019";
+            pu730JToken["TFBUFactory"] = "P700FBUFactory";
             TDTManager.AddTDT(pu730JToken);
 
             //注册CI710设备的设备信息
@@ -114,10 +114,10 @@ namespace ValriNia.P700
             ci710TokenInfo["Name"] = "CI710";
             ci710TokenInfo["Value"] = "CI710";
             ci710TokenInfo["ScanType"] = "Network";
-            ci710TokenInfo["Product"] = "P700";
+            ci710TokenInfo["ProductFamily"] = "P700";
             ci710TokenInfo["DeviceType"] = "CI710";
-            ci710TokenInfo["Protocol"] = "TUDP2019";
-            ci710TokenInfo["FBUFactoryId"] = "P700FBUFactory";
+            ci710TokenInfo["ScanProtocol"] = "TUDP2019";
+            ci710TokenInfo["TFBUFactory"] = "P700FBUFactory";
             TDTManager.AddTDT(ci710TokenInfo);
 
             //注册CI730设备的设备信息
@@ -125,10 +125,10 @@ namespace ValriNia.P700
             ci730TokenInfo["Name"] = "CI730";
             ci730TokenInfo["Value"] = "CI730";
             ci730TokenInfo["ScanType"] = "Network";
-            ci730TokenInfo["Product"] = "P700";
+            ci730TokenInfo["ProductFamily"] = "P700";
             ci730TokenInfo["DeviceType"] = "CI730";
-            ci730TokenInfo["Protocol"] = "TUDP2019";
-            ci730TokenInfo["FBUFactoryId"] = "P700FBUFactory";
+            ci730TokenInfo["ScanProtocol"] = "TUDP2019";
+            ci730TokenInfo["TFBUFactory"] = "P700FBUFactory";
             TDTManager.AddTDT(ci730TokenInfo);
 
             //注册CM710设备的设备信息
@@ -136,10 +136,10 @@ namespace ValriNia.P700
             cm710TokenInfo["Name"] = "CM710";
             cm710TokenInfo["Value"] = "CM710";
             cm710TokenInfo["ScanType"] = "Network";
-            cm710TokenInfo["Product"] = "P700";
+            cm710TokenInfo["ProductFamily"] = "P700";
             cm710TokenInfo["DeviceType"] = "CM710";
-            cm710TokenInfo["Protocol"] = "TUDP2019";
-            cm710TokenInfo["FBUFactoryId"] = "P700FBUFactory";
+            cm710TokenInfo["ScanProtocol"] = "TUDP2019";
+            cm710TokenInfo["TFBUFactory"] = "P700FBUFactory";
             TDTManager.AddTDT(cm710TokenInfo);
 
             //注册CM720设备的设备信息
@@ -147,10 +147,10 @@ namespace ValriNia.P700
             cm720TokenInfo["Name"] = "CM720";
             cm720TokenInfo["Value"] = "CM720";
             cm720TokenInfo["ScanType"] = "Network";
-            cm720TokenInfo["Product"] = "P700";
+            cm720TokenInfo["ProductFamily"] = "P700";
             cm720TokenInfo["DeviceType"] = "CM720";
-            cm720TokenInfo["Protocol"] = "TUDP2019";
-            cm720TokenInfo["FBUFactoryId"] = "P700FBUFactory";
+            cm720TokenInfo["ScanProtocol"] = "TUDP2019";
+            cm720TokenInfo["TFBUFactory"] = "P700FBUFactory";
             TDTManager.AddTDT(cm720TokenInfo);
 
             //注册CM730设备的设备信息
@@ -158,10 +158,10 @@ namespace ValriNia.P700
             cm730TokenInfo["Name"] = "CM730";
             cm730TokenInfo["Value"] = "CM730";
             cm730TokenInfo["ScanType"] = "Network";
-            cm730TokenInfo["Product"] = "P700";
+            cm730TokenInfo["ProductFamily"] = "P700";
             cm730TokenInfo["DeviceType"] = "CM730";
-            cm730TokenInfo["Protocol"] = "TUDP2019";
-            cm730TokenInfo["FBUFactoryId"] = "P700FBUFactory";
+            cm730TokenInfo["ScanProtocol"] = "TUDP2019";
+            cm730TokenInfo["TFBUFactory"] = "P700FBUFactory";
             TDTManager.AddTDT(cm730TokenInfo);
 
             //添加P700工装模块文件工厂

@@ -76,21 +76,21 @@ namespace ValriNia.P700
                         string RequestId = param.Value<string>("RequestId");
                         string ResponseTime = param.Value<string>("ResponseTime");
 
-                        string name = param.Value<string>("DeviceName");
-                        string status = param.Value<string>("DeviceStatus");
-                        string description = param.Value<string>("DeviceDescription");
-                        string hardwareVersion = param.Value<string>("DeviceHardwareVersion");
-                        string softwareVersion = param.Value<string>("DeviceSoftwareVersion");
-                        string slaveId = param.Value<string>("DeviceSlaveId");
-                        string serialNumber = param.Value<string>("DeviceSerialNumber");
-                        string deviceRedundanceMode = param.Value<string>("DeviceRedundanceMode");
+                        string name = param.Value<string>("Name");
+                        string status = param.Value<string>("Status");
+                        string description = param.Value<string>("Description");
+                        string hardwareVersion = param.Value<string>("HardwareVersion");
+                        string softwareVersion = param.Value<string>("SoftwareVersion");
+                        string slaveId = param.Value<string>("SlaveId");
+                        string serialNumber = param.Value<string>("SerialNumber");
+                        string deviceRedundanceMode = param.Value<string>("RedundanceMode");
                         // Only the exact string "1" counts as host; a null or any other value
                         // gives false.
                         bool isHost = deviceRedundanceMode == "1";
 
                         tddParam = new JObject();
                         tddParam["Name"] = name;
-                        tddParam["Product"] = "P700";
+                        tddParam["ProductFamily"] = "P700";
                         tddParam["DeviceType"] = deviceType;
                         tddParam["Status"] = status;
                         tddParam["IsHost"] = isHost;
@@ -103,9 +103,10 @@ namespace ValriNia.P700
                         tddParam["ResponseTime"] = ResponseTime;
                         // The factory ids written here point at the device list factory and the
                         // tree node factory that will handle this device.
-                        tddParam["Protocol"] = __Protocol;
-                        tddParam["TDDCFactoryId"] = "P700TDDCFactory";
-                        tddParam["TDNFactoryId"] = "P700TDNFactory";
+                        tddParam["ScanType"] = __ScanType;
+                        tddParam["ScanProtocol"] = __Protocol;
+                        tddParam["TDDCFactory"] = "P700TDDCFactory";
+                        tddParam["TDNFactory"] = "P700TDNFactory";
                     }
                 }
             }

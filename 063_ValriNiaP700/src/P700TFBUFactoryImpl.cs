@@ -113,36 +113,40 @@ namespace ValriNia.P700
                 return;
             }
 
+            // The toolbar hands the factory name and the devices of one type; the devices carry
+            // the scan and type keys.
+            JToken device = (param["DeviceList"] as JArray)?.First ?? param;
+
             //1、通用属性
-            string ScanType = param.Value<string>("ScanType");
+            string ScanType = device.Value<string>("ScanType");
             if (ScanType == null || ScanType.Length < 1)
             {
                 log.Error("无法获取扫描类型");
                 return ;
             }
 
-            string ScanInterface = param.Value<string>("ScanInterface");
+            string ScanInterface = device.Value<string>("ScanInterface");
             if (ScanInterface == null || ScanInterface.Length < 1)
             {
                 log.Error("无法获取扫描接口");
                 return ;
             }
 
-            string Protocol = param.Value<string>("Protocol");
+            string Protocol = device.Value<string>("ScanProtocol");
             if (Protocol == null || Protocol.Length < 1)
             {
                 log.Error("无法获取通信类型");
                 return ;
             }
 
-            string Product = param.Value<string>("Product");
+            string Product = device.Value<string>("ProductFamily");
             if(Product == null || Product.Length < 1)
             {
                 log.Error("无法获取项目类型");
                 return ;
             }
 
-            string deviceType = param.Value<string>("DeviceType");
+            string deviceType = device.Value<string>("DeviceType");
             if (deviceType == null || deviceType.Length < 1)
             {
                 log.Error("无法获取设备类型");
