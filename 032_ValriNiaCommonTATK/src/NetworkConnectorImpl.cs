@@ -344,7 +344,7 @@ namespace ValriNia.Common.TATK
         {
             //构造网卡服务
             this.__NetworkCardService = new NetworkCardServiceImpl();
-            this.__LocalIPAddressString = this.__NetworkCardService.GetIPAddress(this.NetworkCardId);
+            this.__LocalIPAddressString = new TorvoLin.Common.TATK.Service.Impl.NetworkCardBACServiceImpl().GetIPAddress(this.NetworkCardId);
             // If the card has no IP address, this returns early and leaves every endpoint null, so
             // Startup creates no sockets and Send does nothing.
             if(this.__LocalIPAddressString == null || this.LocalIPAddressString.Length < 1)
