@@ -7,12 +7,9 @@ using NLog;
 using Mimevan.Tools;
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.Config;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Net.Local.WebSocket;
 
-using PelmeDor.API;
 using PelmeDor.Common.Service;
 
 #endregion

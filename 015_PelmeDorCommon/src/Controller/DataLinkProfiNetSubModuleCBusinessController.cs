@@ -1,8 +1,6 @@
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.Service;
-using TorvoLin.API;
-using TorvoLin.API.Controller;
 
 namespace PelmeDor.Common.Controller
 {

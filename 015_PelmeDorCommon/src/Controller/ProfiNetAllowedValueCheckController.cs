@@ -1,7 +1,6 @@
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.Service;
-using TorvoLin.API.Controller;
 
 namespace PelmeDor.Common.Controller
 {

@@ -1,6 +1,5 @@
 using Mimevan.Tools.CSS.Local;
 using PelmeDor.Common.Service;
-using TorvoLin.API.Controller;
 
 namespace PelmeDor.Common.Controller
 {

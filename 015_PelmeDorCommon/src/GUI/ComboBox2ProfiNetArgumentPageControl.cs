@@ -6,8 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using PelmeDor.API.Log.Local;
-using TorvoLin.API.ADT.Local;
 
 namespace PelmeDor.Common.GUI
 {

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using PelmeDor.API;
 using TorvoLin.Common.TATK;
 
 namespace PelmeDor.Common.GUI

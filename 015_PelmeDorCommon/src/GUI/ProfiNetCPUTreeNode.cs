@@ -6,7 +6,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.Task;
 
 namespace PelmeDor.Common.GUI
 {

@@ -8,7 +8,6 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
 using TorvoLin;
-using PelmeDor.Common.DT;
 
 namespace PelmeDor.Common.GUI
 {

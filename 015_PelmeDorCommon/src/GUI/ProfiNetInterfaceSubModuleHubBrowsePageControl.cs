@@ -7,9 +7,7 @@ using NLog;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using PelmeDor.API;
 using TorvoLin;
-using TorvoLin.Common.Task;
 
 namespace PelmeDor.Common.GUI
 {

@@ -6,10 +6,7 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Windows.Forms;
-using PelmeDor.API;
 using TorvoLin;
-using TorvoLin.API;
-using TorvoLin.Common.Task;
 
 namespace PelmeDor.Common.GUI
 {

@@ -5,9 +5,7 @@ using NLog;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using PelmeDor.API.Local;
 using TorvoLin;
-using TorvoLin.API.Local;
 
 namespace PelmeDor.Common.GUI
 {

@@ -6,9 +6,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using PelmeDor.API.Local;
 using TorvoLin;
-using TorvoLin.API.Local;
 
 namespace PelmeDor.Common.GUI
 {

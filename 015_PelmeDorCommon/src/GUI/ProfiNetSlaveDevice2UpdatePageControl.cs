@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using IPAddressControlLib;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;

@@ -1,24 +1,9 @@
 namespace PelmeDor.Common.GUI
 {
     using System.ComponentModel;
-    using Mimevan.Tools.Crust.Adapter;
-    using Mimevan.Tools.Crust.Win;
-    using Mimevan.Tools.Crust.Win.Theme;
-    using Mimevan.Tools.Data;
-    using Mimevan.Tools.Drawing;
-    using Mimevan.Tools.Net.Win;
     using Mimevan.Tools.UI.Local;
-    using Mimevan.Tools.UI.Win;
-    using Mimevan.Tools.UI.Win.Control;
-    using Mimevan.Tools.UI.Win.Data;
-    using Mimevan.Tools.UI.Win.Local;
-    using Mimevan.Tools.UI.Win.MenuStripHelper;
-    using Mimevan.Tools.UI.Win.MenuStripHelper.Local;
-    using Mimevan.Tools.UI.Win.Scene;
-    using Mimevan.Tools.UI.Win.Toolset;
     using System;
     using System.Windows.Forms;
-    using IPAddressControlLib;
 
     partial class ProfiNetSubModuleAddPageForm
     {

@@ -13,8 +13,6 @@ namespace PelmeDor.Common.GUI
     using TorvoLin;
     using TorvoLin.Common.TATK;
     using PelmeDor.Common;
-    using PelmeDor.Common.Memory;
-    using TorvoLin.Common.Task;
 
     [ToolboxItem(false)]
     [AppUI(

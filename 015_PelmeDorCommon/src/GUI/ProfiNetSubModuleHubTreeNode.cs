@@ -8,7 +8,6 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.PN;
 
 namespace PelmeDor.Common.GUI
 {

@@ -8,7 +8,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.UI.Win;
 
 using TorvoLin;
 

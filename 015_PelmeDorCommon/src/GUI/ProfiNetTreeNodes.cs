@@ -5,11 +5,9 @@ namespace PelmeDor.Common.GUI
     using System.Windows.Forms;
     using Mimevan.Tools.App.Local;
     using Mimevan.Tools.CSS.Local;
-    using Mimevan.Tools.UI.Win;
     using NLog;
     using Newtonsoft.Json.Linq;
     using System;
-    using PelmeDor.Common.Memory;
     using PelmeDor.Common;
 
     /// <summary>

@@ -7,10 +7,6 @@ using System;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using PelmeDor.API.Code;
-using PelmeDor.API.Code.Query;
-using TorvoLin.API.Code;
-using TorvoLin.Common.Task;
 
 namespace PelmeDor.Common.GUI
 {

@@ -8,9 +8,6 @@ using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Net.Local.Http;
-using PelmeDor.API;
-using PelmeDor.Common.Model;
 
 #endregion
 

@@ -5,8 +5,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API;
-using PelmeDor.API.ProfiNet;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -5,8 +5,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API;
-using PelmeDor.API.ProfiNet.DataLink;
 
 namespace PelmeDor.Common.Service.Impl
 {
@@ -20,7 +18,7 @@ namespace PelmeDor.Common.Service.Impl
         [AppResource]
         public IEventServerClient ServerClient;
         // PROFINET参数Ａ服务
-        [AppResource(dependency: "DataLinkProfiNetArgumentAService")]
+        [AppResource("DataLinkProfiNetArgumentAService")]
         public IDataLinkProfiNetArgumentAService ArgumentService;
 
         /// <summary>

@@ -6,14 +6,13 @@ using NLog;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using PelmeDor.API.Data;
 
 namespace PelmeDor.Common.Service.Impl
 {
     /// <summary>  
     /// PROFINET接口子模块的刷新实现
     /// </summary>  
-    [AppService("DataLinkProfiNetInterfaceSubModuleRefreshAService", typeof(IDataLinkProfiNetInterfaceSubModuleRefreshAService))]
+    [AppService(Name = "DataLinkProfiNetInterfaceSubModuleRefreshAService", Type = typeof(IDataLinkProfiNetInterfaceSubModuleRefreshAService))]
     public class DataLinkProfiNetInterfaceSubModuleRefreshAServiceImpl : IDataLinkProfiNetInterfaceSubModuleRefreshAService
     {
         /// <summary>

@@ -3,14 +3,13 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API.Data;
 
 namespace PelmeDor.Common.Service.Impl
 {
     /// <summary>  
     /// PROFINET接口子模块的标签列表的刷新实现
     /// </summary>  
-    [AppService("DataLinkProfiNetInterfaceSubModuleRefreshBService", typeof(IDataLinkProfiNetInterfaceSubModuleRefreshBService))]
+    [AppService(Name = "DataLinkProfiNetInterfaceSubModuleRefreshBService", Type = typeof(IDataLinkProfiNetInterfaceSubModuleRefreshBService))]
     public class DataLinkProfiNetInterfaceSubModuleRefreshBServiceImpl : IDataLinkProfiNetInterfaceSubModuleRefreshBService
     {
         /// <summary>

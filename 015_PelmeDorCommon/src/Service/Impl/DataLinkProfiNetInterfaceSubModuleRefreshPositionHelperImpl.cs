@@ -9,7 +9,7 @@ namespace PelmeDor.Common.Service.Impl
     /// <summary>  
     /// PROFINET接口子模块刷新的位置辅助实现
     /// </summary>  
-    [AppService("DataLinkProfiNetInterfaceSubModuleRefreshPositionHelper", typeof(IDataLinkProfiNetInterfaceSubModuleRefreshPositionHelper))]
+    [AppService(Name = "DataLinkProfiNetInterfaceSubModuleRefreshPositionHelper", Type = typeof(IDataLinkProfiNetInterfaceSubModuleRefreshPositionHelper))]
     public class DataLinkProfiNetInterfaceSubModuleRefreshPositionHelperImpl : IDataLinkProfiNetInterfaceSubModuleRefreshPositionHelper
     {
         /// <summary>

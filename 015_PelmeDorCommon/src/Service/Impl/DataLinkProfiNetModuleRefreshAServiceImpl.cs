@@ -5,14 +5,13 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System.Linq;
 using System.Text;
-using PelmeDor.API.Data;
 
 namespace PelmeDor.Common.Service.Impl
 {
     /// <summary>  
     /// PROFINET模块的刷新实现
     /// </summary>  
-    [AppService("DataLinkProfiNetModuleRefreshAService", typeof(IDataLinkProfiNetModuleRefreshAService))]
+    [AppService(Name = "DataLinkProfiNetModuleRefreshAService", Type = typeof(IDataLinkProfiNetModuleRefreshAService))]
     public class DataLinkProfiNetModuleRefreshAServiceImpl : IDataLinkProfiNetModuleRefreshAService
     {
         /// <summary>

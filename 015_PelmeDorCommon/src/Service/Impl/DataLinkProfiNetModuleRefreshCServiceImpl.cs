@@ -3,14 +3,13 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API.Data;
 
 namespace PelmeDor.Common.Service.Impl
 {
     /// <summary>  
     /// PROFINET模块列表的刷新实现
     /// </summary>  
-    [AppService("DataLinkProfiNetModuleRefreshCService", typeof(IDataLinkProfiNetModuleRefreshCService))]
+    [AppService(Name = "DataLinkProfiNetModuleRefreshCService", Type = typeof(IDataLinkProfiNetModuleRefreshCService))]
     public class DataLinkProfiNetModuleRefreshCServiceImpl : IDataLinkProfiNetModuleRefreshCService
     {
         /// <summary>

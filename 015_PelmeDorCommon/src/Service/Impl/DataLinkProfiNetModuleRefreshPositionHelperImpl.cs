@@ -9,7 +9,7 @@ namespace PelmeDor.Common.Service.Impl
     /// <summary>  
     /// PROFINET模块刷新的位置辅助实现
     /// </summary>  
-    [AppService("DataLinkProfiNetModuleRefreshPositionHelper", typeof(IDataLinkProfiNetModuleRefreshPositionHelper))]
+    [AppService(Name = "DataLinkProfiNetModuleRefreshPositionHelper", Type = typeof(IDataLinkProfiNetModuleRefreshPositionHelper))]
     public class DataLinkProfiNetModuleRefreshPositionHelperImpl : IDataLinkProfiNetModuleRefreshPositionHelper
     {
         /// <summary>

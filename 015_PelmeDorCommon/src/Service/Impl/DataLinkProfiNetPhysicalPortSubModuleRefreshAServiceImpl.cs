@@ -4,14 +4,13 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System.Text;
-using PelmeDor.API.Data;
 
 namespace PelmeDor.Common.Service.Impl
 {
     /// <summary>  
     /// PROFINET物理端口子模块的刷新实现
     /// </summary>  
-    [AppService("DataLinkProfiNetPhysicalPortSubModuleRefreshAService", typeof(IDataLinkProfiNetPhysicalPortSubModuleRefreshAService))]
+    [AppService(Name = "DataLinkProfiNetPhysicalPortSubModuleRefreshAService", Type = typeof(IDataLinkProfiNetPhysicalPortSubModuleRefreshAService))]
     public class DataLinkProfiNetPhysicalPortSubModuleRefreshAServiceImpl : IDataLinkProfiNetPhysicalPortSubModuleRefreshAService
     {
         /// <summary>

@@ -3,14 +3,13 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API.Data;
 
 namespace PelmeDor.Common.Service.Impl
 {
     /// <summary>  
     /// PROFINET端口子模块的刷新实现
     /// </summary>  
-    [AppService("DataLinkProfiNetPortSubModuleRefreshAService", typeof(IDataLinkProfiNetPortSubModuleRefreshAService))]
+    [AppService(Name = "DataLinkProfiNetPortSubModuleRefreshAService", Type = typeof(IDataLinkProfiNetPortSubModuleRefreshAService))]
     public class DataLinkProfiNetPortSubModuleRefreshAServiceImpl : IDataLinkProfiNetPortSubModuleRefreshAService
     {
         /// <summary>

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Security.Cryptography;
-using PelmeDor.Common.Memory.Local;
 
 namespace PelmeDor.Common.Service.Impl
 {

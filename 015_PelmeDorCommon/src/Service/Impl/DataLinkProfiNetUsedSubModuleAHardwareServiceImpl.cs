@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using Mimevan.Tools.Bus.Local;
-using PelmeDor.API.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -3,7 +3,6 @@ using NLog;
 using System;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using PelmeDor.API.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using PelmeDor.API.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -6,8 +6,6 @@ using NLog;
 using System;
 using System.Linq;
 using System.Text;
-using PelmeDor.API;
-using TorvoLin.API;
 
 namespace PelmeDor.Common.Service.Impl
 {

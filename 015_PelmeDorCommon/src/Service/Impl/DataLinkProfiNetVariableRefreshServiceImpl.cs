@@ -4,14 +4,13 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System.Text;
-using PelmeDor.API.Data;
 
 namespace PelmeDor.Common.Service.Impl
 {
     /// <summary>  
     /// PROFINET的变量数据链接刷新服务
     /// </summary>  
-    [AppService("DataLinkProfiNetVariableRefreshService", typeof(IDataLinkProfiNetVariableRefreshService))]
+    [AppService(Name = "DataLinkProfiNetVariableRefreshService", Type = typeof(IDataLinkProfiNetVariableRefreshService))]
     public class DataLinkProfiNetVariableRefreshServiceImpl : IDataLinkProfiNetVariableRefreshService
     {
         /// <summary>

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Text;
-using PelmeDor.API.Data.Link.ProfiNet.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -4,7 +4,6 @@ using System;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using PelmeDor.API.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

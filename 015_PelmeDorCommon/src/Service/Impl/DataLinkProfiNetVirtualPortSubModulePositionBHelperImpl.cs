@@ -6,7 +6,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -4,7 +4,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API;
 
 namespace PelmeDor.Common.Service.Impl
 {
@@ -15,13 +14,13 @@ namespace PelmeDor.Common.Service.Impl
     [AppService(Name = "DataLinkProfiNetVirtualPortSubModulePositionDHelper", Type = typeof(IDataLinkProfiNetVirtualPortSubModulePositionDHelper))]
     public class DataLinkProfiNetVirtualPortSubModulePositionDHelperImpl : IDataLinkProfiNetVirtualPortSubModulePositionDHelper
     {
-        [AppResource(dependency: "DataLinkProfiNetVirtualPortSubModulePositionAHelper")]
+        [AppResource("DataLinkProfiNetVirtualPortSubModulePositionAHelper")]
         public IDataLinkProfiNetVirtualPortSubModulePositionAHelper PositionAHelper; // PROFINET虚拟端口子模块位置Ａ助手
 
-        [AppResource(dependency: "DataLinkProfiNetVirtualPortSubModulePositionBHelper")]
+        [AppResource("DataLinkProfiNetVirtualPortSubModulePositionBHelper")]
         public IDataLinkProfiNetVirtualPortSubModulePositionBHelper PositionBHelper; // PROFINET虚拟端口子模块位置Ｂ助手
 
-        [AppResource(dependency: "DataLinkProfiNetVirtualPortSubModulePositionCHelper")]
+        [AppResource("DataLinkProfiNetVirtualPortSubModulePositionCHelper")]
         public IDataLinkProfiNetVirtualPortSubModulePositionCHelper PositionCHelper; // PROFINET虚拟端口子模块位置Ｃ助手
 
         /// <summary>

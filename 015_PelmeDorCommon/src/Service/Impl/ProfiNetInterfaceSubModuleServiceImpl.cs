@@ -1,6 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Common;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using NLog;
 using System;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using PelmeDor.API.Service;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 

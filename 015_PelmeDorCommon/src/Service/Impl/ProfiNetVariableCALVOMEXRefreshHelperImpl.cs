@@ -9,7 +9,7 @@ namespace PelmeDor.Common.Service.Impl
     /// <summary>  
     /// PROFINET变量的刷新修改项目全局变量辅助实现
     /// </summary>  
-    [AppService("ProfiNetVariableCALVOMEXRefreshHelper", typeof(IProfiNetVariableCALVOMEXRefreshHelper))]
+    [AppService(Name = "ProfiNetVariableCALVOMEXRefreshHelper", Type = typeof(IProfiNetVariableCALVOMEXRefreshHelper))]
     public class ProfiNetVariableCALVOMEXRefreshHelperImpl : IProfiNetVariableCALVOMEXRefreshHelper
     {
         /// <summary>

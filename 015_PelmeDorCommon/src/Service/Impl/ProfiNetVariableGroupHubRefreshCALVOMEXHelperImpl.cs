@@ -3,7 +3,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API.Data.Link.ProfiNet.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -5,8 +5,6 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API;
-using PelmeDor.API.Hardware.ProfiNet.DataLink;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -3,7 +3,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using NLog;
-using PelmeDor.API;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -2,8 +2,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API.Data.Link.ProfiNet.Service;
-using PelmeDor.API.Transport.ProfiNet.Helper;
 
 namespace PelmeDor.Common.Service.Impl
 {

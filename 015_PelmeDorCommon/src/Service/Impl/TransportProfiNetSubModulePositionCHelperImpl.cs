@@ -1,5 +1,3 @@
-using PelmeDor.Common.Service.Depend;
-using Mimevan.Tools.Log.Local;
 
 namespace PelmeDor.Common.Service.Impl
 {

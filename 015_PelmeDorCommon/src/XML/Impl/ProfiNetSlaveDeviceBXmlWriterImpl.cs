@@ -1,7 +1,6 @@
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using PelmeDor.Common.ProfiNet;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System.Collections.Generic;

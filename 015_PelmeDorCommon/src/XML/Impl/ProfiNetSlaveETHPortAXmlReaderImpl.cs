@@ -1,5 +1,4 @@
 using Mimevan.Tools.Bus.Local;
-using PelmeDor.Common.ProfiNet;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System.Xml;

@@ -5,8 +5,6 @@ using System.Xml;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using TorvoLin.API;
-using TorvoLin.Common.Task;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;

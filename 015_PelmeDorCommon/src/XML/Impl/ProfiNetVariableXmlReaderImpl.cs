@@ -5,9 +5,7 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.IO;
-using Mimevan.Tools.Strings;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API;
 using NLog;
 using Newtonsoft.Json;
 

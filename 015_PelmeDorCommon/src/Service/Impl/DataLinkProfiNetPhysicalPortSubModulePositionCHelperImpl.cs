@@ -4,7 +4,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.API;
 
 namespace PelmeDor.Common.Service.Impl
 {
@@ -12,7 +11,7 @@ namespace PelmeDor.Common.Service.Impl
     /// Binds an existing position to a data id.
     /// </summary>
     [AppService(Name = "DataLinkProfiNetPhysicalPortSubModulePositionCHelper", Type = typeof(IDataLinkProfiNetPhysicalPortSubModulePositionCHelper))]
-    public class DataLinkProfiNetPortPhysicalSubModulePositionCHelperImpl : IDataLinkProfiNetPhysicalPortSubModulePositionCHelper
+    public class DataLinkProfiNetPhysicalPortSubModulePositionCHelperImpl : IDataLinkProfiNetPhysicalPortSubModulePositionCHelper
     {
         // 通信客户端
         [AppResource]

@@ -5,7 +5,6 @@ using System.Linq;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using PelmeDor.API.Service;
 
 namespace PelmeDor.Common.Service.Impl
 {
@@ -13,7 +12,7 @@ namespace PelmeDor.Common.Service.Impl
     /// PROFINET已用端口子模块硬件服务-Impl
     /// </summary>
     [AppService(Name = "DataLinkProfiNetUsedPortSubModuleCHardwareService", Type = typeof(IDataLinkProfiNetUsedPortSubModuleCHardwareService))]
-    public class DataLinkProfiNetUsedPortSubCModuleHardwareServiceImpl : IDataLinkProfiNetUsedPortSubModuleCHardwareService
+    public class DataLinkProfiNetUsedPortSubModuleCHardwareServiceImpl : IDataLinkProfiNetUsedPortSubModuleCHardwareService
     {
         /// <summary>
         /// 日志对象

@@ -1,0 +1,17 @@
+using System;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetCPUETHPortAServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetCPUETHPortAService
+    {
+        string AddPort(JToken addPortParam, JToken portJToken);
+    }
+}

@@ -1,0 +1,18 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetCPUInterfaceAServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetCPUInterfaceAService
+    {
+        void AddInterfaceList(JToken addInterfaceListParam, JArray interfaceJArray);
+        string AddInterface(JToken addInterfaceParam, JToken interfaceJToken);
+    }
+}

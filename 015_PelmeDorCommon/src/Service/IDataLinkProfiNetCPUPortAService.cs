@@ -1,0 +1,18 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetCPUPortAServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetCPUPortAService
+    {
+        void AddPortList(JToken addPortListParam, JArray portJArray);
+        string AddPort(JToken addPortParam, JToken portJToken);
+    }
+}

@@ -1,0 +1,14 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetFixedSubModuleHardwareServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetFixedSubModuleHardwareService
+    {
+        JArray GetModuleList(string param);
+    }
+}

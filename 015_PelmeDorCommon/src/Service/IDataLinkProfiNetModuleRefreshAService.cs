@@ -1,0 +1,18 @@
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System.Linq;
+using System.Text;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetModuleRefreshAServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetModuleRefreshAService
+    {
+        void UpdateModule(JToken updateModuleParam, JToken moduleJToken);
+    }
+}

@@ -1,0 +1,17 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System.Text;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetPhysicalPortSubModuleAServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetPhysicalPortSubModuleAService
+    {
+        string AddModule(JToken addModuleParam, JToken moduleJToken);
+    }
+}

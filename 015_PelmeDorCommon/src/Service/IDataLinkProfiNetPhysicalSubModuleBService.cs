@@ -1,0 +1,16 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetPhysicalSubModuleBServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetPhysicalSubModuleBService
+    {
+        void DeleteModule(JToken param);
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using NLog;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetPortSubModulePositionBReleaserImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetPortSubModulePositionBReleaser
+    {
+        void FreePosition(string param);
+    }
+}

@@ -1,0 +1,17 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetSlaveDeviceEServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetSlaveDeviceEService
+    {
+        string AddDevice(JToken addDeviceParam, JToken deviceJToken);
+    }
+}

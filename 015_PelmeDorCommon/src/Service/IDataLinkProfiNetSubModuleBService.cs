@@ -1,0 +1,15 @@
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetSubModuleBServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetSubModuleBService
+    {
+        void DeleteModule(JToken param);
+    }
+}

@@ -1,0 +1,15 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetSubModuleHardwareServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetSubModuleHardwareService
+    {
+        JArray GetModuleList(string param);
+    }
+}

@@ -1,0 +1,18 @@
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+using System.Security.Cryptography;
+
+namespace PelmeDor.Common.Service
+{
+    /// <summary>
+    /// Declared from its implementation DataLinkProfiNetUsedModuleCHardwareServiceImpl.
+    /// </summary>
+    public interface IDataLinkProfiNetUsedModuleCHardwareService
+    {
+        JArray GetModuleListByReference(JToken param);
+    }
+}
