@@ -13,7 +13,7 @@ namespace PelmeDor.Common.Dao.Impl
         /// </summary>
         public int UpdateHub(string hubId, string name, string desc)
         {
-            StringBuilder _sqlBuilder = new StringBuilder("UPDATE profinet_variable_variable_group_hubs SET name = '");
+            StringBuilder _sqlBuilder = new StringBuilder("UPDATE profinet_variable_group_hubs SET name = '");
             _sqlBuilder.Append(SqlText.Escape(name));
             _sqlBuilder.Append("', description = ");
             if (string.IsNullOrEmpty(desc))
@@ -38,7 +38,7 @@ namespace PelmeDor.Common.Dao.Impl
         /// </summary>
         public int UpdateHubByParentId(string parentId, string name, string desc)
         {
-            StringBuilder _sqlBuilder = new StringBuilder("UPDATE profinet_variable_variable_group_hubs SET name = '");
+            StringBuilder _sqlBuilder = new StringBuilder("UPDATE profinet_variable_group_hubs SET name = '");
             _sqlBuilder.Append(SqlText.Escape(name));
             _sqlBuilder.Append("', description = ");
             if (string.IsNullOrEmpty(desc))
