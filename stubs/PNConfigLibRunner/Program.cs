@@ -31,7 +31,7 @@ namespace PNConfigLibRunner
                 WriteLog(outputPath, e.Message);
                 return 1;
             }
-            XmlElement central = configuration.SelectSingleNode("//CentralDevice") as XmlElement;
+            XmlElement central = configuration.SelectSingleNode("//*[local-name()='CentralDevice']") as XmlElement;
             string id = central == null ? "" : central.GetAttribute("DeviceRefID");
             if (id == "")
             {

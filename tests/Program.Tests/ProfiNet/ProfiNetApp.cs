@@ -39,6 +39,10 @@ namespace Program.Tests.ProfiNet
 
         public ProfiNetApp()
         {
+            // The GSD library keeps its files under the common documents (the current folder under Mono): each run
+            // starts from an empty library.
+            if (Directory.Exists(Path.Combine("Sytavik", "PelmeDor")))
+                Directory.Delete(Path.Combine("Sytavik", "PelmeDor"), true);
             AddIn.OnConnection(Host, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
             AddIn.OnStartupComplete(ref Custom);
             var addInClient = TAppManager.TApp.GetService<IEventServerClient>("EventServerClient");
@@ -50,6 +54,8 @@ namespace Program.Tests.ProfiNet
             P600StandIn.ResourcePath = Folder;
             Factory = new Scanner().Scan();
             Application = Factory.GenerateApplication();
+            Request<object>("/Business/GSD/Project/Startup");
+            Request<object>("/Business/Project/GSD/Project/Startup");
         }
 
         private static void MakeDatabase(string db)

@@ -1,10 +1,54 @@
+using System.IO;
 using Newtonsoft.Json.Linq;
+using PelmeDor.Common.Observers;
+using Program.Tests.GSD;
+using SYRITIALib;
 using Xunit;
 
 namespace Program.Tests.ProfiNet
 {
+    [Collection("Windows Forms")]
     public class ProfiNetJobTests
     {
+        private static string AddCPU(ProfiNetApp app)
+        {
+            var cpu = JObject.Parse("{ 'DeviceType': 'P600', 'PNId': 'PN_1', 'PNName': 'plc', 'PNVersion': 'v2.2', 'Name': 'CPU', 'Description': '',"
+                + " 'ETH': { 'IPAddress': '192.168.0.1', 'SubNetMask': '255.255.255.0', 'Gateway': '0.0.0.0', 'SyncNetCardAddr': false } }");
+            return app.Bean<PelmeDor.Common.Service.IDataLinkProfiNetCPUAService>("DataLinkProfiNetCPUAService")
+                .AddCPU(new JObject { ["DeviceType"] = "P600", ["PNName"] = "controller" }, cpu);
+        }
+
+        /// <summary>
+        /// A slave device added from the GSD catalogue, as the add page sends it, at the first free position.
+        /// </summary>
+        private static string AddDevice(ProfiNetApp app, string cpuId, string name)
+        {
+            app.Request<JToken>("/Business/GSD/AddFileList", new JObject { ["RootPath"] = GSDApp.DataDirectory,
+                ["FileList"] = new JArray(Path.Combine(GSDApp.DataDirectory, GSDJobTests.TestIO)) });
+            JToken position = app.Request<JArray>("/Config/ProfiNet/Slave/Device/GetFreePositionList", cpuId)[0];
+            return app.Request<string>("/Business/ProfiNet/Slave/AddDevice", new JObject { ["ParentId"] = cpuId, ["PNName"] = name,
+                ["FileName"] = GSDJobTests.TestIO, ["GSDId"] = "DAP1", ["PositionId"] = position["Id"], ["PositionName"] = position["Name"],
+                ["IPAddress"] = "10.0.0.9", ["SubNetMask"] = "255.0.0.0" });
+        }
+
+        /// <summary>
+        /// Compiling a CPU with a slave device runs the configuration program on the files written for it and
+        /// leaves its driver file as pnboot.xml in the resource folder.
+        /// </summary>
+        [Fact]
+        public void CompileWritesPnboot()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                string cpuId = AddCPU(app);
+                Assert.NotNull(AddDevice(app, cpuId, "io-1"));
+                bool errors = false;
+                app.Bean<IProfiNetCPUCompileExtension>("ProfiNetCPUCompileExtension").OnCompile(null, SyritiaCompileType.syritiaCtBuild, ref errors);
+                string pnboot = Path.Combine(app.Folder, "pnboot.xml");
+                Assert.True(File.Exists(pnboot));
+                Assert.Contains("io-1", File.ReadAllText(pnboot));
+            }
+        }
         /// <summary>
         /// The CPU's PROFINET name and IP address, set as 022's CPU page sets them, are read back from the project.
         /// </summary>
@@ -13,10 +57,7 @@ namespace Program.Tests.ProfiNet
         {
             using (var app = new ProfiNetApp())
             {
-                var cpu = JObject.Parse("{ 'DeviceType': 'P600', 'PNId': 'PN_1', 'PNName': 'plc', 'PNVersion': 'v2.2', 'Name': 'CPU', 'Description': '',"
-                    + " 'ETH': { 'IPAddress': '192.168.0.1', 'SubNetMask': '255.255.255.0', 'Gateway': '0.0.0.0', 'SyncNetCardAddr': false } }");
-                string id = app.Bean<PelmeDor.Common.Service.IDataLinkProfiNetCPUAService>("DataLinkProfiNetCPUAService")
-                    .AddCPU(new JObject { ["DeviceType"] = "P600", ["PNName"] = "controller" }, cpu);
+                string id = AddCPU(app);
                 app.Request<object>("/Business/ProfiNet/UpdateCPU", new JObject { ["CPUId"] = id, ["PNName"] = "line-1",
                     ["IPAddress"] = "10.0.0.5", ["SubNetMask"] = "255.0.0.0", ["Gateway"] = "10.0.0.1", ["SyncNetCardAddr"] = false });
                 Assert.Equal("line-1", app.Request<JToken>("/ProfiNet/GetCPU", id).Value<string>("PNName"));
