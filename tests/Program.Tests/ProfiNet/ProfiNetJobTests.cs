@@ -32,6 +32,29 @@ namespace Program.Tests.ProfiNet
         }
 
         /// <summary>
+        /// A module of the device's GSD file, added at a free slot as the module add page sends it (the module hub
+        /// node holds the device), is listed under the device until it is deleted.
+        /// </summary>
+        [Fact]
+        public void AddAndDeleteModule()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                string deviceId = AddDevice(app, AddCPU(app), "io-1");
+                JToken hub = app.Request<JToken>("/ProfiNet/Sub/Module/GetHubByParentId", deviceId);
+                JToken module = app.Request<JToken>("/Business/Project/GSD/GetModuleListByReference", (string)hub["TGSDId"])["ModuleList"][0];
+                JToken slot = app.Request<JArray>("/Config/ProfiNet/Module/GetFreePositionList", new JObject { ["ParentId"] = deviceId, ["GSDId"] = module["GSDId"] })[0];
+                string moduleId = app.Request<string>("/Business/ProfiNet/AddModule", new JObject { ["ParentId"] = deviceId, ["TGSDId"] = module["Id"],
+                    ["PositionId"] = slot["Id"], ["PositionName"] = slot["Name"] });
+                JArray modules = app.Request<JArray>("/Business/ProfiNet/GetModuleList", deviceId);
+                Assert.Equal("M_DO8", (string)System.Linq.Enumerable.Single(modules, m => (string)m["Id"] == moduleId)["GSDId"]);
+                app.Request<object>("/Business/ProfiNet/DeleteModule", moduleId);
+                modules = app.Request<JArray>("/Business/ProfiNet/GetModuleList", deviceId);
+                Assert.DoesNotContain(moduleId, System.Linq.Enumerable.Select(modules ?? new JArray(), m => (string)m["Id"]));
+            }
+        }
+
+        /// <summary>
         /// Compiling a CPU with a slave device runs the configuration program on the files written for it and
         /// leaves its driver file as pnboot.xml in the resource folder.
         /// </summary>
