@@ -22,7 +22,11 @@ namespace Program.Tests.Common
             hostVariables.List.Clear();
 
             App.Call("/CALVOMEX/Remote/RefreshVariableList");
-
+            // The refresh writes into the host on the GUI thread.
+            for (int i = 0; i < 100 && GlobalTests.HostVariables(App, "Channels").Length < 2; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
             Assert.Equal(new[] { "Run@%IX3.4", "Speed@%MW3.10" }, GlobalTests.HostVariables(App, "Channels"));
             Assert.Equal(hostVariables.List[1].Id, (int)((JToken)App.Call("/Global/GetVariableByDataId", "V2"))["VariableId"]);
         }

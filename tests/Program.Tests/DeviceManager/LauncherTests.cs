@@ -49,7 +49,7 @@ namespace Program.Tests.DeviceManager
                 Assert.False((bool)launcher.Invoke(new Func<bool>(() => udp.Enabled)));
                 Assert.True(WaitFor(() => !(bool)launcher.Invoke(new Func<bool>(() => launcher.Visible))));
                 Assert.True(WaitFor(() => Get<int>(launcher, "_UDPStartCount") == 1));
-                Assert.True((bool)launcher.Invoke(new Func<bool>(() => udp.Enabled && launcher.Visible)));
+                Assert.True(WaitFor(() => (bool)launcher.Invoke(new Func<bool>(() => udp.Enabled && launcher.Visible))));
             }
             finally
             {

@@ -34,11 +34,6 @@ namespace Program.Tests.TATK
             Gui.Start();
             ready.WaitOne();
             TAppManager.TApp = this;
-            // The toolkit keeps the GUI stack and language helper it read first; earlier tests' apps are gone.
-            foreach (string field in new[] { "__GUIStack", "__LanguageHelper" })
-            {
-                typeof(TorvoLin.Common.TATK.TATKConfiguration).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-            }
         }
 
         public void Startup() { }
@@ -128,7 +123,7 @@ namespace Program.Tests.TATK
         [Fact]
         public void TimeoutReportsOnlyWithIsErrorAndBackWaitClosesTheFormFirst()
         {
-            Func<bool, bool, Tuple<ITTInstance, TimeoutPage, AutoResetEvent>> start = (isError, backWait) =>
+            Func<bool, bool, Tuple<ITTInstance, TimeoutPage[], AutoResetEvent>> start = (isError, backWait) =>
             {
                 ITTInstance task = TTFactory.CreateInstance();
                 var page = new TimeoutPage[1];
@@ -140,21 +135,22 @@ namespace Program.Tests.TATK
                 mainWorker.ARE = new AutoResetEvent(false);
                 task.AddObject(mainWorker);
                 task.Run();
-                return Tuple.Create(task, page[0], mainWorker.ARE);
+                // The form is made on the GUI thread, maybe after Run returns.
+                return Tuple.Create(task, page, mainWorker.ARE);
             };
             var error = start(true, false);
             var scan = start(false, true);
 
             Assert.True(error.Item3.WaitOne(5000));
             // The main worker is released by a trigger for every status, before the window's.
-            for (int i = 0; i < 40 && error.Item2.Visible; i++) Thread.Sleep(50);
-            Assert.Equal(1, error.Item2.Timeouts);
+            for (int i = 0; i < 40 && error.Item2[0].Visible; i++) Thread.Sleep(50);
+            Assert.Equal(1, error.Item2[0].Timeouts);
             // The scan's form goes after FrontTotal while the task itself runs to BackTotal.
-            for (int i = 0; i < 40 && scan.Item2.Visible; i++) Thread.Sleep(50);
-            Assert.False(scan.Item2.Visible);
+            for (int i = 0; i < 40 && scan.Item2[0].Visible; i++) Thread.Sleep(50);
+            Assert.False(scan.Item2[0].Visible);
             Assert.False(scan.Item3.WaitOne(0));
             Assert.True(scan.Item3.WaitOne(5000));
-            Assert.Equal(0, scan.Item2.Timeouts);
+            Assert.Equal(0, scan.Item2[0].Timeouts);
         }
     }
 }
