@@ -1,7 +1,6 @@
 using System.Runtime;
 using Mimevan.Tools.Bus;
 using Mimevan.Tools.Bus.Local;
-using TorvoLin.API;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P600.XML;
 

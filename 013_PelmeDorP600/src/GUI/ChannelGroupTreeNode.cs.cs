@@ -6,7 +6,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 using NLog;
 using System.Collections.Generic;
-using PelmeDor.API;
 using System.Threading;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using TorvoLin;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.UTIL;
 
 namespace PelmeDor.P600.GUI
 {

@@ -9,7 +9,6 @@ using NLog;
 using System.Threading;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API;
 
 namespace PelmeDor.P600.GUI
 {

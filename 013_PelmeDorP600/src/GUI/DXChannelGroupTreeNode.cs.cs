@@ -5,7 +5,6 @@ using System.Drawing;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 using NLog;
-using PelmeDor.API;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using TorvoLin.Common.TATK;

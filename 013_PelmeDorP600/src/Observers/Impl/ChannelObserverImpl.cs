@@ -8,8 +8,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 
 
-using PelmeDor.API;
-using PelmeDor.API.M.Observers;
 using TorvoLin;
 using System.Windows.Forms;
 using SYRITIALib;

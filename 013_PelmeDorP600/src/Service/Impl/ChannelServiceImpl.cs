@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.DataBase.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

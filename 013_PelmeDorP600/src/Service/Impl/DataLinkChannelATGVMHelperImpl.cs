@@ -2,7 +2,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using NLog;
-using PelmeDor.API;
 using System;
 using System.Windows;
 using Newtonsoft.Json;

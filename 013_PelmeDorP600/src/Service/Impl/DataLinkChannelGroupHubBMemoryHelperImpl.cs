@@ -9,7 +9,6 @@ using NLog;
 using System;
 using PelmeDor.P600.Service;
 using PelmeDor.P600.Service.Impl;
-using PelmeDor.P600.Service.Local;
 
 namespace PelmeDor.P600.Service.Impl {
     /// <summary>

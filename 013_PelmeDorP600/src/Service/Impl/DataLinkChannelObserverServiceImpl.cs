@@ -1,7 +1,6 @@
 using System;
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Base.Code;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json;

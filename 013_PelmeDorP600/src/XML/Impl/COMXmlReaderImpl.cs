@@ -4,9 +4,6 @@ using NLog;
 using System;
 using System.Diagnostics;
 using System.Xml;
-using PelmeDor.API;
-using PelmeDor.API.I.Interface;
-using PelmeDor.API.M.Outline;
 
 namespace PelmeDor.P600.XML.Impl
 {

@@ -3,9 +3,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System.Collections.Generic;
 using System.Xml;
-using PelmeDor.API;
-using PelmeDor.API.I.Interface;
-using PelmeDor.API.M.Outline;
 
 namespace PelmeDor.P600.XML.Impl
 {

@@ -6,10 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
-using PelmeDor.API;
-using PelmeDor.API.I.Interface;
-using PelmeDor.API.M.Command;
-using PelmeDor.API.M.Outline;
 
 namespace PelmeDor.P600.XML.Impl
 {
