@@ -3,7 +3,6 @@ using NLog;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Cfg.Local;
 using PelmeDor.Common.Builder;
 using PelmeDor.Common.Entity;
 using Mimevan.Tools.App.Local;

@@ -3,7 +3,6 @@ using NLog;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Cfg.Local;
 using PelmeDor.P600.Dao;
 using Mimevan.Tools.Db.Local;
 using PelmeDor.Common.Dao;
