@@ -5,7 +5,6 @@ using Mimevan.Tools.Server;
 using NLog;
 using System;
 using System.Windows.Forms;
-using PelmeDor.Common.Global;
 using PelmeDor.P600.XML;
 using Newtonsoft.Json.Linq;
 

@@ -5,7 +5,6 @@ using NLog;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using PelmeDor.Common.Global;
 using PelmeDor.P600.GUI;
 using TorvoLin;
 

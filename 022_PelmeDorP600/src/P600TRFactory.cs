@@ -3,8 +3,6 @@ using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P600.XML.Impl;
 using PelmeDor.Common.XML;
-using PelmeDor.Common.MBS;
-using PelmeDor.Common.ProfiNet;
 using TorvoLin;
 
 namespace PelmeDor.P600

@@ -7,7 +7,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 using Mimevan.Tools.CSS.Local;
 using System.ComponentModel;
-using PelmeDor.Common.SystemVariables;
 
 namespace PelmeDor.P600.GUI {
     /// <summary>

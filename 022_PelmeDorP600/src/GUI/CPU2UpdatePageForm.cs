@@ -7,8 +7,6 @@ using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using TorvoLin;
-using TorvoLin.Common.Util;
-using static TorvoLin.All;
 
 namespace PelmeDor.P600.GUI
 {

@@ -8,12 +8,9 @@ using Mimevan.Tools.UI.Local;
 using Mimevan.Tools;
 using NLog;
 using Newtonsoft.Json.Linq;
-using TorvoLin.Common.LieBiao;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
-using Mimevan.Tools.IO.Local;
-using PelmeDor.Common.Global;
 
 namespace PelmeDor.P600.GUI
 {

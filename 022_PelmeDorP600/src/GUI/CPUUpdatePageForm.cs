@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using NLog;
 using Mimevan.Tools;
 using Newtonsoft.Json.Linq;
-using PelmeDor.Common.Global;
-using TorvoLin.Common.LieBiao;
 
 namespace PelmeDor.P600.GUI
 {

@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.API;
 
 namespace PelmeDor.P600.GUI
 {

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using PelmeDor.API;
 using PelmeDor.Common.GSD.Project.GUI;
 using TorvoLin;
 

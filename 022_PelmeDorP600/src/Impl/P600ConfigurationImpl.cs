@@ -3,10 +3,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Config.Local;
 using Newtonsoft.Json.Linq;
 using TorvoLin;
-using TorvoLin.Common.CFG.Util;
-using TorvoLin.Common.Util;
-using TorvoLin.CS;
-using static TorvoLin.All;
 
 namespace PelmeDor.P600.Impl
 {

@@ -3,8 +3,6 @@ using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using System.Xml;
 using PelmeDor.Common.XML;
-using PelmeDor.Common.MBS;
-using PelmeDor.Common.ProfiNet;
 
 namespace PelmeDor.P600.XML
 {

@@ -3,13 +3,8 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.Common.P600.Global;
 using TorvoLin;
-using TorvoLin.Common.Task;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.UI;
-using TorvoLin.Common.Util;
-using static TorvoLin.All;
 
 namespace PelmeDor.P600.Actuator.Impl
 {

@@ -1,6 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using PelmeDor.API.Service;
 using NLog;
 
 namespace PelmeDor.P600.Service.Impl

@@ -3,8 +3,6 @@ using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using System.Xml;
 using PelmeDor.Common;
-using PelmeDor.Common.MBS;
-using PelmeDor.Common.ProfiNet;
 using PelmeDor.Common.XML;
 
 namespace PelmeDor.P600.XML.Impl
