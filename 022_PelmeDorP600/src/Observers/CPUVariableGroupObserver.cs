@@ -22,6 +22,14 @@ namespace PelmeDor.P600.Observers
         private static Logger log = LogManager.GetCurrentClassLogger();
         [AppResource("GUIStack")]
         public IGUIStack GUIStack;
+        [AppResource("SystemVariableGroupObserver")]
+        public PelmeDor.Common.Observers.ISystemVariableGroupObserver SystemVariableGroupObserver;
+        [AppResource("ChannelGroupObserver")]
+        public IChannelGroupObserver ChannelGroupObserver;
+        [AppResource("MBSObsersver")]
+        public PelmeDor.Common.Observers.IMBSObsersver MBSObserver;
+        [AppResource("ProfiNetVariableGroupHubObserver")]
+        public PelmeDor.Common.Observers.IProfiNetVariableGroupHubObserver ProfiNetVariableGroupHubObserver;
 
         /// <summary>
         /// 添加变量分组前引发

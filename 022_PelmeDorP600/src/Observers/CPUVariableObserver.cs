@@ -22,6 +22,14 @@ namespace PelmeDor.P600.Observers
         private static Logger log = LogManager.GetCurrentClassLogger();
         [AppResource("GUIStack")]
         public IGUIStack GUIStack;
+        [AppResource("SystemVariableObserver")]
+        public PelmeDor.Common.Observers.ISystemVariableObserver SystemVariableObserver;
+        [AppResource("ChannelObserver")]
+        public IChannelObserver ChannelObserver;
+        [AppResource("MBSVariableObserver")]
+        public PelmeDor.Common.Observers.IMBSVariableObserver MBSVariableObserver;
+        [AppResource("ProfiNetVariableObserver")]
+        public PelmeDor.Common.Observers.IProfiNetVariableObserver ProfiNetVariableObserver;
 
         /// <summary>
         /// 添加变量前引发

@@ -309,7 +309,7 @@ namespace PelmeDor.P600.Remoter.Impl
                 return;
             }
             string receiverMac = null;
-            receiver.GetValue(ref receiverMac);
+            receiver.GetValue(out receiverMac);
             // Only frames addressed to this adapter's own MAC are accepted, so traffic meant for
             // other hosts on the same segment is ignored even if it carries a matching transaction
             // id.
@@ -333,7 +333,7 @@ namespace PelmeDor.P600.Remoter.Impl
                 return;
             }
             int responseXIDValue = 0;
-            responseXID.GetValue(ref responseXIDValue);
+            responseXID.GetValue(out responseXIDValue);
             // Replies are matched to this scan by transaction id, so answers to an earlier or
             // another host's request are dropped instead of being merged into the current lists.
             if (requestId != responseXIDValue)
@@ -405,7 +405,7 @@ namespace PelmeDor.P600.Remoter.Impl
                 {
                     return;
                 }
-                addr.GetValue(ref mac);
+                addr.GetValue(out mac);
             }
             string ip = null;
             string gw = null;
@@ -422,19 +422,19 @@ namespace PelmeDor.P600.Remoter.Impl
                 DCPIPAddress._DCPValue ipValue = ipAddress.IPAddress;
                 if (ipValue != null)
                 {
-                    ipValue.GetValue(ref ip);
+                    ipValue.GetValue(out ip);
                 }
 
                 DCPIPAddress._DCPValue gwValue = ipAddress.Gateway;
                 if (gwValue != null)
                 {
-                    gwValue.GetValue(ref gw);
+                    gwValue.GetValue(out gw);
                 }
 
                 DCPIPAddress._DCPValue smValue = ipAddress.Subnet;
                 if (smValue != null)
                 {
-                    smValue.GetValue(ref sm);
+                    smValue.GetValue(out sm);
                 }
             }
             string deviceType = null;
