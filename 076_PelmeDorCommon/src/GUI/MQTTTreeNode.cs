@@ -73,6 +73,9 @@ namespace PelmeDor.Common.GUI
             GUIStack = null;
         }
 
+        // 编辑MQTT
+        protected abstract void OnEditMQTT();
+
         // 删除MQTT
         protected virtual void OnDeleteMQTT()
         {
