@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 using NLog;
 using PelmeDor;
 using TorvoLin;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.Common.GUI
 {

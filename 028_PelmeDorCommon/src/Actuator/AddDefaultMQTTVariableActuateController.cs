@@ -3,7 +3,7 @@ using Mimevan.Tools.CSS.Local;
 using NLog;
 using Newtonsoft.Json.Linq;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.Common.Actuator
 {

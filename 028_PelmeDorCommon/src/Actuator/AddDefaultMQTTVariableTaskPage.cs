@@ -2,7 +2,7 @@ using Mimevan.Tools.UI.Local;
 using System.Windows.Forms;
 using TorvoLin;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.Common.Actuator
 {

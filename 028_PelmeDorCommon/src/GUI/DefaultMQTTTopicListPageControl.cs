@@ -278,7 +278,7 @@ namespace PelmeDor.Common.GUI
 
             log.Debug("调用数据库模块获取默认MQTT发布主题");
             JToken topicJToken2 = null;
-            ServerClient.CreateRequest("/MQTT/Topic/Default/PUB/GetTopic", topicId)
+            ServerClient.CreateRequest("/MQTT/Default/PUB/GetTopic", topicId)
                 .Success((object topicObject) =>
                 {
                     log.Debug("数据库模块成功获取默认MQTT发布主题");
@@ -314,7 +314,7 @@ namespace PelmeDor.Common.GUI
 
             log.Debug("调用数据库模块获取默认MQTT订阅主题");
             JToken topicJToken2 = null;
-            ServerClient.CreateRequest("/MQTT/Topic/Default/SUB/GetTopic", topicId)
+            ServerClient.CreateRequest("/MQTT/Default/SUB/GetTopic", topicId)
                 .Success((object topicObject) =>
                 {
                     log.Debug("数据库模块成功获取默认MQT订阅主题");

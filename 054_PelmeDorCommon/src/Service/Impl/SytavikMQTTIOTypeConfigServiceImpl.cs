@@ -2,7 +2,7 @@ using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.Common.Service.Impl
 {
