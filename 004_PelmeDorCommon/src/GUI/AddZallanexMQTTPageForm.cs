@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using NLog;
 using TorvoLin;
 using TorvoLin.Common;
-using TorvoLin.Common.Extends;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PelmeDor;

@@ -1,6 +1,5 @@
 using System.Xml;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API;
 
 namespace PelmeDor.Common.XML
 {

@@ -45,7 +45,7 @@ namespace PelmeDor.Common.XML.Impl {
 			if(keepAliveAttribute!=null){
 				keepAliveString=keepAliveAttribute.Value;
 				if(keepAliveString!=null&&keepAliveString.Length>0){
-					keepAlive=Convert.ToInt32(keepAliveString);
+					keepAlive=System.Convert.ToInt32(keepAliveString);
 				}else{
 					log.Warn("无法获取MQTT节点的keepalive属性的值字符串");
 				}
@@ -58,7 +58,7 @@ namespace PelmeDor.Common.XML.Impl {
 			if(upMinTimeAttribute!=null){
 				upMinTimeString=upMinTimeAttribute.Value;
 				if(upMinTimeString!=null&&upMinTimeString.Length>0){
-					upMinTime=Convert.ToInt32(upMinTimeString);
+					upMinTime=System.Convert.ToInt32(upMinTimeString);
 				}else{
 					log.Warn("无法获取MQTT节点的upMinTime属性的值字符串");
 				}
@@ -71,7 +71,7 @@ namespace PelmeDor.Common.XML.Impl {
 			if(upMaxTimeAttribute!=null){
 				upMaxTimeString=upMaxTimeAttribute.Value;
 				if(upMaxTimeString!=null&&upMaxTimeString.Length>0){
-					upMaxTime=Convert.ToInt32(upMaxTimeString);
+					upMaxTime=System.Convert.ToInt32(upMaxTimeString);
 				}else{
 					log.Warn("无法获取MQTT节点的upMaxTime属性的值字符串");
 				}
