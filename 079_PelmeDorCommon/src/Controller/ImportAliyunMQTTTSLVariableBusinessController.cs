@@ -1,7 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Log;
-using Mimevan.Tools.MetaObject.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System.Data.Common;

@@ -4,8 +4,6 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
-using PelmeDor.API;
-using PelmeDor.Common.Task;
 using TorvoLin;
 using TorvoLin.Common.TATK;
 
