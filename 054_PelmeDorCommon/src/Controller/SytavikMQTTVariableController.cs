@@ -1,6 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.NET.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.Service;
 

@@ -1,13 +1,9 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.CType;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Windows.Forms;
-using PelmeDor.API.GUI;
-using PelmeDor.Common.i18n;
-using PelmeDor.GUI.Common;
 using TorvoLin;
 
 namespace PelmeDor.Common.GUI

@@ -1,12 +1,9 @@
 using System;
 using System.Windows.Forms;
-using PelmeDor.GUI.Common;
 using NLog;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.UI.Local;
-using PelmeDor.Common.i18n;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.CType;
 
 namespace PelmeDor.Common.GUI
 {

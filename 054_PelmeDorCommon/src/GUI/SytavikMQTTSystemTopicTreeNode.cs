@@ -1,13 +1,10 @@
 using System;
 using System.Windows.Forms;
-using PelmeDor.GUI.Common;
 using NLog;
 using Newtonsoft.Json.Linq;
 using TorvoLin;
 using Mimevan.Tools.UI.Local;
-using PelmeDor.Common.i18n;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.CType;
 
 namespace PelmeDor.Common.GUI
 {

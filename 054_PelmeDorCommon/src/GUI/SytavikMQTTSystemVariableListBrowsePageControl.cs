@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
 using TorvoLin;
-using TorvoLin.API;
 
 namespace PelmeDor.Common.GUI
 {

@@ -8,9 +8,6 @@ using System.Data;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using PelmeDor.API.OPCServiceV1.Lib.Data.V1;
-using TorvoLin.API;
-using TorvoLin.Common.Task;
 
 namespace PelmeDor.Common.GUI
 {

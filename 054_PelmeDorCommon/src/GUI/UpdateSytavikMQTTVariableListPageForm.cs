@@ -118,7 +118,7 @@ namespace PelmeDor.Common.GUI
             this.DataTypeColumn = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.NameColumn = new System.Windows.Forms.DataGridViewVariableNameBoxColumn2();
             this.dataGridView = new System.Windows.Forms.OneClickDataGridView();
-            this.extenedTableLayoutPanel1 = new Mimevan.Tools.UI.Local.ExtenedTableLayoutPanel();
+            this.extenedTableLayoutPanel1 = new ExtenedTableLayoutPanel();
             this.cbx_IOType = new System.Windows.Forms.ComboBox();
             this.cbx_Qos = new System.Windows.Forms.ComboBox();
             this.Checkbox_History = new System.Windows.Forms.CheckBox();

@@ -4,11 +4,7 @@ using Mimevan.Tools.App.Local;
 using TorvoLin;
 using TorvoLin.Common.TATK;
 using Mimevan.Tools.UI.Local;
-using TorvoLin.Common.TATK.Impl;
-using Mimevan.Tools.UI.MVC.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Log.Local;
-using Mimevan.Tools.CSS.Local.Impl;
 using Newtonsoft.Json.Linq;
 
 namespace PelmeDor.Common.Actuator.Impl
@@ -47,10 +43,10 @@ namespace PelmeDor.Common.Actuator.Impl
                 AddSytavikMQTTAyncTaskPage addCtrlpntValPage = new AddSytavikMQTTAyncTaskPage();
                 return addCtrlpntValPage;
             };
-            task.AddObject(new TTUIObject(taskUIWorker));
+            task.AddObject(taskUIWorker);
 
             ITTMainWorker taskMainWorker = new TTMainWorkerImpl();
-            task.AddObject(new TTMainObject(taskMainWorker));
+            task.AddObject(taskMainWorker);
 
             task.Run();
             var taskLock = TTLockHelper.GetTaskLock(task);

@@ -1,12 +1,10 @@
 using System;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.NET.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Internal.Local;
 
 
 namespace PelmeDor.Common.Builder.Impl

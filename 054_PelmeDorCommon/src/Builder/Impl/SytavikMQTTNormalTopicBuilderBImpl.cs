@@ -1,7 +1,6 @@
 using System;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.NET.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;

@@ -7,7 +7,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using NLog;
 using Newtonsoft.Json.Linq;
-using Mimevan.Tools.WS.Local;
 
 namespace PelmeDor.Common.Builder.Impl
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.WS.Local;
 
 using NLog;
 using Newtonsoft.Json.Linq;

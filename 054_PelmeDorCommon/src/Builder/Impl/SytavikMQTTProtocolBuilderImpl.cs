@@ -5,7 +5,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.Encryption;
-using Mimevan.Tools.WS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 

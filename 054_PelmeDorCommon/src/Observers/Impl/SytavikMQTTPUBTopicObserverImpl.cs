@@ -58,7 +58,7 @@ namespace PelmeDor.Common.Observers.Impl
                 groupNameCheckArgData["DataId"] = sourceDataId;
                 // The DataId is sent along with the new name so the global variable module can
                 // identify the group being renamed.
-                EventClientRequestHandle checkingReqHandle = ServerClient.CreateRequest("/CALVOMEX/Repeat/Group/Check", groupNameCheckArgData);
+                IEventServerClient checkingReqHandle = ServerClient.CreateRequest("/CALVOMEX/Repeat/Group/Check", groupNameCheckArgData);
                 checkingReqHandle.Success((repeatObject) =>
                 {
                     log.Debug("全局变量管理模块成功检查变量分组名称是否重复");
@@ -88,7 +88,7 @@ namespace PelmeDor.Common.Observers.Impl
                     updateTopicArgData["Name"] = newGroupName;
                     // The topic update is sent before the edit is applied. A failure is only
                     // logged, and Cancel stays false, so the edit still goes through.
-                    EventClientRequestHandle updateTopicReqHandle = ServerClient.CreateRequest("/Business/Observer/MQTT/Sytavik/PUB/UpdateTopic", updateTopicArgData);
+                    IEventServerClient updateTopicReqHandle = ServerClient.CreateRequest("/Business/Observer/MQTT/Sytavik/PUB/UpdateTopic", updateTopicArgData);
                     updateTopicReqHandle.Success((_) =>
                     {
                         log.Debug("业务模块成功修改创恒MQTT发布主题");

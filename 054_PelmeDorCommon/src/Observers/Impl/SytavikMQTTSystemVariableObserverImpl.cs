@@ -78,7 +78,7 @@ namespace PelmeDor.Common.Observers.Impl
                 updateVariableArgData["OPC"] = NewVariable.OPC;
                 updateVariableArgData["DefaultValue"] = NewVariable.InitialValue;
                 updateVariableArgData["Description"] = NewVariable.Comment;
-                EventClientRequestHandle updateVariableReqHandle = ServerClient.CreateRequest("/Business/Observer/MQTT/Sytavik/System/UpdateVariable", updateVariableArgData);
+                IEventServerClient updateVariableReqHandle = ServerClient.CreateRequest("/Business/Observer/MQTT/Sytavik/System/UpdateVariable", updateVariableArgData);
                 updateVariableReqHandle.Success((_) =>
                 {
                     log.Debug("业务模块成功修改创恒MQTT系统变量");

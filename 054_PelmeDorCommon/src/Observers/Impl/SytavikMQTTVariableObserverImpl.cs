@@ -55,7 +55,7 @@ namespace PelmeDor.Common.Observers.Impl
                 JToken variableNameCheckArgData = new JObject();
                 variableNameCheckArgData["Name"] = newVariableName;
                 variableNameCheckArgData["DataId"] = sourceDataId;
-                EventClientRequestHandle checkingReqHandle = ServerClient.CreateRequest("/CALVOMEX/Repeat/Variable/Check", variableNameCheckArgData);
+                IEventServerClient checkingReqHandle = ServerClient.CreateRequest("/CALVOMEX/Repeat/Variable/Check", variableNameCheckArgData);
                 checkingReqHandle.Success((repeatObject) =>
                 {
                     log.Debug("全局变量管理模块成功检查变量名称是否重复");
@@ -90,7 +90,7 @@ namespace PelmeDor.Common.Observers.Impl
             updateVariableArgData["Description"] = NewVariable.Comment;
             // Unlike the system variable update, this request also carries Name and DataType. A
             // failure is only logged.
-            EventClientRequestHandle updateVariableReqHandle = ServerClient.CreateRequest("/Business/Observer/MQTT/Sytavik/UpdateVariable", updateVariableArgData);
+            IEventServerClient updateVariableReqHandle = ServerClient.CreateRequest("/Business/Observer/MQTT/Sytavik/UpdateVariable", updateVariableArgData);
             updateVariableReqHandle.Success((_) =>
             {
                 log.Debug("业务模块成功修改创恒MQTT变量");

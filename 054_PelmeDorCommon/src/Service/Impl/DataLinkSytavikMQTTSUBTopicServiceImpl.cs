@@ -2,7 +2,6 @@ using System;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Utility;
 
 using NLog;
 using Newtonsoft.Json.Linq;

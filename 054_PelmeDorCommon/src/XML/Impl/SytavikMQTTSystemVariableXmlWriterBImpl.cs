@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using PelmeDor.API.Common.MQTT.Sytavik;
 
 namespace PelmeDor.Common.XML.Impl
 {

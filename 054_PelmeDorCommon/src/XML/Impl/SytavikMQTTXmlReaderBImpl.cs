@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Xml;
-using PelmeDor.API.Common.MQTT.Sytavik;
 
 namespace PelmeDor.Common.XML.Impl
 {
