@@ -1,10 +1,6 @@
 using System;
 using Mimevan.Tools.Bus.Local;
 using NLog;
-using PelmeDor.API;
-using PelmeDor.Common.MQTT;
-using TorvoLin.API;
-using TorvoLin.Common.Task;
 using Mimevan.Tools.App.Local;
 using Newtonsoft.Json.Linq;
 

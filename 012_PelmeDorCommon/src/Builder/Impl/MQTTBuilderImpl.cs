@@ -1,9 +1,6 @@
 using System;
 using Mimevan.Tools.Bus.Local;
 using NLog;
-using PelmeDor.API;
-using TorvoLin.API;
-using TorvoLin.Common.Task;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;

@@ -1,11 +1,8 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.Local.Annotation;
 using NLog;
 using System;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.CSS.Local.Annotation;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Local.Annotation;
 
 namespace PelmeDor.Common.Service.Impl
 {

@@ -3,9 +3,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using NLog;
-using PelmeDor.API;
-using TorvoLin.API;
-using TorvoLin.Common.Task;
 using Newtonsoft.Json.Linq;
 
 namespace PelmeDor.Common.Service.Impl

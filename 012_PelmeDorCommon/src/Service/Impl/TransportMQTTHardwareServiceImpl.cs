@@ -4,7 +4,6 @@ using System.Xml;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using NLog;
-using PelmeDor.API;
 using PelmeDor.Common.XML;
 using Newtonsoft.Json.Linq;
 

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Local.Annotation;
 using Newtonsoft.Json;
 using NLog;
 
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.Local.Annotation;
 
 namespace PelmeDor.Common.XML.Impl
 {

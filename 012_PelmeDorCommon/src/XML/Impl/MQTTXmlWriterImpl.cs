@@ -1,12 +1,10 @@
 using System;
 using System.Xml;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Bus.Local.Annotation;
 using Newtonsoft.Json;
 using NLog;
 
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.Local.Annotation;
 
 namespace PelmeDor.Common.XML.Impl
 {
