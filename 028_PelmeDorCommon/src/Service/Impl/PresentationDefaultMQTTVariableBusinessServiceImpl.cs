@@ -8,7 +8,7 @@ namespace PelmeDor.Common.Service.Impl {
     /// </summary>
     [AppService(Name = "PresentationDefaultMQTTVariableBusinessService", Type = typeof(IPresentationDefaultMQTTVariableBusinessService))]
     public class PresentationDefaultMQTTVariableBusinessServiceImpl : IPresentationDefaultMQTTVariableBusinessService {
-        [AppResource("PresentationDefaultMQTTVariableServic")]
+        [AppResource("PresentationDefaultMQTTVariableService")]
         public IPresentationDefaultMQTTVariableService VariableService;
 
         /// <summary>
