@@ -54,7 +54,7 @@ namespace PelmeDor.Common.Actuator.Impl
                 LoggerGUI.LoggerGUI = tuiw.TaskUI as ILoggerGUI;
 
                 log.Debug("调用业务模块删除云启MQTT");
-                ServerClient.CreateRequest("/Business/DeleteMQTT", param)
+                ServerClient.CreateRequest("/Business/MQTT/DeleteMQTT", param)
                     .Success(_ =>
                     {
                         log.Debug("业务模块成功删除云启MQTT");
