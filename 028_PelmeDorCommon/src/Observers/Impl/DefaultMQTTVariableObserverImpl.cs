@@ -63,7 +63,7 @@ namespace PelmeDor.Common.Observers.Impl
                 parameterVariable01JToken["DataId"] = varDataId;
                 // The result is read right after Request, so the call is assumed to finish
                 // synchronously; on error, repeat stays false and the edit proceeds.
-                ServerClient.CreateRequest("/CALVOMEX/Repeat/Varaible/Check", parameterVariable01JToken)
+                ServerClient.CreateRequest("/CALVOMEX/Repeat/Variable/Check", parameterVariable01JToken)
                     .Success(repeatObject =>
                     {
                         log.Debug("全局变量管理模块成功检查变量名称是否重复");
