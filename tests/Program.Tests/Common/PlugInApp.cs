@@ -45,9 +45,12 @@ namespace Program.Tests.Common
                     "PelmeDor.Common.SystemVariables", "PelmeDor.Common.UserVariables" })
                     ScanAssembly(Assembly.Load(name), reptile);
                 foreach (Type module in new[] { typeof(PelmeDor.Common.MBSModule), typeof(PelmeDor.Common.ModBusModule),
-                    typeof(PelmeDor.Common.PLCModule), typeof(PelmeDor.Common.DPModule) })
+                    typeof(PelmeDor.Common.PLCModule), typeof(PelmeDor.Common.DPModule), typeof(PelmeDor.Common.MQTTModule),
+                    typeof(PelmeDor.Common.MQTTIntegrationModule), typeof(PelmeDor.Common.MQTTAliyunModule), typeof(PelmeDor.Common.MQTTAzureModule),
+                    typeof(PelmeDor.Common.MQTTDefaultModule), typeof(PelmeDor.Common.MQTTOneNetModule), typeof(PelmeDor.Common.MQTTZallanexModule),
+                    typeof(PelmeDor.Common.MQTTSytavikModule) })
                     ScanAssembly(module.Assembly, reptile);
-                foreach (Type config in new[] { typeof(PelmeDor.P500.Impl.P500ConfigurationImpl), typeof(P500SqlSessionFactoryImpl), typeof(PelmeDor.P500.ServerClientFactoryImpl), typeof(DataSource) })
+                foreach (Type config in new[] { typeof(PelmeDor.P500.Impl.P500ConfigurationImpl), typeof(P500SqlSessionFactoryImpl), typeof(PelmeDor.P500.ServerClientFactoryImpl), typeof(PelmeDor.P500.Config.P500EncryptorImpl), typeof(DataSource) })
                     ScanType(config, reptile);
                 return new BaseApplicationFactory(reptile);
             }
@@ -116,7 +119,9 @@ namespace Program.Tests.Common
             string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
             var sql = new System.Text.StringBuilder();
             foreach (string file in new[] { "014_PelmeDorCommon/Data/Schema/MBS.sql", "084_PelmeDorCommon/Data/Schema/ModBus.sql",
-                "024_PelmeDorCommon/Data/Schema/PLC.sql", "003_PelmeDorCommon/Data/Schema/DP.sql" })
+                "024_PelmeDorCommon/Data/Schema/PLC.sql", "003_PelmeDorCommon/Data/Schema/DP.sql", "076_PelmeDorCommon/Data/Schema/MQTT.sql",
+                "028_PelmeDorCommon/Data/Schema/MQTTDefault.sql", "079_PelmeDorCommon/Data/Schema/MQTTAliyun.sql", "067_PelmeDorCommon/Data/Schema/MQTTAzure.sql",
+                "019_PelmeDorCommon/Data/Schema/MQTTOneNet.sql", "004_PelmeDorCommon/Data/Schema/MQTTZallanex.sql", "054_PelmeDorCommon/Data/Schema/MQTTSytavik.sql" })
                 sql.AppendLine(File.ReadAllText(Path.Combine(root, file)));
             // The CPU's serial port, as the P500 CPU module (064) records it.
             sql.AppendLine("CREATE TABLE com_ports (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50), name VARCHAR(50), port_type VARCHAR(50), port_type_name VARCHAR(50), path VARCHAR(50), order_number INTEGER);");

@@ -1,0 +1,48 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using PelmeDor.Common.Service;
+using Program.Tests.Common;
+using Xunit;
+
+namespace Program.Tests.MQTT
+{
+    /// <summary>
+    /// The MQTT family (076, 012, 028, 079, 067, 019, 004, 054): connections, topics and variables through
+    /// the modules' routes, joined as the P500 plug-in joins them.
+    /// </summary>
+    [Collection("Windows Forms")]
+    public class MQTTTests : System.IDisposable
+    {
+        private readonly PlugInApp App = new PlugInApp();
+
+        public MQTTTests()
+        {
+            // The CPU's M3 storage area and its MQTT memory, made as the P500 CPU module (064) makes them.
+            string m3 = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CPU1", ["StorageArea"] = "M3", ["Category"] = "M3", ["StartIndex"] = 0UL, ["Size"] = 8192UL, ["MinSize"] = 8192UL });
+            App.Session.GetAppBean("MQTTMemoryPredistributionService").GetValue<IMQTTMemoryPredistributionService>().Predistribution(new JObject { ["ParentId"] = "CPU1", ["BlockId"] = m3 });
+        }
+
+        public void Dispose() => App.Dispose();
+
+        /// <summary>
+        /// "Add MQTT" starts from the shipped template of the chosen type, as 012's hub node does.
+        /// </summary>
+        private string AddMQTT(string type, string name)
+        {
+            JToken mqtt = (JToken)App.Request("/Hardware/MQTT/GetMQTTByType", type);
+            mqtt["ParentId"] = "CPU1";
+            mqtt["Name"] = name;
+            return (string)App.Request("/Business/MQTT/AddMQTT", mqtt);
+        }
+
+        [Fact]
+        public void OneNetConnectionIsAddedWithItsTopicsAndDeleted()
+        {
+            string id = AddMQTT("0", "OneNet1");
+            Assert.Equal("OneNet1", ((JToken)App.Request("/MQTT/GetMQTT", id)).Value<string>("Name"));
+            Assert.Single((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id));
+            App.Request("/Business/MQTT/DeleteMQTT", id);
+            Assert.Null(App.Request("/MQTT/GetMQTT", id));
+        }
+    }
+}
