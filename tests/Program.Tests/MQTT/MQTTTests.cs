@@ -44,5 +44,31 @@ namespace Program.Tests.MQTT
             App.Request("/Business/MQTT/DeleteMQTT", id);
             Assert.Null(App.Request("/MQTT/GetMQTT", id));
         }
+
+        /// <summary>
+        /// A Sytavik connection gets its protocol, topics and system variables from its template; a variable is
+        /// added to its publish topic, renamed, and deleted with it.
+        /// </summary>
+        [Fact]
+        public void SytavikConnectionKeepsItsTopicsAndVariables()
+        {
+            string id = AddMQTT("4", "Sytavik1");
+            Assert.Equal("127.0.0.1", ((JToken)App.Request("/MQTT/Sytavik/GetProtocolByParentId", id)).Value<string>("Address"));
+            JToken system = ((JArray)App.Request("/MQTT/Sytavik/System/GetTopicList", id)).Single();
+            Assert.Equal("MQTT_STATUS", ((JArray)App.Request("/MQTT/Sytavik/System/GetVariableList", system.Value<string>("Id"))).Single().Value<string>("Name"));
+            string topicId = ((JArray)App.Request("/MQTT/Sytavik/PUB/GetTopicList", id)).Single().Value<string>("Id");
+
+            string variableId = (string)App.Request("/Business/MQTT/Sytavik/AddVariable", new JObject { ["ParentId"] = topicId, ["Name"] = "Speed",
+                ["DataType"] = "INT", ["IOType"] = "0", ["QoS"] = "0", ["OPC"] = false, ["Description"] = "motor" });
+            JToken variable = (JToken)App.Request("/MQTT/Sytavik/GetVariable", variableId);
+            variable["Name"] = "Speed2";
+            App.Request("/Business/MQTT/Sytavik/UpdateVariable", variable);
+            Assert.Equal("Speed2", ((JArray)App.Request("/MQTT/Sytavik/GetVariableListByIOType", new JObject { ["ParentId"] = topicId, ["IOTypeList"] = new JArray("0", "2") })).Single().Value<string>("Name"));
+            Assert.Null(App.Request("/MQTT/Sytavik/GetVariableListByIOType", new JObject { ["ParentId"] = topicId, ["IOTypeList"] = new JArray("1") }));
+
+            App.Request("/Business/MQTT/DeleteMQTT", id);
+            Assert.Null(App.Request("/MQTT/Sytavik/GetVariable", variableId));
+            Assert.Null(App.Request("/MQTT/Sytavik/GetProtocolByParentId", id));
+        }
     }
 }
