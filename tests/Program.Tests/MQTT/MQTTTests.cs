@@ -70,5 +70,28 @@ namespace Program.Tests.MQTT
             Assert.Null(App.Request("/MQTT/Sytavik/GetVariable", variableId));
             Assert.Null(App.Request("/MQTT/Sytavik/GetProtocolByParentId", id));
         }
+
+        /// <summary>
+        /// Aliyun variables export to a TSL file and come back from it through the batch-add screen's route.
+        /// </summary>
+        [Fact]
+        public void AliyunVariablesExportToTSLAndImportBack()
+        {
+            string id = AddMQTT("1", "Aliyun1");
+            string topicId = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single().Value<string>("Id");
+            string dataType = ((JArray)App.Request("/Config/MQTT/Aliyun/GetDataTypeList")).First().Value<string>("Name");
+            var variable = new JObject { ["Name"] = "Speed", ["DataType"] = dataType, ["IOType"] = "0", ["OPC"] = false, ["Description"] = "motor" };
+            string variableId = ((JArray)App.Request("/Business/MQTT/Default/AddVariableList", new JObject { ["ParentId"] = topicId, ["VariableList"] = new JArray(variable) })).Single().Value<string>();
+            string tsl = System.IO.Path.Combine(App.ResourcePath, "model.json");
+            App.Request("/Business/MQTT/Aliyun/TSL/ExportVariableList", new JObject { ["TopicId"] = topicId, ["FilePath"] = tsl });
+            App.Request("/Business/MQTT/Default/DeleteVariable", variableId);
+            Assert.Null(App.Request("/MQTT/Default/GetVariableList", topicId));
+
+            JArray imported = (JArray)App.Request("/Business/MQTT/Aliyun/TSL/ImportVariableList", new JObject { ["FilePath"] = tsl, ["ParentId"] = topicId });
+            App.Request("/Business/MQTT/Default/AddVariableList", new JObject { ["ParentId"] = topicId, ["VariableList"] = imported });
+            JToken back = ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single();
+            Assert.Equal(new[] { "Speed", dataType, "0", "motor" },
+                new[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<string>("IOType"), back.Value<string>("Description") });
+        }
     }
 }
