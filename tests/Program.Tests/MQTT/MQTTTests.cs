@@ -27,9 +27,10 @@ namespace Program.Tests.MQTT
         /// <summary>
         /// "Add MQTT" starts from the shipped template of the chosen type, as 012's hub node does.
         /// </summary>
-        private string AddMQTT(string type, string name)
+        private string AddMQTT(string type, string name, JObject protocol = null)
         {
             JToken mqtt = (JToken)App.Request("/Hardware/MQTT/GetMQTTByType", type);
+            if (protocol != null) ((JObject)mqtt["Protocol"]).Merge(protocol);
             mqtt["ParentId"] = "CPU1";
             mqtt["Name"] = name;
             return (string)App.Request("/Business/MQTT/AddMQTT", mqtt);
@@ -92,6 +93,27 @@ namespace Program.Tests.MQTT
             JToken back = ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single();
             Assert.Equal(new[] { "Speed", dataType, "0", "motor" },
                 new[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<string>("IOType"), back.Value<string>("Description") });
+        }
+
+        /// <summary>
+        /// A Zallanex protocol's password is stored DES-encrypted and shown plain again on the edit screen;
+        /// the publish topic's QoS is edited through the topic screen's route.
+        /// </summary>
+        [Fact]
+        public void ZallanexProtocolPasswordIsStoredEncryptedAndTopicQoSIsEdited()
+        {
+            // The add screen's required fields, filled in.
+            string id = AddMQTT("3", "Zallanex1", new JObject { ["ClientId"] = "plc1", ["UserName"] = "user", ["Password"] = "first" });
+            JToken protocol = (JToken)App.Request("/Business/MQTT/Zallanex/GetProtocolByParentId", id);
+            Assert.Equal("first", protocol.Value<string>("Password"));
+            protocol["Password"] = "secret";
+            App.Request("/Business/MQTT/Zallanex/UpdateProtocol", protocol);
+            Assert.NotEqual("secret", ((JToken)App.Request("/MQTT/Zallanex/GetProtocolByParentId", id)).Value<string>("Password"));
+            Assert.Equal("secret", ((JToken)App.Request("/Business/MQTT/Zallanex/GetProtocolByParentId", id)).Value<string>("Password"));
+
+            string topicId = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single().Value<string>("Id");
+            App.Request("/MQTT/Default/PUB/UpdateQoS", new JObject { ["TopicId"] = topicId, ["QoS"] = "1" });
+            Assert.Equal("1", ((JToken)App.Request("/MQTT/Default/PUB/GetTopic", topicId)).Value<string>("QoS"));
         }
     }
 }
