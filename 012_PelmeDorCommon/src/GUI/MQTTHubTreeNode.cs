@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Mimevan.Tools.UI.Local;
-using Mimevan.Tools.UI.Local.Annotation;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.CSS.Local.Annotation;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.Local.Annotation;
 using Newtonsoft.Json;
 using NLog;
 using PelmeDor;
 using TorvoLin;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.Common.GUI
 {

@@ -1,0 +1,119 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using PelmeDor.Common.Service;
+using Program.Tests.Common;
+using Xunit;
+
+namespace Program.Tests.MQTT
+{
+    /// <summary>
+    /// The MQTT family (076, 012, 028, 079, 067, 019, 004, 054): connections, topics and variables through
+    /// the modules' routes, joined as the P500 plug-in joins them.
+    /// </summary>
+    [Collection("Windows Forms")]
+    public class MQTTTests : System.IDisposable
+    {
+        private readonly PlugInApp App = new PlugInApp();
+
+        public MQTTTests()
+        {
+            // The CPU's M3 storage area and its MQTT memory, made as the P500 CPU module (064) makes them.
+            string m3 = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CPU1", ["StorageArea"] = "M3", ["Category"] = "M3", ["StartIndex"] = 0UL, ["Size"] = 8192UL, ["MinSize"] = 8192UL });
+            App.Session.GetAppBean("MQTTMemoryPredistributionService").GetValue<IMQTTMemoryPredistributionService>().Predistribution(new JObject { ["ParentId"] = "CPU1", ["BlockId"] = m3 });
+        }
+
+        public void Dispose() => App.Dispose();
+
+        /// <summary>
+        /// "Add MQTT" starts from the shipped template of the chosen type, as 012's hub node does.
+        /// </summary>
+        private string AddMQTT(string type, string name, JObject protocol = null)
+        {
+            JToken mqtt = (JToken)App.Request("/Hardware/MQTT/GetMQTTByType", type);
+            if (protocol != null) ((JObject)mqtt["Protocol"]).Merge(protocol);
+            mqtt["ParentId"] = "CPU1";
+            mqtt["Name"] = name;
+            return (string)App.Request("/Business/MQTT/AddMQTT", mqtt);
+        }
+
+        [Fact]
+        public void OneNetConnectionIsAddedWithItsTopicsAndDeleted()
+        {
+            string id = AddMQTT("0", "OneNet1");
+            Assert.Equal("OneNet1", ((JToken)App.Request("/MQTT/GetMQTT", id)).Value<string>("Name"));
+            Assert.Single((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id));
+            App.Request("/Business/MQTT/DeleteMQTT", id);
+            Assert.Null(App.Request("/MQTT/GetMQTT", id));
+        }
+
+        /// <summary>
+        /// A Sytavik connection gets its protocol, topics and system variables from its template; a variable is
+        /// added to its publish topic, renamed, and deleted with it.
+        /// </summary>
+        [Fact]
+        public void SytavikConnectionKeepsItsTopicsAndVariables()
+        {
+            string id = AddMQTT("4", "Sytavik1");
+            Assert.Equal("127.0.0.1", ((JToken)App.Request("/MQTT/Sytavik/GetProtocolByParentId", id)).Value<string>("Address"));
+            JToken system = ((JArray)App.Request("/MQTT/Sytavik/System/GetTopicList", id)).Single();
+            Assert.Equal("MQTT_STATUS", ((JArray)App.Request("/MQTT/Sytavik/System/GetVariableList", system.Value<string>("Id"))).Single().Value<string>("Name"));
+            string topicId = ((JArray)App.Request("/MQTT/Sytavik/PUB/GetTopicList", id)).Single().Value<string>("Id");
+
+            string variableId = (string)App.Request("/Business/MQTT/Sytavik/AddVariable", new JObject { ["ParentId"] = topicId, ["Name"] = "Speed",
+                ["DataType"] = "INT", ["IOType"] = "0", ["QoS"] = "0", ["OPC"] = false, ["Description"] = "motor" });
+            JToken variable = (JToken)App.Request("/MQTT/Sytavik/GetVariable", variableId);
+            variable["Name"] = "Speed2";
+            App.Request("/Business/MQTT/Sytavik/UpdateVariable", variable);
+            Assert.Equal("Speed2", ((JArray)App.Request("/MQTT/Sytavik/GetVariableListByIOType", new JObject { ["ParentId"] = topicId, ["IOTypeList"] = new JArray("0", "2") })).Single().Value<string>("Name"));
+            Assert.Null(App.Request("/MQTT/Sytavik/GetVariableListByIOType", new JObject { ["ParentId"] = topicId, ["IOTypeList"] = new JArray("1") }));
+
+            App.Request("/Business/MQTT/DeleteMQTT", id);
+            Assert.Null(App.Request("/MQTT/Sytavik/GetVariable", variableId));
+            Assert.Null(App.Request("/MQTT/Sytavik/GetProtocolByParentId", id));
+        }
+
+        /// <summary>
+        /// Aliyun variables export to a TSL file and come back from it through the batch-add screen's route.
+        /// </summary>
+        [Fact]
+        public void AliyunVariablesExportToTSLAndImportBack()
+        {
+            string id = AddMQTT("1", "Aliyun1");
+            string topicId = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single().Value<string>("Id");
+            string dataType = ((JArray)App.Request("/Config/MQTT/Aliyun/GetDataTypeList")).First().Value<string>("Name");
+            var variable = new JObject { ["Name"] = "Speed", ["DataType"] = dataType, ["IOType"] = "0", ["OPC"] = false, ["Description"] = "motor" };
+            string variableId = ((JArray)App.Request("/Business/MQTT/Default/AddVariableList", new JObject { ["ParentId"] = topicId, ["VariableList"] = new JArray(variable) })).Single().Value<string>();
+            string tsl = System.IO.Path.Combine(App.ResourcePath, "model.json");
+            App.Request("/Business/MQTT/Aliyun/TSL/ExportVariableList", new JObject { ["TopicId"] = topicId, ["FilePath"] = tsl });
+            App.Request("/Business/MQTT/Default/DeleteVariable", variableId);
+            Assert.Null(App.Request("/MQTT/Default/GetVariableList", topicId));
+
+            JArray imported = (JArray)App.Request("/Business/MQTT/Aliyun/TSL/ImportVariableList", new JObject { ["FilePath"] = tsl, ["ParentId"] = topicId });
+            App.Request("/Business/MQTT/Default/AddVariableList", new JObject { ["ParentId"] = topicId, ["VariableList"] = imported });
+            JToken back = ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single();
+            Assert.Equal(new[] { "Speed", dataType, "0", "motor" },
+                new[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<string>("IOType"), back.Value<string>("Description") });
+        }
+
+        /// <summary>
+        /// A Zallanex protocol's password is stored DES-encrypted and shown plain again on the edit screen;
+        /// the publish topic's QoS is edited through the topic screen's route.
+        /// </summary>
+        [Fact]
+        public void ZallanexProtocolPasswordIsStoredEncryptedAndTopicQoSIsEdited()
+        {
+            // The add screen's required fields, filled in.
+            string id = AddMQTT("3", "Zallanex1", new JObject { ["ClientId"] = "plc1", ["UserName"] = "user", ["Password"] = "first" });
+            JToken protocol = (JToken)App.Request("/Business/MQTT/Zallanex/GetProtocolByParentId", id);
+            Assert.Equal("first", protocol.Value<string>("Password"));
+            protocol["Password"] = "secret";
+            App.Request("/Business/MQTT/Zallanex/UpdateProtocol", protocol);
+            Assert.NotEqual("secret", ((JToken)App.Request("/MQTT/Zallanex/GetProtocolByParentId", id)).Value<string>("Password"));
+            Assert.Equal("secret", ((JToken)App.Request("/Business/MQTT/Zallanex/GetProtocolByParentId", id)).Value<string>("Password"));
+
+            string topicId = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single().Value<string>("Id");
+            App.Request("/MQTT/Default/PUB/UpdateQoS", new JObject { ["TopicId"] = topicId, ["QoS"] = "1" });
+            Assert.Equal("1", ((JToken)App.Request("/MQTT/Default/PUB/GetTopic", topicId)).Value<string>("QoS"));
+        }
+    }
+}
