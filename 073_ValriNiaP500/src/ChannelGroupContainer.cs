@@ -82,10 +82,10 @@ namespace ValriNia.P500
         public string GetState()
         {
             string state = null;
-            string noExist = TAppManager.TApp.LanguageHelper.Translate("${P500.IO.NoExist}");
-            string notConfigured = TAppManager.TApp.LanguageHelper.Translate("${P500.IO.NotConfigured}");
-            string configured = TAppManager.TApp.LanguageHelper.Translate("${P500.IO.Configured}");
-            string noMatch = TAppManager.TApp.LanguageHelper.Translate("${P500.IO.NoMatch}");
+            string noExist = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.IO.NoExist}");
+            string notConfigured = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.IO.NotConfigured}");
+            string configured = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.IO.Configured}");
+            string noMatch = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.IO.NoMatch}");
 
             JToken userFirst = null;
             if (__User != null) {

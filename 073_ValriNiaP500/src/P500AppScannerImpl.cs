@@ -16,9 +16,9 @@ namespace ValriNia.P500
         {
             IAppFactoryReptile appFactoryReptile = new BaseAppFactoryReptile();
 
-            // The assembly that holds Util is scanned first, then this plug-in's own assembly.
+            // The assembly that holds DHCPModule (ValriNia.Common) is scanned first, then this plug-in's own assembly.
             // Both feed the same reptile.
-            Assembly assembly = typeof(Util).Assembly;
+            Assembly assembly = typeof(DHCPModule).Assembly;
             ScanAssembly(assembly, appFactoryReptile);
 
             assembly = typeof(P500AppScannerImpl).Assembly;

@@ -8,6 +8,8 @@ using Mimevan.Tools.Custom.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 
+[assembly: ValriNia.TP(Types = new[] { typeof(ValriNia.P500.P500PluginImpl) })]
+
 namespace ValriNia.P500
 {
     public class P500PluginImpl : ITP, IDisposable
@@ -24,16 +26,16 @@ namespace ValriNia.P500
             // factory lookups.
             AppFactory = new P500AppScannerImpl().Scan();
             App = AppFactory.GenerateApplication();
-            string language = TAppManager.TApp.Language;
-            string tempDirectory = TAppManager.TApp.TempDirectory;
+            string language = TorvoLin.TAppManager.TApp.GetService<string>("Language");
+            string tempDirectory = TorvoLin.TAppManager.TApp.GetService<ITAppConfiguration>("AppConfiguration").TempDirectory;
 
-            ILanguageHelper languageHelper = TAppManager.TApp.LanguageHelper;
-            IGUIStack guiStack = TAppManager.TApp.GUIStack;
-            ITDDFactoryManager tddFactoryManager = TAppManager.TApp.TDDFactoryManager;
-            ITDDCFactoryManager tddcFactoryManager = TAppManager.TApp.TDDCFactoryManager;
-            ITDNFactoryManager tdnFactoryManager = TAppManager.TApp.TDNFactoryManager;
-            ITDTManager tdtManager = TAppManager.TApp.TDTManager;
-            ITFBUFactoryManager  tFBUFactoryManager = TAppManager.TApp.TFBUFactoryManager;
+            TorvoLin.ILanguageHelper languageHelper = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper");
+            TorvoLin.IGUIStack guiStack = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack");
+            ITDDFactoryManager tddFactoryManager = TorvoLin.TAppManager.TApp.GetService<ITDDFactoryManager>("TDDFactoryManager");
+            ITDDCFactoryManager tddcFactoryManager = TorvoLin.TAppManager.TApp.GetService<ITDDCFactoryManager>("TDDCFactoryManager");
+            ITDNFactoryManager tdnFactoryManager = TorvoLin.TAppManager.TApp.GetService<ITDNFactoryManager>("TDNFactoryManager");
+            ITDTManager tdtManager = TorvoLin.TAppManager.TApp.GetService<ITDTManager>("TDTManager");
+            ITFBUFactoryManager  tFBUFactoryManager = TorvoLin.TAppManager.TApp.GetService<ITFBUFactoryManager>("TFBUFactoryManager");
 
             // The plug-in gets its own "P500" subfolder under the shared temp directory.
             tempDirectory = Path.Combine(tempDirectory, "P500");
@@ -72,20 +74,20 @@ namespace ValriNia.P500
             pu510TDTParam["Name"] = "PU510";
             pu510TDTParam["Value"] = "PU510";
             pu510TDTParam["ScanType"] = "Network";
-            pu510TDTParam["Product"] = "P500";
+            pu510TDTParam["ProductFamily"] = "P500";
             pu510TDTParam["DeviceType"] = "PU510";
             pu510TDTParam["Protocol"] = "TUDP2019";
-            pu510TDTParam["FBUFactoryId"] = "P500FBUFactory";
+            pu510TDTParam["TFBUFactory"] = "P500FBUFactory";
             tdtManager.AddTDT(pu510TDTParam);
 
             JToken ci510TDTParam = new JObject();
             ci510TDTParam["Name"] = "CI510";
             ci510TDTParam["Value"] = "CI510";
             ci510TDTParam["ScanType"] = "Network";
-            ci510TDTParam["Product"] = "P500";
+            ci510TDTParam["ProductFamily"] = "P500";
             ci510TDTParam["DeviceType"] = "CI510";
             ci510TDTParam["Protocol"] = "TUDP2019";
-            ci510TDTParam["FBUFactoryId"] = "P500FBUFactory";
+            ci510TDTParam["TFBUFactory"] = "P500FBUFactory";
             tdtManager.AddTDT(ci510TDTParam);
             #endregion
         }

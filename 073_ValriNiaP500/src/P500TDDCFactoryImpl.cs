@@ -23,7 +23,7 @@ namespace ValriNia.P500
         public IAppSession AppSession;
         #region implemented abstract members of ITDDCFactory
         // Id is fixed. The setter discards assignments so the registered id cannot change.
-        public string Id {
+        public string Name {
             get {
                 return __Id;
             }

@@ -7,7 +7,6 @@ using ValriNia.Common;
 using Mimevan.Tools;
 using NLog;
 using System.Net.Sockets;
-using Mimevan.Tools.Packet.Local;
 using Mimevan.Tools.App;
 using Mimevan.Tools.UI.Local;
 

@@ -37,7 +37,7 @@ namespace ValriNia.P500
         }
         private string __ScanType = "Network";
 
-        public string Protocol {
+        public string ScanProtocol {
             get{
                 return __Protocol;
             }
@@ -66,13 +66,13 @@ namespace ValriNia.P500
                         string responseTime = param.Value<string>("ResponseTime");
 
                         // P500标准
-                        string name = param.Value<string>("DeviceName");
-                        string status = param.Value<string>("DeviceStatus");
-                        string description = param.Value<string>("DeviceDescription");
-                        string hardwareVersion = param.Value<string>("DeviceHardwareVersion");
-                        string softwareVersion = param.Value<string>("DeviceSoftwareVersion");
-                        string slaveId = param.Value<string>("DeviceSlaveId");
-                        string serialNumber = param.Value<string>("DeviceSerialNumber");
+                        string name = param.Value<string>("Name");
+                        string status = param.Value<string>("Status");
+                        string description = param.Value<string>("Description");
+                        string hardwareVersion = param.Value<string>("HardwareVersion");
+                        string softwareVersion = param.Value<string>("SoftwareVersion");
+                        string slaveId = param.Value<string>("SlaveId");
+                        string serialNumber = param.Value<string>("SerialNumber");
                         // Every device reported this way is marked as a host, whatever the reply
                         // says.
                         bool isHost = true;
@@ -80,7 +80,8 @@ namespace ValriNia.P500
                         // SytavikTool进程内部通信使用标准
                         ret = new JObject();
                         ret["Name"] = name;
-                        ret["Product"] = "P500";
+                        ret["ScanType"] = ScanType;
+                        ret["ProductFamily"] = "P500";
                         ret["DeviceType"] = deviceType;
                         ret["Status"] = status;
                         ret["IsHost"] = isHost;
@@ -93,11 +94,11 @@ namespace ValriNia.P500
                         ret["ResponseTime"] = responseTime;
                         // Carries this factory's protocol, not anything taken from the reply. It
                         // is null after Dispose.
-                        ret["Protocol"] = Protocol;
+                        ret["ScanProtocol"] = ScanProtocol;
 
                         // P500工厂Bean的Id信息
-                        ret["TDDCFactoryId"] = "P500TDDCFactory";
-                        ret["TDNFactoryId"] = "P500TDNFactory";
+                        ret["TDDCFactory"] = "P500TDDCFactory";
+                        ret["TDNFactory"] = "P500TDNFactory";
                     }
                 }
             }

@@ -41,7 +41,7 @@ namespace ValriNia.P500
         }
         private string __ScanType = "Network";
 
-        public string Protocol {
+        public string ScanProtocol {
             get {
                 return __Protocol;
             }
@@ -50,7 +50,7 @@ namespace ValriNia.P500
         }
         private string __Protocol = "TUDP2019";
 
-        public string Product {
+        public string ProductFamily {
             get {
                 return __Product;
             }
@@ -59,7 +59,7 @@ namespace ValriNia.P500
         }
         private string __Product = "P500";
 
-        public string Id {
+        public string Name {
             get {
                 return __Id;
             }
@@ -86,14 +86,14 @@ namespace ValriNia.P500
                 }
                 else
                 {
-                    string protocol = param.Value<string>("Protocol");
+                    string protocol = param.Value<string>("ScanProtocol");
                     if (protocol == null || protocol.Length < 1)
                     {
                         log.Error("无法获取设备数据的通信协议");
                     }
                     else
                     {
-                        string product = param.Value<string>("Product");
+                        string product = param.Value<string>("ProductFamily");
                         if (product == null || product.Length < 1)
                         {
                             log.Error("无法获取设备数据的项目");

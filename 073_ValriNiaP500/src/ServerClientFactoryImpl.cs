@@ -13,9 +13,6 @@ namespace ValriNia.P500
         [AppResource]
         public IServerSession ServerSession;
 
-        [AppConfig(Names = new string[] { "ResultServerClient" }, Types = new Type[] { typeof(IResultServerClient) })]
-        public IResultServerClient ResultServerClient;
-
         [AppConfig(Names = new string[] { "EventServerClient" }, Types = new Type[] { typeof(IEventServerClient) })]
         public IEventServerClient EventServerClient;
         #region implemented abstract members of IAppInitializable
@@ -25,7 +22,6 @@ namespace ValriNia.P500
         /// </summary>
         public void Initialization()
         {
-            ResultServerClient = new BaseResultServerClient(ServerSession);
             EventServerClient = new BaseConcurrentEventServerClient(ServerSession);
         }
 
@@ -34,11 +30,6 @@ namespace ValriNia.P500
         /// </summary>
         public void Dispose()
         {
-            if (ResultServerClient != null)
-            {
-                ResultServerClient.Dispose();
-                ResultServerClient = null;
-            }
             if (EventServerClient != null)
             {
                 EventServerClient.Dispose();

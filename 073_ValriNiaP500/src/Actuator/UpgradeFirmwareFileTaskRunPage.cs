@@ -28,7 +28,7 @@ namespace ValriNia.P500.Actuator
             // Layout is suspended so the prompt change causes one layout pass.
             SuspendLayout();
 
-            string prompt = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.AnalyzingFile}");
+            string prompt = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.AnalyzingFile}");
             base.Prompt = prompt;
 
             ResumeLayout();

@@ -1,12 +1,10 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.GUI.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Windows.Forms;
-using ValriNia.P500.GUI.Impl;
 
 namespace ValriNia.P500.GUI
 {
@@ -18,9 +16,9 @@ namespace ValriNia.P500.GUI
         [AppResource]
         public IEventServerClient ServerClient;
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
         private bool ShieldEvent = false;
 
         /// <summary>

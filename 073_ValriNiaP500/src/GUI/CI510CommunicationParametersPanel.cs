@@ -50,13 +50,13 @@ namespace ValriNia.P500.GUI
 		public IEventServerClient ServerClient;
 
 		[Mimevan.Tools.App.Local.AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 
 		[Mimevan.Tools.App.Local.AppResource]
 		public Mimevan.Tools.App.Local.IAppSession AppSession;
 
 		[Mimevan.Tools.App.Local.AppResource("GUIStack")]
-		public IGUIStack GUIStack;
+		public TorvoLin.IGUIStack GUIStack;
 
 		// Re-entrancy guard. While it is true, the two SelectedIndexChanged handlers do nothing,
 		// and Check returns false at once. RenderUI sets it so that filling the combo boxes in

@@ -1,7 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.GConn.Local;
-using Mimevan.Tools.GUI.Local;
 using Mimevan.Tools.UI.Local;
 using NLog;
 using Newtonsoft.Json.Linq;
@@ -26,9 +24,9 @@ namespace ValriNia.P500.GUI
 		[AppResource]
 		public IEventServerClient ServerClient;
 		[AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 		[AppResource("GUIStack")]
-		public IGUIStack GUIStack;
+		public TorvoLin.IGUIStack GUIStack;
 
 		//私有：着色标记
 		private bool ShieldEvent = false;
@@ -218,7 +216,7 @@ namespace ValriNia.P500.GUI
 						{ 
 							// Closes whichever form is on top of GUIStack at the moment the invoke
 							// runs.
-							var form = GUIStack.Peek();
+							var form = (Form)GUIStack.Peek();
 							form.Close();
 						}));
 					});

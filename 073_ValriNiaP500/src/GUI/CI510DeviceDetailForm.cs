@@ -17,7 +17,7 @@ namespace ValriNia.P500.GUI
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("CI510DeviceInfoPanel")]
         public CI510DeviceInfoPanel DeviceInfo;

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using GConn = Mimevan.Tools.GConn;
 
 namespace ValriNia.P500.GUI
 {
@@ -15,7 +14,7 @@ namespace ValriNia.P500.GUI
 	public class DatabaseConfigPanel : UserControl, IAppUI
 	{
 		[AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 
 		private System.ComponentModel.IContainer components = null;
 

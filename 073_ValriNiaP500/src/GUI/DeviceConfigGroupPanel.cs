@@ -1,11 +1,9 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.GUI.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ValriNia.API;
 
 namespace ValriNia.P500.GUI
 {

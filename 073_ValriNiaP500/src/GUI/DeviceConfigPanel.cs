@@ -21,10 +21,10 @@ namespace ValriNia.P500.GUI
         public Mimevan.Tools.CSS.Local.IEventServerClient ServerClient;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private System.Windows.Forms.FlowLayoutPanel flowLP;
         private System.Windows.Forms.Panel btnPanel;
@@ -222,7 +222,7 @@ namespace ValriNia.P500.GUI
                         // whatever form is on top of GUIStack at that moment.
                         GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
                         {
-                            var formTop = GUIStack.Peek();
+                            var formTop = (Form)GUIStack.Peek();
                             formTop.Close();
                         }));
                     })
@@ -246,7 +246,7 @@ namespace ValriNia.P500.GUI
 
                 // This closes the top of GUIStack, which is only this panel's form if nothing else
                 // has been pushed above it.
-                var formTop = GUIStack.Peek();
+                var formTop = (Form)GUIStack.Peek();
 
                 formTop.Close();
 

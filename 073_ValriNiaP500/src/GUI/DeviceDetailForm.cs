@@ -17,7 +17,7 @@ namespace ValriNia.P500.GUI
         /// assigned before the form loads.
         /// </summary>
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("DeviceInfoPanel")]
         public DeviceInfoPanel DeviceInfo;

@@ -17,7 +17,7 @@ namespace ValriNia.P500.GUI
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private bool ShieldEvent = false;
 
@@ -100,7 +100,7 @@ namespace ValriNia.P500.GUI
                 ShieldEvent = true;
                 // Only the topmost form on the GUI stack is told about the change, and only when
                 // it implements ISytavikEditingForm.
-                Form activeForm = GUIStack.Peek();
+                Form activeForm = (Form)GUIStack.Peek();
                 ISytavikEditingForm editingForm = activeForm as ISytavikEditingForm;
                 if (editingForm != null)
                 {

@@ -18,7 +18,7 @@ namespace ValriNia.P500.GUI
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private bool ShieldEvent = false;
 
@@ -126,7 +126,7 @@ namespace ValriNia.P500.GUI
                 ShieldEvent = true;
                 // Peek takes the topmost form on the GUI stack. Forms that do not implement
                 // ISytavikEditingForm are ignored.
-                Form activeForm = GUIStack.Peek();
+                Form activeForm = (Form)GUIStack.Peek();
                 ISytavikEditingForm editingForm = activeForm as ISytavikEditingForm;
                 if (editingForm != null)
                 {
@@ -141,7 +141,7 @@ namespace ValriNia.P500.GUI
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
-                Form activeForm = GUIStack.Peek();
+                Form activeForm = (Form)GUIStack.Peek();
                 ISytavikEditingForm editingForm = activeForm as ISytavikEditingForm;
                 if (editingForm != null)
                 {
@@ -156,7 +156,7 @@ namespace ValriNia.P500.GUI
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
-                Form activeForm = GUIStack.Peek();
+                Form activeForm = (Form)GUIStack.Peek();
                 ISytavikEditingForm editingForm = activeForm as ISytavikEditingForm;
                 if (editingForm != null)
                 {

@@ -19,9 +19,9 @@ namespace ValriNia.P500.GUI
         public RemoterClient ServerClient;
 
         [AppResource(nameof(LanguageHelper))]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource(nameof(GUIStack))]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         //屏蔽用户的连续操作和关联操作
         private bool ShieldEvent = false;
@@ -56,16 +56,16 @@ namespace ValriNia.P500.GUI
             string updateSoftwareVersion = updateSoftwareVersionTB.Text.Trim();
             string filePath = updateFileTB.Text.Trim();
             string error = LanguageHelper.Translate("${P500.MessageType.Error}");
-            string warning = TAppManager.TApp.LanguageHelper.Translate("${P500.MessageType.Warning}");
-            string filePathNull = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.FilePathNULL}");
-            string hardwareVersionNull = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.HardwareVersionNULL}");
-            string softwareVersionNull = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.SoftwareVersionNULL}");
-            string updateHardwareVersionNull = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.UpdateHardwareVersionNULL}");
-            string updateSoftwareVersionNull = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
-            string hardwareVersionError = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.HardwareVersionError}");
-            string lessVersion = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.LessVersion}");
-            string equalVersion = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.EqualVersion}");
-            string fileNotExist = TAppManager.TApp.LanguageHelper.Translate("${P500.Firmware.Upgrade.FileNotExist}");
+            string warning = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.MessageType.Warning}");
+            string filePathNull = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.FilePathNULL}");
+            string hardwareVersionNull = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.HardwareVersionNULL}");
+            string softwareVersionNull = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.SoftwareVersionNULL}");
+            string updateHardwareVersionNull = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.UpdateHardwareVersionNULL}");
+            string updateSoftwareVersionNull = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.UpdateSoftwareVersionNULL}");
+            string hardwareVersionError = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.HardwareVersionError}");
+            string lessVersion = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.LessVersion}");
+            string equalVersion = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.EqualVersion}");
+            string fileNotExist = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Firmware.Upgrade.FileNotExist}");
 
             // The checks run in this order and stop at the first failure, so only one error box is
             // ever shown.
@@ -208,7 +208,7 @@ namespace ValriNia.P500.GUI
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
-                var result = openFileDialog.ShowDialog(TAppManager.TApp.GUIStack.Peek());
+                var result = openFileDialog.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
                 if (result == DialogResult.OK)
                 {
                     string filePath = openFileDialog.FileName;

@@ -9,7 +9,7 @@ namespace ValriNia.P500.GUI
 
     {
         [AppResource(nameof(LanguageHelper))]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         public GPSInfoPanel()
         {

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace ValriNia.P500.GUI
 {
-    [AppUI(Names = new string[] { typeof(IOConfigurationForm).Name }, Types = new Type[] { typeof(IOConfigurationForm) })]
+    [AppUI(Names = new string[] { nameof(IOConfigurationForm) }, Types = new Type[] { typeof(IOConfigurationForm) })]
     public class IOConfigurationForm : Form, IAppUI,ISytavikEditingForm
     {
         /// <summary>
@@ -188,7 +188,7 @@ namespace ValriNia.P500.GUI
         private void IOConfigurationForm_Load(object sender, EventArgs e)
         {
             // Registers this form on the application's GUI stack when it first loads.
-            TAppManager.TApp.GUIStack.Push(this);
+            TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Push(this);
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace ValriNia.P500.GUI
                 {
                     // A new thread does not inherit the UI culture, so it is set from the
                     // application language before the request runs.
-                    Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TAppManager.TApp.Language);
+                    Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(TorvoLin.TAppManager.TApp.GetService<string>("Language"));
                     ServerClient.CreateRequest("/Remoter/UpdateIO", deviceJToken).Success(_ =>
                     {
                         log.Debug("远程任务模块成功修改CI510的IO配置");

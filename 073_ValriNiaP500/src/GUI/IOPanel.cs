@@ -48,8 +48,8 @@ namespace ValriNia.P500.GUI
             // instead of adding to the old ones.
             dataGridView1.Rows.Clear();
             dataGridView2.Rows.Clear();
-            var emptyState = TAppManager.TApp.LanguageHelper.Translate("${P500.IO.Empty}");
-            var configuredState = TAppManager.TApp.LanguageHelper.Translate("${P500.IO.Configured}");
+            var emptyState = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.IO.Empty}");
+            var configuredState = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.IO.Configured}");
             this.Tag = param;
             //从设备返回得到已配置模块列表
 
@@ -415,7 +415,7 @@ namespace ValriNia.P500.GUI
         public void Compare()
         {
             ShieldEvent = true;
-            var emptyState = TAppManager.TApp.LanguageHelper.Translate("${P500.IO.Empty}");
+            var emptyState = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.IO.Empty}");
             foreach (DataGridViewRow dataGridViewRow in dataGridView1.Rows)
             {
                 ChannelGroupContainer channelGroupContainer = dataGridViewRow.Tag as ChannelGroupContainer;
@@ -490,7 +490,7 @@ namespace ValriNia.P500.GUI
                 ShieldEvent = true;
                 if (e.ColumnIndex == 1)
                 {
-                    var emptyState = TAppManager.TApp.LanguageHelper.Translate("${P500.IO.Empty}");
+                    var emptyState = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.IO.Empty}");
 
                     // 说明切换扩展模块，切换时应该切换道通道列表
                     DataGridViewRow moduleGroupRow = dataGridView1.Rows[e.RowIndex];
@@ -544,7 +544,7 @@ namespace ValriNia.P500.GUI
 
                     ShowChannelList(moduleGroupRow);
                     // 修改改变标记
-                    ISytavikEditingForm sytavikEditingForm = TAppManager.TApp.GUIStack.Peek() as ISytavikEditingForm;
+                    ISytavikEditingForm sytavikEditingForm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as ISytavikEditingForm;
                     if (sytavikEditingForm != null)
                     {
                         sytavikEditingForm.OnChanged();
@@ -633,7 +633,7 @@ namespace ValriNia.P500.GUI
                         
                     }
                     // 修改改变标记
-                    ISytavikEditingForm sytavikEditingForm = TAppManager.TApp.GUIStack.Peek() as ISytavikEditingForm;
+                    ISytavikEditingForm sytavikEditingForm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as ISytavikEditingForm;
                     if (sytavikEditingForm != null)
                     {
                         sytavikEditingForm.OnChanged();

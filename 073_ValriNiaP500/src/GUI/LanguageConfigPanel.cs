@@ -28,7 +28,7 @@ namespace ValriNia.P500.GUI
         /// GUI堆栈对象
         /// </summary>
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 屏蔽事件
@@ -233,7 +233,7 @@ namespace ValriNia.P500.GUI
                 this.ShieldEvent = true;
 
                 //通知界面面板，UI内容发生变化
-                Form currentForm = GUIStack.Peek();
+                Form currentForm = (Form)GUIStack.Peek();
                 ISytavikEditingForm currentEditingForm = currentForm as ISytavikEditingForm;
                 if (currentEditingForm != null)
                 {
@@ -256,7 +256,7 @@ namespace ValriNia.P500.GUI
                 this.ShieldEvent = true;
 
                 //通知界面面板，UI内容发生变化
-                Form currentForm = GUIStack.Peek();
+                Form currentForm = (Form)GUIStack.Peek();
                 ISytavikEditingForm currentEditingForm = currentForm as ISytavikEditingForm;
                 if (currentEditingForm != null)
                 {
@@ -279,7 +279,7 @@ namespace ValriNia.P500.GUI
                 this.ShieldEvent = true;
 
                 //通知界面面板，UI内容发生变化
-                Form currentForm = GUIStack.Peek();
+                Form currentForm = (Form)GUIStack.Peek();
                 ISytavikEditingForm currentEditingForm = currentForm as ISytavikEditingForm;
                 if (currentEditingForm != null)
                 {

@@ -26,10 +26,10 @@ namespace ValriNia.P500.GUI
 		public IEventServerClient ServerClient;
 
 		[AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 
 		[AppResource("GUIStack")]
-		public IGUIStack GUIStack;
+		public TorvoLin.IGUIStack GUIStack;
 
 		private Boolean ShieldEvent = false;
 

@@ -19,7 +19,7 @@ namespace ValriNia.P500.GUI
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         public PLCInfoPanel()
         {

@@ -19,13 +19,13 @@ namespace ValriNia.P500.GUI
         /// 多语言辅助类对象
         /// </summary>
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         /// <summary>
         /// GUI堆栈对象
         /// </summary>
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 类的构造器，其所有属性均为默认属性
@@ -222,7 +222,7 @@ namespace ValriNia.P500.GUI
         private void newPasswordTB_TextChanged(object sender, EventArgs e)
         {
             //执行编辑按钮
-            Form tmpForm = this.GUIStack.Peek();
+            Form tmpForm = (Form)this.GUIStack.Peek();
             ISytavikEditingForm tmpFrm = tmpForm as ISytavikEditingForm;
             if (tmpFrm != null)
             {

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
 
-using GConn = Mimevan.Tools.GConn;
 
 namespace ValriNia.P500.GUI
 {
@@ -22,9 +21,9 @@ namespace ValriNia.P500.GUI
 		[AppResource]
 		public IEventServerClient ServerClient;
 		[AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 		[AppResource("GUIStack")]
-		public IGUIStack GUIStack;
+		public TorvoLin.IGUIStack GUIStack;
 
 		//私有：着色标记
 		private bool ShieldEvent = false;

@@ -1,7 +1,5 @@
 using Mimevan.Tools.App.Local;
-using ValriNia.P500.API;
 using Mimevan.Tools.CSS.Local;
-using ValriNia.P500.Entity;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.UI.Local;
 using ValriNia.Common.TATK;

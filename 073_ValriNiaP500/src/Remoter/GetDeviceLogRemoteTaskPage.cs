@@ -1,6 +1,4 @@
-using TAP.CmdRunner;
 using ValriNia.Common.TATK;
-using ValriNia.P500.API;
 
 namespace ValriNia.P500.Remoter
 {
@@ -19,7 +17,7 @@ namespace ValriNia.P500.Remoter
             this.SuspendLayout();
 
             //本地化：正在获取设备日志
-            string alertMsg = TAppManager.TApp.LanguageHelper.Translate("${P500.GettingDeviceLog}");
+            string alertMsg = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.GettingDeviceLog}");
             Prompt = alertMsg;
 
             this.ResumeLayout(true);

@@ -1,9 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
-using Mimevan.Tools.TAF.Local;
-using ValriNia.P500.Entity;
-using ValriNia.P500.API;
 using Mimevan.Tools.CSS.Local;
 
 namespace ValriNia.P500.Remoter

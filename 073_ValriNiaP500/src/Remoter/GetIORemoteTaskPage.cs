@@ -1,12 +1,6 @@
-using Mimevan.App.Event.Local;
 using Mimevan.Tools.App.Local;
 using System.Windows.Forms;
-using TAP.CmdRunner;
 using ValriNia.Common.TATK;
-using ValriNia.P500.API;
-using ValriNia.P500.Bean;
-using ValriNia.P500.Entity;
-using ValriNia.P500.Util;
 
 namespace ValriNia.P500.Remoter
 {
@@ -24,7 +18,7 @@ namespace ValriNia.P500.Remoter
             // localized before the layout is resumed.
             this.SuspendLayout();
 
-            string alertMsg = TAppManager.TApp.LanguageHelper.Translate("${P500.GettingIO}");
+            string alertMsg = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.GettingIO}");
             Prompt = alertMsg;
             
             this.ResumeLayout(true);

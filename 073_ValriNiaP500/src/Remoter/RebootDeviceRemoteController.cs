@@ -1,10 +1,7 @@
 using Mimevan.Tools.App.Local;
-using ValriNia.P500.API;
 using Mimevan.Tools.CSS.Local;
-using ValriNia.P500.Entity;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.UI.Local;
-using Mimevan.App.Event.Local;
 using ValriNia.Common.TATK;
 
 

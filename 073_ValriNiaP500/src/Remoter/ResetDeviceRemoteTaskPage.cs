@@ -1,11 +1,6 @@
-using Mimevan.App.Event.Local;
 using Mimevan.Tools.App.Local;
 using System.Windows.Forms;
-using TAP.CmdRunner;
 using ValriNia.Common.TATK;
-using ValriNia.P500.API;
-using ValriNia.P500.Bean;
-using ValriNia.P500.Util;
 
 namespace ValriNia.P500.Remoter
 {
@@ -23,7 +18,7 @@ namespace ValriNia.P500.Remoter
             this.SuspendLayout();
 
             //本地化:正在恢复设置
-            string alertMsg = TAppManager.TApp.LanguageHelper.Translate("${P500.ResetDevice}");
+            string alertMsg = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.ResetDevice}");
             Prompt = alertMsg;
 
             this.ResumeLayout(true);

@@ -1,8 +1,6 @@
 using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
-using TAP.CmdRunner;
 using ValriNia.Common.TATK;
-using ValriNia.P500.API;
 
 namespace ValriNia.P500.Remoter
 {
@@ -20,7 +18,7 @@ namespace ValriNia.P500.Remoter
             this.SuspendLayout();
 
             //本地化：正在远程更新设备
-            string alertMsg = TAppManager.TApp.LanguageHelper.Translate("${P500.UpdateDevice}");
+            string alertMsg = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.UpdateDevice}");
             Prompt = alertMsg;
 
             this.ResumeLayout(true);

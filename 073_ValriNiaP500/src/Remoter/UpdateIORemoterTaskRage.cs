@@ -1,8 +1,6 @@
 using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
-using TAP.CmdRunner;
 using ValriNia.Common.TATK;
-using ValriNia.P500.API;
 
 namespace ValriNia.P500.Remoter
 {
@@ -19,7 +17,7 @@ namespace ValriNia.P500.Remoter
             // The localized prompt is assigned while layout is suspended.
             this.SuspendLayout();
 
-            string alertMsg = TAppManager.TApp.LanguageHelper.Translate("${P500.UpdateIO}");
+            string alertMsg = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.UpdateIO}");
             Prompt = alertMsg;
 
             this.ResumeLayout(true);

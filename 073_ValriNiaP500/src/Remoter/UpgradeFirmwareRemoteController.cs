@@ -1,13 +1,8 @@
 using Mimevan.Tools.App.Local;
-using ValriNia.P500.API;
 using Mimevan.Tools.CSS.Local;
-using ValriNia.P500.Entity;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.UI.Local;
-using Mimevan.App.Event.Local;
-using Mimevan.Tools.TAF.Local;
 using ValriNia.Common.TATK;
-using ValriNia.Common.Util;
 
 namespace ValriNia.P500.Remoter
 {

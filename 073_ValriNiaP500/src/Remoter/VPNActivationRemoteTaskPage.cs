@@ -1,9 +1,6 @@
 using System.Windows.Forms;
 using Mimevan.Tools.App.Local;
-using TAP.CmdRunner;
 using ValriNia.Common.TATK;
-using ValriNia.P500.API;
-using ValriNia.P500.Bean;
 
 namespace ValriNia.P500.Remoter
 {
@@ -22,7 +19,7 @@ namespace ValriNia.P500.Remoter
             this.SuspendLayout();
 
             //本地化:正在获取VPN网络配置
-            string alertMsg = TAppManager.TApp.LanguageHelper.Translate("${P500.VPN.Activating}");
+            string alertMsg = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.VPN.Activating}");
             Prompt = alertMsg;
 
             this.ResumeLayout(true);

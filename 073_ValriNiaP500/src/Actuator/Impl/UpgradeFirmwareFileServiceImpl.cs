@@ -55,7 +55,7 @@ namespace ValriNia.P500.Actuator.Impl
 
             // The main worker is marked completed only after analysis returns, so the dialog
             // covers the whole extraction.
-            mainWorker.Status = TaskStatusType.COMPLETED;
+            mainWorker.Status = TaskStatusEnum.Stop;
 
             return info;
         }

@@ -18,10 +18,10 @@ namespace ValriNia.P500.Remoter.Impl
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         public void GetDeviceLog(JToken param)
         {
@@ -300,7 +300,7 @@ namespace ValriNia.P500.Remoter.Impl
             lock (mainLock) //传输及交易使用独立的锁
             {
                 string str = null;
-                if (RemoteTaskConstClass.TryGetJson(data, ref str) == true)
+                if (RemoteTaskConstClass.TryGetJson(data, out str) == true)
                 {
                     if (String.IsNullOrEmpty(str)) return;
 
@@ -391,7 +391,7 @@ namespace ValriNia.P500.Remoter.Impl
                                 }));
                             }
 
-                            mainWorker.Status = Status.SuccessStop;
+                            mainWorker.Status = TaskStatusEnum.Stop;
                         }
                         else if (cmd == "ok")
                         {
@@ -408,7 +408,7 @@ namespace ValriNia.P500.Remoter.Impl
                             // may never come.
                             log.Error($"无法识别的命令: Cmd: {cmd}");
 
-                            mainWorker.Status = Status.SuccessStop;
+                            mainWorker.Status = TaskStatusEnum.Stop;
                         }
                     }
                     else
@@ -423,14 +423,14 @@ namespace ValriNia.P500.Remoter.Impl
                             MessageBox.Show(form, FileErrorText, ErrorMessageText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }));
 
-                        mainWorker.Status = Status.SuccessStop;
+                        mainWorker.Status = TaskStatusEnum.Stop;
                     }
                 }
                 else
                 {
                     /* 传输文件内容 */
                     object check = null;
-                    if (RemoteTaskConstClass.TryGetObject(data, typeof(ReceiveFileDataStruct), ref check) == true)
+                    if (RemoteTaskConstClass.TryGetObject(data, typeof(ReceiveFileDataStruct), out check) == true)
                     {
                         // A data frame turns the timeout check back on, since an "ok" reply
                         // switches it off while the device is still preparing the file.

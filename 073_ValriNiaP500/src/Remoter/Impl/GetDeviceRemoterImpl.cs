@@ -1,4 +1,3 @@
-using IPAddressControlLib;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
@@ -8,7 +7,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using ValriNia.API;
 using ValriNia.Common.TATK;
 using System.Windows.Forms;
 using System.Xml;
@@ -30,10 +28,10 @@ namespace ValriNia.P500.Remoter.Impl
 
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("DeviceXmlReader")]
         public IDeviceXmlReader DeviceXmlReader;
@@ -384,12 +382,12 @@ namespace ValriNia.P500.Remoter.Impl
                             }
 
                     SetResult:
-                            mainWorker.Status = TTStatus.Done;
+                            mainWorker.Status = TaskStatusEnum.Stop;
                         }
                         else      //无法识别的命令
                         {
                             log.Error($"无法识别的命令: Cmd: {cmd}");
-                            mainWorker.Status = TTStatus.Done;
+                            mainWorker.Status = TaskStatusEnum.Stop;
                         }
                     }
                     else    //发生错误 返回json中代码不为0
@@ -403,7 +401,7 @@ namespace ValriNia.P500.Remoter.Impl
                             MessageBox.Show(form, MessageText, Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }));
 
-                        mainWorker.Status = TTStatus.Done;
+                        mainWorker.Status = TaskStatusEnum.Stop;
                     }
                 }
                 else    //返回json数据不合法

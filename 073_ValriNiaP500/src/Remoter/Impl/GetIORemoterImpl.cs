@@ -17,10 +17,10 @@ namespace ValriNia.P500.Remoter.Impl
     public class GetIORemoterImpl : IGetIORemoter
     {
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("LOCXmlReader")]
         public ILOCXmlReader LOCXmlReader;
@@ -446,7 +446,7 @@ namespace ValriNia.P500.Remoter.Impl
                     // Reached after "end", after an unrecognised command and after an error code
                     // alike, so any JSON reply finishes the task; TaskResult stays null unless the
                     // module list parsed with at least one entry.
-                    MainWorker.Status = TTMainWorkerStatus.TSNeedFinish;
+                    MainWorker.Status = TaskStatusEnum.Stop;
 
                     #endregion
                 }

@@ -8,7 +8,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
-using ValriNia.API;
 using ValriNia.Common.TATK;
 using ValriNia.P500.XML;
 
@@ -134,7 +133,7 @@ namespace ValriNia.P500.Remoter.Impl
                     {
                         log.Error($"设备重启失败：错误码：{ercode}");
                     }
-                    mainWorker.Status = TTStatus.Done;
+                    mainWorker.Status = TaskStatusEnum.Stop;
                 }
             }
             

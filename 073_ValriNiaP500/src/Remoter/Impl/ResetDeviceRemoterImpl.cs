@@ -124,7 +124,7 @@ namespace ValriNia.P500.Remoter.Impl
                     {
                         log.Error($"设备重置失败：错误码：{ercode}");
                     }
-                    mainWorker.Status = TTStatus.Done;
+                    mainWorker.Status = TaskStatusEnum.Stop;
                 }
             }
 

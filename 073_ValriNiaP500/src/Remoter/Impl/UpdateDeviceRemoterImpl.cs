@@ -8,12 +8,6 @@ namespace ValriNia.P500.Remoter.Impl
     using System.Net.Sockets;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
-    using global::ValriNia.API.App;
-    using global::ValriNia.API.Dev;
-    using global::ValriNia.API.Dev.Dto;
-    using global::ValriNia.API.UI;
-    using global::ValriNia.Common.Connector;
-    using global::ValriNia.Common.Tools;
     using global::ValriNia.P500.XML;
     using Mimevan.Tools.App.Local;
     using Mimevan.Tools.Bus.Local;
@@ -32,10 +26,10 @@ namespace ValriNia.P500.Remoter.Impl
         public IDeviceXmlWriter DeviceXmlWriter;
 
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         private static NLog.Logger log = NLog.LogManager.GetCurrentClassLogger();
 

@@ -24,9 +24,9 @@ namespace ValriNia.P500.Remoter.Impl
         [AppResource("LOCXmlWriter")]
         public ILOCXmlWriter LOCXmlWriter;
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         public void UpdateIO(JToken param)
         {
@@ -361,7 +361,7 @@ namespace ValriNia.P500.Remoter.Impl
             lock (taskLock)
             {
                 string jsonString = null;
-                if (RemoteTaskConstClass.TryGetJson(dataBytes, ref jsonString))
+                if (RemoteTaskConstClass.TryGetJson(dataBytes, out jsonString))
                 {
                     JToken receiveToken = JObject.Parse(jsonString);
                     if (receiveToken == null)

@@ -1,14 +1,12 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.GUI.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using ValriNia.API;
 using ValriNia.Common.TATK;
 
 namespace ValriNia.P500.Remoter.Impl
@@ -23,9 +21,9 @@ namespace ValriNia.P500.Remoter.Impl
     public class UpgradeFirmwareRemoterImpl : IUpgradeFirmwareRemoter
     {
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 升级固件
@@ -424,7 +422,7 @@ namespace ValriNia.P500.Remoter.Impl
                                         {
                                             MessageBox.Show(taskForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                         }));
-                                        mainWorker.Status = TTStatus.Completed;
+                                        mainWorker.Status = TaskStatusEnum.Stop;
                                         #endregion
                                     }
                                 }
@@ -449,7 +447,7 @@ namespace ValriNia.P500.Remoter.Impl
                             {
                                 MessageBox.Show(taskForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }));
-                            mainWorker.Status = TTStatus.Completed;
+                            mainWorker.Status = TaskStatusEnum.Stop;
                             #endregion
                         }
                     }

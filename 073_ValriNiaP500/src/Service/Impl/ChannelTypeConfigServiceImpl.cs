@@ -26,7 +26,7 @@ namespace ValriNia.P500.Service.Impl
 		/// 语言助手
 		/// </summary>
 		[AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 
 		/// <summary>
 		/// The file is loaded once, at construction. If it is missing, ConfigDoc stays null and

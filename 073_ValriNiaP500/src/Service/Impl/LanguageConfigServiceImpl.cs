@@ -75,8 +75,8 @@ namespace ValriNia.P500.Service.Impl
         {
             log.Debug("初始化语言列表...");
 
-            string cn = TAppManager.TApp.LanguageHelper.Translate("${P500.Chinese}");
-            string en = TAppManager.TApp.LanguageHelper.Translate("${P500.English}");
+            string cn = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Chinese}");
+            string en = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.English}");
 
             this.LanguageList = new List<JToken>();
 

@@ -51,12 +51,12 @@ namespace ValriNia.P500.Service.Impl
         {
 
             // Two spellings map to each carrier, so any reported variant gets a translated name.
-            string cmcc = TAppManager.TApp.LanguageHelper.Translate("${P500.SIM.CMCC}");//中国移动
-            string chinaMobile = TAppManager.TApp.LanguageHelper.Translate("${P500.SIM.CHINA_MOBILE}");//中国移动
-            string unicom = TAppManager.TApp.LanguageHelper.Translate("${P500.SIM.UNICOM}");//中国联通
-            string cucc = TAppManager.TApp.LanguageHelper.Translate("${P500.SIM.CUCC}");//中国联通
-            string chn_ct = TAppManager.TApp.LanguageHelper.Translate("${P500.SIM.CHN-CT}");//中国电信
-            string chinaTelecom = TAppManager.TApp.LanguageHelper.Translate("${P500.SIM.CHINA_TELECOM}");//中国电信
+            string cmcc = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.SIM.CMCC}");//中国移动
+            string chinaMobile = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.SIM.CHINA_MOBILE}");//中国移动
+            string unicom = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.SIM.UNICOM}");//中国联通
+            string cucc = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.SIM.CUCC}");//中国联通
+            string chn_ct = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.SIM.CHN-CT}");//中国电信
+            string chinaTelecom = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.SIM.CHINA_TELECOM}");//中国电信
 
             this.NameList = new Dictionary<string, string>();
             // Keys are case-sensitive and must match the reported ID exactly, including the space

@@ -65,8 +65,8 @@ namespace ValriNia.P500.Service.Impl
         {
             log.Debug("初始化时间同步类型列表...");
 
-            string automatic = TAppManager.TApp.LanguageHelper.Translate("${P500.TimeMode.AutomaticTimeSynchronizationMode}");
-            string local = TAppManager.TApp.LanguageHelper.Translate("${P500.TimeMode.LocalOrManualSettingMode}");
+            string automatic = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.TimeMode.AutomaticTimeSynchronizationMode}");
+            string local = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.TimeMode.LocalOrManualSettingMode}");
 
             this.TimeModeList = new List<JToken>();
 

@@ -152,7 +152,7 @@ namespace ValriNia.P500.Service.Impl
                                     // "${" and "}", so "${}" is not translated.
                                     if (name.Length > 3)
                                     {
-                                        name = TAppManager.TApp.LanguageHelper.Translate(name);
+                                        name = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate(name);
                                     }
                                 }
                             }

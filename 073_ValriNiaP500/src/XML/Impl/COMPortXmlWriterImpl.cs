@@ -2,8 +2,6 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using Mimevan.Tools.Bus.Local;
-using ValriNia.Common.Util;
-using ValriNia.API;
 using Newtonsoft.Json.Linq;
 
 namespace ValriNia.P500.XML.Impl

@@ -5,9 +5,6 @@ using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using PelmeDor.Common.XML;
-using ValriNia.Common.Resources.App.Local;
-using ValriNia.DriverFramework.GPS.XML;
-using ValriNia.P500.Common.App.Local;
 
 namespace ValriNia.P500.XML.Impl
 {

@@ -3,10 +3,7 @@ using System.Windows.Forms;
 using System.Net;
 using System.Xml;
 using Mimevan.Tools.Bus.Local;
-using ValriNia.API;
-using ValriNia.Common.Util;
 using Newtonsoft.Json.Linq;
-using ValriNia.P500.Entity;
 
 namespace ValriNia.P500.XML.Impl
 {

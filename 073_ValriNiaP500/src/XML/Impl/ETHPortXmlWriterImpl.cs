@@ -3,9 +3,6 @@ using System.Xml;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.Bus.Local;
-using ValriNia.P500.Util;
-using ValriNia.Common.Util;
-using ValriNia.API;
 
 
 namespace ValriNia.P500.XML.Impl

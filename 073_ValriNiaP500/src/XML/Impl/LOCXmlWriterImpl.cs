@@ -4,8 +4,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using ValriNia.Common.Resources.App.Local;
-using ValriNia.P500.Common.App.Local;
 
 namespace ValriNia.P500.XML.Impl
 {

@@ -2,7 +2,6 @@ using System.Xml;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
-using ValriNia.P500.Common.App.Local;
 
 namespace ValriNia.P500.XML.Impl
 {

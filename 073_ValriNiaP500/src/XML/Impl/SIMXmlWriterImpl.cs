@@ -1,8 +1,6 @@
 using System;
 using System.Xml;
 using Mimevan.Tools.Bus.Local;
-using ValriNia.API;
-using ValriNia.Common.Util;
 using Newtonsoft.Json.Linq;
 using NLog;
 

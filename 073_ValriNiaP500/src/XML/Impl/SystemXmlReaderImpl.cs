@@ -5,9 +5,6 @@ using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using ValriNia.API;
-using ValriNia.Common.Util;
-using ValriNia.P500.Util;
 
 namespace ValriNia.P500.XML.Impl
 {

@@ -3,9 +3,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Xml;
-using ValriNia.API;
-using ValriNia.Common.Util;
-using ValriNia.P500.Util;
 
 namespace ValriNia.P500.XML.Impl
 {

@@ -1,0 +1,31 @@
+using ValriNia.Common.TATK;
+
+namespace ValriNia.P500
+{
+    // The task pages' bases: TorvoLin.Common.TATK's forms with the members of ValriNia.Common.TATK's ITTUI,
+    // whose task workers (TTUIWorkerImpl, TTTimeoutCheckWorkerImpl) drive these pages.
+
+    public class WaitingBoxForm : TorvoLin.Common.TATK.WaitingBoxForm, ITTUI
+    {
+        public bool CanCancle { get => CanCancel; set => CanCancel = value; }
+        object ITTUI.Task { get => Task; set => Task = value; }
+        void ITTUI.OnTimeout(object param) => OnTimeout(param);
+        void ITTUI.OnError(object param) => OnError(param);
+    }
+
+    public class WaitTaskForm : TorvoLin.Common.TATK.WaitTaskForm, ITTUI
+    {
+        public bool CanCancle { get => CanCancel; set => CanCancel = value; }
+        object ITTUI.Task { get => Task; set => Task = value; }
+        void ITTUI.OnTimeout(object param) => OnTimeout(param);
+        void ITTUI.OnError(object param) => OnError(param);
+    }
+
+    public class ProgressTaskForm : TorvoLin.Common.TATK.ProgressTaskForm, ITTUI
+    {
+        public bool CanCancle { get => CanCancel; set => CanCancel = value; }
+        object ITTUI.Task { get => Task; set => Task = value; }
+        void ITTUI.OnTimeout(object param) => OnTimeout(param);
+        void ITTUI.OnError(object param) => OnError(param);
+    }
+}
