@@ -70,6 +70,7 @@ namespace ValriNia.P500.Remoter.Impl
             var requestMethod = "sytavik.event.set.restart";
             var time = RemoteTaskConstClass.GenerateTimestamp();
 
+            tm.AddResource("NetworkCardId", networkCardId);
             tm.AddResource("RequestId", requestID);
             tm.AddResource("RequestMethod", requestMethod);
 
@@ -101,8 +102,6 @@ namespace ValriNia.P500.Remoter.Impl
             ITTMainWorker mainWorker = baseTask.MainWorker;
             if (mainWorker == null) goto Outbound;
 
-            // "NetworkCardId" is never added as a resource here, so this is null, and the match
-            // below only passes when the reply also lacks a card ID.
             var networkCardId = mainWorker.GetResource("NetworkCardId") as string;
             var requestId = mainWorker.GetResource("RequestId") as string;
             var requestMethod = mainWorker.GetResource("RequestMethod") as string;

@@ -63,6 +63,7 @@ namespace ValriNia.P500.Remoter.Impl
             var requestMethod = "sytavik.event.set.factory";
             var time = RemoteTaskConstClass.GenerateTimestamp();
 
+            tm.AddResource("NetworkCardId", networkCardId);
             tm.AddResource("RequestId", requestID);
             tm.AddResource("RequestMethod", requestMethod);
 
@@ -92,8 +93,6 @@ namespace ValriNia.P500.Remoter.Impl
             ITTMainWorker mainWorker = baseTask.MainWorker;
             if (mainWorker == null) goto Outbound;
 
-            // No "NetworkCardId" resource is registered in ResetDevice, so this is null and
-            // matches only replies without a card ID.
             var networkCardId = mainWorker.GetResource("NetworkCardId") as string;
             var requestId = mainWorker.GetResource("RequestId") as string;
             var requestMethod = mainWorker.GetResource("RequestMethod") as string;
