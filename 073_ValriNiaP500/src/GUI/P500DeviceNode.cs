@@ -41,7 +41,8 @@ namespace ValriNia.P500.GUI
 		/// </summary>
 		public void RenderUI()
 		{
-			this.ContextMenuStrip = new ContextMenuStrip();
+			// The node is made on the scan's receive thread: the menu is made on the GUI thread, which shows it.
+			GUIStack.RootGUI.Invoke(new MethodInvoker(() => this.ContextMenuStrip = new ContextMenuStrip()));
 
 			//闪烁按钮
 			var blinkTxt = LanguageHelper.Translate("${P500.Button.Blink}");

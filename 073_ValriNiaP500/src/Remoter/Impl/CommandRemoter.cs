@@ -5,6 +5,8 @@ using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 
 namespace ValriNia.P500.Remoter.Impl
 {
@@ -40,7 +42,6 @@ namespace ValriNia.P500.Remoter.Impl
                 OnDataReceived = (task, source, data) => OnDataReceived(task, source, data, errorKey),
                 Task = taskInstance,
             };
-            connector.RenderUI();
 
             string requestId = RemoteTaskConstClass.GenerateRequestId();
             mainWorker.AddResource("NetworkConnector", connector);

@@ -9,6 +9,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 
 namespace ValriNia.P500.Remoter.Impl
 {
@@ -62,7 +64,6 @@ namespace ValriNia.P500.Remoter.Impl
             connector.RemoteIPAddressString = IPAddress;
             connector.OnDataReceived = OnDataReceived;
             connector.Task = instance;
-            connector.RenderUI();
 
             // The connector and request details are stored as resources on the main worker so that
             // the callbacks, which get only the task object, can find them again by name.

@@ -8,6 +8,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 using System.Windows.Forms;
 using System.Xml;
 using ValriNia.P500.XML;
@@ -99,7 +101,6 @@ namespace ValriNia.P500.Remoter.Impl
             nc.OnDataReceived = OnDataReceived;
             nc.Task = ti;
 
-            nc.RenderUI();
 
             nc.Startup();
 

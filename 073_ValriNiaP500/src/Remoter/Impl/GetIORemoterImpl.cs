@@ -9,6 +9,8 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 using ValriNia.P500.XML;
 
 namespace ValriNia.P500.Remoter.Impl
@@ -100,7 +102,6 @@ namespace ValriNia.P500.Remoter.Impl
             NetworkConnector.OnDataReceived = OnDataReceived;
             NetworkConnector.Task = Task;
 
-            NetworkConnector.RenderUI();
             NetworkConnector.Startup();
 
             #endregion

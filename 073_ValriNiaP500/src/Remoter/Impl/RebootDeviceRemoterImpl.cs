@@ -9,6 +9,8 @@ using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 using ValriNia.P500.XML;
 
 namespace ValriNia.P500.Remoter.Impl
@@ -61,7 +63,6 @@ namespace ValriNia.P500.Remoter.Impl
             nc.OnDataReceived = OnDataReceived;
             nc.Task = ti;
 
-            nc.RenderUI();
 
             tm.AddResource("NetworkConnector", nc);
 

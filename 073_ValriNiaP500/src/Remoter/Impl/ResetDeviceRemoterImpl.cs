@@ -3,6 +3,8 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System.Text;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 
 namespace ValriNia.P500.Remoter.Impl
 {
@@ -54,7 +56,6 @@ namespace ValriNia.P500.Remoter.Impl
             nc.OnDataReceived = OnDataReceived;
             nc.Task = ti;
 
-            nc.RenderUI();
 
             tm.AddResource("NetworkConnector", nc);
 

@@ -18,6 +18,8 @@ namespace ValriNia.P500.Remoter.Impl
     using System.Diagnostics;
     using System.Xml;
     using ValriNia.Common.TATK;
+    using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+    using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 
     [AppService(Name = "UpdateDeviceRemoter", Type = typeof(IUpdateDeviceRemoter))]
     public class UpdateDeviceRemoterImpl : IUpdateDeviceRemoter
@@ -80,7 +82,6 @@ namespace ValriNia.P500.Remoter.Impl
             networkConnector.RemoteIPAddressString = ip;
             networkConnector.OnDataReceived = OnDataReceived;
             networkConnector.Task = ttInstance;
-            networkConnector.RenderUI();
             mainWorker.AddResource("NetworkConnector", networkConnector);
 
             // 网卡ID

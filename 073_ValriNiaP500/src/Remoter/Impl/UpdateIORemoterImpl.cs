@@ -9,6 +9,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 using ValriNia.P500.XML;
 
 namespace ValriNia.P500.Remoter.Impl
@@ -57,7 +59,6 @@ namespace ValriNia.P500.Remoter.Impl
             connector.RemoteIPAddressString = IPAddress;
             connector.OnDataReceived = OnDataReceived;
             connector.Task = task;
-            connector.RenderUI();
             mainWorker.AddResource("NetworkConnector", connector);
             string requestId = RemoteTaskConstClass.GenerateRequestId(); // 请求ID
             string requestMethod = "sytavik.event.set.io"; // 请求方法

@@ -8,6 +8,8 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 
 namespace ValriNia.P500.Remoter.Impl
 {
@@ -69,7 +71,6 @@ namespace ValriNia.P500.Remoter.Impl
                 // argument, which is how every handler reaches the shared resources.
                 networkConnector.OnDataReceived = this.OnDataReceived;
                 networkConnector.Task = TaskInstance;
-                networkConnector.RenderUI();
                 // Every later handler looks these resources up by string key, so the key names
                 // here must match the GetResource calls exactly.
                 MainWorker.AddResource("NetworkConnector", networkConnector);
