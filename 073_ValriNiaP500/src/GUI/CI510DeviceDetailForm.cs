@@ -354,9 +354,9 @@ namespace ValriNia.P500.GUI
             resources.ApplyResources(this.treeView, "treeView");
             this.treeView.Name = "treeView";
             this.treeView.Nodes.AddRange(new System.Windows.Forms.TreeNode[] {
-            ((System.Windows.Forms.TreeNode)(resources.GetObject("treeView.Nodes"))),
-            ((System.Windows.Forms.TreeNode)(resources.GetObject("treeView.Nodes1"))),
-            ((System.Windows.Forms.TreeNode)(resources.GetObject("treeView.Nodes2")))});
+            new System.Windows.Forms.TreeNode("Device information", new System.Windows.Forms.TreeNode[] { new System.Windows.Forms.TreeNode("PLC") { Name = "plcInfoNode" }, new System.Windows.Forms.TreeNode("Ethernet") { Name = "ethInfoNode" } }) { Name = "deviceInfoRootNode" },
+            new System.Windows.Forms.TreeNode("Configuration", new System.Windows.Forms.TreeNode[] { new System.Windows.Forms.TreeNode("Language and time zone") { Name = "languageConfigNode" }, new System.Windows.Forms.TreeNode("Display") { Name = "displayConfigNode" }, new System.Windows.Forms.TreeNode("Network ports") { Name = "networkCardConfigNode" }, new System.Windows.Forms.TreeNode("Password") { Name = "passwordConfigNode" }, new System.Windows.Forms.TreeNode("Modbus") { Name = "communicationParametersNode" }, new System.Windows.Forms.TreeNode("IO") { Name = "iOConfigurationNode" } }) { Name = "deviceConfigRootNode" },
+            new System.Windows.Forms.TreeNode("Management", new System.Windows.Forms.TreeNode[] { new System.Windows.Forms.TreeNode("Activation") { Name = "productActNode" }, new System.Windows.Forms.TreeNode("Firmware") { Name = "firmwareUpdateNode" }, new System.Windows.Forms.TreeNode("Reset and restart") { Name = "deviceResetNode" }, new System.Windows.Forms.TreeNode("Log") { Name = "deviceLogNode" } }) { Name = "deviceManageRootNode" }});
             this.treeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView_AfterSelect);
             // 
             // panel
