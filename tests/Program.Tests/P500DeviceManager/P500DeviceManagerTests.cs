@@ -1,0 +1,213 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using ICSharpCode.SharpZipLib.GZip;
+using ICSharpCode.SharpZipLib.Tar;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.Server;
+using Newtonsoft.Json.Linq;
+using Program.Tests.TATK;
+using ValriNia;
+using ValriNia.P500;
+using Xunit;
+
+namespace Program.Tests.P500DeviceManager
+{
+    /// <summary>
+    /// The device manager started as its start does (main window on a GUI thread), the P500 plug-in
+    /// started as its loader does, and a stand-in P500 device on the test card's address.
+    /// </summary>
+    public class P500Fixture : IDisposable
+    {
+        public readonly VethFixture Veth = new VethFixture();
+        public readonly P500StandInDevice Device = new P500StandInDevice(VethFixture.Address);
+        public ValriNia.ITApp App;
+        public IEventServerClient Client;
+        private MainWindowForm Main;
+        private readonly Thread Gui;
+
+        public P500Fixture()
+        {
+            var ready = new ManualResetEvent(false);
+            Gui = new Thread(() =>
+            {
+                App = new TAppFactoryImpl().Generate();
+                TorvoLin.TAppManager.Startup(App);
+                Main = App.GetService<MainWindowForm>("MainWindowForm");
+                Main.Show();
+                var plugin = new P500PluginImpl();
+                plugin.Startup();
+                var app = (IApplication)typeof(P500PluginImpl).GetField("App", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
+                Client = app.AppSession.GetAppBean("EventServerClient").GetValue<IEventServerClient>();
+                ready.Set();
+                Application.Run(Main);
+            });
+            Gui.SetApartmentState(ApartmentState.STA);
+            Gui.Start();
+            ready.WaitOne();
+        }
+
+        public JToken Request(string url, object param)
+        {
+            JToken result = null;
+            Exception error = null;
+            Client.CreateRequest(url, param).Success(o => result = o as JToken).Error(e => error = e).Request();
+            if (error != null) throw error;
+            return result;
+        }
+
+        /// <summary>Waits for the condition, answering any message box the program shows; returns their count.</summary>
+        public int WaitFor(Func<int, bool> done)
+        {
+            int boxes = 0;
+            for (int i = 0; i < 200 && !done(boxes); i++)
+            {
+                Thread.Sleep(50);
+                Main.Invoke((MethodInvoker)(() =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { boxes++; f.Close(); }
+                }));
+            }
+            return boxes;
+        }
+
+        public JObject Device500() => new JObject { ["NetworkCardId"] = VethFixture.Card, ["IPAddress"] = VethFixture.Address, ["DeviceType"] = "PU510" };
+
+        public void Dispose()
+        {
+            Main.BeginInvoke((MethodInvoker)(() => Main.Close()));
+            Gui.Join(5000);
+            Device.Dispose();
+            Veth.Dispose();
+        }
+    }
+
+    [Collection("Windows Forms")]
+    public class P500DeviceManagerTests : IClassFixture<P500Fixture>
+    {
+        private readonly P500Fixture F;
+
+        public P500DeviceManagerTests(P500Fixture fixture)
+        {
+            F = fixture;
+            F.Device.Code = 0;
+            lock (F.Device.Commands) F.Device.Commands.Clear();
+        }
+
+        private bool Got(string method) { lock (F.Device.Commands) return F.Device.Commands.Any(c => (string)c["method"] == method); }
+
+        [Fact]
+        public void ReadsTheConfigurationPagesFromTheDevice()
+        {
+            JToken device = F.Request("/Remoter/GetDevice", F.Device500());
+            Assert.Equal("UTC+08:00", (string)device["TimeZone"]);
+            Assert.Equal("30", (string)device["DisplayTime"]);
+            Assert.Equal("10.211.7.1", (string)device["ETHList"][0]["IPAddress"]);
+            Assert.Equal("30", (string)device["Activation"]["RemainDay"]);
+            Assert.Equal(VethFixture.Card, (string)device["NetworkCardId"]);
+        }
+
+        [Fact]
+        public void SavesAChangedConfigurationToTheDevice()
+        {
+            JToken device = F.Request("/Remoter/GetDevice", F.Device500());
+            device["DisplayTime"] = "45";
+            device["TimeZone"] = "UTC-03:00";
+            F.Request("/Remoter/UpdateDevice", device);
+            F.WaitFor(b => { lock (F.Device.Received) return F.Device.Received.ContainsKey("sytavik.event.set.config"); });
+            string saved;
+            lock (F.Device.Received) saved = Encoding.UTF8.GetString(F.Device.Received["sytavik.event.set.config"]);
+            Assert.Contains("display_time=\"45\"", saved);
+            Assert.Contains("time_zone=\"UTC-03:00\"", saved);
+        }
+
+        [Fact]
+        public void BlinkRestartAndFactoryResetReachTheDevice()
+        {
+            F.Request("/Remoter/BlinkDevice", F.Device500());
+            F.Request("/Remoter/RestartDevice", F.Device500());
+            F.Request("/Remoter/ResetDevice", F.Device500());
+            Assert.Equal(0, F.WaitFor(b => Got("sytavik.event.set.link") && Got("sytavik.event.set.restart") && Got("sytavik.event.set.factory")));
+            Assert.True(Got("sytavik.event.set.link") && Got("sytavik.event.set.restart") && Got("sytavik.event.set.factory"));
+        }
+
+        [Fact]
+        public void ACommandTheDeviceRefusesIsShownAsAnError()
+        {
+            F.Device.Code = 5;
+            JObject param = F.Device500();
+            param["ActivationCode"] = "0000-1111";
+            F.Request("/Remoter/ActiveDevice", param);
+            Assert.Equal(1, F.WaitFor(b => b > 0));
+            Assert.Equal("0000-1111", (string)F.Device.Commands.Single()["code"]);
+        }
+
+        [Fact]
+        public void ReadsTheDeviceLogIntoAFile()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "p500-test-device.log");
+            File.Delete(path);
+            JObject param = F.Device500();
+            param["FilePath"] = path;
+            F.Request("/Remoter/GetDeviceLog", param);
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(path) && new FileInfo(path).Length == F.Device.Log.Length));
+            Assert.Equal(F.Device.Log, File.ReadAllBytes(path));
+        }
+
+        private static string MakeFirmware(string name, bool withConfig)
+        {
+            string path = Path.Combine(Path.GetTempPath(), name + ".tar.gz");
+            using (var tar = TarArchive.CreateOutputTarArchive(new GZipOutputStream(File.Create(path))))
+            {
+                string dir = Path.Combine(Path.GetTempPath(), name);
+                Directory.CreateDirectory(dir);
+                File.WriteAllBytes(Path.Combine(dir, "rootfs.bin"), Enumerable.Range(0, 3000).Select(i => (byte)i).ToArray());
+                if (withConfig) File.WriteAllText(Path.Combine(dir, "config"), "[Info]\nHARDWARE_VERSION={HW-A}\nFIRMWARE_VERSION=\"V1.1.0\"\n");
+                tar.RootPath = Path.GetTempPath().TrimEnd('/');
+                foreach (string f in Directory.GetFiles(dir)) tar.WriteEntry(TarEntry.CreateEntryFromFile(f), false);
+                Directory.Delete(dir, true);
+            }
+            return path;
+        }
+
+        [Fact]
+        public void UpgradesTheFirmwareWithAnArchive()
+        {
+            string path = MakeFirmware("pu510-v1.1.0", true);
+            JToken info = F.Request("/UpgradeFirmwareFile/GetFileInfo", path);
+            Assert.Equal("V1.1.0", (string)info["SoftwareVersion"]);
+            Assert.Equal("HW-A", (string)info["HardwareVersion"]);
+            JObject param = F.Device500();
+            param["FilePath"] = path;
+            param["HardwareVersion"] = info["HardwareVersion"];
+            param["SoftwareVersion"] = info["SoftwareVersion"];
+            F.Request("/Remoter/UpgradeFirmware", param);
+            Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && F.Device.Received.ContainsKey("sytavik.event.set.upgrade"); }));
+            lock (F.Device.Received) Assert.Equal(File.ReadAllBytes(path), F.Device.Received["sytavik.event.set.upgrade"]);
+        }
+
+        [Fact]
+        public void AnArchiveWithoutItsConfigGivesNoFirmwareInfo()
+        {
+            Assert.Null(F.Request("/UpgradeFirmwareFile/GetFileInfo", MakeFirmware("pu510-broken", false)));
+        }
+
+        [Fact]
+        public void ScanRepliesOfP500TypesBecomeP500DevicesAndOthersAreLeft()
+        {
+            var formats = F.App.GetService<ITDDFactoryManager>("TDDFactoryManager");
+            JObject reply = new JObject { ["ScanType"] = "Network", ["ScanProtocol"] = "TUDP2019", ["DeviceType"] = "CI510", ["Name"] = "ci", ["SerialNumber"] = "CI510-1", ["RequestId"] = "7" };
+            JToken device = formats.TryFormat(reply);
+            Assert.Equal("P500", (string)device["ProductFamily"]);
+            Assert.Equal("CI510-1", (string)device["SerialNumber"]);
+            Assert.Equal("P500TDNFactory", (string)device["TDNFactory"]);
+            Assert.Equal("P500TDDCFactory", (string)device["TDDCFactory"]);
+            reply["DeviceType"] = "PU720";
+            Assert.Null(formats.TryFormat(reply));
+        }
+    }
+}
