@@ -47,6 +47,7 @@ namespace Program.Tests.P500DeviceManager
                 Application.Run(Main);
             });
             Gui.SetApartmentState(ApartmentState.STA);
+            Gui.IsBackground = true;
             Gui.Start();
             ready.WaitOne();
         }
@@ -79,7 +80,13 @@ namespace Program.Tests.P500DeviceManager
 
         public void Dispose()
         {
-            Main.BeginInvoke((MethodInvoker)(() => Main.Close()));
+            // Under Mono a task page closed while a message box sits on it stays open: close what is left; the
+            // app stays up (tasks still ending ask it for their GUI).
+            Main.BeginInvoke((MethodInvoker)(() =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).Reverse().ToList()) f.Close();
+                Application.ExitThread();
+            }));
             Gui.Join(5000);
             Device.Dispose();
             Veth.Dispose();
@@ -128,11 +135,14 @@ namespace Program.Tests.P500DeviceManager
         [Fact]
         public void BlinkRestartAndFactoryResetReachTheDevice()
         {
-            F.Request("/Remoter/BlinkDevice", F.Device500());
-            F.Request("/Remoter/RestartDevice", F.Device500());
-            F.Request("/Remoter/ResetDevice", F.Device500());
-            Assert.Equal(0, F.WaitFor(b => Got("sytavik.event.set.link") && Got("sytavik.event.set.restart") && Got("sytavik.event.set.factory")));
-            Assert.True(Got("sytavik.event.set.link") && Got("sytavik.event.set.restart") && Got("sytavik.event.set.factory"));
+            int boxes = 0;
+            foreach (var job in new[] { ("/Remoter/BlinkDevice", "link"), ("/Remoter/RestartDevice", "restart"), ("/Remoter/ResetDevice", "factory") })
+            {
+                F.Request(job.Item1, F.Device500());
+                boxes += F.WaitFor(b => Got("sytavik.event.set." + job.Item2));
+                Assert.True(Got("sytavik.event.set." + job.Item2));
+            }
+            Assert.Equal(0, boxes);
         }
 
         [Fact]
