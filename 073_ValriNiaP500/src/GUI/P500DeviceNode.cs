@@ -26,10 +26,10 @@ namespace ValriNia.P500.GUI
 		public IEventServerClient ServerClient;
 
 		[AppResource("LanguageHelper")]
-		public ILanguageHelper LanguageHelper;
+		public TorvoLin.ILanguageHelper LanguageHelper;
 
 		[AppResource("GUIStack")]
-		public IGUIStack GUIStack;
+		public TorvoLin.IGUIStack GUIStack;
 
 		private Boolean ShieldEvent = false;
 
@@ -41,7 +41,8 @@ namespace ValriNia.P500.GUI
 		/// </summary>
 		public void RenderUI()
 		{
-			this.ContextMenuStrip = new ContextMenuStrip();
+			// The node is made on the scan's receive thread: the menu is made on the GUI thread, which shows it.
+			GUIStack.RootGUI.Invoke(new MethodInvoker(() => this.ContextMenuStrip = new ContextMenuStrip()));
 
 			//闪烁按钮
 			var blinkTxt = LanguageHelper.Translate("${P500.Button.Blink}");

@@ -9,6 +9,8 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 using ValriNia.P500.XML;
 
 namespace ValriNia.P500.Remoter.Impl
@@ -17,10 +19,10 @@ namespace ValriNia.P500.Remoter.Impl
     public class GetIORemoterImpl : IGetIORemoter
     {
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
 
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         [AppResource("LOCXmlReader")]
         public ILOCXmlReader LOCXmlReader;
@@ -100,7 +102,6 @@ namespace ValriNia.P500.Remoter.Impl
             NetworkConnector.OnDataReceived = OnDataReceived;
             NetworkConnector.Task = Task;
 
-            NetworkConnector.RenderUI();
             NetworkConnector.Startup();
 
             #endregion
@@ -446,7 +447,7 @@ namespace ValriNia.P500.Remoter.Impl
                     // Reached after "end", after an unrecognised command and after an error code
                     // alike, so any JSON reply finishes the task; TaskResult stays null unless the
                     // module list parsed with at least one entry.
-                    MainWorker.Status = TTMainWorkerStatus.TSNeedFinish;
+                    MainWorker.Status = TaskStatusEnum.Stop;
 
                     #endregion
                 }

@@ -8,8 +8,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
-using ValriNia.API;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 using ValriNia.P500.XML;
 
 namespace ValriNia.P500.Remoter.Impl
@@ -62,7 +63,6 @@ namespace ValriNia.P500.Remoter.Impl
             nc.OnDataReceived = OnDataReceived;
             nc.Task = ti;
 
-            nc.RenderUI();
 
             tm.AddResource("NetworkConnector", nc);
 
@@ -71,6 +71,7 @@ namespace ValriNia.P500.Remoter.Impl
             var requestMethod = "sytavik.event.set.restart";
             var time = RemoteTaskConstClass.GenerateTimestamp();
 
+            tm.AddResource("NetworkCardId", networkCardId);
             tm.AddResource("RequestId", requestID);
             tm.AddResource("RequestMethod", requestMethod);
 
@@ -102,8 +103,6 @@ namespace ValriNia.P500.Remoter.Impl
             ITTMainWorker mainWorker = baseTask.MainWorker;
             if (mainWorker == null) goto Outbound;
 
-            // "NetworkCardId" is never added as a resource here, so this is null, and the match
-            // below only passes when the reply also lacks a card ID.
             var networkCardId = mainWorker.GetResource("NetworkCardId") as string;
             var requestId = mainWorker.GetResource("RequestId") as string;
             var requestMethod = mainWorker.GetResource("RequestMethod") as string;
@@ -134,7 +133,7 @@ namespace ValriNia.P500.Remoter.Impl
                     {
                         log.Error($"设备重启失败：错误码：{ercode}");
                     }
-                    mainWorker.Status = TTStatus.Done;
+                    mainWorker.Status = TaskStatusEnum.Stop;
                 }
             }
             

@@ -3,6 +3,8 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System.Text;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 
 namespace ValriNia.P500.Remoter.Impl
 {
@@ -54,7 +56,6 @@ namespace ValriNia.P500.Remoter.Impl
             nc.OnDataReceived = OnDataReceived;
             nc.Task = ti;
 
-            nc.RenderUI();
 
             tm.AddResource("NetworkConnector", nc);
 
@@ -63,6 +64,7 @@ namespace ValriNia.P500.Remoter.Impl
             var requestMethod = "sytavik.event.set.factory";
             var time = RemoteTaskConstClass.GenerateTimestamp();
 
+            tm.AddResource("NetworkCardId", networkCardId);
             tm.AddResource("RequestId", requestID);
             tm.AddResource("RequestMethod", requestMethod);
 
@@ -92,8 +94,6 @@ namespace ValriNia.P500.Remoter.Impl
             ITTMainWorker mainWorker = baseTask.MainWorker;
             if (mainWorker == null) goto Outbound;
 
-            // No "NetworkCardId" resource is registered in ResetDevice, so this is null and
-            // matches only replies without a card ID.
             var networkCardId = mainWorker.GetResource("NetworkCardId") as string;
             var requestId = mainWorker.GetResource("RequestId") as string;
             var requestMethod = mainWorker.GetResource("RequestMethod") as string;
@@ -124,7 +124,7 @@ namespace ValriNia.P500.Remoter.Impl
                     {
                         log.Error($"设备重置失败：错误码：{ercode}");
                     }
-                    mainWorker.Status = TTStatus.Done;
+                    mainWorker.Status = TaskStatusEnum.Stop;
                 }
             }
 

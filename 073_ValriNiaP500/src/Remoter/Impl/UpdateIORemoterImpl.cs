@@ -9,6 +9,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 using ValriNia.P500.XML;
 
 namespace ValriNia.P500.Remoter.Impl
@@ -24,9 +26,9 @@ namespace ValriNia.P500.Remoter.Impl
         [AppResource("LOCXmlWriter")]
         public ILOCXmlWriter LOCXmlWriter;
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         public void UpdateIO(JToken param)
         {
@@ -57,7 +59,6 @@ namespace ValriNia.P500.Remoter.Impl
             connector.RemoteIPAddressString = IPAddress;
             connector.OnDataReceived = OnDataReceived;
             connector.Task = task;
-            connector.RenderUI();
             mainWorker.AddResource("NetworkConnector", connector);
             string requestId = RemoteTaskConstClass.GenerateRequestId(); // 请求ID
             string requestMethod = "sytavik.event.set.io"; // 请求方法
@@ -361,7 +362,7 @@ namespace ValriNia.P500.Remoter.Impl
             lock (taskLock)
             {
                 string jsonString = null;
-                if (RemoteTaskConstClass.TryGetJson(dataBytes, ref jsonString))
+                if (RemoteTaskConstClass.TryGetJson(dataBytes, out jsonString))
                 {
                     JToken receiveToken = JObject.Parse(jsonString);
                     if (receiveToken == null)

@@ -1,15 +1,15 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.GUI.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using ValriNia.API;
 using ValriNia.Common.TATK;
+using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
+using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 
 namespace ValriNia.P500.Remoter.Impl
 {
@@ -23,9 +23,9 @@ namespace ValriNia.P500.Remoter.Impl
     public class UpgradeFirmwareRemoterImpl : IUpgradeFirmwareRemoter
     {
         [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("GUIStack")]
-        public IGUIStack GUIStack;
+        public TorvoLin.IGUIStack GUIStack;
 
         /// <summary>
         /// 升级固件
@@ -71,7 +71,6 @@ namespace ValriNia.P500.Remoter.Impl
                 // argument, which is how every handler reaches the shared resources.
                 networkConnector.OnDataReceived = this.OnDataReceived;
                 networkConnector.Task = TaskInstance;
-                networkConnector.RenderUI();
                 // Every later handler looks these resources up by string key, so the key names
                 // here must match the GetResource calls exactly.
                 MainWorker.AddResource("NetworkConnector", networkConnector);
@@ -424,7 +423,7 @@ namespace ValriNia.P500.Remoter.Impl
                                         {
                                             MessageBox.Show(taskForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                         }));
-                                        mainWorker.Status = TTStatus.Completed;
+                                        mainWorker.Status = TaskStatusEnum.Stop;
                                         #endregion
                                     }
                                 }
@@ -449,7 +448,7 @@ namespace ValriNia.P500.Remoter.Impl
                             {
                                 MessageBox.Show(taskForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }));
-                            mainWorker.Status = TTStatus.Completed;
+                            mainWorker.Status = TaskStatusEnum.Stop;
                             #endregion
                         }
                     }
