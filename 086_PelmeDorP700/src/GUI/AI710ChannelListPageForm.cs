@@ -6,13 +6,10 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.ExceptionCommand.Local;
-using Mimevan.Tools.Log;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 
 using NLog;
-using TorvoLin.API.Local;
 
 namespace PelmeDor.P700.GUI
 {

@@ -25,5 +25,12 @@ namespace PelmeDor.P700.GUI
             SelectedImageKey = "SlaveDevice";
             Text = "Channel Group Hub";
         }
+
+        /// <summary>
+        /// Rebuilds the hub's child nodes; each hub fills it from its own module list.
+        /// </summary>
+        public virtual void FlushModuleList()
+        {
+        }
     }
 }

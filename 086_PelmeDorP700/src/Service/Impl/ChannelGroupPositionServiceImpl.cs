@@ -4,7 +4,6 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
-using PelmeDor.API;
 
 namespace PelmeDor.P700.Service.Impl
 {

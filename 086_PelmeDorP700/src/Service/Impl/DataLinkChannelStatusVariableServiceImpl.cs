@@ -5,7 +5,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 
-using PelmeDor.P700.Channel.Service;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -4,11 +4,7 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
-using PelmeDor.API;
-using PelmeDor.API.Service;
 using TorvoLin;
-using TorvoLin.API;
-using TorvoLin.Common.Service;
 
 namespace PelmeDor.P700.Service.Impl
 {
