@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using NLog;
-using Mimevan.Tools.ADP.UI;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.UI;
 using TorvoLin;
 namespace PelmeDor.P700.Actuator
 {

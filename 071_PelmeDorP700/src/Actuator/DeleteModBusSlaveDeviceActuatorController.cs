@@ -1,4 +1,3 @@
-using TorvoLin.Common.UI;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 

@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using TorvoLin.Common.UI;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 

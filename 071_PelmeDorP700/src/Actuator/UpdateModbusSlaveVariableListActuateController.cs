@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
-using TorvoLin.Common.UI;
 
 namespace PelmeDor.P700.Actuator
 {

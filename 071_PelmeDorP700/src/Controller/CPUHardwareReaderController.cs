@@ -3,7 +3,6 @@ using Mimevan.Tools.App.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P700.Service;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.CSS.Service.Local;
 
 namespace PelmeDor.P700.Controller
 {

@@ -1,6 +1,5 @@
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.CSS.Service.Local;
 using Mimevan.Tools.CSS.Local;
 using PelmeDor.P700.Service;
 using Mimevan.Tools.Bus.Local;

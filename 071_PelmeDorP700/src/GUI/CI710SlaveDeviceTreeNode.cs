@@ -9,22 +9,13 @@ using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.UI.Local.Attributes;
 
 using Mimevan.Tools.CSS.Local;
 using TorvoLin.Common.TATK;
 
 using NLog;
-using PelmeDor.P700.Channel;
-using PelmeDor.P700.CommonChannel;
-using PelmeDor.P700.Task;
-using PelmeDor.P700.Exceptions;
 using TorvoLin;
-using Mimevan.Tools.IO.Local;
-using PelmeDor.P700.Utils;
-using PelmeDor.API;
 using System.Threading;
-using TorvoLin.Common.Task;
 
 
 namespace PelmeDor.P700.GUI

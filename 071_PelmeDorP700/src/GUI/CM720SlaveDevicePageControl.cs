@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.UI.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
@@ -9,7 +8,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using System.Windows.Forms.Resource;
 using TorvoLin;
 
 namespace PelmeDor.P700.GUI

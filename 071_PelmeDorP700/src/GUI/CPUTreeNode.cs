@@ -7,10 +7,9 @@ using NLog;
 using System;
 using System.Threading;
 using System.Windows.Forms;
-using PelmeDor.P700.MBS;
 using TorvoLin;
-using TorvoLin.API;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using PelmeDor.P700.MBS;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P700.GUI
 {

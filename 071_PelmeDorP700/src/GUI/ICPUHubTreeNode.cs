@@ -1,16 +1,9 @@
 using System.Windows.Forms;
-using PelmeDor.API.Local.NodeController;
-using PelmeDor.Common.LIB;
 using SYRITIALib;
 using Mimevan.Tools.CSS.Local;
 using NLog;
-using PelmeDor.P500.GUI;
-using PelmeDor.P700.Payload.ModBusDTO;
-using PelmeDor.P700.GUI.SlaveTreeNode;
 using Mimevan.Tools.App.Local;
 using PelmeDor.P700.Actuator;
-using ATCOMMONLib;
-using PelmeDor.Common.LIBTools.Adapters;
 using TorvoLin;
 
 namespace PelmeDor.P700.GUI

@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using PelmeDor.P700;
-using PelmeDor.P700.Channel;
 using TorvoLin;
 using TorvoLin.Common.TATK;
 using NLog;

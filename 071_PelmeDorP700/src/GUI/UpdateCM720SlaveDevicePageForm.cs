@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.App.UI.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
@@ -7,7 +6,6 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
-using System.Windows.Forms.Resource;
 using PelmeDor.P700.GUI.CM720;
 using TorvoLin;
 

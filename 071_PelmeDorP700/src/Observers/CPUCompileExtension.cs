@@ -6,7 +6,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.Config.Local;
 
-using PelmeDor.P700.Remote;
 
 using Newtonsoft.Json.Linq;
 

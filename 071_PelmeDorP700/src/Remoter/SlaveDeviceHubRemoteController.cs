@@ -5,7 +5,6 @@ using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using TorvoLin.Common.TATK;
 using TorvoLin;
-using PelmeDor.P700.Remote.Slave;
 using System.Windows.Forms;
 
 namespace PelmeDor.P700.Remoter

@@ -1,3 +1,4 @@
+using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using System;

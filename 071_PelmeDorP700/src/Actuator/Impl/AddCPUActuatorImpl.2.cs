@@ -3,7 +3,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using NLog;
 using System;
-using PelmeDor.API.Remote;
 using static TorvoLin.Common.TATK.TTFactory;
 using System.Windows.Forms;
 using TorvoLin.Common.TATK;

@@ -1,5 +1,4 @@
 using System;
-using PelmeDor.API.Remote;
 using PelmeDor.P700.Actuator;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;

@@ -4,7 +4,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API.Remote;
 using NLog;
 using TorvoLin;
 using static TorvoLin.Common.TATK.TTFactory;

@@ -5,7 +5,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PelmeDor.API.Remote;
 using TorvoLin;
 using static TorvoLin.Common.TATK.TTFactory;
 using System.Windows.Forms;

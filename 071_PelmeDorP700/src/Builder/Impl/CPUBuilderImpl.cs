@@ -6,7 +6,6 @@ using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using PelmeDor.P700.Service;
 using PelmeDor.Common.Builder;
-using PelmeDor.Common.Builder.Service;
 using NLog;
 
 namespace PelmeDor.P700.Builder.Impl

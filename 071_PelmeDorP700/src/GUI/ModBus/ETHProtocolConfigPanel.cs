@@ -9,8 +9,6 @@ using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using PelmeDor.Common;
-using PelmeDor.P700.GUI.Base;
-using PelmeDor.P700.MBS;
 using TorvoLin;
 
 namespace PelmeDor.P700.GUI.ModBus

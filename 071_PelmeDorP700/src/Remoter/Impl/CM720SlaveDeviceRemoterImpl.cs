@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.DataBase;
-using Mimevan.Tools.Log;
-using PelmeDor.Common.ProfiNet;
 using PelmeDor.P700.Service;
 using TorvoLin;
 using TorvoLin.Common.TATK;

@@ -3,8 +3,6 @@ using System.Net.NetworkInformation;
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Fd;
-using Mimevan.Tools.Fd.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P700.Remoter.CPU;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PelmeDor.API;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;

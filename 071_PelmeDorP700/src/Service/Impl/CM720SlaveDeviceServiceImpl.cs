@@ -5,7 +5,6 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using PelmeDor.Common.DP;
 using TorvoLin;
 
 namespace PelmeDor.P700.Service.Impl

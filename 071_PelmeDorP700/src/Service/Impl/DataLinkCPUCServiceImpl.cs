@@ -11,7 +11,7 @@ namespace PelmeDor.P700.Service.Impl
     /// Looks up the hardware definition by name, then stores it as a new controller and returns the
     /// new device id.
     /// </summary>
-    [AppService(Name = nameof(DataLinkCPUCService), Type = typeof(IDataLinkCPUCService))]
+    [AppService(Name = "DataLinkCPUCService", Type = typeof(IDataLinkCPUCService))]
     public class DataLinkCPUCServiceImpl : IDataLinkCPUCService
     {        
         private static Logger log = LogManager.GetCurrentClassLogger();
@@ -19,7 +19,7 @@ namespace PelmeDor.P700.Service.Impl
         [AppResource]
         public IEventServerClient ServerClient;
 
-        [AppResource(nameof(DataLinkCPUAService))]
+        [AppResource("DataLinkCPUAService")]
         public IDataLinkCPUAService CPUService;
         
         public string AddCPUByName(string param)

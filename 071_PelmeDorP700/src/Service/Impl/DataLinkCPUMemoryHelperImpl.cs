@@ -11,7 +11,7 @@ namespace PelmeDor.P700.Service.Impl
     /// Reserves the positions and memory groups a newly added controller needs. Every request's
     /// Error handler throws, so the first failure aborts the remaining steps.
     /// </summary>
-    [AppService(Name = nameof(DataLinkCPUMemoryHelper), Type = typeof(IDataLinkCPUMemoryHelper))]
+    [AppService(Name = "DataLinkCPUMemoryHelper", Type = typeof(IDataLinkCPUMemoryHelper))]
     public class DataLinkCPUMemoryHelperImpl : IDataLinkCPUMemoryHelper
     {        
         private static Logger log = LogManager.GetCurrentClassLogger();

@@ -8,7 +8,6 @@ using NLog;
 
 using System;
 
-using PelmeDor.API;
 
 namespace PelmeDor.P700.Service.Impl
 {

@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Widget.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
@@ -10,7 +9,6 @@ using PelmeDor.P700.Slave.ModBus.Service;
 using PelmeDor.Common.Service;
 using TorvoLin;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Bus.Net;
 
 namespace PelmeDor.P700.Service.Impl
 {

@@ -9,7 +9,7 @@ namespace PelmeDor.P700.Service.Impl
     /// <summary>
     /// Reads a stored controller and overlays the PROFINET port's network settings on it.
     /// </summary>
-    [AppService(Name = nameof(PresentationCPUAService), Type = typeof(IPresentationCPUAService))]
+    [AppService(Name = "PresentationCPUAService", Type = typeof(IPresentationCPUAService))]
     public class PresentationCPUAServiceImpl : IPresentationCPUAService
     {
         private static Logger log = LogManager.GetCurrentClassLogger();

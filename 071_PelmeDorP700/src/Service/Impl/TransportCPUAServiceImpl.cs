@@ -10,7 +10,7 @@ namespace PelmeDor.P700.Service.Impl
     /// <summary>
     /// Saves edits to a stored controller by reading it, changing four fields, and writing it back.
     /// </summary>
-    [AppService(Name = nameof(TransportCPUAService), Type = typeof(ITransportCPUAService))]
+    [AppService(Name = "TransportCPUAService", Type = typeof(ITransportCPUAService))]
     public class TransportCPUAServiceImpl : ITransportCPUAService
     {
         private static Logger log = LogManager.GetCurrentClassLogger();

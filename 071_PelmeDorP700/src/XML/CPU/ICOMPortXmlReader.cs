@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using System.Xml;
-using TorvoLin.Common.Task.Models;
 
 namespace PelmeDor.P700.XML.CPU
 {

@@ -3,7 +3,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common;
-using PelmeDor.Common.DP;
 using PelmeDor.Common.XML;
 using PelmeDor.P700.XML.Slave.CM720;
 

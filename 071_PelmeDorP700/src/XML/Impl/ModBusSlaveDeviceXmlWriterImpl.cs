@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Xml;
 
 using Newtonsoft.Json.Linq;
-using PelmeDor.P700.XML.Main.SYS;
 using PelmeDor.P700.XML.Slave.ModBus;
 using PelmeDor.Common.XML;
 

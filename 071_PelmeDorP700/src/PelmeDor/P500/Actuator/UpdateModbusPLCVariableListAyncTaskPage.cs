@@ -6,7 +6,6 @@ using PelmeDor.Common.UI;
 using TorvoLin;
 using TorvoLin.Common;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.UI;
 
 namespace PelmeDor.P500.Actuator
 {

@@ -1,7 +1,6 @@
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Xml;
-using TorvoLin.Common.Task.Models;
 
 namespace PelmeDor.P700.XML.Slave.CM720
 {

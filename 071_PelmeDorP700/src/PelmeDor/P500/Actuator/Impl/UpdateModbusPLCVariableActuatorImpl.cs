@@ -4,12 +4,10 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
-using PelmeDor.Common.Actuator.CS;
 using PelmeDor.Common.UI;
 using TorvoLin;
 using TorvoLin.Common;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.UI;
 
 namespace PelmeDor.P500.Actuator.Impl
 {

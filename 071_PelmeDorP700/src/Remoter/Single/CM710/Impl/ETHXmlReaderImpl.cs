@@ -2,7 +2,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 
 using System.Xml;
-using PelmeDor.P700.XML.Main.SYS;
 using Newtonsoft.Json.Linq;
 
 using PelmeDor.Common.XML;
