@@ -30,6 +30,21 @@ namespace PelmeDor.P700.Observers
         [AppResource("LanguageHelper")]
         public TorvoLin.ILanguageHelper LanguageHelper;
 
+        [AppResource("SystemVariableGroupObserver")]
+        public PelmeDor.Common.Observers.ISystemVariableGroupObserver SystemVariableGroupObserver;
+
+        [AppResource("ChannelGroupVariableGroupObserver")]
+        public IChannelGroupVariableGroupObserver ChannelGroupObserver;
+
+        [AppResource("MBSObsersver")]
+        public PelmeDor.Common.Observers.IMBSObsersver MBSObserver;
+
+        [AppResource("ProfiNetVariableGroupHubObserver")]
+        public PelmeDor.Common.Observers.IProfiNetVariableGroupHubObserver ProfiNetVariableGroupHubObserver;
+
+        [AppResource("DPChannelGroupVariableGroupObserver")]
+        public PelmeDor.Common.Observers.IDPChannelGroupVariableGroupObserver DPChannelGroupObserver;
+
         public void BeforeInsert(SYRITIALib.SyritiaObjectType ObjectType, ref SYRITIALib.VariableGroup VariableGroup, ref bool Cancel)
         {
             string name = VariableGroup.Name;

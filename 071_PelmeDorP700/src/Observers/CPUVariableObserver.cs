@@ -26,6 +26,27 @@ namespace PelmeDor.P700.Observers
         [AppResource("LanguageHelper")]
         public TorvoLin.ILanguageHelper LanguageHelper;
 
+        [AppResource("SystemVariableObserver")]
+        public PelmeDor.Common.Observers.ISystemVariableObserver SystemVariableObserver;
+
+        [AppResource("ChannelVariableObserver")]
+        public IChannelVariableObserver ChannelObserver;
+
+        [AppResource("ChannelStatusVariableObserver")]
+        public IChannelStatusVariableObserver ChannelStatusObserver;
+
+        [AppResource("ModBusVariableObserver")]
+        public PelmeDor.Common.Observers.IModBusVariableObserver ModBusVariableObserver;
+
+        [AppResource("MBSVariableObserver")]
+        public PelmeDor.Common.Observers.IMBSVariableObserver MBSVariableObserver;
+
+        [AppResource("ProfiNetVariableObserver")]
+        public PelmeDor.Common.Observers.IProfiNetVariableObserver ProfiNetVariableObserver;
+
+        [AppResource("DPChannelVariableObserver")]
+        public PelmeDor.Common.Observers.IDPChannelVariableObserver DPChannelObserver;
+
         public void BeforeInsert(SYRITIALib.SyritiaObjectType ObjectType, ref SYRITIALib.Variable Variable, ref bool Cancel)
         {
             string name = Variable.Name;

@@ -47,7 +47,7 @@ namespace PelmeDor.P700.Dao.Impl
             sb.Append("'");
             // An empty result gives null, not an empty list, so callers must check for null before
             // iterating.
-            var list = SqlRunner.Query(sb.ToString()).ToList<SlaveCOMProtocolViewEntity>();
+            var list = Mimevan.Tools.Convert.ToList<SlaveCOMProtocolViewEntity>(SqlRunner.Query(sb.ToString()));
             if (list != null && list.Count > 0) {
                 return list;
             } else {

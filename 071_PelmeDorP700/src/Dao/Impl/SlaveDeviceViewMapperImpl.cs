@@ -58,7 +58,7 @@ namespace PelmeDor.P700.Dao.Impl
             // Devices are ordered by their position's order number, not the device's own
             // order_number; devices with no position have a null key.
             sb.Append("' AND d.status = 1 ORDER BY p.order_number");
-            var list = SqlRunner.Query(sb.ToString()).ToList<SlaveDeviceViewEntity>();
+            var list = Mimevan.Tools.Convert.ToList<SlaveDeviceViewEntity>(SqlRunner.Query(sb.ToString()));
             if (list != null && list.Count > 0) {
                 return list;
             } else {
@@ -110,7 +110,7 @@ namespace PelmeDor.P700.Dao.Impl
             sb.Append("WHERE d.id = '");
             sb.Append((param ?? string.Empty).Replace("'", "''"));
             sb.Append("' AND d.status = 1");
-            var list = SqlRunner.Query(sb.ToString()).ToList<SlaveDeviceViewEntity>();
+            var list = Mimevan.Tools.Convert.ToList<SlaveDeviceViewEntity>(SqlRunner.Query(sb.ToString()));
             if (list != null && list.Count > 0) {
                 // Only the first row is used if joins produce several.
                 result = list[0];

@@ -101,7 +101,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 do
                 {
                     ITTResourceWorker ResourceWorker = null;
-                    ((ITTContainer)TTInstance).TryGetObject("ResourceWorker", ref ResourceWorker);
+                    ((ITTContainer)TTInstance).TryGetObject("ResourceWorker", out ResourceWorker);
                     if (ResourceWorker == null)
                         break;
 
@@ -169,7 +169,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 return b_Continue;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", ref Resource);
+            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return b_Continue;
 
@@ -246,7 +246,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 return true;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", ref Resource);
+            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return true;
 
@@ -286,22 +286,22 @@ namespace PelmeDor.P700.Remoter.Impl
                 return;
 
             ITTMainWorker Worker = null;
-            ((ITTContainer)Instance).TryGetObject("MainWorker", ref Worker);
+            ((ITTContainer)Instance).TryGetObject("MainWorker", out Worker);
             if (Worker == null)
                 return;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", ref Resource);
+            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return;
 
             ITTCheckWorker ItemCheckWorker = null;
-            ((ITTContainer)Instance).TryGetObject("CheckWorker", ref ItemCheckWorker);
+            ((ITTContainer)Instance).TryGetObject("CheckWorker", out ItemCheckWorker);
             if (ItemCheckWorker == null)
                 return;
 
             ITTUIWorker ItemUIWorker = null;
-            ((ITTContainer)Instance).TryGetObject("UIWorker", ref ItemUIWorker);
+            ((ITTContainer)Instance).TryGetObject("UIWorker", out ItemUIWorker);
             if (ItemUIWorker == null)
                 return;
             var GUI = ItemUIWorker.TaskUI as Form;
@@ -321,7 +321,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 do
                 {
                     Object TempObject = null;
-                    var b_Status = RemoteTaskConstClass.TryGetObject(dataBytes, typeof(FileDataStruct), ref TempObject);
+                    var b_Status = RemoteTaskConstClass.TryGetObject(dataBytes, typeof(FileDataStruct), out TempObject);
                     if (b_Status == false)
                         break;
                     if (TempObject == null) break;
@@ -470,7 +470,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 return;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", ref Resource);
+            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return;
 
@@ -510,7 +510,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 return;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", ref Resource);
+            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return;
 

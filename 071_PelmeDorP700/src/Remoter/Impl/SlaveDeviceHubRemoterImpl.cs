@@ -1,6 +1,7 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.DataBase;
+using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;

@@ -19,5 +19,21 @@ namespace PelmeDor.P700.XML.Slave.ModBus
         /// </summary>
         JToken ToView(XmlNode comNode);
 
+        /// <summary>
+        /// The keys of the JSON view, one property a key (read through nameof).
+        /// </summary>
+        public class ViewModel
+        {
+            public string PortType { get; set; }
+            public string PortTypeName { get; set; }
+            public string Path { get; set; }
+            public bool Enable { get; set; }
+            public int OrderNumber { get; set; }
+            public string BaudRate { get; set; }
+            public string DataBit { get; set; }
+            public string StopBit { get; set; }
+            public string CheckBit { get; set; }
+            public string Timeout { get; set; }
+        }
     }
 }

@@ -18,5 +18,16 @@ namespace PelmeDor.P700.XML.Slave.ModBus
         /// </summary>
         JToken ToView(XmlNode ethNode);
 
+        /// <summary>
+        /// The keys of the JSON view, one property a key (read through nameof).
+        /// </summary>
+        public class ViewModel
+        {
+            public string Name { get; set; }
+            public string Path { get; set; }
+            public string IPAddress { get; set; }
+            public bool Enable { get; set; }
+            public int OrderNumber { get; set; }
+        }
     }
 }
