@@ -1,4 +1,4 @@
-namespace PelmeDor.P700.MBS
+namespace PelmeDor.P700
 {
     /// <summary>
     /// P700MBS模块: names the P700 MBS assembly for the plug-in's scanner.

@@ -1,8 +1,6 @@
 using Mimevan.Tools.Config.Local;
 using Mimevan.Tools.Encryption;
 using Mimevan.Tools.Encryption.DES;
-using Mimevan.Tools.Iocp;
-using Mimevan.Tools.Iocp.Local;
 
 namespace PelmeDor.P700.Config
 {

@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.DataBase.Local;
 using PelmeDor.P700.Entity;
 
 namespace PelmeDor.P700.Dao

@@ -6,12 +6,8 @@ using TorvoLin.Common.TATK;
 using Mimevan.Tools.UI.Local;
 using TorvoLin;
 using NLog;
-using TorvoLin.Common.Task;
-using PelmeDor.Common.ModBus;
-using TorvoLin.Common.Network;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.GSD.Project;
-using PelmeDor.Common.Global;
 using Newtonsoft.Json;
 
 namespace PelmeDor.P700.Remoter

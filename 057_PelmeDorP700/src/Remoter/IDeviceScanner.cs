@@ -1,7 +1,4 @@
 using Newtonsoft.Json.Linq;
-using PelmeDor.Common.Global.Local;
-using PelmeDor.P700.CPU.Local;
-using PelmeDor.P700.MBS.Local;
 
 namespace PelmeDor.P700.Remoter
 {

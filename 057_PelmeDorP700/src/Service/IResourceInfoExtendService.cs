@@ -1,6 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.DataBase.Local;
-using Mimevan.Tools.Utility;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P700.Dao;
 using PelmeDor.P700.Entity;

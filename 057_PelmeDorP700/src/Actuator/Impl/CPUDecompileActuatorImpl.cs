@@ -1,7 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Helper;
 using NLog;
 using System.Threading;
 using PelmeDor.P700.Builder.Impl;

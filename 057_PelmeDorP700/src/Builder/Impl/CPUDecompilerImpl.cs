@@ -1,8 +1,6 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.DataBase;
-using Mimevan.Tools.DataBase.Local;
-using Mimevan.Tools.WEB.Local.Wrapper;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

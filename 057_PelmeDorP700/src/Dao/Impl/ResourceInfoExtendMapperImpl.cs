@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Data.Linq;
-using Mimevan.Tools.Iocp;
 using Mimevan.Tools.Db.Local;
 using Mimevan.Tools.DataBase.SQLite;
 using Mimevan.Tools.DataBase;

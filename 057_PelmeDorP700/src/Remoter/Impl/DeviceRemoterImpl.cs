@@ -111,7 +111,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 jmessage["method"] = method;
                 jmessage["time"] = timestamp;
 
-                byte[] txbytes = jmessage.ToByteArray();
+                byte[] txbytes = RemoteTaskConstClass.ToByteArray(jmessage);
                 Connector.Send(txbytes);
 
                 //请求成功
@@ -187,7 +187,7 @@ namespace PelmeDor.P700.Remoter.Impl
 
                 // Non-JSON packets are ignored and do not stop the task, so a later valid reply
                 // can still complete it.
-                bool ret = dataBytes.TryGetJson(out jstring);
+                bool ret = RemoteTaskConstClass.TryGetJson(dataBytes, out jstring);
                 if(ret == true)
                 {
                     if(string.IsNullOrEmpty(jstring))

@@ -175,7 +175,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 jmessage["method"] = method;
                 jmessage["time"] = timestamp;
 
-                byte[] txbytes = jmessage.ToByteArray();
+                byte[] txbytes = RemoteTaskConstClass.ToByteArray(jmessage);
                 Connector.Send(txbytes);
             }
             // Returns once the request is sent; results collect in the background and are read
@@ -288,7 +288,7 @@ namespace PelmeDor.P700.Remoter.Impl
             {
                 string jstring = null;
 
-                bool ret = dataBytes.TryGetJson(out jstring);
+                bool ret = RemoteTaskConstClass.TryGetJson(dataBytes, out jstring);
                 if (ret == true)
                 {
                     if(string.IsNullOrEmpty(jstring))

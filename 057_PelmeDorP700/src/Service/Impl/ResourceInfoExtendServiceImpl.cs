@@ -1,7 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.DataBase.Local;
-using Mimevan.Tools.WEB.Local.Wrapper;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
