@@ -88,7 +88,7 @@ namespace PelmeDor.P700.Entity
         /// <summary>
         /// 状态（1:启用;0:禁用）.
         /// </summary>
-        [Column(Name = "status", DbType = "INTEGER DEFALUT 0")]
+        [Column(Name = "status", DbType = "INTEGER DEFAULT 0")]
         public int Status { get; set; }  // 0:禁止;1:启用
 
         /// <summary>
