@@ -8,8 +8,8 @@ namespace PelmeDor.P700.Remoter.CPU.Impl
     /// <summary>
     /// Maps XML serial-port attributes to the JSON property names the serial adapters read.
     /// </summary>
-    [AppService(Names = new string[] { "RemoteCOMPortXmlReader", "COMPortXmlReader" }, Types = new Type[] { typeof(ICOMPortXmlReader), typeof(PelmeDor.P700.XML.CPU.ICOMPortXmlReader) })]
-    public class COMPortXmlReaderImpl:ICOMPortXmlReader , PelmeDor.P700.XML.CPU.ICOMPortXmlReader
+    [AppService(Names = new string[] { "RemoteCOMPortXmlReader" }, Types = new Type[] { typeof(ICOMPortXmlReader) })]
+    public class COMPortXmlReaderImpl:ICOMPortXmlReader
     {
         /// <summary>
         /// 将XmlNodeList转换为JArray

@@ -8,8 +8,8 @@ namespace PelmeDor.P700.Remoter.CPU.Impl
     /// <summary>
     /// Maps XML port attributes to the JSON property names the Ethernet adapters read.
     /// </summary>
-    [AppService(Names = new string[] { "RemoteETHPortXmlReader", "ETHPortXmlReader" }, Types = new Type[] { typeof(IETHPortXmlReader), typeof(PelmeDor.P700.XML.CPU.IETHPortXmlReader) })]
-    public class ETHPortXmlReaderImpl:IETHPortXmlReader , PelmeDor.P700.XML.CPU.IETHPortXmlReader
+    [AppService(Names = new string[] { "RemoteETHPortXmlReader" }, Types = new Type[] { typeof(IETHPortXmlReader) })]
+    public class ETHPortXmlReaderImpl:IETHPortXmlReader
     {
         /// <summary>
         /// 将XmlNodeList转换为JArray

@@ -8,7 +8,7 @@ namespace PelmeDor.P700.XML.CPU.Impl
 {
     /// <summary>
     /// Writes the CPU's Ethernet ports as ETH elements, with the attributes the ETH port reader
-    /// takes back (mode, port, ipaddr, enable, slot).
+    /// takes back (name, type, mode, path, ipaddr, enable, slot).
     /// </summary>
     [AppService(Names = new string[] { "ETHPortXmlWriter" }, Types = new Type[] { typeof(IETHPortXmlWriter) })]
     public class ETHPortXmlWriterImpl : IETHPortXmlWriter
@@ -26,8 +26,10 @@ namespace PelmeDor.P700.XML.CPU.Impl
         public XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken portJToken)
         {
             XmlElement node = doc.CreateElement("ETH");
-            node.SetAttribute("mode", portJToken.Value<string>("Name"));
-            node.SetAttribute("port", portJToken.Value<string>("Path"));
+            node.SetAttribute("name", portJToken.Value<string>("Name"));
+            node.SetAttribute("type", portJToken.Value<string>("PortType"));
+            node.SetAttribute("mode", portJToken.Value<string>("PortTypeName"));
+            node.SetAttribute("path", portJToken.Value<string>("Path"));
             node.SetAttribute("ipaddr", portJToken.Value<string>("IPAddress"));
             node.SetAttribute("enable", portJToken.Value<bool>("Enable") ? "1" : "0");
             node.SetAttribute("slot", portJToken.Value<int>("OrderNumber").ToString());
