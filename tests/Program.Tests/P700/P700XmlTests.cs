@@ -35,7 +35,7 @@ namespace Program.Tests.P700
         {
             XmlDocument doc = new XmlDocument();
             LOCXmlWriterImpl writer = new LOCXmlWriterImpl { ModuleXmlWriter = new ChannelGroupXmlWriterImpl() };
-            JToken loc = JToken.Parse("{IOCType:'2',IOCTypeName:'LOC',Protocol:'0',PositionName:'0',Count:'1',OrderNumber:'0'," +
+            JToken loc = JToken.Parse("{LOCType:'2',LOCTypeName:'LOC',Protocol:'0',PositionName:'0',Count:'1',OrderNumber:'0'," +
                 "ModuleList:[{Category:'IOModule',ModuleType:'AI710',ModuleTypeName:'AI710',PositionName:'1',OrderNumber:'1',ChannelList:[{Name:'AI0',ChannelType:'4-20mA',OrderNumber:'0'}]}]}");
 
             XmlNode node = writer.ToNode(doc, doc, loc);

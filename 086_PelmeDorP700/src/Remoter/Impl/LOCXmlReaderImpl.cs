@@ -8,10 +8,10 @@ using System.Xml;
 namespace PelmeDor.P700.Remoter.Impl
 {
     [AppService(
-        Names = new string[] { "RemoteLOCXmlReader", "LOCXmlReader" },
-        Types = new Type[] { typeof(ILOCXmlReader), typeof(PelmeDor.P700.XML.ILOCXmlReader) }
+        Names = new string[] { "RemoteLOCXmlReader" },
+        Types = new Type[] { typeof(ILOCXmlReader) }
     )]
-    public class LOCXmlReaderImpl : ILOCXmlReader, PelmeDor.P700.XML.ILOCXmlReader
+    public class LOCXmlReaderImpl : ILOCXmlReader
     {
         [AppResource("RemoteChannelGroupXmlReader")]
         public IChannelGroupXmlReader ModuleXmlReader;

@@ -19,8 +19,8 @@ namespace PelmeDor.P700.XML.Impl
         public XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken param)
         {
             XmlElement locNode = doc.CreateElement("LOC");
-            locNode.SetAttribute("type", param.Value<string>("IOCType"));
-            locNode.SetAttribute("name", param.Value<string>("IOCTypeName"));
+            locNode.SetAttribute("type", param.Value<string>("LOCType"));
+            locNode.SetAttribute("name", param.Value<string>("LOCTypeName"));
             locNode.SetAttribute("interface", param.Value<string>("Protocol"));
             locNode.SetAttribute("id", param.Value<string>("PositionName"));
             locNode.SetAttribute("count", param.Value<string>("Count"));
