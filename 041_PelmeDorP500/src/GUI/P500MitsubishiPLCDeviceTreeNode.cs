@@ -6,7 +6,6 @@ using NLog;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.GUI;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.Task;
 
 namespace PelmeDor.P500.GUI
 {

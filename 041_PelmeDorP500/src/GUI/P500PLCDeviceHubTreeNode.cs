@@ -6,8 +6,6 @@ using NLog;
 using System;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.API.Local;
-using TorvoLin.Common.GUI;
 using TorvoLin.Common.TATK;
 
 namespace PelmeDor.P500.GUI

@@ -5,10 +5,8 @@ using NLog;
 using System;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.API.Local;
 using Newtonsoft.Json.Linq;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.GUI;
 
 namespace PelmeDor.P500.GUI
 {

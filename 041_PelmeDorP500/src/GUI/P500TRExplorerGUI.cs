@@ -94,7 +94,7 @@ namespace PelmeDor.P500.GUI
             Newtonsoft.Json.Linq.JToken args = Tag as Newtonsoft.Json.Linq.JToken;
             if (args != null)
             {
-                ModBusRTUSlaveVariableListPageForm p500MitsubishiPLCVariableListPageForm = AppSession.GetAppBean("ModBusRTUSlaveVariableListPageForm").GetValue<ModBusRTUSlaveVariableListPageForm>();
+                System.Windows.Forms.Form p500MitsubishiPLCVariableListPageForm = AppSession.GetAppBean("ModBusSlaveVariableListPageForm").GetValue<System.Windows.Forms.Form>();
                 // The whole Tag is passed on; it is the same object that was just checked to be a
                 // JToken.
                 p500MitsubishiPLCVariableListPageForm.Tag = Tag;

@@ -1,10 +1,9 @@
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Utils;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Collections.Generic;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.Service.Impl
 {

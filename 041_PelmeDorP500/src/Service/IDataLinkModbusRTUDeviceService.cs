@@ -1,0 +1,20 @@
+using System;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using NLog;
+using PelmeDor.Common.Service;
+
+namespace PelmeDor.P500.Service
+{
+    public interface IDataLinkModbusRTUDeviceService
+    {
+        void AddDeviceList(JToken addDeviceListParam, JArray deviceJArray);
+        string AddDevice(JToken addDeviceParam, JToken deviceJToken);
+        void UpdateDevice(JToken param);
+        void DeleteDeviceList(string param);
+        void DeleteDevice(string param);
+        void DeleteDevice(JToken param);
+    }
+}

@@ -1,0 +1,17 @@
+using Mimevan.Tools;
+using Mimevan.Tools.App.Local;
+using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.CSS.Local;
+using Mimevan.Tools.DataBase;
+using Newtonsoft.Json.Linq;
+using NLog;
+using System;
+using PelmeDor.Common.Service;
+
+namespace PelmeDor.P500.Service
+{
+    public interface IModbusRTUVariableBusinessService
+    {
+        void UpdateVariableList(JToken param);
+    }
+}
