@@ -6,9 +6,7 @@ using NLog;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using PelmeDor.P500.CPU;
 using TorvoLin;
-using TorvoLin.API.Hardware;
 
 namespace PelmeDor.P500.GUI
 {

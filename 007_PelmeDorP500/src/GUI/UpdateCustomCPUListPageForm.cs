@@ -4,9 +4,6 @@ using NLog;
 using System;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.API;
-using TorvoLin.Common.Assist;
-using TorvoLin.Common.Task;
 
 namespace PelmeDor.P500.GUI
 {

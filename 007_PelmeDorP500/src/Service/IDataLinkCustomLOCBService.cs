@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PelmeDor.P500.CPU.Dto;
-using TorvoLin.Data;
 using TorvoLin.Service;
 
 namespace PelmeDor.P500.Service

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TorvoLin.Data;
 using TorvoLin.Service;
 
 namespace PelmeDor.P500.Service

@@ -1,9 +1,6 @@
 using System.Windows.Forms;
-using TorvoLin.Common.Task;
 using TorvoLin.Common.TATK;
 using System.Threading.Tasks;
-using TorvoLin.Common.Buffer;
-using TorvoLin.Common.Remote;
 using TorvoLin;
 using Newtonsoft.Json.Linq;
 using NLog;

@@ -3,7 +3,6 @@ using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
 using PelmeDor;
-using TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {

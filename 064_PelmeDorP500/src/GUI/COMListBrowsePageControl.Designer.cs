@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Common;
 using Newtonsoft.Json.Linq;
 using System.Drawing;
 using System.Windows.Forms;

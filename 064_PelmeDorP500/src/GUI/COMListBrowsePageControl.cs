@@ -1,5 +1,4 @@
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Common;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;

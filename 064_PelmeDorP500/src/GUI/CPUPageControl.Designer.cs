@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using PelmeDor.Common.Manager.MQTT.I9;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -11,14 +10,7 @@ using NLog;
 using IPAddressControlLib;
 using Mimevan.Tools.App.Local;
 using TorvoLin;
-using PelmeDor.Common.MBS;
-using PelmeDor.P500.GUI.SM12;
-using PelmeDor.Common.MBS.I9;
-using PelmeDor.Common.MQTT.I9;
 using System.Net.NetworkInformation;
-using PelmeDor.P500.PLC;
-using Mimevan.Tools.CSII.Local;
-using TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {

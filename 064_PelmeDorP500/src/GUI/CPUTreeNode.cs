@@ -8,10 +8,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Threading;
 using PelmeDor.Common.GUI;
-using PelmeDor.P500.I9.GUI;
 using TorvoLin;
-using TorvoLin.Common.TATK.TATKConfiguration;
-using TorvoLin.TAppManager;
 using PelmeDor;
 using PelmeDor.Common.TMMM.GUI;
 

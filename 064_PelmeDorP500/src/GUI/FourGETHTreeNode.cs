@@ -6,7 +6,6 @@ using NLog;
 using System;
 using PelmeDor;
 using TorvoLin;
-using TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {

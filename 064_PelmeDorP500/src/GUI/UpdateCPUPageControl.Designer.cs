@@ -7,12 +7,7 @@ using System;
 using System.ComponentModel;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using PelmeDor.P500.PLC;
 using TorvoLin;
-using TorvoLin.Common.Setting;
-using TorvoLin.Common.TATK.TATKConfiguration;
-using TorvoLin.TAppManager;
-using TorvoLin.UAC;
 
 
 namespace PelmeDor.P500.GUI

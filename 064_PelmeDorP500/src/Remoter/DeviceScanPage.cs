@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.TATK.UIBuilder;
 
 namespace PelmeDor.P500.Remoter
 {

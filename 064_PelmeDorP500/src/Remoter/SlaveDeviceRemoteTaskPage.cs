@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TorvoLin.Common.TATK;
-using TorvoLin.Common.TATK.UIBuilder;
 
 namespace PelmeDor.P500.Remoter
 {

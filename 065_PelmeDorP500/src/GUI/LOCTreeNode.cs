@@ -6,7 +6,6 @@ using NLog;
 using System;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {
@@ -24,6 +23,9 @@ namespace PelmeDor.P500.GUI
 
         [AppResource("GUIStack")]
         public IGUIStack GUIStack;
+
+        [AppResource("LanguageHelper")]
+        public ILanguageHelper LanguageHelper;
 
         [AppResource("LOCBrowsePageControl")]
         public LOCBrowsePageControl PageControl;

@@ -4,7 +4,6 @@ using Mimevan.Tools;
 using Mimevan.Tools.App;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Log;
 using Mimevan.Tools.UI.Local;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;

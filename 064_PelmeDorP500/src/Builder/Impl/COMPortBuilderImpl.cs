@@ -5,7 +5,6 @@ using System;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using PelmeDor.P500.Service;
-using PelmeDor.Common.MBS;
 
 namespace PelmeDor.P500.Builder.Impl
 {

@@ -1,5 +1,4 @@
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Debug.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

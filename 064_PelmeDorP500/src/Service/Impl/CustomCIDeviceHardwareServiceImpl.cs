@@ -3,7 +3,6 @@ namespace PelmeDor.P500.Service.Impl
     using Mimevan.Tools.App.Local;
     using Mimevan.Tools.Bus.Local;
     using Mimevan.Tools.CSS.Local;
-    using Mimevan.Tools.Util;
     using Newtonsoft.Json.Linq;
     using System;
     using System.Collections.Generic;
@@ -11,7 +10,6 @@ namespace PelmeDor.P500.Service.Impl
     using System.IO;
     using System.Text;
     using System.Xml;
-    using PelmeDor.P500.PLC;
     using PelmeDor.P500.XML;
     using static PelmeDor.P500.Constant.CPUConstant;
 

@@ -1,6 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.CSS.Common;
 using Mimevan.Tools.CSS.Local;
 using NLog;
 using Newtonsoft.Json.Linq;

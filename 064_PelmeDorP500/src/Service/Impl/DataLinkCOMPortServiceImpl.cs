@@ -1,7 +1,5 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.Debug.Local;
-using Mimevan.Tools.Exception.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

@@ -3,7 +3,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.DataBase;
-using Mimevan.Tools.Util;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Web;

@@ -2,7 +2,6 @@ using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Util;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

@@ -1,9 +1,7 @@
 using Mimevan.Tools;
 using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Bus.Common;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Util;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

@@ -3,12 +3,10 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.DataBase;
-using Mimevan.Tools.Util;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Web;
-using PelmeDor.P500.Common.PLC;
 
 namespace PelmeDor.P500.Service.Impl
 {

@@ -3,8 +3,6 @@ using Mimevan.Tools.Bus.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System.Xml;
-using TorvoLin.API.App.WebServer;
-using TorvoLin.API.System;
 
 namespace PelmeDor.P500.XML.Impl
 {

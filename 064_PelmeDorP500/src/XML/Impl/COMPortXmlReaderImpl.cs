@@ -4,8 +4,6 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Xml;
-using TorvoLin.API.App.WebServer;
-using TorvoLin.API.System;
 
 namespace PelmeDor.P500.XML.Impl
 {

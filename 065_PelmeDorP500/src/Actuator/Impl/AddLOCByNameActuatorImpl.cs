@@ -5,7 +5,6 @@ using Mimevan.Tools.Bus.Local;
 using TorvoLin.Common.TATK;
 using Newtonsoft.Json.Linq;
 using Mimevan.Tools.CSS.Local;
-using TorvoLin.Common.Task;
 using TorvoLin;
 
 namespace PelmeDor.P500.Actuator.Impl

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using PelmeDor.API;
 using PelmeDor.P500.Service;
 using TorvoLin;
 using TorvoLin.Common.TATK;
@@ -14,7 +13,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.CSS;
-using Mimevan.Tools.Math;
 
 namespace PelmeDor.P500.Remoter.Abs
 {

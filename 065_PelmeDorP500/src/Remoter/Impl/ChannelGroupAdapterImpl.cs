@@ -5,7 +5,6 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
-using PelmeDor.API;
 using PelmeDor.P500.Service;
 using TorvoLin;
 

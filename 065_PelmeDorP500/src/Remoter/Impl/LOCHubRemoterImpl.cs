@@ -1,5 +1,4 @@
 using System;
-using PelmeDor.API;
 using TorvoLin;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.App.Local;

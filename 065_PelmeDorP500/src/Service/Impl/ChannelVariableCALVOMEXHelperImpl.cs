@@ -1,17 +1,9 @@
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Object.Local.Logging;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;
-using PelmeDor.P500.Service.Support;
-using TorvoLin.Common.Remote;
-using TorvoLin.Common.Network.TCPServer;
-using TorvoLin.Common.Remote.Client.Request;
-using TorvoLin.API.Service;
-using TorvoLin.Common.Service.Helper;
-using TorvoLin.Common.Object.Buffer;
 
 namespace PelmeDor.P500.Service.Impl
 {

@@ -1,0 +1,28 @@
+using System.Runtime.InteropServices;
+
+namespace PelmeDor.P500.Remoter
+{
+    /// <summary>
+    /// One frame of a file the device sends (LOCRemoterAbs, CI510SlaveDeviceRemoterImpl read it with
+    /// RemoteTaskConstClass.TryGetObject): the request it answers, the file's size, this frame's
+    /// offset and its payload, BufSize bytes of Buffer.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
+    public class ReceiveFileDataStruct
+    {
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string RequestMethod;
+
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
+        public string RequestId;
+
+        public int FileSize;
+
+        public int FileSeek;
+
+        public int BufSize;
+
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1024)]
+        public byte[] Buffer;
+    }
+}
