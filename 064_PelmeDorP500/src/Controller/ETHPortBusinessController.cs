@@ -2,7 +2,6 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P500.Service;
-using static PelmeDor.P500.Constant.CPUConstant;
 
 namespace PelmeDor.P500.Controller
 {

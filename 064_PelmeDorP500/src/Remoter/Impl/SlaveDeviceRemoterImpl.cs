@@ -1,4 +1,5 @@
 using Mimevan.Tools.Bus.Local;
+using Mimevan.Tools.App.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
 using System;

@@ -11,7 +11,6 @@ namespace PelmeDor.P500.Service.Impl
     using System.Text;
     using System.Xml;
     using PelmeDor.P500.XML;
-    using static PelmeDor.P500.Constant.CPUConstant;
 
     /// <summary>
     /// Service that stores user-defined CI slave-device hardware definitions as one XML file per
