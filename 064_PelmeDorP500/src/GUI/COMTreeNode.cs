@@ -1,6 +1,7 @@
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {

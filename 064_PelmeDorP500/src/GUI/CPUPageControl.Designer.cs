@@ -11,6 +11,7 @@ using IPAddressControlLib;
 using Mimevan.Tools.App.Local;
 using TorvoLin;
 using System.Net.NetworkInformation;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {

@@ -10,6 +10,8 @@ using System.Threading;
 using PelmeDor.Common.GUI;
 using TorvoLin;
 using PelmeDor;
+using static TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.TAppManager;
 using PelmeDor.Common.TMMM.GUI;
 
 namespace PelmeDor.P500.GUI

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using PelmeDor;
 using NLog;
 using Newtonsoft.Json.Linq;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 using Mimevan.Tools.UI;
 using Mimevan.Tools.UI.Local;
 using System.Windows.Forms;

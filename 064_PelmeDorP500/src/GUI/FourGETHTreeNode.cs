@@ -6,6 +6,7 @@ using NLog;
 using System;
 using PelmeDor;
 using TorvoLin;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {

@@ -9,6 +9,8 @@ using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using TorvoLin;
 
+using static TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.TAppManager;
 
 namespace PelmeDor.P500.GUI
 {

@@ -6,6 +6,7 @@ using NLog;
 using System;
 using System.Windows.Forms;
 using TorvoLin;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {
@@ -23,9 +24,6 @@ namespace PelmeDor.P500.GUI
 
         [AppResource("GUIStack")]
         public IGUIStack GUIStack;
-
-        [AppResource("LanguageHelper")]
-        public ILanguageHelper LanguageHelper;
 
         [AppResource("LOCBrowsePageControl")]
         public LOCBrowsePageControl PageControl;
