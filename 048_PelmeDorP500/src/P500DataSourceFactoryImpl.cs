@@ -130,9 +130,9 @@ namespace PelmeDor.P500
                 IINIDocument reader = new INIDocument();
                 reader.Load(versionIniPath);
                 IINISection iniSection = null;
-                if (reader.TryGetSection("Version", ref iniSection) && iniSection != null)
+                if (reader.TryGetSection("Version", out iniSection) && iniSection != null)
                 {
-                    iniSection.TryGetValue("Version", ref projectVersion);
+                    iniSection.TryGetValue("Version", out projectVersion);
                 }
             }
 
@@ -167,9 +167,9 @@ namespace PelmeDor.P500
                 IINIDocument reader = new INIDocument();
                 reader.Load(versionIniPath);
                 IINISection iniSection = null;
-                if (reader.TryGetSection("Version", ref iniSection) && iniSection != null)
+                if (reader.TryGetSection("Version", out iniSection) && iniSection != null)
                 {
-                    iniSection.TryGetValue("Version", ref projectVersion);
+                    iniSection.TryGetValue("Version", out projectVersion);
                 }
             }
 

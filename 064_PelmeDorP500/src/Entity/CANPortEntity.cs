@@ -35,7 +35,7 @@ namespace PelmeDor.P500.Entity
         /// <summary>
         /// 端口类型名
         /// </summary>
-        [Column(Name = "port_type_name", DbType = "VARCHAR(50) NOT NULL(50) NOT NULL")]
+        [Column(Name = "port_type_name", DbType = "VARCHAR(50) NOT NULL")]
         public string PortTypeName { get; set; }
 
         /// <summary>
