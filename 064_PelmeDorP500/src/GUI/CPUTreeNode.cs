@@ -8,11 +8,10 @@ using System.Windows.Forms;
 using System.Data;
 using System.Threading;
 using PelmeDor.Common.GUI;
-using PelmeDor.P500.I9.GUI;
 using TorvoLin;
-using TorvoLin.Common.TATK.TATKConfiguration;
-using TorvoLin.TAppManager;
 using PelmeDor;
+using static TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.TAppManager;
 using PelmeDor.Common.TMMM.GUI;
 
 namespace PelmeDor.P500.GUI

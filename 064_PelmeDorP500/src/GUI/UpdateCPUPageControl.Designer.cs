@@ -7,13 +7,10 @@ using System;
 using System.ComponentModel;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using PelmeDor.P500.PLC;
 using TorvoLin;
-using TorvoLin.Common.Setting;
-using TorvoLin.Common.TATK.TATKConfiguration;
-using TorvoLin.TAppManager;
-using TorvoLin.UAC;
 
+using static TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.TAppManager;
 
 namespace PelmeDor.P500.GUI
 {

@@ -6,7 +6,7 @@ using NLog;
 using System;
 using System.Windows.Forms;
 using TorvoLin;
-using TorvoLin.Common.TATK.TATKConfiguration;
+using static TorvoLin.Common.TATK.TATKConfiguration;
 
 namespace PelmeDor.P500.GUI
 {
