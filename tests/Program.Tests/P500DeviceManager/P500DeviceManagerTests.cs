@@ -81,13 +81,11 @@ namespace Program.Tests.P500DeviceManager
         public void Dispose()
         {
             // Under Mono a task page closed while a message box sits on it stays open: close what is left; the
-            // app stays up (tasks still ending ask it for their GUI).
+            // app and its GUI thread stay up (tasks still ending ask it for their GUI).
             Main.BeginInvoke((MethodInvoker)(() =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).Reverse().ToList()) f.Close();
-                Application.ExitThread();
             }));
-            Gui.Join(5000);
             Device.Dispose();
             Veth.Dispose();
         }
