@@ -26,7 +26,7 @@ namespace Program.Tests.Common
     /// 022's AppScannerImpl scans them, an application is generated, and its routes are called
     /// through the event server client. ResourceConfiguration plays the plug-in configuration's
     /// part (the resource's names and folders, the add-in's services, the project database with
-    /// the tables of Data/TRSM.sql, and those of other scanned entities made from their attributes).
+    /// the tables of 027_PelmeDorCommonTRSM/Data/Schema/TRSM.sql, and those of other scanned entities made from their attributes).
     /// </summary>
     public class CommonApp : IDisposable
     {

@@ -19,7 +19,7 @@ namespace Program.Tests.Common
         private readonly CommonApp App = Start(new CommonApp(Assemblies));
 
         /// <summary>
-        /// The project database's tables as the template declares them (Data/CALVOMEX.TMMM.sql).
+        /// The project database's tables as the template declares them (087_PelmeDorCommonCALVOMEX/Data/Schema/CALVOMEX.TMMM.sql).
         /// </summary>
         public static CommonApp Schema(CommonApp app)
         {

@@ -11,8 +11,8 @@ CREATE TABLE loc_com_protocols (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50
 CREATE TABLE loc_eth_protocols (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, path VARCHAR(50) NOT NULL, ip_address VARCHAR(50), enable BOOLEAN DEFAULT TRUE, order_number INTEGER DEFAULT 0);
 CREATE TABLE locs (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, loc_type VARCHAR(50) NOT NULL, loc_type_name VARCHAR(50) NOT NULL, protocol VARCHAR(50), order_number INTEGER DEFAULT 0, description VARCHAR(200));
 CREATE TABLE channel_status_variables (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50), name VARCHAR(50), description VARCHAR(200));
-.read ../tests/Program.Tests/Common/Data/TRSM.sql
-.read ../tests/Program.Tests/Common/Data/CALVOMEX.TMMM.sql
+.read ../027_PelmeDorCommonTRSM/Data/Schema/TRSM.sql
+.read ../087_PelmeDorCommonCALVOMEX/Data/Schema/CALVOMEX.TMMM.sql
 .read ../014_PelmeDorCommon/Data/Schema/MBS.sql
 .read ../006_PelmeDorCommonGSDProject/Sql/GSDProject.sql
 .read ../015_PelmeDorCommon/Data/Schema/ProfiNet.sql

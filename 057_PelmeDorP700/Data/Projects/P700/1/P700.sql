@@ -27,8 +27,8 @@ CREATE TABLE profinet_slave_interfaces (id VARCHAR(50) PRIMARY KEY, parent_id VA
 CREATE TABLE profinet_sub_modules (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, is_virtual BOOLEAN DEFAULT FALSE, is_fixed BOOLEAN DEFAULT FALSE, order_number INTEGER DEFAULT 0, description VARCHAR(200));
 CREATE TABLE profinet_system_sub_module_hubs (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, file_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(200) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, prioritized_startup BOOLEAN DEFAULT FALSE, use_iecv2_2lldp_mode BOOLEAN DEFAULT FALSE, optional_io_device BOOLEAN DEFAULT FALSE, name VARCHAR(50) NOT NULL, description VARCHAR(200));
 CREATE TABLE profinet_sub_module_hubs (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, file_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(200) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, description VARCHAR(200));
-.read ../tests/Program.Tests/Common/Data/TRSM.sql
-.read ../tests/Program.Tests/Common/Data/CALVOMEX.TMMM.sql
+.read ../027_PelmeDorCommonTRSM/Data/Schema/TRSM.sql
+.read ../087_PelmeDorCommonCALVOMEX/Data/Schema/CALVOMEX.TMMM.sql
 .read ../014_PelmeDorCommon/Data/Schema/MBS.sql
 .read ../006_PelmeDorCommonGSDProject/Sql/GSDProject.sql
 .read ../003_PelmeDorCommon/Data/Schema/DP.sql
