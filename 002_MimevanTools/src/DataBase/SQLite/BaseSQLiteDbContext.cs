@@ -617,6 +617,16 @@ namespace Mimevan.Tools.DataBase.SQLite
         /// <param name="param">字段</param>
         public override void DeleteByWhere(string param)
         {
+            DeleteByWhere(param, null);
+        }
+
+        /// <summary>
+        /// 根据条件删除数据, 条件中的@名称参数取arguments中的值
+        /// </summary>
+        /// <param name="param">where子句之后的内容</param>
+        /// <param name="arguments">参数名(含@)与值</param>
+        public void DeleteByWhere(string param, IDictionary<string, object> arguments)
+        {
             StringBuilder sb = new StringBuilder(deleteBeforeAndWhereSqlStr);
             sb.Append(param);
             string sqlStr = sb.ToString();
@@ -629,6 +639,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     try
                     {
                         command.CommandText = sqlStr;
+                        AddArguments(command, arguments);
                         rowNumber = command.ExecuteNonQuery();
                     }
                     catch (Exception ex)
@@ -829,6 +840,17 @@ namespace Mimevan.Tools.DataBase.SQLite
         /// <returns>信息列表</returns>
         public override List<T> SelectByWhere(string param)
         {
+            return SelectByWhere(param, null);
+        }
+
+        /// <summary>
+        /// 根据where条件查询数据, 条件中的@名称参数取arguments中的值
+        /// </summary>
+        /// <param name="param">where子句之后的内容</param>
+        /// <param name="arguments">参数名(含@)与值</param>
+        /// <returns>信息列表</returns>
+        public List<T> SelectByWhere(string param, IDictionary<string, object> arguments)
+        {
             StringBuilder sb = new StringBuilder();
             sb.Append(selectBeforeAndWhereSqlStr);
             sb.Append(param);
@@ -844,6 +866,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     try
                     {
                         command.CommandText = sqlStr;
+                        AddArguments(command, arguments);
                         reader = command.ExecuteReader();
                     }
                     catch (Exception ex)
@@ -923,6 +946,17 @@ namespace Mimevan.Tools.DataBase.SQLite
         /// <returns>行数</returns>
         public override int CountByWhere(string param)
         {
+            return CountByWhere(param, null);
+        }
+
+        /// <summary>
+        /// 根据where条件统计数量, 条件中的@名称参数取arguments中的值
+        /// </summary>
+        /// <param name="param">where子句之后的内容</param>
+        /// <param name="arguments">参数名(含@)与值</param>
+        /// <returns>行数</returns>
+        public int CountByWhere(string param, IDictionary<string, object> arguments)
+        {
             StringBuilder sb = new StringBuilder();
             sb.Append(countBeforeAndWhereSqlStr);
             sb.Append(param);
@@ -938,6 +972,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     try
                     {
                         command.CommandText = sqlStr;
+                        AddArguments(command, arguments);
                         reader = command.ExecuteReader();
                     }
                     catch (Exception ex)
@@ -1030,6 +1065,20 @@ namespace Mimevan.Tools.DataBase.SQLite
         #endregion
 
         #endregion
+
+        /// <summary>
+        /// 把参数值加入命令
+        /// </summary>
+        private static void AddArguments(System.Data.IDbCommand command, IDictionary<string, object> arguments)
+        {
+            if (arguments != null)
+            {
+                foreach (var argument in arguments)
+                {
+                    ((SQLiteCommand)command).Parameters.AddWithValue(argument.Key, argument.Value);
+                }
+            }
+        }
 
     }
 }

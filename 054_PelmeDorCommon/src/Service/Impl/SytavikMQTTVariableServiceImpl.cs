@@ -76,9 +76,8 @@ namespace PelmeDor.Common.Service.Impl
         /// <param name="param">Sytavik MQTT发布/订阅ID字符串</param>
         public void DeleteVariableList(string param)
         {
-            // Removes every variable whose parent_id matches, i.e. all variables of one topic;
-            // single quotes are doubled first so the value stays inside the literal.
-            VariableDbContext.DeleteByWhere("parent_id = '" + EscapeSqlValue(param) + "'");
+            // Removes every variable whose parent_id matches, i.e. all variables of one topic.
+            VariableDbContext.DeleteByWhere("parent_id = @parentId", ParentIdArgument(param));
         }
 
         /// <summary>
@@ -108,7 +107,7 @@ namespace PelmeDor.Common.Service.Impl
             JArray sytavikMQTTVariableJArray = null;
             // Newest rows come first; rows with the same createtime are ordered by order_number
             // ascending.
-            List<SytavikMQTTVariableEntity> sytavikMQTTVariableList = VariableDbContext.SelectByWhere("parent_id = '" + EscapeSqlValue(param) + "' ORDER BY createtime DESC, order_number ASC");
+            List<SytavikMQTTVariableEntity> sytavikMQTTVariableList = VariableDbContext.SelectByWhere("parent_id = @parentId ORDER BY createtime DESC, order_number ASC", ParentIdArgument(param));
             // Both a null result and an empty list are returned as null, never as an empty array.
             if (sytavikMQTTVariableList != null && sytavikMQTTVariableList.Count > 0)
             {
@@ -128,7 +127,7 @@ namespace PelmeDor.Common.Service.Impl
             JArray sytavikMQTTVariableJArray = null;
             string parentId = param.Value<string>("ParentId");
             List<string> ioTypeList = param["IOTypeList"].ToObject<List<string>>();
-            List<SytavikMQTTVariableEntity> sytavikMQTTVariableList = VariableDbContext.SelectByWhere("parent_id = '" + EscapeSqlValue(parentId) + "' ORDER BY createtime DESC, order_number ASC");
+            List<SytavikMQTTVariableEntity> sytavikMQTTVariableList = VariableDbContext.SelectByWhere("parent_id = @parentId ORDER BY createtime DESC, order_number ASC", ParentIdArgument(parentId));
             if (sytavikMQTTVariableList != null)
             {
                 sytavikMQTTVariableList = sytavikMQTTVariableList.FindAll(variable => ioTypeList.Contains(variable.IOType));
@@ -145,20 +144,19 @@ namespace PelmeDor.Common.Service.Impl
             int count = 0;
             // Uses the same parent_id filter as the delete and list methods, so the count matches
             // what GetVariableList would return.
-            count = VariableDbContext.CountByWhere("parent_id = '" + EscapeSqlValue(param) + "'");
+            count = VariableDbContext.CountByWhere("parent_id = @parentId", ParentIdArgument(param));
             return count;
         }
         #endregion
 
         /// <summary>
-        /// 转义SQL字符串值中的单引号
+        /// 条件参数@parentId
         /// </summary>
-        /// <param name="value">字符串值</param>
-        /// <returns>转义后的字符串值</returns>
-        private static string EscapeSqlValue(string value)
+        /// <param name="parentId">Sytavik MQTT发布/订阅ID字符串</param>
+        /// <returns>参数名与值</returns>
+        private static Dictionary<string, object> ParentIdArgument(string parentId)
         {
-            // Null passes through unchanged; for example O'Brien becomes O''Brien.
-            return value == null ? null : value.Replace("'", "''");
+            return new Dictionary<string, object> { { "@parentId", parentId } };
         }
     }
 }
