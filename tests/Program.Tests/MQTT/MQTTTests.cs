@@ -48,7 +48,7 @@ namespace Program.Tests.MQTT
 
         /// <summary>
         /// A Sytavik connection gets its protocol, topics and system variables from its template; a variable is
-        /// added to its publish topic, renamed, and deleted with it.
+        /// added to its publish topic, renamed, exported to a TSL file and read back from it, and deleted with it.
         /// </summary>
         [Fact]
         public void SytavikConnectionKeepsItsTopicsAndVariables()
@@ -66,6 +66,13 @@ namespace Program.Tests.MQTT
             App.Request("/Business/MQTT/Sytavik/UpdateVariable", variable);
             Assert.Equal("Speed2", ((JArray)App.Request("/MQTT/Sytavik/GetVariableListByIOType", new JObject { ["ParentId"] = topicId, ["IOTypeList"] = new JArray("0", "2") })).Single().Value<string>("Name"));
             Assert.Null(App.Request("/MQTT/Sytavik/GetVariableListByIOType", new JObject { ["ParentId"] = topicId, ["IOTypeList"] = new JArray("1") }));
+
+            // The connection's TSL file, exported and read back as the batch-add screen's import reads it.
+            string tsl = System.IO.Path.Combine(App.ResourcePath, "sytavik.json");
+            App.Request("/Business/MQTT/Sytavik/TSL/ExportVariableList", new JObject { ["TopicId"] = topicId, ["FilePath"] = tsl });
+            JToken imported = (JToken)App.Request("/Business/MQTT/Sytavik/TSL/ImportVariableList", new JObject { ["FilePath"] = tsl });
+            Assert.Equal(new[] { "Speed2", "motor" }, new[] { imported["VariableList"].Single().Value<string>("Name"), imported["VariableList"].Single().Value<string>("Description") });
+            Assert.Equal("MQTT_STATUS", imported["SystemVariableList"].Single().Value<string>("Name"));
 
             App.Request("/Business/MQTT/DeleteMQTT", id);
             Assert.Null(App.Request("/MQTT/Sytavik/GetVariable", variableId));
