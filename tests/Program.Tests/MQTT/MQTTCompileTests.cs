@@ -45,7 +45,7 @@ namespace Program.Tests.MQTT
             JToken mqtt = (JToken)request("/Hardware/MQTT/GetMQTTByType", "4");
             mqtt["ParentId"] = ((JToken)request("/CPU/GetCPU", null)).Value<string>("Id");
             mqtt["Name"] = "Sytavik1";
-            mqtt["Protocol"]["DeviceId"] = "plc7";
+            ((JObject)mqtt["Protocol"]).Merge(new JObject { ["DeviceId"] = "plc7", ["UserEnable"] = true, ["UserName"] = "user", ["Password"] = "secret" });
             string id = (string)request("/Business/MQTT/AddMQTT", mqtt);
             string topicId = ((JArray)request("/MQTT/Sytavik/PUB/GetTopicList", id)).Single().Value<string>("Id");
             request("/Business/MQTT/Sytavik/AddVariable", new JObject { ["ParentId"] = topicId, ["Name"] = "Speed", ["DataType"] = "INT",
@@ -56,6 +56,8 @@ namespace Program.Tests.MQTT
             string resourcePath = ((Mimevan.Tools.App.Local.IAppSession)tr.GetType().GetField("AppSession").GetValue(tr)).GetAppBean("ResourcePath").GetValue<string>();
             XElement root = XElement.Load(Path.Combine(resourcePath, "trumqtt.xml"));
             Assert.Equal("plc7", root.Descendants("broker").Single().Attribute("id").Value);
+            // The password is stored encrypted and written plain.
+            Assert.Equal("secret", root.Descendants("user").Single().Attribute("password").Value);
             Assert.Equal("Speed", root.Descendants("PUB").Descendants("VAR").Single().Attribute("name").Value);
 
             // A second compile moves the first file into the Sytavik folder as a backup.

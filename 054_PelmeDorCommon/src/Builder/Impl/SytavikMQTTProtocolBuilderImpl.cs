@@ -53,9 +53,9 @@ namespace PelmeDor.Common.Builder.Impl
                 string password = protocolJToken.Value<string>("Password");
                 if (password != null && password.Length > 0)
                 {
-                    // The stored password is decrypted with a fixed key; an empty or missing
-                    // password is left as it is.
-                    password = Encryptor.Decrypt(password, "<MQTT_PASSWORD_KEY>");
+                    // The stored password is decrypted with the key the protocol service stores it
+                    // under; an empty or missing password is left as it is.
+                    password = Encryptor.Decrypt(password, "SytavikMQTT");
                     protocolJToken["Password"] = password;
                 }
                 
