@@ -1,5 +1,5 @@
--- The P700 template database (057): its own tables (project, CPU and ports from 057/071, channels from 086) and those
--- of its PROFINET module (015) as their entities declare them, then the shared tables of the common parts it scans.
+-- The P700 template database (057): its own tables (project, CPU and ports from 057/071, channels from 086), then the
+-- shared tables of the common parts it scans (PROFINET from 015).
 CREATE TABLE project (id VARCHAR(50) PRIMARY KEY, company VARCHAR(50) NOT NULL DEFAULT 'Sytavik', name VARCHAR(50) NOT NULL DEFAULT 'P700', version VARCHAR(50) NOT NULL DEFAULT 'v1.1', io_length INTEGER DEFAULT 1024, profinet_io_start_index INTEGER DEFAULT 1024, profinet_io_length INTEGER DEFAULT 10240, splitter_distance INTEGER DEFAULT 200, is_simulation BOOLEAN DEFAULT FALSE, description VARCHAR(200));
 CREATE TABLE resource_info_extends (id VARCHAR(50) PRIMARY KEY, hardware_version VARCHAR(50) NOT NULL);
 CREATE TABLE com_ports (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, port_type VARCHAR(50) NOT NULL, port_type_name VARCHAR(50) NOT NULL, path VARCHAR(50) NOT NULL, baudrate VARCHAR(50) NOT NULL, databit VARCHAR(50), checkbit VARCHAR(50), stopbit VARCHAR(50), enable BOOLEAN DEFAULT TRUE, order_number INTEGER DEFAULT 0, description VARCHAR(200));
@@ -14,22 +14,10 @@ CREATE TABLE channel_status_variables (id VARCHAR(50) PRIMARY KEY, parent_id VAR
 CREATE TABLE ioc_protocols (parent_id VARCHAR(50) PRIMARY KEY, ioc_type VARCHAR(50) NOT NULL, ioc_type_name VARCHAR(50) NOT NULL, grand_parent_id VARCHAR(50) NOT NULL);
 CREATE TABLE loc_com_protocols (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, port_type VARCHAR(50) NOT NULL, port_type_name VARCHAR(50) NOT NULL, path VARCHAR(50) NOT NULL, baudrate VARCHAR(50) NOT NULL, databit VARCHAR(50) NOT NULL, checkbit VARCHAR(50) NOT NULL, stopbit VARCHAR(50) NOT NULL, timeout VARCHAR(50) NOT NULL, enable VARCHAR(50) NOT NULL, order_number VARCHAR(50) NOT NULL);
 CREATE TABLE locs (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, loc_type VARCHAR(50) NOT NULL, loc_type_name VARCHAR(50) NOT NULL, protocol VARCHAR(50) NOT NULL, order_number INTEGER DEFAULT 0, description VARCHAR(200));
-CREATE TABLE profinet_variable_groups (id VARCHAR(50) PRIMARY KEY, parent_id VARCAHR(50) NOT NULL, tab_name VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, io_type VARCHAR(50) NOT NULL, size INTEGER DEFAULT 0, order_number INTEGER DEFAULT 0, description VARCHAR(200));
-CREATE TABLE profinet_variables (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, data_type VARCHAR(50) NOT NULL, io_type VARCHAR(50) NOT NULL, size INTEGER DEFAULT 0, opc BOOLEAN DEFAULT FALSE, order_number INTEGER DEFAULT 0, description VARCHAR(200));
-CREATE TABLE profinet_interface_sub_modules (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(200) NOT NULL, name VARCHAR(50) NOT NULL, send_clock VARCHAR(50) NOT NULL DEFAULT '2', update_time_mode VARCHAR(50) NOT NULL DEFAULT 'Manual', update_time_value VARCHAR(50) NOT NULL DEFAULT '3', order_number INTEGER DEFAULT 0, description VARCHAR(200) NOT NULL);
-CREATE TABLE profinet_arguments (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, t_gsd_id VARCAHR(50) NOT NULL, byte_offset INTEGER DEFAULT 0, bit_offset INTEGER DEFAULT 0, value VARCAHR(50));
-CREATE TABLE profinet_argument_groups (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, gsd_index INTEGER DEFAULT 0);
-CREATE TABLE profinet_modules (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(200) NOT NULL, name VARCHAR(50) NOT NULL, is_fixed BOOLEAN DEFAULT FALSE, order_number INTEGER DEFAULT 0, description VARCHAR(200) NOT NULL);
-CREATE TABLE profinet_port_sub_modules (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, mau_type VARCHAR(50), transmission_rate VARCHAR(50) NOT NULL DEFAULT 'Automatic', monitor BOOLEAN DEFAULT FALSE, enable_autonegotiation BOOLEAN DEFAULT TRUE, is_virtual BOOLEAN DEFAULT FALSE, is_fixed BOOLEAN DEFAULT FALSE, order_number INTEGER DEFAULT 0, description VARCHAR(200));
-CREATE TABLE profinet_slave_devices (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, file_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(200) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, pn_id VARCHAR(50) NOT NULL, pn_name VARCHAR(50) NOT NULL, description VARCHAR(200) NOT NULL);
-CREATE TABLE profinet_slave_eth_ports (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, ip_address VARCHAR(50), sub_net_mask VARCHAR(50));
-CREATE TABLE profinet_slave_interfaces (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, pn_id VARCHAR(50) NOT NULL, pn_name VARCHAR(50) NOT NULL DEFAULT 'PN-IO', name VARCHAR(50) NOT NULL, description VARCHAR(200) NOT NULL);
-CREATE TABLE profinet_sub_modules (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, is_virtual BOOLEAN DEFAULT FALSE, is_fixed BOOLEAN DEFAULT FALSE, order_number INTEGER DEFAULT 0, description VARCHAR(200));
-CREATE TABLE profinet_system_sub_module_hubs (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, file_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(200) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, prioritized_startup BOOLEAN DEFAULT FALSE, use_iecv2_2lldp_mode BOOLEAN DEFAULT FALSE, optional_io_device BOOLEAN DEFAULT FALSE, name VARCHAR(50) NOT NULL, description VARCHAR(200));
-CREATE TABLE profinet_sub_module_hubs (id VARCHAR(50) PRIMARY KEY, parent_id VARCHAR(50) NOT NULL, file_id VARCHAR(50) NOT NULL, gsd_id VARCHAR(200) NOT NULL, t_gsd_id VARCHAR(50) NOT NULL, name VARCHAR(50) NOT NULL, description VARCHAR(200));
 .read ../027_PelmeDorCommonTRSM/Data/Schema/TRSM.sql
 .read ../087_PelmeDorCommonCALVOMEX/Data/Schema/CALVOMEX.TMMM.sql
 .read ../014_PelmeDorCommon/Data/Schema/MBS.sql
 .read ../006_PelmeDorCommonGSDProject/Sql/GSDProject.sql
 .read ../003_PelmeDorCommon/Data/Schema/DP.sql
 .read ../084_PelmeDorCommon/Data/Schema/ModBus.sql
+.read ../015_PelmeDorCommon/Data/Schema/ProfiNet.sql

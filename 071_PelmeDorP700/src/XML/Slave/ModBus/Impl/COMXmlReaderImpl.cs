@@ -6,8 +6,8 @@ using Newtonsoft.Json.Linq;
 
 namespace PelmeDor.P700.XML.Slave.ModBus.Impl
 {
-    [AppService(Names = new string[] { "ModBusSlaveCOMXmlReader", "CI710COMXmlReader" }, Types = new Type[] { typeof(ICOMXmlReader), typeof(PelmeDor.P700.XML.Slave.CI710.ICOMXmlReader) })]
-    public class COMXmlReaderImpl : ICOMXmlReader, PelmeDor.P700.XML.Slave.CI710.ICOMXmlReader
+    [AppService(Names = new string[] { "LOCCOMXmlReader", "ModBusSlaveCOMXmlReader", "CI710COMXmlReader" }, Types = new Type[] { typeof(ICOMXmlReader), typeof(PelmeDor.P700.XML.LOC.ICOMXmlReader), typeof(PelmeDor.P700.XML.Slave.CI710.ICOMXmlReader) })]
+    public class COMXmlReaderImpl : ICOMXmlReader, PelmeDor.P700.XML.LOC.ICOMXmlReader, PelmeDor.P700.XML.Slave.CI710.ICOMXmlReader
     {
         // Returns null instead of an empty array when no COM node yields a view.
         public JArray ToView(XmlNodeList comNodeList)

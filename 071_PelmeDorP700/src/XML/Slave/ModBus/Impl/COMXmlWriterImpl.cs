@@ -7,8 +7,8 @@ using System.Xml;
 
 namespace PelmeDor.P700.XML.Slave.ModBus.Impl
 {
-    [AppService(Names = new string[] { "ModBusSlaveCOMXmlWriter", "CI710COMXmlWriter" }, Types = new Type[] { typeof(ICOMXmlWriter), typeof(PelmeDor.P700.XML.Slave.CI710.ICOMXmlWriter) })]
-    public class COMXmlWriterImpl : ICOMXmlWriter, PelmeDor.P700.XML.Slave.CI710.ICOMXmlWriter
+    [AppService(Names = new string[] { "LOCCOMXmlWriter", "ModBusSlaveCOMXmlWriter", "CI710COMXmlWriter" }, Types = new Type[] { typeof(ICOMXmlWriter), typeof(PelmeDor.P700.XML.LOC.ICOMXmlWriter), typeof(PelmeDor.P700.XML.Slave.CI710.ICOMXmlWriter) })]
+    public class COMXmlWriterImpl : ICOMXmlWriter, PelmeDor.P700.XML.LOC.ICOMXmlWriter, PelmeDor.P700.XML.Slave.CI710.ICOMXmlWriter
     {
         // Returns null for an empty array. The nodes are not appended to parentNode.
         public List<XmlNode> ToNode(XmlDocument doc, XmlNode parentNode, JArray param)

@@ -6,8 +6,8 @@ using Newtonsoft.Json.Linq;
 
 namespace PelmeDor.P700.XML.Slave.ModBus.Impl
 {
-    [AppService(Names = new string[] { "ModBusSlaveETHXmlReader", "CI710ETHXmlReader", "CM710ETHXmlReader" }, Types = new Type[] { typeof(IETHXmlReader), typeof(PelmeDor.P700.XML.Slave.CI710.IETHXmlReader), typeof(PelmeDor.P700.XML.Slave.CM710.IETHXmlReader) })]
-    public class ETHXmlReaderImpl : IETHXmlReader, PelmeDor.P700.XML.Slave.CI710.IETHXmlReader, PelmeDor.P700.XML.Slave.CM710.IETHXmlReader
+    [AppService(Names = new string[] { "LOCETHXmlReader", "ModBusSlaveETHXmlReader", "CI710ETHXmlReader", "CM710ETHXmlReader" }, Types = new Type[] { typeof(IETHXmlReader), typeof(PelmeDor.P700.XML.LOC.IETHXmlReader), typeof(PelmeDor.P700.XML.Slave.CI710.IETHXmlReader), typeof(PelmeDor.P700.XML.Slave.CM710.IETHXmlReader) })]
+    public class ETHXmlReaderImpl : IETHXmlReader, PelmeDor.P700.XML.LOC.IETHXmlReader, PelmeDor.P700.XML.Slave.CI710.IETHXmlReader, PelmeDor.P700.XML.Slave.CM710.IETHXmlReader
     {
         // Converts every ETH node and returns null, not an empty array, when the list is empty, so
         // callers must test for null.

@@ -7,8 +7,8 @@ using System.Xml;
 
 namespace PelmeDor.P700.XML.Slave.ModBus.Impl
 {
-    [AppService(Names = new string[] { "ModBusSlaveETHXmlWriter", "CI710ETHXmlWriter", "CM710ETHXmlWriter", "CM720ETHXmlWriter" }, Types = new Type[] { typeof(IETHXmlWriter), typeof(PelmeDor.P700.XML.Slave.CI710.IETHXmlWriter), typeof(PelmeDor.P700.XML.Slave.CM710.IETHXmlWriter), typeof(PelmeDor.P700.XML.Slave.CM720.IETHXmlWriter) })]
-    public class ETHXmlWriterImpl : IETHXmlWriter, PelmeDor.P700.XML.Slave.CI710.IETHXmlWriter, PelmeDor.P700.XML.Slave.CM710.IETHXmlWriter, PelmeDor.P700.XML.Slave.CM720.IETHXmlWriter
+    [AppService(Names = new string[] { "LOCETHXmlWriter", "ModBusSlaveETHXmlWriter", "CI710ETHXmlWriter", "CM710ETHXmlWriter", "CM720ETHXmlWriter" }, Types = new Type[] { typeof(IETHXmlWriter), typeof(PelmeDor.P700.XML.LOC.IETHXmlWriter), typeof(PelmeDor.P700.XML.Slave.CI710.IETHXmlWriter), typeof(PelmeDor.P700.XML.Slave.CM710.IETHXmlWriter), typeof(PelmeDor.P700.XML.Slave.CM720.IETHXmlWriter) })]
+    public class ETHXmlWriterImpl : IETHXmlWriter, PelmeDor.P700.XML.LOC.IETHXmlWriter, PelmeDor.P700.XML.Slave.CI710.IETHXmlWriter, PelmeDor.P700.XML.Slave.CM710.IETHXmlWriter, PelmeDor.P700.XML.Slave.CM720.IETHXmlWriter
     {
         // parentNode is passed on but never used, and the new nodes are not attached to it, so the
         // caller must append them. Returns null when the array is empty.
