@@ -41,7 +41,7 @@ namespace PelmeDor.P700.GUI
             {
                 foreach (JToken module in (list as JArray) ?? new JArray())
                 {
-                    moduleCBB.Items.Add(module.Value<string>("Name"));
+                    moduleCBB.Items.Add((string)module);
                 }
             }).Error(ex => MessageBox.Show(this, ex.Message)).Request();
             if (moduleCBB.Items.Count > 0)

@@ -8,10 +8,10 @@ using System.Xml;
 namespace PelmeDor.P700.Remoter.Impl
 {
     [AppService(
-        Names = new string[] { "RemoteChannelGroupXmlReader", "ChannelGroupXmlReader" },
-        Types = new Type[] { typeof(IChannelGroupXmlReader), typeof(PelmeDor.P700.XML.IChannelGroupXmlReader) }
+        Names = new string[] { "RemoteChannelGroupXmlReader" },
+        Types = new Type[] { typeof(IChannelGroupXmlReader) }
     )]
-    public class ChannelGroupXmlReaderImpl : IChannelGroupXmlReader, PelmeDor.P700.XML.IChannelGroupXmlReader
+    public class ChannelGroupXmlReaderImpl : IChannelGroupXmlReader
     {
         [AppResource("RemoteChannelXmlReader")]
         public IChannelXmlReader ChannelXmlReader;

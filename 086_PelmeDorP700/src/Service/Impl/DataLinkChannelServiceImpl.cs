@@ -58,7 +58,7 @@ namespace PelmeDor.P700.Service.Impl
             string dataType = channelJToken.Value<string>("DataType");
             string channelType = channelJToken.Value<string>("ChannelType");
             string waveFilter = channelJToken.Value<string>("WaveFilter");
-            string lowerLimit = channelJToken.Value<string>("lowerLimit");
+            string lowerLimit = channelJToken.Value<string>("LowerLimit");
             string upperLimit = channelJToken.Value<string>("UpperLimit");
             bool opc = channelJToken.Value<bool>("OPC");
             int orderNumber = channelJToken.Value<int>("OrderNumber");
