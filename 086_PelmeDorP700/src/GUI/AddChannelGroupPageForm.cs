@@ -23,10 +23,13 @@ namespace PelmeDor.P700.GUI
         public AddChannelGroupPageForm()
         {
             moduleCBB = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Left = 12, Top = 12, Width = 260 };
-            addBtn = new Button { Text = "OK", Left = 197, Top = 44, Width = 75 };
+            addBtn = new Button { Text = "OK", Left = 116, Top = 44, Width = 75 };
             addBtn.Click += AddBtn_Click;
             Controls.Add(moduleCBB);
             Controls.Add(addBtn);
+            // Cancel ends the caller's add loop (it reopens the dialog after each added module).
+            CancelButton = new Button { Text = "Cancel", Left = 197, Top = 44, Width = 75, DialogResult = DialogResult.Cancel };
+            Controls.Add((Button)CancelButton);
             ClientSize = new System.Drawing.Size(284, 80);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
