@@ -31,20 +31,28 @@ namespace Program.Tests.P700
         }
 
         [Fact]
-        public void LocalIOWritesItsChannelGroupsAndChannels()
+        public void LocalIOReadsBackItsPortsChannelGroupsAndChannels()
         {
             XmlDocument doc = new XmlDocument();
-            LOCXmlWriterImpl writer = new LOCXmlWriterImpl { ModuleXmlWriter = new ChannelGroupXmlWriterImpl() };
+            LOCXmlWriterImpl writer = new LOCXmlWriterImpl { ModuleXmlWriter = new ChannelGroupXmlWriterImpl(),
+                ETHXmlWriter = new PelmeDor.P700.XML.Slave.ModBus.Impl.ETHXmlWriterImpl(), COMXmlWriter = new PelmeDor.P700.XML.Slave.ModBus.Impl.COMXmlWriterImpl() };
+            LOCXmlReaderImpl reader = new LOCXmlReaderImpl { ModuleXmlReader = new ChannelGroupXmlReaderImpl { ChannelXmlReader = new ChannelXmlReaderImpl() },
+                ETHXmlReader = new PelmeDor.P700.XML.Slave.ModBus.Impl.ETHXmlReaderImpl(), COMXmlReader = new PelmeDor.P700.XML.Slave.ModBus.Impl.COMXmlReaderImpl() };
             JToken loc = JToken.Parse("{LOCType:'2',LOCTypeName:'LOC',Protocol:'0',PositionName:'0',Count:'1',OrderNumber:'0'," +
-                "ModuleList:[{Category:'IOModule',ModuleType:'AI710',ModuleTypeName:'AI710',PositionName:'1',OrderNumber:'1',ChannelList:[{Name:'AI0',ChannelType:'4-20mA',OrderNumber:'0'}]}]}");
+                "ETHList:[{Name:'ip1',Path:'eth0',IPAddress:'127.0.0.1',Enable:true,OrderNumber:0}],COMList:[]," +
+                "ModuleList:[{Category:'AI',ModuleType:'5',ModuleTypeName:'AI710',PositionName:'1',OrderNumber:'1',AICount:4," +
+                "ChannelList:[{Name:'AI0',DataType:'INT',ChannelType:'1',OPC:true,OrderNumber:'0'}]}]}");
 
-            XmlNode node = writer.ToNode(doc, doc, loc);
+            JToken back = reader.ToView(writer.ToNode(doc, doc, loc));
 
-            Assert.Equal("LOC", node.Name);
-            XmlElement module = (XmlElement)node.SelectSingleNode("*[@id]");
-            Assert.Equal("IOModule", module.Name);
-            Assert.Equal("AI710", module.GetAttribute("type"));
-            Assert.Equal("4-20mA", ((XmlElement)module.SelectSingleNode("channel")).GetAttribute("type"));
+            Assert.True(JToken.DeepEquals(loc["ETHList"], back["ETHList"]), back.ToString());
+            Assert.Empty((JArray)back["COMList"]);
+            JToken module = back["ModuleList"][0];
+            Assert.Equal("AI", (string)module["Category"]);
+            Assert.Equal(4, (int)module["AICount"]);
+            JToken channel = module["ChannelList"][0];
+            Assert.Equal("INT", (string)channel["DataType"]);
+            Assert.True((bool)channel["OPC"]);
         }
 
         [Theory]
