@@ -103,7 +103,7 @@ namespace Host
 
         public string Path
         {
-            get { return "Hardware." + Name; }
+            get { return System.IO.Path.GetFullPath("Hardware." + Name); }
         }
 
         public string PlcType { get; private set; }

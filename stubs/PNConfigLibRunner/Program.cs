@@ -2,9 +2,13 @@
 // a plain stand-in written from its one caller (015's ProfiNetCPUCompileExtensionImpl). It takes
 // -c Configuration.xml -l ListOfNodes.xml -o <folder> and writes "PROFINET Driver_<DeviceRefID>.xml"
 // (the controller's boot configuration: both documents it was given) into the folder, or, when an
-// input can't be read, ConsistencyLog.xml with the error.
+// input can't be read or the configuration is inconsistent (a PROFINET device name or an IP address used twice, an
+// IP address that isn't one), ConsistencyLog.xml with the errors.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
 using System.Xml;
 
 namespace PNConfigLibRunner
@@ -31,6 +35,20 @@ namespace PNConfigLibRunner
                 WriteLog(outputPath, e.Message);
                 return 1;
             }
+            var errors = new List<string>();
+            var names = configuration.SelectNodes("//*[local-name()='PNDeviceName']").Cast<XmlNode>().Select(n => n.InnerText.Trim());
+            foreach (string name in names.GroupBy(n => n).Where(g => g.Count() > 1).Select(g => g.Key))
+                errors.Add("The PROFINET device name [" + name + "] is used more than once");
+            var addresses = configuration.SelectNodes("//*[local-name()='SetInTheProject']/@IPAddress").Cast<XmlNode>().Select(n => n.Value);
+            foreach (string address in addresses.Where(a => !IPAddress.TryParse(a, out IPAddress ip) || a.Split('.').Length != 4))
+                errors.Add("[" + address + "] is not an IP address");
+            foreach (string address in addresses.GroupBy(a => a).Where(g => g.Count() > 1).Select(g => g.Key))
+                errors.Add("The IP address [" + address + "] is used more than once");
+            if (errors.Count > 0)
+            {
+                WriteLog(outputPath, errors.ToArray());
+                return 1;
+            }
             XmlElement central = configuration.SelectSingleNode("//*[local-name()='CentralDevice']") as XmlElement;
             string id = central == null ? "" : central.GetAttribute("DeviceRefID");
             if (id == "")
@@ -49,14 +67,17 @@ namespace PNConfigLibRunner
             return 0;
         }
 
-        private static void WriteLog(string outputPath, string message)
+        private static void WriteLog(string outputPath, params string[] messages)
         {
             XmlDocument log = new XmlDocument();
             XmlElement root = log.CreateElement("ConsistencyLogs");
-            XmlElement entry = log.CreateElement("ConsistencyLog");
-            entry.SetAttribute("Severity", "Error");
-            entry.SetAttribute("Message", message);
-            root.AppendChild(entry);
+            foreach (string message in messages)
+            {
+                XmlElement entry = log.CreateElement("ConsistencyLog");
+                entry.SetAttribute("Severity", "Error");
+                entry.SetAttribute("Message", message);
+                root.AppendChild(entry);
+            }
             log.AppendChild(root);
             log.Save(Path.Combine(outputPath, "ConsistencyLog.xml"));
         }
