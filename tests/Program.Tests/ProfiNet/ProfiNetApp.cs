@@ -27,7 +27,9 @@ namespace Program.Tests.ProfiNet
     public class ProfiNetApp : IDisposable
     {
         private readonly SytavikAddIn AddIn = new SytavikAddIn();
-        private readonly HostApplication Host = new HostApplication((window, text) => { }, 1033, true);
+        private readonly HostApplication Host;
+        /// <summary>What the add-in wrote to the host's output windows (the build messages among them).</summary>
+        public readonly System.Text.StringBuilder Output = new System.Text.StringBuilder();
         private Array Custom = new object[0];
         private readonly IApplicationFactory Factory;
         private readonly IApplication Application;
@@ -39,6 +41,7 @@ namespace Program.Tests.ProfiNet
 
         public ProfiNetApp()
         {
+            Host = new HostApplication((window, text) => Output.AppendLine(text), 1033, true);
             // The GSD library keeps its files under the common documents (the current folder under Mono): each run
             // starts from an empty library.
             if (Directory.Exists(Path.Combine("Sytavik", "PelmeDor")))

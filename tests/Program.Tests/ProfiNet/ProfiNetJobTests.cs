@@ -21,14 +21,14 @@ namespace Program.Tests.ProfiNet
         /// <summary>
         /// A slave device added from the GSD catalogue, as the add page sends it, at the first free position.
         /// </summary>
-        private static string AddDevice(ProfiNetApp app, string cpuId, string name)
+        private static string AddDevice(ProfiNetApp app, string cpuId, string name, string ip = "10.0.0.9")
         {
             app.Request<JToken>("/Business/GSD/AddFileList", new JObject { ["RootPath"] = GSDApp.DataDirectory,
                 ["FileList"] = new JArray(Path.Combine(GSDApp.DataDirectory, GSDJobTests.TestIO)) });
             JToken position = app.Request<JArray>("/Config/ProfiNet/Slave/Device/GetFreePositionList", cpuId)[0];
             return app.Request<string>("/Business/ProfiNet/Slave/AddDevice", new JObject { ["ParentId"] = cpuId, ["PNName"] = name,
                 ["FileName"] = GSDJobTests.TestIO, ["GSDId"] = "DAP1", ["PositionId"] = position["Id"], ["PositionName"] = position["Name"],
-                ["IPAddress"] = "10.0.0.9", ["SubNetMask"] = "255.0.0.0" });
+                ["IPAddress"] = ip, ["SubNetMask"] = "255.0.0.0" });
         }
 
         /// <summary>
@@ -72,6 +72,44 @@ namespace Program.Tests.ProfiNet
                 Assert.Contains("io-1", File.ReadAllText(pnboot));
             }
         }
+        /// <summary>
+        /// Two slave devices under one PROFINET name, or one with an address that isn't one, are refused when the
+        /// configuration is compiled: the errors reach the build output and no pnboot.xml is left.
+        /// </summary>
+        [Fact]
+        public void CompileRefusesDuplicateNameAndBadAddress()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                string cpuId = AddCPU(app);
+                AddDevice(app, cpuId, "io-1");
+                AddDevice(app, cpuId, "io-1", "10.0.300.9");
+                bool errors = false;
+                app.Bean<IProfiNetCPUCompileExtension>("ProfiNetCPUCompileExtension").OnCompile(null, SyritiaCompileType.syritiaCtBuild, ref errors);
+                Assert.Contains("[io-1] is used more than once", app.Output.ToString());
+                Assert.Contains("[10.0.300.9] is not an IP address", app.Output.ToString());
+                Assert.False(File.Exists(Path.Combine(app.Folder, "pnboot.xml")));
+            }
+        }
+
+        /// <summary>
+        /// A slave device's name and address, changed as its edit page sends them, are read back from the project.
+        /// </summary>
+        [Fact]
+        public void UpdateSlaveDevice()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                string deviceId = AddDevice(app, AddCPU(app), "io-1");
+                JToken device = app.Request<JToken>("/View/ProfiNet/Slave/GetDevice", deviceId);
+                app.Request<object>("/Business/ProfiNet/Slave/UpdateDevice", new JObject { ["DeviceId"] = deviceId, ["PNName"] = "io-2",
+                    ["PositionId"] = device["PositionId"], ["PositionName"] = device["PositionName"], ["IPAddress"] = "10.0.0.10", ["SubNetMask"] = "255.0.0.0" });
+                device = app.Request<JToken>("/View/ProfiNet/Slave/GetDevice", deviceId);
+                Assert.Equal("io-2", (string)device["PNName"]);
+                Assert.Equal("10.0.0.10", (string)device["IPAddress"]);
+            }
+        }
+
         /// <summary>
         /// The CPU's PROFINET name and IP address, set as 022's CPU page sets them, are read back from the project.
         /// </summary>
