@@ -18,22 +18,36 @@ namespace Program.Tests.ProfiNet
                 .AddCPU(new JObject { ["DeviceType"] = "P600", ["PNName"] = "controller" }, cpu);
         }
 
+        private const string PortIO = "GSDML-V2.35-Sytavik-PortIO-20240102.xml";
+
         /// <summary>
         /// A slave device added from the GSD catalogue, as the add page sends it, at the first free position.
         /// </summary>
-        private static string AddDevice(ProfiNetApp app, string cpuId, string name, string ip = "10.0.0.9")
+        private static string AddDevice(ProfiNetApp app, string cpuId, string name, string ip = "10.0.0.9", string file = GSDJobTests.TestIO, string dap = "DAP1")
         {
             app.Request<JToken>("/Business/GSD/AddFileList", new JObject { ["RootPath"] = GSDApp.DataDirectory,
-                ["FileList"] = new JArray(Path.Combine(GSDApp.DataDirectory, GSDJobTests.TestIO)) });
+                ["FileList"] = new JArray(Path.Combine(GSDApp.DataDirectory, file)) });
             JToken position = app.Request<JArray>("/Config/ProfiNet/Slave/Device/GetFreePositionList", cpuId)[0];
             return app.Request<string>("/Business/ProfiNet/Slave/AddDevice", new JObject { ["ParentId"] = cpuId, ["PNName"] = name,
-                ["FileName"] = GSDJobTests.TestIO, ["GSDId"] = "DAP1", ["PositionId"] = position["Id"], ["PositionName"] = position["Name"],
+                ["FileName"] = file, ["GSDId"] = dap, ["PositionId"] = position["Id"], ["PositionName"] = position["Name"],
                 ["IPAddress"] = ip, ["SubNetMask"] = "255.0.0.0" });
         }
 
         /// <summary>
         /// A module of the device's GSD file, added at a free slot as the module add page sends it (the module hub
-        /// node holds the device), is listed under the device until it is deleted.
+        /// node holds the device).
+        /// </summary>
+        private static string AddModule(ProfiNetApp app, string deviceId, string gsdId)
+        {
+            JToken hub = app.Request<JToken>("/ProfiNet/Sub/Module/GetHubByParentId", deviceId);
+            JToken module = System.Linq.Enumerable.Single(app.Request<JToken>("/Business/Project/GSD/GetModuleListByReference", (string)hub["TGSDId"])["ModuleList"], m => (string)m["GSDId"] == gsdId);
+            JToken slot = app.Request<JArray>("/Config/ProfiNet/Module/GetFreePositionList", new JObject { ["ParentId"] = deviceId, ["GSDId"] = module["GSDId"] })[0];
+            return app.Request<string>("/Business/ProfiNet/AddModule", new JObject { ["ParentId"] = deviceId, ["TGSDId"] = module["Id"],
+                ["PositionId"] = slot["Id"], ["PositionName"] = slot["Name"] });
+        }
+
+        /// <summary>
+        /// A module added to a device is listed under it until it is deleted.
         /// </summary>
         [Fact]
         public void AddAndDeleteModule()
@@ -41,11 +55,7 @@ namespace Program.Tests.ProfiNet
             using (var app = new ProfiNetApp())
             {
                 string deviceId = AddDevice(app, AddCPU(app), "io-1");
-                JToken hub = app.Request<JToken>("/ProfiNet/Sub/Module/GetHubByParentId", deviceId);
-                JToken module = app.Request<JToken>("/Business/Project/GSD/GetModuleListByReference", (string)hub["TGSDId"])["ModuleList"][0];
-                JToken slot = app.Request<JArray>("/Config/ProfiNet/Module/GetFreePositionList", new JObject { ["ParentId"] = deviceId, ["GSDId"] = module["GSDId"] })[0];
-                string moduleId = app.Request<string>("/Business/ProfiNet/AddModule", new JObject { ["ParentId"] = deviceId, ["TGSDId"] = module["Id"],
-                    ["PositionId"] = slot["Id"], ["PositionName"] = slot["Name"] });
+                string moduleId = AddModule(app, deviceId, "M_DO8");
                 JArray modules = app.Request<JArray>("/Business/ProfiNet/GetModuleList", deviceId);
                 Assert.Equal("M_DO8", (string)System.Linq.Enumerable.Single(modules, m => (string)m["Id"] == moduleId)["GSDId"]);
                 app.Request<object>("/Business/ProfiNet/DeleteModule", moduleId);
@@ -107,6 +117,25 @@ namespace Program.Tests.ProfiNet
                 device = app.Request<JToken>("/View/ProfiNet/Slave/GetDevice", deviceId);
                 Assert.Equal("io-2", (string)device["PNName"]);
                 Assert.Equal("10.0.0.10", (string)device["IPAddress"]);
+            }
+        }
+
+        /// <summary>
+        /// A parameter of a module's record, changed as the argument page sends it, is read back from the project.
+        /// </summary>
+        [Fact]
+        public void EditParameterRecord()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                string moduleId = AddModule(app, AddDevice(app, AddCPU(app), "io-1", file: PortIO, dap: "DAP2"), "M_AI2");
+                string hubId = (string)app.Request<JToken>("/ProfiNet/Sub/Module/GetHubByParentId", moduleId)["Id"];
+                string subModuleId = (string)app.Request<JArray>("/Business/ProfiNet/Sub/GetModuleList", hubId)[0]["Id"];
+                JToken argument = app.Request<JArray>("/Business/ProfiNet/Argument/GetGroupList", subModuleId)[0]["ArgumentList"][0];
+                Assert.Equal("1", (string)argument["Value"]);
+                app.Request<object>("/Business/ProfiNet/UpdateArgumentList", new JArray(new JObject { ["ArgumentId"] = argument["Id"], ["Value"] = "2" }));
+                argument = app.Request<JArray>("/Business/ProfiNet/Argument/GetGroupList", subModuleId)[0]["ArgumentList"][0];
+                Assert.Equal("2", (string)argument["Value"]);
             }
         }
 
