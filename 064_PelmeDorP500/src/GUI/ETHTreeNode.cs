@@ -35,6 +35,8 @@ namespace PelmeDor.P500.GUI
         [AppResource("ETHListBrowsePageControl")]
         public ETHListBrowsePageControl PageControl;
 
+        private ToolStripMenuItem EnableETHButton;
+
         #endregion 类变量
 
         #region IAppUIRender 成员
@@ -72,6 +74,11 @@ namespace PelmeDor.P500.GUI
                     // them, unlike FlushETHNodeList.
                     foreach (JToken portJToken in portJArray)
                     {
+                        ETHToolStripMenuItem portMenu = this.AppSession.GetAppBean("ETHToolStripMenuItem").GetValue<ETHToolStripMenuItem>();
+                        portMenu.Tag = portJToken;
+                        portMenu.OnUpdateEnable = this.FlushETHNodeList;
+                        portMenu.RenderUI();
+                        this.EnableETHButton.DropDownItems.Add(portMenu);
                         // 如果该网络端口没有启用则不创建树节点对象
                         bool enable = portJToken.Value<bool>("Enable");
                         
@@ -126,6 +133,8 @@ namespace PelmeDor.P500.GUI
 
             }
             this.PageControl.CloseUI();
+            foreach (ToolStripItem item in this.EnableETHButton.DropDownItems)
+                (item as ETHToolStripMenuItem)?.CloseUI();
             // After this, OnClick and FlushETHNodeList would fail on the null PageControl.
             this.PageControl = null;
             this.AppSession = null;
@@ -182,7 +191,8 @@ namespace PelmeDor.P500.GUI
             editToolStripMenuItem.Text = buttonEdit;
             editToolStripMenuItem.Click += new System.EventHandler(this.UpdatePortListButton_Click);
 
-            this.ContextMenuStrip.Items.AddRange(new ToolStripItem[] { editToolStripMenuItem });
+            this.EnableETHButton = new ToolStripMenuItem(enableStr);
+            this.ContextMenuStrip.Items.AddRange(new ToolStripItem[] { this.EnableETHButton, editToolStripMenuItem });
         }
 
         /// <summary>
