@@ -467,7 +467,8 @@ namespace PelmeDor.P500.GUI
             }
 
             DataGridViewComboBoxCell cell2 = newRow.Cells[2] as DataGridViewComboBoxCell;
-            if (cell2 != null)
+            // Under Mono the new-row placeholder keeps no value set on it here.
+            if (cell2 != null && cell1?.Value != null)
             {
                 JArray register_IOType_valueJArray = register_IOTypeDict[cell1.Value.ToString()];
 
@@ -1422,7 +1423,8 @@ namespace PelmeDor.P500.GUI
         /// <param name="e"></param>
         private void dataGridView_UserAddedRow(object sender, DataGridViewRowEventArgs e)
         {
-            if (!this.ShieldEvent)
+            // Mono raises this for the new-row placeholder when the grid's handle is made, before RenderUI has the register types.
+            if (!this.ShieldEvent && register_IOTypeDict != null)
             {
                 this.ShieldEvent = true;
 
