@@ -1487,7 +1487,7 @@ namespace PelmeDor.P500.GUI
                     }
 
                     DataGridViewComboBoxCell ioTypeCell = row.Cells[2] as DataGridViewComboBoxCell;
-                    if (ioTypeCell != null)
+                    if (ioTypeCell != null && functionCodeCell?.Value != null)
                     {
                         JArray register_IOType_valueJArray = register_IOTypeDict[functionCodeCell.Value.ToString()];
 
