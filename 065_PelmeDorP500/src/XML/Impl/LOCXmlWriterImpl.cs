@@ -42,8 +42,10 @@ namespace PelmeDor.P500.XML.Impl
                 argNode.InnerXml = argument.Replace("%16", "\"");
                 node.AppendChild(argNode);
             }
+            // The module writer returns its nodes without attaching them.
             if (locJToken["ModuleList"] is JArray moduleJArray)
-                ChannelGroupXmlWriter.ToNode(doc, node, moduleJArray);
+                foreach (XmlNode moduleNode in ChannelGroupXmlWriter.ToNode(doc, node, moduleJArray) ?? new List<XmlNode>())
+                    node.AppendChild(moduleNode);
             parentNode?.AppendChild(node);
             return node;
         }
