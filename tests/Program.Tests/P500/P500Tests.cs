@@ -1,0 +1,138 @@
+using System;
+using System.IO;
+using System.Linq;
+using Host;
+using Mimevan.Tools.CSS.Local;
+using Newtonsoft.Json.Linq;
+using PelmeDor;
+using PelmeDor.AddIns;
+using PelmeDor.UI;
+using SYRITIALib;
+using TorvoLin;
+using Xunit;
+
+namespace Program.Tests.P500
+{
+    /// <summary>
+    /// A P500 resource added to the demo project in the stand-in host, opened through the P500 plug-in (048, with
+    /// 064, 065, 041 and 007) from Sytavik\Factory; its routes are asked as its screens ask them.
+    /// </summary>
+    public class P500Tests : IDisposable
+    {
+        private readonly HostApplication Application = new HostApplication((window, text) => { }, 1033, true);
+        private readonly SytavikAddIn AddIn = new SytavikAddIn();
+        private readonly HostProject Project = HostForm.DemoProject();
+        private readonly HostConfiguration Configuration;
+        private Array Custom = new object[0];
+
+        public P500Tests()
+        {
+            foreach (string dir in new[] { "Hardware.Configuration1.Resource3", "Hardware.Configuration1.Resource4" })
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            AddIn.OnConnection(Application, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
+            new SytavikExplorer();
+            AddIn.OnStartupComplete(ref Custom);
+            Application.OpenProject(Project);
+            Configuration = (HostConfiguration)((HostConfigurations)((HostHardware)Project.Hardware).Configurations).List[0];
+        }
+
+        private ITRInstance Open(string resource)
+        {
+            Application.AddResource(Configuration, resource, "P500");
+            JToken p = new JObject { ["Configuration"] = "Configuration1", ["Resource"] = resource };
+            return TAppManager.TApp.GetService<ITPManager>("TPManager").Project.GetTR(p).TR;
+        }
+
+        private static object Request(ITRInstance tr, string uri, object param = null)
+        {
+            var client = (IEventServerClient)tr.GetType().GetField("ServerClient").GetValue(tr);
+            object result = null;
+            client.CreateRequest(uri, param).Success(r => result = r).Error(e => { }).Request();
+            return result;
+        }
+
+        private static string AddCPU(ITRInstance tr)
+        {
+            Request(tr, "/Business/CPU/AddCPUByName", "P500");
+            return ((JToken)Request(tr, "/CPU/GetCPU")).Value<string>("Id");
+        }
+
+        [Fact]
+        public void ACPUFromTheCatalogueIsEditedWithItsPorts()
+        {
+            ITRInstance tr = Open("Resource3");
+            string cpuId = AddCPU(tr);
+            Request(tr, "/CPU/UpdateCPU", new JObject { ["CPUId"] = cpuId, ["Name"] = "PLC1", ["OPCUAEnable"] = true });
+            Assert.Equal("PLC1", ((JToken)Request(tr, "/CPU/GetCPU")).Value<string>("Name"));
+
+            var eth = (JArray)Request(tr, "/ETH/GetPortList", cpuId);
+            Assert.Equal(new[] { "LAN", "WLAN", "4G" }, eth.Select(p => p.Value<string>("PortTypeName")));
+            JToken fourG = eth.Single(p => p.Value<string>("PortTypeName") == "4G");
+            Assert.Equal("300", fourG.Value<string>("Time"));
+            Request(tr, "/ETH/UpdateEnable", new JObject { ["PortId"] = fourG["Id"], ["Enable"] = true });
+            Assert.Equal(2, ((JArray)Request(tr, "/ETH/GetPortListByEnable", new JObject { ["ParentId"] = cpuId, ["Enable"] = true })).Count);
+            Assert.Equal(3, ((JArray)Request(tr, "/COM/GetPortList", cpuId)).Count);
+        }
+
+        [Fact]
+        public void ALOCBringsItsModulesAndChannelsAndAnUnknownOneIsRefused()
+        {
+            ITRInstance tr = Open("Resource3");
+            string hubId = ((JToken)Request(tr, "/LOC/GetHubByParentId", AddCPU(tr))).Value<string>("Id");
+            Assert.Null(Request(tr, "/Business/LOC/AddLOCByName", new JObject { ["ParentId"] = hubId, ["Name"] = "LOC999" }));
+            Request(tr, "/Business/CPU/AddCPUIOByName", new JObject { ["CPUName"] = "P500", ["ParentId"] = hubId });
+            var locId = (string)Request(tr, "/Business/LOC/AddLOCByName", new JObject { ["ParentId"] = hubId, ["Name"] = "LOC510" });
+
+            var groups = (JArray)Request(tr, "/Channel/GetGroupList", locId);
+            Assert.Equal(new[] { "DI510", "AI530" }, groups.Select(g => g.Value<string>("ModuleTypeName")));
+            var channels = (JArray)Request(tr, "/Channel/GetChannelList", groups[1].Value<string>("Id"));
+            Assert.Equal(4, channels.Count);
+            Request(tr, "/Business/Channel/Default/UpdateChannelList", new JArray(new JObject { ["ChannelId"] = channels[0]["Id"], ["ChannelType"] = "1", ["OPC"] = true }));
+            Assert.True(((JToken)Request(tr, "/Channel/GetChannel", channels[0].Value<string>("Id"))).Value<bool>("OPC"));
+        }
+
+        [Fact]
+        public void SlaveDevicesComeFromTheCatalogue()
+        {
+            ITRInstance tr = Open("Resource3");
+            string cpuId = AddCPU(tr);
+            foreach (string name in new[] { "CI510", "ModBus" })
+            {
+                var device = (JToken)Request(tr, "/Hardware/Slave/GetDeviceByName", name);
+                device["ParentId"] = cpuId;
+                device["Name"] = "S_" + name;
+                device["IPAddress"] = "127.0.0.2";
+                var position = ((JArray)Request(tr, "/Slave/Position/GetPositionList", cpuId))[0];
+                device["PositionId"] = position["Id"];
+                device["PositionName"] = position["Name"];
+                Request(tr, "/Business/Slave/AddDevice", device);
+            }
+            Assert.Equal(new[] { "S_CI510", "S_ModBus" }, ((JArray)Request(tr, "/Views/Slave/GetDeviceList", cpuId)).Select(d => d.Value<string>("Name")).Where(n => n != null && n.StartsWith("S_")));
+        }
+
+        [Fact]
+        public void CompileWritesTrubootXmlThatANewResourceImports()
+        {
+            ITRInstance tr = Open("Resource3");
+            string hubId = ((JToken)Request(tr, "/LOC/GetHubByParentId", AddCPU(tr))).Value<string>("Id");
+            Request(tr, "/Business/CPU/AddCPUIOByName", new JObject { ["CPUName"] = "P500", ["ParentId"] = hubId });
+            bool errors = false;
+            tr.GetDevice().CompileObserver.OnCompile(Project, SyritiaCompileType.syritiaCtMake, ref errors);
+            Assert.False(errors);
+            string truboot = File.ReadAllText(Path.Combine("Hardware.Configuration1.Resource3", "truboot.xml"));
+            Assert.Contains("<channel name=\"DI7\"", truboot);
+
+            Directory.CreateDirectory("Hardware.Configuration1.Resource4");
+            File.WriteAllText(Path.Combine("Hardware.Configuration1.Resource4", "truboot.xml"), truboot);
+            ITRInstance imported = Open("Resource4");
+            string importedHub = ((JToken)Request(imported, "/LOC/GetHubByParentId", ((JToken)Request(imported, "/CPU/GetCPU")).Value<string>("Id"))).Value<string>("Id");
+            Assert.Equal(((JArray)Request(tr, "/LOC/GetLOCList", hubId)).Count, ((JArray)Request(imported, "/LOC/GetLOCList", importedHub)).Count);
+        }
+
+        public void Dispose()
+        {
+            Application.CloseProject();
+            AddIn.OnBeginShutdown(ref Custom);
+        }
+    }
+}
