@@ -1,7 +1,7 @@
 -- The default MQTT module (OneNet, Azure, Zallanex topics and variables)'s tables, for the controller plug-ins' template databases: from the entities' [Table]/[Column] attributes.
 -- DefaultMQTTPUBTopicEntity (Entity/DefaultMQTTPUBTopicEntity.cs)
 CREATE TABLE default_mqtt_pub_topics (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     name VARCHAR(50) NOT NULL,
     url VARCHAR(200),
@@ -11,7 +11,7 @@ CREATE TABLE default_mqtt_pub_topics (
 );
 -- DefaultMQTTSUBTopicEntity (Entity/DefaultMQTTSUBTopicEntity.cs)
 CREATE TABLE default_mqtt_sub_topics (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     url VARCHAR(200),
     qos VARCHAR(20) NOT NULL,
@@ -19,7 +19,7 @@ CREATE TABLE default_mqtt_sub_topics (
 );
 -- DefaultMQTTVariableEntity (Entity/DefaultMQTTVariableEntity.cs)
 CREATE TABLE default_mqtt_variables (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     name VARCHAR(50) NOT NULL,
     data_type VARCHAR(20) NOT NULL,

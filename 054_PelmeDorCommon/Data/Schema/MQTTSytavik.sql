@@ -1,7 +1,7 @@
 -- The Sytavik MQTT module's tables, for the controller plug-ins' template databases: from the entities' [Table]/[Column] attributes.
 -- SytavikMQTTPUBTopicEntity (Entity/SytavikMQTTPUBTopicEntity.cs)
 CREATE TABLE sytavik_mqtt_pub_topics (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     name VARCHAR(50) NOT NULL,
     prefix VARCHAR(200),
@@ -39,14 +39,14 @@ CREATE TABLE sytavik_mqtt_protocols (
 );
 -- SytavikMQTTSUBTopicEntity (Entity/SytavikMQTTSUBTopicEntity.cs)
 CREATE TABLE sytavik_mqtt_sub_topics (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     prefix VARCHAR(200),
     order_number INTEGER DEFAULT 0
 );
 -- SytavikMQTTSystemTopicEntity (Entity/SytavikMQTTSystemTopicEntity.cs)
 CREATE TABLE sytavik_mqtt_system_topics (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     name VARCHAR(50) NOT NULL,
     prefix VARCHAR(200),
@@ -55,7 +55,7 @@ CREATE TABLE sytavik_mqtt_system_topics (
 );
 -- SytavikMQTTSystemVariableEntity (Entity/SytavikMQTTSystemVariableEntity.cs)
 CREATE TABLE sytavik_mqtt_system_variables (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     name VARCHAR(50) NOT NULL,
     data_type VARCHAR(20) NOT NULL,
@@ -70,7 +70,7 @@ CREATE TABLE sytavik_mqtt_system_variables (
 );
 -- SytavikMQTTVariableEntity (Entity/SytavikMQTTVariableEntity.cs)
 CREATE TABLE sytavik_mqtt_variables (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     name VARCHAR(50) NOT NULL,
     data_type VARCHAR(20) NOT NULL,

@@ -1,7 +1,7 @@
 -- The Aliyun MQTT module's tables, for the controller plug-ins' template databases: from the entities' [Table]/[Column] attributes.
 -- AliyunMQTTProtocolEntity (Entity/AliyunMQTTProtocolEntity.cs)
 CREATE TABLE aliyun_mqtt_protocols (
-    id VARCHAR(50) PRIMARY KEY,
+    id VARCHAR(50) NOT NULL PRIMARY KEY,
     parent_id VARCHAR(50) NOT NULL,
     keep_alive INTEGER DEFAULT 10,
     save_data_min_timeout INTEGER DEFAULT 10,
