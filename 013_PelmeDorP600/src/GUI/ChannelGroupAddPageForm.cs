@@ -120,6 +120,8 @@ namespace PelmeDor.P600.GUI
 
         private void cancelBtn_Click(object sender, EventArgs e)
         {
+            // A form shown again keeps the Yes of its last add: Cancel reports no group added.
+            DialogResult = DialogResult.No;
             Close();
         }
 
