@@ -190,7 +190,7 @@ namespace PelmeDor.P600.GUI
                         channelGroupHubTreeNode.RefreshModuleList();
                         // The parent is expanded again because rebuilding the module list may
                         // collapse it.
-                        this.Parent.Expand();
+                        ((TreeNode)channelGroupHubTreeNode).Expand(); // the refresh has taken this node out of the tree
                         if (treeView != null) { treeView.EndUpdate(); }
                     }
                 }
@@ -252,7 +252,7 @@ namespace PelmeDor.P600.GUI
                                     TreeView treeView = this.TreeView;
                                     if (treeView != null) { treeView.BeginUpdate(); }
                                     channelGroupHubTreeNode.RefreshModuleList();
-                                    this.Parent.Expand();
+                                    ((TreeNode)channelGroupHubTreeNode).Expand(); // the refresh has taken this node out of the tree
                                     if (treeView != null) { treeView.EndUpdate(); }
                                 }
                             }
