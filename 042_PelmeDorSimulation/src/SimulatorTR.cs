@@ -90,6 +90,8 @@ namespace PelmeDor.Simulation {
                     projectJObject["Name"] = "Simulation";
                     projectJObject["Version"] = "v0.1";
                     projectJObject["Description"] = "Sytavik PLC Simulation";
+                    // The row is stored whole: without it the width would be 0 rather than the table's default.
+                    projectJObject["SplitterDistance"] = 200;
                     this.ServerClient.CreateRequest("/Project/Add", projectJObject)
                     .Success(delegate (object projectIdObject) {
                         log.Debug("数据库模块成功添加项目");
