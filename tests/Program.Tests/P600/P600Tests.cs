@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Host;
 using Newtonsoft.Json.Linq;
 using PelmeDor;
@@ -58,6 +60,35 @@ namespace Program.Tests.P600
             Assert.False(errors);
             string truboot = Path.Combine(TR.AppSession.GetAppBean("ResourcePath").GetValue<string>(), "truboot.xml");
             Assert.Contains("PU611", File.ReadAllText(truboot));
+        }
+
+        [Fact]
+        public void TheCatalogueCPUsLOCTakesAnAIModuleWhoseChosenRangeAndModbusSlaveCompile()
+        {
+            string cpuId = null, groupId = null;
+            JToken loc = null;
+            JArray channels = null;
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
+            TR.ServerClient.CreateRequest("/LOC/GetLOCByParentId", cpuId).Success(o => loc = o as JToken).Request();
+            JToken add = new JObject();
+            add["ParentId"] = loc.Value<string>("Id");
+            add["Name"] = "AI610";
+            add["PositionName"] = "1";
+            TR.ServerClient.CreateRequest("/Business/Channel/AddGroupByName", add).Success(o => groupId = o as string).Request();
+            TR.ServerClient.CreateRequest("/View/Channel/GetChannelList", groupId).Success(o => channels = o as JArray).Request();
+            Assert.Equal(4, channels.Count);
+            JToken range = new JObject();
+            range["ChannelId"] = channels[0]["Id"];
+            range["ChannelType"] = "3";
+            range["OPC"] = false;
+            TR.ServerClient.CreateRequest("/Business/Channel/UpdateChannelList", new JArray(range)).Request();
+
+            bool errors = false;
+            TR.GetDevice().CompileObserver.OnCompile(Project, SyritiaCompileType.syritiaCtMake, ref errors);
+            XElement truboot = XElement.Load(Path.Combine(TR.AppSession.GetAppBean("ResourcePath").GetValue<string>(), "truboot.xml"));
+            Assert.Equal("3", truboot.Descendants("AI").Single().Elements("channel").First().Attribute("type").Value);
+            // The Modbus slave sits on the CPU's own serial port.
+            Assert.Equal("ttymxc1", truboot.Element("MB_SLAVE").Element("COM").Attribute("path").Value);
         }
 
         [Fact]
