@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Host;
 using Newtonsoft.Json.Linq;
@@ -8,6 +9,7 @@ using PelmeDor;
 using PelmeDor.AddIns;
 using PelmeDor.P600;
 using PelmeDor.UI;
+using Program.Tests.DCP;
 using SYRITIALib;
 using TorvoLin;
 using Xunit;
@@ -89,6 +91,30 @@ namespace Program.Tests.P600
             Assert.Equal("3", truboot.Descendants("AI").Single().Elements("channel").First().Attribute("type").Value);
             // The Modbus slave sits on the CPU's own serial port.
             Assert.Equal("ttymxc1", truboot.Element("MB_SLAVE").Element("COM").Attribute("path").Value);
+        }
+
+        [NetnsFact]
+        public void ADeviceScannedOnTheChosenCardIsAddedAsTheResourcesCPU()
+        {
+            using (var device = new TDCPStandInDevice { DeviceType = "PU611" })
+            {
+                JArray cards = null, scanned = null;
+                TR.ServerClient.CreateRequest("/TDCP/NetworkCard/GetCardList", null).Success(o => cards = o as JArray).Request();
+                JToken scan = new JObject();
+                scan["NetworkCardId"] = cards.Single(c => c.Value<string>("Name") == device.CardName)["NetworkCardId"];
+                scan["ShowUI"] = false;
+                TR.ServerClient.CreateRequest("/Remoter/ScanDevice", scan).Request();
+                for (int wait = 0; wait < 50 && (scanned == null || scanned.Count == 0); wait++)
+                {
+                    Thread.Sleep(100);
+                    TR.ServerClient.CreateRequest("/Remoter/DeviceScanner/GetCPUList", null).Success(o => scanned = o as JArray).Request();
+                }
+                Assert.Equal(device.IP.ToString(), scanned.Single().Value<string>("IPAddress"));
+                TR.ServerClient.CreateRequest("/Business/CPU/AddRemoteDevice", scanned.Single()).Request();
+                JToken cpu = null;
+                TR.ServerClient.CreateRequest("/CPU/GetDevice", null).Success(o => cpu = o as JToken).Request();
+                Assert.Equal(device.DeviceName, cpu.Value<string>("Name"));
+            }
         }
 
         [Fact]
