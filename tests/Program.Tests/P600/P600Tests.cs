@@ -118,6 +118,18 @@ namespace Program.Tests.P600
         }
 
         [Fact]
+        public void TheChosenHardwareVersionIsTheCatalogueTheCPUsAreListedFrom()
+        {
+            JArray cpus = null;
+            TR.ServerClient.CreateRequest("/Hardware/SelectVersion", "V9").Request();
+            TR.ServerClient.CreateRequest("/Hardware/CPU/GetDeviceList", null).Success(o => cpus = o as JArray).Request();
+            Assert.Null(cpus);
+            TR.ServerClient.CreateRequest("/Hardware/SelectVersion", "V1").Request();
+            TR.ServerClient.CreateRequest("/Hardware/CPU/GetDeviceList", null).Success(o => cpus = o as JArray).Request();
+            Assert.Contains("PU611", cpus.Values<string>());
+        }
+
+        [Fact]
         public void AnUnknownCatalogueEntryIsRefused()
         {
             object id = null;
