@@ -149,7 +149,7 @@ namespace Host
 
         public HostResource AddResource(HostConfiguration configuration, string name, string processorType)
         {
-            HostResource resource = new HostResource(name, processorType, configuration.Resources);
+            HostResource resource = new HostResource(name, processorType, configuration.Resources).CreateFolder();
             bool cancel = false;
             foreach (ISyritiaProjectStructureObserver observer in StructureObservers(SyritiaObjectType.syritiaOtResource))
             {
@@ -175,6 +175,7 @@ namespace Host
             HostResource old = resource.Copy();
             resource.Name = name;
             resource.ProcessorType = processorType;
+            resource.CreateFolder();
             bool cancel = false;
             foreach (ISyritiaProjectStructureObserver observer in StructureObservers(SyritiaObjectType.syritiaOtResource))
             {

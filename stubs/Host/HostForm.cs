@@ -94,7 +94,7 @@ namespace Host
             HostConfiguration configuration = ((HostHardware)project.Hardware).AddConfiguration("Configuration1", "SytavikPLC");
             foreach (string[] item in new[] { new[] { "Resource1", "P600" }, new[] { "Resource2", "P700" } })
             {
-                HostResource resource = new HostResource(item[0], item[1], configuration.Resources);
+                HostResource resource = new HostResource(item[0], item[1], configuration.Resources).CreateFolder();
                 configuration.HostResources.List.Add(resource);
                 VariableGroup group = resource.Variables.Groups.Create("Group1");
                 group.Variables.Create("Counter", "INT", SyritiaVariableBlockType.syritiaVarBlockVarGlobal, "Counter", "0", "%MW0");

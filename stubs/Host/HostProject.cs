@@ -162,6 +162,21 @@ namespace Host
 
         public string ProcessorType { get; set; }
 
+        /// <summary>
+        /// Makes the resource's folder with its communication settings file (`<Name>.SET`, the controller's IP
+        /// address), as the host keeps them beside a resource.
+        /// </summary>
+        public HostResource CreateFolder()
+        {
+            System.IO.Directory.CreateDirectory(Path);
+            string settings = System.IO.Path.Combine(Path, Name + ".SET");
+            if (!System.IO.File.Exists(settings))
+            {
+                System.IO.File.WriteAllText(settings, "127.0.0.1");
+            }
+            return this;
+        }
+
         public Resources Parent { get; private set; }
 
         public Variables Variables { get; private set; }
