@@ -1,7 +1,8 @@
 // Stand-in P600 device for the device manager's P600 tests and tries: the TDCP stand-in of the DCP
 // tests (raw frames on its veth end) with an IPv4 address on that end and an SNMP v1/v2c agent on
 // UDP 161 inside its namespace, which answers get, set and get-bulk from a table of values and keeps
-// what is set.
+// what is set; on request an SFTP endpoint on port 22 there (Debian's sshd with its internal SFTP
+// server), which lets the code's users in without a password.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -129,8 +130,58 @@ namespace Program.Tests.P600DeviceManager
             if (p.ExitCode != 0) { throw new InvalidOperationException(tool + " " + args + ": " + err); }
         }
 
+        /// <summary>The device's file system seen over SFTP (its "/"), once StartSftp ran.</summary>
+        public string SftpRoot;
+        string sftpDir;
+        public static readonly bool HasSshd = System.IO.File.Exists("/usr/sbin/sshd");
+
+        /// <summary>
+        /// Starts sshd inside the namespace, SFTP only, chrooted to SftpRoot with the device's folders
+        /// /sytavik/system_update and /sytavik/log. The code's users ("sytavik", "<sftp-user>") exist only
+        /// in a passwd and shadow bound over the real ones for sshd alone, with empty passwords that
+        /// sshd accepts: the client's first, password-less attempt already lets them in.
+        /// </summary>
+        public void StartSftp()
+        {
+            // The chroot's path must be root's alone all the way up, which /tmp is not.
+            sftpDir = "/run/p600sftp-" + TDCP.Namespace;
+            SftpRoot = System.IO.Path.Combine(sftpDir, "root");
+            foreach (string d in new[] { "sytavik/system_update", "sytavik/log" }) { System.IO.Directory.CreateDirectory(System.IO.Path.Combine(SftpRoot, d)); }
+            Run("/bin/chown", "-R 65534:65534 " + SftpRoot + "/sytavik");
+            string users = "", shadow = "";
+            foreach (string user in new[] { "sytavik", "<sftp-user>" })
+            {
+                users += user + ":x:65534:65534::/:/usr/sbin/nologin\n";
+                shadow += user + "::19000:0:99999:7:::\n";
+            }
+            System.IO.File.WriteAllText(sftpDir + "/passwd", System.IO.File.ReadAllText("/etc/passwd") + users);
+            System.IO.File.WriteAllText(sftpDir + "/shadow", System.IO.File.ReadAllText("/etc/shadow") + shadow);
+            Run("/usr/bin/ssh-keygen", "-q -t ed25519 -N \"\" -f " + sftpDir + "/host");
+            System.IO.File.WriteAllText(sftpDir + "/sshd_config", string.Join("\n", "HostKey " + sftpDir + "/host", "PidFile none",
+                "UsePAM no", "PermitEmptyPasswords yes", "PasswordAuthentication yes", "PubkeyAuthentication no",
+                "KbdInteractiveAuthentication no", "AllowTcpForwarding no", "ChrootDirectory " + SftpRoot,
+                "ForceCommand internal-sftp", "Subsystem sftp internal-sftp") + "\n");
+            System.IO.Directory.CreateDirectory("/run/sshd");
+            // `ip netns exec` gives the command a mount namespace of its own: the binds stay there.
+            Process.Start(new ProcessStartInfo(TDCPStandInDevice.IpTool, "netns exec " + TDCP.Namespace + " sh -c \"mount --bind " + sftpDir + "/passwd /etc/passwd && mount --bind "
+                + sftpDir + "/shadow /etc/shadow && exec /usr/sbin/sshd -D -f " + sftpDir + "/sshd_config\"") { UseShellExecute = false });
+            for (int i = 0; i < 50; i++)
+            {
+                try { using (var c = new TcpClient()) { c.Connect(TDCP.IP, 22); return; } }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+            throw new InvalidOperationException("sshd did not start in " + TDCP.Namespace);
+        }
+
         public void Dispose()
         {
+            // Ends what runs in the namespace (sshd and its sessions), all of it started here.
+            if (sftpDir != null)
+            {
+                var pids = Process.Start(new ProcessStartInfo(TDCPStandInDevice.IpTool, "netns pids " + TDCP.Namespace) { UseShellExecute = false, RedirectStandardOutput = true });
+                foreach (string pid in pids.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries)) { if (int.Parse(pid) == Process.GetCurrentProcess().Id) { continue; } try { Process.GetProcessById(int.Parse(pid)).Kill(); } catch (ArgumentException) { } }
+                System.IO.Directory.Delete(sftpDir, true);
+            }
             running = false;
             if (udp != null) { udp.Close(); }
             if (thread != null) { thread.Join(2000); }
