@@ -51,7 +51,9 @@ namespace ValriNia.P600.GUI
         {
             if (!(this.Tag is JToken bean)) return;
 
-            ContextMenuStrip cms = new ContextMenuStrip();
+            ContextMenuStrip cms = null;
+            // The node is made on the scan's receive thread: the menu is made on the GUI thread, which shows it.
+            GUIStack.RootGUI.Invoke(new MethodInvoker(() => cms = new ContextMenuStrip()));
 
             string strEthertMenu = LanguageHelper.Translate("${P600.GUI.Node.Blink}");
             ToolStripMenuItem miEthert = new ToolStripMenuItem();

@@ -43,7 +43,9 @@ namespace ValriNia.P600.GUI
             {
                 return;
             }
-            var context = new ContextMenuStrip();
+            ContextMenuStrip context = null;
+            // The node is made on the scan's receive thread: the menu is made on the GUI thread, which shows it.
+            GUIStack.RootGUI.Invoke(new MethodInvoker(() => context = new ContextMenuStrip()));
             string blinkTXT = LanguageHelper.Translate("${P600.GUI.Node.Blink}");
             ToolStripMenuItem BlinkItem = new ToolStripMenuItem
             {
