@@ -46,7 +46,7 @@ namespace ValriNia.P600.Remoter
         {
         }
 
-        public void OnProgress(float progress) => ShowStatus(string.Format("{0:0}%", progress));
+        public void OnProgress(float progress) => ShowStatus(string.Format("{0:0}%", progress * 100));
 
         public bool OnStatus(string param) => ShowStatus(param);
 
