@@ -177,7 +177,7 @@ namespace Program.Tests.P600DeviceManager
         }
     
         [NetnsFact]
-        public void FirmwareUpgradeToADeviceWithoutSftpEndsInAnError()
+        public void FirmwareUpgradeUploadsOverSftpAndSetsThePathAndWithoutAnEndpointEndsInAnError()
         {
             using (var device = new P600StandInDevice())
             {
@@ -185,10 +185,60 @@ namespace Program.Tests.P600DeviceManager
                 try
                 {
                     string file = TarGz(dir, "PU620_V2.0.0.tar.gz", "hardware_version=\"{HW-B}\"\nsoftware_version=\"V2.0.0\"\n");
+                    var param = new JObject { ["IPAddress"] = device.Address, ["FilePath"] = file };
                     string earlier;
                     while (dm.Messages.TryTake(out earlier)) { }
-                    dm.Request("/Remoter/PU620/UpgradeFirmware", new JObject { ["IPAddress"] = device.Address, ["FilePath"] = file });
+                    dm.Request("/Remoter/PU620/UpgradeFirmware", param);
                     Assert.StartsWith("${Common.MessageType.Error}|", dm.NextMessage());
+                    device.StartSftp();
+                    Thread.Sleep(1000);
+                    dm.Request("/Remoter/PU620/UpgradeFirmware", param);
+                    Assert.StartsWith("${P600.MessageType.Info}|", dm.NextMessage());
+                    Assert.Equal("/sytavik/system_update/PU620_V2.0.0.tar.gz", device.Get("1.3.6.1.4.1.99619.2.6.3").ToString());
+                    Assert.Equal(System.IO.File.ReadAllBytes(file), System.IO.File.ReadAllBytes(device.SftpRoot + "/sytavik/system_update/PU620_V2.0.0.tar.gz"));
+                }
+                finally { System.IO.Directory.Delete(dir, true); }
+            }
+        }
+
+        [NetnsFact]
+        public void BatchUpgradeUploadsTheFileToEachListedDevice()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                device.StartSftp();
+                string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p600fw" + Guid.NewGuid().ToString("N"));
+                try
+                {
+                    string file = TarGz(dir, "PU620_V2.1.0.tar.gz", "hardware_version=\"{HW-B}\"\nsoftware_version=\"V2.1.0\"\n");
+                    var listed = new JObject { ["IPAddress"] = device.Address, ["Name"] = "press-left", ["DeviceType"] = "PU620", ["HardwareVersion"] = "HW-B" };
+                    dm.Request("/Remoter/PU620/BetchUpgradeFirmware", new JObject { ["FilePath"] = file, ["DeviceList"] = new JArray(listed) });
+                    WaitFor(() => device.Get("1.3.6.1.4.1.99619.2.6.3") != null);
+                    Assert.Equal("/sytavik/system_update/PU620_V2.1.0.tar.gz", device.Get("1.3.6.1.4.1.99619.2.6.3").ToString());
+                    Assert.Equal(new System.IO.FileInfo(file).Length, new System.IO.FileInfo(device.SftpRoot + "/sytavik/system_update/PU620_V2.1.0.tar.gz").Length);
+                }
+                finally { System.IO.Directory.Delete(dir, true); }
+            }
+        }
+
+        [NetnsFact]
+        public void ReadingTheLogCopiesTheDeviceLogFolderOverSftp()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                device.StartSftp();
+                device.Put("1.3.6.1.4.1.99619.2.6.2", new OctetString("/sytavik/log"));
+                System.IO.Directory.CreateDirectory(device.SftpRoot + "/sytavik/log/runtime");
+                System.IO.File.WriteAllText(device.SftpRoot + "/sytavik/log/runtime/cycle.log", "cycle 10ms ok\n");
+                string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "p600log" + Guid.NewGuid().ToString("N"));
+                System.IO.Directory.CreateDirectory(dir);
+                try
+                {
+                    dm.Request("/Remoter/PU620/GetDeviceLog", new JObject { ["IPAddress"] = device.Address, ["DirectoryPath"] = dir });
+                    string copy = System.IO.Path.Combine(dir, "runtime", "cycle.log");
+                    // The copy is readable once the download has closed it.
+                    WaitFor(() => { try { return System.IO.File.ReadAllText(copy) == "cycle 10ms ok\n"; } catch (System.IO.IOException) { return false; } });
+                    Assert.Equal("cycle 10ms ok\n", System.IO.File.ReadAllText(copy));
                 }
                 finally { System.IO.Directory.Delete(dir, true); }
             }
