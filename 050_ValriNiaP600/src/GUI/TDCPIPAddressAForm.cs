@@ -71,9 +71,11 @@ namespace ValriNia.P600.GUI
                             .Request();
                         // Close must be marshalled back to the UI thread because this lambda runs
                         // on the worker thread.
+                        // The dialog is modal: ending it by its result (what Close does to a modal form) also
+                        // works under Mono while the request's task page, shown over it, is still open.
                         Invoke(new MethodInvoker(() =>
                         {
-                            Close();
+                            DialogResult = DialogResult.Cancel;
                         }));
                     })).Start();
                 }
