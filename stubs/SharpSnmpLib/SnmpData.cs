@@ -250,7 +250,8 @@ namespace Lextm.SharpSnmpLib
     public sealed class Variable
     {
         public Variable(ObjectIdentifier id) : this(id, new Null()) { }
-        public Variable(ObjectIdentifier id, ISnmpData data) { Id = id; Data = data; }
+        // A request variable given no value (null) carries SNMP Null, as one without a value does.
+        public Variable(ObjectIdentifier id, ISnmpData data) { Id = id; Data = data ?? new Null(); }
         public ObjectIdentifier Id { get; }
         public ISnmpData Data { get; }
         public override string ToString() => "Variable: Id " + Id + "; Data " + Data;
