@@ -90,6 +90,26 @@ namespace Program.Tests.P600DeviceManager
         }
 
         [NetnsFact]
+        public void EthernetTabReadsBothPortsOfTheDevice()
+        {
+            using (var device = new P600StandInDevice())
+            {
+                foreach (string port in new[] { "2", "3" })
+                {
+                    string oid = "1.3.6.1.4.1.99619.2.2." + port;
+                    device.Put(oid + ".1", new OctetString("eth" + port));
+                    device.Put(oid + ".7", new OctetString("02:54:48:00:00:0" + port));
+                    device.Put(oid + ".9", new OctetString(new byte[] { 198, 51, 100, byte.Parse(port), 255, 255, 255, 252, 198, 51, 100, 1 }));
+                }
+                var ports = (JToken)dm.Request("/Remoter/PU620/GetETHList", new JObject { ["IPAddress"] = device.Address, ["MACAddress"] = device.TDCP.MacText });
+                Assert.Equal("eth2", ports["ETH1"].Value<string>("Name"));
+                Assert.Equal("198.51.100.2", ports["ETH1"].Value<string>("IPAddress"));
+                Assert.Equal("02:54:48:00:00:03", ports["ETH2"].Value<string>("MACAddress"));
+                Assert.Equal("255.255.255.252", ports["ETH2"].Value<string>("SubNetMask"));
+            }
+        }
+
+        [NetnsFact]
         public void RenameSendsTheNameAsPunycode()
         {
             using (var device = new P600StandInDevice())
