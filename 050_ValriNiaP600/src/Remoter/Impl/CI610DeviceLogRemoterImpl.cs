@@ -1079,7 +1079,12 @@ namespace ValriNia.P600.Remoter.Impl
 
             // Stopping the child is what is expected to trigger OnChildTaskOver through its parent
             // worker, and through that the next download.
-            childTask.UpdateStatus("Stop");
+            // The download began under the child's lock: a small file can end before the child's
+            // resources are stored, so the child stops once that lock is free.
+            lock (TTLockHelper.GetTaskLock(childTask) ?? new object())
+            {
+                childTask.UpdateStatus("Stop");
+            }
         }
 
         /// <summary>

@@ -901,7 +901,12 @@ namespace ValriNia.P600.Remoter.Impl
             }
             // Stopping the child task is what drives the parent worker to call OnChildTaskOver,
             // which starts the next file.
-            subTask.UpdateStatus("Stop");
+            // The download began under the child's lock: a small file can end before the child's
+            // resources are stored, so the child stops once that lock is free.
+            lock (TTLockHelper.GetTaskLock(subTask) ?? new object())
+            {
+                subTask.UpdateStatus("Stop");
+            }
         }
         /// <summary>
         /// This receives the byte count of the file that is downloading now, not a running total

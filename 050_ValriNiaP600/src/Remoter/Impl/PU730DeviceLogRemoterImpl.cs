@@ -914,7 +914,12 @@ namespace ValriNia.P600.Remoter.Impl
                 fileStack.Push(fileToken);
             }
             //让这个文件所从属的任务停止
-            childInstance.UpdateStatus("Stop");
+            // The download began under the child's lock: a small file can end before the child's
+            // resources are stored, so the child stops once that lock is free.
+            lock (TTLockHelper.GetTaskLock(childInstance) ?? new object())
+            {
+                childInstance.UpdateStatus("Stop");
+            }
         }
         //文件下载进度条事件
         private void OnDownloadProgress(ulong param)
