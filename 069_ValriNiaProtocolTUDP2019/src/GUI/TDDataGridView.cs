@@ -116,7 +116,7 @@ namespace ValriNia.Protocol.TUDP2019.GUI
             string DeviceType = param.Value<string>("DeviceType");
             string IPAddress = param.Value<string>("IPAddress");
             bool IsHost = param.Value<bool>("IsHost");
-            string DevicePosition = param.Value<string>("DevicePosition");
+            string DevicePosition = param.Value<string>("SlaveId");
             string SoftwareVersion = param.Value<string>("SoftwareVersion");
 
             // The row keeps a deep copy, so later changes to the caller's token do not reach the
@@ -280,7 +280,7 @@ namespace ValriNia.Protocol.TUDP2019.GUI
                     string DeviceType = TDDJToken.Value<string>("DeviceType");
                     string IPAddress = TDDJToken.Value<string>("IPAddress");
                     bool IsHost = TDDJToken.Value<bool>("IsHost");
-                    string DevicePosition = TDDJToken.Value<string>("DevicePosition");
+                    string DevicePosition = TDDJToken.Value<string>("SlaveId");
                     string SoftwareVersion = TDDJToken.Value<string>("SoftwareVersion");
 
                     DataGridViewRow Row = new DataGridViewRow();
