@@ -166,6 +166,11 @@ namespace ValriNia.Common.TATK
                             try
                             {
                                 frmTask.Close();
+                                // Under Mono a page that another modal window (a message box, a form shown over it)
+                                // has disabled ignores Close: close it again once that window is gone.
+                                EventHandler retry = null;
+                                retry = (s, e) => { if (frmTask.IsDisposed || !frmTask.Visible) Application.Idle -= retry; else frmTask.Close(); };
+                                Application.Idle += retry;
                             }
                             catch (Exception ex)
                             {

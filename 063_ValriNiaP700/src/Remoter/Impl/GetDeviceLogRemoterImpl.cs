@@ -288,7 +288,6 @@ namespace ValriNia.P700.Remoter.Impl
                                                                     GUIStack.RootGUI.BeginInvoke((Delegate)new System.Windows.Forms.MethodInvoker(() =>
                                                                     {
                                                                         System.Windows.Forms.MessageBox.Show(form, FileErrorText, ErrorMessageText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
-                                                                        form.Close();
                                                                     }));
                                                                     // After a write failure, the task is closed with the
                                                                     // same Status 3 and returns early, so the user is
@@ -308,7 +307,6 @@ namespace ValriNia.P700.Remoter.Impl
                                                                         GUIStack.RootGUI.BeginInvoke((Delegate)new System.Windows.Forms.MethodInvoker(() =>
                                                                         {
                                                                             System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(form, OpenFileIndexText, InfoText, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
-                                                                            form.Close();
                                                                             if (result == System.Windows.Forms.DialogResult.Yes)
                                                                             {
                                                                                 // The path is wrapped in quotes so that a folder
