@@ -85,9 +85,9 @@ namespace ValriNia.P700.Remoter
             {
                 this.Rows = new Queue<BetchUpgradeFirmwareRowRemoteTaskPage>();
 
-                // Rows is created before the deferred call, so it exists but stays empty until the
-                // UI thread runs this block.
-                TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(()=>
+                // The rows are made on the UI thread and are all queued when RenderUI returns: the
+                // batch takes its first row right after.
+                TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI.Invoke(new System.Windows.Forms.MethodInvoker(()=>
                     {
                         this.contentFLP.SuspendLayout();
                         // Clears the rows placed by the designer so only one row per device token

@@ -155,9 +155,8 @@ namespace Program.Tests.P700DeviceManager
         [Fact]
         public void BatchUpgradeSendsTheArchiveToEachListedDevice()
         {
-            // A firmware of realistic size: the batch page lays out its rows while the archive is read. The
-            // task of a test before ends on its timer's next tick (a second): the batch starts after it.
-            string path = MakeFirmware("p700-fw-batch", 2000000);
+            // The task of a test before ends on its timer's next tick (a second): the batch starts after it.
+            string path = MakeFirmware("p700-fw-batch", 300000);
             Thread.Sleep(1500);
             F.Request("/Remote/BetchUpgradeFirmware", new JObject { ["FilePath"] = path, ["DeviceList"] = new JArray(F.Device700()) });
             F.WaitFor(b => F.Received("sytavik.event.set.upgrade") != null);
