@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -43,6 +44,43 @@ namespace Program.Tests.Common
             Assert.Equal(new object[] { "Level", checkedAddress.Value<string>("PLCAddress") }, new object[] { stored.Value<string>("Name"), stored.Value<string>("PLCAddress") });
 
             Assert.Null(App.Request("/Config/PLC/" + brand + "/CheckPLCAddress", badAddress));
+        }
+
+        /// <summary>
+        /// The business checks count the groups a device's variables would form (a gap over 2 bytes opens
+        /// one): a device takes 100 at most, and a change that would split a group past that is refused.
+        /// </summary>
+        [Theory]
+        [InlineData("Siemens", "S7-200", "VW")]
+        [InlineData("Mitsubishi", "FX3U", "D")]
+        public void ChecksRefuseAChangePastTheDeviceGroupLimit(string brand, string type, string prefix)
+        {
+            CPUMemory();
+            string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = "CPU1", ["Brand"] = brand, ["DeviceType"] = type, ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000" });
+            JObject Variable(int offset)
+            {
+                var variable = new JObject { ["ParentId"] = device, ["Name"] = "V" + offset, ["DataType"] = "INT", ["IOType"] = "0", ["OPC"] = false };
+                JToken resolved = (JToken)App.Request("/Config/PLC/" + brand + "/CheckPLCAddress", prefix + offset);
+                foreach (string key in new[] { "PLCAddress", "StorageArea", "SizePrefix", "AddrOffset", "BitOffset" })
+                    variable[key] = resolved[key];
+                return variable;
+            }
+            string uri = "/Business/PLC/" + brand + "/";
+            // 99 groups of one, 6 bytes apart, and a 100th of three, 2 bytes apart.
+            var list = new JArray(Enumerable.Range(0, 99).Select(i => i * 6).Concat(new[] { 594, 598, 602 }).Select(Variable));
+            Assert.True((bool)App.Request(uri + "CheckAddVariableList", new JObject { ["ParentId"] = device, ["VariableList"] = list }));
+            foreach (JToken variable in list)
+                App.Request("/PLC/AddVariable", variable);
+            Assert.True((bool)App.Request(uri + "CheckAddVariable", Variable(606)));
+            Assert.False((bool)App.Request(uri + "CheckAddVariable", Variable(700)));
+
+            var stored = ((JArray)App.Request("/PLC/GetVariableList", device)).ToDictionary(v => v.Value<string>("Name"));
+            JToken first = stored["V0"].DeepClone(), middle = stored["V598"].DeepClone();
+            first["AddrOffset"] = middle["AddrOffset"] = 900;
+            Assert.True((bool)App.Request(uri + "CheckUpdateVariable", first));
+            Assert.False((bool)App.Request(uri + "CheckUpdateVariableList", new JArray(middle)));
+            Assert.False((bool)App.Request(uri + "CheckDeleteVariable", stored["V598"].Value<string>("Id")));
+            Assert.True((bool)App.Request(uri + "CheckDeleteVariableList", new JArray(stored["V0"], stored["V598"])));
         }
     }
 }
