@@ -49,6 +49,14 @@ namespace Host
             Hardware = new HostHardware();
             Pous = new HostPous();
             DataTypes = new HostDataTypes();
+            // The IEC elementary types, as the programming environment's projects hold them: size on the PLC in bits, address prefix.
+            foreach (string[] type in new[] { new[] { "BOOL", "1", "X" }, new[] { "SINT", "8", "B" }, new[] { "USINT", "8", "B" }, new[] { "BYTE", "8", "B" },
+                new[] { "INT", "16", "W" }, new[] { "UINT", "16", "W" }, new[] { "WORD", "16", "W" }, new[] { "DINT", "32", "D" }, new[] { "UDINT", "32", "D" },
+                new[] { "DWORD", "32", "D" }, new[] { "REAL", "32", "D" }, new[] { "TIME", "32", "D" }, new[] { "LINT", "64", "L" }, new[] { "ULINT", "64", "L" },
+                new[] { "LWORD", "64", "L" }, new[] { "LREAL", "64", "L" } })
+            {
+                ((HostDataTypes)DataTypes).List.Add(new HostDataType(type[0], int.Parse(type[1]), type[2]));
+            }
         }
 
         /// <summary>
@@ -177,6 +185,31 @@ namespace Host
     public class HostDataTypes : HostCollection<DataType>, DataTypes
     {
         public HostDataTypes() : base(d => d.Name) { }
+    }
+
+    public class HostDataType : DataType
+    {
+        private readonly int __Size;
+        private readonly string __Prefix;
+
+        public HostDataType(string name, int size, string prefix)
+        {
+            Name = name;
+            __Size = size;
+            __Prefix = prefix;
+        }
+
+        public string Name { get; private set; }
+
+        public int GetSizeOnPlc(string PlcType, string ProcessorType)
+        {
+            return __Size;
+        }
+
+        public string GetSizePrefix(string PlcType, string ProcessorType)
+        {
+            return __Prefix;
+        }
     }
 
     public class HostVariables : HostCollection<Variable>, Variables
