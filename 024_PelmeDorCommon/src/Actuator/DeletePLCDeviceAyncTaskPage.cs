@@ -19,7 +19,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for the brand-neutral device delete.
     /// </summary>
-    public class DeletePLCDeviceAyncTaskPage : WaitingBoxForm
+    public class DeletePLCDeviceAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public DeletePLCDeviceAyncTaskPage() : base()
         {

@@ -20,7 +20,7 @@ namespace PelmeDor.Common.Actuator
     /// Waiting dialog shown while a single variable is added; only the prompt text differs from the
     /// other pages.
     /// </summary>
-    public class AddMitsubishiPLCVariableAyncTaskPage : WaitingBoxForm
+    public class AddMitsubishiPLCVariableAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public AddMitsubishiPLCVariableAyncTaskPage() : base()
         {
@@ -42,7 +42,7 @@ namespace PelmeDor.Common.Actuator
     /// Waiting dialog for adding a list of variables; same pattern as the single-variable page with
     /// a different key.
     /// </summary>
-    public class AddMitsubishiPLCVariableListAyncTaskPage : WaitingBoxForm
+    public class AddMitsubishiPLCVariableListAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public AddMitsubishiPLCVariableListAyncTaskPage() : base()
         {

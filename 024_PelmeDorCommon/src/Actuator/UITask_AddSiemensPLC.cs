@@ -19,7 +19,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for adding one Siemens variable; the text is shared with the Mitsubishi page.
     /// </summary>
-    public class AddSiemensPLCVariableAyncTaskPage : WaitingBoxForm
+    public class AddSiemensPLCVariableAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public AddSiemensPLCVariableAyncTaskPage() : base()
         {
@@ -38,7 +38,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for adding a list of variables.
     /// </summary>
-    public class AddSiemensPLCVariableListAyncTaskPage : WaitingBoxForm
+    public class AddSiemensPLCVariableListAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public AddSiemensPLCVariableListAyncTaskPage() : base()
         {

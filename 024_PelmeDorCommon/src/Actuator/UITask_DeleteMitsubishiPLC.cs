@@ -20,7 +20,7 @@ namespace PelmeDor.Common.Actuator
     /// Waiting dialog for deleting a device; it uses the same translation key as the generic and
     /// Siemens device-delete pages.
     /// </summary>
-    public class DeleteMitsubishiPLCDeviceAyncTaskPage : WaitingBoxForm
+    public class DeleteMitsubishiPLCDeviceAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public DeleteMitsubishiPLCDeviceAyncTaskPage() : base()
         {
@@ -39,7 +39,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for deleting one variable.
     /// </summary>
-    public class DeleteMitsubishiPLCVariableAyncTaskPage : WaitingBoxForm
+    public class DeleteMitsubishiPLCVariableAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public DeleteMitsubishiPLCVariableAyncTaskPage() : base()
         {
@@ -56,7 +56,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for deleting a list of variables.
     /// </summary>
-    public class DeleteMitsubishiPLCVariableListAyncTaskPage : WaitingBoxForm
+    public class DeleteMitsubishiPLCVariableListAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public DeleteMitsubishiPLCVariableListAyncTaskPage() : base()
         {

@@ -19,7 +19,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for deleting a Siemens device.
     /// </summary>
-    public class DeleteSiemensPLCDeviceAyncTaskPage : WaitingBoxForm
+    public class DeleteSiemensPLCDeviceAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public DeleteSiemensPLCDeviceAyncTaskPage() : base()
         {
@@ -39,7 +39,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for deleting one variable.
     /// </summary>
-    public class DeleteSiemensPLCVariableAyncTaskPage : WaitingBoxForm
+    public class DeleteSiemensPLCVariableAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public DeleteSiemensPLCVariableAyncTaskPage() : base()
         {
@@ -56,7 +56,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for deleting a list of variables.
     /// </summary>
-    public class DeleteSiemensPLCVariableListAyncTaskPage : WaitingBoxForm
+    public class DeleteSiemensPLCVariableListAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public DeleteSiemensPLCVariableListAyncTaskPage() : base()
         {

@@ -19,7 +19,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for updating one variable; the prompt is fixed at construction.
     /// </summary>
-    public class UpdateMitsubishiPLCVariableAyncTaskPage : WaitingBoxForm
+    public class UpdateMitsubishiPLCVariableAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public UpdateMitsubishiPLCVariableAyncTaskPage() : base()
         {
@@ -36,7 +36,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for updating a list of variables.
     /// </summary>
-    public class UpdateMitsubishiPLCVariableListAyncTaskPage : WaitingBoxForm
+    public class UpdateMitsubishiPLCVariableListAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public UpdateMitsubishiPLCVariableListAyncTaskPage() : base()
         {

@@ -19,7 +19,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for updating one variable; the prompt is resolved once at construction.
     /// </summary>
-    public class UpdateSiemensPLCVariableAyncTaskPage : WaitingBoxForm
+    public class UpdateSiemensPLCVariableAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public UpdateSiemensPLCVariableAyncTaskPage() : base()
         {
@@ -36,7 +36,7 @@ namespace PelmeDor.Common.Actuator
     /// <summary>
     /// Waiting dialog for updating a list of variables.
     /// </summary>
-    public class UpdateSiemensPLCVariableListAyncTaskPage : WaitingBoxForm
+    public class UpdateSiemensPLCVariableListAyncTaskPage : WaitingBoxForm, ITTUI
     {
         public UpdateSiemensPLCVariableListAyncTaskPage() : base()
         {
