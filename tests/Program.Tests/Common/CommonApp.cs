@@ -88,10 +88,6 @@ namespace Program.Tests.Common
         /// </summary>
         public void AddProgram()
         {
-            foreach (string type in new[] { "INT", "BOOL" })
-            {
-                ((HostDataTypes)Project.DataTypes).List.Add(new ProgramPart { Name = type });
-            }
             ProgramPart main = new ProgramPart { Name = "Main", PouType = SyritiaObjectType.syritiaOtProgram, Variables = new HostVariables(null) };
             main.Variables.Create("Speed", "INT", SyritiaVariableBlockType.syritiaVarBlockVarGlobal);
             main.Variables.Create("Valve", "Gate", SyritiaVariableBlockType.syritiaVarBlockVarGlobal);

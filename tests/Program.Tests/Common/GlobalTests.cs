@@ -42,9 +42,6 @@ namespace Program.Tests.Common
         public static CommonApp Start(CommonApp app)
         {
             Schema(app);
-            HostDataTypes types = (HostDataTypes)app.Project.DataTypes;
-            types.List.Add(new ElementaryType { Name = "BOOL", Prefix = "X" });
-            types.List.Add(new ElementaryType { Name = "INT", Prefix = "W" });
             return app;
         }
 
@@ -115,23 +112,12 @@ namespace Program.Tests.Common
             Assert.Equal("%QX0.1", Join("BOOL", "Q", 0, 1));
             Assert.Null(Join("BOOL", "None", 0, 1));
             Assert.Null(Join("BOOL", "V", 0, 1));
-            Assert.Null(Join("REAL", "I", 0, 0));
+            Assert.Null(Join("Motor", "I", 0, 0));
         }
 
         public void Dispose()
         {
             App.Dispose();
-        }
-
-        /// <summary>
-        /// An elementary type of the host project with its size prefix.
-        /// </summary>
-        private class ElementaryType : DataType
-        {
-            public string Name { get; set; }
-            public string Prefix;
-            public int GetSizeOnPlc(string PlcType, string ProcessorType) => 1;
-            public string GetSizePrefix(string PlcType, string ProcessorType) => Prefix;
         }
     }
 }

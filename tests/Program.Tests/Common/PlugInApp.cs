@@ -64,8 +64,8 @@ namespace Program.Tests.Common
             new SytavikExplorer();
             AddIn.OnStartupComplete(ref custom);
             HostProject project = HostForm.DemoProject();
-            ((HostDataTypes)project.DataTypes).List.AddRange(new[] { "BOOL:1:X", "BYTE:8:B", "WORD:16:W", "DWORD:32:D", "INT:16:W", "UINT:16:W",
-                "DINT:32:D", "UDINT:32:D", "REAL:32:D", "LREAL:64:L", "STRING:648:B" }.Select(t => new ElementaryType(t.Split(':'))));
+            // The stand-in host's project holds the elementary types; STRING is added.
+            ((HostDataTypes)project.DataTypes).List.Add(new ElementaryType("STRING:648:B".Split(':')));
             Host.OpenProject(project);
             // The add-in copies the language files into its database at its first start only; one kept
             // in the common application data from an earlier start gets the modules' texts the same way.

@@ -24,14 +24,6 @@ namespace Program.Tests.Common
         private readonly CommonApp App = new CommonApp("PelmeDor.Common.Resource", "PelmeDor.Common.CALVOMEX", "PelmeDor.Common.Global.B",
             "PelmeDor.Common.Global.C", "PelmeDor.Common.Global.D", "PelmeDor.Common.SystemVariables");
 
-        public SystemVariablesTests()
-        {
-            foreach (string[] type in new[] { new[] { "BOOL", "X" }, new[] { "UDINT", "D" }, new[] { "UINT", "W" } })
-            {
-                ((HostDataTypes)App.Project.DataTypes).List.Add(new ElementaryType { Name = type[0], Prefix = type[1] });
-            }
-        }
-
         /// <summary>
         /// A CPU added by a plug-in (022's DataLinkCPUAAService) gets its system variable group.
         /// </summary>
@@ -160,14 +152,6 @@ namespace Program.Tests.Common
         public void Dispose()
         {
             App.Dispose();
-        }
-
-        private class ElementaryType : DataType
-        {
-            public string Name { get; set; }
-            public string Prefix;
-            public int GetSizeOnPlc(string PlcType, string ProcessorType) => 0;
-            public string GetSizePrefix(string PlcType, string ProcessorType) => Prefix;
         }
     }
 }
