@@ -72,7 +72,7 @@ namespace Host
             __AddInPanel.Controls.Add(new SytavikControl { Dock = DockStyle.Fill });
             __AddIn.OnStartupComplete(ref __Custom);
 
-            __Application.OpenProject(DemoProject().WithElementaryTypes());
+            __Application.OpenProject(DemoProject());
             ShowProject();
         }
 

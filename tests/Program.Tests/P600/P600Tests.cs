@@ -24,7 +24,7 @@ namespace Program.Tests.P600
     {
         private readonly HostApplication Application = new HostApplication((window, text) => { }, 1033, true);
         private readonly SytavikAddIn AddIn = new SytavikAddIn();
-        private readonly HostProject Project = HostForm.DemoProject().WithElementaryTypes();
+        private readonly HostProject Project = HostForm.DemoProject();
         private Array Custom = new object[0];
         private readonly P600TR TR;
 
