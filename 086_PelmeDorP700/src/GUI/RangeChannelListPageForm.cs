@@ -194,7 +194,7 @@ namespace PelmeDor.P700.GUI
                         // "Id".
                         channelJToken["ChannelId"] = channelJToken.Value<string>("Id");
                         DataGridViewComboBoxCell channelTypeCell = (DataGridViewComboBoxCell)(dataGridViewRow.Cells[2]);
-                        channelJToken["ChannelType"] = channelTypeCell.Value as string;
+                        channelJToken["ChannelType"] = DefaultChannelListPageForm.ChannelTypeValue(channelTypeCell);
                         DataGridViewTextBoxCell lowerLimitCell = (DataGridViewTextBoxCell)(dataGridViewRow.Cells[3]);
                         channelJToken["LowerLimit"] = lowerLimitCell.Value as string;
                         DataGridViewTextBoxCell upperLimitCell = (DataGridViewTextBoxCell)(dataGridViewRow.Cells[4]);
@@ -329,7 +329,7 @@ namespace PelmeDor.P700.GUI
                     DataGridViewComboBoxCell channelTypeCell = dataGridViewRow.Cells[2] as DataGridViewComboBoxCell;
                     if (channelTypeCell != null)
                     {
-                        string channelType = channelTypeCell.Value as string;
+                        string channelType = DefaultChannelListPageForm.ChannelTypeValue(channelTypeCell);
                         log.Debug("调用配置模块获取通道类型");
                         JToken channelTypeJToken = null;
                         var channelTypeParam = new JObject();
