@@ -509,7 +509,7 @@ namespace PelmeDor.P500.GUI
                 cell3.Value = "BOOL";
             }
 
-            DataGridViewTextBoxCell cell4 = newRow.Cells[4] as DataGridViewTextBoxCell;
+            DataGridViewCell cell4 = newRow.Cells[4];
             if (cell4 != null)
             {
                 // The placeholder address is a fixed "0", with no range minimum added.
@@ -629,7 +629,7 @@ namespace PelmeDor.P500.GUI
 
             // 名称
             string name = null;
-            DataGridViewTextBoxCell nameCell = row.Cells[0] as DataGridViewTextBoxCell;
+            DataGridViewCell nameCell = row.Cells[0]; // the name and address columns hold filtered text cells, no text box cells
             if (nameCell != null)
             {
                 name = nameCell.Value as string;
@@ -666,7 +666,7 @@ namespace PelmeDor.P500.GUI
 
             // 地址
             string addressValue = null;
-            DataGridViewTextBoxCell addressCell = row.Cells[4] as DataGridViewTextBoxCell;
+            DataGridViewCell addressCell = row.Cells[4];
             if (addressCell != null)
             {
                 addressValue = addressCell.Value as string;
@@ -1063,7 +1063,7 @@ namespace PelmeDor.P500.GUI
 
                         addrOffsetInt = addrOffsetInt + minValue;
 
-                        DataGridViewTextBoxCell addressCell = row.Cells[4] as DataGridViewTextBoxCell;
+                        DataGridViewCell addressCell = row.Cells[4];
                         if (addressCell != null)
                         {
                             addressCell.Value = addrOffsetInt.ToString();
@@ -1071,7 +1071,7 @@ namespace PelmeDor.P500.GUI
                     }
                     else
                     {
-                        DataGridViewTextBoxCell addressCell = row.Cells[4] as DataGridViewTextBoxCell;
+                        DataGridViewCell addressCell = row.Cells[4];
                         if (addressCell != null)
                         {
                             addressCell.Value = minValue.ToString();
@@ -1209,7 +1209,7 @@ namespace PelmeDor.P500.GUI
 
                             addrOffsetInt = addrOffsetInt + minValue;
 
-                            DataGridViewTextBoxCell addressCell = row.Cells[4] as DataGridViewTextBoxCell;
+                            DataGridViewCell addressCell = row.Cells[4];
                             if (addressCell != null)
                             {
                                 addressCell.Value = addrOffsetInt.ToString();
@@ -1217,7 +1217,7 @@ namespace PelmeDor.P500.GUI
                         }
                         else
                         {
-                            DataGridViewTextBoxCell addressCell = row.Cells[4] as DataGridViewTextBoxCell;
+                            DataGridViewCell addressCell = row.Cells[4];
                             if (addressCell != null)
                             {
                                 addressCell.Value = minValue.ToString();
@@ -1229,7 +1229,7 @@ namespace PelmeDor.P500.GUI
                     {
                         #region 获取合法的地址并显示
 
-                        DataGridViewTextBoxCell addressCell = row.Cells[4] as DataGridViewTextBoxCell;
+                        DataGridViewCell addressCell = row.Cells[4];
 
                         if (addressCell != null)
                         {
@@ -1585,7 +1585,7 @@ namespace PelmeDor.P500.GUI
                                 }
                             }
 
-                            DataGridViewTextBoxCell addressCell = row.Cells[4] as DataGridViewTextBoxCell;
+                            DataGridViewCell addressCell = row.Cells[4];
                             if (addressCell != null)
                             {
                                 // 获取地址范围
