@@ -101,7 +101,7 @@ namespace PelmeDor.Common.GUI
                 this.ShieldEvent = true;
 
                 // The task and UpdateModule run on a separate thread. Anything that touches the
-                // form from there must go through Invoke, as Close does below.
+                // form from there must go through Invoke, as closing does below.
                 thread = new System.Threading.Thread(() =>
                 {
                     if (!this.ShieldEvent)
@@ -133,7 +133,9 @@ namespace PelmeDor.Common.GUI
                             {
                                 this.Invoke(new MethodInvoker(() =>
                                 {
-                                    this.Close();
+                                    // Close() is ignored (Mono) while the task's modal waiting box disables
+                                    // the form; setting the result ends the dialog all the same.
+                                    this.DialogResult = DialogResult.OK;
                                 }));
                             }
                             // Sent whether or not the update succeeded, so the task stops in both
