@@ -101,6 +101,8 @@ namespace PelmeDor.Common.Service.Impl
                             if (!requireMove)
                             {
                                 log.Debug("PROFINET地址不需要修改");
+                                // The group already stands at the address asked for: that is a success.
+                                result = true;
                             }
                             else
                             {
