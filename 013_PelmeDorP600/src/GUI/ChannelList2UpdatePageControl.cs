@@ -295,7 +295,7 @@ namespace PelmeDor.P600.GUI {
                 log.Error("无法获取通道类型单元格");
                 return param;
             } else {
-                channelType = ChannelTypeValue(channelTypeCell);
+                channelType = channelTypeCell.ChosenValue() as string;
             }
 
             //检查OPC
@@ -403,7 +403,7 @@ namespace PelmeDor.P600.GUI {
                             string ioType = rowToken.Value<string>("IOType");
                             DataGridViewComboBoxCell channelTypeCell = row.Cells[2] as DataGridViewComboBoxCell;
                             if (channelTypeCell != null) {
-                                string channelType = ChannelTypeValue(channelTypeCell);
+                                string channelType = channelTypeCell.ChosenValue() as string;
 
                                 //从Config模块获取类型描述
                                 log.Debug("调用配置模块获取通道类型");
@@ -436,20 +436,6 @@ namespace PelmeDor.P600.GUI {
             ShieldEvent = false;
         }
 
-    
-        /// <summary>
-        /// The chosen type's value: under Mono the combo box cell keeps the name it shows rather than its value member.
-        /// </summary>
-        private static string ChannelTypeValue(DataGridViewComboBoxCell cell) {
-            string shown = cell.Value as string;
-            if (cell.DataSource is DataTable table) {
-                foreach (DataRow item in table.Rows) {
-                    if (item["Name"] as string == shown) return item["Value"] as string;
-                }
-            }
-            return shown;
-        }
     }
-
 
 }

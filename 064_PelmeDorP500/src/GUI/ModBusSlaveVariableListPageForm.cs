@@ -880,13 +880,9 @@ namespace PelmeDor.P500.GUI
 
                 DataGridViewRow row = this.dataGridView.Rows[e.RowIndex];
                 // Under Mono a combo box cell keeps the name it shows rather than its value member: store the value.
-                if (row.Cells[e.ColumnIndex] is DataGridViewComboBoxCell changedCell && changedCell.DataSource is DataTable table)
-                {
-                    foreach (DataRow item in table.Rows)
-                    {
-                        if (item["Name"] as string == changedCell.Value as string) { changedCell.Value = item["Value"]; break; }
-                    }
-                }
+                DataGridViewCell changedCell = row.Cells[e.ColumnIndex];
+                object chosenValue = changedCell.ChosenValue();
+                if (!ReferenceEquals(chosenValue, changedCell.Value)) changedCell.Value = chosenValue;
 
                 DataGridViewComboBoxCell functionCodeCell = row.Cells[1] as DataGridViewComboBoxCell;
                 if (functionCodeCell == null)

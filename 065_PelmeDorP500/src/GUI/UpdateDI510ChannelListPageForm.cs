@@ -251,7 +251,7 @@ namespace PelmeDor.P500.GUI
             string channelType = null;
             if (param.Cells[3] is DataGridViewComboBoxCell cc)
             {
-                channelType = UpdateDefaultChannelListPageForm.ChannelTypeValue(cc);
+                channelType = cc.ChosenValue() as string;
             }
             // A missing or empty channel type is reported using the channel's name, and the whole
             // list is then rejected.
@@ -426,7 +426,7 @@ namespace PelmeDor.P500.GUI
                 return;
             }
             // A cleared or empty selection leaves the old description in place.
-            string channelType = UpdateDefaultChannelListPageForm.ChannelTypeValue(channelTypeComboBox);
+            string channelType = channelTypeComboBox.ChosenValue() as string;
             if (channelType == null || channelType.Length < 1)
             {
                 ShieldEvent = false;

@@ -245,7 +245,7 @@ namespace PelmeDor.P500.GUI
                             {
                                 // The "as string" cast yields null for a non-string value, which
                                 // is then treated the same as a missing type.
-                                channelType = ChannelTypeValue(channelTypeColumnComboBoxCell);
+                                channelType = channelTypeColumnComboBoxCell.ChosenValue() as string;
                             }
 
                             if (channelType == null || channelType.Length < 1)
@@ -331,7 +331,7 @@ namespace PelmeDor.P500.GUI
                                     DataGridViewComboBoxCell channelTypeComboBoxCell = dataGridViewRow.Cells[3] as DataGridViewComboBoxCell;
                                     if (channelTypeComboBoxCell != null)
                                     {
-                                        string channelType = ChannelTypeValue(channelTypeComboBoxCell);
+                                        string channelType = channelTypeComboBoxCell.ChosenValue() as string;
 
                                         // Clearing the type leaves the old description in place,
                                         // because the lookup only runs for a non-empty type.
@@ -435,20 +435,5 @@ namespace PelmeDor.P500.GUI
             log.Debug("事件完成");
         }
 
-        /// <summary>
-        /// The chosen type's value: under Mono the combo box cell keeps the name it shows rather than its value member.
-        /// </summary>
-        internal static string ChannelTypeValue(DataGridViewComboBoxCell cell)
-        {
-            string shown = cell.Value as string;
-            if (cell.DataSource is DataTable table)
-            {
-                foreach (DataRow item in table.Rows)
-                {
-                    if (item["Name"] as string == shown) return item["Value"] as string;
-                }
-            }
-            return shown;
-        }
     }
 }

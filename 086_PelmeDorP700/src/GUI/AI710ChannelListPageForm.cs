@@ -221,7 +221,7 @@ namespace PelmeDor.P700.GUI
                         rowJToken["ChannelId"] = rowJToken.Value<string>("Id");
 
                         DataGridViewCell channelTypeCell = row.Cells[2];
-                        rowJToken["ChannelType"] = DefaultChannelListPageForm.ChannelTypeValue(channelTypeCell);
+                        rowJToken["ChannelType"] = channelTypeCell.ChosenValue() as string;
 
                         DataGridViewCell waveFilterCell = row.Cells[3];
                         rowJToken["WaveFilter"] = waveFilterCell.Value as string;
@@ -329,7 +329,7 @@ namespace PelmeDor.P700.GUI
                     DataGridViewComboBoxCell channelTypeCell = row.Cells[2] as DataGridViewComboBoxCell;
                     if (channelTypeCell != null)
                     {
-                        string channelType = DefaultChannelListPageForm.ChannelTypeValue(channelTypeCell);
+                        string channelType = channelTypeCell.ChosenValue() as string;
                         log.Debug("调用配置模块获取通道类型");
                         JToken channelTypeJToken = null;
                         JToken parameterJToken = new JObject();

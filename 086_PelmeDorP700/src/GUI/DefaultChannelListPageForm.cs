@@ -214,7 +214,7 @@ namespace PelmeDor.P700.GUI
                         // both keys.
                         channelJToken["ChannelId"] = channelJToken.Value<string>("Id");
                         DataGridViewCell channelTypeCell = dataGridViewRow.Cells[2];
-                        channelJToken["ChannelType"] = ChannelTypeValue(channelTypeCell);
+                        channelJToken["ChannelType"] = channelTypeCell.ChosenValue() as string;
                         DataGridViewCell opcCell = dataGridViewRow.Cells[3];
                         // The cast holds for rows built by RenderUI, which always stores a bool
                         // here.
@@ -306,7 +306,7 @@ namespace PelmeDor.P700.GUI
                     string ioType = channelJToken.Value<string>("IOType");
                     if (row.Cells[2] is DataGridViewComboBoxCell channelTypeCell)
                     {
-                        string channelType = ChannelTypeValue(channelTypeCell);
+                        string channelType = channelTypeCell.ChosenValue() as string;
                         log.Debug("调用配置模块获取通道类型");
                         JToken channelTypeJToken = null;
                         JToken parameterJToken = new JObject();
@@ -343,21 +343,6 @@ namespace PelmeDor.P700.GUI
             }
         }
 
-        /// <summary>
-        /// The chosen type's value: under Mono the combo box cell keeps the name it shows rather than its value member.
-        /// </summary>
-        internal static string ChannelTypeValue(DataGridViewCell cell)
-        {
-            string shown = cell.Value as string;
-            if ((cell as DataGridViewComboBoxCell)?.DataSource is DataTable table)
-            {
-                foreach (DataRow item in table.Rows)
-                {
-                    if (item["Name"] as string == shown) return item["Value"] as string;
-                }
-            }
-            return shown;
-        }
 
         protected override void Dispose(bool disposing)
         {

@@ -194,7 +194,7 @@ namespace PelmeDor.P700.GUI
                         // "Id".
                         channelJToken["ChannelId"] = channelJToken.Value<string>("Id");
                         DataGridViewComboBoxCell channelTypeCell = (DataGridViewComboBoxCell)(dataGridViewRow.Cells[2]);
-                        channelJToken["ChannelType"] = DefaultChannelListPageForm.ChannelTypeValue(channelTypeCell);
+                        channelJToken["ChannelType"] = channelTypeCell.ChosenValue() as string;
                         DataGridViewTextBoxCell lowerLimitCell = (DataGridViewTextBoxCell)(dataGridViewRow.Cells[3]);
                         channelJToken["LowerLimit"] = lowerLimitCell.Value as string;
                         DataGridViewTextBoxCell upperLimitCell = (DataGridViewTextBoxCell)(dataGridViewRow.Cells[4]);
@@ -329,7 +329,7 @@ namespace PelmeDor.P700.GUI
                     DataGridViewComboBoxCell channelTypeCell = dataGridViewRow.Cells[2] as DataGridViewComboBoxCell;
                     if (channelTypeCell != null)
                     {
-                        string channelType = DefaultChannelListPageForm.ChannelTypeValue(channelTypeCell);
+                        string channelType = channelTypeCell.ChosenValue() as string;
                         log.Debug("调用配置模块获取通道类型");
                         JToken channelTypeJToken = null;
                         var channelTypeParam = new JObject();

@@ -1,0 +1,26 @@
+using System.Data;
+
+namespace System.Windows.Forms
+{
+    /// <summary>
+    /// The value chosen in a grid's combo box cell.
+    /// </summary>
+    public static class DataGridViewComboBoxCellValue
+    {
+        /// <summary>
+        /// The chosen item's "Value": under Mono a combo box cell bound to a table keeps the "Name" it shows rather
+        /// than its value member. Any other cell, or a name no item has, gives the cell's own value.
+        /// </summary>
+        public static object ChosenValue(this DataGridViewCell cell)
+        {
+            if ((cell as DataGridViewComboBoxCell)?.DataSource is DataTable table)
+            {
+                foreach (DataRow item in table.Rows)
+                {
+                    if (item["Name"] as string == cell.Value as string) return item["Value"];
+                }
+            }
+            return cell.Value;
+        }
+    }
+}
