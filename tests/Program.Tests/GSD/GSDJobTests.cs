@@ -80,8 +80,12 @@ namespace Program.Tests.GSD
                 JArray unused = app.Request<JArray>("/Business/Project/GSD/GetUnusedFileList");
                 Assert.Equal(fileId, (string)unused.Single()["Id"]);
                 Assert.NotNull(app.Request<JArray>("/Project/GSD/GetCategoryList", fileId));
+                JToken device = app.Request<JToken>("/Project/GSD/GetDeviceByGSDId", new JObject { ["ParentId"] = fileId, ["GSDId"] = "DAP1" });
+                string[] modules = app.Request<JArray>("/View/Project/GSD/GetModuleList", new JObject { ["ParentId"] = device["Id"], ["GSDFileId"] = fileId }).Select(m => (string)m["Id"]).ToArray();
+                Assert.All(modules, m => Assert.NotNull(app.Request<JArray>("/Project/GSD/Sub/GetModuleList", m)));
 
                 app.Request<JToken>("/Business/Project/GSD/DeleteFileList", new JArray(fileId));
+                Assert.All(modules, m => Assert.Null(app.Request<JArray>("/Project/GSD/Sub/GetModuleList", m)));
                 Assert.Null(app.Request<JToken>("/Project/GSD/GetFileList"));
                 Assert.Null(app.Request<JArray>("/Project/GSD/GetCategoryList", fileId));
                 Assert.Null(app.Request<JToken>("/Project/GSD/GetDeviceByGSDId", new JObject { ["ParentId"] = fileId, ["GSDId"] = "DAP1" }));

@@ -102,9 +102,8 @@ namespace PelmeDor.Common.GSD.Project.Service.Impl
             this.InfoService.DeleteInfoByParentId(parentId);
             this.DataLengthReferenceService.DeleteReferenceByDataId(parentId);
             log.Debug("调用数据库模块删除项目的GSD子模块");
-            // The whole module token is sent, not just its Id.
             this.ServerClient
-                .CreateRequest("/Project/GSD/Sub/DeleteModule", param)
+                .CreateRequest("/Project/GSD/Sub/DeleteModule", parentId)
                 .Success((_) =>
                 {
                     log.Debug("数据库模块成功删除项目的GSD子模块");
