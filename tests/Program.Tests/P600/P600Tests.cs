@@ -62,6 +62,31 @@ namespace Program.Tests.P600
             Assert.False(errors);
             string truboot = Path.Combine(TR.AppSession.GetAppBean("ResourcePath").GetValue<string>(), "truboot.xml");
             Assert.Contains("PU611", File.ReadAllText(truboot));
+            // The catalogue's serial ports carry a parity that the port editor offers and writes.
+            JArray parities = null;
+            TR.ServerClient.CreateRequest("/COM/CheckBit/GetCheckBitList", null).Success(o => parities = o as JArray).Request();
+            Assert.All(XElement.Load(truboot).Descendants("ARG").Attributes("parity"), a => Assert.Contains(a.Value, parities.Select(p => (string)p["Name"])));
+        }
+
+        [Fact]
+        public void TheLocalLOCsPosition0HoldsTheCPUsDXAndNoModuleIsAddedThere()
+        {
+            string cpuId = null, groupId = "none";
+            JToken loc = null;
+            JArray positions = null, groups = null;
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
+            TR.ServerClient.CreateRequest("/LOC/GetLOCByParentId", cpuId).Success(o => loc = o as JToken).Request();
+            string locId = loc.Value<string>("Id");
+            TR.ServerClient.CreateRequest("/View/Channel/GetGroupList", locId).Success(o => groups = o as JArray).Request();
+            Assert.Equal("DX", (string)groups.Single(g => (string)g["PositionName"] == "0")["Category"]);
+            TR.ServerClient.CreateRequest("/Config/Channel/Group/GetPositionList", locId).Success(o => positions = o as JArray).Request();
+            Assert.DoesNotContain("0", positions.Select(p => (string)p["Name"]));
+            JToken add = new JObject { ["ParentId"] = locId, ["Name"] = "DI610", ["PositionName"] = "0" };
+            TR.ServerClient.CreateRequest("/Business/Channel/AddGroupByName", add).Success(o => groupId = o as string).Request();
+            Assert.Null(groupId);
+        }
+
+            Assert.NotNull(node.PageControl.Parent);
         }
 
         [Fact]
