@@ -69,6 +69,18 @@ namespace Program.Tests.P600
         }
 
         [Fact]
+        public void TheCPUsEditedAddressReachesItsEthernetPorts()
+        {
+            string id = null;
+            JArray ports = null;
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => id = o as string).Request();
+            JToken edit = new JObject { ["DeviceId"] = id, ["Name"] = "PU611", ["IPAddress"] = "10.0.0.5", ["SubNetMask"] = "255.255.255.0", ["Gateway"] = "10.0.0.1" };
+            TR.ServerClient.CreateRequest("/Business/CPU/UpdateDevice", edit).Request();
+            TR.ServerClient.CreateRequest("/ETH/GetPortList", id).Success(o => ports = o as JArray).Request();
+            Assert.Equal(new[] { "10.0.0.5", "10.0.0.5" }, ports.Select(p => (string)p["IPAddress"]));
+        }
+
+        [Fact]
         public void TheLocalLOCsPosition0HoldsTheCPUsDXAndNoModuleIsAddedThere()
         {
             string cpuId = null, groupId = "none";
