@@ -413,6 +413,7 @@ namespace PelmeDor.P600.GUI
                                 // The cached record is updated so that later clicks read the new
                                 // state without another query.
                                 mbsJToken["Enable"] = false;
+                                ShowBrowseVariableList();
                             }));
                         }).
                         Start();
@@ -441,6 +442,7 @@ namespace PelmeDor.P600.GUI
                                 VariableButton.Enabled = true;
 
                                 mbsJToken["Enable"] = true;
+                                ShowBrowseVariableList();
                             }));
                         }).
                         Start();

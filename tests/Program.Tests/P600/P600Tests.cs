@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using PelmeDor;
 using PelmeDor.AddIns;
 using PelmeDor.P600;
+using PelmeDor.P600.GUI;
 using PelmeDor.UI;
 using Program.Tests.DCP;
 using SYRITIALib;
@@ -98,6 +99,24 @@ namespace Program.Tests.P600
             Assert.Null(groupId);
         }
 
+        [Fact]
+        public void EnablingTheMBSShowsItsVariablePage()
+        {
+            string cpuId = null;
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
+            P600MBSTreeNode node = TR.AppSession.GetAppBean("P600MBSTreeNode").GetValue<P600MBSTreeNode>();
+            // The add-in's explorer, the GUI thread's root control, is on screen in the host.
+            IntPtr shown = node.GUIStack.RootGUI.Handle;
+            node.Tag = new JObject { ["Id"] = cpuId };
+            node.RenderUI();
+            node.OnClick();
+            Assert.Null(node.PageControl.Parent);
+            node.ContextMenuStrip.Items[0].PerformClick();
+            for (int i = 0; i < 500 && node.PageControl.Parent == null; i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(10);
+            }
             Assert.NotNull(node.PageControl.Parent);
         }
 
