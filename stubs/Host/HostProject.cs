@@ -49,11 +49,12 @@ namespace Host
             Hardware = new HostHardware();
             Pous = new HostPous();
             DataTypes = new HostDataTypes();
-            // The IEC elementary types, as the programming environment's projects hold them: size on the PLC in bits, address prefix.
+            // The IEC elementary types, as the programming environment's projects hold them: size on the PLC in bits, address prefix
+            // (a STRING is the controller's 85-byte string of 80 characters, 039's IecString80).
             foreach (string[] type in new[] { new[] { "BOOL", "1", "X" }, new[] { "SINT", "8", "B" }, new[] { "USINT", "8", "B" }, new[] { "BYTE", "8", "B" },
                 new[] { "INT", "16", "W" }, new[] { "UINT", "16", "W" }, new[] { "WORD", "16", "W" }, new[] { "DINT", "32", "D" }, new[] { "UDINT", "32", "D" },
                 new[] { "DWORD", "32", "D" }, new[] { "REAL", "32", "D" }, new[] { "TIME", "32", "D" }, new[] { "LINT", "64", "L" }, new[] { "ULINT", "64", "L" },
-                new[] { "LWORD", "64", "L" }, new[] { "LREAL", "64", "L" } })
+                new[] { "LWORD", "64", "L" }, new[] { "LREAL", "64", "L" }, new[] { "STRING", "680", "B" } })
             {
                 ((HostDataTypes)DataTypes).List.Add(new HostDataType(type[0], int.Parse(type[1]), type[2]));
             }
