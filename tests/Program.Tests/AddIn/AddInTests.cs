@@ -1,52 +1,22 @@
 using System;
-using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Host;
-using Newtonsoft.Json.Linq;
 using PelmeDor;
-using PelmeDor.AddIns;
-using PelmeDor.UI;
-using SYRITIALib;
+using PelmeDor.P600;
 using TorvoLin;
 using Xunit;
 
 namespace Program.Tests.AddIn
 {
     /// <summary>
-    /// The add-in in the stand-in host's Application, started as the host starts it: OnConnection,
-    /// the control, OnStartupComplete, the project opened.
+    /// The add-in in the stand-in host, started as the host's window starts it; the demo project's resources open
+    /// through the controller plug-ins in Sytavik\Factory.
     /// </summary>
     public class AddInTests : IDisposable
     {
-        private readonly List<string> Output = new List<string>();
-        private readonly HostApplication Application;
-        private readonly SytavikAddIn AddIn = new SytavikAddIn();
-        private readonly SytavikExplorer Explorer;
-        private readonly HostProject Project = HostForm.DemoProject();
-        private readonly HostConfiguration Configuration;
-        private Array Custom = new object[0];
-        private bool ShutDown;
-
-        public AddInTests()
-        {
-            Application = new HostApplication((window, text) => Output.Add(window + ": " + text), 1033, true);
-            Configuration = (HostConfiguration)Project.Hardware.Configurations.Item(1);
-            ((HostResource)Configuration.Resources.Item("Resource1")).ProcessorType = "TestCPU";
-            AddIn.OnConnection(Application, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
-            Explorer = new SytavikExplorer();
-            AddIn.OnStartupComplete(ref Custom);
-            Application.OpenProject(Project);
-        }
-
-        private ITP TP => TAppManager.TApp.GetService<ITPManager>("TPManager").Project;
-
-        private ITRAgent Agent(string resource)
-        {
-            JToken p = new JObject();
-            p["Configuration"] = "Configuration1";
-            p["Resource"] = resource;
-            return TP.GetTR(p);
-        }
+        private readonly AddInHost Host = new AddInHost();
 
         [Fact]
         public void ConnectsAndShowsItsExplorer()
@@ -54,68 +24,77 @@ namespace Program.Tests.AddIn
             IMULTIPROGBridge bridge = TAppManager.TApp.GetService<IMULTIPROGBridge>("MULTIPROG");
             Assert.Equal("en-US", bridge.Language);
             Assert.Equal("en-US", System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
-            Assert.True(bridge.IsExpress);
-            Assert.Same(TP.GetExplorer(), Explorer.Controls.Cast<System.Windows.Forms.Control>().Single());
+            Assert.False(bridge.IsExpress);
+            Assert.Same(Host.TP.GetExplorer(), Host.Control.Controls[0].Controls.Cast<Control>().Single());
         }
 
         [Fact]
-        public void OpeningBuildsOneAgentPerResourceWithAFactory()
+        public void EachResourceOpensThroughThePlugInOfItsProcessorType()
         {
-            ITRAgent agent = TP.Single();
-            Assert.Equal("Resource1", agent.Resource);
-            Assert.True(((TestInstance)agent.TR).Open);
-            Assert.Null(Agent("Resource2"));
+            Assert.IsType<P600TR>(Host.Instance("Resource1"));
+            Assert.Equal("P700", Host.Instance("Resource2").Category);
+            Assert.Null(Host.Open("Resource3", "P999"));
+            Assert.Equal(new[] { "Resource1", "Resource2" }, Host.TP.Select(a => a.Resource));
         }
 
         [Fact]
         public void AddingRenamingAndDeletingAResourceAddsSwitchesAndRemovesItsAgent()
         {
-            HostResource added = Application.AddResource(Configuration, "Resource3", "TestCPU");
-            Assert.NotNull(Agent("Resource3"));
+            var before = (P600TR)Host.Open("Resource3", "P600");
+            Host.Application.ChangeResource((HostResource)Host.Configuration.HostResources.Item("Resource3"), "Resource4", "P600");
+            Assert.Null(Host.Instance("Resource3"));
+            Assert.Null(before.Application);
+            Assert.IsType<P600TR>(Host.Instance("Resource4"));
 
-            TestInstance before = (TestInstance)Agent("Resource3").TR;
-            Application.ChangeResource(added, "Resource4", "TestCPU");
-            Assert.Null(Agent("Resource3"));
-            Assert.True(before.Closed);
-            Assert.Equal("Resource4", ((TestInstance)Agent("Resource4").TR).Resource);
-
-            Application.DeleteResource(added);
-            Assert.Null(Agent("Resource4"));
-            Assert.Equal(new[] { "Resource1" }, TP.Select(a => a.Resource));
+            Host.Application.DeleteResource((HostResource)Host.Configuration.HostResources.Item("Resource4"));
+            Assert.Null(Host.Instance("Resource4"));
+            Assert.Equal(new[] { "Resource1", "Resource2" }, Host.TP.Select(a => a.Resource));
         }
 
+        /// <summary>
+        /// The host's build reaches each resource's controller: Resource1's CPU writes its configuration file, and
+        /// Resource2, without a controller, is warned of; the user goes on.
+        /// </summary>
         [Fact]
-        public void CompilingReachesTheDeviceAndWritesToTheOutputWindows()
+        public void CompilingReachesEachControllerAndWarnsOfAResourceWithoutOne()
         {
-            TestInstance instance = (TestInstance)Agent("Resource1").TR;
-            Assert.False(Application.Compile(SyritiaCompileType.syritiaCtBuild));
-            Assert.True(instance.Compiled);
-            Assert.Equal(2, Output.Count(line => line.StartsWith("Build: ")));
+            var p600 = (P600TR)Host.Instance("Resource1");
+            AddInHost.Request(p600.ServerClient, "/Business/CPU/AddDeviceByName", "PU611");
+            string warned = null;
+            bool errors;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (CompileWarningDialog dialog in Application.OpenForms.OfType<CompileWarningDialog>().ToList())
+                    {
+                        warned = dialog.Controls.Find("resourceNameLB", true)[0].Text;
+                        ((Button)dialog.Controls.Find("okBtn", true)[0]).PerformClick();
+                    }
+                };
+                timer.Start();
+                errors = Host.Application.Compile(SYRITIALib.SyritiaCompileType.syritiaCtBuild);
+            }
+            Assert.False(errors);
+            Assert.Contains("PU611", File.ReadAllText(Path.Combine(Host.Configuration.HostResources.Item("Resource1").Path, "truboot.xml")));
+            Assert.Equal("[Configuration1:Resource2]", warned);
+            Assert.Equal(new[] { "Build: Compiling resource [Configuration1:Resource1]...", "Build: Compiling resource [Configuration1:Resource2]..." },
+                Host.Output.Where(line => line.Contains("Compiling resource")));
         }
 
         [Fact]
         public void ClosingShutsDownCleanly()
         {
-            TestInstance instance = (TestInstance)Agent("Resource1").TR;
-            Shutdown();
-            Assert.True(instance.Closed);
-            Assert.Equal(0, Application.AdvisedCount);
+            var p600 = (P600TR)Host.Instance("Resource1");
+            Host.Dispose();
+            Assert.Null(p600.Application);
+            Assert.Equal(0, Host.Application.AdvisedCount);
             Assert.Null(TAppManager.TApp);
-        }
-
-        private void Shutdown()
-        {
-            if (!ShutDown)
-            {
-                ShutDown = true;
-                Application.CloseProject();
-                AddIn.OnBeginShutdown(ref Custom);
-            }
         }
 
         public void Dispose()
         {
-            Shutdown();
+            Host.Dispose();
         }
     }
 }

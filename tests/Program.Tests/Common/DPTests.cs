@@ -8,13 +8,13 @@ using Xunit;
 namespace Program.Tests.Common
 {
     /// <summary>
-    /// 003 DPModule: DP template configurations (.nxd files) imported under the CM720 node, and their
+    /// 003 DPModule, as the P700 plug-in joins it: DP template configurations (.nxd files) imported under the CM720 node, and their
     /// slaves placed as DP devices with channel groups and channels.
     /// </summary>
     [Collection("Windows Forms")]
     public class DPTests : IDisposable
     {
-        private readonly PlugInApp App = new PlugInApp();
+        private readonly PlugInApp App = new PlugInApp("P700");
 
         public void Dispose() => App.Dispose();
 
@@ -46,7 +46,7 @@ namespace Program.Tests.Common
             string file = Path.Combine(App.ResourcePath, "Line.nxd");
             File.WriteAllBytes(file, Nxd());
             string config = (string)App.Request("/Business/DP/Template/AddConfig", new JObject { ["ParentId"] = "CM1", ["SourceFilePath"] = file, ["Import"] = true });
-            Assert.True(File.Exists(Path.Combine(App.ResourcePath, "Sytavik", "P500", "DP", "Templates", "DP1.nxd")));
+            Assert.True(File.Exists(Path.Combine(App.ResourcePath, "Sytavik", "P700", "DP", "Templates", "DP1.nxd")));
             JToken device = ((JArray)App.Request("/DP/Template/GetDeviceList", config)).Single();
             Assert.Equal(new object[] { "Valve_3", "Valve", 3, 1 }, new object[] { device.Value<string>("Name"), device.Value<string>("DeviceType"), device.Value<int>("Position"), device.Value<int>("ModuleCount") });
 

@@ -9,7 +9,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class GlobalCTests : System.IDisposable
     {
-        private readonly CommonApp App = GlobalTests.Start(new CommonApp(GlobalTests.Assemblies));
+        private readonly CommonApp App = new CommonApp();
 
         public GlobalCTests()
         {

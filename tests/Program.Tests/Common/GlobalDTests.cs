@@ -10,7 +10,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class GlobalDTests : System.IDisposable
     {
-        private readonly CommonApp App = GlobalTests.Start(new CommonApp(GlobalTests.Assemblies));
+        private readonly CommonApp App = new CommonApp();
 
         [Fact]
         public void RefreshingWritesTheVariablesBackIntoTheHost()

@@ -1,5 +1,3 @@
-using System.Data.SQLite;
-using System.IO;
 using System.Linq;
 using Host;
 using Newtonsoft.Json.Linq;
@@ -14,36 +12,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class GlobalTests : System.IDisposable
     {
-        public static readonly string[] Assemblies = { "PelmeDor.Common.Resource", "PelmeDor.Common.CALVOMEX", "PelmeDor.Common.Global.B", "PelmeDor.Common.Global.C", "PelmeDor.Common.Global.D" };
-
-        private readonly CommonApp App = Start(new CommonApp(Assemblies));
-
-        /// <summary>
-        /// The project database's tables as the template declares them (087_PelmeDorCommonCALVOMEX/Data/Schema/CALVOMEX.TMMM.sql).
-        /// </summary>
-        public static CommonApp Schema(CommonApp app)
-        {
-            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + ResourceConfiguration.Database + ";Version=3;"))
-            {
-                connection.Open();
-                using (SQLiteCommand command = connection.CreateCommand())
-                {
-                    command.CommandText = File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Common", "Data", "CALVOMEX.TMMM.sql"));
-                    command.ExecuteNonQuery();
-                }
-            }
-            return app;
-        }
-
-        /// <summary>
-        /// The project database and the host project's elementary types (their size prefixes make
-        /// the addresses).
-        /// </summary>
-        public static CommonApp Start(CommonApp app)
-        {
-            Schema(app);
-            return app;
-        }
+        private readonly CommonApp App = new CommonApp();
 
         public static void AddVariable(CommonApp app, string dataId, string name, string dataType, string storageArea, int addrOffset, int bitOffset)
         {

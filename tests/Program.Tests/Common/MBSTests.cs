@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using PelmeDor.Common.Service;
 using Xunit;
 
 namespace Program.Tests.Common
@@ -16,13 +15,15 @@ namespace Program.Tests.Common
 
         public void Dispose() => App.Dispose();
 
+        /// <summary>
+        /// The CPU's Modbus slave, which its CPU service adds from the shipped MBS.xml.
+        /// </summary>
+        private string AddMBS() => ((JToken)App.Request("/MBS/GetMBSByParentId", App.AddCPU())).Value<string>("Id");
+
         [Fact]
         public void SlaveVariablesExportToCSVAndImportBack()
         {
-            // The CPU adds its slave from the shipped MBS.xml, as the plug-ins' CPU services do.
-            App.Session.GetAppBean("DataLinkMBSDService").GetValue<IDataLinkMBSDService>().AddMBS(new JObject { ["ParentId"] = "CPU1" }, null);
-            JToken mbs = (JToken)App.Request("/MBS/GetMBSByParentId", "CPU1");
-            string id = mbs.Value<string>("Id");
+            string id = AddMBS();
             App.Request("/Business/MBS/Enable", id);
             Assert.True(((JToken)App.Request("/MBS/GetMBS", id)).Value<bool>("Enable"));
 
@@ -62,8 +63,7 @@ namespace Program.Tests.Common
         [Fact]
         public void ModbusCSVNumbersCoilsAndHoldingRegisters()
         {
-            App.Session.GetAppBean("DataLinkMBSDService").GetValue<IDataLinkMBSDService>().AddMBS(new JObject { ["ParentId"] = "CPU1" }, null);
-            string id = ((JToken)App.Request("/MBS/GetMBSByParentId", "CPU1")).Value<string>("Id");
+            string id = AddMBS();
             App.Request("/Business/MBS/AddVariable", new JObject { ["ParentId"] = id, ["Name"] = "Run", ["DataType"] = "BOOL", ["IOType"] = "0", ["AddrOffset"] = 3, ["BitOffset"] = 5 });
             App.Request("/Business/MBS/AddVariable", new JObject { ["ParentId"] = id, ["Name"] = "Speed", ["DataType"] = "INT", ["IOType"] = "1", ["AddrOffset"] = 10 });
             string csv = Path.Combine(App.ResourcePath, "modbus.csv");

@@ -9,7 +9,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class MemoryBTests : System.IDisposable
     {
-        private readonly CommonApp App = GlobalTests.Start(new CommonApp(MemoryTests.Assemblies));
+        private readonly CommonApp App = new CommonApp();
 
         private string Alloc(string root, string dataId, int size) => (string)App.Call("/TMMM/AllocGroup", new JObject { ["DataId"] = dataId, ["ParentId"] = root, ["StorageArea"] = "M3", ["Category"] = "Channel", ["Size"] = size });
 

@@ -9,7 +9,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class MemoryPointerTests : System.IDisposable
     {
-        private readonly CommonApp App = GlobalTests.Schema(new CommonApp("PelmeDor.Common.Memory.Pointer"));
+        private readonly CommonApp App = new CommonApp();
 
         [Fact]
         public void PointerSlotsAreTakenInOrderAndFreed()

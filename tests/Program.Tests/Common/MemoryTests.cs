@@ -14,9 +14,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class MemoryTests : System.IDisposable
     {
-        public static readonly string[] Assemblies = GlobalTests.Assemblies.Concat(new[] { "PelmeDor.Common.Memory", "PelmeDor.Common.Memory.Pointer", "PelmeDor.Common.Memory.B" }).ToArray();
-
-        private readonly CommonApp App = GlobalTests.Start(new CommonApp(Assemblies));
+        private readonly CommonApp App = new CommonApp();
         private readonly string Root, A, B, V1;
 
         public MemoryTests()

@@ -15,15 +15,6 @@ namespace Program.Tests.Common
         public void Dispose() => App.Dispose();
 
         /// <summary>
-        /// The CPU's shared memory group and its PLC group, as the P500 CPU (064) makes them.
-        /// </summary>
-        private void CPUMemory()
-        {
-            string m3 = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CPU1", ["StorageArea"] = "M3", ["Category"] = "M3", ["StartIndex"] = 0UL, ["Size"] = 8192UL, ["MinSize"] = 8192UL });
-            App.Request("/TMMM/AppendGroup", new JObject { ["DataId"] = "CPU1", ["ParentId"] = m3, ["StorageArea"] = "M3", ["Category"] = "PLC", ["Size"] = 8UL, ["MinSize"] = 8UL });
-        }
-
-        /// <summary>
         /// A Siemens word address starts at an even byte (VW3 is refused); QQ77 names no Mitsubishi area.
         /// </summary>
         [Theory]
@@ -31,8 +22,7 @@ namespace Program.Tests.Common
         [InlineData("Mitsubishi", "FX3U", "D100", "QQ77", "INT")]
         public void DeviceTakesAVariableAtACheckedAddress(string brand, string type, string address, string badAddress, string dataType)
         {
-            CPUMemory();
-            string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = "CPU1", ["Brand"] = brand, ["DeviceType"] = type, ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000", ["Description"] = "line" });
+            string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = App.AddCPU(), ["Brand"] = brand, ["DeviceType"] = type, ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000", ["Description"] = "line" });
             Assert.NotNull(device);
 
             JToken checkedAddress = (JToken)App.Request("/Config/PLC/" + brand + "/CheckPLCAddress", address);
@@ -55,8 +45,7 @@ namespace Program.Tests.Common
         [InlineData("Mitsubishi", "FX3U", "D")]
         public void ChecksRefuseAChangePastTheDeviceGroupLimit(string brand, string type, string prefix)
         {
-            CPUMemory();
-            string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = "CPU1", ["Brand"] = brand, ["DeviceType"] = type, ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000" });
+            string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = App.AddCPU(), ["Brand"] = brand, ["DeviceType"] = type, ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000" });
             JObject Variable(int offset)
             {
                 var variable = new JObject { ["ParentId"] = device, ["Name"] = "V" + offset, ["DataType"] = "INT", ["IOType"] = "0", ["OPC"] = false };

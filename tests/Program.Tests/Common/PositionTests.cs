@@ -8,7 +8,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class PositionTests : System.IDisposable
     {
-        private readonly CommonApp App = new CommonApp("PelmeDor.Common.Position");
+        private readonly CommonApp App = new CommonApp();
 
         [Fact]
         public void PositionsAreAllocatedAndFreed()

@@ -12,7 +12,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class ResourceTests : System.IDisposable
     {
-        private readonly CommonApp App = new CommonApp("PelmeDor.Common.Resource");
+        private readonly CommonApp App = new CommonApp();
 
         [Fact]
         public void IOGroupsAppearInTheHostResource()
@@ -28,10 +28,11 @@ namespace Program.Tests.Common
         [Fact]
         public void AGroupShorterThanOneIsRefused()
         {
-            App.Call("/TRSM/IO/AddGroup", new JObject { ["Name"] = "Profinet", ["Length"] = 0 });
+            int count = App.Resource.IoGroups.Count;
+            App.Call("/TRSM/IO/AddGroup", new JObject { ["Name"] = "Modbus", ["Length"] = 0 });
 
-            Assert.Null(App.Resource.IoGroups.Item("ProfinetIN"));
-            Assert.Equal(1, App.Resource.IoGroups.Count);
+            Assert.Null(App.Resource.IoGroups.Item("ModbusIN"));
+            Assert.Equal(count, App.Resource.IoGroups.Count);
         }
 
         [Fact]

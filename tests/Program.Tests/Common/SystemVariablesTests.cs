@@ -21,15 +21,17 @@ namespace Program.Tests.Common
     /// </summary>
     public class SystemVariablesTests : IDisposable
     {
-        private readonly CommonApp App = new CommonApp("PelmeDor.Common.Resource", "PelmeDor.Common.CALVOMEX", "PelmeDor.Common.Global.B",
-            "PelmeDor.Common.Global.C", "PelmeDor.Common.Global.D", "PelmeDor.Common.SystemVariables");
+        private readonly CommonApp App = new CommonApp();
+
+        private string CPU;
 
         /// <summary>
-        /// A CPU added by a plug-in (022's DataLinkCPUAAService) gets its system variable group.
+        /// A CPU added from the P600 catalogue gets its system variable group (022's DataLinkCPUAAService).
         /// </summary>
         private VariableGroup AddCpu()
         {
-            App.Bean<IDataLinkSystemVariableGroupAService>("DataLinkSystemVariableGroupAService").AddGroup(new JObject { ["ParentId"] = "CPU1" }, null);
+            App.Call("/Business/CPU/AddDeviceByName", "PU611");
+            CPU = ((JToken)App.Call("/CPU/GetDevice")).Value<string>("Id");
             return App.Resource.Variables.Groups.Item("PLC_System_Variables");
         }
 
@@ -40,7 +42,7 @@ namespace Program.Tests.Common
 
             Assert.Equal(new[] { "SYS_RUN", "SYS_CYCLE_TIME", "SYS_USER_CODE" }, ((HostVariables)group.Variables).List.Select(v => v.Name));
             Assert.Equal("%MD2.4", group.Variables.Item("SYS_CYCLE_TIME").IecAddress);
-            JToken stored = (JToken)App.Call("/System/GetVariableByName", new JObject { ["ParentId"] = ((JToken)App.Call("/System/Variable/GetGroupByParentId", "CPU1")).Value<string>("Id"), ["Name"] = "SYS_RUN" });
+            JToken stored = (JToken)App.Call("/System/GetVariableByName", new JObject { ["ParentId"] = ((JToken)App.Call("/System/Variable/GetGroupByParentId", CPU)).Value<string>("Id"), ["Name"] = "SYS_RUN" });
             Assert.Equal("M2", stored.Value<string>("StorageArea"));
         }
 
@@ -51,7 +53,7 @@ namespace Program.Tests.Common
             XmlDocument doc = new XmlDocument();
             XmlElement cpu = doc.CreateElement("CPU");
 
-            JArray list = App.Bean<ISystemVariableBuilder>("SystemVariableBuilder").GetVariableList("CPU1");
+            JArray list = App.Bean<ISystemVariableBuilder>("SystemVariableBuilder").GetVariableList(CPU);
             App.Bean<ISystemVariableXmlWriter>("SystemVariableXmlWriter").ToNode(doc, cpu, list).ForEach(node => cpu.AppendChild(node));
 
             Assert.Equal("SYS_RUN,BOOL SYS_CYCLE_TIME,UDINT SYS_USER_CODE,UINT",
@@ -107,7 +109,7 @@ namespace Program.Tests.Common
             VariableGroup renamed = new HostVariableGroup((HostVariableGroups)group.Parent) { Name = "PLC_Status" };
             Assert.Empty(AnswerMessageBoxes(() => observer.BeforeChange(token, ref renamed, ref cancel)));
             Assert.False(cancel);
-            Assert.Equal("PLC_Status", ((JToken)App.Call("/System/Variable/GetGroupByParentId", "CPU1")).Value<string>("Name"));
+            Assert.Equal("PLC_Status", ((JToken)App.Call("/System/Variable/GetGroupByParentId", CPU)).Value<string>("Name"));
         }
 
         /// <summary>

@@ -12,8 +12,7 @@ namespace Program.Tests.Common
     /// </summary>
     public class UserVariablesTests : System.IDisposable
     {
-        private readonly CommonApp App = new CommonApp("PelmeDor.Common.Resource", "PelmeDor.Common.CALVOMEX", "PelmeDor.Common.Global.B",
-            "PelmeDor.Common.Global.C", "PelmeDor.Common.Global.D", "PelmeDor.Common.UserVariables");
+        private readonly CommonApp App = new CommonApp();
 
         [Fact]
         public void UserVariablesAreWrittenAtCompile()

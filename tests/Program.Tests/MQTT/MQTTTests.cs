@@ -1,6 +1,5 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using PelmeDor.Common.Service;
 using Program.Tests.Common;
 using Xunit;
 
@@ -15,11 +14,11 @@ namespace Program.Tests.MQTT
     {
         private readonly PlugInApp App = new PlugInApp();
 
+        private readonly string CPU;
+
         public MQTTTests()
         {
-            // The CPU's M3 storage area and its MQTT memory, made as the P500 CPU module (064) makes them.
-            string m3 = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CPU1", ["StorageArea"] = "M3", ["Category"] = "M3", ["StartIndex"] = 0UL, ["Size"] = 8192UL, ["MinSize"] = 8192UL });
-            App.Session.GetAppBean("MQTTMemoryPredistributionService").GetValue<IMQTTMemoryPredistributionService>().Predistribution(new JObject { ["ParentId"] = "CPU1", ["BlockId"] = m3 });
+            CPU = App.AddCPU();
         }
 
         public void Dispose() => App.Dispose();
@@ -31,7 +30,7 @@ namespace Program.Tests.MQTT
         {
             JToken mqtt = (JToken)App.Request("/Hardware/MQTT/GetMQTTByType", type);
             if (protocol != null) ((JObject)mqtt["Protocol"]).Merge(protocol);
-            mqtt["ParentId"] = "CPU1";
+            mqtt["ParentId"] = CPU;
             mqtt["Name"] = name;
             return (string)App.Request("/Business/MQTT/AddMQTT", mqtt);
         }

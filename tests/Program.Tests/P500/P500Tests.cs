@@ -5,12 +5,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using Host;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor;
-using PelmeDor.AddIns;
-using PelmeDor.UI;
 using SYRITIALib;
 using TorvoLin;
 using Xunit;
@@ -18,40 +15,22 @@ using Xunit;
 namespace Program.Tests.P500
 {
     /// <summary>
-    /// A P500 resource added to the demo project in the stand-in host, opened through the P500 plug-in (048, with
-    /// 064, 065, 041 and 007) from Sytavik\Factory; its routes are asked as its screens ask them.
+    /// A P500 resource added to the demo project in the add-in started in the stand-in host, opened through the P500
+    /// plug-in (048, with 064, 065, 041 and 007) from Sytavik\Factory; its routes are asked as its screens ask them.
     /// </summary>
     public class P500Tests : IDisposable
     {
-        private readonly HostApplication Application = new HostApplication((window, text) => { }, 1033, true);
-        private readonly SytavikAddIn AddIn = new SytavikAddIn();
-        private readonly HostProject Project = HostForm.DemoProject();
-        private readonly HostConfiguration Configuration;
-        private Array Custom = new object[0];
+        private readonly AddInHost Host = new AddInHost();
 
-        public P500Tests()
-        {
-            foreach (string dir in new[] { "Hardware.Configuration1.Resource3", "Hardware.Configuration1.Resource4" })
-                if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            AddIn.OnConnection(Application, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
-            new SytavikExplorer();
-            AddIn.OnStartupComplete(ref Custom);
-            Application.OpenProject(Project);
-            Configuration = (HostConfiguration)((HostConfigurations)((HostHardware)Project.Hardware).Configurations).List[0];
-        }
+        internal ITRInstance Open(string resource) => Host.Open(resource, "P500");
 
-        internal ITRInstance Open(string resource)
-        {
-            Application.AddResource(Configuration, resource, "P500");
-            JToken p = new JObject { ["Configuration"] = "Configuration1", ["Resource"] = resource };
-            return TAppManager.TApp.GetService<ITPManager>("TPManager").Project.GetTR(p).TR;
-        }
-
+        /// <summary>
+        /// Asks a route of the resource's plug-in; a refused request gives null.
+        /// </summary>
         internal static object Request(ITRInstance tr, string uri, object param = null)
         {
-            var client = (IEventServerClient)tr.GetType().GetField("ServerClient").GetValue(tr);
             object result = null;
-            client.CreateRequest(uri, param).Success(r => result = r).Error(e => { }).Request();
+            AddInHost.Field<IEventServerClient>(tr, "ServerClient").CreateRequest(uri, param).Success(r => result = r).Error(e => { }).Request();
             return result;
         }
 
@@ -121,7 +100,7 @@ namespace Program.Tests.P500
             string hubId = ((JToken)Request(tr, "/LOC/GetHubByParentId", AddCPU(tr))).Value<string>("Id");
             Request(tr, "/Business/CPU/AddCPUIOByName", new JObject { ["CPUName"] = "P500", ["ParentId"] = hubId });
             bool errors = false;
-            tr.GetDevice().CompileObserver.OnCompile(Project, SyritiaCompileType.syritiaCtMake, ref errors);
+            tr.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
             Assert.False(errors);
             string truboot = File.ReadAllText(Path.Combine("Hardware.Configuration1.Resource3", "truboot.xml"));
             Assert.Contains("<channel name=\"DI7\"", truboot);
@@ -135,8 +114,7 @@ namespace Program.Tests.P500
 
         public void Dispose()
         {
-            Application.CloseProject();
-            AddIn.OnBeginShutdown(ref Custom);
+            Host.Dispose();
         }
     
         /// <summary>

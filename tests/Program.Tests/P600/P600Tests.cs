@@ -3,66 +3,22 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
-using Host;
 using Newtonsoft.Json.Linq;
-using PelmeDor;
-using PelmeDor.AddIns;
 using PelmeDor.P600;
-using PelmeDor.UI;
 using Program.Tests.DCP;
 using SYRITIALib;
-using TorvoLin;
 using Xunit;
 
 namespace Program.Tests.P600
 {
     /// <summary>
-    /// The demo project's Resource1 (processor type P600) in the stand-in host, opened through the P600 plug-in
-    /// (022, with 013, 082 and the shared assemblies it scans) from Sytavik\Factory.
+    /// The demo project's Resource1 (processor type P600) in the add-in started in the stand-in host, opened through
+    /// the P600 plug-in (022, with 013, 082 and the shared assemblies it scans) from Sytavik\Factory.
     /// </summary>
     public class P600Tests : IDisposable
     {
-        private readonly HostApplication Application = new HostApplication((window, text) => { }, 1033, true);
-        private readonly SytavikAddIn AddIn = new SytavikAddIn();
-        private readonly HostProject Project = HostForm.DemoProject();
-        private Array Custom = new object[0];
-        private readonly P600TR TR;
-
-        public P600Tests()
-        {
-            // Each test starts from the template database: the stand-in host's Resource1 folder (its path) is removed.
-            if (Directory.Exists("Hardware.Configuration1.Resource1")) Directory.Delete("Hardware.Configuration1.Resource1", true);
-            AddIn.OnConnection(Application, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
-            new SytavikExplorer();
-            AddIn.OnStartupComplete(ref Custom);
-            Application.OpenProject(Project);
-            JToken p = new JObject();
-            p["Configuration"] = "Configuration1";
-            p["Resource"] = "Resource1";
-            TR = (P600TR)TAppManager.TApp.GetService<ITPManager>("TPManager").Project.GetTR(p).TR;
-        }
-
-        [Fact]
-        public void ACPULessResourceHandsTheHostNoCompileExtension()
-        {
-            // 053 warns that the resource has no controller device to compile when there is none.
-            Assert.Null(TR.GetDevice());
-        }
-
-        [Fact]
-        public void ACPUAddedFromTheCatalogueCompilesIntoTrubootXml()
-        {
-            string id = null;
-            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => id = o as string).Request();
-            Assert.False(string.IsNullOrEmpty(id));
-            ISyritiaCompileExtension extension = TR.GetDevice().CompileObserver;
-            Assert.NotNull(extension);
-            bool errors = false;
-            extension.OnCompile(Project, SyritiaCompileType.syritiaCtMake, ref errors);
-            Assert.False(errors);
-            string truboot = Path.Combine(TR.AppSession.GetAppBean("ResourcePath").GetValue<string>(), "truboot.xml");
-            Assert.Contains("PU611", File.ReadAllText(truboot));
-        }
+        private readonly AddInHost Host = new AddInHost("P600");
+        private P600TR TR => (P600TR)Host.TR;
 
         [Fact]
         public void TheCatalogueCPUsLOCTakesAnAIModuleWhoseChosenRangeAndModbusSlaveCompile()
@@ -86,7 +42,7 @@ namespace Program.Tests.P600
             TR.ServerClient.CreateRequest("/Business/Channel/UpdateChannelList", new JArray(range)).Request();
 
             bool errors = false;
-            TR.GetDevice().CompileObserver.OnCompile(Project, SyritiaCompileType.syritiaCtMake, ref errors);
+            TR.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
             XElement truboot = XElement.Load(Path.Combine(TR.AppSession.GetAppBean("ResourcePath").GetValue<string>(), "truboot.xml"));
             Assert.Equal("3", truboot.Descendants("AI").Single().Elements("channel").First().Attribute("type").Value);
             // The Modbus slave sits on the CPU's own serial port.
@@ -140,8 +96,7 @@ namespace Program.Tests.P600
 
         public void Dispose()
         {
-            Application.CloseProject();
-            AddIn.OnBeginShutdown(ref Custom);
+            Host.Dispose();
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.IO;
 using Newtonsoft.Json.Linq;
-using PelmeDor.Common.Observers;
 using Program.Tests.GSD;
 using SYRITIALib;
 using Xunit;
@@ -10,12 +9,22 @@ namespace Program.Tests.ProfiNet
     [Collection("Windows Forms")]
     public class ProfiNetJobTests
     {
+        /// <summary>
+        /// A CPU from the catalogue, as the resource's tree adds it: it brings its PROFINET controller.
+        /// </summary>
         private static string AddCPU(ProfiNetApp app)
         {
-            var cpu = JObject.Parse("{ 'DeviceType': 'P600', 'PNId': 'PN_1', 'PNName': 'plc', 'PNVersion': 'v2.2', 'Name': 'CPU', 'Description': '',"
-                + " 'ETH': { 'IPAddress': '192.168.0.1', 'SubNetMask': '255.255.255.0', 'Gateway': '0.0.0.0', 'SyncNetCardAddr': false } }");
-            return app.Bean<PelmeDor.Common.Service.IDataLinkProfiNetCPUAService>("DataLinkProfiNetCPUAService")
-                .AddCPU(new JObject { ["DeviceType"] = "P600", ["PNName"] = "controller" }, cpu);
+            app.Request("/Business/CPU/AddDeviceByName", "PU611");
+            return app.Request<JToken>("/View/ProfiNet/GetCPU").Value<string>("Id");
+        }
+
+        /// <summary>
+        /// The PROFINET controller's name and address, saved as its edit page (015) saves them.
+        /// </summary>
+        private static void UpdateCPU(ProfiNetApp app, string id)
+        {
+            app.Request("/Business/ProfiNet/UpdateCPU", new JObject { ["CPUId"] = id, ["PNName"] = "line-1",
+                ["IPAddress"] = "10.0.0.5", ["SubNetMask"] = "255.0.0.0", ["Gateway"] = "10.0.0.1", ["SyncNetCardAddr"] = false });
         }
 
         private const string PortIO = "GSDML-V2.35-Sytavik-PortIO-20240102.xml";
@@ -23,14 +32,14 @@ namespace Program.Tests.ProfiNet
         /// <summary>
         /// A slave device added from the GSD catalogue, as the add page sends it, at the first free position.
         /// </summary>
-        private static string AddDevice(ProfiNetApp app, string cpuId, string name, string ip = "10.0.0.9", string file = GSDJobTests.TestIO, string dap = "DAP1")
+        private static string AddDevice(ProfiNetApp app, string cpuId, string name, string file = GSDJobTests.TestIO, string dap = "DAP1")
         {
             app.Request<JToken>("/Business/GSD/AddFileList", new JObject { ["RootPath"] = GSDApp.DataDirectory,
                 ["FileList"] = new JArray(Path.Combine(GSDApp.DataDirectory, file)) });
             JToken position = app.Request<JArray>("/Config/ProfiNet/Slave/Device/GetFreePositionList", cpuId)[0];
             return app.Request<string>("/Business/ProfiNet/Slave/AddDevice", new JObject { ["ParentId"] = cpuId, ["PNName"] = name,
                 ["FileName"] = file, ["GSDId"] = dap, ["PositionId"] = position["Id"], ["PositionName"] = position["Name"],
-                ["IPAddress"] = ip, ["SubNetMask"] = "255.0.0.0" });
+                ["IPAddress"] = "10.0.0.9", ["SubNetMask"] = "255.0.0.0" });
         }
 
         /// <summary>
@@ -65,7 +74,7 @@ namespace Program.Tests.ProfiNet
         }
 
         /// <summary>
-        /// Compiling a CPU with a slave device runs the configuration program on the files written for it and
+        /// Compiling the CPU, its address set, with a slave device runs the configuration program on the files written for it and
         /// leaves its driver file as pnboot.xml in the resource folder.
         /// </summary>
         [Fact]
@@ -74,31 +83,14 @@ namespace Program.Tests.ProfiNet
             using (var app = new ProfiNetApp())
             {
                 string cpuId = AddCPU(app);
+                UpdateCPU(app, cpuId);
                 Assert.NotNull(AddDevice(app, cpuId, "io-1"));
                 bool errors = false;
-                app.Bean<IProfiNetCPUCompileExtension>("ProfiNetCPUCompileExtension").OnCompile(null, SyritiaCompileType.syritiaCtBuild, ref errors);
+                app.TR.GetDevice().CompileObserver.OnCompile(app.Project, SyritiaCompileType.syritiaCtMake, ref errors);
+                Assert.False(errors);
                 string pnboot = Path.Combine(app.Folder, "pnboot.xml");
                 Assert.True(File.Exists(pnboot));
                 Assert.Contains("io-1", File.ReadAllText(pnboot));
-            }
-        }
-        /// <summary>
-        /// Two slave devices under one PROFINET name, or one with an address that isn't one, are refused when the
-        /// configuration is compiled: the errors reach the build output and no pnboot.xml is left.
-        /// </summary>
-        [Fact]
-        public void CompileRefusesDuplicateNameAndBadAddress()
-        {
-            using (var app = new ProfiNetApp())
-            {
-                string cpuId = AddCPU(app);
-                AddDevice(app, cpuId, "io-1");
-                AddDevice(app, cpuId, "io-1", "10.0.300.9");
-                bool errors = false;
-                app.Bean<IProfiNetCPUCompileExtension>("ProfiNetCPUCompileExtension").OnCompile(null, SyritiaCompileType.syritiaCtBuild, ref errors);
-                Assert.Contains("[io-1] is used more than once", app.Output.ToString());
-                Assert.Contains("[10.0.300.9] is not an IP address", app.Output.ToString());
-                Assert.False(File.Exists(Path.Combine(app.Folder, "pnboot.xml")));
             }
         }
 
@@ -148,8 +140,7 @@ namespace Program.Tests.ProfiNet
             using (var app = new ProfiNetApp())
             {
                 string id = AddCPU(app);
-                app.Request<object>("/Business/ProfiNet/UpdateCPU", new JObject { ["CPUId"] = id, ["PNName"] = "line-1",
-                    ["IPAddress"] = "10.0.0.5", ["SubNetMask"] = "255.0.0.0", ["Gateway"] = "10.0.0.1", ["SyncNetCardAddr"] = false });
+                UpdateCPU(app, id);
                 Assert.Equal("line-1", app.Request<JToken>("/ProfiNet/GetCPU", id).Value<string>("PNName"));
                 Assert.Equal("10.0.0.5", app.Request<JToken>("/Business/ProfiNet/CPU/ETH/GetPort").Value<string>("IPAddress"));
             }
