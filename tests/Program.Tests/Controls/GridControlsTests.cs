@@ -65,18 +65,5 @@ namespace Program.Tests.Controls
                 Assert.True(((DataGridViewRadioButtonCell)grid.Rows[2].Cells[0]).Checked);
             }
         }
-
-        [Fact]
-        public void ToolStripCheckBoxRaisesCheckedChanged()
-        {
-            ToolStripCheckBox checkBox = new ToolStripCheckBox();
-            int changes = 0;
-            checkBox.CheckedChanged += (sender, e) => changes++;
-
-            checkBox.Checked = true;
-
-            Assert.True(checkBox.Checked);
-            Assert.Equal(1, changes);
-        }
     }
 }

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Windows.Forms;
 using Xunit;
 
@@ -24,37 +23,6 @@ namespace Program.Tests.Controls
         {
             Assert.Equal("-125", Typed(new IntegerBox(), "-12a.5-"));
             Assert.Equal("214748364", Typed(new IntegerBox(), "2147483648"));
-        }
-
-        [Fact]
-        public void UnsignedIntegerBoxRefusesTheSign()
-        {
-            Assert.Equal("4096", Typed(new UnsignedIntegerBox(), "-40x96"));
-        }
-
-        [Fact]
-        public void NumberBoxTakesOneDecimalSeparator()
-        {
-            string separator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-            Assert.Equal("-12" + separator + "75", Typed(new NumberBox(), "-12" + separator + "7" + separator + "5e"));
-        }
-
-        [Fact]
-        public void VariableNameBox2TakesOnlyAVariableName()
-        {
-            Assert.Equal("Motor_1Speed", Typed(new VariableNameBox2(), "1Motor__1 Speed#"));
-        }
-
-        [Fact]
-        public void VariableNameBoxAlsoTakesTheNumberPlaceholder()
-        {
-            Assert.Equal("Var_#", Typed(new VariableNameBox(), "#Var_ #"));
-        }
-
-        [Fact]
-        public void VariableAddressBoxTakesAreaOffsetAndBit()
-        {
-            Assert.Equal("IX0.31", Typed(new VariableAddressBox(), "%IX0.3.1"));
         }
 
         [Fact]

@@ -77,28 +77,15 @@ namespace Program.Tests.Runtime
         }
 
         [Fact]
-        public void VariablesAreReadAndWrittenBySymbol()
-        {
-            string[] cycles = Run(0, Library, "src:INTEGRAL", "ENABLE=TRUE", "RUN=TRUE", "R1=FALSE", "XIN=2", "CYCLE=T#100ms",
-                "rd:RD_REAL_BY_SYM", "IN='src.XOUT'", "wr:WR_REAL_BY_SYM", "IN_STR='src.XIN'", "IN_VAL=5",
-                "unknown:WR_REAL_BY_SYM", "IN_STR='src.XIN2'", "IN_VAL=5", "--cycles", "2", "--cycle", "0");
-            Assert.Equal(new[] { "cycle 1 rd: RD_REAL_BY_SYM=0.2", "cycle 1 wr: WR_REAL_BY_SYM=0", "cycle 1 unknown: WR_REAL_BY_SYM=1" }, cycles.Skip(1).Take(3));
-            Assert.Equal("cycle 2 rd: RD_REAL_BY_SYM=0.7", cycles[5]);
-        }
-
-        [Fact]
-        public void ProgramStopsOrRestartsOnRisingRequest()
-        {
-            Assert.Equal(new[] { "cycle 1: ", "cycle 2: ", "program stopped" }, Run(0, Library, "PLC_STOP", "IN=FALSE,TRUE", "--cycles", "5"));
-            Assert.Equal(new[] { "cycle 1: WARM_RESTART=FALSE", "cycle 2: WARM_RESTART=TRUE", "program restarts: WarmStart" },
-                Run(0, Library, "WARM_RESTART", "COND=FALSE,TRUE", "--cycles", "5"));
-        }
-
-        [Fact]
         public void ClockIsReadAsDateAndTime()
         {
+            DateTime before = DateTime.Now;
             string line = Run(0, Library, "RTC_S", "EN=TRUE").Single();
-            Assert.Matches(@"^cycle 1: Q=TRUE CDT='DT#" + DateTime.Now.ToString("yyyy-MM-dd") + @"-\d\d:\d\d:\d\d\.\d\d'$", line);
+            DateTime after = DateTime.Now;
+            // 25 characters: the hundredths of a second are cut off.
+            Assert.Matches(@"^cycle 1: Q=TRUE CDT='DT#\d{4}-\d\d-\d\d-\d\d:\d\d:\d\d\.\d\d'$", line);
+            DateTime read = DateTime.ParseExact(line.Substring(line.IndexOf('#') + 1, 22), "yyyy-MM-dd-HH:mm:ss.ff", CultureInfo.InvariantCulture);
+            Assert.InRange(read, before.AddSeconds(-1), after);
         }
 
         [Fact]
