@@ -1,3 +1,4 @@
+using System.Data;
 using System.Windows.Forms;
 using Xunit;
 
@@ -64,6 +65,24 @@ namespace Program.Tests.Controls
                 Assert.False(((DataGridViewRadioButtonCell)grid.Rows[1].Cells[0]).Checked);
                 Assert.True(((DataGridViewRadioButtonCell)grid.Rows[2].Cells[0]).Checked);
             }
+        }
+
+        [Fact]
+        public void AComboCellGivesTheValueOfTheItemChosenByItsNameOrItsRow()
+        {
+            DataTable items = new DataTable();
+            items.Columns.Add("Name");
+            items.Columns.Add("Value");
+            items.Rows.Add("Not configurable", "0");
+            DataGridView grid = new DataGridView { AllowUserToAddRows = false };
+            grid.Columns.Add(new DataGridViewComboBoxColumn { DataSource = items, DisplayMember = "Name", ValueMember = "Value" });
+            grid.Rows.Add();
+            DataGridViewCell cell = grid.Rows[0].Cells[0];
+
+            cell.Value = "Not configurable";
+            Assert.Equal("0", cell.ChosenValue());
+            cell.Value = items.DefaultView[0];
+            Assert.Equal("0", cell.ChosenValue());
         }
 
         [Fact]

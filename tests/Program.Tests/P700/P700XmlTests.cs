@@ -1,6 +1,9 @@
+using System.Linq;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common;
+using PelmeDor.P700.Service;
+using PelmeDor.P700.Service.Impl;
 using PelmeDor.P700.XML.CPU.Impl;
 using PelmeDor.P700.XML.Impl;
 using Xunit;
@@ -8,7 +11,8 @@ using Xunit;
 namespace Program.Tests.P700
 {
     /// <summary>
-    /// The P700 configuration file (truboot.xml): what compile writes, decompile reads back.
+    /// The P700 configuration file (truboot.xml): what compile writes, decompile reads back; and the
+    /// catalogue files the add-in reads.
     /// </summary>
     public class P700XmlTests
     {
@@ -62,6 +66,33 @@ namespace Program.Tests.P700
         public void EthernetAddressIsChecked(string address, bool valid)
         {
             Assert.Equal(valid, Util.CheckIPAddress(address));
+        }
+
+        private class Version : IHardwareVersionSelecter
+        {
+            public JArray GetVersionList() => new JArray("V1");
+            public void SelectVersion(string param) { }
+            public string GetEnableVersion() => "V1";
+        }
+
+        private class Texts : TorvoLin.ILanguageHelper
+        {
+            public string Translate(string param) => param;
+            public string Translate(string key, string language) => key;
+        }
+
+        [Theory]
+        [InlineData("1", "1")]
+        [InlineData("3", "2")]
+        public void ADigitalModulesChannelIsOfferedTheTypeItHolds(string moduleType, string ioType)
+        {
+            // The channel list saves the offered type a channel holds: DI710 and DO710 channels hold type 0.
+            var service = new ChannelTypeConfigServiceImpl { VersionSelecter = new Version(), LanguageHelper = new Texts() };
+            service.Initialization();
+
+            JArray types = service.GetChanneTypeList(new JObject { ["ModuleType"] = moduleType, ["IOType"] = ioType, ["ChannelType"] = "0" });
+
+            Assert.Equal("0", types.Single().Value<string>("Value"));
         }
     }
 }

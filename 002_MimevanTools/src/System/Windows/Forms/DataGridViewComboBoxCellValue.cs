@@ -9,10 +9,11 @@ namespace System.Windows.Forms
     {
         /// <summary>
         /// The chosen item's "Value": under Mono a combo box cell bound to a table keeps the "Name" it shows rather
-        /// than its value member. Any other cell, or a name no item has, gives the cell's own value.
+        /// than its value member, or the chosen row itself. Any other cell, or a name no item has, gives the cell's own value.
         /// </summary>
         public static object ChosenValue(this DataGridViewCell cell)
         {
+            if (cell.Value is DataRowView chosen) return chosen["Value"];
             if ((cell as DataGridViewComboBoxCell)?.DataSource is DataTable table)
             {
                 foreach (DataRow item in table.Rows)
