@@ -1,7 +1,10 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common;
+using PelmeDor.Common.XML.Impl;
 using PelmeDor.P700.Service;
 using PelmeDor.P700.Service.Impl;
 using PelmeDor.P700.XML.CPU.Impl;
@@ -66,6 +69,20 @@ namespace Program.Tests.P700
         public void EthernetAddressIsChecked(string address, bool valid)
         {
             Assert.Equal(valid, Util.CheckIPAddress(address));
+        }
+
+        [Fact]
+        public void TheCatalogueCPUsModbusSlaveSitsOnOneOfItsSerialPorts()
+        {
+            // MBS is added to the CPU's serial port of the path it names (DataLinkMBSCServiceImpl).
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
+            XmlDocument cpu = new XmlDocument();
+            cpu.Load(Path.Combine(root, "057_PelmeDorP700", "Hardware", "P700", "V1", "CPU", "PU710.xml"));
+
+            JToken mbs = new MBSXmlReaderImpl().ToView(cpu.DocumentElement.SelectSingleNode("MB_SLAVE"));
+            JArray ports = new COMPortXmlReaderImpl().ToView(cpu.DocumentElement.SelectNodes("COM"));
+
+            Assert.Contains(mbs.Value<string>("Path"), ports.Select(port => port.Value<string>("Path")));
         }
 
         private class Version : IHardwareVersionSelecter
