@@ -61,6 +61,11 @@ namespace PelmeDor.P500.GUI
 
         private Dictionary<string, JArray> register_IOTypeDict = null;
 
+        /// <summary>
+        /// 保存变量列表的执行器
+        /// </summary>
+        protected string UpdateVariableListUri = "/Actuator/Slave/Modbus/UpdateVariableList";
+
         #endregion 全局变量
 
         /// <summary>
@@ -1382,7 +1387,7 @@ namespace PelmeDor.P500.GUI
                             else
                             {
                                 log.Debug("调用业务模块修改变量列表");
-                                ServerClient.CreateRequest("/Actuator/Slave/Modbus/UpdateVariableList", updateVariableParam)
+                                ServerClient.CreateRequest(this.UpdateVariableListUri, updateVariableParam)
                                     .Success((_) =>
                                     {
                                         log.Debug("业务模块成功修改变量列表");

@@ -5,9 +5,10 @@ using Newtonsoft.Json.Linq;
 namespace PelmeDor.P700.Actuator
 {
     /// <summary>
-    /// Three Modbus controllers share this route prefix; each URI name must stay unique within it.
+    /// Uses the "Modbus" spelling that the variable list form sends, unlike the "ModBus" prefix of the
+    /// other slave controllers.
     /// </summary>
-    [AppController("/Actuator/Slave/ModBus")]
+    [AppController("/Actuator/Slave/Modbus")]
     public class UpdateModbusSlaveVariableListActuateController
     {
         [AppResource("UpdateModbusSlaveVariableActuator")]

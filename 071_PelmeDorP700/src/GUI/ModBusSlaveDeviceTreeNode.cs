@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using TorvoLin.Common.TATK;
 using Newtonsoft.Json.Linq;
 using System.Threading;
+using PelmeDor.P500.GUI;
 
 
 namespace PelmeDor.P700.GUI
