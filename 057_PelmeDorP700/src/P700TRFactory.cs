@@ -33,6 +33,8 @@ namespace PelmeDor.P700
             config.LoggerGUI = TAppManager.TApp.GetService<ILoggerGUIProxy>("LoggerGUI");
             config.MULTIPROG = TAppManager.TApp.GetService<IMULTIPROGBridge>("MULTIPROG");
             config.MULTIPROGLogger = TAppManager.TApp.GetService<IMULTIPROGLogger>("MULTIPROGLogger");
+            // The P700's ModBus devices take their variables' memory from their storage areas.
+            appSession.GetAppBean("ModBusConfiguration").GetValue<PelmeDor.Common.IModBusConfiguration>().UseStorageArea = true;
 
             return appSession.GetAppBean("P700TR").GetValue<P700TR>();
         }

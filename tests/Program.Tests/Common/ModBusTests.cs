@@ -1,5 +1,6 @@
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using PelmeDor.Common;
 using PelmeDor.Common.Service;
 using Xunit;
 
@@ -38,6 +39,32 @@ namespace Program.Tests.Common
 
             check["Address"] = "4x12";
             Assert.ThrowsAny<System.Exception>(() => App.Request("/ModBus/AddressCheck/Check", check));
+        }
+
+        /// <summary>
+        /// Where a family keeps its ModBus variables in memory (the P700 turns UseStorageArea on), a variable sent as the
+        /// variable screens send it takes its function code's storage area, and its global variable an address there.
+        /// </summary>
+        [Fact]
+        public void WithStorageAreasAVariablesGlobalVariableLiesInItsMemory()
+        {
+            T Bean<T>(string name) => App.Session.GetAppBean(name).GetValue<T>();
+            Bean<IModBusConfiguration>("ModBusConfiguration").UseStorageArea = true;
+            var areas = Bean<IDataLinkModBusStorageAreaService>("DataLinkModBusStorageAreaService");
+            string block = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CPU1", ["StorageArea"] = "M3", ["Category"] = "M3", ["StartIndex"] = 0, ["Size"] = 64, ["MinSize"] = 64 });
+            string device = (string)App.Request("/ModBusDevice/AddDevice", new JObject { ["ParentId"] = "CPU1", ["Name"] = "Pump", ["AddrType"] = "1", ["Status"] = 1 });
+            areas.AddAreaList(new JObject { ["ParentId"] = device, ["MBlockId"] = block });
+            App.Request("/CALVOMEX/AddGroup", new JObject { ["DataId"] = device, ["Name"] = "Pump", ["Category"] = "ModBusSlave" });
+
+            var variables = new JArray(new JObject { ["Name"] = "Flow", ["DataType"] = "INT", ["ModBusStorageArea"] = "3", ["IOType"] = "0", ["AddrOffset"] = 10, ["Description"] = "flow" });
+            Bean<ITransportModBusVariableService>("TransportModBusVariableService").UpdateVariableList(new JObject { ["ParentId"] = device, ["ParentName"] = "Pump",
+                ["AreaList"] = Bean<IModBusDeviceHelper>("ModBusDeviceHelper").SortVariableList(variables) });
+            string area = ((JToken)App.Request("/ModBusStorageArea/GetAreaByName", new JObject { ["ParentId"] = device, ["Name"] = "3" })).Value<string>("Id");
+            JToken areaBlock = (JToken)App.Request("/TMMM/GetGroupByKey", new JObject { ["DataId"] = area, ["StorageArea"] = "M3", ["Category"] = "ModBus" });
+            areas.FlushArea(new JObject { ["ParentName"] = "Pump", ["GGroupId"] = device, ["GGroupName"] = "Pump", ["ModBusStorageAreaId"] = area, ["ModBusStorageAreaMBlockId"] = areaBlock.Value<string>("Id") });
+
+            JToken global = (JToken)App.Request("/CALVOMEX/GetVariableByDataId", ((JArray)App.Request("/ModBusVariable/GetVariableList", device))[0].Value<string>("Id"));
+            Assert.Equal(new[] { "Pump_Flow", "M3" }, new[] { global.Value<string>("Name"), global.Value<string>("StorageArea") });
         }
 
         /// <summary>

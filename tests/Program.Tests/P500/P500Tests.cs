@@ -114,6 +114,39 @@ namespace Program.Tests.P500
             Assert.Equal(new[] { "S_CI510", "S_ModBus" }, ((JArray)Request(tr, "/Views/Slave/GetDeviceList", cpuId)).Select(d => d.Value<string>("Name")).Where(n => n != null && n.StartsWith("S_")));
         }
 
+        /// <summary>
+        /// A ModBus slave's variables, saved as its variable screen saves them, each get a global variable; the P500
+        /// gives ModBus no memory, so its storage area is None.
+        /// </summary>
+        [Fact]
+        public void ModBusSlaveVariablesGetGlobalVariables()
+        {
+            ITRInstance tr = Open("Resource3");
+            string cpuId = AddCPU(tr);
+            var device = (JToken)Request(tr, "/Hardware/Slave/GetDeviceByName", "ModBus");
+            var position = ((JArray)Request(tr, "/Slave/Position/GetPositionList", cpuId))[0];
+            device["ParentId"] = cpuId;
+            device["IPAddress"] = "127.0.0.2";
+            device["PositionId"] = position["Id"];
+            device["PositionName"] = position["Name"];
+            string deviceId = (string)Request(tr, "/Business/Slave/AddDevice", device);
+
+            Request(tr, "/Business/Slave/ModBus/UpdateVariableList", new JObject { ["ParentId"] = deviceId, ["VariableList"] = Variables("Flow", "Level") });
+
+            JToken global = (JToken)Request(tr, "/CALVOMEX/GetVariableByDataId", VariableIds(tr, deviceId)[1]);
+            Assert.Equal(new[] { "A01_Level", "None" }, new[] { global.Value<string>("Name"), global.Value<string>("StorageArea") });
+        }
+
+        /// <summary>
+        /// Read-only INT variables of a holding register (function code 3), two registers apart, as the variable
+        /// screen sends them.
+        /// </summary>
+        private static JArray Variables(params string[] names) => new JArray(names.Select((name, i) => new JObject { ["Name"] = name, ["DataType"] = "INT",
+            ["ModBusStorageArea"] = "3", ["IOType"] = "0", ["AddrOffset"] = 10 + 2 * i, ["OPC"] = false, ["Description"] = name.ToLower() }));
+
+        private static string[] VariableIds(ITRInstance tr, string deviceId) =>
+            ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).OrderBy(v => v.Value<int>("AddrOffset")).Select(v => v.Value<string>("Id")).ToArray();
+
         [Fact]
         public void CompileWritesTrubootXmlThatANewResourceImports()
         {

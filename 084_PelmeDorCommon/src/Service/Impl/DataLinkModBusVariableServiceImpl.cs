@@ -394,8 +394,8 @@ namespace PelmeDor.Common.Service.Impl
                 {
                     throw new Exception("数据模块未能成功添加MODBUS变量分组和变量的关系", ex);
                 })).Request();
-             // When the storage area is off, the global variable is added with AddrOffset and
-             // BitOffset left at 0.
+             // When the storage area is off, the global variable is added in storage area None, with
+             // AddrOffset and BitOffset left at 0.
              ulong addrOffset = 0UL;
             ulong bitOffset = 0UL;
             if (this.UseStorageArea)
@@ -453,6 +453,7 @@ namespace PelmeDor.Common.Service.Impl
             param3["Category"] = (JToken)"ModBus";
             param3["Name"] = (JToken)gVariableName;
             param3["DataType"] = (JToken)dataType;
+            param3["StorageArea"] = (JToken)(this.UseStorageArea ? storageArea : "None");
             param3["AddrOffset"] = (JToken)addrOffset;
             param3["BitOffset"] = (JToken)bitOffset;
             param3["OPC"] = (JToken)opc;

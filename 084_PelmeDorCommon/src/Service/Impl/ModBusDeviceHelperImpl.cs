@@ -114,6 +114,11 @@ namespace PelmeDor.Common.Service.Impl
             foreach(JToken varJToken in param)
             {
                 string area = varJToken.Value<string>("ModBusStorageArea");
+                // With storage areas a variable's memory lies in its function code's storage area, as ToAreaList gives it.
+                if (UseStorageArea)
+                {
+                    varJToken["StorageArea"] = FunctionCodeService.GetCodeBySign(area).Value<string>("StorageArea");
+                }
                 JToken areaJToken = null;
                 map.TryGetValue(area, out areaJToken);
                 if(areaJToken == null)
