@@ -1382,7 +1382,8 @@ namespace PelmeDor.P500.GUI
                             else
                             {
                                 log.Debug("调用业务模块修改变量列表");
-                                ServerClient.CreateRequest("/Actuator/Slave/Modbus/UpdateVariableList", updateVariableParam)
+                                // 041 opens this form for a COM port's Modbus RTU device too (Brand "Modbus"): its variables go through its own actuator.
+                                ServerClient.CreateRequest(jToken.Value<string>("Brand") == "Modbus" ? "/Actuator/P500PLC/ModbusRTU/UpdateVariableList" : "/Actuator/Slave/Modbus/UpdateVariableList", updateVariableParam)
                                     .Success((_) =>
                                     {
                                         log.Debug("业务模块成功修改变量列表");

@@ -138,6 +138,25 @@ namespace Program.Tests.P500
         }
 
         /// <summary>
+        /// A Modbus RTU device on a COM port: its variable screen (064's, opened by 041) saves through 041's actuator, which
+        /// asks the business route asked here.
+        /// </summary>
+        [Fact]
+        public void AModbusRTUDevicesVariablesAreSavedWithGlobalVariables()
+        {
+            ITRInstance tr = Open("Resource3");
+            string portId = ((JArray)Request(tr, "/COM/GetPortList", AddCPU(tr)))[0].Value<string>("Id");
+            string deviceId = (string)Request(tr, "/Business/P500PLC/AddDevice", new JObject { ["ParentId"] = portId, ["Brand"] = "Modbus",
+                ["DeviceType"] = "Modbus", ["Name"] = "Meter1", ["SlaveId"] = "3", ["Timeout"] = "500", ["Description"] = "energy meter" });
+
+            Request(tr, "/Business/P500PLC/ModbusRTU/UpdateVariableList", new JObject { ["ParentId"] = deviceId, ["VariableList"] = Variables("Power", "Energy") });
+
+            string[] ids = VariableIds(tr, deviceId);
+            Assert.Equal(2, ids.Length);
+            Assert.Equal("Meter1_Energy", ((JToken)Request(tr, "/CALVOMEX/GetVariableByDataId", ids[1])).Value<string>("Name"));
+        }
+
+        /// <summary>
         /// Read-only INT variables of a holding register (function code 3), two registers apart, as the variable
         /// screen sends them.
         /// </summary>
