@@ -113,7 +113,7 @@ namespace PelmeDor.Common.GUI
             string dataType = dataTypeBoxCell.Value as string;
 
             DataGridViewComboBoxCell ioTypeBoxCell = row.Cells[2] as DataGridViewComboBoxCell;
-            string ioType = ioTypeBoxCell.Value as string;
+            string ioType = ioTypeBoxCell.ChosenValue() as string;
 
             DataGridViewCheckBoxCell opcCheckBoxCell = row.Cells[3] as DataGridViewCheckBoxCell;
             // A check box the user never touched holds null, and Convert.ToBoolean(null) gives
@@ -769,6 +769,10 @@ namespace PelmeDor.Common.GUI
                 IOTypeColumn.DisplayMember = "Name";
                 IOTypeColumn.ValueMember = "Value";
                 IOTypeColumn.DataSource = IOTypeDataTable;
+                // Under Mono a column's DataSource reaches only the rows made after it is set: the
+                // grid's new row, made with the grid, is made again from the bound columns.
+                dataGridView.AllowUserToAddRows = false;
+                dataGridView.AllowUserToAddRows = true;
 
                 // 获取提示文本的语言对象
                 ErrorText = LanguageHelper.Translate("${MQTT.Aliyun.MessageType.Error}");

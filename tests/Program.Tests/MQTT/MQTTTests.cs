@@ -1,4 +1,7 @@
+using System.Data;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.Service;
 using Program.Tests.Common;
@@ -100,6 +103,35 @@ namespace Program.Tests.MQTT
             JToken back = ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single();
             Assert.Equal(new[] { "Speed", dataType, "0", "motor" },
                 new[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<string>("IOType"), back.Value<string>("Description") });
+        }
+
+        /// <summary>
+        /// Aliyun's batch-add screen offers its data types and IO types from the grid's first row on, and a chosen IO
+        /// type is saved as its value (Mono leaves the name it shows in the cell).
+        /// </summary>
+        [Fact]
+        public void AliyunBatchAddOffersItsTypesAndSavesTheChosenIOType()
+        {
+            string id = AddMQTT("1", "Aliyun1");
+            JToken topic = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single();
+            JToken readOnly = ((JArray)App.Request("/Config/MQTT/GetIOTypeList")).First();
+            Form form = App.Session.GetAppBean("AddAliyunMQTTVariableListPageForm").GetValue<Form>();
+            form.Tag = topic;
+            form.Show();
+            DataGridView grid = (DataGridView)form.Controls.Find("dataGridView", true)[0];
+            DataTable Choices(int column) => (DataTable)((DataGridViewComboBoxCell)grid.Rows[0].Cells[column]).DataSource;
+            Assert.Contains("INT", Choices(1).Rows.Cast<DataRow>().Select(item => item["Value"]));
+            Assert.Equal(readOnly.Value<string>("Value"), Choices(2).Rows[0]["Value"]);
+
+            grid.Rows.Add("Speed", "INT", readOnly.Value<string>("Name"), false, "motor");
+            ((Button)form.Controls.Find("okBtn", true)[0]).PerformClick();
+            for (int i = 0; i < 500 && form.Visible; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            JToken saved = ((JArray)App.Request("/MQTT/Default/GetVariableList", topic.Value<string>("Id"))).Single();
+            Assert.Equal(new[] { "Speed", readOnly.Value<string>("Value") }, new[] { saved.Value<string>("Name"), saved.Value<string>("IOType") });
         }
 
         /// <summary>
