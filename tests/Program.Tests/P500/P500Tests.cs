@@ -157,6 +157,17 @@ namespace Program.Tests.P500
         }
 
         /// <summary>
+        /// The explorer's splitter distance, sent as the splitter is let go, is kept with the project.
+        /// </summary>
+        [Fact]
+        public void TheExplorersSplitterDistanceIsKept()
+        {
+            ITRInstance tr = Open("Resource3");
+            Request(tr, "/Project/UpdateSplitterDistance", 260);
+            Assert.Equal(260, Convert.ToInt32(Request(tr, "/Project/GetSplitterDistance")));
+        }
+
+        /// <summary>
         /// Read-only INT variables of a holding register (function code 3), two registers apart, as the variable
         /// screen sends them.
         /// </summary>

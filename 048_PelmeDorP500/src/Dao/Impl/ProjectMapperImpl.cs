@@ -1,4 +1,6 @@
+using System.Data.SQLite;
 using Mimevan.Tools.Db.Local;
+using Mimevan.Tools.DataBase;
 using Mimevan.Tools.DataBase.Dao;
 
 namespace PelmeDor.P500.Dao.Impl
@@ -8,7 +10,17 @@ namespace PelmeDor.P500.Dao.Impl
     {
         public int UpdateSplitterDistance(int param)
         {
-            return SqlRunner.Update("UPDATE project SET splitter_distance = " + param);
+            int result = 0;
+            ((ISingleConnectionSqlSession)SqlSession).Invoke(connection =>
+            {
+                using (SQLiteCommand command = (SQLiteCommand)connection.CreateCommand())
+                {
+                    command.CommandText = "UPDATE project SET splitter_distance = @SplitterDistance";
+                    command.Parameters.AddWithValue("@SplitterDistance", param);
+                    result = command.ExecuteNonQuery();
+                }
+            });
+            return result;
         }
     }
 }
