@@ -64,7 +64,8 @@ namespace PelmeDor.P500.GUI
         /// <summary>
         /// 保存变量列表的执行器
         /// </summary>
-        protected string UpdateVariableListUri = "/Actuator/Slave/Modbus/UpdateVariableList";
+        private const string SlaveVariableListUri = "/Actuator/Slave/Modbus/UpdateVariableList";
+        protected string UpdateVariableListUri = SlaveVariableListUri;
 
         #endregion 全局变量
 
@@ -1387,7 +1388,8 @@ namespace PelmeDor.P500.GUI
                             else
                             {
                                 log.Debug("调用业务模块修改变量列表");
-                                ServerClient.CreateRequest(this.UpdateVariableListUri, updateVariableParam)
+                                // 041 opens this form for a COM port's Modbus RTU device too (Brand "Modbus"): unless a subclass names its own route, its variables go through that device's actuator.
+                                ServerClient.CreateRequest(jToken.Value<string>("Brand") == "Modbus" && UpdateVariableListUri == SlaveVariableListUri ? "/Actuator/P500PLC/ModbusRTU/UpdateVariableList" : UpdateVariableListUri, updateVariableParam)
                                     .Success((_) =>
                                     {
                                         log.Debug("业务模块成功修改变量列表");

@@ -93,6 +93,69 @@ namespace Program.Tests.P500
             Assert.Equal(new[] { "S_CI510", "S_ModBus" }, ((JArray)Request(tr, "/Views/Slave/GetDeviceList", cpuId)).Select(d => d.Value<string>("Name")).Where(n => n != null && n.StartsWith("S_")));
         }
 
+        /// <summary>
+        /// A ModBus slave's variables, saved as its variable screen saves them, each get a global variable; the P500
+        /// gives ModBus no memory, so its storage area is None.
+        /// </summary>
+        [Fact]
+        public void ModBusSlaveVariablesGetGlobalVariables()
+        {
+            ITRInstance tr = Open("Resource3");
+            string cpuId = AddCPU(tr);
+            var device = (JToken)Request(tr, "/Hardware/Slave/GetDeviceByName", "ModBus");
+            var position = ((JArray)Request(tr, "/Slave/Position/GetPositionList", cpuId))[0];
+            device["ParentId"] = cpuId;
+            device["IPAddress"] = "127.0.0.2";
+            device["PositionId"] = position["Id"];
+            device["PositionName"] = position["Name"];
+            string deviceId = (string)Request(tr, "/Business/Slave/AddDevice", device);
+
+            Request(tr, "/Business/Slave/ModBus/UpdateVariableList", new JObject { ["ParentId"] = deviceId, ["VariableList"] = Variables("Flow", "Level") });
+
+            JToken global = (JToken)Request(tr, "/CALVOMEX/GetVariableByDataId", VariableIds(tr, deviceId)[1]);
+            Assert.Equal(new[] { "A01_Level", "None" }, new[] { global.Value<string>("Name"), global.Value<string>("StorageArea") });
+        }
+
+        /// <summary>
+        /// A Modbus RTU device on a COM port: its variable screen (064's, opened by 041) saves through 041's actuator, which
+        /// asks the business route asked here.
+        /// </summary>
+        [Fact]
+        public void AModbusRTUDevicesVariablesAreSavedWithGlobalVariables()
+        {
+            ITRInstance tr = Open("Resource3");
+            string portId = ((JArray)Request(tr, "/COM/GetPortList", AddCPU(tr)))[0].Value<string>("Id");
+            string deviceId = (string)Request(tr, "/Business/P500PLC/AddDevice", new JObject { ["ParentId"] = portId, ["Brand"] = "Modbus",
+                ["DeviceType"] = "Modbus", ["Name"] = "Meter1", ["SlaveId"] = "3", ["Timeout"] = "500", ["Description"] = "energy meter" });
+
+            Request(tr, "/Business/P500PLC/ModbusRTU/UpdateVariableList", new JObject { ["ParentId"] = deviceId, ["VariableList"] = Variables("Power", "Energy") });
+
+            string[] ids = VariableIds(tr, deviceId);
+            Assert.Equal(2, ids.Length);
+            Assert.Equal("Meter1_Energy", ((JToken)Request(tr, "/CALVOMEX/GetVariableByDataId", ids[1])).Value<string>("Name"));
+        }
+
+        /// <summary>
+        /// The explorer's splitter distance, sent as the splitter is let go, is kept with the project.
+        /// </summary>
+        [Fact]
+        public void TheExplorersSplitterDistanceIsKept()
+        {
+            ITRInstance tr = Open("Resource3");
+            Request(tr, "/Project/UpdateSplitterDistance", 260);
+            Assert.Equal(260, Convert.ToInt32(Request(tr, "/Project/GetSplitterDistance")));
+        }
+
+        /// <summary>
+        /// Read-only INT variables of a holding register (function code 3), two registers apart, as the variable
+        /// screen sends them.
+        /// </summary>
+        private static JArray Variables(params string[] names) => new JArray(names.Select((name, i) => new JObject { ["Name"] = name, ["DataType"] = "INT",
+            ["ModBusStorageArea"] = "3", ["IOType"] = "0", ["AddrOffset"] = 10 + 2 * i, ["OPC"] = false, ["Description"] = name.ToLower() }));
+
+        private static string[] VariableIds(ITRInstance tr, string deviceId) =>
+            ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).OrderBy(v => v.Value<int>("AddrOffset")).Select(v => v.Value<string>("Id")).ToArray();
+
         [Fact]
         public void CompileWritesTrubootXmlThatANewResourceImports()
         {
