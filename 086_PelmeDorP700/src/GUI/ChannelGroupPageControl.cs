@@ -14,7 +14,7 @@ namespace PelmeDor.P700.GUI
 
         public ChannelGroupPageControl()
         {
-            groupList = new ListBox { Dock = DockStyle.Fill };
+            groupList = new ListBox { Dock = DockStyle.Fill, FormattingEnabled = true };
             groupList.DoubleClick += (s, e) => (groupList.SelectedItem as TRTreeNode)?.OnDoubleClick();
             groupList.Format += (s, e) => e.Value = ((TreeNode)e.ListItem).Text;
             Controls.Add(groupList);
