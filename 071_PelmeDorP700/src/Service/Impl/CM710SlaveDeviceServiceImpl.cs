@@ -170,6 +170,7 @@ namespace PelmeDor.P700.Service.Impl
             slaveParam["ScanRate"] = scanRate;
             slaveParam["TCPTimeout"] = tcpTimeout;
             slaveParam["AddrType"] = addrType;
+            slaveParam["IPAddress"] = slaveJToken.Value<string>("IPAddress");
             // New devices are always stored with Status 1.
             slaveParam["Status"] = 1;
             slaveParam["OrderNumber"] = orderNumber;

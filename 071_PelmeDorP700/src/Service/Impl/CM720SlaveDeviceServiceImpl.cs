@@ -173,6 +173,7 @@ namespace PelmeDor.P700.Service.Impl
             reqParamAdd["ScanRate"] = scanRate;
             reqParamAdd["TCPTimeout"] = minTimeout;
             reqParamAdd["AddrType"] = isAbsAddr;
+            reqParamAdd["IPAddress"] = slaveJToken.Value<string>("IPAddress");
             // New devices are always stored with Status 1.
             reqParamAdd["Status"] = 1;
             reqParamAdd["OrderNumber"] = orderNumber;

@@ -11,7 +11,7 @@ using System.Net;
 namespace PelmeDor.P700.Remoter.Single.CM710.Impl
 {
     /// <summary>
-    /// CM710 layout: the port name comes from name and the address from addr; the output keys match
+    /// CM710 layout: the port name comes from name and the address from ipaddr; the output keys match
     /// the CM720 reader.
     /// </summary>
     [AppService(
@@ -56,7 +56,7 @@ namespace PelmeDor.P700.Remoter.Single.CM710.Impl
                 res["Path"] = attPort.Value;
             }
 
-            XmlAttribute attAddr = ethNode.Attributes["addr"];
+            XmlAttribute attAddr = ethNode.Attributes["ipaddr"];
             if (attAddr != null)
             {
                 res["IPAddress"] = attAddr.Value;

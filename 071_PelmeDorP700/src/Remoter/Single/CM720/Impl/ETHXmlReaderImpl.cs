@@ -11,7 +11,7 @@ using System.Net;
 namespace PelmeDor.P700.Remoter.Single.CM720.Impl
 {
     /// <summary>
-    /// CM720 layout: the port name comes from mode and the address from ipaddr, unlike CM710.
+    /// CM720 layout: the port name comes from mode, unlike CM710, and the address from ipaddr.
     /// </summary>
     [AppService(
         Names = new string[] { "RemoteSingleCM720ETHXmlReader" },
