@@ -1,7 +1,7 @@
 // Stand-in P700 device for the P700 plug-in's tests: UDP JSON on port 1024 of the test card's address,
-// replies to the sender's port + 1. Files travel as FileDataStruct chunks: it sends its IO modules that
-// way and takes IO modules and firmware the same way. Every other command is recorded and answered
-// with Code (0 unless a test says).
+// replies to the sender's port + 1. Files travel as FileDataStruct chunks: it sends its IO modules and its
+// configuration that way and takes IO modules and firmware the same way. Every other command is recorded
+// and answered with Code (0 unless a test says).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +21,7 @@ namespace Program.Tests.P700DeviceManager
         public string IO = "<Root_Node><LOC type=\"1\" name=\"PU710\" interface=\"1\" id=\"1\" count=\"1\" slot=\"0\">"
             + "<DI type=\"1\" name=\"DI710\" id=\"1\" DI=\"2\" addr_in=\"0\" slot=\"1\"><channel slot=\"1\" name=\"CH1\" mode=\"2\" /><channel slot=\"2\" name=\"CH2\" mode=\"2\" /></DI>"
             + "</LOC></Root_Node>";
+        public string Config = "<Root_Node />";
         public int Code = 0;
         public readonly List<JToken> Commands = new List<JToken>();
         public readonly Dictionary<string, byte[]> Received = new Dictionary<string, byte[]>();
@@ -55,9 +56,9 @@ namespace Program.Tests.P700DeviceManager
         private void Answer(JToken request, IPEndPoint to)
         {
             string method = (string)request["method"], cmd = (string)request["cmd"];
-            if (method == "sytavik.event.get.io")
+            if (method == "sytavik.event.get.io" || method == "sytavik.event.get.config")
             {
-                byte[] file = Encoding.UTF8.GetBytes(IO);
+                byte[] file = Encoding.UTF8.GetBytes(method.EndsWith("io") ? IO : Config);
                 int seek = cmd == "begin" ? 0 : (int)request["file_seek"] + 2048;
                 var frame = new FileDataFrame { FileSeek = seek, DataContent = file.Skip(seek).Take(2048).ToArray() };
                 Send(P700RemoteTaskManager.GetDataBytes(frame, method, (string)request["id"], "", file.Length, seek + 2048 >= file.Length ? "end" : "continue"), to);
