@@ -131,6 +131,22 @@ namespace Program.Tests.P500DeviceManager
         }
 
         [Fact]
+        public void ACI510sTcpTimeoutIsReadAsItsSaveWritesIt()
+        {
+            string config = F.Device.Config;
+            F.Device.Config = config.Replace("PU510", "CI510").Replace("</DEVICE>", "<SLAVE slave_id=\"3\" mode=\"TRUBUS_TCP\"><TCP timeout=\"2500\" tcp_port=\"502\" /></SLAVE></DEVICE>");
+            try
+            {
+                JObject param = F.Device500();
+                param["DeviceType"] = "CI510";
+                JToken device = F.Request("/Remoter/GetDevice", param);
+                Assert.Equal(2500, (int)device["SLAVE"]["TCPTimeout"]);
+                Assert.Equal("502", (string)device["SLAVE"]["TCPPort"]);
+            }
+            finally { F.Device.Config = config; }
+        }
+
+        [Fact]
         public void BlinkRestartAndFactoryResetReachTheDevice()
         {
             int boxes = 0;

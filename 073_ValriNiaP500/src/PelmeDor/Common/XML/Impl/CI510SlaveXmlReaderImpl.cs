@@ -43,9 +43,7 @@ namespace PelmeDor.Common.XML.Impl
             XmlNode tcpNode = cI510SlaveNode.SelectSingleNode( "TCP" );
             if (tcpNode != null)
             {
-                // The reader looks for "TCPTimeout", but the writer emits "timeout" on the TCP
-                // element. A round trip through both therefore falls back to 1000.
-                XmlAttribute attribute = tcpNode.Attributes["TCPTimeout"];
+                XmlAttribute attribute = tcpNode.Attributes["timeout"];
                 if (attribute != null)
                 {
                     string valueString = attribute.Value;
