@@ -214,10 +214,11 @@ namespace ValriNia.P500.GUI
 						// 关闭窗体
 						GUIStack.RootGUI.Invoke(new MethodInvoker(() => 
 						{ 
-							// Closes whichever form is on top of GUIStack at the moment the invoke
-							// runs.
+							// Ends the modal form on top of GUIStack at the moment the invoke runs
+							// by its result (what Close does to a modal form): under Mono a Close
+							// is lost while the task's modal page disables the form.
 							var form = (Form)GUIStack.Peek();
-							form.Close();
+							form.DialogResult = DialogResult.Cancel;
 						}));
 					});
 					th.Start();

@@ -217,13 +217,15 @@ namespace ValriNia.P500.GUI
                                 log.Error(ex, "异步任务模块未能成功更新设备配置");
                             }).
                             Request();
-                        // Close runs on the UI thread through RootGUI.Invoke. It runs after
-                        // Request returns, whether that reported success or error, and it closes
-                        // whatever form is on top of GUIStack at that moment.
+                        // Runs on the UI thread through RootGUI.Invoke, after Request returns,
+                        // whether that reported success or error, and ends the modal form on top
+                        // of GUIStack at that moment by its result (what Close does to a modal
+                        // form): under Mono a Close is lost while the task's modal page disables
+                        // the form.
                         GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
                         {
                             var formTop = (Form)GUIStack.Peek();
-                            formTop.Close();
+                            formTop.DialogResult = DialogResult.Cancel;
                         }));
                     })
                     { }.Start();

@@ -13,6 +13,7 @@ using Newtonsoft.Json.Linq;
 using Program.Tests.TATK;
 using ValriNia;
 using ValriNia.P500;
+using ValriNia.P500.GUI;
 using Xunit;
 
 namespace Program.Tests.P500DeviceManager
@@ -101,9 +102,36 @@ namespace Program.Tests.P500DeviceManager
             F = fixture;
             F.Device.Code = 0;
             lock (F.Device.Commands) F.Device.Commands.Clear();
+            lock (F.Device.Received) F.Device.Received.Clear();
         }
 
         private bool Got(string method) { lock (F.Device.Commands) return F.Device.Commands.Any(c => (string)c["method"] == method); }
+
+        /// <summary>The device as the scan lists it (069's reply through the plug-in's factory), on the test card.</summary>
+        private JToken Listed(string type)
+        {
+            JObject reply = new JObject { ["ScanType"] = "Network", ["ScanProtocol"] = "TUDP2019", ["DeviceType"] = type, ["Name"] = "p500-test", ["SerialNumber"] = "P500-1", ["HardwareVersion"] = "HW-A", ["SoftwareVersion"] = "V1.0.0", ["RequestId"] = "7" };
+            JToken device = F.App.GetService<ITDDFactoryManager>("TDDFactoryManager").TryFormat(reply);
+            device["ScanInterface"] = device["NetworkCardId"] = VethFixture.Card;
+            device["IPAddress"] = VethFixture.Address;
+            return device;
+        }
+
+        /// <summary>Waits for a shown form of the type (and the condition) and gives it.</summary>
+        private T Shown<T>(Func<T, bool> also = null) where T : Form
+        {
+            T found = null;
+            F.WaitFor(b => (found = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (also == null || also(f)))) != null);
+            Assert.NotNull(found);
+            return found;
+        }
+
+        /// <summary>Runs the control's click handler on the GUI thread, through the form it is in.</summary>
+        private static void Click(Form form, Control owner, string handler)
+        {
+            MethodInfo click = owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
+            form.Invoke((MethodInvoker)(() => click.Invoke(owner, new object[] { owner, EventArgs.Empty })));
+        }
 
         [Fact]
         public void ReadsTheConfigurationPagesFromTheDevice()
@@ -117,17 +145,20 @@ namespace Program.Tests.P500DeviceManager
         }
 
         [Fact]
-        public void SavesAChangedConfigurationToTheDevice()
+        public void SavingTheDetailFormsConfigurationSendsItTellsItAndClosesTheForm()
         {
-            JToken device = F.Request("/Remoter/GetDevice", F.Device500());
-            device["DisplayTime"] = "45";
-            device["TimeZone"] = "UTC-03:00";
-            F.Request("/Remoter/UpdateDevice", device);
-            F.WaitFor(b => { lock (F.Device.Received) return F.Device.Received.ContainsKey("sytavik.event.set.config"); });
+            // The device's node opens its detail form, as a double click in the list does.
+            ((P500DeviceNode)F.App.GetService<ITDNFactoryManager>("TDNFactoryManager").TryGenerate(Listed("PU510"))).OnDoubleClick();
+            DeviceDetailForm form = Shown<DeviceDetailForm>();
+            // The display time, 30 on the device, is changed.
+            form.Invoke((MethodInvoker)(() => Descendants(form.DeviceConfig).OfType<TextBox>().First(t => t.Text == "30").Text = "45"));
+            Click(form, form.DeviceConfig, "okBtn_Click");
+            // The success message is shown, and the form, under the task's page while it ran, closes.
+            Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && !form.Visible && F.Device.Received.ContainsKey("sytavik.event.set.config"); }));
+            Assert.False(form.Visible, "the detail form stays open");
             string saved;
             lock (F.Device.Received) saved = Encoding.UTF8.GetString(F.Device.Received["sytavik.event.set.config"]);
             Assert.Contains("display_time=\"45\"", saved);
-            Assert.Contains("time_zone=\"UTC-03:00\"", saved);
         }
 
         [Fact]
@@ -213,6 +244,8 @@ namespace Program.Tests.P500DeviceManager
             Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && F.Device.Received.ContainsKey("sytavik.event.set.upgrade"); }));
             lock (F.Device.Received) Assert.Equal(File.ReadAllBytes(path), F.Device.Received["sytavik.event.set.upgrade"]);
         }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
 
         [Fact]
         public void AnArchiveWithoutItsConfigGivesNoFirmwareInfo()

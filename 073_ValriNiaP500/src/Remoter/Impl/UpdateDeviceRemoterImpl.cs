@@ -491,6 +491,9 @@ namespace ValriNia.P500.Remoter.Impl
 
                                 string message = LanguageHelper.Translate("${P500.UpdateDeviceSuccess}");
                                 string title = LanguageHelper.Translate("${P500.MessageType.Info}");
+                                GUIStack.RootGUI.Invoke(new MethodInvoker(() => {
+                                    MessageBox.Show(form, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                }));
                                 ttMainWorker.Status = 3;
                             }
                         }
