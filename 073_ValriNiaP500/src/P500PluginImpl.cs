@@ -90,6 +90,11 @@ namespace ValriNia.P500
             ci510TDTParam["TFBUFactory"] = "P500FBUFactory";
             tdtManager.AddTDT(ci510TDTParam);
             #endregion
+
+            #region  TFBUF
+            ITFBUFactory tfbuFactory = appSession.GetAppBean("P500TFBUFactory").GetValue<ITFBUFactory>();
+            tFBUFactoryManager.AddFactory(tfbuFactory);
+            #endregion
         }
         #endregion
 

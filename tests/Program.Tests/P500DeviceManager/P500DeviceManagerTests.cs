@@ -240,7 +240,41 @@ namespace Program.Tests.P500DeviceManager
             param["FilePath"] = path;
             param["HardwareVersion"] = info["HardwareVersion"];
             param["SoftwareVersion"] = info["SoftwareVersion"];
-            F.Request("/Remoter/UpgradeFirmware", param);
+            // The request returns once the upgrade has ended (after its message), as the batch upgrade needs.
+            var request = new Thread(() => F.Request("/Remoter/UpgradeFirmware", param));
+            request.Start();
+            Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && F.Device.Received.ContainsKey("sytavik.event.set.upgrade"); }));
+            lock (F.Device.Received) Assert.Equal(File.ReadAllBytes(path), F.Device.Received["sytavik.event.set.upgrade"]);
+            Assert.True(request.Join(5000));
+        }
+
+        [Fact]
+        public void TheToolbarsBatchUpgradeTakesTheFileAndUpgradesTheChosenDevice()
+        {
+            string path = MakeFirmware("ci510-v1.1.0", true);
+            // The file dialog's filter is a text (an untranslated one is no filter): a language with that text.
+            var texts = (TorvoLin.LanguageHelperImpl)TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper");
+            F.App.GetService<TorvoLin.Service.ILanguageService>("LanguageService").AddText(new JObject { ["Language"] = "DEFAULT", ["Name"] = "P500.FBU.FileFilter", ["Value"] = "Firmware package (*.tar.gz)|*.tar.gz" });
+            string language = texts.Language;
+            texts.Language = "DEFAULT";
+            // The toolbar hands the device type's factory and the listed devices of that type to the manager.
+            string factory = (string)F.App.GetService<ITDTManager>("TDTManager").GetTDTByValue("CI510")["TFBUFactory"];
+            var manager = F.App.GetService<ITFBUFactoryManager>("TFBUFactoryManager");
+            JObject arg = new JObject { ["TFBUFactory"] = factory, ["DeviceList"] = new JArray(Listed("CI510")) };
+            Form main = Application.OpenForms.OfType<MainWindowForm>().First();
+            main.BeginInvoke((MethodInvoker)(() => manager.Startup(arg)));
+            // The file dialog: the archive's name, then Open.
+            Form dialog = Shown<Form>(f => f.GetType().Name == "DialogForm");
+            dialog.Invoke((MethodInvoker)(() =>
+            {
+                Control[] controls = Descendants(dialog).ToArray();
+                controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+            }));
+            // The batch form lists the device that takes the file's hardware: OK.
+            BetchUpgradeFirmwareForm batch = Shown<BetchUpgradeFirmwareForm>();
+            Click(batch, batch, "okBtn_Click");
+            texts.Language = language;
             Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && F.Device.Received.ContainsKey("sytavik.event.set.upgrade"); }));
             lock (F.Device.Received) Assert.Equal(File.ReadAllBytes(path), F.Device.Received["sytavik.event.set.upgrade"]);
         }

@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using ValriNia.Common.TATK;
 using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
@@ -63,6 +64,10 @@ namespace ValriNia.P500.Remoter.Impl
                 ITTMainWorker MainWorker = new TTMainWorkerImpl();
                 MainWorker.OnCancel = this.OnCancel;
                 TaskInstance.MainWorker = MainWorker;
+                // Set when the task ends, so the request returns once the upgrade is over (the
+                // batch upgrade takes its devices one after another).
+                AutoResetEvent are = new AutoResetEvent(false);
+                MainWorker.ARE = are;
 
                 INetworkConnector networkConnector = new NetworkConnectorImpl();
                 networkConnector.NetworkCardId = networkCardId;
@@ -112,6 +117,8 @@ namespace ValriNia.P500.Remoter.Impl
                 {
                     ttimplUI.CanCancle = true;
                 }
+                are.WaitOne();
+                are.Close();
             }
         }
 
