@@ -141,6 +141,8 @@ namespace ValriNia.P700
 
                             log.Debug($"调用配置模块获取通道类型列表");
                             JArray channelTypeJArray = null;
+                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
+                            string channelTypeName = channelType;
 
                             // Sends the same keys as the single-type lookup. The reply is expected
                             // to be an array of entries with Name, Value and Description.
@@ -185,6 +187,7 @@ namespace ValriNia.P700
                                     if (value == channelType)
                                     {
                                         description = descriptionTmp;
+                                        channelTypeName = jChannelType.Value<string>("Name");
                                     }
                                     dataTable.Rows.Add(dr);
                                 }
@@ -198,7 +201,7 @@ namespace ValriNia.P700
 
                             // Set even when the list is empty or the request failed, so the cell
                             // keeps the stored type whether or not a matching entry exists.
-                            cellComboBox.Value = channelType;
+                            cellComboBox.Value = channelTypeName;
 
                             cellChannelType = cellComboBox;
                         }
@@ -246,6 +249,10 @@ namespace ValriNia.P700
             ShieldEvent = true;
 
             InitializeComponent();
+            // The panel's own binding context, made before any edit: under Mono the first type cell
+            // edited would otherwise make it on binding its list, and the grid, rebinding, would
+            // commit the cell with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
 
             ShieldEvent = false;
         }
@@ -285,7 +292,7 @@ namespace ValriNia.P700
                     string moduleType = jt.Value<string>("ModuleType");
 
                     DataGridViewComboBoxCell cellComboBox = row.Cells[1] as DataGridViewComboBoxCell;
-                    string channelType = cellComboBox.Value.ToString();
+                    string channelType = cellComboBox.ChosenValue() as string;
                     // item is the same JToken held in ChannelList of the token passed to RenderUI.
                     // The edit therefore changes that token in place, and no separate save step
                     // follows.
@@ -316,6 +323,8 @@ namespace ValriNia.P700
                     {
                         var cellTextBox = row.Cells[3] as DataGridViewTextBoxCell;
                         cellTextBox.Value = channelTypeJToken.Value<string>("Description");
+                        item["LowerLimit"] = channelTypeJToken.Value<string>("LowerLimit");
+                        item["UpperLimit"] = channelTypeJToken.Value<string>("UpperLimit");
                     }
 
                     // Only the window on top of GUIStack is notified, and only when it is an

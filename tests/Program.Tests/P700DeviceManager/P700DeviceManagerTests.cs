@@ -164,6 +164,40 @@ namespace Program.Tests.P700DeviceManager
         }
 
         [Fact]
+        public void AnAI710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValueWithItsRange()
+        {
+            JObject channel = new JObject { ["Name"] = "CH1", ["ChannelType"] = "2", ["WaveFilter"] = "10", ["LowerLimit"] = "4", ["UpperLimit"] = "20" };
+            JObject module = new JObject { ["Category"] = "AI", ["ModuleType"] = "5", ["ModuleTypeName"] = "AI710", ["ChannelList"] = new JArray(channel) };
+            Form main = Application.OpenForms.OfType<MainWindowForm>().First();
+            main.Invoke((MethodInvoker)(() =>
+            {
+                var form = new Form();
+                var panel = new AI710ChannelListPanel { ServerClient = F.Client, Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                try
+                {
+                    panel.RenderUI(module);
+                    var grid = (DataGridView)panel.Controls.Find("dataGridView", true).Single();
+                    DataGridViewCell type = grid.Rows[0].Cells[1];
+                    Assert.Equal("4-20 mA", type.Value);
+                    // Editing it first leaves the type as it is (the grid rebinding under Mono would store the list item's text).
+                    grid.CurrentCell = type;
+                    grid.BeginEdit(true);
+                    Assert.Equal("2", (string)channel["ChannelType"]);
+                    grid.CancelEdit();
+                    // Under Mono a chosen entry is kept as the name it shows.
+                    type.Value = "0-10 V";
+                    Assert.Equal("3", (string)channel["ChannelType"]);
+                    Assert.Equal("0", (string)channel["LowerLimit"]);
+                    Assert.Equal("10", (string)channel["UpperLimit"]);
+                    Assert.Equal("0-10 V", grid.Rows[0].Cells[3].Value);
+                }
+                finally { form.Close(); }
+            }));
+        }
+
+        [Fact]
         public void ChannelGroupsAreReadAndAModuleOfTheCatalogueIsSaved()
         {
             JToken ioc = F.Request("/Remote/ChannelGroup/GetIOC", F.Device700());
