@@ -21,6 +21,10 @@ namespace ValriNia.P700.Remoter
         {
             rowTLP.Dock = DockStyle.Fill;
             rowTLP.ColumnCount = 4;
+            // One row as high as the control: without its style Mono makes the row taller than the
+            // control, and the labels' texts, centred in it, fall below what is seen.
+            rowTLP.RowCount = 1;
+            rowTLP.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
             for (int i = 0; i < 4; i++)
             {
                 rowTLP.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25F));
@@ -42,7 +46,8 @@ namespace ValriNia.P700.Remoter
             rowTLP.Controls.Add(statusPanel, 3, 0);
             deviceNameLB.Dock = deviceTypeLB.Dock = ipAddressLB.Dock = DockStyle.Fill;
             Controls.Add(rowTLP);
-            Size = new System.Drawing.Size(560, 30);
+            // As wide as the page's header, so each text stands under its column's title.
+            Size = new System.Drawing.Size(800, 30);
         }
 
         public void RenderUI()

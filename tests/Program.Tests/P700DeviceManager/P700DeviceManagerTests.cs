@@ -159,9 +159,19 @@ namespace Program.Tests.P700DeviceManager
             string path = MakeFirmware("p700-fw-batch", 300000);
             Thread.Sleep(1500);
             F.Request("/Remote/BetchUpgradeFirmware", new JObject { ["FilePath"] = path, ["DeviceList"] = new JArray(F.Device700()) });
-            F.WaitFor(b => F.Received("sytavik.event.set.upgrade") != null);
+            // The page shows a row for the device, its texts within the row.
+            Form page = null;
+            F.WaitFor(b => (page = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "CM720BetchUpgradeFirmwareRemoteTaskPage")) != null);
+            Label name = Descendants(page).OfType<Label>().First(l => l.Text == "pu710");
+            Assert.True(name.Bottom <= name.Parent.Parent.Height, "the device name lies below its row");
+            // The end is told by a message over the page.
+            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Received("sytavik.event.set.upgrade") != null));
             Assert.Equal(File.ReadAllBytes(path), F.Received("sytavik.event.set.upgrade"));
+            // The batch's task ends, and its page closes, on its timer's next tick.
+            F.WaitFor(b => !page.Visible);
         }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
 
         [Fact]
         public void AnAI710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValueWithItsRange()

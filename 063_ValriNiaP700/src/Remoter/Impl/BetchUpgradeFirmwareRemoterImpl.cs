@@ -1,9 +1,11 @@
+using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Bus.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using ValriNia.Common.TATK;
 using NLog;
 
@@ -17,6 +19,13 @@ namespace ValriNia.P700.Remoter.Impl
     public class BetchUpgradeFirmwareRemoterImpl : IBetchUpgradeFirmwareRemoter
     {
         private static Logger log = LogManager.GetCurrentClassLogger();
+
+        [AppResource("LanguageHelper")]
+        public TorvoLin.ILanguageHelper LanguageHelper;
+
+        [AppResource("GUIStack")]
+        public TorvoLin.IGUIStack GUIStack;
+
         /// <summary>
         /// 批量固件升级
         /// </summary>
@@ -97,10 +106,17 @@ namespace ValriNia.P700.Remoter.Impl
                 return;
             if (pi.CanCancle)
                 pi.CanCancle = false;
-            // An empty queue means every device has been handled, so stopping the parent's main
-            // worker ends the whole batch.
+            // An empty queue means every device has been handled: the end is told over the page,
+            // whose rows show each device's result, and stopping the parent's main worker ends the
+            // whole batch.
             if (pi.Rows == null || pi.Rows.Count < 1)
             {
+                string title = LanguageHelper.Translate("${P700.MessageType.Info}");
+                string message = LanguageHelper.Translate("${P700.FBU.Completed}");
+                GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                {
+                    MessageBox.Show(pi, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }));
                 if (task.MainWorker != null)
                     task.MainWorker.Status = TaskStatusEnum.Stop;
                 return;
