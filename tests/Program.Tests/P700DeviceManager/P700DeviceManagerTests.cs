@@ -159,8 +159,52 @@ namespace Program.Tests.P700DeviceManager
             string path = MakeFirmware("p700-fw-batch", 300000);
             Thread.Sleep(1500);
             F.Request("/Remote/BetchUpgradeFirmware", new JObject { ["FilePath"] = path, ["DeviceList"] = new JArray(F.Device700()) });
-            F.WaitFor(b => F.Received("sytavik.event.set.upgrade") != null);
+            // The page shows a row for the device, its texts within the row.
+            Form page = null;
+            F.WaitFor(b => (page = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "CM720BetchUpgradeFirmwareRemoteTaskPage")) != null);
+            Label name = Descendants(page).OfType<Label>().First(l => l.Text == "pu710");
+            Assert.True(name.Bottom <= name.Parent.Parent.Height, "the device name lies below its row");
+            // The end is told by a message over the page.
+            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Received("sytavik.event.set.upgrade") != null));
             Assert.Equal(File.ReadAllBytes(path), F.Received("sytavik.event.set.upgrade"));
+            // The batch's task ends, and its page closes, on its timer's next tick.
+            F.WaitFor(b => !page.Visible);
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
+
+        [Fact]
+        public void AnAI710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValueWithItsRange()
+        {
+            JObject channel = new JObject { ["Name"] = "CH1", ["ChannelType"] = "2", ["WaveFilter"] = "10", ["LowerLimit"] = "4", ["UpperLimit"] = "20" };
+            JObject module = new JObject { ["Category"] = "AI", ["ModuleType"] = "5", ["ModuleTypeName"] = "AI710", ["ChannelList"] = new JArray(channel) };
+            Form main = Application.OpenForms.OfType<MainWindowForm>().First();
+            main.Invoke((MethodInvoker)(() =>
+            {
+                var form = new Form();
+                var panel = new AI710ChannelListPanel { ServerClient = F.Client, Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                try
+                {
+                    panel.RenderUI(module);
+                    var grid = (DataGridView)panel.Controls.Find("dataGridView", true).Single();
+                    DataGridViewCell type = grid.Rows[0].Cells[1];
+                    Assert.Equal("4-20 mA", type.Value);
+                    // Editing it first leaves the type as it is (the grid rebinding under Mono would store the list item's text).
+                    grid.CurrentCell = type;
+                    grid.BeginEdit(true);
+                    Assert.Equal("2", (string)channel["ChannelType"]);
+                    grid.CancelEdit();
+                    // Under Mono a chosen entry is kept as the name it shows.
+                    type.Value = "0-10 V";
+                    Assert.Equal("3", (string)channel["ChannelType"]);
+                    Assert.Equal("0", (string)channel["LowerLimit"]);
+                    Assert.Equal("10", (string)channel["UpperLimit"]);
+                    Assert.Equal("0-10 V", grid.Rows[0].Cells[3].Value);
+                }
+                finally { form.Close(); }
+            }));
         }
 
         [Fact]
