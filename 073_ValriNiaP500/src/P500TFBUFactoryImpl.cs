@@ -163,7 +163,7 @@ namespace ValriNia.P500
 
                                 GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate()
                                 {
-                                    BetchUpgradeFirmwareForm buff = AppSession.GetAppBean("BetchUpgradeFirmwareForm").GetValue<BetchUpgradeFirmwareForm>();
+                                    ValriNia.P700.BetchUpgradeFirmwareForm buff = AppSession.GetAppBean("BetchUpgradeFirmwareForm").GetValue<ValriNia.P700.BetchUpgradeFirmwareForm>();
                                     // DeviceList is read back from the Tag after OK: the form
                                     // leaves the devices the user kept checked.
                                     buff.Tag = filterDeviceListParam;

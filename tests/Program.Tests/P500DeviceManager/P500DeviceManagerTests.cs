@@ -272,7 +272,7 @@ namespace Program.Tests.P500DeviceManager
                 controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
             }));
             // The batch form lists the device that takes the file's hardware: OK.
-            BetchUpgradeFirmwareForm batch = Shown<BetchUpgradeFirmwareForm>();
+            Form batch = Shown<Form>(f => f.GetType().Name == "BetchUpgradeFirmwareForm");
             Click(batch, batch, "okBtn_Click");
             texts.Language = language;
             Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && F.Device.Received.ContainsKey("sytavik.event.set.upgrade"); }));
