@@ -321,7 +321,7 @@ namespace ValriNia.P700
                         else
                         {
                             string ErrorText = LanguageHelper.Translate("${P700.FBU.FileError}");
-                            string ErrorMessage = LanguageHelper.Translate("$ErrorMessage");
+                            string ErrorMessage = LanguageHelper.Translate("${P700.MessageType.Error}");
 
                             GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate()
                             {
