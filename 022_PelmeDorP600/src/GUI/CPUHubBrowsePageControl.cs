@@ -29,9 +29,9 @@ namespace PelmeDor.P600.GUI
             dataGridView.ReadOnly = true;
             dataGridView.AllowUserToAddRows = false;
             dataGridView.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            foreach (string column in new[] { "Name", "DeviceType", "IPAddress", "Description" })
+            foreach (var (column, header) in new[] { ("Name", "Name"), ("DeviceType", "Device type"), ("IPAddress", "IP address"), ("Description", "Description") })
             {
-                dataGridView.Columns.Add(column, column);
+                dataGridView.Columns.Add(column, header);
             }
             Controls.Add(dataGridView);
         }
