@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using System.Windows.Forms;
 using Host;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
@@ -32,6 +34,7 @@ namespace Program.Tests
         private readonly SytavikAddin AddIn;
         private Array Custom = new object[0];
         private bool ShutDown;
+        private Form Root;
 
         public AddInHost(string processorType = null)
         {
@@ -107,6 +110,20 @@ namespace Program.Tests
         }
 
         /// <summary>
+        /// The GUI stack's root window with a message loop of its own, as the host's window has one: the plug-ins'
+        /// task pages are made on it. It is disposed as the add-in ends.
+        /// </summary>
+        public void ShowRoot()
+        {
+            var ready = new ManualResetEvent(false);
+            var gui = new Thread(() => { Root = new Form(); Root.CreateControl(); ready.Set(); System.Windows.Forms.Application.Run(Root); }) { IsBackground = true };
+            gui.SetApartmentState(ApartmentState.STA);
+            gui.Start();
+            ready.WaitOne();
+            TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI = Root;
+        }
+
+        /// <summary>
         /// As the host's window closes: the project is closed, the add-in shut down and disconnected.
         /// </summary>
         public void Dispose()
@@ -117,6 +134,7 @@ namespace Program.Tests
                 Application.CloseProject();
                 AddIn.OnBeginShutdown(ref Custom);
                 AddIn.OnDisconnection(SyritiaDisconnectMode.syritiaDmHostShutdown, ref Custom);
+                Root?.Invoke((MethodInvoker)Root.Dispose);
             }
         }
     }

@@ -1,48 +1,39 @@
-using System;
-using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Bus.Local;
-using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Server;
+using System.Linq;
 using Newtonsoft.Json.Linq;
-using PelmeDor.P700.Remoter;
+using Program.Tests.P700DeviceManager;
+using Program.Tests.TATK;
 using Xunit;
 
 namespace Program.Tests.P700
 {
-    /// <summary>
-    /// A CI710 slave's auto-configure, as its tree node asks for it through the app's event server.
-    /// </summary>
-    public class CI710AutoConfigTests
+    public class CI710AutoConfigTests : IClassFixture<VethFixture>
     {
-        [AppService(Names = new[] { "CI710ChannelGroupRemoter" }, Types = new[] { typeof(ICI710ChannelGroupRemoter) })]
-        public class Remoter : ICI710ChannelGroupRemoter
-        {
-            public static JToken Asked;
-            public void GetModuleList(JToken param) => Asked = param;
-        }
-
-        private class Scanner : BaseAppScanner
-        {
-            public override IApplicationFactory Scan()
-            {
-                var reptile = new BaseAppFactoryReptile();
-                foreach (Type type in new[] { typeof(CI710ChannelGroupRemoteController), typeof(Remoter) })
-                    ScanType(type, reptile);
-                return new BaseApplicationFactory(reptile);
-            }
-        }
-
+        /// <summary>
+        /// A CI710 slave's auto-configure, as its tree node asks for it: the request reaches the CI710 at its Ethernet
+        /// address (the stand-in P700 device on TATK's veth pair, sending its IO list), and the modules it reports are
+        /// added under the slave.
+        /// </summary>
         [Fact]
-        public void AutoConfigureReachesTheCI710Remoter()
+        public void AutoConfigureAddsTheModulesTheCI710Reports()
         {
-            using (IApplicationFactory factory = new Scanner().Scan())
+            using (var host = new AddInHost("P700"))
+            using (var device = new P700StandInDevice(VethFixture.Address))
             {
-                var session = factory.GenerateApplication().AppSession.GetAppBean(typeof(IServerSession).FullName).GetValue<IServerSession>();
-                IEventServerClient client = new BaseConcurrentEventServerClient(session);
-                Exception error = null;
-                client.CreateRequest("/Remote/Slave/CI710/ChannelGroup/GetModuleList", new JObject { ["DeviceId"] = "S1" }).Error(e => error = e).Request();
-                Assert.Null(error);
-                Assert.Equal("S1", (string)Remoter.Asked["DeviceId"]);
+                device.IO = "<Root_Node><LOC type=\"3\" name=\"CI710\" interface=\"TRUBUS_TCP\" id=\"1\" count=\"2\" slot=\"0\">"
+                    + "<DI type=\"1\" name=\"DI710\" id=\"1\" DI=\"2\" addr_in=\"0\" slot=\"1\"><channel slot=\"1\" name=\"CH1\" type=\"0\" /><channel slot=\"2\" name=\"CH2\" type=\"0\" /></DI>"
+                    + "<DO type=\"3\" name=\"DO710\" id=\"2\" DO=\"2\" addr_out=\"0\" slot=\"2\"><channel slot=\"1\" name=\"CH1\" type=\"0\" /><channel slot=\"2\" name=\"CH2\" type=\"0\" /></DO>"
+                    + "</LOC></Root_Node>";
+                host.ShowRoot();
+                host.Request("/Hardware/SelectVersion", "V1");
+                host.Request("/Business/CPU/AddCPUByName", "PU710");
+                var ci710 = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", "CI710");
+                ci710["ParentId"] = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+                ci710["ETHList"][0]["IPAddress"] = VethFixture.Address;
+                string deviceId = host.Request<string>("/Business/Slave/AddDevice", ci710);
+
+                host.Request("/Remote/Slave/CI710/ChannelGroup/GetModuleList", new JObject { ["DeviceId"] = deviceId });
+
+                Assert.Equal(new[] { "DI710", "DO710" }, host.Request<JArray>("/ChannelGroup/GetGroupList", deviceId).Select(g => g.Value<string>("ModuleTypeName")));
             }
         }
     }

@@ -1,11 +1,8 @@
 using System.IO;
 using System.Linq;
-using System.Threading;
-using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Program.Tests.P700DeviceManager;
 using Program.Tests.TATK;
-using TorvoLin;
 using Xunit;
 
 namespace Program.Tests.P700
@@ -24,14 +21,7 @@ namespace Program.Tests.P700
             using (var host = new AddInHost("P700"))
             using (var device = new P700StandInDevice(Address))
             {
-                // The remote task's page is made on the GUI stack's root, which needs a running message loop.
-                var ready = new ManualResetEvent(false);
-                Form root = null;
-                var gui = new Thread(() => { root = new Form(); root.CreateControl(); ready.Set(); Application.Run(root); }) { IsBackground = true };
-                gui.SetApartmentState(ApartmentState.STA);
-                gui.Start();
-                ready.WaitOne();
-                TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI = root;
+                host.ShowRoot();
                 host.Request("/Hardware/SelectVersion", "V1");
                 host.Request("/Business/CPU/AddCPUByName", "PU710");
                 string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
@@ -58,7 +48,6 @@ namespace Program.Tests.P700
                 Assert.False(errors);
                 string truboot = File.ReadAllText(Path.Combine(host.ResourcePath, "truboot.xml"));
                 Assert.Equal(3, truboot.Split(new[] { " addr=\"" + Address + "\"" }, System.StringSplitOptions.None).Length - 1);
-                root.BeginInvoke((MethodInvoker)(() => Application.ExitThread()));
             }
         }
     }
