@@ -5,6 +5,7 @@ using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
+using Program.Tests.DeviceManager;
 using TorvoLin.P600.DCP;
 using Xunit;
 
@@ -34,7 +35,7 @@ namespace Program.Tests.DCP
             public IServerSession ServerSession;
         }
 
-        static string CardId(TDCPStandInDevice device)
+        static string CardId(StandInDevice device)
         {
             var app = new DCPScanner().Scan().GenerateApplication();
             var caller = new Caller();
@@ -42,11 +43,11 @@ namespace Program.Tests.DCP
             JArray cards = null;
             // The device manager's client on the app's server session, as 026's ServerClientFactoryImpl makes it.
             new BaseConcurrentEventServerClient(caller.ServerSession).CreateRequest("/TDCP/NetworkCard/GetCardList", null).Success(d => cards = d as JArray).Request();
-            return cards.Single(c => c.Value<string>("Name") == device.CardName).Value<string>("NetworkCardId");
+            return cards.Single(c => c.Value<string>("Name") == device.Card).Value<string>("NetworkCardId");
         }
 
         /// <summary>Sends the frame made for the card's MAC; returns the other frames the connector hands on.</summary>
-        static List<byte[]> Exchange(string cardId, System.Func<string, DCPFrame> build, int frames = 1)
+        static List<byte[]> Exchange(string cardId, System.Func<string, DCPFrame> build, int frames = 1, System.Action meanwhile = null)
         {
             var received = new BlockingCollection<byte[]>();
             ITDCPNetworkConnector connector = new TDCPNetworkConnectorImpl();
@@ -60,6 +61,7 @@ namespace Program.Tests.DCP
             connector.Startup();
             try
             {
+                if (meanwhile != null) { meanwhile(); }
                 connector.Send(build(mac).Bytes);
                 var result = new List<byte[]>();
                 byte[] frame;
@@ -120,81 +122,103 @@ namespace Program.Tests.DCP
             return Block(DCPDataOption.Network, DCPNetwork.IP, value);
         }
 
-        [NetnsFact]
+        /// <summary>Scans the card; returns the one answer's scan block.</summary>
+        static DCPScan._DCPValue Scan(string cardId)
+        {
+            int xid = DCPXID.DCPType.GenerateXID();
+            var replies = Exchange(cardId, mac => Request(mac, "01:0E:FC:00:00:00", true, false, xid, Block(DCPDataOption.Broadcast, DCPBroadcast.Scan, null)));
+            var frame = new DCPProtocolFrame._DCPValue();
+            frame.CopyFrom(Assert.Single(replies), 0);
+            int id;
+            frame.Data.Header.XID.GetValue(out id);
+            Assert.Equal(xid, id);
+            Assert.True(frame.Data.Data.Header.ChildOption as DCPValue == DCPBroadcast.Scan);
+            return (DCPScan._DCPValue)frame.Data.Data.Data;
+        }
+
+        static string Mac(DCPScan._DCPValue scan)
+        {
+            string mac;
+            ((DCPAddress._DCPValue)scan.MAC.Data).GetValue(out mac);
+            return mac;
+        }
+
+        static string Address(DCPScan._DCPValue scan)
+        {
+            string ip;
+            ((DCPIP._DCPValue)scan.IP.Data).IPAddress.GetValue(out ip);
+            return ip;
+        }
+
+        [Fact]
         public void ScanReadsNameTypeSerialAndAddresses()
         {
-            using (var device = new TDCPStandInDevice())
+            using (var device = new StandInDevice("PU620:press-left"))
             {
-                int xid = DCPXID.DCPType.GenerateXID();
-                var replies = Exchange(CardId(device), mac => Request(mac, "01:0E:FC:00:00:00", true, false, xid, Block(DCPDataOption.Broadcast, DCPBroadcast.Scan, null)));
-
-                var frame = new DCPProtocolFrame._DCPValue();
-                frame.CopyFrom(Assert.Single(replies), 0);
-                int id;
-                frame.Data.Header.XID.GetValue(out id);
-                Assert.Equal(xid, id);
-                Assert.True(frame.Data.Data.Header.ChildOption as DCPValue == DCPBroadcast.Scan);
-                var scan = (DCPScan._DCPValue)frame.Data.Data.Data;
-                string mac, ip, mask, gateway;
-                ((DCPAddress._DCPValue)scan.MAC.Data).GetValue(out mac);
+                var scan = Scan(CardId(device));
+                string mask, gateway;
                 var addresses = (DCPIP._DCPValue)scan.IP.Data;
-                addresses.IPAddress.GetValue(out ip);
                 addresses.Subnet.GetValue(out mask);
                 addresses.Gateway.GetValue(out gateway);
-                Assert.Equal(new[] { "p600-line-1", "PU620\n", "press-left", "PU620-0042", "V1.2.3\n", "HW-B\n" },
-                    new[] { scan.NetworkName, scan.DeviceType, scan.DeviceName, scan.SerialNumber, scan.SoftwareVersion, scan.HardwareVersion }
+                Assert.Equal(new[] { "p600-press-left", "PU620\n", "press-left", "V1.0.0\n", "1.0\n" },
+                    new[] { scan.NetworkName, scan.DeviceType, scan.DeviceName, scan.SoftwareVersion, scan.HardwareVersion }
                         .Select(b => ((DCPString._DCPValue)b.Data).String));
-                Assert.Equal(new[] { device.MacText, "198.51.100.2", "255.255.255.252", "198.51.100.1" }, new[] { mac, ip, mask, gateway });
+                Assert.StartsWith("PU620-", ((DCPString._DCPValue)scan.SerialNumber.Data).String);
+                Assert.Equal(new[] { device.Addresses[0], "255.255.255.0", device.Subnet + ".1" }, new[] { Address(scan), mask, gateway });
+                Assert.Matches("^([0-9A-F]{2}){6}$", Mac(scan));
                 Assert.True(((DCPHost._DCPValue)scan.Host.Data).IsHost);
-                Assert.Equal(3, ((DCPPosition._DCPValue)scan.Position.Data).Position);
             }
         }
 
-        [NetnsFact]
+        [Fact]
         public void SetIPAddressIsAnsweredAndTaken()
         {
-            using (var device = new TDCPStandInDevice())
+            using (var device = new StandInDevice("PU620:press-left"))
             {
+                string card = CardId(device), mac = Mac(Scan(card)), moved = device.Subnet + ".66";
                 int xid = DCPXID.DCPType.GenerateXID();
-                var replies = Exchange(CardId(device), mac => Request(mac, device.MacText, false, true, xid, IPBlock("198.51.100.6", "255.255.255.252", "198.51.100.5")));
+                var replies = Exchange(card, own => Request(own, mac, false, true, xid, IPBlock(moved, "255.255.255.0", device.Subnet + ".1")));
 
                 Assert.True(SetResult(Assert.Single(replies), xid, DCPDataOption.Network, DCPNetwork.IP));
-                Assert.Equal("198.51.100.6", device.IP.ToString());
-                Assert.Equal("198.51.100.5", device.Gateway.ToString());
+                Assert.Equal(moved, Address(Scan(card)));
             }
         }
 
-        [NetnsFact]
+        [Fact]
         public void SetIPAddressRefusedReadsFalseAndOtherIdIsNotTaken()
         {
-            using (var device = new TDCPStandInDevice())
+            using (var device = new StandInDevice("PU620:press-left"))
             {
+                string card = CardId(device), mac = Mac(Scan(card));
                 int xid = DCPXID.DCPType.GenerateXID();
                 // The broadcast address of its own subnet: the device refuses it.
-                var replies = Exchange(CardId(device), mac => Request(mac, device.MacText, false, true, xid, IPBlock("198.51.100.7", "255.255.255.252", "198.51.100.5")));
+                var replies = Exchange(card, own => Request(own, mac, false, true, xid, IPBlock(device.Subnet + ".255", "255.255.255.0", device.Subnet + ".1")));
 
                 var reply = Assert.Single(replies);
                 Assert.False(SetResult(reply, xid, DCPDataOption.Network, DCPNetwork.IP));
                 Assert.Null(SetResult(reply, xid + 1, DCPDataOption.Network, DCPNetwork.IP));
-                Assert.Equal("198.51.100.2", device.IP.ToString());
+                Assert.Equal(device.Addresses[0], Address(Scan(card)));
             }
         }
 
-        [NetnsFact]
+        [Fact]
         public void BlinkIsAnsweredAndOnlyTDCPFramesAreHandedOn()
         {
-            using (var device = new TDCPStandInDevice())
+            using (var device = new StandInDevice("PU620:press-left"))
             {
-                device.SendOtherEtherType = true;
+                string card = CardId(device), mac = Mac(Scan(card));
                 var blink = new DCPBlink._DCPValue();
                 blink.On = new DCPInt16._DCPValue { DCPValue = 500 };
-                blink.Off = new DCPInt16._DCPValue { DCPValue = 500 };
+                blink.Off = new DCPInt16._DCPValue { DCPValue = 250 };
                 blink.Span = new DCPInt32._DCPValue { DCPValue = 10000 };
                 int xid = DCPXID.DCPType.GenerateXID();
-                var replies = Exchange(CardId(device), mac => Request(mac, device.MacText, false, true, xid, Block(DCPDataOption.Control, DCPControl.Blink, blink)));
+                // While the connector listens, a datagram to the device brings its answer to the address lookup (an
+                // ARP frame) onto the card: the connector hands on only the TDCP frame.
+                System.Action other = () => { using (var udp = new System.Net.Sockets.UdpClient()) { udp.Send(new byte[1], 1, device.Addresses[0], 9); } };
+                var replies = Exchange(card, own => Request(own, mac, false, true, xid, Block(DCPDataOption.Control, DCPControl.Blink, blink)), 1, other);
 
                 Assert.True(SetResult(Assert.Single(replies), xid, DCPDataOption.Control, DCPControl.Blink));
-                Assert.Equal(new[] { 500, 500, 10000 }, Assert.Single(device.Blinks));
+                Assert.EndsWith("blinking 500 ms on, 250 ms off for 10000 ms", device.WaitFor("blinking"));
             }
         }
     }

@@ -1,155 +1,91 @@
 using System;
 using System.Collections.Concurrent;
-using System.ComponentModel;
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
-using System.Runtime.InteropServices;
-using System.Text;
+using System.IO;
+using System.Linq;
 using System.Threading;
-using Newtonsoft.Json.Linq;
 
 namespace Program.Tests.DeviceManager
 {
     /// <summary>
-    /// Stand-in for a TUDP2019 device (the real one can't be had). It sits at the far end of a veth pair
-    /// whose other end, the card <see cref="Card"/>, is the only one the tests scan on; the far end lies in
-    /// a network namespace made here, so nothing reaches the machine's real card. It answers the scan and
-    /// set-time requests on UDP port 1024, to the port after the sender's (where the connector listens).
-    /// Needs root and the ip command.
+    /// Starts the stand-in devices program (stubs/Devices, deployed to out/Devices) with the devices given
+    /// ("TYPE:NAME") at the far end of a veth pair: the near end, <see cref="Card"/>, is this test process's card, with
+    /// an address and a route through the far end (the card lists keep only cards with a gateway); the far end lies in a
+    /// network namespace made here, so nothing reaches the machine's own card. Needs root and the ip command.
     /// </summary>
-    internal sealed class StandInDevice : IDisposable
+    public sealed class StandInDevice : IDisposable
     {
-        // Names and addresses carry the process id, so that test runs side by side on one machine
-        // do not meet.
-        private static readonly int Id = Process.GetCurrentProcess().Id;
-        public static readonly string Card = "ptv" + Id;
-        private static readonly string Peer = "ptp" + Id;
-        private static readonly string Namespace = "pt-dev-" + Id;
-        private static readonly string Subnet = "10.79." + (Id % 250);
+        static int count;
+        public readonly string Card, Namespace, Files, Subnet;
+        /// <summary>The devices' addresses, in the order they were given.</summary>
+        public readonly string[] Addresses;
+        /// <summary>What the devices print they do, one line each.</summary>
+        public readonly BlockingCollection<string> Lines = new BlockingCollection<string>();
+        readonly Process program;
 
-        [DllImport("libc", SetLastError = true)]
-        private static extern int open(string path, int flags);
-
-        [DllImport("libc", SetLastError = true)]
-        private static extern int setns(int fd, int nstype);
-
-        private UdpClient __Socket;
-
-        /// <summary>When set, the device answers with this id instead of the request's.</summary>
-        public string AnswerId;
-
-        /// <summary>Every request the device received, in order.</summary>
-        public readonly BlockingCollection<JObject> Requests = new BlockingCollection<JObject>();
-
-        public StandInDevice()
+        public StandInDevice(params string[] devices)
         {
-            Ip("link del " + Card, false);
-            Ip("netns del " + Namespace, false);
+            int n = Interlocked.Increment(ref count);
+            Card = "sid" + n;
+            Namespace = "sid-" + Process.GetCurrentProcess().Id + "-" + n;
+            Subnet = "10.9." + n;
+            Files = "/run/" + Namespace;
+            Addresses = devices.Select((d, i) => Subnet + "." + (11 + i)).ToArray();
             Ip("netns add " + Namespace);
-            Ip("link add " + Card + " type veth peer name " + Peer + " netns " + Namespace);
-            Ip("addr add " + Subnet + ".1/24 dev " + Card);
+            Ip("link add " + Card + " type veth peer name dev0 netns " + Namespace);
+            Ip("addr add " + Subnet + ".254/24 dev " + Card);
             Ip("link set " + Card + " up");
-            Ip("-n " + Namespace + " addr add " + Subnet + ".2/24 dev " + Peer);
-            Ip("-n " + Namespace + " link set " + Peer + " up");
-            // The network card list takes only cards that have a gateway.
-            Ip("route add 10.80." + (Id % 250) + ".0/24 via " + Subnet + ".2 dev " + Card);
-
-            Exception error = null;
-            var opened = new ManualResetEvent(false);
-            var thread = new Thread(() =>
-            {
-                UdpClient socket = null;
-                try
-                {
-                    // Only this thread enters the namespace; the socket stays in it.
-                    int fd = open("/var/run/netns/" + Namespace, 0);
-                    if (fd < 0 || setns(fd, 0x40000000) != 0)
-                    {
-                        throw new Win32Exception(Marshal.GetLastWin32Error());
-                    }
-                    socket = new UdpClient(new IPEndPoint(IPAddress.Any, 1024));
-                }
-                catch (Exception e)
-                {
-                    error = e;
-                }
-                __Socket = socket;
-                opened.Set();
-                if (socket != null)
-                {
-                    Serve(socket);
-                }
-            });
-            thread.IsBackground = true;
-            thread.Start();
-            opened.WaitOne();
-            if (error != null)
+            Ip("route add 10.200." + n + ".0/24 via " + Subnet + ".1 dev " + Card);
+            Ip("-n " + Namespace + " addr add " + Subnet + ".1/24 dev dev0");
+            Ip("-n " + Namespace + " link set dev0 up");
+            Ip("-n " + Namespace + " link set lo up");
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/Devices/Devices.exe"));
+            string arguments = "netns exec " + Namespace + " mono " + exe + " dev0 --files " + Files + " "
+                + string.Join(" ", devices.Select((d, i) => d + "@" + Addresses[i]));
+            program = Process.Start(new ProcessStartInfo("ip", arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            program.OutputDataReceived += (sender, e) => { if (e.Data != null) { Lines.Add(e.Data); } };
+            program.ErrorDataReceived += (sender, e) => { if (e.Data != null) { Lines.Add(e.Data); } };
+            program.BeginOutputReadLine();
+            program.BeginErrorReadLine();
+            if (WaitFor("ready", 20000) == null)
             {
                 Dispose();
-                throw error;
+                throw new InvalidOperationException("the stand-in devices did not start: " + string.Join("\n", Lines));
             }
         }
 
-        private void Serve(UdpClient socket)
+        /// <summary>The device's folder: the files it was sent, its log.</summary>
+        public string Folder(string name) { return Path.Combine(Files, name); }
+
+        /// <summary>The next line that holds the text, within the time; null when none came.</summary>
+        public string WaitFor(string text, int milliseconds = 10000)
         {
-            try
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            string line;
+            while (Lines.TryTake(out line, Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds)))
             {
-                while (true)
-                {
-                    IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
-                    JObject request = JObject.Parse(Encoding.UTF8.GetString(socket.Receive(ref from)));
-                    Requests.Add(request);
-                    JObject answer = new JObject();
-                    answer["id"] = AnswerId ?? (string)request["id"];
-                    answer["method"] = request["method"];
-                    answer["time"] = DateTime.Now.ToString("o");
-                    answer["status"] = "ok";
-                    if ((string)request["method"] == "sytavik.event.property.scan")
-                    {
-                        JObject properties = new JObject();
-                        properties["name"] = "Stand-in CM710";
-                        properties["type"] = "CM710";
-                        properties["state"] = "run";
-                        properties["hw_ver"] = "1.0";
-                        properties["sw_ver"] = "2.3.4";
-                        properties["slave_id"] = "3";
-                        properties["sn"] = "SN0001";
-                        properties["redumode"] = "0";
-                        answer["params"] = new JObject(new JProperty("properties", properties));
-                    }
-                    byte[] data = Encoding.UTF8.GetBytes(answer.ToString());
-                    socket.Send(data, data.Length, new IPEndPoint(from.Address, from.Port + 1));
-                }
+                if (line.Contains(text)) { return line; }
             }
-            catch (Exception)
-            {
-                // The socket was closed.
-            }
+            return null;
         }
 
         public void Dispose()
         {
-            if (__Socket != null)
-            {
-                __Socket.Close();
-            }
-            // Deleting one end removes the pair and its route at once (a deleted namespace only later).
+            // The devices' sshd end with the program.
+            try { if (!program.HasExited) { program.Kill(); program.WaitForExit(5000); } }
+            catch (InvalidOperationException) { }
             Ip("link del " + Card, false);
             Ip("netns del " + Namespace, false);
+            if (Directory.Exists(Files)) { Directory.Delete(Files, true); }
         }
 
-        private static void Ip(string arguments, bool check = true)
+        static void Ip(string arguments, bool check = true)
         {
-            var start = new ProcessStartInfo("ip", arguments) { UseShellExecute = false, RedirectStandardError = true };
-            using (Process ip = Process.Start(start))
+            using (var ip = Process.Start(new ProcessStartInfo("ip", arguments) { UseShellExecute = false, RedirectStandardError = true }))
             {
                 string error = ip.StandardError.ReadToEnd();
                 ip.WaitForExit();
-                if (check && ip.ExitCode != 0)
-                {
-                    throw new InvalidOperationException("ip " + arguments + ": " + error);
-                }
+                if (check && ip.ExitCode != 0) { throw new InvalidOperationException("ip " + arguments + ": " + error); }
             }
         }
     }

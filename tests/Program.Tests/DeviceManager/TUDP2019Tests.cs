@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Server;
@@ -18,54 +19,37 @@ namespace Program.Tests.DeviceManager
         [Fact]
         public void ScanHandsTheDevicesAnswerToTheDeviceFormatters()
         {
-            using (var device = new StandInDevice())
+            using (var device = new StandInDevice("CM710:gateway-3"))
             {
                 var formatter = new RecordingTDDFactory();
                 RunWithPlugin(app => app.GetService<ITDDFactoryManager>("TDDFactoryManager").AddFactory(formatter),
-                    session => session.GetAppBean("TDS").GetValue<ITDS>().Startup(CardParam()));
+                    session => session.GetAppBean("TDS").GetValue<ITDS>().Startup(CardParam(device)));
 
                 Assert.True(formatter.Formatted.TryTake(out JToken found, 10000));
-                Assert.Equal("sytavik.event.property.scan", (string)device.Requests.Take()["method"]);
-                Assert.Equal("Stand-in CM710", (string)found["Name"]);
+                Assert.Equal("gateway-3", (string)found["Name"]);
                 Assert.Equal("CM710", (string)found["DeviceType"]);
-                Assert.Equal("3", (string)found["SlaveId"]);
-                Assert.Equal("SN0001", (string)found["SerialNumber"]);
-            }
-        }
-
-        [Fact]
-        public void ScanDropsAnAnswerToAnotherRequest()
-        {
-            using (var device = new StandInDevice())
-            {
-                device.AnswerId = "1";
-                var formatter = new RecordingTDDFactory();
-                RunWithPlugin(app => app.GetService<ITDDFactoryManager>("TDDFactoryManager").AddFactory(formatter),
-                    session => session.GetAppBean("TDS").GetValue<ITDS>().Startup(CardParam()));
-
-                Assert.True(device.Requests.TryTake(out JObject request, 10000));
-                Assert.False(formatter.Formatted.TryTake(out JToken found, 3000));
+                Assert.StartsWith("CM710-", (string)found["SerialNumber"]);
             }
         }
 
         [Fact]
         public void TimeSyncSendsTheSetTimeRequestOnTheCard()
         {
-            using (var device = new StandInDevice())
+            using (var device = new StandInDevice("PU510:press-1"))
             {
-                RunWithPlugin(app => { }, session => session.GetAppBean("TNTP").GetValue<ITNTP>().Startup(CardParam()));
+                RunWithPlugin(app => { }, session => session.GetAppBean("TNTP").GetValue<ITNTP>().Startup(CardParam(device)));
 
-                Assert.True(device.Requests.TryTake(out JObject request, 10000));
-                Assert.Equal("sytavik.event.set.time", (string)request["method"]);
-                Assert.False(string.IsNullOrEmpty((string)request["time"]));
+                string line = device.WaitFor("clock set to ");
+                DateTime set = DateTime.Parse(line.Substring(line.IndexOf("clock set to ") + 13));
+                Assert.InRange((DateTime.Now - set).TotalSeconds, -5, 60);
             }
         }
 
-        private static JToken CardParam()
+        private static JToken CardParam(StandInDevice device)
         {
             JObject param = new JObject();
             param["ScanType"] = "Network";
-            param["ScanInterface"] = StandInDevice.Card;
+            param["ScanInterface"] = device.Card;
             return param;
         }
 

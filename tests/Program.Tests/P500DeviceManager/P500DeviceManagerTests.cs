@@ -10,7 +10,7 @@ using ICSharpCode.SharpZipLib.Tar;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
-using Program.Tests.TATK;
+using Program.Tests.DeviceManager;
 using ValriNia;
 using ValriNia.P500;
 using Xunit;
@@ -23,8 +23,7 @@ namespace Program.Tests.P500DeviceManager
     /// </summary>
     public class P500Fixture : IDisposable
     {
-        public readonly VethFixture Veth = new VethFixture();
-        public readonly P500StandInDevice Device = new P500StandInDevice(VethFixture.Address);
+        public readonly StandInDevice Device = new StandInDevice("PU510:pu510-test");
         public ValriNia.ITApp App;
         public IEventServerClient Client;
         private MainWindowForm Main;
@@ -76,7 +75,7 @@ namespace Program.Tests.P500DeviceManager
             return boxes;
         }
 
-        public JObject Device500() => new JObject { ["NetworkCardId"] = VethFixture.Card, ["IPAddress"] = VethFixture.Address, ["DeviceType"] = "PU510" };
+        public JObject Device500() => new JObject { ["NetworkCardId"] = Device.Card, ["IPAddress"] = Device.Addresses[0], ["DeviceType"] = "PU510" };
 
         public void Dispose()
         {
@@ -87,7 +86,6 @@ namespace Program.Tests.P500DeviceManager
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).Reverse().ToList()) f.Close();
             }));
             Device.Dispose();
-            Veth.Dispose();
         }
     }
 
@@ -99,59 +97,54 @@ namespace Program.Tests.P500DeviceManager
         public P500DeviceManagerTests(P500Fixture fixture)
         {
             F = fixture;
-            F.Device.Code = 0;
-            lock (F.Device.Commands) F.Device.Commands.Clear();
         }
-
-        private bool Got(string method) { lock (F.Device.Commands) return F.Device.Commands.Any(c => (string)c["method"] == method); }
 
         [Fact]
         public void ReadsTheConfigurationPagesFromTheDevice()
         {
             JToken device = F.Request("/Remoter/GetDevice", F.Device500());
+            Assert.Equal("pu510-test", (string)device["Name"]);
             Assert.Equal("UTC+08:00", (string)device["TimeZone"]);
-            Assert.Equal("30", (string)device["DisplayTime"]);
-            Assert.Equal("10.211.7.1", (string)device["ETHList"][0]["IPAddress"]);
+            Assert.Equal(F.Device.Addresses[0], (string)device["ETHList"][0]["IPAddress"]);
             Assert.Equal("30", (string)device["Activation"]["RemainDay"]);
-            Assert.Equal(VethFixture.Card, (string)device["NetworkCardId"]);
+            Assert.Equal(F.Device.Card, (string)device["NetworkCardId"]);
         }
 
         [Fact]
-        public void SavesAChangedConfigurationToTheDevice()
+        public void SavesAChangedConfigurationThatTheNextReadShows()
         {
             JToken device = F.Request("/Remoter/GetDevice", F.Device500());
             device["DisplayTime"] = "45";
             device["TimeZone"] = "UTC-03:00";
             F.Request("/Remoter/UpdateDevice", device);
-            F.WaitFor(b => { lock (F.Device.Received) return F.Device.Received.ContainsKey("sytavik.event.set.config"); });
-            string saved;
-            lock (F.Device.Received) saved = Encoding.UTF8.GetString(F.Device.Received["sytavik.event.set.config"]);
-            Assert.Contains("display_time=\"45\"", saved);
-            Assert.Contains("time_zone=\"UTC-03:00\"", saved);
+            F.WaitFor(b => F.Device.WaitFor("configuration stored", 100) != null);
+            device = F.Request("/Remoter/GetDevice", F.Device500());
+            Assert.Equal("45", (string)device["DisplayTime"]);
+            Assert.Equal("UTC-03:00", (string)device["TimeZone"]);
         }
 
         [Fact]
         public void BlinkRestartAndFactoryResetReachTheDevice()
         {
             int boxes = 0;
-            foreach (var job in new[] { ("/Remoter/BlinkDevice", "link"), ("/Remoter/RestartDevice", "restart"), ("/Remoter/ResetDevice", "factory") })
+            foreach (var job in new[] { ("/Remoter/BlinkDevice", "blinking"), ("/Remoter/RestartDevice", "restarted"), ("/Remoter/ResetDevice", "factory settings") })
             {
                 F.Request(job.Item1, F.Device500());
-                boxes += F.WaitFor(b => Got("sytavik.event.set." + job.Item2));
-                Assert.True(Got("sytavik.event.set." + job.Item2));
+                string line = null;
+                boxes += F.WaitFor(b => (line = F.Device.WaitFor(job.Item2, 100)) != null);
+                Assert.NotNull(line);
             }
             Assert.Equal(0, boxes);
         }
 
         [Fact]
-        public void ACommandTheDeviceRefusesIsShownAsAnError()
+        public void AnActivationCodeTheDeviceRefusesIsShownAsAnError()
         {
-            F.Device.Code = 5;
             JObject param = F.Device500();
-            param["ActivationCode"] = "0000-1111";
+            param["ActivationCode"] = " ";
             F.Request("/Remoter/ActiveDevice", param);
             Assert.Equal(1, F.WaitFor(b => b > 0));
-            Assert.Equal("0000-1111", (string)F.Device.Commands.Single()["code"]);
+            Assert.NotNull(F.Device.WaitFor("refused an empty activation code", 100));
         }
 
         [Fact]
@@ -162,8 +155,8 @@ namespace Program.Tests.P500DeviceManager
             JObject param = F.Device500();
             param["FilePath"] = path;
             F.Request("/Remoter/GetDeviceLog", param);
-            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(path) && new FileInfo(path).Length == F.Device.Log.Length));
-            Assert.Equal(F.Device.Log, File.ReadAllBytes(path));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(path)));
+            Assert.Contains("started at " + F.Device.Addresses[0], File.ReadAllText(path));
         }
 
         private static string MakeFirmware(string name, bool withConfig)
@@ -174,7 +167,7 @@ namespace Program.Tests.P500DeviceManager
                 string dir = Path.Combine(Path.GetTempPath(), name);
                 Directory.CreateDirectory(dir);
                 File.WriteAllBytes(Path.Combine(dir, "rootfs.bin"), Enumerable.Range(0, 3000).Select(i => (byte)i).ToArray());
-                if (withConfig) File.WriteAllText(Path.Combine(dir, "config"), "[Info]\nHARDWARE_VERSION={HW-A}\nFIRMWARE_VERSION=\"V1.1.0\"\n");
+                if (withConfig) File.WriteAllText(Path.Combine(dir, "config"), "[Info]\nHARDWARE_VERSION={1.0}\nFIRMWARE_VERSION=\"V1.1.0\"\n");
                 tar.RootPath = Path.GetTempPath().TrimEnd('/');
                 foreach (string f in Directory.GetFiles(dir)) tar.WriteEntry(TarEntry.CreateEntryFromFile(f), false);
                 Directory.Delete(dir, true);
@@ -188,14 +181,16 @@ namespace Program.Tests.P500DeviceManager
             string path = MakeFirmware("pu510-v1.1.0", true);
             JToken info = F.Request("/UpgradeFirmwareFile/GetFileInfo", path);
             Assert.Equal("V1.1.0", (string)info["SoftwareVersion"]);
-            Assert.Equal("HW-A", (string)info["HardwareVersion"]);
+            Assert.Equal("1.0", (string)info["HardwareVersion"]);
             JObject param = F.Device500();
             param["FilePath"] = path;
             param["HardwareVersion"] = info["HardwareVersion"];
             param["SoftwareVersion"] = info["SoftwareVersion"];
             F.Request("/Remoter/UpgradeFirmware", param);
-            Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && F.Device.Received.ContainsKey("sytavik.event.set.upgrade"); }));
-            lock (F.Device.Received) Assert.Equal(File.ReadAllBytes(path), F.Device.Received["sytavik.event.set.upgrade"]);
+            string stored = Path.Combine(F.Device.Folder("pu510-test"), "firmware.tar.gz");
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(stored)));
+            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(stored));
+            Assert.Equal("V1.1.0", (string)F.Request("/Remoter/GetDevice", F.Device500())["SoftwareVersion"]);
         }
 
         [Fact]

@@ -9,7 +9,7 @@ using PelmeDor;
 using PelmeDor.AddIns;
 using PelmeDor.P600;
 using PelmeDor.UI;
-using Program.Tests.DCP;
+using Program.Tests.DeviceManager;
 using SYRITIALib;
 using TorvoLin;
 using Xunit;
@@ -93,15 +93,15 @@ namespace Program.Tests.P600
             Assert.Equal("ttymxc1", truboot.Element("MB_SLAVE").Element("COM").Attribute("path").Value);
         }
 
-        [NetnsFact]
+        [Fact]
         public void ADeviceScannedOnTheChosenCardIsAddedAsTheResourcesCPU()
         {
-            using (var device = new TDCPStandInDevice { DeviceType = "PU611" })
+            using (var device = new StandInDevice("PU611:press-left"))
             {
                 JArray cards = null, scanned = null;
                 TR.ServerClient.CreateRequest("/TDCP/NetworkCard/GetCardList", null).Success(o => cards = o as JArray).Request();
                 JToken scan = new JObject();
-                scan["NetworkCardId"] = cards.Single(c => c.Value<string>("Name") == device.CardName)["NetworkCardId"];
+                scan["NetworkCardId"] = cards.Single(c => c.Value<string>("Name") == device.Card)["NetworkCardId"];
                 scan["ShowUI"] = false;
                 TR.ServerClient.CreateRequest("/Remoter/ScanDevice", scan).Request();
                 for (int wait = 0; wait < 50 && (scanned == null || scanned.Count == 0); wait++)
@@ -109,11 +109,11 @@ namespace Program.Tests.P600
                     Thread.Sleep(100);
                     TR.ServerClient.CreateRequest("/Remoter/DeviceScanner/GetCPUList", null).Success(o => scanned = o as JArray).Request();
                 }
-                Assert.Equal(device.IP.ToString(), scanned.Single().Value<string>("IPAddress"));
+                Assert.Equal(device.Addresses[0], scanned.Single().Value<string>("IPAddress"));
                 TR.ServerClient.CreateRequest("/Business/CPU/AddRemoteDevice", scanned.Single()).Request();
                 JToken cpu = null;
                 TR.ServerClient.CreateRequest("/CPU/GetDevice", null).Success(o => cpu = o as JToken).Request();
-                Assert.Equal(device.DeviceName, cpu.Value<string>("Name"));
+                Assert.Equal("press-left", cpu.Value<string>("Name"));
             }
         }
 

@@ -9,6 +9,7 @@ using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
 using TorvoLin.Common.TATK;
+using Program.Tests.DeviceManager;
 using ValriNia;
 
 namespace Program.Tests.P600DeviceManager
@@ -111,14 +112,14 @@ namespace Program.Tests.P600DeviceManager
         }
 
         /// <summary>The card id of the stand-in's veth end, from the card list the scan type box shows.</summary>
-        public string CardId(P600StandInDevice device)
+        public string CardId(StandInDevice device)
         {
             var cards = (JArray)Request("/TDCP/NetworkCard/GetCardList", null);
-            return cards.Single(c => c.Value<string>("Name") == device.TDCP.CardName).Value<string>("NetworkCardId");
+            return cards.Single(c => c.Value<string>("Name") == device.Card).Value<string>("NetworkCardId");
         }
 
         /// <summary>Scans the stand-in's card through the scan route; returns the device the scan hands on.</summary>
-        public JToken Scan(P600StandInDevice device)
+        public JToken Scan(StandInDevice device)
         {
             var remoter = Bean<object>("ScanDeviceRemoter");
             FieldInfo field = remoter.GetType().GetField("AppEngine");

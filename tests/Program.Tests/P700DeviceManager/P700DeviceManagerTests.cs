@@ -10,7 +10,7 @@ using ICSharpCode.SharpZipLib.Tar;
 using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
-using Program.Tests.TATK;
+using Program.Tests.DeviceManager;
 using ValriNia;
 using ValriNia.P700;
 using Xunit;
@@ -23,8 +23,7 @@ namespace Program.Tests.P700DeviceManager
     /// </summary>
     public class P700Fixture : IDisposable
     {
-        public readonly VethFixture Veth = new VethFixture();
-        public readonly P700StandInDevice Device = new P700StandInDevice(VethFixture.Address);
+        public readonly StandInDevice Device = new StandInDevice("PU710:pu710", "PU710:pu710-b");
         public IEventServerClient Client;
         private MainWindowForm Main;
 
@@ -74,14 +73,18 @@ namespace Program.Tests.P700DeviceManager
             return boxes;
         }
 
-        public JObject Device700() => new JObject { ["NetworkCardId"] = VethFixture.Card, ["IPAddress"] = VethFixture.Address, ["Name"] = "pu710", ["DeviceType"] = "PU710" };
+        public JObject Device700(int n = 0) => new JObject { ["NetworkCardId"] = Device.Card, ["IPAddress"] = Device.Addresses[n], ["Name"] = n == 0 ? "pu710" : "pu710-b", ["DeviceType"] = "PU710" };
 
-        public byte[] Received(string method) { lock (Device.Received) return Device.Received.TryGetValue(method, out byte[] data) ? data : null; }
+        /// <summary>A file the device was sent and keeps in its folder; null until it is there.</summary>
+        public byte[] Received(string name, int n = 0)
+        {
+            string path = Path.Combine(Device.Folder(n == 0 ? "pu710" : "pu710-b"), name);
+            return File.Exists(path) ? File.ReadAllBytes(path) : null;
+        }
 
         public void Dispose()
         {
             Device.Dispose();
-            Veth.Dispose();
         }
     }
 
@@ -93,22 +96,18 @@ namespace Program.Tests.P700DeviceManager
         public P700DeviceManagerTests(P700Fixture fixture)
         {
             F = fixture;
-            F.Device.Code = 0;
-            lock (F.Device.Commands) F.Device.Commands.Clear();
-            lock (F.Device.Received) F.Device.Received.Clear();
         }
-
-        private bool Got(string method) { lock (F.Device.Commands) return F.Device.Commands.Any(c => (string)c["method"] == method); }
 
         [Fact]
         public void RestartAndFactoryResetReachTheDevice()
         {
             int boxes = 0;
-            foreach (var job in new[] { ("/Remote/RestartDevice", "restart"), ("/Remote/ResetDevice", "factory") })
+            foreach (var job in new[] { ("/Remote/RestartDevice", "restarted"), ("/Remote/ResetDevice", "factory settings") })
             {
                 F.Request(job.Item1, F.Device700());
-                boxes += F.WaitFor(b => Got("sytavik.event.set." + job.Item2));
-                Assert.True(Got("sytavik.event.set." + job.Item2));
+                string line = null;
+                boxes += F.WaitFor(b => (line = F.Device.WaitFor(job.Item2, 100)) != null);
+                Assert.NotNull(line);
             }
             Assert.Equal(0, boxes);
         }
@@ -119,8 +118,9 @@ namespace Program.Tests.P700DeviceManager
             JObject param = F.Device700();
             param["ActivationCode"] = "A1B2C3D4";
             F.Request("/Remote/ActiveDevice", param);
-            Assert.Equal(0, F.WaitFor(b => Got("sytavik.event.set.activation")));
-            Assert.Equal("A1B2C3D4", (string)F.Device.Commands.Single()["code"]);
+            string line = null;
+            Assert.Equal(0, F.WaitFor(b => (line = F.Device.WaitFor("activated", 100)) != null));
+            Assert.EndsWith("activated with code A1B2C3D4", line);
         }
 
         private static string MakeFirmware(string name, int size)
@@ -148,8 +148,7 @@ namespace Program.Tests.P700DeviceManager
             JObject param = F.Device700();
             param["FilePath"] = path;
             F.Request("/Remote/UpgradeFirmware", param);
-            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Received("sytavik.event.set.upgrade") != null));
-            Assert.Equal(File.ReadAllBytes(path), F.Received("sytavik.event.set.upgrade"));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.ReadAllBytes(path).SequenceEqual(F.Received("firmware.tar.gz") ?? new byte[0])));
         }
 
         [Fact]
@@ -158,9 +157,11 @@ namespace Program.Tests.P700DeviceManager
             // The task of a test before ends on its timer's next tick (a second): the batch starts after it.
             string path = MakeFirmware("p700-fw-batch", 300000);
             Thread.Sleep(1500);
-            F.Request("/Remote/BetchUpgradeFirmware", new JObject { ["FilePath"] = path, ["DeviceList"] = new JArray(F.Device700()) });
-            F.WaitFor(b => F.Received("sytavik.event.set.upgrade") != null);
-            Assert.Equal(File.ReadAllBytes(path), F.Received("sytavik.event.set.upgrade"));
+            F.Request("/Remote/BetchUpgradeFirmware", new JObject { ["FilePath"] = path, ["DeviceList"] = new JArray(F.Device700(0), F.Device700(1)) });
+            byte[] sent = File.ReadAllBytes(path);
+            F.WaitFor(b => sent.SequenceEqual(F.Received("firmware.tar.gz", 0) ?? new byte[0]) && sent.SequenceEqual(F.Received("firmware.tar.gz", 1) ?? new byte[0]));
+            Assert.Equal(sent, F.Received("firmware.tar.gz", 0));
+            Assert.Equal(sent, F.Received("firmware.tar.gz", 1));
         }
 
         [Fact]
@@ -175,10 +176,9 @@ namespace Program.Tests.P700DeviceManager
             JObject device = F.Device700();
             device["IOC"] = ioc;
             F.Request("/Remote/ChannelGroup/UpdateIOC", device);
-            F.WaitFor(b => F.Received("sytavik.event.set.io") != null);
-            string saved = Encoding.UTF8.GetString(F.Received("sytavik.event.set.io"));
-            Assert.Contains("name=\"DI710\"", saved);
-            Assert.Contains("name=\"AO710\"", saved);
+            F.WaitFor(b => F.Received("io.xml") != null);
+            ioc = F.Request("/Remote/ChannelGroup/GetIOC", F.Device700());
+            Assert.Equal(new[] { "DI710", "AO710" }, ioc["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
         }
     }
 }

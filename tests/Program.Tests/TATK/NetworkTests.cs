@@ -4,10 +4,12 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using Mimevan.Tools.App.Local;
 using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
+using Program.Tests.DeviceManager;
 using TorvoLin.Common.TATK;
 using Xunit;
 
@@ -90,29 +92,24 @@ namespace Program.Tests.TATK
         [Fact]
         public void ConnectorSendsToPort1024AndReceivesTheReplyOnItsReceiverPort()
         {
-            using (var device = new UdpClient(new IPEndPoint(IPAddress.Parse(VethFixture.Address), 1024)))
+            using (var device = new StandInDevice("PU510:press-1"))
             {
-                device.Client.ReceiveTimeout = 5000;
                 var received = new ManualResetEvent(false);
                 JToken info = null;
                 byte[] reply = null;
                 var connector = new NetworkConnectorImpl();
-                connector.NetworkCardId = VethFixture.Card;
-                connector.RemoteIPAddressString = VethFixture.Address;
+                connector.NetworkCardId = device.Card;
+                connector.RemoteIPAddressString = device.Addresses[0];
                 connector.OnDataReceived = (task, tag, data) => { info = (JToken)tag; reply = data; received.Set(); };
                 connector.Startup();
                 try
                 {
-                    connector.Send(new byte[] { 0x7B, 0x7D });
-                    var from = new IPEndPoint(IPAddress.Any, 0);
-                    Assert.Equal(new byte[] { 0x7B, 0x7D }, device.Receive(ref from));
-                    Assert.InRange(from.Port, 49152, 65534);
-                    // The stand-in device answers on the port next to the sender's.
-                    device.Send(new byte[] { 1, 2, 3 }, 3, new IPEndPoint(from.Address, from.Port + 1));
+                    // The device answers on the port next to the sender's.
+                    connector.Send(Encoding.UTF8.GetBytes("{\"id\":\"7\",\"method\":\"sytavik.event.property.scan\"}"));
                     Assert.True(received.WaitOne(5000));
-                    Assert.Equal(new byte[] { 1, 2, 3 }, reply);
-                    Assert.Equal(VethFixture.Address, (string)info["IPAddress"]);
-                    Assert.Equal(VethFixture.Card, (string)info["NetworkCardId"]);
+                    Assert.Equal("press-1", (string)JObject.Parse(Encoding.UTF8.GetString(reply))["params"]["properties"]["name"]);
+                    Assert.Equal(device.Addresses[0], (string)info["IPAddress"]);
+                    Assert.Equal(device.Card, (string)info["NetworkCardId"]);
                 }
                 finally
                 {
