@@ -17,7 +17,7 @@ namespace Program.Tests
             var type = typeof(TorvoLin.Common.TATK.TATKConfiguration);
             var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
             var stack = (TorvoLin.IGUIStack)type.GetField("__GUIStack", flags).GetValue(null);
-            if (TorvoLin.TAppManager.TApp != null && stack != null && (stack.RootGUI == null || stack.RootGUI.IsDisposed))
+            if (stack != null && (stack.RootGUI == null || stack.RootGUI.IsDisposed))
             {
                 type.GetField("__GUIStack", flags).SetValue(null, null);
                 type.GetField("__LanguageHelper", flags).SetValue(null, null);

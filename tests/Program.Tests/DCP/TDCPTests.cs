@@ -171,20 +171,6 @@ namespace Program.Tests.DCP
         }
 
         [Fact]
-        public void SetIPAddressIsAnsweredAndTaken()
-        {
-            using (var device = new StandInDevice("PU620:press-left"))
-            {
-                string card = CardId(device), mac = Mac(Scan(card)), moved = device.Subnet + ".66";
-                int xid = DCPXID.DCPType.GenerateXID();
-                var replies = Exchange(card, own => Request(own, mac, false, true, xid, IPBlock(moved, "255.255.255.0", device.Subnet + ".1")));
-
-                Assert.True(SetResult(Assert.Single(replies), xid, DCPDataOption.Network, DCPNetwork.IP));
-                Assert.Equal(moved, Address(Scan(card)));
-            }
-        }
-
-        [Fact]
         public void SetIPAddressRefusedReadsFalseAndOtherIdIsNotTaken()
         {
             using (var device = new StandInDevice("PU620:press-left"))

@@ -1,44 +1,29 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
 using ValriNia;
 using Xunit;
 
 namespace Program.Tests.DeviceManager
 {
+    [Collection("Windows Forms")]
     public class StartTests
     {
-        private static ValriNia.ITApp StartApp()
-        {
-            ValriNia.ITApp app = new TAppFactoryImpl().Generate();
-            TorvoLin.TAppManager.Startup(app);
-            return app;
-        }
-
+        /// <summary>
+        /// The start loads the deployment's plug-ins from Plugins (their tools stand on the main window's toolbar); closing
+        /// the main window shuts the app down and ends the start.
+        /// </summary>
         [Fact]
-        public void GeneratedAppStartsAndResolvesItsServices()
+        public void TheStartShowsThePluginsToolsAndClosingTheMainWindowShutsTheAppDown()
         {
-            ValriNia.ITApp app = StartApp();
+            var start = new DeviceManagerStart(DeviceManagerStart.Udp);
             try
             {
-                Assert.Same(app, TorvoLin.TAppManager.TApp);
-                Assert.NotNull(app.GetService<ValriNia.ITAppConfiguration>("AppConfiguration"));
-                Assert.NotNull(app.GetService<TorvoLin.IGUIStack>("GUIStack"));
-                Assert.NotNull(app.GetService<TorvoLin.IImageManager>("ImageManager"));
+                string[] tools = start.Invoke(() => start.Toolbar.Items.OfType<ITTSI>().Select(tool => tool.TName).ToArray());
+                Assert.Equal(new[] { "RefreshTDDListButton", "RefreshTSIButton", "TDTFilterButton", "TDTSeparator", "TEFSeparator",
+                    "TFBUButton", "TMFSeparator", "TNTPButton", "TSIComboBox", "TSTComboBox", "TSTSeparator" }, tools.OrderBy(name => name, StringComparer.Ordinal));
             }
-            finally
-            {
-                TorvoLin.TAppManager.Shutdown();
-            }
-        }
-
-        [Fact]
-        public void ClosingTheMainWindowShutsTheAppDown()
-        {
-            ValriNia.ITApp app = StartApp();
-            MainWindowForm mainWindow = app.GetService<MainWindowForm>("MainWindowForm");
-            mainWindow.Show();
-            Application.DoEvents();
-            Assert.Same(mainWindow, app.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI);
-            mainWindow.Close();
+            finally { start.Close(); }
             Assert.Null(TorvoLin.TAppManager.TApp);
         }
     }

@@ -1,74 +1,77 @@
 using System;
-using System.Reflection;
-using Mimevan.Tools.App.Local;
-using Mimevan.Tools.Server;
-using Newtonsoft.Json.Linq;
-using ValriNia;
-using ValriNia.Protocol.TUDP2019;
+using System.Linq;
+using System.Windows.Forms;
+using ValriNia.Instance.GUI;
 using Xunit;
 
 namespace Program.Tests.DeviceManager
 {
-    /// <summary>
-    /// The TUDP2019 plug-in started as the plug-in manager starts it, scanning and setting the time
-    /// through the stand-in device's card.
-    /// </summary>
-    [Collection("Windows Forms")]
-    public class TUDP2019Tests
+    /// <summary>Stand-in P500 and P700 devices, then the UDP device manager started as ValriNia.exe starts it.</summary>
+    public sealed class UdpDeviceManager : IDisposable
     {
+        public readonly StandInDevice Devices = new StandInDevice("PU510:press-1", "CI510:io-1", "CM710:gate-1");
+        DeviceManagerStart start;
+
+        /// <summary>Started by the first test that asks, so after the toolkit has let go of an earlier start's app.</summary>
+        public DeviceManagerStart Start { get { return start ?? (start = new DeviceManagerStart(DeviceManagerStart.Udp)); } }
+
+        public void Dispose()
+        {
+            // The next class may start the device manager again.
+            start?.Close();
+            Devices.Dispose();
+        }
+    }
+
+    /// <summary>The TUDP2019 plug-in's jobs from the main window: the scan at start lists the devices as their
+    /// families' plug-ins (073, 063) format them, the type filter, the time synchronisation.</summary>
+    [Collection("Windows Forms")]
+    public class TUDP2019Tests : IClassFixture<UdpDeviceManager>
+    {
+        readonly UdpDeviceManager F;
+
+        public TUDP2019Tests(UdpDeviceManager fixture) { F = fixture; }
+
         [Fact]
-        public void ScanHandsTheDevicesAnswerToTheDeviceFormatters()
+        public void TheScanAtStartListsTheDevicesAsTheirFamiliesFormatThem()
         {
-            using (var device = new StandInDevice("CM710:gateway-3"))
-            {
-                var formatter = new RecordingTDDFactory();
-                RunWithPlugin(app => app.GetService<ITDDFactoryManager>("TDDFactoryManager").AddFactory(formatter),
-                    session => session.GetAppBean("TDS").GetValue<ITDS>().Startup(CardParam(device)));
-
-                Assert.True(formatter.Formatted.TryTake(out JToken found, 10000));
-                Assert.Equal("gateway-3", (string)found["Name"]);
-                Assert.Equal("CM710", (string)found["DeviceType"]);
-                Assert.StartsWith("CM710-", (string)found["SerialNumber"]);
-            }
+            var listed = new[] { "press-1", "io-1", "gate-1" }.Select(F.Start.Device).ToArray();
+            Assert.Equal(new[] { "P500", "P500", "P700" }, listed.Select(d => d.Value<string>("ProductFamily")));
+            Assert.Equal(new[] { "PU510", "CI510", "CM710" }, listed.Select(d => d.Value<string>("DeviceType")));
+            Assert.Equal(F.Devices.Addresses, listed.Select(d => d.Value<string>("IPAddress")));
+            Assert.All(listed, d => Assert.Equal(F.Devices.Card, d.Value<string>("NetworkCardId")));
         }
 
+        /// <summary>Every device type starts checked (shown); unchecking one and closing the menu hides that type.</summary>
         [Fact]
-        public void TimeSyncSendsTheSetTimeRequestOnTheCard()
+        public void DeviceTypeFilterHidesTheUncheckedType()
         {
-            using (var device = new StandInDevice("PU510:press-1"))
-            {
-                RunWithPlugin(app => { }, session => session.GetAppBean("TNTP").GetValue<ITNTP>().Startup(CardParam(device)));
-
-                string line = device.WaitFor("clock set to ");
-                DateTime set = DateTime.Parse(line.Substring(line.IndexOf("clock set to ") + 13));
-                Assert.InRange((DateTime.Now - set).TotalSeconds, -5, 60);
-            }
-        }
-
-        private static JToken CardParam(StandInDevice device)
-        {
-            JObject param = new JObject();
-            param["ScanType"] = "Network";
-            param["ScanInterface"] = device.Card;
-            return param;
-        }
-
-        private static void RunWithPlugin(System.Action<ValriNia.ITApp> prepare, System.Action<IAppSession> act)
-        {
-            ValriNia.ITApp app = new TAppFactoryImpl().Generate();
-            var plugin = new PluginImpl();
+            F.Start.Device("press-1");
+            TDTFilterButton filter = F.Start.Invoke(() => F.Start.Toolbar.Items.OfType<TDTFilterButton>().Single());
+            Func<string, ToolStripMenuItem> item = type => F.Start.Invoke(() => filter.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == type));
+            Action<string> toggle = type => F.Start.Invoke(() => { filter.ShowDropDown(); item(type).PerformClick(); filter.HideDropDown(); return 0; });
+            Assert.True(F.Start.Invoke(() => item("PU510").Checked));
+            toggle("PU510");
             try
             {
-                TorvoLin.TAppManager.Startup(app);
-                plugin.Startup();
-                prepare(app);
-                var pluginApp = (IApplication)typeof(PluginImpl).GetField("App", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
-                act(pluginApp.AppSession);
+                Assert.Equal(new[] { "CI510", "CM710" }, F.Start.Listed().Select(d => d.Value<string>("DeviceType")).OrderBy(t => t));
             }
-            finally
+            finally { toggle("PU510"); }
+            Assert.Contains("PU510", F.Start.Listed().Select(d => d.Value<string>("DeviceType")));
+        }
+
+        [Fact]
+        public void TimeSyncButtonSetsTheDevicesClocks()
+        {
+            F.Start.Device("press-1");
+            while (F.Devices.Lines.TryTake(out string earlier)) { }
+            F.Start.Invoke(() => { F.Start.Toolbar.Items.OfType<TNTPButton>().Single().PerformClick(); return 0; });
+            foreach (string device in new[] { "press-1", "io-1", "gate-1" })
             {
-                plugin.Dispose();
-                TorvoLin.TAppManager.Shutdown();
+                string line = F.Devices.WaitFor(device + " ");
+                Assert.Contains("clock set to ", line);
+                DateTime set = DateTime.Parse(line.Substring(line.IndexOf("clock set to ") + 13));
+                Assert.InRange((DateTime.Now - set).TotalSeconds, -5, 60);
             }
         }
     }

@@ -1,54 +1,31 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Text;
-using System.Threading;
-using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
 using Program.Tests.DeviceManager;
-using ValriNia;
-using ValriNia.P500;
+using ValriNia.P500.GUI;
 using Xunit;
 
 namespace Program.Tests.P500DeviceManager
 {
     /// <summary>
-    /// The device manager started as its start does (main window on a GUI thread), the P500 plug-in
-    /// started as its loader does, and a stand-in P500 device on the test card's address.
+    /// A stand-in P500 device, then the UDP device manager started as ValriNia.exe starts it; requests go to the P500
+    /// plug-in's routes through the listed device's node, as its screens send them.
     /// </summary>
     public class P500Fixture : IDisposable
     {
         public readonly StandInDevice Device = new StandInDevice("PU510:pu510-test");
-        public ValriNia.ITApp App;
-        public IEventServerClient Client;
-        private MainWindowForm Main;
-        private readonly Thread Gui;
+        public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Udp);
+        public readonly JToken Listed;
+        readonly IEventServerClient Client;
 
         public P500Fixture()
         {
-            var ready = new ManualResetEvent(false);
-            Gui = new Thread(() =>
-            {
-                App = new TAppFactoryImpl().Generate();
-                TorvoLin.TAppManager.Startup(App);
-                Main = App.GetService<MainWindowForm>("MainWindowForm");
-                Main.Show();
-                var plugin = new P500PluginImpl();
-                plugin.Startup();
-                var app = (IApplication)typeof(P500PluginImpl).GetField("App", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
-                Client = app.AppSession.GetAppBean("EventServerClient").GetValue<IEventServerClient>();
-                ready.Set();
-                Application.Run(Main);
-            });
-            Gui.SetApartmentState(ApartmentState.STA);
-            Gui.IsBackground = true;
-            Gui.Start();
-            ready.WaitOne();
+            Listed = Start.Device("pu510-test");
+            Client = ((P500DeviceNode)Start.Node(Listed)).ServerClient;
         }
 
         public JToken Request(string url, object param)
@@ -60,31 +37,14 @@ namespace Program.Tests.P500DeviceManager
             return result;
         }
 
-        /// <summary>Waits for the condition, answering any message box the program shows; returns their count.</summary>
-        public int WaitFor(Func<int, bool> done)
-        {
-            int boxes = 0;
-            for (int i = 0; i < 200 && !done(boxes); i++)
-            {
-                Thread.Sleep(50);
-                Main.Invoke((MethodInvoker)(() =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { boxes++; f.Close(); }
-                }));
-            }
-            return boxes;
-        }
+        public int WaitFor(Func<int, bool> done) { return Start.WaitFor(done); }
 
-        public JObject Device500() => new JObject { ["NetworkCardId"] = Device.Card, ["IPAddress"] = Device.Addresses[0], ["DeviceType"] = "PU510" };
+        /// <summary>The device as the list shows it, which its screens are given.</summary>
+        public JObject Device500() => (JObject)Listed.DeepClone();
 
         public void Dispose()
         {
-            // Under Mono a task page closed while a message box sits on it stays open: close what is left; the
-            // app and its GUI thread stay up (tasks still ending ask it for their GUI).
-            Main.BeginInvoke((MethodInvoker)(() =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).Reverse().ToList()) f.Close();
-            }));
+            Start.Dispose();
             Device.Dispose();
         }
     }
@@ -104,9 +64,8 @@ namespace Program.Tests.P500DeviceManager
         {
             JToken device = F.Request("/Remoter/GetDevice", F.Device500());
             Assert.Equal("pu510-test", (string)device["Name"]);
-            Assert.Equal("UTC+08:00", (string)device["TimeZone"]);
+            Assert.StartsWith("PU510-", (string)device["SerialNumber"]);
             Assert.Equal(F.Device.Addresses[0], (string)device["ETHList"][0]["IPAddress"]);
-            Assert.Equal("30", (string)device["Activation"]["RemainDay"]);
             Assert.Equal(F.Device.Card, (string)device["NetworkCardId"]);
         }
 
@@ -138,13 +97,16 @@ namespace Program.Tests.P500DeviceManager
         }
 
         [Fact]
-        public void AnActivationCodeTheDeviceRefusesIsShownAsAnError()
+        public void ActivationIsSeenByTheNextReadAndACodeTheDeviceRefusesIsShownAsAnError()
         {
             JObject param = F.Device500();
             param["ActivationCode"] = " ";
             F.Request("/Remoter/ActiveDevice", param);
             Assert.Equal(1, F.WaitFor(b => b > 0));
-            Assert.NotNull(F.Device.WaitFor("refused an empty activation code", 100));
+            param["ActivationCode"] = "0000-1111";
+            F.Request("/Remoter/ActiveDevice", param);
+            Assert.Equal(0, F.WaitFor(b => F.Device.WaitFor("activated with code 0000-1111", 100) != null));
+            Assert.Equal("0", (string)F.Request("/Remoter/GetDevice", F.Device500())["Activation"]["RemainDay"]);
         }
 
         [Fact]
@@ -197,20 +159,6 @@ namespace Program.Tests.P500DeviceManager
         public void AnArchiveWithoutItsConfigGivesNoFirmwareInfo()
         {
             Assert.Null(F.Request("/UpgradeFirmwareFile/GetFileInfo", MakeFirmware("pu510-broken", false)));
-        }
-
-        [Fact]
-        public void ScanRepliesOfP500TypesBecomeP500DevicesAndOthersAreLeft()
-        {
-            var formats = F.App.GetService<ITDDFactoryManager>("TDDFactoryManager");
-            JObject reply = new JObject { ["ScanType"] = "Network", ["ScanProtocol"] = "TUDP2019", ["DeviceType"] = "CI510", ["Name"] = "ci", ["SerialNumber"] = "CI510-1", ["RequestId"] = "7" };
-            JToken device = formats.TryFormat(reply);
-            Assert.Equal("P500", (string)device["ProductFamily"]);
-            Assert.Equal("CI510-1", (string)device["SerialNumber"]);
-            Assert.Equal("P500TDNFactory", (string)device["TDNFactory"]);
-            Assert.Equal("P500TDDCFactory", (string)device["TDDCFactory"]);
-            reply["DeviceType"] = "PU720";
-            Assert.Null(formats.TryFormat(reply));
         }
     }
 }

@@ -1,52 +1,30 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Text;
 using System.Threading;
-using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
 using Program.Tests.DeviceManager;
-using ValriNia;
 using ValriNia.P700;
 using Xunit;
 
 namespace Program.Tests.P700DeviceManager
 {
     /// <summary>
-    /// The device manager started as its start does (main window on a GUI thread), the P700 plug-in
-    /// started as its loader does, and a stand-in P700 device on the test card's address.
+    /// Two stand-in PU710 devices, then the UDP device manager started as ValriNia.exe starts it; requests go to the
+    /// P700 plug-in's routes through the listed device's node, as its screens send them.
     /// </summary>
     public class P700Fixture : IDisposable
     {
         public readonly StandInDevice Device = new StandInDevice("PU710:pu710", "PU710:pu710-b");
-        public IEventServerClient Client;
-        private MainWindowForm Main;
+        public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Udp);
+        readonly IEventServerClient Client;
 
         public P700Fixture()
         {
-            var ready = new ManualResetEvent(false);
-            var gui = new Thread(() =>
-            {
-                ValriNia.ITApp app = new TAppFactoryImpl().Generate();
-                TorvoLin.TAppManager.Startup(app);
-                Main = app.GetService<MainWindowForm>("MainWindowForm");
-                Main.Show();
-                var plugin = new P700PluginImpl();
-                plugin.Startup();
-                var p700 = (IApplication)typeof(P700PluginImpl).GetField("App", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
-                Client = p700.AppSession.GetAppBean("EventServerClient").GetValue<IEventServerClient>();
-                ready.Set();
-                Application.Run(Main);
-            });
-            gui.SetApartmentState(ApartmentState.STA);
-            gui.IsBackground = true;
-            gui.Start();
-            ready.WaitOne();
+            Client = ((PU710DeviceNode)Start.Node(Start.Device("pu710"))).ServerClient;
         }
 
         public JToken Request(string url, object param)
@@ -58,22 +36,10 @@ namespace Program.Tests.P700DeviceManager
             return result;
         }
 
-        /// <summary>Waits for the condition, answering any message box the program shows; returns their count.</summary>
-        public int WaitFor(Func<int, bool> done)
-        {
-            int boxes = 0;
-            for (int i = 0; i < 300 && !done(boxes); i++)
-            {
-                Thread.Sleep(50);
-                Main.Invoke((MethodInvoker)(() =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { boxes++; f.Close(); }
-                }));
-            }
-            return boxes;
-        }
+        public int WaitFor(Func<int, bool> done) { return Start.WaitFor(done); }
 
-        public JObject Device700(int n = 0) => new JObject { ["NetworkCardId"] = Device.Card, ["IPAddress"] = Device.Addresses[n], ["Name"] = n == 0 ? "pu710" : "pu710-b", ["DeviceType"] = "PU710" };
+        /// <summary>The device as the list shows it, which its screens are given.</summary>
+        public JObject Device700(int n = 0) => (JObject)Start.Device(n == 0 ? "pu710" : "pu710-b").DeepClone();
 
         /// <summary>A file the device was sent and keeps in its folder; null until it is there.</summary>
         public byte[] Received(string name, int n = 0)
@@ -84,6 +50,7 @@ namespace Program.Tests.P700DeviceManager
 
         public void Dispose()
         {
+            Start.Dispose();
             Device.Dispose();
         }
     }
@@ -113,14 +80,14 @@ namespace Program.Tests.P700DeviceManager
         }
 
         [Fact]
-        public void ActivationSendsTheCodeToTheDevice()
+        public void SavesAChangedConfigurationThatTheNextReadShows()
         {
-            JObject param = F.Device700();
-            param["ActivationCode"] = "A1B2C3D4";
-            F.Request("/Remote/ActiveDevice", param);
-            string line = null;
-            Assert.Equal(0, F.WaitFor(b => (line = F.Device.WaitFor("activated", 100)) != null));
-            Assert.EndsWith("activated with code A1B2C3D4", line);
+            JToken device = F.Request("/Remote/PU710/GetDevice", F.Device700(1));
+            Assert.Equal("pu710-b", (string)device["Name"]);
+            device["ETHList"][1]["IPAddress"] = "192.168.1.77";
+            F.Request("/Remote/PU710/UpdateDevice", device);
+            F.WaitFor(b => F.Device.WaitFor("configuration stored", 100) != null);
+            Assert.Equal("192.168.1.77", (string)F.Request("/Remote/PU710/GetDevice", F.Device700(1))["ETHList"][1]["IPAddress"]);
         }
 
         private static string MakeFirmware(string name, int size)
@@ -149,6 +116,7 @@ namespace Program.Tests.P700DeviceManager
             param["FilePath"] = path;
             F.Request("/Remote/UpgradeFirmware", param);
             Assert.Equal(1, F.WaitFor(b => b > 0 && File.ReadAllBytes(path).SequenceEqual(F.Received("firmware.tar.gz") ?? new byte[0])));
+            Assert.Equal("2.4.0", (string)F.Request("/Remote/PU710/GetDevice", F.Device700())["SoftwareVersion"]);
         }
 
         [Fact]
