@@ -327,10 +327,14 @@ namespace Devices
             {
                 if (child.Attributes.Count == 0) { Merge(child, context); continue; }
                 string key = child.HasAttribute("slot") ? "slot" : child.HasAttribute("port") ? "port" : null;
-                XmlElement match = (context ?? config.DocumentElement).SelectNodes("descendant-or-self::" + child.Name).OfType<XmlElement>()
+                // A network port goes onto the device's port of its slot, whatever the element is called.
+                string tag = child.HasAttribute("ipaddr") ? "NET" : child.Name;
+                XmlElement match = (context ?? config.DocumentElement).SelectNodes("descendant-or-self::" + tag).OfType<XmlElement>()
                     .FirstOrDefault(e => key == null || e.GetAttribute(key) == child.GetAttribute(key));
                 foreach (XmlAttribute attribute in child.Attributes)
                 {
+                    // A port keeps its name and its MAC address.
+                    if (tag == "NET" && (attribute.Name == "name" || attribute.Name == "macaddr")) { continue; }
                     string name = match == null && child.Name == "REDUNDANCY" && attribute.Name == "mode" ? "redu_mode" : attribute.Name;
                     (match ?? Element).SetAttribute(name, attribute.Value);
                 }
