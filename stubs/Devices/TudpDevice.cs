@@ -25,6 +25,9 @@ namespace Devices
 
         readonly bool p500;
         readonly int chunk;
+        /// <summary>The devices of one program leave the factory with station ids 1, 2, ... in the order they are named.</summary>
+        static int stations;
+        readonly int station = Interlocked.Increment(ref stations);
         XmlDocument config;
         byte[] io;
         volatile UdpClient socket;
@@ -373,7 +376,9 @@ namespace Devices
                     + (Type == "PU510"
                         ? "<SIM_CARD name=\"SIM1\" type=\"4G\" iccid=\"89860000000000000000\" imei=\"860000000000000\" signal=\"20\" />"
                           + "<GPS state=\"1\" latitude=\"31.2304\" longitude=\"121.4737\" altitude=\"4\" accuracy=\"5\" satellite_num=\"7\" />"
-                        : "<SLAVE TCPTimeout=\"1000\" tcp_port=\"502\" delay_time=\"10\"><COM port=\"1\" enable=\"1\" speed=\"9600\" databits=\"8\" parity=\"0\" stopbits=\"1\" timeout=\"1000\" /></SLAVE>")
+                        : "<SLAVE slave_id=\"1\" mode=\"TRUBUS_TCP\"><TCP timeout=\"1000\" tcp_port=\"502\" />"
+                          + "<COM port=\"0\" slot=\"0\" enable=\"1\" speed=\"9600\" databits=\"8\" parity=\"None\" stopbits=\"1\" delay_time=\"10\" timeout=\"1000\" />"
+                          + "<COM port=\"1\" slot=\"1\" enable=\"0\" speed=\"9600\" databits=\"8\" parity=\"None\" stopbits=\"1\" delay_time=\"10\" timeout=\"1000\" /></SLAVE>")
                     + "</DEVICE>";
                 ioXml = "<Root_Node><CI model=\"" + Type + "\"><LOC type=\"1\" name=\"LOC1\" interface=\"1\" id=\"1\" DI=\"8\" DO=\"8\" AI=\"0\" AO=\"0\" /></CI></Root_Node>";
             }
@@ -383,7 +388,7 @@ namespace Devices
                 string arg = "<NET mode=\"0\" port=\"1\" slot=\"1\" name=\"ETH1\" " + net + " /><NET mode=\"0\" port=\"2\" slot=\"2\" name=\"ETH2\" " + second + " />";
                 if (Type != "CM720") { arg += "<COM mode=\"0\" port=\"1\" enable=\"1\" slot=\"1\" name=\"COM1\" speed=\"9600\" databits=\"8\" parity=\"0\" stopbits=\"1\" interval=\"10\" timeout=\"1000\" />"; }
                 if (Type == "CI710") { arg = "<SLAVE_MODE mode=\"0\" /><BACKPLANE_MODE mode=\"0\" />" + arg; }
-                xml = "<CONFIG><" + tag + " " + device + " id=\"1\" redu_mode=\"0\" redu_status=\"1\" description=\"\"><SYSTEM>"
+                xml = "<CONFIG><" + tag + " " + device + " id=\"" + station + "\" redu_mode=\"0\" redu_status=\"1\" description=\"\"><SYSTEM>"
                     + "<VERSION hw_ver=\"" + HardwareVersion + "\" sw_ver=\"\" sw_date=\"\" /><TIME cur_time=\"\" run_time=\"\" />"
                     + "<ACTIVATION state=\"0\" remain_day=\"30\" /><SN sn_number=\"" + SerialNumber + "\" /></SYSTEM>"
                     + "<ARG>" + arg + "</ARG></" + tag + "></CONFIG>";

@@ -33,7 +33,8 @@ namespace Program.Tests.DeviceManager
                 string name = "ValriNia." + plugin + ".Hardware.dll";
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name), Path.Combine(plugins, name), true);
             }
-            gui = new Thread(() => ValriNia.Program.Main()) { IsBackground = true };
+            // The user's language, as the README's start gives it (LANG=en_US.UTF-8): the start takes the GUI thread's.
+            gui = new Thread(() => ValriNia.Program.Main()) { IsBackground = true, CurrentUICulture = new System.Globalization.CultureInfo("en-US") };
             gui.SetApartmentState(ApartmentState.STA);
             gui.Start();
             for (int i = 0; i < 300 && Main == null; i++)

@@ -1,6 +1,8 @@
+using System.Data;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
-using PelmeDor.Common.Service;
 using Program.Tests.Common;
 using Xunit;
 
@@ -15,11 +17,11 @@ namespace Program.Tests.MQTT
     {
         private readonly PlugInApp App = new PlugInApp();
 
+        private readonly string CPU;
+
         public MQTTTests()
         {
-            // The CPU's M3 storage area and its MQTT memory, made as the P500 CPU module (064) makes them.
-            string m3 = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CPU1", ["StorageArea"] = "M3", ["Category"] = "M3", ["StartIndex"] = 0UL, ["Size"] = 8192UL, ["MinSize"] = 8192UL });
-            App.Session.GetAppBean("MQTTMemoryPredistributionService").GetValue<IMQTTMemoryPredistributionService>().Predistribution(new JObject { ["ParentId"] = "CPU1", ["BlockId"] = m3 });
+            CPU = App.AddCPU();
         }
 
         public void Dispose() => App.Dispose();
@@ -31,7 +33,7 @@ namespace Program.Tests.MQTT
         {
             JToken mqtt = (JToken)App.Request("/Hardware/MQTT/GetMQTTByType", type);
             if (protocol != null) ((JObject)mqtt["Protocol"]).Merge(protocol);
-            mqtt["ParentId"] = "CPU1";
+            mqtt["ParentId"] = CPU;
             mqtt["Name"] = name;
             return (string)App.Request("/Business/MQTT/AddMQTT", mqtt);
         }
@@ -100,6 +102,35 @@ namespace Program.Tests.MQTT
             JToken back = ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single();
             Assert.Equal(new[] { "Speed", dataType, "0", "motor" },
                 new[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<string>("IOType"), back.Value<string>("Description") });
+        }
+
+        /// <summary>
+        /// Aliyun's batch-add screen offers its data types and IO types from the grid's first row on, and a chosen IO
+        /// type is saved as its value (Mono leaves the name it shows in the cell).
+        /// </summary>
+        [Fact]
+        public void AliyunBatchAddOffersItsTypesAndSavesTheChosenIOType()
+        {
+            string id = AddMQTT("1", "Aliyun1");
+            JToken topic = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single();
+            JToken readOnly = ((JArray)App.Request("/Config/MQTT/GetIOTypeList")).First();
+            Form form = App.Session.GetAppBean("AddAliyunMQTTVariableListPageForm").GetValue<Form>();
+            form.Tag = topic;
+            form.Show();
+            DataGridView grid = (DataGridView)form.Controls.Find("dataGridView", true)[0];
+            DataTable Choices(int column) => (DataTable)((DataGridViewComboBoxCell)grid.Rows[0].Cells[column]).DataSource;
+            Assert.Contains("INT", Choices(1).Rows.Cast<DataRow>().Select(item => item["Value"]));
+            Assert.Equal(readOnly.Value<string>("Value"), Choices(2).Rows[0]["Value"]);
+
+            grid.Rows.Add("Speed", "INT", readOnly.Value<string>("Name"), false, "motor");
+            ((Button)form.Controls.Find("okBtn", true)[0]).PerformClick();
+            for (int i = 0; i < 500 && form.Visible; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            JToken saved = ((JArray)App.Request("/MQTT/Default/GetVariableList", topic.Value<string>("Id"))).Single();
+            Assert.Equal(new[] { "Speed", readOnly.Value<string>("Value") }, new[] { saved.Value<string>("Name"), saved.Value<string>("IOType") });
         }
 
         /// <summary>

@@ -5,12 +5,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using Host;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor;
-using PelmeDor.AddIns;
-using PelmeDor.UI;
 using SYRITIALib;
 using TorvoLin;
 using Xunit;
@@ -18,40 +15,22 @@ using Xunit;
 namespace Program.Tests.P500
 {
     /// <summary>
-    /// A P500 resource added to the demo project in the stand-in host, opened through the P500 plug-in (048, with
-    /// 064, 065, 041 and 007) from Sytavik\Factory; its routes are asked as its screens ask them.
+    /// A P500 resource added to the demo project in the add-in started in the stand-in host, opened through the P500
+    /// plug-in (048, with 064, 065, 041 and 007) from Sytavik\Factory; its routes are asked as its screens ask them.
     /// </summary>
     public class P500Tests : IDisposable
     {
-        private readonly HostApplication Application = new HostApplication((window, text) => { }, 1033, true);
-        private readonly SytavikAddIn AddIn = new SytavikAddIn();
-        private readonly HostProject Project = HostForm.DemoProject();
-        private readonly HostConfiguration Configuration;
-        private Array Custom = new object[0];
+        private readonly AddInHost Host = new AddInHost();
 
-        public P500Tests()
-        {
-            foreach (string dir in new[] { "Hardware.Configuration1.Resource3", "Hardware.Configuration1.Resource4" })
-                if (Directory.Exists(dir)) Directory.Delete(dir, true);
-            AddIn.OnConnection(Application, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
-            new SytavikExplorer();
-            AddIn.OnStartupComplete(ref Custom);
-            Application.OpenProject(Project);
-            Configuration = (HostConfiguration)((HostConfigurations)((HostHardware)Project.Hardware).Configurations).List[0];
-        }
+        internal ITRInstance Open(string resource) => Host.Open(resource, "P500");
 
-        internal ITRInstance Open(string resource)
-        {
-            Application.AddResource(Configuration, resource, "P500");
-            JToken p = new JObject { ["Configuration"] = "Configuration1", ["Resource"] = resource };
-            return TAppManager.TApp.GetService<ITPManager>("TPManager").Project.GetTR(p).TR;
-        }
-
+        /// <summary>
+        /// Asks a route of the resource's plug-in; a refused request gives null.
+        /// </summary>
         internal static object Request(ITRInstance tr, string uri, object param = null)
         {
-            var client = (IEventServerClient)tr.GetType().GetField("ServerClient").GetValue(tr);
             object result = null;
-            client.CreateRequest(uri, param).Success(r => result = r).Error(e => { }).Request();
+            AddInHost.Field<IEventServerClient>(tr, "ServerClient").CreateRequest(uri, param).Success(r => result = r).Error(e => { }).Request();
             return result;
         }
 
@@ -114,6 +93,69 @@ namespace Program.Tests.P500
             Assert.Equal(new[] { "S_CI510", "S_ModBus" }, ((JArray)Request(tr, "/Views/Slave/GetDeviceList", cpuId)).Select(d => d.Value<string>("Name")).Where(n => n != null && n.StartsWith("S_")));
         }
 
+        /// <summary>
+        /// A ModBus slave's variables, saved as its variable screen saves them, each get a global variable; the P500
+        /// gives ModBus no memory, so its storage area is None.
+        /// </summary>
+        [Fact]
+        public void ModBusSlaveVariablesGetGlobalVariables()
+        {
+            ITRInstance tr = Open("Resource3");
+            string cpuId = AddCPU(tr);
+            var device = (JToken)Request(tr, "/Hardware/Slave/GetDeviceByName", "ModBus");
+            var position = ((JArray)Request(tr, "/Slave/Position/GetPositionList", cpuId))[0];
+            device["ParentId"] = cpuId;
+            device["IPAddress"] = "127.0.0.2";
+            device["PositionId"] = position["Id"];
+            device["PositionName"] = position["Name"];
+            string deviceId = (string)Request(tr, "/Business/Slave/AddDevice", device);
+
+            Request(tr, "/Business/Slave/ModBus/UpdateVariableList", new JObject { ["ParentId"] = deviceId, ["VariableList"] = Variables("Flow", "Level") });
+
+            JToken global = (JToken)Request(tr, "/CALVOMEX/GetVariableByDataId", VariableIds(tr, deviceId)[1]);
+            Assert.Equal(new[] { "A01_Level", "None" }, new[] { global.Value<string>("Name"), global.Value<string>("StorageArea") });
+        }
+
+        /// <summary>
+        /// A Modbus RTU device on a COM port: its variable screen (064's, opened by 041) saves through 041's actuator, which
+        /// asks the business route asked here.
+        /// </summary>
+        [Fact]
+        public void AModbusRTUDevicesVariablesAreSavedWithGlobalVariables()
+        {
+            ITRInstance tr = Open("Resource3");
+            string portId = ((JArray)Request(tr, "/COM/GetPortList", AddCPU(tr)))[0].Value<string>("Id");
+            string deviceId = (string)Request(tr, "/Business/P500PLC/AddDevice", new JObject { ["ParentId"] = portId, ["Brand"] = "Modbus",
+                ["DeviceType"] = "Modbus", ["Name"] = "Meter1", ["SlaveId"] = "3", ["Timeout"] = "500", ["Description"] = "energy meter" });
+
+            Request(tr, "/Business/P500PLC/ModbusRTU/UpdateVariableList", new JObject { ["ParentId"] = deviceId, ["VariableList"] = Variables("Power", "Energy") });
+
+            string[] ids = VariableIds(tr, deviceId);
+            Assert.Equal(2, ids.Length);
+            Assert.Equal("Meter1_Energy", ((JToken)Request(tr, "/CALVOMEX/GetVariableByDataId", ids[1])).Value<string>("Name"));
+        }
+
+        /// <summary>
+        /// The explorer's splitter distance, sent as the splitter is let go, is kept with the project.
+        /// </summary>
+        [Fact]
+        public void TheExplorersSplitterDistanceIsKept()
+        {
+            ITRInstance tr = Open("Resource3");
+            Request(tr, "/Project/UpdateSplitterDistance", 260);
+            Assert.Equal(260, Convert.ToInt32(Request(tr, "/Project/GetSplitterDistance")));
+        }
+
+        /// <summary>
+        /// Read-only INT variables of a holding register (function code 3), two registers apart, as the variable
+        /// screen sends them.
+        /// </summary>
+        private static JArray Variables(params string[] names) => new JArray(names.Select((name, i) => new JObject { ["Name"] = name, ["DataType"] = "INT",
+            ["ModBusStorageArea"] = "3", ["IOType"] = "0", ["AddrOffset"] = 10 + 2 * i, ["OPC"] = false, ["Description"] = name.ToLower() }));
+
+        private static string[] VariableIds(ITRInstance tr, string deviceId) =>
+            ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).OrderBy(v => v.Value<int>("AddrOffset")).Select(v => v.Value<string>("Id")).ToArray();
+
         [Fact]
         public void CompileWritesTrubootXmlThatANewResourceImports()
         {
@@ -121,7 +163,7 @@ namespace Program.Tests.P500
             string hubId = ((JToken)Request(tr, "/LOC/GetHubByParentId", AddCPU(tr))).Value<string>("Id");
             Request(tr, "/Business/CPU/AddCPUIOByName", new JObject { ["CPUName"] = "P500", ["ParentId"] = hubId });
             bool errors = false;
-            tr.GetDevice().CompileObserver.OnCompile(Project, SyritiaCompileType.syritiaCtMake, ref errors);
+            tr.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
             Assert.False(errors);
             string truboot = File.ReadAllText(Path.Combine("Hardware.Configuration1.Resource3", "truboot.xml"));
             Assert.Contains("<channel name=\"DI7\"", truboot);
@@ -135,8 +177,7 @@ namespace Program.Tests.P500
 
         public void Dispose()
         {
-            Application.CloseProject();
-            AddIn.OnBeginShutdown(ref Custom);
+            Host.Dispose();
         }
     
         /// <summary>

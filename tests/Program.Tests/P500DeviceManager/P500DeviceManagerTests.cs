@@ -1,23 +1,27 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using Program.Tests.DeviceManager;
+using ValriNia;
+using ValriNia.Instance.GUI;
 using ValriNia.P500.GUI;
 using Xunit;
 
 namespace Program.Tests.P500DeviceManager
 {
     /// <summary>
-    /// A stand-in P500 device, then the UDP device manager started as ValriNia.exe starts it; requests go to the P500
-    /// plug-in's routes through the listed device's node, as its screens send them.
+    /// Stand-in P500 devices (a PU510 and a CI510), then the UDP device manager started as ValriNia.exe starts it;
+    /// requests go to the P500 plug-in's routes through the listed device's node, as its screens send them.
     /// </summary>
     public class P500Fixture : IDisposable
     {
-        public readonly StandInDevice Device = new StandInDevice("PU510:pu510-test");
+        public readonly StandInDevice Device = new StandInDevice("PU510:pu510-test", "CI510:ci510-test");
         public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Udp);
         public readonly JToken Listed;
         readonly IEventServerClient Client;
@@ -38,6 +42,21 @@ namespace Program.Tests.P500DeviceManager
         }
 
         public int WaitFor(Func<int, bool> done) { return Start.WaitFor(done); }
+
+        /// <summary>Waits for a shown form of the type (and the condition) and gives it.</summary>
+        public T Shown<T>(Func<T, bool> also = null) where T : Form
+        {
+            T found = null;
+            WaitFor(b => (found = Start.Invoke(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (also == null || also(f))))) != null);
+            Assert.True(found != null, typeof(T).Name + " not shown; shown: " + string.Join(", ", Start.Invoke(() => Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name).ToArray())));
+            return found;
+        }
+
+        /// <summary>Clicks the form's button of that name, as its user does.</summary>
+        public static void Click(Form form, string button)
+        {
+            form.Invoke((MethodInvoker)(() => ((Button)form.Controls.Find(button, true).Single()).PerformClick()));
+        }
 
         /// <summary>The device as the list shows it, which its screens are given.</summary>
         public JObject Device500() => (JObject)Listed.DeepClone();
@@ -70,16 +89,33 @@ namespace Program.Tests.P500DeviceManager
         }
 
         [Fact]
-        public void SavesAChangedConfigurationThatTheNextReadShows()
+        public void SavingTheDetailFormsConfigurationSendsItTellsItAndClosesTheForm()
         {
-            JToken device = F.Request("/Remoter/GetDevice", F.Device500());
-            device["DisplayTime"] = "45";
-            device["TimeZone"] = "UTC-03:00";
+            // The device's node opens its detail form, as a double click in the list does; its display time is changed.
+            ((P500DeviceNode)F.Start.Node(F.Listed)).OnDoubleClick();
+            DeviceDetailForm form = F.Shown<DeviceDetailForm>();
+            form.Invoke((MethodInvoker)(() =>
+            {
+                var tree = (TreeView)form.Controls.Find("treeView", true).Single();
+                tree.SelectedNode = tree.Nodes.Find("displayConfigNode", true).Single();
+                form.Controls.Find("timeTB", true).Single().Text = "45";
+            }));
+            P500Fixture.Click(form, "okBtn");
+            // The success message is shown, and the form, under the task's page while it ran, closes.
+            Assert.Equal(1, F.WaitFor(b => b > 0 && !form.Visible && F.Device.WaitFor("pu510-test (PU510): configuration stored", 100) != null));
+            Assert.False(form.Visible, "the detail form stays open");
+            Assert.Equal("45", (string)F.Request("/Remoter/GetDevice", F.Device500())["DisplayTime"]);
+        }
+
+        [Fact]
+        public void ACI510sTcpTimeoutIsReadAsItsSaveWritesIt()
+        {
+            JObject ci510 = (JObject)F.Start.Device("ci510-test").DeepClone();
+            JToken device = F.Request("/Remoter/GetDevice", ci510);
+            device["SLAVE"]["TCPTimeout"] = 2500;
             F.Request("/Remoter/UpdateDevice", device);
-            F.WaitFor(b => F.Device.WaitFor("configuration stored", 100) != null);
-            device = F.Request("/Remoter/GetDevice", F.Device500());
-            Assert.Equal("45", (string)device["DisplayTime"]);
-            Assert.Equal("UTC-03:00", (string)device["TimeZone"]);
+            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Device.WaitFor("ci510-test (CI510): configuration stored", 100) != null));
+            Assert.Equal(2500, (int)F.Request("/Remoter/GetDevice", ci510)["SLAVE"]["TCPTimeout"]);
         }
 
         [Fact]
@@ -148,12 +184,43 @@ namespace Program.Tests.P500DeviceManager
             param["FilePath"] = path;
             param["HardwareVersion"] = info["HardwareVersion"];
             param["SoftwareVersion"] = info["SoftwareVersion"];
-            F.Request("/Remoter/UpgradeFirmware", param);
-            string stored = Path.Combine(F.Device.Folder("pu510-test"), "firmware.tar.gz");
-            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(stored)));
-            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(stored));
+            // The request returns once the upgrade has ended (after its message), as the batch upgrade needs.
+            Exception error = null;
+            var request = new Thread(() => { try { F.Request("/Remoter/UpgradeFirmware", param); } catch (Exception e) { error = e; } });
+            request.Start();
+            Assert.Equal(1, F.WaitFor(b => b > 0 && !request.IsAlive));
+            Assert.Null(error);
+            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(Path.Combine(F.Device.Folder("pu510-test"), "firmware.tar.gz")));
             Assert.Equal("V1.1.0", (string)F.Request("/Remoter/GetDevice", F.Device500())["SoftwareVersion"]);
         }
+
+        [Fact]
+        public void TheToolbarsBatchUpgradeTakesTheFileAndUpgradesTheChosenDevice()
+        {
+            string path = MakeFirmware("ci510-v1.1.0", true);
+            F.Start.Device("ci510-test");
+            // The toolbar's batch upgrade asks for the device type: CI510.
+            TFBUButton button = F.Start.Invoke(() => F.Start.Toolbar.Items.OfType<TFBUButton>().Single());
+            F.Start.Main.BeginInvoke((MethodInvoker)button.PerformClick);
+            TDTForm types = F.Shown<TDTForm>();
+            types.Invoke((MethodInvoker)(() => ((ComboBox)types.Controls.Find("deviceTypeCBB", true).Single()).SelectedValue = "CI510"));
+            P500Fixture.Click(types, "okBtn");
+            // The file dialog: the archive's name, then Open.
+            Form dialog = F.Shown<Form>(f => f.GetType().Name == "DialogForm");
+            dialog.Invoke((MethodInvoker)(() =>
+            {
+                Control[] controls = Descendants(dialog).ToArray();
+                controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+            }));
+            // The batch form lists the device that takes the file's hardware: OK.
+            P500Fixture.Click(F.Shown<Form>(f => f.GetType().Name == "BetchUpgradeFirmwareForm"), "okBtn");
+            string stored = Path.Combine(F.Device.Folder("ci510-test"), "firmware.tar.gz");
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(stored)));
+            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(stored));
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
 
         [Fact]
         public void AnArchiveWithoutItsConfigGivesNoFirmwareInfo()

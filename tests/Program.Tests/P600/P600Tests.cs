@@ -3,65 +3,73 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
-using Host;
 using Newtonsoft.Json.Linq;
-using PelmeDor;
-using PelmeDor.AddIns;
 using PelmeDor.P600;
-using PelmeDor.UI;
+using PelmeDor.P600.GUI;
 using Program.Tests.DeviceManager;
 using SYRITIALib;
-using TorvoLin;
 using Xunit;
 
 namespace Program.Tests.P600
 {
     /// <summary>
-    /// The demo project's Resource1 (processor type P600) in the stand-in host, opened through the P600 plug-in
-    /// (022, with 013, 082 and the shared assemblies it scans) from Sytavik\Factory.
+    /// The demo project's Resource1 (processor type P600) in the add-in started in the stand-in host, opened through
+    /// the P600 plug-in (022, with 013, 082 and the shared assemblies it scans) from Sytavik\Factory.
     /// </summary>
     public class P600Tests : IDisposable
     {
-        private readonly HostApplication Application = new HostApplication((window, text) => { }, 1033, true);
-        private readonly SytavikAddIn AddIn = new SytavikAddIn();
-        private readonly HostProject Project = HostForm.DemoProject();
-        private Array Custom = new object[0];
-        private readonly P600TR TR;
-
-        public P600Tests()
-        {
-            // Each test starts from the template database: the stand-in host's Resource1 folder (its path) is removed.
-            if (Directory.Exists("Hardware.Configuration1.Resource1")) Directory.Delete("Hardware.Configuration1.Resource1", true);
-            AddIn.OnConnection(Application, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
-            new SytavikExplorer();
-            AddIn.OnStartupComplete(ref Custom);
-            Application.OpenProject(Project);
-            JToken p = new JObject();
-            p["Configuration"] = "Configuration1";
-            p["Resource"] = "Resource1";
-            TR = (P600TR)TAppManager.TApp.GetService<ITPManager>("TPManager").Project.GetTR(p).TR;
-        }
+        private readonly AddInHost Host = new AddInHost("P600");
+        private P600TR TR => (P600TR)Host.TR;
 
         [Fact]
-        public void ACPULessResourceHandsTheHostNoCompileExtension()
-        {
-            // 053 warns that the resource has no controller device to compile when there is none.
-            Assert.Null(TR.GetDevice());
-        }
-
-        [Fact]
-        public void ACPUAddedFromTheCatalogueCompilesIntoTrubootXml()
+        public void TheCPUsEditedAddressReachesItsEthernetPorts()
         {
             string id = null;
+            JArray ports = null;
             TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => id = o as string).Request();
-            Assert.False(string.IsNullOrEmpty(id));
-            ISyritiaCompileExtension extension = TR.GetDevice().CompileObserver;
-            Assert.NotNull(extension);
-            bool errors = false;
-            extension.OnCompile(Project, SyritiaCompileType.syritiaCtMake, ref errors);
-            Assert.False(errors);
-            string truboot = Path.Combine(TR.AppSession.GetAppBean("ResourcePath").GetValue<string>(), "truboot.xml");
-            Assert.Contains("PU611", File.ReadAllText(truboot));
+            JToken edit = new JObject { ["DeviceId"] = id, ["Name"] = "PU611", ["IPAddress"] = "10.0.0.5", ["SubNetMask"] = "255.255.255.0", ["Gateway"] = "10.0.0.1" };
+            TR.ServerClient.CreateRequest("/Business/CPU/UpdateDevice", edit).Request();
+            TR.ServerClient.CreateRequest("/ETH/GetPortList", id).Success(o => ports = o as JArray).Request();
+            Assert.Equal(new[] { "10.0.0.5", "10.0.0.5" }, ports.Select(p => (string)p["IPAddress"]));
+        }
+
+        [Fact]
+        public void TheLocalLOCsPosition0HoldsTheCPUsDXAndNoModuleIsAddedThere()
+        {
+            string cpuId = null, groupId = "none";
+            JToken loc = null;
+            JArray positions = null, groups = null;
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
+            TR.ServerClient.CreateRequest("/LOC/GetLOCByParentId", cpuId).Success(o => loc = o as JToken).Request();
+            string locId = loc.Value<string>("Id");
+            TR.ServerClient.CreateRequest("/View/Channel/GetGroupList", locId).Success(o => groups = o as JArray).Request();
+            Assert.Equal("DX", (string)groups.Single(g => (string)g["PositionName"] == "0")["Category"]);
+            TR.ServerClient.CreateRequest("/Config/Channel/Group/GetPositionList", locId).Success(o => positions = o as JArray).Request();
+            Assert.DoesNotContain("0", positions.Select(p => (string)p["Name"]));
+            JToken add = new JObject { ["ParentId"] = locId, ["Name"] = "DI610", ["PositionName"] = "0" };
+            TR.ServerClient.CreateRequest("/Business/Channel/AddGroupByName", add).Success(o => groupId = o as string).Request();
+            Assert.Null(groupId);
+        }
+
+        [Fact]
+        public void EnablingTheMBSShowsItsVariablePage()
+        {
+            string cpuId = null;
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
+            P600MBSTreeNode node = TR.AppSession.GetAppBean("P600MBSTreeNode").GetValue<P600MBSTreeNode>();
+            // The add-in's explorer, the GUI thread's root control, is on screen in the host.
+            IntPtr shown = node.GUIStack.RootGUI.Handle;
+            node.Tag = new JObject { ["Id"] = cpuId };
+            node.RenderUI();
+            node.OnClick();
+            Assert.Null(node.PageControl.Parent);
+            node.ContextMenuStrip.Items[0].PerformClick();
+            for (int i = 0; i < 500 && node.PageControl.Parent == null; i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.NotNull(node.PageControl.Parent);
         }
 
         [Fact]
@@ -86,11 +94,15 @@ namespace Program.Tests.P600
             TR.ServerClient.CreateRequest("/Business/Channel/UpdateChannelList", new JArray(range)).Request();
 
             bool errors = false;
-            TR.GetDevice().CompileObserver.OnCompile(Project, SyritiaCompileType.syritiaCtMake, ref errors);
+            TR.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
             XElement truboot = XElement.Load(Path.Combine(TR.AppSession.GetAppBean("ResourcePath").GetValue<string>(), "truboot.xml"));
             Assert.Equal("3", truboot.Descendants("AI").Single().Elements("channel").First().Attribute("type").Value);
             // The Modbus slave sits on the CPU's own serial port.
             Assert.Equal("ttymxc1", truboot.Element("MB_SLAVE").Element("COM").Attribute("path").Value);
+            // The catalogue's serial ports carry a parity that the port editor offers and writes.
+            JArray parities = null;
+            TR.ServerClient.CreateRequest("/COM/CheckBit/GetCheckBitList", null).Success(o => parities = o as JArray).Request();
+            Assert.All(truboot.Descendants("ARG").Attributes("parity"), a => Assert.Contains(a.Value, parities.Select(p => (string)p["Name"])));
         }
 
         [Fact]
@@ -140,8 +152,7 @@ namespace Program.Tests.P600
 
         public void Dispose()
         {
-            Application.CloseProject();
-            AddIn.OnBeginShutdown(ref Custom);
+            Host.Dispose();
         }
     }
 }

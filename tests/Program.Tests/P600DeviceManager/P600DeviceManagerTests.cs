@@ -87,7 +87,7 @@ namespace Program.Tests.P600DeviceManager
         {
             while (dm.Messages.TryTake(out string earlier)) { }
             dm.Request("/Remoter/PU620/UpdateDeviceName", new JObject { ["IPAddress"] = dm.Address("press-name"), ["DeviceName"] = "pressé-gauche" });
-            Assert.Equal("${P600.MessageType.Info}", dm.NextMessage());
+            Assert.Equal("Information", dm.NextMessage());
             Assert.EndsWith("renamed xn--press-gauche-feb", dm.Devices.WaitFor("renamed"));
             var detail = (JToken)dm.Request("/Remoter/PU620/GetDeviceDetail", dm.Address("press-name"));
             Assert.Equal("pressé-gauche", detail.Value<string>("DeviceName"));
@@ -153,9 +153,9 @@ namespace Program.Tests.P600DeviceManager
                 string file = TarGz(dir, "PU620_V2.0.0.tar.gz", "hardware_version=\"{1.0}\"\nsoftware_version=\"V2.0.0\"\n");
                 while (dm.Messages.TryTake(out string earlier)) { }
                 dm.Request("/Remoter/PU620/UpgradeFirmware", new JObject { ["IPAddress"] = dm.Devices.Subnet + ".99", ["FilePath"] = file });
-                Assert.Equal("${Common.MessageType.Error}", dm.NextMessage());
+                Assert.Equal("Error", dm.NextMessage());
                 dm.Request("/Remoter/PU620/UpgradeFirmware", new JObject { ["IPAddress"] = dm.Address("press-fw"), ["FilePath"] = file });
-                Assert.Equal("${P600.MessageType.Info}", dm.NextMessage());
+                Assert.Equal("Information", dm.NextMessage());
                 Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(dm.Devices.Folder("press-fw") + "/sytavik/system_update/PU620_V2.0.0.tar.gz"));
                 var detail = (JToken)dm.Request("/Remoter/PU620/GetDeviceDetail", dm.Address("press-fw"));
                 Assert.Equal("V2.0.0", detail.Value<string>("SoftwareVersion"));
@@ -197,7 +197,7 @@ namespace Program.Tests.P600DeviceManager
                 WaitFor(() => read().Contains("started at " + dm.Address("press-left")));
                 Assert.Contains("started at " + dm.Address("press-left"), read());
                 // The job ends asking whether to open the folder (the fixture answers no).
-                Assert.Equal("${P600.MessageType.Question}", dm.NextMessage());
+                Assert.Equal("Question", dm.NextMessage());
             }
             finally { Directory.Delete(dir, true); }
         }

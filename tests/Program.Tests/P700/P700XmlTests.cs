@@ -1,6 +1,12 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common;
+using PelmeDor.Common.XML.Impl;
+using PelmeDor.P700.Service;
+using PelmeDor.P700.Service.Impl;
 using PelmeDor.P700.XML.CPU.Impl;
 using PelmeDor.P700.XML.Impl;
 using Xunit;
@@ -8,7 +14,8 @@ using Xunit;
 namespace Program.Tests.P700
 {
     /// <summary>
-    /// The P700 configuration file (truboot.xml): what compile writes, decompile reads back.
+    /// The P700 configuration file (truboot.xml): what compile writes, decompile reads back; and the
+    /// catalogue files the add-in reads.
     /// </summary>
     public class P700XmlTests
     {
@@ -62,6 +69,47 @@ namespace Program.Tests.P700
         public void EthernetAddressIsChecked(string address, bool valid)
         {
             Assert.Equal(valid, Util.CheckIPAddress(address));
+        }
+
+        [Fact]
+        public void TheCatalogueCPUsModbusSlaveSitsOnOneOfItsSerialPorts()
+        {
+            // MBS is added to the CPU's serial port of the path it names (DataLinkMBSCServiceImpl).
+            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
+            XmlDocument cpu = new XmlDocument();
+            cpu.Load(Path.Combine(root, "057_PelmeDorP700", "Hardware", "P700", "V1", "CPU", "PU710.xml"));
+
+            JToken mbs = new MBSXmlReaderImpl().ToView(cpu.DocumentElement.SelectSingleNode("MB_SLAVE"));
+            JArray ports = new COMPortXmlReaderImpl().ToView(cpu.DocumentElement.SelectNodes("COM"));
+
+            Assert.Contains(mbs.Value<string>("Path"), ports.Select(port => port.Value<string>("Path")));
+        }
+
+        private class Version : IHardwareVersionSelecter
+        {
+            public JArray GetVersionList() => new JArray("V1");
+            public void SelectVersion(string param) { }
+            public string GetEnableVersion() => "V1";
+        }
+
+        private class Texts : TorvoLin.ILanguageHelper
+        {
+            public string Translate(string param) => param;
+            public string Translate(string key, string language) => key;
+        }
+
+        [Theory]
+        [InlineData("1", "1")]
+        [InlineData("3", "2")]
+        public void ADigitalModulesChannelIsOfferedTheTypeItHolds(string moduleType, string ioType)
+        {
+            // The channel list saves the offered type a channel holds: DI710 and DO710 channels hold type 0.
+            var service = new ChannelTypeConfigServiceImpl { VersionSelecter = new Version(), LanguageHelper = new Texts() };
+            service.Initialization();
+
+            JArray types = service.GetChanneTypeList(new JObject { ["ModuleType"] = moduleType, ["IOType"] = ioType, ["ChannelType"] = "0" });
+
+            Assert.Equal("0", types.Single().Value<string>("Value"));
         }
     }
 }

@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
+using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using Program.Tests.DeviceManager;
@@ -21,10 +23,14 @@ namespace Program.Tests.P700DeviceManager
         public readonly StandInDevice Device = new StandInDevice("PU710:pu710", "PU710:pu710-b");
         public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Udp);
         readonly IEventServerClient Client;
+        /// <summary>The P700 plug-in's session, which its screens take their forms from.</summary>
+        public readonly IAppSession Session;
 
         public P700Fixture()
         {
-            Client = ((PU710DeviceNode)Start.Node(Start.Device("pu710"))).ServerClient;
+            var node = (PU710DeviceNode)Start.Node(Start.Device("pu710"));
+            Client = node.ServerClient;
+            Session = node.AppSession;
         }
 
         public JToken Request(string url, object param)
@@ -37,6 +43,15 @@ namespace Program.Tests.P700DeviceManager
         }
 
         public int WaitFor(Func<int, bool> done) { return Start.WaitFor(done); }
+
+        /// <summary>The shown form of that type's name, once it is shown.</summary>
+        public Form Shown(string type)
+        {
+            Form found = null;
+            WaitFor(b => (found = Start.Invoke(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == type))) != null);
+            Assert.NotNull(found);
+            return found;
+        }
 
         /// <summary>The device as the list shows it, which its screens are given.</summary>
         public JObject Device700(int n = 0) => (JObject)Start.Device(n == 0 ? "pu710" : "pu710-b").DeepClone();
@@ -120,16 +135,62 @@ namespace Program.Tests.P700DeviceManager
         }
 
         [Fact]
-        public void BatchUpgradeSendsTheArchiveToEachListedDevice()
+        public void BatchUpgradeSendsTheArchiveToEachListedDeviceShowingTheirRowsAndTellsItsEnd()
         {
             // The task of a test before ends on its timer's next tick (a second): the batch starts after it.
             string path = MakeFirmware("p700-fw-batch", 300000);
             Thread.Sleep(1500);
             F.Request("/Remote/BetchUpgradeFirmware", new JObject { ["FilePath"] = path, ["DeviceList"] = new JArray(F.Device700(0), F.Device700(1)) });
+            // The page shows a row for each device, its texts within the row.
+            Form page = F.Shown("CM720BetchUpgradeFirmwareRemoteTaskPage");
+            foreach (string device in new[] { "pu710", "pu710-b" })
+            {
+                Label name = F.Start.Invoke(() => Descendants(page).OfType<Label>().First(l => l.Text == device));
+                Assert.True(F.Start.Invoke(() => name.Bottom <= name.Parent.Parent.Height), "the device name lies below its row");
+            }
+            // The end is told by a message over the page.
             byte[] sent = File.ReadAllBytes(path);
-            F.WaitFor(b => sent.SequenceEqual(F.Received("firmware.tar.gz", 0) ?? new byte[0]) && sent.SequenceEqual(F.Received("firmware.tar.gz", 1) ?? new byte[0]));
-            Assert.Equal(sent, F.Received("firmware.tar.gz", 0));
-            Assert.Equal(sent, F.Received("firmware.tar.gz", 1));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && sent.SequenceEqual(F.Received("firmware.tar.gz", 0) ?? new byte[0]) && sent.SequenceEqual(F.Received("firmware.tar.gz", 1) ?? new byte[0])));
+            // The batch's task ends, and its page closes, on its timer's next tick.
+            F.WaitFor(b => !page.Visible);
+            Assert.False(page.Visible, "the batch's page stays open");
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
+
+        [Fact]
+        public void AnAI710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValueWithItsRange()
+        {
+            // The channel group form as a host CI710's information form opens it, with an AI710 in slot 1.
+            JObject channel = new JObject { ["Name"] = "CH1", ["ChannelType"] = "2", ["WaveFilter"] = "10", ["LowerLimit"] = "4", ["UpperLimit"] = "20" };
+            JObject module = new JObject { ["Category"] = "AI", ["ModuleType"] = "5", ["ModuleTypeName"] = "AI710", ["PositionName"] = "1", ["ChannelList"] = new JArray(channel) };
+            F.Start.Invoke(() =>
+            {
+                var form = F.Session.GetAppBean("ChannelGroupForm").GetValue<ChannelGroupForm>();
+                form.Tag = new JObject { ["IsHost"] = true, ["IOC"] = new JObject { ["ModuleList"] = new JArray(module) } };
+                form.Show(F.Start.Main);
+                try
+                {
+                    Control panel = form.Controls.Find("channlContentPanel", true).Single().Controls.Cast<Control>().Single();
+                    Assert.IsType<AI710ChannelListPanel>(panel);
+                    var grid = (DataGridView)panel.Controls.Find("dataGridView", true).Single();
+                    DataGridViewCell type = grid.Rows[0].Cells[1];
+                    Assert.Equal("4-20 mA", type.Value);
+                    // Editing it first leaves the type as it is (the grid rebinding under Mono would store the list item's text).
+                    grid.CurrentCell = type;
+                    grid.BeginEdit(true);
+                    Assert.Equal("2", (string)channel["ChannelType"]);
+                    grid.CancelEdit();
+                    // Under Mono a chosen entry is kept as the name it shows.
+                    type.Value = "0-10 V";
+                    Assert.Equal("3", (string)channel["ChannelType"]);
+                    Assert.Equal("0", (string)channel["LowerLimit"]);
+                    Assert.Equal("10", (string)channel["UpperLimit"]);
+                    Assert.Equal("0-10 V", grid.Rows[0].Cells[3].Value);
+                }
+                finally { form.Close(); }
+                return 0;
+            });
         }
 
         [Fact]

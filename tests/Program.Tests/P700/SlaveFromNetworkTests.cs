@@ -1,0 +1,56 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using Program.Tests.DeviceManager;
+using TorvoLin;
+using Xunit;
+
+namespace Program.Tests.P700
+{
+    /// <summary>
+    /// Slaves added to a P700 CPU from network devices, as the slave hub's "from the network" menu adds them: a CI710,
+    /// a CM710 and a CM720, each as its stand-in device (stubs/Devices) sends its configuration.
+    /// </summary>
+    public class SlaveFromNetworkTests
+    {
+        [Fact]
+        public void ASlaveFromTheNetworkKeepsItsAddressInTheProjectAndInTruboot()
+        {
+            using (var host = new AddInHost("P700"))
+            using (var devices = new StandInDevice("CI710:ci710", "CM710:cm710", "CM720:cm720"))
+            {
+                // The remote task's page is made on the GUI stack's root, which needs a running message loop.
+                var ready = new ManualResetEvent(false);
+                Form root = null;
+                var gui = new Thread(() => { root = new Form(); root.CreateControl(); ready.Set(); Application.Run(root); }) { IsBackground = true };
+                gui.SetApartmentState(ApartmentState.STA);
+                gui.Start();
+                ready.WaitOne();
+                TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI = root;
+                host.Request("/Hardware/SelectVersion", "V1");
+                host.Request("/Business/CPU/AddCPUByName", "PU710");
+                string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+                string[] types = { "CI710", "CM710", "CM720" };
+                for (int i = 0; i < types.Length; i++)
+                    host.Request("/Remote/Slave/AddDevice", new JObject { ["ParentId"] = cpuId, ["NetworkCardId"] = devices.Card, ["IPAddress"] = devices.Addresses[i], ["DeviceType"] = types[i] });
+
+                var slaves = (JArray)host.Request("/SlaveDeviceView/GetDeviceList", cpuId);
+                Assert.Equal(types, slaves.Select(s => s.Value<string>("DeviceTypeName")));
+                for (int i = 0; i < types.Length; i++)
+                {
+                    string id = slaves[i].Value<string>("Id");
+                    Assert.Equal(devices.Addresses[i], host.Request<JToken>("/Slave/GetDevice", id).Value<string>("IPAddress"));
+                    Assert.Equal(devices.Addresses[i], ((JArray)host.Request("/ETHProtocol/GetProtocolList", id))[0].Value<string>("IPAddress"));
+                }
+                bool errors = false;
+                host.TR.GetDevice().CompileObserver.OnCompile(host.Project, SYRITIALib.SyritiaCompileType.syritiaCtMake, ref errors);
+                Assert.False(errors);
+                string truboot = File.ReadAllText(Path.Combine(host.ResourcePath, "truboot.xml"));
+                Assert.All(devices.Addresses, address => Assert.Contains(" addr=\"" + address + "\"", truboot));
+                root.BeginInvoke((MethodInvoker)(() => Application.ExitThread()));
+            }
+        }
+    }
+}
