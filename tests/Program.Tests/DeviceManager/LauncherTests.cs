@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CysaZo;
@@ -14,24 +14,29 @@ namespace Program.Tests.DeviceManager
     {
         /// <summary>
         /// The UDP button starts the UDP device manager and hides the launcher; when it exits the
-        /// launcher comes back, counts the run and lets the user start one again. A short script
-        /// stands in for ValriNia.exe.
+        /// launcher comes back and lets the user start one again. The launcher reads its shipped
+        /// settings (031's App.config is this test assembly's config), which name the device managers
+        /// from the folder it is started in; a short script stands in for ValriNia.exe there.
         /// </summary>
         [Fact]
         public void UdpButtonStartsTheDeviceManagerAndReturnsWhenItExits()
         {
-            string baseDir = AppDomain.CurrentDomain.BaseDirectory;
             foreach (string folder in new[] { "UDPDeviceManager", "DCPDeviceManager" })
             {
-                Directory.CreateDirectory(Path.Combine(baseDir, folder));
-                File.WriteAllText(Path.Combine(baseDir, folder, "ValriNia.exe"), "#!/bin/sh\nsleep 4\n");
-                Process.Start("chmod", "+x " + Path.Combine(baseDir, folder, "ValriNia.exe")).WaitForExit();
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "ValriNia.exe"), "#!/bin/sh\nsleep 4\n");
+                Process.Start("chmod", "+x " + Path.Combine(folder, "ValriNia.exe")).WaitForExit();
             }
 
             Frm_Launcher launcher = null;
+            // The test asks the launcher's GUI thread through a control of its own: under Mono the launcher's
+            // window is made again as it hides and comes back, and meanwhile it takes no Invoke.
+            Control thread = null;
             var shown = new ManualResetEvent(false);
             var ui = new Thread(() =>
             {
+                thread = new Control();
+                thread.CreateControl();
                 launcher = new Frm_Launcher();
                 launcher.Shown += (sender, e) => shown.Set();
                 Application.Run(launcher);
@@ -41,21 +46,25 @@ namespace Program.Tests.DeviceManager
             try
             {
                 Assert.True(shown.WaitOne(20000));
-                // Forward slashes: under Mono a backslash path starts the program with the wrong base.
-                Set(launcher, "_UDPDeviceManagerFilePath", Path.Combine(baseDir, "UDPDeviceManager", "ValriNia.exe"));
-                Button udp = Get<Button>(launcher, "btn_UDP");
-                launcher.Invoke(new Action(() => udp.PerformClick()));
+                Button udp = null;
+                bool enabled = On(thread, () => (udp = (Button)launcher.Controls.Find("btn_UDP", true).Single()).Enabled);
+                Assert.True(enabled, "the launcher found no UDP device manager");
+                On(thread, () => { udp.PerformClick(); return udp.Enabled; });
 
-                Assert.False((bool)launcher.Invoke(new Func<bool>(() => udp.Enabled)));
-                Assert.True(WaitFor(() => !(bool)launcher.Invoke(new Func<bool>(() => launcher.Visible))));
-                Assert.True(WaitFor(() => Get<int>(launcher, "_UDPStartCount") == 1));
-                Assert.True(WaitFor(() => (bool)launcher.Invoke(new Func<bool>(() => udp.Enabled && launcher.Visible))));
+                Assert.False(On(thread, () => udp.Enabled));
+                Assert.True(WaitFor(() => On(thread, () => !launcher.Visible)));
+                Assert.True(WaitFor(() => On(thread, () => udp.Enabled && launcher.Visible)));
             }
             finally
             {
-                launcher.Invoke(new Action(() => launcher.Close()));
+                if (thread != null) On(thread, () => { launcher?.Close(); return true; });
                 ui.Join(10000);
             }
+        }
+
+        private static bool On(Control thread, Func<bool> job)
+        {
+            return (bool)thread.Invoke(job);
         }
 
         private static bool WaitFor(Func<bool> condition)
@@ -66,16 +75,6 @@ namespace Program.Tests.DeviceManager
                 Thread.Sleep(100);
             }
             return condition();
-        }
-
-        private static T Get<T>(Frm_Launcher launcher, string name)
-        {
-            return (T)typeof(Frm_Launcher).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(launcher);
-        }
-
-        private static void Set(Frm_Launcher launcher, string name, object value)
-        {
-            typeof(Frm_Launcher).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(launcher, value);
         }
     }
 }

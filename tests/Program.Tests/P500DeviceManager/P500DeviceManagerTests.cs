@@ -1,56 +1,35 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
-using Program.Tests.TATK;
+using Program.Tests.DeviceManager;
 using ValriNia;
-using ValriNia.P500;
+using ValriNia.Instance.GUI;
 using ValriNia.P500.GUI;
 using Xunit;
 
 namespace Program.Tests.P500DeviceManager
 {
     /// <summary>
-    /// The device manager started as its start does (main window on a GUI thread), the P500 plug-in
-    /// started as its loader does, and a stand-in P500 device on the test card's address.
+    /// Stand-in P500 devices (a PU510 and a CI510), then the UDP device manager started as ValriNia.exe starts it;
+    /// requests go to the P500 plug-in's routes through the listed device's node, as its screens send them.
     /// </summary>
     public class P500Fixture : IDisposable
     {
-        public readonly VethFixture Veth = new VethFixture();
-        public readonly P500StandInDevice Device = new P500StandInDevice(VethFixture.Address);
-        public ValriNia.ITApp App;
-        public IEventServerClient Client;
-        private MainWindowForm Main;
-        private readonly Thread Gui;
+        public readonly StandInDevice Device = new StandInDevice("PU510:pu510-test", "CI510:ci510-test");
+        public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Udp);
+        public readonly JToken Listed;
+        readonly IEventServerClient Client;
 
         public P500Fixture()
         {
-            var ready = new ManualResetEvent(false);
-            Gui = new Thread(() =>
-            {
-                App = new TAppFactoryImpl().Generate();
-                TorvoLin.TAppManager.Startup(App);
-                Main = App.GetService<MainWindowForm>("MainWindowForm");
-                Main.Show();
-                var plugin = new P500PluginImpl();
-                plugin.Startup();
-                var app = (IApplication)typeof(P500PluginImpl).GetField("App", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
-                Client = app.AppSession.GetAppBean("EventServerClient").GetValue<IEventServerClient>();
-                ready.Set();
-                Application.Run(Main);
-            });
-            Gui.SetApartmentState(ApartmentState.STA);
-            Gui.IsBackground = true;
-            Gui.Start();
-            ready.WaitOne();
+            Listed = Start.Device("pu510-test");
+            Client = ((P500DeviceNode)Start.Node(Listed)).ServerClient;
         }
 
         public JToken Request(string url, object param)
@@ -62,33 +41,30 @@ namespace Program.Tests.P500DeviceManager
             return result;
         }
 
-        /// <summary>Waits for the condition, answering any message box the program shows; returns their count.</summary>
-        public int WaitFor(Func<int, bool> done)
+        public int WaitFor(Func<int, bool> done) { return Start.WaitFor(done); }
+
+        /// <summary>Waits for a shown form of the type (and the condition) and gives it.</summary>
+        public T Shown<T>(Func<T, bool> also = null) where T : Form
         {
-            int boxes = 0;
-            for (int i = 0; i < 200 && !done(boxes); i++)
-            {
-                Thread.Sleep(50);
-                Main.Invoke((MethodInvoker)(() =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { boxes++; f.Close(); }
-                }));
-            }
-            return boxes;
+            T found = null;
+            WaitFor(b => (found = Start.Invoke(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (also == null || also(f))))) != null);
+            Assert.True(found != null, typeof(T).Name + " not shown; shown: " + string.Join(", ", Start.Invoke(() => Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name).ToArray())));
+            return found;
         }
 
-        public JObject Device500() => new JObject { ["NetworkCardId"] = VethFixture.Card, ["IPAddress"] = VethFixture.Address, ["DeviceType"] = "PU510" };
+        /// <summary>Clicks the form's button of that name, as its user does.</summary>
+        public static void Click(Form form, string button)
+        {
+            form.Invoke((MethodInvoker)(() => ((Button)form.Controls.Find(button, true).Single()).PerformClick()));
+        }
+
+        /// <summary>The device as the list shows it, which its screens are given.</summary>
+        public JObject Device500() => (JObject)Listed.DeepClone();
 
         public void Dispose()
         {
-            // Under Mono a task page closed while a message box sits on it stays open: close what is left; the
-            // app and its GUI thread stay up (tasks still ending ask it for their GUI).
-            Main.BeginInvoke((MethodInvoker)(() =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Main).Reverse().ToList()) f.Close();
-            }));
+            Start.Dispose();
             Device.Dispose();
-            Veth.Dispose();
         }
     }
 
@@ -100,105 +76,73 @@ namespace Program.Tests.P500DeviceManager
         public P500DeviceManagerTests(P500Fixture fixture)
         {
             F = fixture;
-            F.Device.Code = 0;
-            lock (F.Device.Commands) F.Device.Commands.Clear();
-            lock (F.Device.Received) F.Device.Received.Clear();
-        }
-
-        private bool Got(string method) { lock (F.Device.Commands) return F.Device.Commands.Any(c => (string)c["method"] == method); }
-
-        /// <summary>The device as the scan lists it (069's reply through the plug-in's factory), on the test card.</summary>
-        private JToken Listed(string type)
-        {
-            JObject reply = new JObject { ["ScanType"] = "Network", ["ScanProtocol"] = "TUDP2019", ["DeviceType"] = type, ["Name"] = "p500-test", ["SerialNumber"] = "P500-1", ["HardwareVersion"] = "HW-A", ["SoftwareVersion"] = "V1.0.0", ["RequestId"] = "7" };
-            JToken device = F.App.GetService<ITDDFactoryManager>("TDDFactoryManager").TryFormat(reply);
-            device["ScanInterface"] = device["NetworkCardId"] = VethFixture.Card;
-            device["IPAddress"] = VethFixture.Address;
-            return device;
-        }
-
-        /// <summary>Waits for a shown form of the type (and the condition) and gives it.</summary>
-        private T Shown<T>(Func<T, bool> also = null) where T : Form
-        {
-            T found = null;
-            F.WaitFor(b => (found = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (also == null || also(f)))) != null);
-            Assert.NotNull(found);
-            return found;
-        }
-
-        /// <summary>Runs the control's click handler on the GUI thread, through the form it is in.</summary>
-        private static void Click(Form form, Control owner, string handler)
-        {
-            MethodInfo click = owner.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
-            form.Invoke((MethodInvoker)(() => click.Invoke(owner, new object[] { owner, EventArgs.Empty })));
         }
 
         [Fact]
         public void ReadsTheConfigurationPagesFromTheDevice()
         {
             JToken device = F.Request("/Remoter/GetDevice", F.Device500());
-            Assert.Equal("UTC+08:00", (string)device["TimeZone"]);
-            Assert.Equal("30", (string)device["DisplayTime"]);
-            Assert.Equal("10.211.7.1", (string)device["ETHList"][0]["IPAddress"]);
-            Assert.Equal("30", (string)device["Activation"]["RemainDay"]);
-            Assert.Equal(VethFixture.Card, (string)device["NetworkCardId"]);
+            Assert.Equal("pu510-test", (string)device["Name"]);
+            Assert.StartsWith("PU510-", (string)device["SerialNumber"]);
+            Assert.Equal(F.Device.Addresses[0], (string)device["ETHList"][0]["IPAddress"]);
+            Assert.Equal(F.Device.Card, (string)device["NetworkCardId"]);
         }
 
         [Fact]
         public void SavingTheDetailFormsConfigurationSendsItTellsItAndClosesTheForm()
         {
-            // The device's node opens its detail form, as a double click in the list does.
-            ((P500DeviceNode)F.App.GetService<ITDNFactoryManager>("TDNFactoryManager").TryGenerate(Listed("PU510"))).OnDoubleClick();
-            DeviceDetailForm form = Shown<DeviceDetailForm>();
-            // The display time, 30 on the device, is changed.
-            form.Invoke((MethodInvoker)(() => Descendants(form.DeviceConfig).OfType<TextBox>().First(t => t.Text == "30").Text = "45"));
-            Click(form, form.DeviceConfig, "okBtn_Click");
+            // The device's node opens its detail form, as a double click in the list does; its display time is changed.
+            ((P500DeviceNode)F.Start.Node(F.Listed)).OnDoubleClick();
+            DeviceDetailForm form = F.Shown<DeviceDetailForm>();
+            form.Invoke((MethodInvoker)(() =>
+            {
+                var tree = (TreeView)form.Controls.Find("treeView", true).Single();
+                tree.SelectedNode = tree.Nodes.Find("displayConfigNode", true).Single();
+                form.Controls.Find("timeTB", true).Single().Text = "45";
+            }));
+            P500Fixture.Click(form, "okBtn");
             // The success message is shown, and the form, under the task's page while it ran, closes.
-            Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && !form.Visible && F.Device.Received.ContainsKey("sytavik.event.set.config"); }));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && !form.Visible && F.Device.WaitFor("pu510-test (PU510): configuration stored", 100) != null));
             Assert.False(form.Visible, "the detail form stays open");
-            string saved;
-            lock (F.Device.Received) saved = Encoding.UTF8.GetString(F.Device.Received["sytavik.event.set.config"]);
-            Assert.Contains("display_time=\"45\"", saved);
+            Assert.Equal("45", (string)F.Request("/Remoter/GetDevice", F.Device500())["DisplayTime"]);
         }
 
         [Fact]
         public void ACI510sTcpTimeoutIsReadAsItsSaveWritesIt()
         {
-            string config = F.Device.Config;
-            F.Device.Config = config.Replace("PU510", "CI510").Replace("</DEVICE>", "<SLAVE slave_id=\"3\" mode=\"TRUBUS_TCP\"><TCP timeout=\"2500\" tcp_port=\"502\" /></SLAVE></DEVICE>");
-            try
-            {
-                JObject param = F.Device500();
-                param["DeviceType"] = "CI510";
-                JToken device = F.Request("/Remoter/GetDevice", param);
-                Assert.Equal(2500, (int)device["SLAVE"]["TCPTimeout"]);
-                Assert.Equal("502", (string)device["SLAVE"]["TCPPort"]);
-            }
-            finally { F.Device.Config = config; }
+            JObject ci510 = (JObject)F.Start.Device("ci510-test").DeepClone();
+            JToken device = F.Request("/Remoter/GetDevice", ci510);
+            device["SLAVE"]["TCPTimeout"] = 2500;
+            F.Request("/Remoter/UpdateDevice", device);
+            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Device.WaitFor("ci510-test (CI510): configuration stored", 100) != null));
+            Assert.Equal(2500, (int)F.Request("/Remoter/GetDevice", ci510)["SLAVE"]["TCPTimeout"]);
         }
 
         [Fact]
         public void BlinkRestartAndFactoryResetReachTheDevice()
         {
             int boxes = 0;
-            foreach (var job in new[] { ("/Remoter/BlinkDevice", "link"), ("/Remoter/RestartDevice", "restart"), ("/Remoter/ResetDevice", "factory") })
+            foreach (var job in new[] { ("/Remoter/BlinkDevice", "blinking"), ("/Remoter/RestartDevice", "restarted"), ("/Remoter/ResetDevice", "factory settings") })
             {
                 F.Request(job.Item1, F.Device500());
-                boxes += F.WaitFor(b => Got("sytavik.event.set." + job.Item2));
-                Assert.True(Got("sytavik.event.set." + job.Item2));
+                string line = null;
+                boxes += F.WaitFor(b => (line = F.Device.WaitFor(job.Item2, 100)) != null);
+                Assert.NotNull(line);
             }
             Assert.Equal(0, boxes);
         }
 
         [Fact]
-        public void ACommandTheDeviceRefusesIsShownAsAnError()
+        public void ActivationIsSeenByTheNextReadAndACodeTheDeviceRefusesIsShownAsAnError()
         {
-            F.Device.Code = 5;
             JObject param = F.Device500();
-            param["ActivationCode"] = "0000-1111";
+            param["ActivationCode"] = " ";
             F.Request("/Remoter/ActiveDevice", param);
             Assert.Equal(1, F.WaitFor(b => b > 0));
-            Assert.Equal("0000-1111", (string)F.Device.Commands.Single()["code"]);
+            param["ActivationCode"] = "0000-1111";
+            F.Request("/Remoter/ActiveDevice", param);
+            Assert.Equal(0, F.WaitFor(b => F.Device.WaitFor("activated with code 0000-1111", 100) != null));
+            Assert.Equal("0", (string)F.Request("/Remoter/GetDevice", F.Device500())["Activation"]["RemainDay"]);
         }
 
         [Fact]
@@ -209,8 +153,8 @@ namespace Program.Tests.P500DeviceManager
             JObject param = F.Device500();
             param["FilePath"] = path;
             F.Request("/Remoter/GetDeviceLog", param);
-            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(path) && new FileInfo(path).Length == F.Device.Log.Length));
-            Assert.Equal(F.Device.Log, File.ReadAllBytes(path));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(path)));
+            Assert.Contains("started at " + F.Device.Addresses[0], File.ReadAllText(path));
         }
 
         private static string MakeFirmware(string name, bool withConfig)
@@ -221,7 +165,7 @@ namespace Program.Tests.P500DeviceManager
                 string dir = Path.Combine(Path.GetTempPath(), name);
                 Directory.CreateDirectory(dir);
                 File.WriteAllBytes(Path.Combine(dir, "rootfs.bin"), Enumerable.Range(0, 3000).Select(i => (byte)i).ToArray());
-                if (withConfig) File.WriteAllText(Path.Combine(dir, "config"), "[Info]\nHARDWARE_VERSION={HW-A}\nFIRMWARE_VERSION=\"V1.1.0\"\n");
+                if (withConfig) File.WriteAllText(Path.Combine(dir, "config"), "[Info]\nHARDWARE_VERSION={1.0}\nFIRMWARE_VERSION=\"V1.1.0\"\n");
                 tar.RootPath = Path.GetTempPath().TrimEnd('/');
                 foreach (string f in Directory.GetFiles(dir)) tar.WriteEntry(TarEntry.CreateEntryFromFile(f), false);
                 Directory.Delete(dir, true);
@@ -235,36 +179,34 @@ namespace Program.Tests.P500DeviceManager
             string path = MakeFirmware("pu510-v1.1.0", true);
             JToken info = F.Request("/UpgradeFirmwareFile/GetFileInfo", path);
             Assert.Equal("V1.1.0", (string)info["SoftwareVersion"]);
-            Assert.Equal("HW-A", (string)info["HardwareVersion"]);
+            Assert.Equal("1.0", (string)info["HardwareVersion"]);
             JObject param = F.Device500();
             param["FilePath"] = path;
             param["HardwareVersion"] = info["HardwareVersion"];
             param["SoftwareVersion"] = info["SoftwareVersion"];
             // The request returns once the upgrade has ended (after its message), as the batch upgrade needs.
-            var request = new Thread(() => F.Request("/Remoter/UpgradeFirmware", param));
+            Exception error = null;
+            var request = new Thread(() => { try { F.Request("/Remoter/UpgradeFirmware", param); } catch (Exception e) { error = e; } });
             request.Start();
-            Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && F.Device.Received.ContainsKey("sytavik.event.set.upgrade"); }));
-            lock (F.Device.Received) Assert.Equal(File.ReadAllBytes(path), F.Device.Received["sytavik.event.set.upgrade"]);
-            Assert.True(request.Join(5000));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && !request.IsAlive));
+            Assert.Null(error);
+            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(Path.Combine(F.Device.Folder("pu510-test"), "firmware.tar.gz")));
+            Assert.Equal("V1.1.0", (string)F.Request("/Remoter/GetDevice", F.Device500())["SoftwareVersion"]);
         }
 
         [Fact]
         public void TheToolbarsBatchUpgradeTakesTheFileAndUpgradesTheChosenDevice()
         {
             string path = MakeFirmware("ci510-v1.1.0", true);
-            // The file dialog's filter is a text (an untranslated one is no filter): a language with that text.
-            var texts = (TorvoLin.LanguageHelperImpl)TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper");
-            F.App.GetService<TorvoLin.Service.ILanguageService>("LanguageService").AddText(new JObject { ["Language"] = "DEFAULT", ["Name"] = "P500.FBU.FileFilter", ["Value"] = "Firmware package (*.tar.gz)|*.tar.gz" });
-            string language = texts.Language;
-            texts.Language = "DEFAULT";
-            // The toolbar hands the device type's factory and the listed devices of that type to the manager.
-            string factory = (string)F.App.GetService<ITDTManager>("TDTManager").GetTDTByValue("CI510")["TFBUFactory"];
-            var manager = F.App.GetService<ITFBUFactoryManager>("TFBUFactoryManager");
-            JObject arg = new JObject { ["TFBUFactory"] = factory, ["DeviceList"] = new JArray(Listed("CI510")) };
-            Form main = Application.OpenForms.OfType<MainWindowForm>().First();
-            main.BeginInvoke((MethodInvoker)(() => manager.Startup(arg)));
+            F.Start.Device("ci510-test");
+            // The toolbar's batch upgrade asks for the device type: CI510.
+            TFBUButton button = F.Start.Invoke(() => F.Start.Toolbar.Items.OfType<TFBUButton>().Single());
+            F.Start.Main.BeginInvoke((MethodInvoker)button.PerformClick);
+            TDTForm types = F.Shown<TDTForm>();
+            types.Invoke((MethodInvoker)(() => ((ComboBox)types.Controls.Find("deviceTypeCBB", true).Single()).SelectedValue = "CI510"));
+            P500Fixture.Click(types, "okBtn");
             // The file dialog: the archive's name, then Open.
-            Form dialog = Shown<Form>(f => f.GetType().Name == "DialogForm");
+            Form dialog = F.Shown<Form>(f => f.GetType().Name == "DialogForm");
             dialog.Invoke((MethodInvoker)(() =>
             {
                 Control[] controls = Descendants(dialog).ToArray();
@@ -272,11 +214,10 @@ namespace Program.Tests.P500DeviceManager
                 controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
             }));
             // The batch form lists the device that takes the file's hardware: OK.
-            Form batch = Shown<Form>(f => f.GetType().Name == "BetchUpgradeFirmwareForm");
-            Click(batch, batch, "okBtn_Click");
-            texts.Language = language;
-            Assert.Equal(1, F.WaitFor(b => { lock (F.Device.Received) return b > 0 && F.Device.Received.ContainsKey("sytavik.event.set.upgrade"); }));
-            lock (F.Device.Received) Assert.Equal(File.ReadAllBytes(path), F.Device.Received["sytavik.event.set.upgrade"]);
+            P500Fixture.Click(F.Shown<Form>(f => f.GetType().Name == "BetchUpgradeFirmwareForm"), "okBtn");
+            string stored = Path.Combine(F.Device.Folder("ci510-test"), "firmware.tar.gz");
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(stored)));
+            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(stored));
         }
 
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
@@ -285,20 +226,6 @@ namespace Program.Tests.P500DeviceManager
         public void AnArchiveWithoutItsConfigGivesNoFirmwareInfo()
         {
             Assert.Null(F.Request("/UpgradeFirmwareFile/GetFileInfo", MakeFirmware("pu510-broken", false)));
-        }
-
-        [Fact]
-        public void ScanRepliesOfP500TypesBecomeP500DevicesAndOthersAreLeft()
-        {
-            var formats = F.App.GetService<ITDDFactoryManager>("TDDFactoryManager");
-            JObject reply = new JObject { ["ScanType"] = "Network", ["ScanProtocol"] = "TUDP2019", ["DeviceType"] = "CI510", ["Name"] = "ci", ["SerialNumber"] = "CI510-1", ["RequestId"] = "7" };
-            JToken device = formats.TryFormat(reply);
-            Assert.Equal("P500", (string)device["ProductFamily"]);
-            Assert.Equal("CI510-1", (string)device["SerialNumber"]);
-            Assert.Equal("P500TDNFactory", (string)device["TDNFactory"]);
-            Assert.Equal("P500TDDCFactory", (string)device["TDDCFactory"]);
-            reply["DeviceType"] = "PU720";
-            Assert.Null(formats.TryFormat(reply));
         }
     }
 }

@@ -1,53 +1,36 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
+using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
-using Mimevan.Tools.Server;
 using Newtonsoft.Json.Linq;
-using Program.Tests.TATK;
-using ValriNia;
+using Program.Tests.DeviceManager;
 using ValriNia.P700;
 using Xunit;
 
 namespace Program.Tests.P700DeviceManager
 {
     /// <summary>
-    /// The device manager started as its start does (main window on a GUI thread), the P700 plug-in
-    /// started as its loader does, and a stand-in P700 device on the test card's address.
+    /// Two stand-in PU710 devices, then the UDP device manager started as ValriNia.exe starts it; requests go to the
+    /// P700 plug-in's routes through the listed device's node, as its screens send them.
     /// </summary>
     public class P700Fixture : IDisposable
     {
-        public readonly VethFixture Veth = new VethFixture();
-        public readonly P700StandInDevice Device = new P700StandInDevice(VethFixture.Address);
-        public IEventServerClient Client;
-        private MainWindowForm Main;
+        public readonly StandInDevice Device = new StandInDevice("PU710:pu710", "PU710:pu710-b");
+        public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Udp);
+        readonly IEventServerClient Client;
+        /// <summary>The P700 plug-in's session, which its screens take their forms from.</summary>
+        public readonly IAppSession Session;
 
         public P700Fixture()
         {
-            var ready = new ManualResetEvent(false);
-            var gui = new Thread(() =>
-            {
-                ValriNia.ITApp app = new TAppFactoryImpl().Generate();
-                TorvoLin.TAppManager.Startup(app);
-                Main = app.GetService<MainWindowForm>("MainWindowForm");
-                Main.Show();
-                var plugin = new P700PluginImpl();
-                plugin.Startup();
-                var p700 = (IApplication)typeof(P700PluginImpl).GetField("App", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
-                Client = p700.AppSession.GetAppBean("EventServerClient").GetValue<IEventServerClient>();
-                ready.Set();
-                Application.Run(Main);
-            });
-            gui.SetApartmentState(ApartmentState.STA);
-            gui.IsBackground = true;
-            gui.Start();
-            ready.WaitOne();
+            var node = (PU710DeviceNode)Start.Node(Start.Device("pu710"));
+            Client = node.ServerClient;
+            Session = node.AppSession;
         }
 
         public JToken Request(string url, object param)
@@ -59,29 +42,31 @@ namespace Program.Tests.P700DeviceManager
             return result;
         }
 
-        /// <summary>Waits for the condition, answering any message box the program shows; returns their count.</summary>
-        public int WaitFor(Func<int, bool> done)
+        public int WaitFor(Func<int, bool> done) { return Start.WaitFor(done); }
+
+        /// <summary>The shown form of that type's name, once it is shown.</summary>
+        public Form Shown(string type)
         {
-            int boxes = 0;
-            for (int i = 0; i < 300 && !done(boxes); i++)
-            {
-                Thread.Sleep(50);
-                Main.Invoke((MethodInvoker)(() =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()) { boxes++; f.Close(); }
-                }));
-            }
-            return boxes;
+            Form found = null;
+            WaitFor(b => (found = Start.Invoke(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == type))) != null);
+            Assert.NotNull(found);
+            return found;
         }
 
-        public JObject Device700() => new JObject { ["NetworkCardId"] = VethFixture.Card, ["IPAddress"] = VethFixture.Address, ["Name"] = "pu710", ["DeviceType"] = "PU710" };
+        /// <summary>The device as the list shows it, which its screens are given.</summary>
+        public JObject Device700(int n = 0) => (JObject)Start.Device(n == 0 ? "pu710" : "pu710-b").DeepClone();
 
-        public byte[] Received(string method) { lock (Device.Received) return Device.Received.TryGetValue(method, out byte[] data) ? data : null; }
+        /// <summary>A file the device was sent and keeps in its folder; null until it is there.</summary>
+        public byte[] Received(string name, int n = 0)
+        {
+            string path = Path.Combine(Device.Folder(n == 0 ? "pu710" : "pu710-b"), name);
+            return File.Exists(path) ? File.ReadAllBytes(path) : null;
+        }
 
         public void Dispose()
         {
+            Start.Dispose();
             Device.Dispose();
-            Veth.Dispose();
         }
     }
 
@@ -93,34 +78,31 @@ namespace Program.Tests.P700DeviceManager
         public P700DeviceManagerTests(P700Fixture fixture)
         {
             F = fixture;
-            F.Device.Code = 0;
-            lock (F.Device.Commands) F.Device.Commands.Clear();
-            lock (F.Device.Received) F.Device.Received.Clear();
         }
-
-        private bool Got(string method) { lock (F.Device.Commands) return F.Device.Commands.Any(c => (string)c["method"] == method); }
 
         [Fact]
         public void RestartAndFactoryResetReachTheDevice()
         {
             int boxes = 0;
-            foreach (var job in new[] { ("/Remote/RestartDevice", "restart"), ("/Remote/ResetDevice", "factory") })
+            foreach (var job in new[] { ("/Remote/RestartDevice", "restarted"), ("/Remote/ResetDevice", "factory settings") })
             {
                 F.Request(job.Item1, F.Device700());
-                boxes += F.WaitFor(b => Got("sytavik.event.set." + job.Item2));
-                Assert.True(Got("sytavik.event.set." + job.Item2));
+                string line = null;
+                boxes += F.WaitFor(b => (line = F.Device.WaitFor(job.Item2, 100)) != null);
+                Assert.NotNull(line);
             }
             Assert.Equal(0, boxes);
         }
 
         [Fact]
-        public void ActivationSendsTheCodeToTheDevice()
+        public void SavesAChangedConfigurationThatTheNextReadShows()
         {
-            JObject param = F.Device700();
-            param["ActivationCode"] = "A1B2C3D4";
-            F.Request("/Remote/ActiveDevice", param);
-            Assert.Equal(0, F.WaitFor(b => Got("sytavik.event.set.activation")));
-            Assert.Equal("A1B2C3D4", (string)F.Device.Commands.Single()["code"]);
+            JToken device = F.Request("/Remote/PU710/GetDevice", F.Device700(1));
+            Assert.Equal("pu710-b", (string)device["Name"]);
+            device["ETHList"][1]["IPAddress"] = "192.168.1.77";
+            F.Request("/Remote/PU710/UpdateDevice", device);
+            F.WaitFor(b => F.Device.WaitFor("configuration stored", 100) != null);
+            Assert.Equal("192.168.1.77", (string)F.Request("/Remote/PU710/GetDevice", F.Device700(1))["ETHList"][1]["IPAddress"]);
         }
 
         private static string MakeFirmware(string name, int size)
@@ -148,27 +130,30 @@ namespace Program.Tests.P700DeviceManager
             JObject param = F.Device700();
             param["FilePath"] = path;
             F.Request("/Remote/UpgradeFirmware", param);
-            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Received("sytavik.event.set.upgrade") != null));
-            Assert.Equal(File.ReadAllBytes(path), F.Received("sytavik.event.set.upgrade"));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.ReadAllBytes(path).SequenceEqual(F.Received("firmware.tar.gz") ?? new byte[0])));
+            Assert.Equal("2.4.0", (string)F.Request("/Remote/PU710/GetDevice", F.Device700())["SoftwareVersion"]);
         }
 
         [Fact]
-        public void BatchUpgradeSendsTheArchiveToEachListedDevice()
+        public void BatchUpgradeSendsTheArchiveToEachListedDeviceShowingTheirRowsAndTellsItsEnd()
         {
             // The task of a test before ends on its timer's next tick (a second): the batch starts after it.
             string path = MakeFirmware("p700-fw-batch", 300000);
             Thread.Sleep(1500);
-            F.Request("/Remote/BetchUpgradeFirmware", new JObject { ["FilePath"] = path, ["DeviceList"] = new JArray(F.Device700()) });
-            // The page shows a row for the device, its texts within the row.
-            Form page = null;
-            F.WaitFor(b => (page = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "CM720BetchUpgradeFirmwareRemoteTaskPage")) != null);
-            Label name = Descendants(page).OfType<Label>().First(l => l.Text == "pu710");
-            Assert.True(name.Bottom <= name.Parent.Parent.Height, "the device name lies below its row");
+            F.Request("/Remote/BetchUpgradeFirmware", new JObject { ["FilePath"] = path, ["DeviceList"] = new JArray(F.Device700(0), F.Device700(1)) });
+            // The page shows a row for each device, its texts within the row.
+            Form page = F.Shown("CM720BetchUpgradeFirmwareRemoteTaskPage");
+            foreach (string device in new[] { "pu710", "pu710-b" })
+            {
+                Label name = F.Start.Invoke(() => Descendants(page).OfType<Label>().First(l => l.Text == device));
+                Assert.True(F.Start.Invoke(() => name.Bottom <= name.Parent.Parent.Height), "the device name lies below its row");
+            }
             // The end is told by a message over the page.
-            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Received("sytavik.event.set.upgrade") != null));
-            Assert.Equal(File.ReadAllBytes(path), F.Received("sytavik.event.set.upgrade"));
+            byte[] sent = File.ReadAllBytes(path);
+            Assert.Equal(1, F.WaitFor(b => b > 0 && sent.SequenceEqual(F.Received("firmware.tar.gz", 0) ?? new byte[0]) && sent.SequenceEqual(F.Received("firmware.tar.gz", 1) ?? new byte[0])));
             // The batch's task ends, and its page closes, on its timer's next tick.
             F.WaitFor(b => !page.Visible);
+            Assert.False(page.Visible, "the batch's page stays open");
         }
 
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
@@ -176,18 +161,18 @@ namespace Program.Tests.P700DeviceManager
         [Fact]
         public void AnAI710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValueWithItsRange()
         {
+            // The channel group form as a host CI710's information form opens it, with an AI710 in slot 1.
             JObject channel = new JObject { ["Name"] = "CH1", ["ChannelType"] = "2", ["WaveFilter"] = "10", ["LowerLimit"] = "4", ["UpperLimit"] = "20" };
-            JObject module = new JObject { ["Category"] = "AI", ["ModuleType"] = "5", ["ModuleTypeName"] = "AI710", ["ChannelList"] = new JArray(channel) };
-            Form main = Application.OpenForms.OfType<MainWindowForm>().First();
-            main.Invoke((MethodInvoker)(() =>
+            JObject module = new JObject { ["Category"] = "AI", ["ModuleType"] = "5", ["ModuleTypeName"] = "AI710", ["PositionName"] = "1", ["ChannelList"] = new JArray(channel) };
+            F.Start.Invoke(() =>
             {
-                var form = new Form();
-                var panel = new AI710ChannelListPanel { ServerClient = F.Client, Dock = DockStyle.Fill };
-                form.Controls.Add(panel);
-                form.Show();
+                var form = F.Session.GetAppBean("ChannelGroupForm").GetValue<ChannelGroupForm>();
+                form.Tag = new JObject { ["IsHost"] = true, ["IOC"] = new JObject { ["ModuleList"] = new JArray(module) } };
+                form.Show(F.Start.Main);
                 try
                 {
-                    panel.RenderUI(module);
+                    Control panel = form.Controls.Find("channlContentPanel", true).Single().Controls.Cast<Control>().Single();
+                    Assert.IsType<AI710ChannelListPanel>(panel);
                     var grid = (DataGridView)panel.Controls.Find("dataGridView", true).Single();
                     DataGridViewCell type = grid.Rows[0].Cells[1];
                     Assert.Equal("4-20 mA", type.Value);
@@ -204,7 +189,8 @@ namespace Program.Tests.P700DeviceManager
                     Assert.Equal("0-10 V", grid.Rows[0].Cells[3].Value);
                 }
                 finally { form.Close(); }
-            }));
+                return 0;
+            });
         }
 
         [Fact]
@@ -219,10 +205,9 @@ namespace Program.Tests.P700DeviceManager
             JObject device = F.Device700();
             device["IOC"] = ioc;
             F.Request("/Remote/ChannelGroup/UpdateIOC", device);
-            F.WaitFor(b => F.Received("sytavik.event.set.io") != null);
-            string saved = Encoding.UTF8.GetString(F.Received("sytavik.event.set.io"));
-            Assert.Contains("name=\"DI710\"", saved);
-            Assert.Contains("name=\"AO710\"", saved);
+            F.WaitFor(b => F.Received("io.xml") != null);
+            ioc = F.Request("/Remote/ChannelGroup/GetIOC", F.Device700());
+            Assert.Equal(new[] { "DI710", "AO710" }, ioc["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
         }
     }
 }
