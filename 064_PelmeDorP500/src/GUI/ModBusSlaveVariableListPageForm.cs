@@ -62,10 +62,9 @@ namespace PelmeDor.P500.GUI
         private Dictionary<string, JArray> register_IOTypeDict = null;
 
         /// <summary>
-        /// 保存变量列表的执行器
+        /// 保存变量列表的执行器 (null: the device's own, by its brand)
         /// </summary>
-        private const string SlaveVariableListUri = "/Actuator/Slave/Modbus/UpdateVariableList";
-        protected string UpdateVariableListUri = SlaveVariableListUri;
+        protected string UpdateVariableListUri = null;
 
         #endregion 全局变量
 
@@ -1389,7 +1388,7 @@ namespace PelmeDor.P500.GUI
                             {
                                 log.Debug("调用业务模块修改变量列表");
                                 // 041 opens this form for a COM port's Modbus RTU device too (Brand "Modbus"): unless a subclass names its own route, its variables go through that device's actuator.
-                                ServerClient.CreateRequest(jToken.Value<string>("Brand") == "Modbus" && UpdateVariableListUri == SlaveVariableListUri ? "/Actuator/P500PLC/ModbusRTU/UpdateVariableList" : UpdateVariableListUri, updateVariableParam)
+                                ServerClient.CreateRequest(UpdateVariableListUri ?? (jToken.Value<string>("Brand") == "Modbus" ? "/Actuator/P500PLC/ModbusRTU/UpdateVariableList" : "/Actuator/Slave/Modbus/UpdateVariableList"), updateVariableParam)
                                     .Success((_) =>
                                     {
                                         log.Debug("业务模块成功修改变量列表");
