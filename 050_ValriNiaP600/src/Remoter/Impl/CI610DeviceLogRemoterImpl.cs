@@ -1035,6 +1035,16 @@ namespace ValriNia.P600.Remoter.Impl
         private void OnDownloadCompleted(IAsyncResult param)
         {
             log.Debug("文件下载完成...");
+            // SSH.NET can end a short download on the thread that began it, before BeginDownloadFile
+            // returns: that thread holds the child's lock, which lets it in again, so the child would
+            // stop (and its resources go) under the running start. The end is then handled on a
+            // thread of its own, which waits for that lock.
+            object startLock = TTLockHelper.GetTaskLock(param?.AsyncState);
+            if (startLock != null && System.Threading.Monitor.IsEntered(startLock))
+            {
+                System.Threading.ThreadPool.QueueUserWorkItem(_ => OnDownloadCompleted(param));
+                return;
+            }
 
             if (param == null)
             {
