@@ -3,7 +3,7 @@
 // each family in its own layout: P500 method[64] id[32] file size, seek, length (int32 each) data[1024]; P700
 // method[32] id[32] cmd[16] seek, file size, length (int32 each) md5[32] time[32] code (int32) data[2048]. Its state is
 // its configuration document (what get.config reads, which set.config changes), its IO configuration (the file that
-// set.io stores and get.io reads), its clock, its start time and its log (get.log).
+// set.io stores and get.io reads, which get.config shows too), its clock, its start time and its log (get.log).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -127,8 +127,9 @@ namespace Devices
                     {
                         ["name"] = Element.GetAttribute("name"), ["type"] = Element.GetAttribute("model"), ["state"] = "run",
                         ["description"] = Element.GetAttribute("description"), ["hw_ver"] = HardwareVersion, ["sw_ver"] = SoftwareVersion,
-                        ["slave_id"] = Element.HasAttribute("id") ? Element.GetAttribute("id") : "1", ["sn"] = SerialNumber,
-                        ["redumode"] = Element.HasAttribute("redu_mode") ? Element.GetAttribute("redu_mode") : "0",
+                        ["slave_id"] = SlaveId, ["sn"] = SerialNumber,
+                        // The device's role: 0 for the standby of a redundant pair, 1 for any other device.
+                        ["redumode"] = Element.GetAttribute("redu_mode") == "1" && Element.GetAttribute("redu_status") != "1" ? "0" : "1",
                     };
                     Send(new JObject { ["id"] = id, ["method"] = method, ["time"] = Clock.ToString("o"), ["status"] = "ok",
                         ["params"] = new JObject { ["properties"] = properties } }, to);
@@ -345,6 +346,16 @@ namespace Devices
             }
         }
 
+        /// <summary>The device's station id: a CI510's is its SLAVE slave_id, a P700's its id.</summary>
+        string SlaveId
+        {
+            get
+            {
+                var slave = (XmlElement)config.SelectSingleNode("//SLAVE[@slave_id]");
+                return slave != null ? slave.GetAttribute("slave_id") : Element.HasAttribute("id") ? Element.GetAttribute("id") : "1";
+            }
+        }
+
         /// <summary>The element that describes the device (its model, name and position).</summary>
         XmlElement Element { get { return (XmlElement)config.SelectSingleNode("//*[@model]"); } }
 
@@ -354,6 +365,14 @@ namespace Devices
             foreach (XmlElement e in current.SelectNodes("//*[@cur_time]")) { e.SetAttribute("cur_time", Clock.ToString("yyyy-MM-dd HH:mm:ss")); }
             foreach (XmlElement e in current.SelectNodes("//*[@run_time]")) { e.SetAttribute("run_time", ((long)(DateTime.Now - Started).TotalSeconds).ToString()); }
             foreach (XmlElement e in current.SelectNodes("//*[@sw_ver]")) { e.SetAttribute("sw_ver", SoftwareVersion); e.SetAttribute("sw_date", SoftwareDate); }
+            // Its IO configuration, as last stored, stands beside its device element: a P700's LOC, a CI510's CI with its LOC.
+            if (Type != "PU510")
+            {
+                var stored = new XmlDocument();
+                try { stored.LoadXml(Encoding.UTF8.GetString(io).TrimStart('\uFEFF')); }
+                catch (XmlException) { return current; }
+                foreach (XmlElement e in stored.DocumentElement.ChildNodes.OfType<XmlElement>()) { current.DocumentElement.AppendChild(current.ImportNode(e, true)); }
+            }
             return current;
         }
 
@@ -374,7 +393,7 @@ namespace Devices
                     + "<SYSTEM language=\"1\" time_mode=\"0\" time_zone=\"UTC+08:00\" display_time=\"30\" password=\"123456\" enable_database=\"1\" sheet_num=\"4\" minTime=\"1\" maxTime=\"60\" />"
                     + "<ACTIVATION status=\"0\" remain_day=\"30\" />"
                     + (Type == "PU510"
-                        ? "<SIM_CARD name=\"SIM1\" type=\"4G\" iccid=\"89860000000000000000\" imei=\"860000000000000\" signal=\"20\" />"
+                        ? "<SIM_CARD name=\"CMCC\" type=\"LTE\" iccid=\"89860000000000000000\" imei=\"860000000000000\" signal=\"20\" />"
                           + "<GPS state=\"1\" latitude=\"31.2304\" longitude=\"121.4737\" altitude=\"4\" accuracy=\"5\" satellite_num=\"7\" />"
                         : "<SLAVE slave_id=\"1\" mode=\"TRUBUS_TCP\"><TCP timeout=\"1000\" tcp_port=\"502\" />"
                           + "<COM port=\"0\" slot=\"0\" enable=\"1\" speed=\"9600\" databits=\"8\" parity=\"None\" stopbits=\"1\" delay_time=\"10\" timeout=\"1000\" />"

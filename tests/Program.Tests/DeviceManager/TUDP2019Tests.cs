@@ -40,6 +40,8 @@ namespace Program.Tests.DeviceManager
             Assert.Equal(new[] { "PU510", "CI510", "CM710" }, listed.Select(d => d.Value<string>("DeviceType")));
             Assert.Equal(F.Devices.Addresses, listed.Select(d => d.Value<string>("IPAddress")));
             Assert.All(listed, d => Assert.Equal(F.Devices.Card, d.Value<string>("NetworkCardId")));
+            // A device without redundancy is listed as a host, not a standby.
+            Assert.True(listed[2].Value<bool>("IsHost"));
         }
 
         /// <summary>Every device type starts checked (shown); unchecking one and closing the menu hides that type.</summary>

@@ -15,12 +15,12 @@ using Xunit;
 namespace Program.Tests.P700DeviceManager
 {
     /// <summary>
-    /// Two stand-in PU710 devices, then the UDP device manager started as ValriNia.exe starts it; requests go to the
+    /// Two stand-in PU710 devices and a CI710, then the UDP device manager started as ValriNia.exe starts it; requests go to the
     /// P700 plug-in's routes through the listed device's node, as its screens send them.
     /// </summary>
     public class P700Fixture : IDisposable
     {
-        public readonly StandInDevice Device = new StandInDevice("PU710:pu710", "PU710:pu710-b");
+        public readonly StandInDevice Device = new StandInDevice("PU710:pu710", "PU710:pu710-b", "CI710:ci710");
         public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Udp);
         readonly IEventServerClient Client;
         /// <summary>The P700 plug-in's session, which its screens take their forms from.</summary>
@@ -54,12 +54,14 @@ namespace Program.Tests.P700DeviceManager
         }
 
         /// <summary>The device as the list shows it, which its screens are given.</summary>
-        public JObject Device700(int n = 0) => (JObject)Start.Device(n == 0 ? "pu710" : "pu710-b").DeepClone();
+        public JObject Device700(int n = 0) => (JObject)Start.Device(Names[n]).DeepClone();
+
+        static readonly string[] Names = { "pu710", "pu710-b", "ci710" };
 
         /// <summary>A file the device was sent and keeps in its folder; null until it is there.</summary>
         public byte[] Received(string name, int n = 0)
         {
-            string path = Path.Combine(Device.Folder(n == 0 ? "pu710" : "pu710-b"), name);
+            string path = Path.Combine(Device.Folder(Names[n]), name);
             return File.Exists(path) ? File.ReadAllBytes(path) : null;
         }
 
@@ -196,18 +198,18 @@ namespace Program.Tests.P700DeviceManager
         [Fact]
         public void ChannelGroupsAreReadAndAModuleOfTheCatalogueIsSaved()
         {
-            JToken ioc = F.Request("/Remote/ChannelGroup/GetIOC", F.Device700());
+            // The CI710's channel group form is given the device as read, its IO with it, and saves that.
+            JToken device = F.Request("/Remote/CI710/GetDevice", F.Device700(2));
+            JToken ioc = device["IOC"];
             Assert.Equal("DI710", (string)ioc["ModuleList"][0]["ModuleTypeName"]);
 
             JToken ao = F.Request("/Hardware/ChannelGroup/GetGroupByName", "AO710");
             ao["PositionName"] = "2";
             ((JArray)ioc["ModuleList"]).Add(ao);
-            JObject device = F.Device700();
-            device["IOC"] = ioc;
             F.Request("/Remote/ChannelGroup/UpdateIOC", device);
-            F.WaitFor(b => F.Received("io.xml") != null);
-            ioc = F.Request("/Remote/ChannelGroup/GetIOC", F.Device700());
-            Assert.Equal(new[] { "DI710", "AO710" }, ioc["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
+            F.WaitFor(b => F.Received("io.xml", 2) != null);
+            Assert.Equal(new[] { "DI710", "AO710" }, F.Request("/Remote/ChannelGroup/GetIOC", F.Device700(2))["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
+            Assert.Equal(new[] { "DI710", "AO710" }, F.Request("/Remote/CI710/GetDevice", F.Device700(2))["IOC"]["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
         }
     }
 }
