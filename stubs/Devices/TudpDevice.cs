@@ -128,7 +128,8 @@ namespace Devices
                         ["name"] = Element.GetAttribute("name"), ["type"] = Element.GetAttribute("model"), ["state"] = "run",
                         ["description"] = Element.GetAttribute("description"), ["hw_ver"] = HardwareVersion, ["sw_ver"] = SoftwareVersion,
                         ["slave_id"] = Element.HasAttribute("id") ? Element.GetAttribute("id") : "1", ["sn"] = SerialNumber,
-                        ["redumode"] = Element.HasAttribute("redu_mode") ? Element.GetAttribute("redu_mode") : "0",
+                        // The device's role: 0 for the standby of a redundant pair, 1 for any other device.
+                        ["redumode"] = Element.GetAttribute("redu_mode") == "1" && Element.GetAttribute("redu_status") != "1" ? "0" : "1",
                     };
                     Send(new JObject { ["id"] = id, ["method"] = method, ["time"] = Clock.ToString("o"), ["status"] = "ok",
                         ["params"] = new JObject { ["properties"] = properties } }, to);
@@ -380,7 +381,10 @@ namespace Devices
                           + "<COM port=\"0\" slot=\"0\" enable=\"1\" speed=\"9600\" databits=\"8\" parity=\"None\" stopbits=\"1\" delay_time=\"10\" timeout=\"1000\" />"
                           + "<COM port=\"1\" slot=\"1\" enable=\"0\" speed=\"9600\" databits=\"8\" parity=\"None\" stopbits=\"1\" delay_time=\"10\" timeout=\"1000\" /></SLAVE>")
                     + "</DEVICE>";
-                ioXml = "<Root_Node><CI model=\"" + Type + "\"><LOC type=\"1\" name=\"LOC1\" interface=\"1\" id=\"1\" DI=\"8\" DO=\"8\" AI=\"0\" AO=\"0\" /></CI></Root_Node>";
+                // A LOC510 with its modules, in the form the device manager writes it (set.io).
+                ioXml = "<Root_Node><CI model=\"" + Type + "\"><LOC type=\"IO_MODULE\" name=\"LOC510\" interface=\"PGM\" id=\"1\" DI=\"8\" DO=\"0\" AI=\"4\" AO=\"0\">"
+                    + "<MODULE id=\"1\" type=\"0\" name=\"DI510\" category=\"DI\" DO=\"0\" DI=\"8\" AO=\"0\" AI=\"0\" />"
+                    + "<MODULE id=\"2\" type=\"3\" name=\"AI530\" category=\"AI\" DO=\"0\" DI=\"0\" AO=\"0\" AI=\"4\" /></LOC></CI></Root_Node>";
             }
             else
             {

@@ -10,7 +10,8 @@ using TorvoLin;
 namespace PelmeDor.P500.GUI
 {
     /// <summary>
-    /// The P500 resource's root node: its CPU, and adding one from the hardware catalogue while it has none.
+    /// The P500 resource's root node: its CPU, and adding one from the hardware catalogue while it has none. As it
+    /// loads it starts a background scan of the first network card, whose devices the slaves' add menu offers.
     /// </summary>
     [AppUI(Name = "ResourceTreeNode", Type = typeof(ResourceTreeNode))]
     public class ResourceTreeNode : TRTreeNode, IAppUI, IAppUIRender, IAppUICloser, ICPUHubTreeNode
@@ -42,7 +43,20 @@ namespace PelmeDor.P500.GUI
             AddCPUButton = new ToolStripMenuItem(LanguageHelper.Translate("${P500.GUI.Button.AddDevice}"));
             ContextMenuStrip = new ContextMenuStrip();
             ContextMenuStrip.Items.Add(AddCPUButton);
+            ScanDevices();
             RefreshCPU();
+        }
+
+        private void ScanDevices()
+        {
+            JArray cards = null;
+            ServerClient.CreateRequest("/TATK/NetworkCard/GetCardList").Success(list => cards = list as JArray)
+                .Error(ex => log.Error(ex, "远程任务未能成功模块获取网卡列表")).Request();
+            if (cards == null || cards.Count == 0)
+                return;
+            // ShowUI false: no waiting dialog, the list is filled by the time the menu opens.
+            var scan = new JObject { ["NetworkCardId"] = cards[0].Value<string>("NetworkCardId"), ["ShowUI"] = false };
+            ServerClient.CreateRequest("/Remote/ScanDevice", scan).Error(ex => log.Error(ex, "远程任务模块未能成功扫描设备列表")).Request();
         }
 
         public override void BeforeShowCMS()

@@ -1,15 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor;
 using SYRITIALib;
-using TorvoLin;
 using Xunit;
 
 namespace Program.Tests.P500
@@ -178,82 +173,6 @@ namespace Program.Tests.P500
         public void Dispose()
         {
             Host.Dispose();
-        }
-    
-        /// <summary>
-        /// A CI510 auto-configured from a stand-in device on the test card (TATK's veth pair): its extension modules
-        /// are read from the device's IO list.
-        /// </summary>
-        public class Remote : IClassFixture<Program.Tests.TATK.VethFixture>
-        {
-            [Fact]
-            public void ACI510IsAutoConfiguredFromTheDevice()
-            {
-                using (var tests = new P500Tests())
-                using (var device = new UdpClient(new IPEndPoint(IPAddress.Parse(Program.Tests.TATK.VethFixture.Address), 1024)))
-                {
-                    new Thread(() => AnswerIO(device)) { IsBackground = true }.Start();
-                    // The remote task's page is made on the GUI stack's root, which needs a running message loop.
-                    var ready = new ManualResetEvent(false);
-                    System.Windows.Forms.Form root = null;
-                    var gui = new Thread(() => { root = new System.Windows.Forms.Form(); root.CreateControl(); ready.Set(); System.Windows.Forms.Application.Run(root); });
-                    gui.SetApartmentState(ApartmentState.STA);
-                    gui.Start();
-                    ready.WaitOne();
-                    TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI = root;
-                    ITRInstance tr = tests.Open("Resource3");
-                    string cpuId = AddCPU(tr);
-                    var ci510 = (JToken)Request(tr, "/Hardware/Slave/GetDeviceByName", "CI510");
-                    var position = ((JArray)Request(tr, "/Slave/Position/GetPositionList", cpuId))[0];
-                    ci510["ParentId"] = cpuId;
-                    ci510["Name"] = "CI1";
-                    ci510["IPAddress"] = Program.Tests.TATK.VethFixture.Address;
-                    ci510["PositionId"] = position["Id"];
-                    ci510["PositionName"] = position["Name"];
-                    Request(tr, "/Business/Slave/AddDevice", ci510);
-                    string deviceId = ((JArray)Request(tr, "/Views/Slave/GetDeviceList", cpuId)).First(d => d.Value<string>("Name") == "CI1").Value<string>("Id");
-
-                    Request(tr, "/Remote/Slave/CI510/LOC/GetLOCList", new JObject { ["DeviceId"] = deviceId });
-
-                    string hubId = ((JToken)Request(tr, "/LOC/GetHubByParentId", deviceId)).Value<string>("Id");
-                    var loc = ((JArray)Request(tr, "/LOC/GetLOCList", hubId)).Single();
-                    Assert.Equal(new[] { "DI510", "AI530" }, ((JArray)Request(tr, "/Channel/GetGroupList", loc.Value<string>("Id"))).Select(g => g.Value<string>("ModuleTypeName")));
-                    root.BeginInvoke((System.Windows.Forms.MethodInvoker)(() => System.Windows.Forms.Application.ExitThread()));
-                }
-            }
-
-            /// <summary>
-            /// The device's side of sytavik.event.get.io: the IO list in one chunk (method[64], id[64], file size, seek,
-            /// length, data[1024]), then "end".
-            /// </summary>
-            private static void AnswerIO(UdpClient device)
-            {
-                byte[] io = Encoding.ASCII.GetBytes("<DEVICE><CI><LOC type=\"IO_MODULE\" name=\"LOC510\" interface=\"PGM\" DI=\"8\" AI=\"4\" id=\"1\">"
-                    + "<DI type=\"0\" name=\"DI510\" DI=\"8\" id=\"1\"/><AI type=\"3\" name=\"AI530\" AI=\"4\" id=\"2\"/></LOC></CI></DEVICE>");
-                try
-                {
-                    while (true)
-                    {
-                        var from = new IPEndPoint(IPAddress.Any, 0);
-                        JObject request = JObject.Parse(Encoding.UTF8.GetString(device.Receive(ref from)));
-                        var to = new IPEndPoint(from.Address, from.Port + 1);
-                        byte[] reply;
-                        if ((string)request["cmd"] == "begin")
-                        {
-                            reply = new byte[64 + 64 + 12 + 1024];
-                            Encoding.ASCII.GetBytes((string)request["method"]).CopyTo(reply, 0);
-                            Encoding.ASCII.GetBytes((string)request["id"]).CopyTo(reply, 64);
-                            BitConverter.GetBytes(io.Length).CopyTo(reply, 128);
-                            BitConverter.GetBytes(io.Length).CopyTo(reply, 136);
-                            io.CopyTo(reply, 140);
-                        }
-                        else
-                            reply = Encoding.UTF8.GetBytes(new JObject { ["id"] = request["id"], ["method"] = request["method"], ["code"] = 0, ["cmd"] = "end" }.ToString());
-                        device.Send(reply, reply.Length, to);
-                    }
-                }
-                catch (Exception) { }
-            }
         }
     }
 }

@@ -1,0 +1,78 @@
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using Program.Tests.DeviceManager;
+using TorvoLin;
+using Xunit;
+
+namespace Program.Tests.P500
+{
+    /// <summary>
+    /// A P500 resource with stand-in devices (stubs/Devices) on the test's card: the scan its resource node starts, and a
+    /// CI510's configuration read from the device.
+    /// </summary>
+    public class P500NetworkTests
+    {
+        /// <summary>
+        /// The resource's explorer, shown as the host shows it, loads its resource node, which scans the first card: the
+        /// CI510 that answers is offered among the devices found on the network, and added from there as its menu item adds it.
+        /// </summary>
+        [Fact]
+        public void LoadingTheResourceScansAndOffersTheDeviceFound()
+        {
+            using (var devices = new StandInDevice("CI510:ci510"))
+            using (var host = new AddInHost("P500"))
+            {
+                host.ShowRoot();
+                var root = (Form)TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI;
+                SpinWait.SpinUntil(() => root.IsHandleCreated, 5000);
+                root.Invoke((MethodInvoker)(() => root.Controls.Add(host.TR.GetExplorer())));
+                JArray found = null;
+                for (int wait = 0; wait < 50 && found == null; wait++)
+                {
+                    Thread.Sleep(100);
+                    found = host.Request<JArray>("/Remote/DeviceScanner/GetSlaveDeviceList");
+                }
+                JToken ci510 = found.Single();
+                Assert.Equal(devices.Addresses[0], ci510.Value<string>("IPAddress"));
+
+                host.Request("/Business/CPU/AddCPUByName", "P500");
+                string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+                host.Request("/Remote/Slave/AddDevice", new JObject { ["ParentId"] = cpuId, ["NetworkCardId"] = ci510["NetworkCardId"],
+                    ["IPAddress"] = ci510["IPAddress"], ["DeviceType"] = ci510["DeviceType"] });
+                Assert.Single(host.Request<JArray>("/Views/Slave/GetDeviceList", cpuId), d => d.Value<string>("IPAddress") == devices.Addresses[0]);
+            }
+        }
+
+        /// <summary>
+        /// A CI510 slave's "Read configuration from device": the modules of the device's IO configuration (a LOC510 with a
+        /// DI510 and an AI530) are added under the slave.
+        /// </summary>
+        [Fact]
+        public void ReadingACI510sConfigurationAddsItsModules()
+        {
+            using (var devices = new StandInDevice("CI510:ci510"))
+            using (var host = new AddInHost("P500"))
+            {
+                host.ShowRoot();
+                host.Request("/Business/CPU/AddCPUByName", "P500");
+                string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+                var ci510 = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", "CI510");
+                var position = host.Request<JArray>("/Slave/Position/GetPositionList", cpuId)[0];
+                ci510["ParentId"] = cpuId;
+                ci510["Name"] = "CI1";
+                ci510["IPAddress"] = devices.Addresses[0];
+                ci510["PositionId"] = position["Id"];
+                ci510["PositionName"] = position["Name"];
+                string deviceId = host.Request<string>("/Business/Slave/AddDevice", ci510);
+
+                host.Request("/Remote/Slave/CI510/LOC/GetLOCList", new JObject { ["DeviceId"] = deviceId });
+
+                string hubId = host.Request<JToken>("/LOC/GetHubByParentId", deviceId).Value<string>("Id");
+                var loc = host.Request<JArray>("/LOC/GetLOCList", hubId).Single();
+                Assert.Equal(new[] { "DI510", "AI530" }, host.Request<JArray>("/Channel/GetGroupList", loc.Value<string>("Id")).Select(g => g.Value<string>("ModuleTypeName")));
+            }
+        }
+    }
+}
