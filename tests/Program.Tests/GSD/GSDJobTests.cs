@@ -82,6 +82,7 @@ namespace Program.Tests.GSD
                 Assert.NotNull(app.Request<JArray>("/Project/GSD/GetCategoryList", fileId));
                 JToken device = app.Request<JToken>("/Project/GSD/GetDeviceByGSDId", new JObject { ["ParentId"] = fileId, ["GSDId"] = "DAP1" });
                 string[] modules = app.Request<JArray>("/View/Project/GSD/GetModuleList", new JObject { ["ParentId"] = device["Id"], ["GSDFileId"] = fileId }).Select(m => (string)m["Id"]).ToArray();
+                Assert.NotEmpty(modules);
                 Assert.All(modules, m => Assert.NotNull(app.Request<JArray>("/Project/GSD/Sub/GetModuleList", m)));
 
                 app.Request<JToken>("/Business/Project/GSD/DeleteFileList", new JArray(fileId));

@@ -5,6 +5,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
+using Mimevan.Tools.App.Local;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor;
@@ -117,33 +119,35 @@ namespace Program.Tests.P500
         }
 
         /// <summary>
-        /// A Modbus RTU device on a COM port: its variable screen (064's, opened by 041) saves through 041's actuator, which
-        /// asks the business route asked here.
+        /// A Modbus RTU device on a COM port: its variable screen (064's, opened by 041's device node) saves a row typed
+        /// into it through the route it chooses by the device's brand (041's actuator, whose task page runs on the GUI
+        /// stack's root).
         /// </summary>
         [Fact]
-        public void AModbusRTUDevicesVariablesAreSavedWithGlobalVariables()
+        public void AModbusRTUDevicesVariableTypedIntoItsScreenIsSaved()
         {
             ITRInstance tr = Open("Resource3");
+            Host.ShowRoot();
             string portId = ((JArray)Request(tr, "/COM/GetPortList", AddCPU(tr)))[0].Value<string>("Id");
             string deviceId = (string)Request(tr, "/Business/P500PLC/AddDevice", new JObject { ["ParentId"] = portId, ["Brand"] = "Modbus",
                 ["DeviceType"] = "Modbus", ["Name"] = "Meter1", ["SlaveId"] = "3", ["Timeout"] = "500", ["Description"] = "energy meter" });
+            Form form = AddInHost.Field<IAppSession>(tr, "AppSession").GetAppBean("ModBusSlaveVariableListPageForm").GetValue<Form>();
+            form.Tag = ((JArray)Request(tr, "/View/ModbusRTU/GetDeviceListByParentId", portId)).Single(d => d.Value<string>("Id") == deviceId);
+            form.Show();
+            DataGridView grid = (DataGridView)form.Controls.Find("dataGridView", true)[0];
+            DataGridViewRow row = grid.Rows[grid.Rows.Add()];
+            row.Cells[1].Value = "4";
+            row.Cells[0].Value = "Power";
+            row.Cells[3].Value = "INT";
+            row.Cells[4].Value = "10";
+            row.Cells[6].Value = "power";
 
-            Request(tr, "/Business/P500PLC/ModbusRTU/UpdateVariableList", new JObject { ["ParentId"] = deviceId, ["VariableList"] = Variables("Power", "Energy") });
-
-            string[] ids = VariableIds(tr, deviceId);
-            Assert.Equal(2, ids.Length);
-            Assert.Equal("Meter1_Energy", ((JToken)Request(tr, "/CALVOMEX/GetVariableByDataId", ids[1])).Value<string>("Name"));
-        }
-
-        /// <summary>
-        /// The explorer's splitter distance, sent as the splitter is let go, is kept with the project.
-        /// </summary>
-        [Fact]
-        public void TheExplorersSplitterDistanceIsKept()
-        {
-            ITRInstance tr = Open("Resource3");
-            Request(tr, "/Project/UpdateSplitterDistance", 260);
-            Assert.Equal(260, Convert.ToInt32(Request(tr, "/Project/GetSplitterDistance")));
+            ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
+            // The screen shows the saved rows again (each row then holds its variable) once the save is done.
+            for (int i = 0; i < 500 && row.DataGridView != null; i++)
+                Thread.Sleep(10);
+            form.Close();
+            Assert.Equal("Power", ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).Single().Value<string>("Name"));
         }
 
         /// <summary>

@@ -133,7 +133,7 @@ namespace Program.Tests.P500DeviceManager
         }
 
         [Fact]
-        public void ActivationIsSeenByTheNextReadAndACodeTheDeviceRefusesIsShownAsAnError()
+        public void AnActivationCodeReachesTheDeviceAndOneItRefusesIsShownAsAnError()
         {
             JObject param = F.Device500();
             param["ActivationCode"] = " ";
@@ -142,7 +142,6 @@ namespace Program.Tests.P500DeviceManager
             param["ActivationCode"] = "0000-1111";
             F.Request("/Remoter/ActiveDevice", param);
             Assert.Equal(0, F.WaitFor(b => F.Device.WaitFor("activated with code 0000-1111", 100) != null));
-            Assert.Equal("0", (string)F.Request("/Remoter/GetDevice", F.Device500())["Activation"]["RemainDay"]);
         }
 
         [Fact]

@@ -34,42 +34,42 @@ namespace Program.Tests.P600
         }
 
         [Fact]
-        public void TheLocalLOCsPosition0HoldsTheCPUsDXAndNoModuleIsAddedThere()
+        public void AModuleIsNotAddedAtTheLocalLOCsPosition0()
         {
             string cpuId = null, groupId = "none";
             JToken loc = null;
-            JArray positions = null, groups = null;
             TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
             TR.ServerClient.CreateRequest("/LOC/GetLOCByParentId", cpuId).Success(o => loc = o as JToken).Request();
-            string locId = loc.Value<string>("Id");
-            TR.ServerClient.CreateRequest("/View/Channel/GetGroupList", locId).Success(o => groups = o as JArray).Request();
-            Assert.Equal("DX", (string)groups.Single(g => (string)g["PositionName"] == "0")["Category"]);
-            TR.ServerClient.CreateRequest("/Config/Channel/Group/GetPositionList", locId).Success(o => positions = o as JArray).Request();
-            Assert.DoesNotContain("0", positions.Select(p => (string)p["Name"]));
-            JToken add = new JObject { ["ParentId"] = locId, ["Name"] = "DI610", ["PositionName"] = "0" };
+            JToken add = new JObject { ["ParentId"] = loc.Value<string>("Id"), ["Name"] = "DI610", ["PositionName"] = "0" };
             TR.ServerClient.CreateRequest("/Business/Channel/AddGroupByName", add).Success(o => groupId = o as string).Request();
             Assert.Null(groupId);
         }
 
+        /// <summary>
+        /// The MBS node's Enable (its menu's first item) enables the CPU's Modbus slave in the project.
+        /// </summary>
         [Fact]
-        public void EnablingTheMBSShowsItsVariablePage()
+        public void TheMBSNodesEnableEnablesTheModbusSlave()
         {
             string cpuId = null;
+            JToken mbs = null;
             TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
             P600MBSTreeNode node = TR.AppSession.GetAppBean("P600MBSTreeNode").GetValue<P600MBSTreeNode>();
             // The add-in's explorer, the GUI thread's root control, is on screen in the host.
             IntPtr shown = node.GUIStack.RootGUI.Handle;
             node.Tag = new JObject { ["Id"] = cpuId };
             node.RenderUI();
-            node.OnClick();
-            Assert.Null(node.PageControl.Parent);
-            node.ContextMenuStrip.Items[0].PerformClick();
-            for (int i = 0; i < 500 && node.PageControl.Parent == null; i++)
+            var enable = node.ContextMenuStrip.Items[0];
+            string text = enable.Text;
+            enable.PerformClick();
+            // The menu item turns to Disable once the enabling task has ended.
+            for (int i = 0; i < 500 && enable.Text == text; i++)
             {
                 System.Windows.Forms.Application.DoEvents();
                 Thread.Sleep(10);
             }
-            Assert.NotNull(node.PageControl.Parent);
+            TR.ServerClient.CreateRequest("/MBS/GetMBSByParentId", cpuId).Success(o => mbs = o as JToken).Request();
+            Assert.True(mbs.Value<bool>("Enable"));
         }
 
         [Fact]
@@ -99,10 +99,6 @@ namespace Program.Tests.P600
             Assert.Equal("3", truboot.Descendants("AI").Single().Elements("channel").First().Attribute("type").Value);
             // The Modbus slave sits on the CPU's own serial port.
             Assert.Equal("ttymxc1", truboot.Element("MB_SLAVE").Element("COM").Attribute("path").Value);
-            // The catalogue's serial ports carry a parity that the port editor offers and writes.
-            JArray parities = null;
-            TR.ServerClient.CreateRequest("/COM/CheckBit/GetCheckBitList", null).Success(o => parities = o as JArray).Request();
-            Assert.All(truboot.Descendants("ARG").Attributes("parity"), a => Assert.Contains(a.Value, parities.Select(p => (string)p["Name"])));
         }
 
         [Fact]

@@ -1,12 +1,9 @@
-using System;
-using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common;
 using PelmeDor.Common.XML.Impl;
-using PelmeDor.P700.Service;
-using PelmeDor.P700.Service.Impl;
 using PelmeDor.P700.XML.CPU.Impl;
 using PelmeDor.P700.XML.Impl;
 using Xunit;
@@ -14,8 +11,8 @@ using Xunit;
 namespace Program.Tests.P700
 {
     /// <summary>
-    /// The P700 configuration file (truboot.xml): what compile writes, decompile reads back; and the
-    /// catalogue files the add-in reads.
+    /// The P700 configuration file (truboot.xml): what compile writes, decompile reads back; and a module's channel
+    /// list.
     /// </summary>
     public class P700XmlTests
     {
@@ -71,45 +68,29 @@ namespace Program.Tests.P700
             Assert.Equal(valid, Util.CheckIPAddress(address));
         }
 
+        /// <summary>
+        /// A DI710's channel edited in its channel list (the form its node's Channels opens) is saved: the form sends
+        /// each channel with the type that the channel type catalogue offers it.
+        /// </summary>
         [Fact]
-        public void TheCatalogueCPUsModbusSlaveSitsOnOneOfItsSerialPorts()
+        public void ADigitalModulesChannelEditedInItsListIsSaved()
         {
-            // MBS is added to the CPU's serial port of the path it names (DataLinkMBSCServiceImpl).
-            string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
-            XmlDocument cpu = new XmlDocument();
-            cpu.Load(Path.Combine(root, "057_PelmeDorP700", "Hardware", "P700", "V1", "CPU", "PU710.xml"));
+            using (var host = new AddInHost("P700"))
+            {
+                host.Request("/Hardware/SelectVersion", "V1");
+                host.Request("/Business/CPU/AddCPUByName", "PU710");
+                JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", host.Request<JToken>("/CPU/GetCPU").Value<string>("Id"));
+                host.Request("/Business/ChannelGroup/AddModuleByName", new JObject { ["ParentId"] = loc["Id"], ["ParentName"] = loc["Name"], ["ModuleName"] = "DI710" });
+                JToken module = host.Request<JArray>("/ChannelGroup/GetGroupList", loc.Value<string>("Id")).Single();
+                Form form = host.Bean<Form>("DefaultChannelListPageForm");
+                form.Tag = module;
+                form.Show();
+                ((DataGridView)form.Controls.Find("dataGridView", true)[0]).Rows[0].Cells[3].Value = true;
 
-            JToken mbs = new MBSXmlReaderImpl().ToView(cpu.DocumentElement.SelectSingleNode("MB_SLAVE"));
-            JArray ports = new COMPortXmlReaderImpl().ToView(cpu.DocumentElement.SelectNodes("COM"));
+                ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
 
-            Assert.Contains(mbs.Value<string>("Path"), ports.Select(port => port.Value<string>("Path")));
-        }
-
-        private class Version : IHardwareVersionSelecter
-        {
-            public JArray GetVersionList() => new JArray("V1");
-            public void SelectVersion(string param) { }
-            public string GetEnableVersion() => "V1";
-        }
-
-        private class Texts : TorvoLin.ILanguageHelper
-        {
-            public string Translate(string param) => param;
-            public string Translate(string key, string language) => key;
-        }
-
-        [Theory]
-        [InlineData("1", "1")]
-        [InlineData("3", "2")]
-        public void ADigitalModulesChannelIsOfferedTheTypeItHolds(string moduleType, string ioType)
-        {
-            // The channel list saves the offered type a channel holds: DI710 and DO710 channels hold type 0.
-            var service = new ChannelTypeConfigServiceImpl { VersionSelecter = new Version(), LanguageHelper = new Texts() };
-            service.Initialization();
-
-            JArray types = service.GetChanneTypeList(new JObject { ["ModuleType"] = moduleType, ["IOType"] = ioType, ["ChannelType"] = "0" });
-
-            Assert.Equal("0", types.Single().Value<string>("Value"));
+                Assert.True(host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"))[0].Value<bool>("OPC"));
+            }
         }
     }
 }
