@@ -19,7 +19,7 @@ namespace Devices
 {
     public sealed class DcpDevice : Device
     {
-        public static readonly string[] Types = { "PU620", "CI610", "PU611" };
+        public static readonly string[] Types = { "PU620", "CI610" };
         static readonly byte[] ScanMulticast = { 0x01, 0x0E, 0xFC, 0x00, 0x00, 0x00 };
         static int socket = -1;
 

@@ -89,6 +89,7 @@ namespace PelmeDor.P600.GUI
 
             string editText = LanguageHelper.Translate("${P600.GUI.CPU.Edit}");
             string serialPortPropertyText = LanguageHelper.Translate("${P600.GUI.CPU.COMPortList}");
+            string ethernetPortPropertyText = LanguageHelper.Translate("${P600.GUI.CPU.ETHPortList}");
             string deleteText = LanguageHelper.Translate("${P600.GUI.CPU.Delete}");
 
             this.ContextMenuStrip = new ContextMenuStrip();
@@ -103,6 +104,11 @@ namespace PelmeDor.P600.GUI
             serialPortItem.Image = P600.P600Resource.COMPort.ToBitmap();
             serialPortItem.Click += COMButton_Click;
 
+            ToolStripMenuItem ethernetPortItem = new ToolStripMenuItem();
+            ethernetPortItem.Text = ethernetPortPropertyText;
+            ethernetPortItem.Image = P600.P600Resource.ETHPort.ToBitmap();
+            ethernetPortItem.Click += ETHButton_Click;
+
             ToolStripMenuItem deleteItem = new ToolStripMenuItem();
             deleteItem.Text = deleteText;
             deleteItem.Image = P600.P600Resource.Delete;
@@ -113,6 +119,7 @@ namespace PelmeDor.P600.GUI
                 {
                     splitBaseItem,
                     serialPortItem,
+                    ethernetPortItem,
                     deleteItem
                 });
 
@@ -271,6 +278,22 @@ namespace PelmeDor.P600.GUI
                 form.ShowDialog(GUIStack.Peek());
 
                 __exitCOMButton_Click: ;
+                ShieldEvent = false;
+            }
+        }
+        void ETHButton_Click(object sender, EventArgs e)
+        {
+            if (ShieldEvent == false)
+            {
+                ShieldEvent = true;
+
+                if (!(this.Tag is JToken deviceJToken)) goto __exitETHButton_Click;
+
+                ETHPortUpdatePageForm form = AppSession.GetAppBean("ETHPortUpdatePageForm").GetValue<ETHPortUpdatePageForm>();
+                form.Tag = deviceJToken;
+                form.ShowDialog(GUIStack.Peek());
+
+                __exitETHButton_Click: ;
                 ShieldEvent = false;
             }
         }

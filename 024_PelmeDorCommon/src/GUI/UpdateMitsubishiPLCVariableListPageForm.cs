@@ -22,6 +22,10 @@ namespace PelmeDor.Common.GUI
         public UpdateMitsubishiPLCVariableListPageForm()
         {
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first IO type cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
         }
 
         private bool ShieldEvent = false;
@@ -87,7 +91,7 @@ namespace PelmeDor.Common.GUI
                         DataGridViewComboBoxCell ioTypeCell = dataGridViewRow.Cells[3] as DataGridViewComboBoxCell;
                         if(ioTypeCell != null)
                         {
-                            ioType = ioTypeCell.Value as string;
+                            ioType = ioTypeCell.ChosenValue() as string;
                         }
                         DataGridViewCheckBoxCell opcCell = dataGridViewRow.Cells[4] as DataGridViewCheckBoxCell;
                         if(opcCell != null)

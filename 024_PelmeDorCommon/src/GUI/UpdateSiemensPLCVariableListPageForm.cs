@@ -42,6 +42,10 @@ namespace PelmeDor.Common.GUI
         public UpdateSiemensPLCVariableListPageForm() 
         {
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first IO type cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
         }
         #endregion
 
@@ -98,7 +102,7 @@ namespace PelmeDor.Common.GUI
                         DataGridViewComboBoxCell ioTypeCell = viableRow.Cells[3] as DataGridViewComboBoxCell;
                         if (ioTypeCell != null)
                         {
-                            ioType = ioTypeCell.Value as string;
+                            ioType = ioTypeCell.ChosenValue() as string;
                         }
                         bool opc = false;
                         DataGridViewCheckBoxCell opcCell = viableRow.Cells[4] as DataGridViewCheckBoxCell;

@@ -38,6 +38,10 @@ namespace PelmeDor.P700.GUI
             ShieldEvent = true;
 
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first channel type cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
 
             ShieldEvent = false;
         }

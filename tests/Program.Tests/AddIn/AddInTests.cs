@@ -59,7 +59,7 @@ namespace Program.Tests.AddIn
         public void CompilingReachesEachControllerAndWarnsOfAResourceWithoutOne()
         {
             var p600 = (P600TR)Host.Instance("Resource1");
-            AddInHost.Request(p600.ServerClient, "/Business/CPU/AddDeviceByName", "PU611");
+            AddInHost.Request(p600.ServerClient, "/Business/CPU/AddDeviceByName", "PU620");
             string warned = null;
             bool errors;
             using (var timer = new Timer { Interval = 50 })
@@ -76,7 +76,7 @@ namespace Program.Tests.AddIn
                 errors = Host.Application.Compile(SYRITIALib.SyritiaCompileType.syritiaCtBuild);
             }
             Assert.False(errors);
-            Assert.Contains("PU611", File.ReadAllText(Path.Combine(Host.Configuration.HostResources.Item("Resource1").Path, "truboot.xml")));
+            Assert.Contains("PU620", File.ReadAllText(Path.Combine(Host.Configuration.HostResources.Item("Resource1").Path, "truboot.xml")));
             Assert.Equal("[Configuration1:Resource2]", warned);
             Assert.Equal(new[] { "Build: Compiling resource [Configuration1:Resource1]...", "Build: Compiling resource [Configuration1:Resource2]..." },
                 Host.Output.Where(line => line.Contains("Compiling resource")));

@@ -26,7 +26,7 @@ namespace Program.Tests.AddIn
             Assert.NotNull(wrapped.Application);
             Assert.True(wrapped.AppSession.GetAppBean("IsSimulation").GetValue<bool>());
             // The host's compile reaches the wrapped controller's device.
-            AddInHost.Request(wrapped.ServerClient, "/Business/CPU/AddDeviceByName", "PU611");
+            AddInHost.Request(wrapped.ServerClient, "/Business/CPU/AddDeviceByName", "PU620");
             Assert.Same(wrapped.GetDevice(), simulator.GetDevice());
 
             JToken stored = (JToken)Host.Request("/Simulator/Get");

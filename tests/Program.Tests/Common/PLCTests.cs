@@ -1,5 +1,8 @@
+using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
+using PelmeDor.Common.GUI;
 using Xunit;
 
 namespace Program.Tests.Common
@@ -34,6 +37,35 @@ namespace Program.Tests.Common
             Assert.Equal(new object[] { "Level", checkedAddress.Value<string>("PLCAddress") }, new object[] { stored.Value<string>("Name"), stored.Value<string>("PLCAddress") });
 
             Assert.Null(App.Request("/Config/PLC/" + brand + "/CheckPLCAddress", badAddress));
+        }
+
+        /// <summary>
+        /// The variable list form stores a variable's chosen IO type by its value: under Mono the edited cell holds
+        /// the name it shows.
+        /// </summary>
+        [Fact]
+        public void ASiemensVariableEditStoresTheChosenIOType()
+        {
+            string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = App.AddCPU(), ["Brand"] = "Siemens", ["DeviceType"] = "S7-200", ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000" });
+            var variable = new JObject { ["ParentId"] = device, ["Name"] = "Level", ["DataType"] = "INT", ["IOType"] = "0", ["OPC"] = false };
+            foreach (var key in ((JObject)App.Request("/Config/PLC/Siemens/CheckPLCAddress", "VW4")).Properties())
+                variable[key.Name] = key.Value;
+            string id = (string)App.Request("/Business/PLC/Siemens/AddVariable", variable);
+            App.ShowRoot();
+            var form = App.Bean<UpdateSiemensPLCVariableListPageForm>("UpdateSiemensPLCVariableListPageForm");
+            form.Tag = new JArray(App.Request("/PLC/GetVariable", id));
+            form.Show();
+            var grid = (DataGridView)form.Controls.Find("dataGridView", true).Single();
+            var ioType = (DataGridViewComboBoxCell)grid.Rows[0].Cells[3];
+            DataRow other = ((DataTable)ioType.DataSource).Rows.Cast<DataRow>().First(r => (string)r["Value"] != "0");
+            ioType.Value = other["Name"];
+            ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
+            for (int i = 0; i < 100 && ((JToken)App.Request("/PLC/GetVariable", id)).Value<string>("IOType") == "0"; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.Equal((string)other["Value"], ((JToken)App.Request("/PLC/GetVariable", id)).Value<string>("IOType"));
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Program.Tests.Common
         /// </summary>
         private VariableGroup AddCpu()
         {
-            App.Call("/Business/CPU/AddDeviceByName", "PU611");
+            App.Call("/Business/CPU/AddDeviceByName", "PU620");
             CPU = ((JToken)App.Call("/CPU/GetDevice")).Value<string>("Id");
             return App.Resource.Variables.Groups.Item("PLC_System_Variables");
         }

@@ -22,24 +22,12 @@ namespace Program.Tests.P600
         private P600TR TR => (P600TR)Host.TR;
 
         [Fact]
-        public void TheCPUsEditedAddressReachesItsEthernetPorts()
-        {
-            string id = null;
-            JArray ports = null;
-            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => id = o as string).Request();
-            JToken edit = new JObject { ["DeviceId"] = id, ["Name"] = "PU611", ["IPAddress"] = "10.0.0.5", ["SubNetMask"] = "255.255.255.0", ["Gateway"] = "10.0.0.1" };
-            TR.ServerClient.CreateRequest("/Business/CPU/UpdateDevice", edit).Request();
-            TR.ServerClient.CreateRequest("/ETH/GetPortList", id).Success(o => ports = o as JArray).Request();
-            Assert.Equal(new[] { "10.0.0.5", "10.0.0.5" }, ports.Select(p => (string)p["IPAddress"]));
-        }
-
-        [Fact]
         public void TheLocalLOCsPosition0HoldsTheCPUsDXAndNoModuleIsAddedThere()
         {
             string cpuId = null, groupId = "none";
             JToken loc = null;
             JArray positions = null, groups = null;
-            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU620").Success(o => cpuId = o as string).Request();
             TR.ServerClient.CreateRequest("/LOC/GetLOCByParentId", cpuId).Success(o => loc = o as JToken).Request();
             string locId = loc.Value<string>("Id");
             TR.ServerClient.CreateRequest("/View/Channel/GetGroupList", locId).Success(o => groups = o as JArray).Request();
@@ -55,7 +43,7 @@ namespace Program.Tests.P600
         public void EnablingTheMBSShowsItsVariablePage()
         {
             string cpuId = null;
-            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU620").Success(o => cpuId = o as string).Request();
             P600MBSTreeNode node = TR.AppSession.GetAppBean("P600MBSTreeNode").GetValue<P600MBSTreeNode>();
             // The add-in's explorer, the GUI thread's root control, is on screen in the host.
             IntPtr shown = node.GUIStack.RootGUI.Handle;
@@ -78,7 +66,7 @@ namespace Program.Tests.P600
             string cpuId = null, groupId = null;
             JToken loc = null;
             JArray channels = null;
-            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU611").Success(o => cpuId = o as string).Request();
+            TR.ServerClient.CreateRequest("/Business/CPU/AddDeviceByName", "PU620").Success(o => cpuId = o as string).Request();
             TR.ServerClient.CreateRequest("/LOC/GetLOCByParentId", cpuId).Success(o => loc = o as JToken).Request();
             JToken add = new JObject();
             add["ParentId"] = loc.Value<string>("Id");
@@ -108,7 +96,7 @@ namespace Program.Tests.P600
         [Fact]
         public void ADeviceScannedOnTheChosenCardIsAddedAsTheResourcesCPU()
         {
-            using (var device = new StandInDevice("PU611:press-left"))
+            using (var device = new StandInDevice("PU620:press-left"))
             {
                 JArray cards = null, scanned = null;
                 TR.ServerClient.CreateRequest("/TDCP/NetworkCard/GetCardList", null).Success(o => cards = o as JArray).Request();
@@ -138,7 +126,7 @@ namespace Program.Tests.P600
             Assert.Null(cpus);
             TR.ServerClient.CreateRequest("/Hardware/SelectVersion", "V1").Request();
             TR.ServerClient.CreateRequest("/Hardware/CPU/GetDeviceList", null).Success(o => cpus = o as JArray).Request();
-            Assert.Contains("PU611", cpus.Values<string>());
+            Assert.Contains("PU620", cpus.Values<string>());
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace Program.Tests.ProfiNet
         /// </summary>
         private static string AddCPU(ProfiNetApp app)
         {
-            app.Request("/Business/CPU/AddDeviceByName", "PU611");
+            app.Request("/Business/CPU/AddDeviceByName", "PU620");
             return app.Request<JToken>("/View/ProfiNet/GetCPU").Value<string>("Id");
         }
 

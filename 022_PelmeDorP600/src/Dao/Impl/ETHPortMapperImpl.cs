@@ -93,7 +93,7 @@ namespace PelmeDor.P600.Dao.Impl
         }
 
         /// <summary>
-        /// Touches only the enabled ports under the parent, so a disabled port keeps its old
+        /// Touches only the active ports under the parent, so an inactive port keeps its old
         /// address.
         /// </summary>
         public int UpdateIPAddressByParentId(string parentId, string ipAddress)
@@ -111,7 +111,9 @@ namespace PelmeDor.P600.Dao.Impl
             }
             sqlBuilder.Append(" WHERE parent_id = '");
             sqlBuilder.Append(EscapeSql(parentId));
-            sqlBuilder.Append("' AND enable = TRUE");
+            // Ports that are inactive are left alone, so with no active port the call changes 0
+            // rows.
+            sqlBuilder.Append("' AND active = TRUE");
             return SqlRunner.Update(sqlBuilder.ToString());
         }
 

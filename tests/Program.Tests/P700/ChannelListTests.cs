@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using PelmeDor.P700.GUI;
+using Xunit;
+
+namespace Program.Tests.P700
+{
+    public class ChannelListTests
+    {
+        /// <summary>
+        /// A DI710's channel list, as its node's Channels item opens it: a channel's type list opened and left with
+        /// Escape keeps the channel's type, and Save stores the dialog's edits.
+        /// </summary>
+        [Fact]
+        public void ADigitalChannelEditIsSavedAfterItsTypeListIsLeftWithEscape()
+        {
+            using (var host = new AddInHost("P700"))
+            {
+                host.ShowRoot();
+                host.Request("/Hardware/SelectVersion", "V1");
+                host.Request("/Business/CPU/AddCPUByName", "PU710");
+                JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", host.Request<JToken>("/CPU/GetCPU").Value<string>("Id"));
+                host.Request("/Business/ChannelGroup/AddModuleByName", new JObject { ["ParentId"] = loc["Id"], ["ParentName"] = loc["Name"], ["ModuleName"] = "DI710" });
+                JToken module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single();
+
+                var form = host.Bean<DefaultChannelListPageForm>("DefaultChannelListPageForm");
+                form.Tag = module;
+                form.Show();
+                var grid = (DataGridView)form.Controls.Find("dataGridView", true).Single();
+                grid.Rows[1].Cells[3].Value = true;
+                grid.CurrentCell = grid.Rows[0].Cells[2];
+                grid.BeginEdit(true);
+                grid.CancelEdit();
+                grid.EndEdit();
+                ((Button)form.Controls.Find("saveBtn", true).Single()).PerformClick();
+
+                JArray channels = host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"));
+                Assert.Equal(new[] { "0", "0" }, channels.Take(2).Select(c => c.Value<string>("ChannelType")));
+                Assert.True(channels[1].Value<bool>("OPC"));
+            }
+        }
+    }
+}
