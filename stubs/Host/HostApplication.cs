@@ -175,7 +175,6 @@ namespace Host
             HostResource old = resource.Copy();
             resource.Name = name;
             resource.ProcessorType = processorType;
-            resource.CreateFolder();
             bool cancel = false;
             foreach (ISyritiaProjectStructureObserver observer in StructureObservers(SyritiaObjectType.syritiaOtResource))
             {
@@ -187,6 +186,7 @@ namespace Host
                 resource.ProcessorType = old.ProcessorType;
                 return;
             }
+            resource.MoveFolder(old);
             foreach (ISyritiaProjectStructureObserver observer in StructureObservers(SyritiaObjectType.syritiaOtResource))
             {
                 observer.AfterChange(SyritiaObjectType.syritiaOtResource, resource);
@@ -208,6 +208,143 @@ namespace Host
             foreach (ISyritiaProjectStructureObserver observer in StructureObservers(SyritiaObjectType.syritiaOtResource))
             {
                 observer.AfterDelete(SyritiaObjectType.syritiaOtResource, resource);
+            }
+        }
+
+        /// <summary>
+        /// Adds a group to a resource's global variables.
+        /// </summary>
+        public HostVariableGroup AddVariableGroup(HostResource resource, string name)
+        {
+            HostVariableGroups groups = (HostVariableGroups)resource.Variables.Groups;
+            VariableGroup group = new HostVariableGroup(groups) { Name = name };
+            bool cancel = false;
+            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            {
+                observer.BeforeInsert(SyritiaObjectType.syritiaOtResource, ref group, ref cancel);
+            }
+            if (cancel)
+            {
+                return null;
+            }
+            groups.List.Add(group);
+            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            {
+                observer.AfterInsert(SyritiaObjectType.syritiaOtResource, ref group);
+            }
+            return (HostVariableGroup)group;
+        }
+
+        /// <summary>
+        /// Renames a group of a resource's global variables.
+        /// </summary>
+        public void ChangeVariableGroup(HostVariableGroup group, string name)
+        {
+            HostVariableGroup old = group.Copy();
+            VariableGroup changed = group.Copy();
+            changed.Name = name;
+            bool cancel = false;
+            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            {
+                observer.BeforeChange(SyritiaObjectType.syritiaOtResource, old, ref changed, ref cancel);
+            }
+            if (cancel)
+            {
+                return;
+            }
+            group.Name = changed.Name;
+            VariableGroup changedGroup = group;
+            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            {
+                observer.AfterChange(SyritiaObjectType.syritiaOtResource, old, ref changedGroup);
+            }
+        }
+
+        public void DeleteVariableGroup(HostVariableGroup group)
+        {
+            bool cancel = false;
+            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            {
+                observer.BeforeDelete(SyritiaObjectType.syritiaOtResource, group, ref cancel);
+            }
+            if (cancel)
+            {
+                return;
+            }
+            group.Delete();
+            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            {
+                observer.AfterDelete(SyritiaObjectType.syritiaOtResource, group);
+            }
+        }
+
+        /// <summary>
+        /// Adds a global variable to a group of a resource: a new one, or a copy of one (`copied`, with its
+        /// attributes) pasted under the name and address given.
+        /// </summary>
+        public HostVariable AddVariable(HostVariableGroup group, string name, string dataType, string address, HostVariable copied)
+        {
+            Variable variable = copied != null ? copied.Paste(name, dataType, address)
+                : new HostVariable((HostVariables)group.Variables, group) { Name = name, DataType = dataType, IecAddress = address };
+            bool cancel = false;
+            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            {
+                observer.BeforeInsert(SyritiaObjectType.syritiaOtResource, ref variable, ref cancel);
+            }
+            if (cancel)
+            {
+                return null;
+            }
+            ((HostVariables)group.Variables).List.Add(variable);
+            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            {
+                observer.AfterInsert(SyritiaObjectType.syritiaOtResource, ref variable);
+            }
+            return (HostVariable)variable;
+        }
+
+        /// <summary>
+        /// Renames a global variable or changes its address.
+        /// </summary>
+        public void ChangeVariable(HostVariable variable, string name, string address)
+        {
+            HostVariable old = variable.Copy();
+            Variable changed = variable.Copy();
+            changed.Name = name;
+            changed.IecAddress = address;
+            bool cancel = false;
+            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            {
+                observer.BeforeChange(SyritiaObjectType.syritiaOtResource, old, ref changed, ref cancel);
+            }
+            if (cancel)
+            {
+                return;
+            }
+            variable.Name = changed.Name;
+            variable.IecAddress = changed.IecAddress;
+            Variable changedVariable = variable;
+            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            {
+                observer.AfterChange(SyritiaObjectType.syritiaOtResource, old, ref changedVariable);
+            }
+        }
+
+        public void DeleteVariable(HostVariable variable)
+        {
+            bool cancel = false;
+            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            {
+                observer.BeforeDelete(SyritiaObjectType.syritiaOtResource, variable, ref cancel);
+            }
+            if (cancel)
+            {
+                return;
+            }
+            variable.Delete();
+            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            {
+                observer.AfterDelete(SyritiaObjectType.syritiaOtResource, variable);
             }
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the host's main window (the IEC programming environment can't be had): it creates
 // the add-in's COM shim and control as the host does, opens an in-memory project, and lets the
-// user add, rename and delete resources and compile, so the add-in's observers are called.
+// user add, rename and delete resources, a resource's global variable groups and variables, and
+// compile, so the add-in's observers are called.
 using System;
 using System.Drawing;
 using System.Globalization;
@@ -20,16 +21,20 @@ namespace Host
         private readonly TreeView __ProjectTree = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
         private readonly TextBox __NameBox = new TextBox { Width = 110 };
         private readonly TextBox __ProcessorTypeBox = new TextBox { Width = 80 };
+        private readonly TextBox __VariableNameBox = new TextBox { Width = 110 };
+        private readonly TextBox __DataTypeBox = new TextBox { Width = 60 };
+        private readonly TextBox __AddressBox = new TextBox { Width = 70 };
         private readonly TextBox __OutputBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
         private readonly Panel __AddInPanel = new Panel { Dock = DockStyle.Fill, BorderStyle = BorderStyle.FixedSingle };
 
-        public HostForm()
+        /// <param name="isExpress">The host's express edition: the add-in works in the first resource only.</param>
+        public HostForm(bool isExpress)
         {
             Text = "Stand-in host";
             ClientSize = new Size(1000, 680);
-            __Application = new HostApplication(Output, CultureInfo.CurrentUICulture.LCID, false);
+            __Application = new HostApplication(Output, CultureInfo.CurrentUICulture.LCID, isExpress);
 
-            FlowLayoutPanel commands = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 64 };
+            FlowLayoutPanel commands = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 124 };
             commands.Controls.Add(new Label { Text = "Resource", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
             commands.Controls.Add(__NameBox);
             commands.Controls.Add(new Label { Text = "Processor type", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
@@ -38,8 +43,22 @@ namespace Host
             commands.Controls.Add(Command("Change", ChangeResource));
             commands.Controls.Add(Command("Delete", DeleteResource));
             commands.Controls.Add(Command("Compile", Compile));
-            commands.Controls.Add(Command("Exit", Close));
+            Button exit = Command("Exit", Close);
+            commands.Controls.Add(exit);
+            commands.SetFlowBreak(exit, true);
+            commands.Controls.Add(new Label { Text = "Variable or group", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
+            commands.Controls.Add(__VariableNameBox);
+            commands.Controls.Add(new Label { Text = "Data type", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
+            commands.Controls.Add(__DataTypeBox);
+            commands.Controls.Add(new Label { Text = "Address", AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
+            commands.Controls.Add(__AddressBox);
+            commands.Controls.Add(Command("Add group", AddVariableGroup));
+            commands.Controls.Add(Command("Add variable", AddVariable));
+            commands.Controls.Add(Command("Change", ChangeVariable));
+            commands.Controls.Add(Command("Delete", DeleteVariable));
             __ProjectTree.AfterSelect += (s, e) => ShowSelected();
+            // What the add-in wrote into the project (its groups and variables) shows as the user comes back to the tree.
+            __ProjectTree.Enter += (s, e) => ShowProject();
 
             SplitContainer project = new SplitContainer { Dock = DockStyle.Fill };
             project.Panel1.Controls.Add(__ProjectTree);
@@ -133,6 +152,63 @@ namespace Host
             }
         }
 
+        /// <summary>
+        /// Adds a group to the global variables of the selected resource (or of the selected group's or variable's).
+        /// </summary>
+        private void AddVariableGroup()
+        {
+            HostResource resource = Selected<HostResource>();
+            if (resource != null)
+            {
+                __Application.AddVariableGroup(resource, __VariableNameBox.Text);
+                ShowProject();
+            }
+        }
+
+        /// <summary>
+        /// Adds a variable to the selected group; with a variable selected, pastes a copy of it into its group.
+        /// </summary>
+        private void AddVariable()
+        {
+            HostVariableGroup group = Selected<HostVariableGroup>();
+            if (group != null)
+            {
+                __Application.AddVariable(group, __VariableNameBox.Text, __DataTypeBox.Text, __AddressBox.Text, __ProjectTree.SelectedNode.Tag as HostVariable);
+                ShowProject();
+            }
+        }
+
+        /// <summary>
+        /// Renames the selected group, or renames the selected variable and changes its address.
+        /// </summary>
+        private void ChangeVariable()
+        {
+            object selected = __ProjectTree.SelectedNode == null ? null : __ProjectTree.SelectedNode.Tag;
+            if (selected is HostVariable)
+            {
+                __Application.ChangeVariable((HostVariable)selected, __VariableNameBox.Text, __AddressBox.Text);
+            }
+            else if (selected is HostVariableGroup)
+            {
+                __Application.ChangeVariableGroup((HostVariableGroup)selected, __VariableNameBox.Text);
+            }
+            ShowProject();
+        }
+
+        private void DeleteVariable()
+        {
+            object selected = __ProjectTree.SelectedNode == null ? null : __ProjectTree.SelectedNode.Tag;
+            if (selected is HostVariable)
+            {
+                __Application.DeleteVariable((HostVariable)selected);
+            }
+            else if (selected is HostVariableGroup)
+            {
+                __Application.DeleteVariableGroup((HostVariableGroup)selected);
+            }
+            ShowProject();
+        }
+
         private void Compile()
         {
             Output("Build", "Compiling project...");
@@ -142,26 +218,45 @@ namespace Host
 
         private HostConfiguration SelectedConfiguration()
         {
+            return Selected<HostConfiguration>();
+        }
+
+        /// <summary>
+        /// The selected node's object of type T, or that of the node it stands under.
+        /// </summary>
+        private T Selected<T>() where T : class
+        {
             TreeNode node = __ProjectTree.SelectedNode;
-            while (node != null && !(node.Tag is HostConfiguration))
+            while (node != null && !(node.Tag is T))
             {
                 node = node.Parent;
             }
-            return node == null ? null : (HostConfiguration)node.Tag;
+            return node == null ? null : (T)node.Tag;
         }
 
         private void ShowSelected()
         {
-            HostResource resource = __ProjectTree.SelectedNode.Tag as HostResource;
-            if (resource != null)
+            object selected = __ProjectTree.SelectedNode.Tag;
+            if (selected is HostResource)
             {
-                __NameBox.Text = resource.Name;
-                __ProcessorTypeBox.Text = resource.ProcessorType;
+                __NameBox.Text = ((HostResource)selected).Name;
+                __ProcessorTypeBox.Text = ((HostResource)selected).ProcessorType;
+            }
+            else if (selected is HostVariableGroup)
+            {
+                __VariableNameBox.Text = ((HostVariableGroup)selected).Name;
+            }
+            else if (selected is HostVariable)
+            {
+                __VariableNameBox.Text = ((HostVariable)selected).Name;
+                __DataTypeBox.Text = ((HostVariable)selected).DataType;
+                __AddressBox.Text = ((HostVariable)selected).IecAddress;
             }
         }
 
         private void ShowProject()
         {
+            object selected = __ProjectTree.SelectedNode == null ? null : __ProjectTree.SelectedNode.Tag;
             __ProjectTree.Nodes.Clear();
             HostProject project = __Application.Project;
             if (project == null)
@@ -172,13 +267,35 @@ namespace Host
             foreach (HostConfiguration configuration in ((HostConfigurations)project.Hardware.Configurations).List)
             {
                 TreeNode configurationNode = root.Nodes.Add(configuration.Name + " (" + configuration.PlcType + ")");
-                configurationNode.Tag = configuration;
+                Show(configurationNode, configuration, selected);
                 foreach (HostResource resource in configuration.HostResources.List)
                 {
-                    configurationNode.Nodes.Add(new TreeNode(resource.Name + " (" + resource.ProcessorType + ")") { Tag = resource });
+                    TreeNode resourceNode = configurationNode.Nodes.Add(resource.Name + " (" + resource.ProcessorType + ")");
+                    Show(resourceNode, resource, selected);
+                    foreach (HostVariableGroup group in ((HostVariableGroups)resource.Variables.Groups).List)
+                    {
+                        TreeNode groupNode = resourceNode.Nodes.Add(group.Name);
+                        Show(groupNode, group, selected);
+                        foreach (HostVariable variable in ((HostVariables)group.Variables).List)
+                        {
+                            Show(groupNode.Nodes.Add(variable.Name + " : " + variable.DataType + " " + variable.IecAddress), variable, selected);
+                        }
+                    }
                 }
             }
             __ProjectTree.ExpandAll();
+        }
+
+        /// <summary>
+        /// Tags a node of the project tree with its object, selecting it again if it was selected.
+        /// </summary>
+        private void Show(TreeNode node, object tag, object selected)
+        {
+            node.Tag = tag;
+            if (tag == selected)
+            {
+                __ProjectTree.SelectedNode = node;
+            }
         }
 
         private void Output(string window, string text)

@@ -180,6 +180,24 @@ namespace Host
         public Tasks Tasks { get; private set; }
 
         /// <summary>
+        /// Moves the resource's folder and its settings file from where they stood before a rename (`old`), as the
+        /// host keeps a resource's files with its name.
+        /// </summary>
+        public HostResource MoveFolder(HostResource old)
+        {
+            if (old.Path != Path && System.IO.Directory.Exists(old.Path) && !System.IO.Directory.Exists(Path))
+            {
+                System.IO.Directory.Move(old.Path, Path);
+                string settings = System.IO.Path.Combine(Path, old.Name + ".SET");
+                if (System.IO.File.Exists(settings))
+                {
+                    System.IO.File.Move(settings, System.IO.Path.Combine(Path, Name + ".SET"));
+                }
+            }
+            return CreateFolder();
+        }
+
+        /// <summary>
         /// The resource as it stood before a change, for the observers' OldObject.
         /// </summary>
         public HostResource Copy()
@@ -240,14 +258,33 @@ namespace Host
 
         public VariableGroups Groups { get; private set; }
 
+        /// <summary>
+        /// A variable by its 1-based index or its name; a resource's variables also find those of its groups by name,
+        /// as the host's global variables are the resource's.
+        /// </summary>
+        public new Variable Item(object Index)
+        {
+            return !(Index is string) ? base.Item(Index) : All().Find(v => v.Name == (string)Index);
+        }
+
         public Variable ItemById(int Id)
         {
-            return List.Find(v => v.Id == Id);
+            return All().Find(v => v.Id == Id);
+        }
+
+        private List<Variable> All()
+        {
+            List<Variable> all = new List<Variable>(List);
+            foreach (HostVariableGroup group in ((HostVariableGroups)Groups).List)
+            {
+                all.AddRange(((HostVariables)group.Variables).List);
+            }
+            return all;
         }
 
         public Variable Create(string Name, string Type, SyritiaVariableBlockType BlockType, string Description = null, string InitialValue = null, string IecAddress = null, bool Retain = false)
         {
-            HostVariable variable = new HostVariable(this, null) { Name = Name, DataType = Type, Comment = Description, InitialValue = InitialValue, IecAddress = IecAddress };
+            HostVariable variable = new HostVariable(this, Parent as VariableGroup) { Name = Name, DataType = Type, Comment = Description, InitialValue = InitialValue, IecAddress = IecAddress };
             List.Add(variable);
             return variable;
         }
@@ -287,12 +324,36 @@ namespace Host
             get { return SyritiaVariableBlockType.syritiaVarBlockVarGlobal; }
         }
 
+        /// <summary>
+        /// The resource's variables, also for a variable of one of its groups, as the host's global variables are.
+        /// </summary>
         public Variables Parent
         {
-            get { return HostParent; }
+            get { return Group == null ? HostParent : (Variables)Group.Parent.Parent; }
         }
 
         public VariableGroup Group { get; private set; }
+
+        /// <summary>
+        /// The variable as it stands, for the observers' old and new variable of a change.
+        /// </summary>
+        public HostVariable Copy()
+        {
+            return (HostVariable)MemberwiseClone();
+        }
+
+        /// <summary>
+        /// A new variable in this one's group with its comment, initial value and attributes, as the host pastes a copy.
+        /// </summary>
+        public HostVariable Paste(string name, string dataType, string address)
+        {
+            HostVariable variable = new HostVariable(HostParent, Group) { Name = name, DataType = dataType, IecAddress = address, Comment = Comment, InitialValue = InitialValue, OPC = OPC };
+            foreach (KeyValuePair<int, object> attribute in __Attributes)
+            {
+                variable.__Attributes[attribute.Key] = attribute.Value;
+            }
+            return variable;
+        }
 
         public object GetAttribute(int Id)
         {
@@ -347,6 +408,14 @@ namespace Host
         }
 
         public Variables Variables { get; private set; }
+
+        /// <summary>
+        /// The group as it stands, for the observers' old and new group of a change.
+        /// </summary>
+        public HostVariableGroup Copy()
+        {
+            return (HostVariableGroup)MemberwiseClone();
+        }
 
         public void Delete()
         {

@@ -15,7 +15,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// The add-in started as the stand-in host's window starts it (stubs/Host/HostForm.cs): the host's Application
-    /// (not Express, the user's locale en-US), 070's shim and control loading the add-in from Sytavik\, the start
+    /// (not Express unless asked, the user's locale en-US), 070's shim and control loading the add-in from Sytavik\, the start
     /// completed and the host's demo project opened, its resources opened by the controller plug-ins in
     /// Sytavik\Factory (Resource1 P600, Resource2 P700). Each start is a new machine's: the resource folders and the
     /// GSD library (the common documents, the current folder under Mono) are removed first. Given a processor type,
@@ -36,14 +36,14 @@ namespace Program.Tests
         private bool ShutDown;
         private Form Root;
 
-        public AddInHost(string processorType = null)
+        public AddInHost(string processorType = null, bool isExpress = false)
         {
             foreach (string folder in Directory.GetDirectories("."))
                 if (Path.GetFileName(folder).StartsWith("Hardware."))
                     Directory.Delete(folder, true);
             if (Directory.Exists(Path.Combine("Sytavik", "PelmeDor")))
                 Directory.Delete(Path.Combine("Sytavik", "PelmeDor"), true);
-            Application = new HostApplication((window, text) => Output.Add(window + ": " + text), 1033, false);
+            Application = new HostApplication((window, text) => Output.Add(window + ": " + text), 1033, isExpress);
             AddIn = new SytavikAddin();
             AddIn.OnConnection(Application, SyritiaConnectMode.syritiaCmStartup, null, ref Custom);
             Control = new SytavikControl();

@@ -131,7 +131,7 @@ namespace Program.Tests.Common
         /// <summary>
         /// Closes each message box the action shows; returns "caption: text" of each.
         /// </summary>
-        private static List<string> AnswerMessageBoxes(Action action)
+        internal static List<string> AnswerMessageBoxes(Action action)
         {
             List<string> shown = new List<string>();
             using (Timer timer = new Timer { Interval = 50 })

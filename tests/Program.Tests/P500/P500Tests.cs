@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Host;
 using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor;
@@ -173,6 +174,39 @@ namespace Program.Tests.P500
             ITRInstance imported = Open("Resource4");
             string importedHub = ((JToken)Request(imported, "/LOC/GetHubByParentId", ((JToken)Request(imported, "/CPU/GetCPU")).Value<string>("Id"))).Value<string>("Id");
             Assert.Equal(((JArray)Request(tr, "/LOC/GetLOCList", hubId)).Count, ((JArray)Request(imported, "/LOC/GetLOCList", importedHub)).Count);
+        }
+
+        [Fact]
+        public void ARenamedResourceKeepsItsCPU()
+        {
+            string cpuId = AddCPU(Open("Resource3"));
+            Host.Application.ChangeResource((HostResource)Host.Configuration.HostResources.Item("Resource3"), "Resource4", "P500");
+            Assert.Equal(cpuId, ((JToken)Request(Host.Instance("Resource4"), "/CPU/GetCPU")).Value<string>("Id"));
+        }
+
+        /// <summary>
+        /// The CPU's channel variables in the host, as the host's user deletes or renames one.
+        /// </summary>
+        [Fact]
+        public void AChannelVariableCantBeDeletedInTheHost()
+        {
+            HostVariable variable = ChannelVariable("DI0");
+            Assert.Single(Common.SystemVariablesTests.AnswerMessageBoxes(() => Host.Application.DeleteVariable(variable)));
+            Assert.Same(variable, Host.Configuration.HostResources.Item("Resource3").Variables.Item("DI0"));
+        }
+
+        [Fact]
+        public void AChannelVariableRenamedInTheHostRenamesTheChannel()
+        {
+            HostVariable variable = ChannelVariable("DI0");
+            Host.Application.ChangeVariable(variable, "Start", variable.IecAddress);
+            Assert.Equal("Start", ((JToken)Request(Host.Instance("Resource3"), "/CALVOMEX/GetVariableById", variable.Id)).Value<string>("Name"));
+        }
+
+        private HostVariable ChannelVariable(string name)
+        {
+            AddCPU(Open("Resource3"));
+            return (HostVariable)Host.Configuration.HostResources.Item("Resource3").Variables.Item(name);
         }
 
         public void Dispose()

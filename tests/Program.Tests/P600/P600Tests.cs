@@ -154,5 +154,24 @@ namespace Program.Tests.P600
         {
             Host.Dispose();
         }
+
+        /// <summary>
+        /// The host's express edition, whose add-in is told of a new variable (of its first resource, Resource1).
+        /// </summary>
+        public class Express
+        {
+            [Fact]
+            public void AVariablePastedUnderANameTheAddInHoldsIsRefused()
+            {
+                using (var host = new AddInHost("P600", isExpress: true))
+                {
+                    AddInHost.Request(((P600TR)host.TR).ServerClient, "/Business/CPU/AddDeviceByName", "PU611");
+                    var copied = (Host.HostVariable)host.Resource.Variables.Item("DI1");
+                    var group = (Host.HostVariableGroup)copied.Group;
+                    Assert.Single(Common.SystemVariablesTests.AnswerMessageBoxes(() => Assert.Null(host.Application.AddVariable(group, "DO0", "BOOL", "%IX0.9", copied))));
+                    Assert.NotNull(host.Application.AddVariable(group, "Spare", "BOOL", "%MX3.0", copied));
+                }
+            }
+        }
     }
 }
