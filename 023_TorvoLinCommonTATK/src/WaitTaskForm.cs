@@ -33,7 +33,7 @@ namespace TorvoLin.Common.TATK
             InitializeComponent();
         }
 
-        private void cancelBtn_Click(object sender, EventArgs e)
+        protected virtual void cancelBtn_Click(object sender, EventArgs e)
         {
             // Ignores clicks that arrive while a cancel request is still being handled.
             if (this.ShieldEvent)

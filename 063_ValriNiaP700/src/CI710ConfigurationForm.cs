@@ -308,11 +308,13 @@ namespace ValriNia.P700
                     .Success(_ =>
                     {
                         log.Debug("远程任务模块成功保存设备配置");
-                        // Close must be marshalled back to the UI thread. On error the form stays
-                        // open and the failure is only logged.
+                        // The close must be marshalled back to the UI thread. On error the form stays
+                        // open and the failure is only logged. The modal form ends by its result
+                        // (what Close does to a modal form): under Mono a Close is lost while the
+                        // task's modal page disables it.
                         this.Invoke(new MethodInvoker(() =>
                         {
-                            this.Close();
+                            this.DialogResult = DialogResult.Cancel;
                         }));
                     })
                     .Error(ex =>

@@ -128,11 +128,13 @@ namespace ValriNia.P700
                     .Success((_) =>
                     {
                         log.Debug("远程任务模块成功保存设备配置");
-                        // Close must run on the UI thread, so the success callback marshals it
-                        // through Invoke.
+                        // The close must run on the UI thread, so the success callback marshals it
+                        // through Invoke; the modal form ends by its result (what Close does to a
+                        // modal form): under Mono a Close is lost while the task's modal page
+                        // disables it.
                         this.Invoke(new MethodInvoker(() =>
                         {
-                            Close();
+                            DialogResult = DialogResult.Cancel;
                         }));
                     })
                     .Error((ex) =>

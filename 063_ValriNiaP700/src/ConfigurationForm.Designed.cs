@@ -163,10 +163,12 @@ namespace ValriNia.P700
                         .Success((_) =>
                         {
                             log.Debug("远程任务模块成功保存设备配置");
-                            // 成功后关闭窗体
+                            // 成功后关闭窗体: the modal form ends by its result (what Close does to a
+                            // modal form): under Mono a Close is lost while the task's modal page
+                            // disables it.
                             Invoke(new MethodInvoker(() =>
                             {
-                                Close();
+                                DialogResult = DialogResult.Cancel;
                             }));
                         })
                         .Error((ex) =>

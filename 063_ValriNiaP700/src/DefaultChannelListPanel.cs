@@ -23,6 +23,10 @@ namespace ValriNia.P700 {
         public DefaultChannelListPanel() {
             ShieldEvent = true;
             InitializeComponent();
+            // The panel's own binding context, made before any edit: under Mono the first type cell
+            // edited would otherwise make it on binding its list, and the grid, rebinding, would
+            // commit the cell with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
             ShieldEvent = false;
         }
         // Read only before RenderUI: it picks text cells or drop-down cells per row, so changing
@@ -108,6 +112,8 @@ namespace ValriNia.P700 {
                             #region 从T-LOCAL获取通道类型列表
                             log.Debug("调用配置模块获取通道类型列表");
                             JArray channelTypeJArray = null;
+                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
+                            string shownName = channelTypeName;
                             Dictionary<string, string> param3 = new Dictionary<string, string>();
                             param3.Add("ModuleType", moduleType);
                             param3.Add("IOType", iOType);
@@ -139,15 +145,16 @@ namespace ValriNia.P700 {
                                     row3["Description"] = description;
                                     // The description shown is taken from the list entry whose
                                     // Value equals the stored type; with no match it stays blank.
-                                    if (typeName == channelTypeName)
+                                    if (typeName == channelTypeName) {
                                         text = description;
+                                        shownName = channelTypeJToken.Value<string>("Name");
+                                    }
                                     comboBoxDataTable.Rows.Add(row3);
                                 }
                                 comboBoxCell.DataSource = comboBoxDataTable;
                             }
-                            // Set after the data source so the value can match a ValueMember
-                            // entry.
-                            comboBoxCell.Value = channelTypeName;
+                            // Set after the data source, as the name of the entry whose Value is the stored type.
+                            comboBoxCell.Value = shownName;
                             #endregion
                             channelTypeCell = comboBoxCell;
                         }
@@ -202,7 +209,7 @@ namespace ValriNia.P700 {
                     DataGridViewComboBoxCell modeCell = row.Cells[1] as DataGridViewComboBoxCell;
                     // Assumes column 1 holds a combo cell with a value, which holds only when the
                     // panel was rendered editable.
-                    string channelTypeName = modeCell.Value.ToString();
+                    string channelTypeName = modeCell.ChosenValue() as string;
                     rowJToken["ChannelType"] = channelTypeName;
                     #region 从T-LOCAL获取通道类型
                     log.Debug("调用配置模块获取通道类型");

@@ -167,9 +167,10 @@ namespace ValriNia.P700
                     ServerClient.CreateRequest("/Remote/PU710/UpdateDevice", deviceJToken).Success((object obj) =>
                     {
                         log.Debug("远程任务模块成功保存设备配置");
-                        // The success callback runs off the UI thread, so Close is marshalled back
-                        // with Invoke.
-                        this.Invoke(new MethodInvoker(() => { this.Close(); }));
+                        // The success callback runs off the UI thread, so the close is marshalled back
+                        // with Invoke; the modal form ends by its result (what Close does to a modal
+                        // form): under Mono a Close is lost while the task's modal page disables it.
+                        this.Invoke(new MethodInvoker(() => { this.DialogResult = DialogResult.Cancel; }));
                     }).Error((Exception ex) =>
                     {
                         // On failure the error is only logged; the form stays open with the edited

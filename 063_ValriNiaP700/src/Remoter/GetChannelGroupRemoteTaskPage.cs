@@ -9,7 +9,7 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// WaitTaskForm dialog shown while IO channel groups are read.
 	/// </summary>
-	public class GetChannelGroupRemoteTaskPage : TorvoLin.Common.TATK.WaitTaskForm, ITTUI, ILoggerGUI
+	public class GetChannelGroupRemoteTaskPage : WaitTaskForm, ITTUI, ILoggerGUI
 	{
 		public GetChannelGroupRemoteTaskPage()
 		{

@@ -8,7 +8,7 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// WaitTaskForm dialog shared by all module types while device data is read.
 	/// </summary>
-	public class GetDeviceRemoteTaskPage : TorvoLin.Common.TATK.WaitTaskForm, ITTUI, ILoggerGUI
+	public class GetDeviceRemoteTaskPage : WaitTaskForm, ITTUI, ILoggerGUI
 	{
 		public GetDeviceRemoteTaskPage()
 		{

@@ -9,7 +9,7 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// WaitTaskForm dialog shown while IO channel groups are written.
 	/// </summary>
-	public class UpdateChannelGroupRemoteTaskPage : TorvoLin.Common.TATK.WaitTaskForm, ITTUI, ILoggerGUI
+	public class UpdateChannelGroupRemoteTaskPage : WaitTaskForm, ITTUI, ILoggerGUI
 	{
 		public UpdateChannelGroupRemoteTaskPage()
 		{

@@ -8,7 +8,7 @@ namespace ValriNia.P700.Remoter
 	/// <summary>
 	/// WaitTaskForm dialog shared by all module types while device configuration is written.
 	/// </summary>
-	public class UpdateDeviceRemoteTaskRage : TorvoLin.Common.TATK.WaitTaskForm, ITTUI, ILoggerGUI
+	public class UpdateDeviceRemoteTaskRage : WaitTaskForm, ITTUI, ILoggerGUI
 	{
 		public UpdateDeviceRemoteTaskRage()
 		{

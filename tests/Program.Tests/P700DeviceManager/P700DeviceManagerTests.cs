@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
@@ -95,14 +96,39 @@ namespace Program.Tests.P700DeviceManager
         }
 
         [Fact]
-        public void SavesAChangedConfigurationThatTheNextReadShows()
+        public void SavingTheConfigurationFormStoresItClosesTheFormAndTheNextReadShowsIt()
         {
-            JToken device = F.Request("/Remote/PU710/GetDevice", F.Device700(1));
-            Assert.Equal("pu710-b", (string)device["Name"]);
-            device["ETHList"][1]["IPAddress"] = "192.168.1.77";
-            F.Request("/Remote/PU710/UpdateDevice", device);
-            F.WaitFor(b => F.Device.WaitFor("configuration stored", 100) != null);
+            // The device's node opens its information form, as a double click in the list does; its Configuration button
+            // opens the configuration form (over it, modal), which shows the changed address and saves it.
+            ((PU710DeviceNode)F.Start.Node(F.Start.Device("pu710-b"))).OnDoubleClick();
+            Form info = F.Shown("PU710InformationForm");
+            info.BeginInvoke((MethodInvoker)(() =>
+            {
+                ((JToken)info.Tag)["ETHList"][1]["IPAddress"] = "192.168.1.77";
+                ((Button)info.Controls.Find("configButton", true).Single()).PerformClick();
+            }));
+            Form form = F.Shown("PU710ConfigurationForm");
+            form.BeginInvoke((MethodInvoker)(() => ((Button)form.Controls.Find("saveBtn", true).Single()).PerformClick()));
+            // The form, under the task's page while it ran, closes once the device has stored it.
+            F.WaitFor(b => !form.Visible && F.Device.WaitFor("configuration stored", 100) != null);
+            Assert.False(form.Visible, "the configuration form stays open");
+            info.BeginInvoke((MethodInvoker)(() => info.Close()));
             Assert.Equal("192.168.1.77", (string)F.Request("/Remote/PU710/GetDevice", F.Device700(1))["ETHList"][1]["IPAddress"]);
+        }
+
+        [Fact]
+        public void CancelOnASavesWaitPageEndsItsTask()
+        {
+            // A save to an address where no device answers waits for it (six resends, 12 s apart) until Cancel.
+            JToken device = F.Request("/Remote/PU710/GetDevice", F.Device700(1));
+            device["IPAddress"] = F.Device.Subnet + ".99";
+            F.Request("/Remote/PU710/UpdateDevice", device);
+            Form page = F.Shown("UpdateChannelGroupRemoteTaskPage");
+            Control cancel = F.Start.Invoke(() => page.Controls["cancelBtn"]);
+            F.WaitFor(b => F.Start.Invoke(() => cancel.Enabled));
+            F.Start.Invoke(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cancel, new object[] { EventArgs.Empty }));
+            F.WaitFor(b => !page.Visible);
+            Assert.False(page.Visible, "the task's page stays open after Cancel");
         }
 
         private static string MakeFirmware(string name, int size)
@@ -191,6 +217,37 @@ namespace Program.Tests.P700DeviceManager
                 finally { form.Close(); }
                 return 0;
             });
+        }
+
+        [Fact]
+        public void AnAO710OrDI710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValue()
+        {
+            foreach (var (name, category, type, code, shown) in new[] { ("AO710", "AO", "7", "2", "4-20 mA"), ("DI710", "DI", "1", "0", "Not configurable") })
+            {
+                JObject channel = new JObject { ["Name"] = "CH1", ["ChannelType"] = code };
+                JObject module = new JObject { ["Category"] = category, ["ModuleType"] = type, ["ModuleTypeName"] = name, ["PositionName"] = "1", ["ChannelList"] = new JArray(channel) };
+                F.Start.Invoke(() =>
+                {
+                    var form = F.Session.GetAppBean("ChannelGroupForm").GetValue<ChannelGroupForm>();
+                    form.Tag = new JObject { ["IsHost"] = true, ["IOC"] = new JObject { ["ModuleList"] = new JArray(module) } };
+                    form.Show(F.Start.Main);
+                    try
+                    {
+                        Control panel = form.Controls.Find("channlContentPanel", true).Single().Controls.Cast<Control>().Single();
+                        Assert.IsType<DefaultChannelListPanel>(panel);
+                        DataGridViewCell cell = ((DataGridView)panel.Controls.Find("dataGridView", true).Single()).Rows[0].Cells[1];
+                        Assert.Equal(shown, cell.Value);
+                        if (name == "AO710")
+                        {
+                            // Under Mono a chosen entry is kept as the name it shows.
+                            cell.Value = "0-20 mA";
+                            Assert.Equal("1", (string)channel["ChannelType"]);
+                        }
+                    }
+                    finally { form.Close(); }
+                    return 0;
+                });
+            }
         }
 
         [Fact]
