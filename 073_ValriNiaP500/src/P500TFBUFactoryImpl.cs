@@ -56,7 +56,7 @@ namespace ValriNia.P500
         /// <summary>
         /// Checks the parameters, asks the user for a firmware file and then continues on a worker
         /// thread. UI work is marshalled back to RootGUI; the chosen devices are upgraded one after
-        /// another by the single-device firmware upgrade.
+        /// another by the batch upgrade, each on its row.
         /// </summary>
         public void Startup(JToken param)
         {
@@ -176,31 +176,27 @@ namespace ValriNia.P500
                                             //启动线程
                                             new Thread(delegate()
                                             {
-                                                // Each request returns when that device's upgrade
-                                                // has ended, so the devices go one after another.
-                                                foreach (JToken upgradeDeviceJToken in upgradeDeviceJArray)
-                                                {
-                                                    log.Debug("调用远程任务模块升级固件");
-                                                    JToken paramJToken = new JObject();
-                                                    paramJToken["NetworkCardId"] = upgradeDeviceJToken.Value<string>("NetworkCardId");
-                                                    paramJToken["IPAddress"] = upgradeDeviceJToken.Value<string>("IPAddress");
-                                                    paramJToken["FilePath"] = filePath;
-                                                    // The single-device upgrade sends the list with
-                                                    // commas, as its panel does.
-                                                    paramJToken["HardwareVersion"] = hardwareVersionString.Replace(";", ",");
-                                                    paramJToken["SoftwareVersion"] = softwareVersionString;
+                                                // The batch upgrades its devices one after another,
+                                                // each on its row of the batch page.
+                                                log.Debug("调用远程任务模块批量升级固件");
+                                                JToken paramJToken = new JObject();
+                                                paramJToken["FilePath"] = filePath;
+                                                // Each device's upgrade sends the list with commas,
+                                                // as the single upgrade's panel does.
+                                                paramJToken["HardwareVersion"] = hardwareVersionString.Replace(";", ",");
+                                                paramJToken["SoftwareVersion"] = softwareVersionString;
+                                                paramJToken["DeviceList"] = upgradeDeviceJArray;
 
-                                                    ServerClient.CreateRequest("/Remoter/UpgradeFirmware", paramJToken)
-                                                    .Success(delegate(object _)
-                                                    {
-                                                        log.Debug("远程任务模块成功升级固件");
-                                                    })
-                                                    .Error(delegate(Exception ex)
-                                                    {
-                                                        log.Error(ex, "远程任务模块未能成功升级固件");
-                                                    })
-                                                    .Request();
-                                                }
+                                                ServerClient.CreateRequest("/Remoter/BetchUpgradeFirmware", paramJToken)
+                                                .Success(delegate(object _)
+                                                {
+                                                    log.Debug("远程任务模块成功批量升级固件");
+                                                })
+                                                .Error(delegate(Exception ex)
+                                                {
+                                                    log.Error(ex, "远程任务模块未能成功批量升级固件");
+                                                })
+                                                .Request();
                                             }).Start();
                                         }
                                     }

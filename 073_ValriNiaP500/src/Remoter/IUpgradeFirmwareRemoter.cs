@@ -11,5 +11,10 @@ namespace ValriNia.P500.Remoter
         /// 升级设备固件
         /// </summary>
         void UpgradeFirmware(JToken param);
+
+        /// <summary>
+        /// 批量升级设备固件
+        /// </summary>
+        void BetchUpgradeFirmware(JToken param);
     }
 }

@@ -30,5 +30,14 @@ namespace ValriNia.P500.Remoter
             DeviceRemoter.UpgradeFirmware(param);
         }
 
+        /// <summary>
+        /// 批量固件升级
+        /// </summary>
+        [AppUri("BetchUpgradeFirmware")]
+        public void BetchUpgradeFirmware([AppParameter]JToken param)
+        {
+            DeviceRemoter.BetchUpgradeFirmware(param);
+        }
+
     }
 }

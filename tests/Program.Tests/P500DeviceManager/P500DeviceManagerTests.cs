@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
@@ -21,7 +20,7 @@ namespace Program.Tests.P500DeviceManager
     /// </summary>
     public class P500Fixture : IDisposable
     {
-        public readonly StandInDevice Device = new StandInDevice("PU510:pu510-test", "CI510:ci510-test");
+        public readonly StandInDevice Device = new StandInDevice("PU510:pu510-test", "CI510:ci510-test", "CI510:ci510-b");
         public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Udp);
         public readonly JToken Listed;
         readonly IEventServerClient Client;
@@ -184,21 +183,18 @@ namespace Program.Tests.P500DeviceManager
             param["FilePath"] = path;
             param["HardwareVersion"] = info["HardwareVersion"];
             param["SoftwareVersion"] = info["SoftwareVersion"];
-            // The request returns once the upgrade has ended (after its message), as the batch upgrade needs.
-            Exception error = null;
-            var request = new Thread(() => { try { F.Request("/Remoter/UpgradeFirmware", param); } catch (Exception e) { error = e; } });
-            request.Start();
-            Assert.Equal(1, F.WaitFor(b => b > 0 && !request.IsAlive));
-            Assert.Null(error);
+            F.Request("/Remoter/UpgradeFirmware", param);
+            Assert.Equal(1, F.WaitFor(b => b > 0));
             Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(Path.Combine(F.Device.Folder("pu510-test"), "firmware.tar.gz")));
             Assert.Equal("V1.1.0", (string)F.Request("/Remoter/GetDevice", F.Device500())["SoftwareVersion"]);
         }
 
         [Fact]
-        public void TheToolbarsBatchUpgradeTakesTheFileAndUpgradesTheChosenDevice()
+        public void TheToolbarsBatchUpgradeUpgradesTheChosenDevicesOnTheirRowsAndTellsItsEnd()
         {
             string path = MakeFirmware("ci510-v1.1.0", true);
             F.Start.Device("ci510-test");
+            F.Start.Device("ci510-b");
             // The toolbar's batch upgrade asks for the device type: CI510.
             TFBUButton button = F.Start.Invoke(() => F.Start.Toolbar.Items.OfType<TFBUButton>().Single());
             F.Start.Main.BeginInvoke((MethodInvoker)button.PerformClick);
@@ -213,11 +209,17 @@ namespace Program.Tests.P500DeviceManager
                 controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
             }));
-            // The batch form lists the device that takes the file's hardware: OK.
+            // The batch form lists the devices that take the file's hardware: OK.
             P500Fixture.Click(F.Shown<Form>(f => f.GetType().Name == "BetchUpgradeFirmwareForm"), "okBtn");
-            string stored = Path.Combine(F.Device.Folder("ci510-test"), "firmware.tar.gz");
-            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(stored)));
-            Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(stored));
+            // The batch page shows a row for each device; no box for each, one box tells the end, then the page closes.
+            Form page = F.Shown<Form>(f => f.GetType().Name == "CM720BetchUpgradeFirmwareRemoteTaskPage");
+            int succeeded = 0;
+            Assert.Equal(1, F.WaitFor(b => (b > 0 || (succeeded = F.Start.Invoke(() => Descendants(page).OfType<Label>().Count(l => l.Visible && l.Text == "Succeeded"))) < 0) && !page.Visible));
+            Assert.Equal(2, succeeded);
+            foreach (string device in new[] { "ci510-test", "ci510-b" })
+            {
+                Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(Path.Combine(F.Device.Folder(device), "firmware.tar.gz")));
+            }
         }
 
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));

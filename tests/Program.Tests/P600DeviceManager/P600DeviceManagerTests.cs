@@ -183,6 +183,15 @@ namespace Program.Tests.P600DeviceManager
         }
 
         [Fact]
+        public void BatchUpgradeOfNoDeviceShowsItsWarning()
+        {
+            while (dm.Messages.TryTake(out string earlier)) { }
+            var manager = dm.Start.App.GetService<ValriNia.ITFBUFactoryManager>("TFBUFactoryManager");
+            manager.Startup(new JObject { ["TFBUFactory"] = "TPU620FBUFactory", ["DeviceList"] = new JArray() });
+            Assert.Equal("Warning", dm.NextMessage());
+        }
+
+        [Fact]
         public void ReadingTheLogCopiesTheDeviceLogFolderOverSftp()
         {
             string dir = Path.Combine(Path.GetTempPath(), "p600log" + Guid.NewGuid().ToString("N"));

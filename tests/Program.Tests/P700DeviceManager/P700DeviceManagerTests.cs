@@ -159,6 +159,32 @@ namespace Program.Tests.P700DeviceManager
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
 
         [Fact]
+        public void ACM720ArchiveWithoutItsFileNameCouldNotBeRead()
+        {
+            // The archive's [Info] names its versions but no FILE_NAME.
+            JObject param = F.Device700();
+            param["FilePath"] = MakeFirmware("cm720-no-file-name", 100);
+            new Thread(() => { try { F.Request("/Remote/CM720/UpgradeFirmware", param); } catch (Exception) { } }).Start();
+            // The upgrade tells it as an unreadable file (its error box) and ends.
+            Assert.Equal(1, F.WaitFor(b => b > 0));
+        }
+
+        [Fact]
+        public void ThePU710AndCI710BlinkTimesRefuseLetters()
+        {
+            foreach (string name in new[] { "PU710ManageForm", "CI710ManageForm" })
+            {
+                var key = new KeyPressEventArgs('x');
+                F.Start.Invoke(() =>
+                {
+                    Control blinkTime = F.Session.GetAppBean(name).GetValue<Form>().Controls.Find("blinkTimeTB", true).Single();
+                    return typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(blinkTime, new object[] { key });
+                });
+                Assert.True(key.Handled, name + " takes a letter in its blink time");
+            }
+        }
+
+        [Fact]
         public void AnAI710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValueWithItsRange()
         {
             // The channel group form as a host CI710's information form opens it, with an AI710 in slot 1.

@@ -60,9 +60,9 @@ namespace ValriNia.P600.Service.Impl
                     string WarningText = LanguageHelper.Translate("${P600.MessageType.Warning}");
                     string DeviceListEmptyText = LanguageHelper.Translate("${P600.FBU.DeviceListEmpty}");
 
-                    // BeginInvoke does not wait, so Startup returns while the warning box may
-                    // still be open.
-                    GUIStack.RootGUI.BeginInvoke(
+                    // Invoke waits for the box: the factory disposes the service (and its
+                    // GUIStack) once Startup returns.
+                    GUIStack.RootGUI.Invoke(
                         new MethodInvoker(
                             () =>
                             {
@@ -134,7 +134,7 @@ namespace ValriNia.P600.Service.Impl
                             string FileErrorText = LanguageHelper.Translate("${P600.FBU.FileError}");
                             string ErroText = LanguageHelper.Translate("${P600.MessageType.Error}");
 
-                            GUIStack.RootGUI.BeginInvoke(
+                            GUIStack.RootGUI.Invoke(
                                 new MethodInvoker(
                                     () =>
                                     {
@@ -213,7 +213,7 @@ namespace ValriNia.P600.Service.Impl
                                         string WarningText = LanguageHelper.Translate("${P600.MessageType.Warning}");
                                         string DeviceListEmptyText = LanguageHelper.Translate("${P600.FBU.DeviceListEmpty}");
 
-                                        GUIStack.RootGUI.BeginInvoke(
+                                        GUIStack.RootGUI.Invoke(
                                             new MethodInvoker(
                                                 () =>
                                                 {

@@ -631,13 +631,13 @@ namespace ValriNia.P700.Remoter.Impl
                         sr["HardwareVersion"] = section["HARDWARE_VERSION"].Replace("{", "").Replace("}", "").Replace(",", ";");
                         sr["SoftwareVersion"] = section["FIRMWARE_VERSION"].Replace("\"", "");
 
-                        string fileName = section["FILE_NAME"].Replace("\"", "");
+                        string fileName = section.ContainsKey("FILE_NAME") ? section["FILE_NAME"].Replace("\"", "") : null;
                         sr["FileName"] = fileName;
                         string firmwareTempPath = Path.Combine(tempIndexPath, configFileName);
-                        string fileTempPath = Path.GetFullPath(Path.Combine(firmwareTempPath, fileName));
+                        string fileTempPath = fileName == null ? null : Path.GetFullPath(Path.Combine(firmwareTempPath, fileName));
                         // The firmware name comes from the archive's config, so it is accepted
-                        // only if it stays inside the temp folder.
-                        if (IsInsideDirectory(fileTempPath, tempIndexPath))
+                        // only if it is given and stays inside the temp folder.
+                        if (fileTempPath != null && IsInsideDirectory(fileTempPath, tempIndexPath))
                         {
                             sr["FilePath"] = fileTempPath;
                         }

@@ -670,14 +670,14 @@ namespace ValriNia.P700.Remoter.Impl
                         res["HardwareVersion"] = section["HARDWARE_VERSION"].Replace("{", "").Replace("}", "").Replace(",", ";");
                         // Double quotes around the INI values are stripped before use.
                         res["SoftwareVersion"] = section["FIRMWARE_VERSION"].Replace("\"", "");
-                        string tempFileName = section["FILE_NAME"].Replace("\"", "");
+                        string tempFileName = section.ContainsKey("FILE_NAME") ? section["FILE_NAME"].Replace("\"", "") : null;
                         res["FileName"] = tempFileName;
                         string _tempFilePath = Path.Combine(tempDir, fileName);
-                        string upgradePath = Path.Combine(_tempFilePath, tempFileName);
+                        string upgradePath = tempFileName == null ? null : Path.Combine(_tempFilePath, tempFileName);
                         // FILE_NAME comes from the archive. The resolved path is accepted only if
-                        // it stays under the extraction folder, and otherwise FilePath is left
-                        // unset.
-                        if (IsInsideDirectory(tempDir, upgradePath))
+                        // it is given and stays under the extraction folder, and otherwise
+                        // FilePath is left unset.
+                        if (upgradePath != null && IsInsideDirectory(tempDir, upgradePath))
                         {
                             res["FilePath"] = upgradePath;
                         }

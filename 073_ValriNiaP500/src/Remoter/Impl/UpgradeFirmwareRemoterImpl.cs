@@ -6,9 +6,9 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.Runtime.InteropServices;
-using System.Threading;
 using System.Windows.Forms;
 using ValriNia.Common.TATK;
+using ValriNia.P700.Remoter;
 using INetworkConnector = TorvoLin.Common.TATK.INetworkConnector;
 using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 
@@ -33,6 +33,76 @@ namespace ValriNia.P500.Remoter.Impl
         /// </summary>
         public void UpgradeFirmware(JToken param)
         {
+            Upgrade(param, null);
+        }
+
+        /// <summary>
+        /// 批量升级固件: one parent task shows the batch page, a row for each device of DeviceList,
+        /// and upgrades the devices one after another, each as a child task of the single upgrade
+        /// that reports on its row instead of in a box; the end is told over the page.
+        /// </summary>
+        public void BetchUpgradeFirmware(JToken param)
+        {
+            ITTInstance task = new TTInstanceImpl();
+            ITTUIWorker uiWorker = new TTUIWorkerImpl();
+            uiWorker.Enable = true;
+            uiWorker.OnCreateUI = () => new CM720BetchUpgradeFirmwareRemoteTaskPage { Tag = param["DeviceList"] };
+            task.UIWorker = uiWorker;
+            task.MainWorker = new TTMainWorkerImpl();
+            task.SharedWorker = new TTSharedWorkerImpl();
+            task.SharedWorker.AddResource("Param", param);
+            task.Run();
+            CreateSubTask(task);
+        }
+
+        /// <summary>
+        /// Starts the next row's device; it is also the child task's OnChildTaskOver, so it runs
+        /// again as each device ends, until no row is left.
+        /// </summary>
+        private void CreateSubTask(object parent)
+        {
+            ITTInstance task = parent as ITTInstance;
+            CM720BetchUpgradeFirmwareRemoteTaskPage page = task?.UIWorker?.TaskUI as CM720BetchUpgradeFirmwareRemoteTaskPage;
+            JToken param = task?.SharedWorker?.GetResource("Param") as JToken;
+            if (page == null || param == null || task.MainWorker == null)
+            {
+                return;
+            }
+            if (page.Rows == null || page.Rows.Count < 1)
+            {
+                string title = LanguageHelper.Translate("${P500.MessageType.Info}");
+                string message = LanguageHelper.Translate("${P700.FBU.Completed}");
+                GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                {
+                    MessageBox.Show(page, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }));
+                task.MainWorker.Status = TaskStatusEnum.Stop;
+                return;
+            }
+            page.CurrentRow = page.Rows.Dequeue();
+            JToken device = page.CurrentRow.Tag as JToken;
+            JToken deviceParam = param.DeepClone();
+            deviceParam["NetworkCardId"] = device.Value<string>("NetworkCardId");
+            deviceParam["IPAddress"] = device.Value<string>("IPAddress");
+
+            ITTParentWorker parentWorker = new TTParentWorkerImpl();
+            parentWorker.Task = task;
+            parentWorker.OnChildTaskOver = CreateSubTask;
+            parentWorker.SharedWorker = task.SharedWorker;
+            parentWorker.AddResource("TaskUI", page);
+            if (task.SubWorker == null)
+            {
+                task.SubWorker = new TTSubWorkerImpl();
+            }
+            task.SubWorker.Task = Upgrade(deviceParam, parentWorker);
+            page.CanCancle = true;
+        }
+
+        /// <summary>
+        /// One device's upgrade; a batch's child task (parentWorker given) shows no page of its own.
+        /// </summary>
+        private ITTInstance Upgrade(JToken param, ITTParentWorker parentWorker)
+        {
             // Every value is read with Value<string>, so a missing key gives null rather than an
             // exception; the nulls flow into the request resources unchecked.
             string networkCardId = param.Value<string>("NetworkCardId");
@@ -44,9 +114,10 @@ namespace ValriNia.P500.Remoter.Impl
             ITTInstance TaskInstance = new TTInstanceImpl();
             {
                 ITTUIWorker UIWorker = new TTUIWorkerImpl();
-                UIWorker.Enable = true;
+                UIWorker.Enable = parentWorker == null;
                 UIWorker.OnCreateUI = () => new UpgradeFirmwareRemoteTaskPage();
                 TaskInstance.UIWorker = UIWorker;
+                TaskInstance.ParentWorker = parentWorker;
 
                 ITTCheckWorker CheckWorker = new TTCheckWorkerImpl();
                 // The check worker starts disabled so the timeout check cannot fire while the file
@@ -64,10 +135,6 @@ namespace ValriNia.P500.Remoter.Impl
                 ITTMainWorker MainWorker = new TTMainWorkerImpl();
                 MainWorker.OnCancel = this.OnCancel;
                 TaskInstance.MainWorker = MainWorker;
-                // Set when the task ends, so the request returns once the upgrade is over (the
-                // batch upgrade takes its devices one after another).
-                AutoResetEvent are = new AutoResetEvent(false);
-                MainWorker.ARE = are;
 
                 INetworkConnector networkConnector = new NetworkConnectorImpl();
                 networkConnector.NetworkCardId = networkCardId;
@@ -117,8 +184,7 @@ namespace ValriNia.P500.Remoter.Impl
                 {
                     ttimplUI.CanCancle = true;
                 }
-                are.WaitOne();
-                are.Close();
+                return TaskInstance;
             }
         }
 
@@ -239,6 +305,13 @@ namespace ValriNia.P500.Remoter.Impl
                 return;
             }
 
+            // A batch's child task tells it on its device's row.
+            if (BatchPage(taskInstance) != null)
+            {
+                BatchPage(taskInstance).CurrentRow?.OnTimeout();
+                return;
+            }
+
             Form taskForm = uiWorker.TaskUI as Form;
             if (taskForm == null)
             {
@@ -341,13 +414,14 @@ namespace ValriNia.P500.Remoter.Impl
                 return;
             }
 
-            ITTUI ttimplUI = uiWorker.TaskUI as ITTUI;
+            // A batch's child task reports its progress on the batch page, whose current row is its device's.
+            ITTUI ttimplUI = (uiWorker.TaskUI as ITTUI) ?? BatchPage(taskInstance);
             if (ttimplUI == null)
             {
                 return;
             }
 
-            Form taskForm = uiWorker.TaskUI as Form;
+            Form taskForm = ttimplUI as Form;
             if (taskForm == null)
             {
                 return;
@@ -425,11 +499,14 @@ namespace ValriNia.P500.Remoter.Impl
                                         string message = LanguageHelper.Translate("${P500.UpgradeFirmwareCompleted}");
                                         // Invoke blocks this handler, while holding the task lock,
                                         // until the user closes the dialog; the status is set
-                                        // Completed only afterwards.
-                                        GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                        // Completed only afterwards. A batch's row shows it instead.
+                                        if (BatchPage(taskInstance) == null)
                                         {
-                                            MessageBox.Show(taskForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                                        }));
+                                            GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                            {
+                                                MessageBox.Show(taskForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                            }));
+                                        }
                                         mainWorker.Status = TaskStatusEnum.Stop;
                                         #endregion
                                     }
@@ -451,10 +528,17 @@ namespace ValriNia.P500.Remoter.Impl
                             #region 通知错误
                             string title = LanguageHelper.Translate("${P500.MessageType.Error}");
                             string message = LanguageHelper.Translate("${P500.UpdateFirmwareError}");
-                            GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                            if (BatchPage(taskInstance) != null)
                             {
-                                MessageBox.Show(taskForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            }));
+                                BatchPage(taskInstance).CurrentRow?.OnError();
+                            }
+                            else
+                            {
+                                GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                {
+                                    MessageBox.Show(taskForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                }));
+                            }
                             mainWorker.Status = TaskStatusEnum.Stop;
                             #endregion
                         }
@@ -615,6 +699,14 @@ namespace ValriNia.P500.Remoter.Impl
             param["time"] = timestamp;
             byte[] dataBytes = RemoteTaskConstClass.ToByteArray(param);
             networkConnector.Send(dataBytes);
+        }
+
+        /// <summary>
+        /// The batch page of a batch's child task (its parent's TaskUI); null for a single upgrade.
+        /// </summary>
+        private static CM720BetchUpgradeFirmwareRemoteTaskPage BatchPage(ITTInstance task)
+        {
+            return task.ParentWorker?.GetResource("TaskUI") as CM720BetchUpgradeFirmwareRemoteTaskPage;
         }
 
         private static Logger log = LogManager.GetCurrentClassLogger();
