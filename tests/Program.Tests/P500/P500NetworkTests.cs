@@ -1,9 +1,8 @@
 using System.Linq;
 using System.Threading;
-using System.Windows.Forms;
+using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using Program.Tests.DeviceManager;
-using TorvoLin;
 using Xunit;
 
 namespace Program.Tests.P500
@@ -15,7 +14,7 @@ namespace Program.Tests.P500
     public class P500NetworkTests
     {
         /// <summary>
-        /// The resource's explorer, shown as the host shows it, loads its resource node, which scans the first card: the
+        /// The resource's explorer, as the host shows it, loads its resource node, which scans the first card: the
         /// CI510 that answers is offered among the devices found on the network, and added from there as its menu item adds it.
         /// </summary>
         [Fact]
@@ -25,9 +24,8 @@ namespace Program.Tests.P500
             using (var host = new AddInHost("P500"))
             {
                 host.ShowRoot();
-                var root = (Form)TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI;
-                SpinWait.SpinUntil(() => root.IsHandleCreated, 5000);
-                root.Invoke((MethodInvoker)(() => root.Controls.Add(host.TR.GetExplorer())));
+                // What the explorer's Load does as the host shows it.
+                ((IAppUIRender)host.TR.GetExplorer()).RenderUI();
                 JArray found = null;
                 for (int wait = 0; wait < 50 && found == null; wait++)
                 {

@@ -9,6 +9,7 @@ using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor;
 using SYRITIALib;
+using TorvoLin;
 using Xunit;
 
 namespace Program.Tests.P500
@@ -143,6 +144,8 @@ namespace Program.Tests.P500
             // The screen shows the saved rows again (each row then holds its variable) once the save is done.
             for (int i = 0; i < 500 && row.DataGridView != null; i++)
                 Thread.Sleep(10);
+            // The save's RenderUI runs on the root window's thread: the form is closed once it has ended.
+            ((Control)TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI).Invoke((MethodInvoker)(() => { }));
             form.Close();
             Assert.Equal("Power", ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).Single().Value<string>("Name"));
         }
