@@ -13,7 +13,7 @@ namespace ValriNia.P500
         void ITTUI.OnError(object param) => OnError(param);
     }
 
-    public class WaitTaskForm : TorvoLin.Common.TATK.WaitTaskForm, ITTUI
+    public class WaitTaskForm : ValriNia.Common.TATK.WaitTaskForm, ITTUI
     {
         public bool CanCancle { get => CanCancel; set => CanCancel = value; }
         object ITTUI.Task { get => Task; set => Task = value; }
