@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using Program.Tests.DeviceManager;
@@ -54,16 +56,7 @@ namespace Program.Tests.P500
             using (var host = new AddInHost("P500"))
             {
                 host.ShowRoot();
-                host.Request("/Business/CPU/AddCPUByName", "P500");
-                string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
-                var ci510 = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", "CI510");
-                var position = host.Request<JArray>("/Slave/Position/GetPositionList", cpuId)[0];
-                ci510["ParentId"] = cpuId;
-                ci510["Name"] = "CI1";
-                ci510["IPAddress"] = devices.Addresses[0];
-                ci510["PositionId"] = position["Id"];
-                ci510["PositionName"] = position["Name"];
-                string deviceId = host.Request<string>("/Business/Slave/AddDevice", ci510);
+                string deviceId = AddCI510(host, devices.Addresses[0]);
 
                 host.Request("/Remote/Slave/CI510/LOC/GetLOCList", new JObject { ["DeviceId"] = deviceId });
 
@@ -71,6 +64,59 @@ namespace Program.Tests.P500
                 var loc = host.Request<JArray>("/LOC/GetLOCList", hubId).Single();
                 Assert.Equal(new[] { "DI510", "AI530" }, host.Request<JArray>("/Channel/GetGroupList", loc.Value<string>("Id")).Select(g => g.Value<string>("ModuleTypeName")));
             }
+        }
+
+        /// <summary>
+        /// The same read for a CI510 at an address on no card: the request returns, "No device can be reached" is shown
+        /// over the task's page, and once it is answered the page is gone (it stayed, greying out the window).
+        /// </summary>
+        [Fact]
+        public void ReadingAnUnreachableCI510ShowsItsMessageAndClosesThePage()
+        {
+            using (var host = new AddInHost("P500"))
+            {
+                host.ShowRoot();
+                string deviceId = AddCI510(host, "192.0.2.7");
+
+                host.Request("/Remote/Slave/CI510/LOC/GetLOCList", new JObject { ["DeviceId"] = deviceId });
+
+                var root = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI;
+                string[] boxes = new string[0];
+                bool pageOpen = true;
+                for (int wait = 0; wait < 100 && (boxes.Length == 0 || pageOpen); wait++)
+                {
+                    Thread.Sleep(100);
+                    root.Invoke((MethodInvoker)(() =>
+                    {
+                        var open = Application.OpenForms.Cast<Form>().ToList();
+                        pageOpen = open.Any(f => f.GetType().Name == "LOCRemoteTaskPage");
+                        foreach (Form box in open.Where(f => f.GetType().Name.Contains("MessageBox")))
+                        {
+                            boxes = boxes.Append((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).ToArray();
+                            box.Close();
+                        }
+                    }));
+                }
+                Assert.Equal(new[] { host.Bean<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P500.Remote.ConnectableDevicesNULL}") }, boxes);
+                Assert.False(pageOpen);
+            }
+        }
+
+        /// <summary>
+        /// A P500 CPU with a catalogue CI510 slave at the address, as the slave's add form adds it; returns the slave's id.
+        /// </summary>
+        private static string AddCI510(AddInHost host, string address)
+        {
+            host.Request("/Business/CPU/AddCPUByName", "P500");
+            string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+            var ci510 = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", "CI510");
+            var position = host.Request<JArray>("/Slave/Position/GetPositionList", cpuId)[0];
+            ci510["ParentId"] = cpuId;
+            ci510["Name"] = "CI1";
+            ci510["IPAddress"] = address;
+            ci510["PositionId"] = position["Id"];
+            ci510["PositionName"] = position["Name"];
+            return host.Request<string>("/Business/Slave/AddDevice", ci510);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace PelmeDor.P500.Remoter.Abs
         /// <summary>
         /// Blocks the caller until the task's main worker signals the AutoResetEvent. On the
         /// failure path the event is never created, so the method returns at once after queuing the
-        /// error box.
+        /// error box, whose answer ends the task and closes its page.
         /// </summary>
         public virtual void AddLOCList(JToken param)
         {
@@ -140,15 +140,16 @@ namespace PelmeDor.P500.Remoter.Abs
                 Restart(instance);
                 goto Succeed;
             // Both early exits land here. The error box is posted to the root GUI thread because
-            // this method may be running off the UI thread.
+            // this method may be running off the UI thread. The task ends once the box is answered:
+            // its page, which owns the box, ignores a close under Mono while the box is open.
             Failed:
                 var message = LanguageHelper.Translate("${P500.Remote.ConnectableDevicesNULL}");
                 var title = LanguageHelper.Translate("${P500.MessageType.Error}");
                 GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                 {
                     MessageBox.Show(form, message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    instance.UpdateStatus("Error");
                 }));
-                instance.UpdateStatus("Error");
             Succeed:;
             }
             if (are != null)
