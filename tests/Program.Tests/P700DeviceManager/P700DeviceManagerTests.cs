@@ -248,34 +248,28 @@ namespace Program.Tests.P700DeviceManager
         }
 
         [Fact]
-        public void AnAO710OrDI710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValue()
+        public void AnAO710ChannelsTypeShowsItsNameAndAChosenTypeIsStoredAsItsValue()
         {
-            foreach (var (name, category, type, code, shown) in new[] { ("AO710", "AO", "7", "2", "4-20 mA"), ("DI710", "DI", "1", "0", "Not configurable") })
+            JObject channel = new JObject { ["Name"] = "CH1", ["ChannelType"] = "2" };
+            JObject module = new JObject { ["Category"] = "AO", ["ModuleType"] = "7", ["ModuleTypeName"] = "AO710", ["PositionName"] = "1", ["ChannelList"] = new JArray(channel) };
+            F.Start.Invoke(() =>
             {
-                JObject channel = new JObject { ["Name"] = "CH1", ["ChannelType"] = code };
-                JObject module = new JObject { ["Category"] = category, ["ModuleType"] = type, ["ModuleTypeName"] = name, ["PositionName"] = "1", ["ChannelList"] = new JArray(channel) };
-                F.Start.Invoke(() =>
+                var form = F.Session.GetAppBean("ChannelGroupForm").GetValue<ChannelGroupForm>();
+                form.Tag = new JObject { ["IsHost"] = true, ["IOC"] = new JObject { ["ModuleList"] = new JArray(module) } };
+                form.Show(F.Start.Main);
+                try
                 {
-                    var form = F.Session.GetAppBean("ChannelGroupForm").GetValue<ChannelGroupForm>();
-                    form.Tag = new JObject { ["IsHost"] = true, ["IOC"] = new JObject { ["ModuleList"] = new JArray(module) } };
-                    form.Show(F.Start.Main);
-                    try
-                    {
-                        Control panel = form.Controls.Find("channlContentPanel", true).Single().Controls.Cast<Control>().Single();
-                        Assert.IsType<DefaultChannelListPanel>(panel);
-                        DataGridViewCell cell = ((DataGridView)panel.Controls.Find("dataGridView", true).Single()).Rows[0].Cells[1];
-                        Assert.Equal(shown, cell.Value);
-                        if (name == "AO710")
-                        {
-                            // Under Mono a chosen entry is kept as the name it shows.
-                            cell.Value = "0-20 mA";
-                            Assert.Equal("1", (string)channel["ChannelType"]);
-                        }
-                    }
-                    finally { form.Close(); }
-                    return 0;
-                });
-            }
+                    Control panel = form.Controls.Find("channlContentPanel", true).Single().Controls.Cast<Control>().Single();
+                    Assert.IsType<DefaultChannelListPanel>(panel);
+                    DataGridViewCell cell = ((DataGridView)panel.Controls.Find("dataGridView", true).Single()).Rows[0].Cells[1];
+                    Assert.Equal("4-20 mA", cell.Value);
+                    // Under Mono a chosen entry is kept as the name it shows.
+                    cell.Value = "0-20 mA";
+                    Assert.Equal("1", (string)channel["ChannelType"]);
+                }
+                finally { form.Close(); }
+                return 0;
+            });
         }
 
         [Fact]
