@@ -219,7 +219,7 @@ namespace Host
             HostVariableGroups groups = (HostVariableGroups)resource.Variables.Groups;
             VariableGroup group = new HostVariableGroup(groups) { Name = name };
             bool cancel = false;
-            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            foreach (ISyritiaVariableGroupObserver observer in VariableGroupObservers())
             {
                 observer.BeforeInsert(SyritiaObjectType.syritiaOtResource, ref group, ref cancel);
             }
@@ -228,7 +228,7 @@ namespace Host
                 return null;
             }
             groups.List.Add(group);
-            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            foreach (ISyritiaVariableGroupObserver observer in VariableGroupObservers())
             {
                 observer.AfterInsert(SyritiaObjectType.syritiaOtResource, ref group);
             }
@@ -244,7 +244,7 @@ namespace Host
             VariableGroup changed = group.Copy();
             changed.Name = name;
             bool cancel = false;
-            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            foreach (ISyritiaVariableGroupObserver observer in VariableGroupObservers())
             {
                 observer.BeforeChange(SyritiaObjectType.syritiaOtResource, old, ref changed, ref cancel);
             }
@@ -254,7 +254,7 @@ namespace Host
             }
             group.Name = changed.Name;
             VariableGroup changedGroup = group;
-            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            foreach (ISyritiaVariableGroupObserver observer in VariableGroupObservers())
             {
                 observer.AfterChange(SyritiaObjectType.syritiaOtResource, old, ref changedGroup);
             }
@@ -263,7 +263,7 @@ namespace Host
         public void DeleteVariableGroup(HostVariableGroup group)
         {
             bool cancel = false;
-            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            foreach (ISyritiaVariableGroupObserver observer in VariableGroupObservers())
             {
                 observer.BeforeDelete(SyritiaObjectType.syritiaOtResource, group, ref cancel);
             }
@@ -272,7 +272,7 @@ namespace Host
                 return;
             }
             group.Delete();
-            foreach (ISyritiaVariableGroupObserver observer in new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values))
+            foreach (ISyritiaVariableGroupObserver observer in VariableGroupObservers())
             {
                 observer.AfterDelete(SyritiaObjectType.syritiaOtResource, group);
             }
@@ -287,7 +287,7 @@ namespace Host
             Variable variable = copied != null ? copied.Paste(name, dataType, address)
                 : new HostVariable((HostVariables)group.Variables, group) { Name = name, DataType = dataType, IecAddress = address };
             bool cancel = false;
-            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            foreach (ISyritiaVariableObserver2 observer in VariableObservers())
             {
                 observer.BeforeInsert(SyritiaObjectType.syritiaOtResource, ref variable, ref cancel);
             }
@@ -296,7 +296,7 @@ namespace Host
                 return null;
             }
             ((HostVariables)group.Variables).List.Add(variable);
-            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            foreach (ISyritiaVariableObserver2 observer in VariableObservers())
             {
                 observer.AfterInsert(SyritiaObjectType.syritiaOtResource, ref variable);
             }
@@ -313,7 +313,7 @@ namespace Host
             changed.Name = name;
             changed.IecAddress = address;
             bool cancel = false;
-            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            foreach (ISyritiaVariableObserver2 observer in VariableObservers())
             {
                 observer.BeforeChange(SyritiaObjectType.syritiaOtResource, old, ref changed, ref cancel);
             }
@@ -324,7 +324,7 @@ namespace Host
             variable.Name = changed.Name;
             variable.IecAddress = changed.IecAddress;
             Variable changedVariable = variable;
-            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            foreach (ISyritiaVariableObserver2 observer in VariableObservers())
             {
                 observer.AfterChange(SyritiaObjectType.syritiaOtResource, old, ref changedVariable);
             }
@@ -333,7 +333,7 @@ namespace Host
         public void DeleteVariable(HostVariable variable)
         {
             bool cancel = false;
-            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            foreach (ISyritiaVariableObserver2 observer in VariableObservers())
             {
                 observer.BeforeDelete(SyritiaObjectType.syritiaOtResource, variable, ref cancel);
             }
@@ -342,7 +342,7 @@ namespace Host
                 return;
             }
             variable.Delete();
-            foreach (ISyritiaVariableObserver2 observer in new List<ISyritiaVariableObserver2>(__VariableObservers.Values))
+            foreach (ISyritiaVariableObserver2 observer in VariableObservers())
             {
                 observer.AfterDelete(SyritiaObjectType.syritiaOtResource, variable);
             }
@@ -363,6 +363,17 @@ namespace Host
                 }
             }
             return errors;
+        }
+
+        // The observers advised, as they stand before a notification (one may unadvise while it is told).
+        private List<ISyritiaVariableObserver2> VariableObservers()
+        {
+            return new List<ISyritiaVariableObserver2>(__VariableObservers.Values);
+        }
+
+        private List<ISyritiaVariableGroupObserver> VariableGroupObservers()
+        {
+            return new List<ISyritiaVariableGroupObserver>(__VariableGroupObservers.Values);
         }
 
         private List<ISyritiaProjectStructureObserver> StructureObservers(SyritiaObjectType objectType)

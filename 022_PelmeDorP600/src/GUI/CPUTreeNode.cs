@@ -267,33 +267,28 @@ namespace PelmeDor.P600.GUI
         //-----------------------------------------------------
         void COMButton_Click(object sender, EventArgs e)
         {
-            if (ShieldEvent == false)
-            {
-                ShieldEvent = true;
-
-                if (!(this.Tag is JToken deviceJToken)) goto __exitCOMButton_Click;
-
-                COMPortUpdatePageForm form = AppSession.GetAppBean("COMPortUpdatePageForm").GetValue<COMPortUpdatePageForm>();
-                form.Tag = deviceJToken;
-                form.ShowDialog(GUIStack.Peek());
-
-                __exitCOMButton_Click: ;
-                ShieldEvent = false;
-            }
+            ShowPortPage("COMPortUpdatePageForm");
         }
         void ETHButton_Click(object sender, EventArgs e)
+        {
+            ShowPortPage("ETHPortUpdatePageForm");
+        }
+        /// <summary>
+        /// The CPU's serial or Ethernet ports page (its bean name), given the CPU, as a dialog.
+        /// </summary>
+        void ShowPortPage(string pageName)
         {
             if (ShieldEvent == false)
             {
                 ShieldEvent = true;
 
-                if (!(this.Tag is JToken deviceJToken)) goto __exitETHButton_Click;
+                if (!(this.Tag is JToken deviceJToken)) goto __exitShowPortPage;
 
-                ETHPortUpdatePageForm form = AppSession.GetAppBean("ETHPortUpdatePageForm").GetValue<ETHPortUpdatePageForm>();
+                Form form = AppSession.GetAppBean(pageName).GetValue<Form>();
                 form.Tag = deviceJToken;
                 form.ShowDialog(GUIStack.Peek());
 
-                __exitETHButton_Click: ;
+                __exitShowPortPage: ;
                 ShieldEvent = false;
             }
         }

@@ -306,9 +306,9 @@ namespace ValriNia.P500.Remoter.Impl
             }
 
             // A batch's child task tells it on its device's row.
-            if (BatchPage(taskInstance) != null)
+            if (BatchPage(taskInstance) is CM720BetchUpgradeFirmwareRemoteTaskPage batchPage)
             {
-                BatchPage(taskInstance).CurrentRow?.OnTimeout();
+                batchPage.CurrentRow?.OnTimeout();
                 return;
             }
 
@@ -528,9 +528,9 @@ namespace ValriNia.P500.Remoter.Impl
                             #region 通知错误
                             string title = LanguageHelper.Translate("${P500.MessageType.Error}");
                             string message = LanguageHelper.Translate("${P500.UpdateFirmwareError}");
-                            if (BatchPage(taskInstance) != null)
+                            if (BatchPage(taskInstance) is CM720BetchUpgradeFirmwareRemoteTaskPage batchPage)
                             {
-                                BatchPage(taskInstance).CurrentRow?.OnError();
+                                batchPage.CurrentRow?.OnError();
                             }
                             else
                             {
