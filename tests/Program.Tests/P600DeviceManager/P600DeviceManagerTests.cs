@@ -112,6 +112,23 @@ namespace Program.Tests.P600DeviceManager
             Assert.NotNull(dm.Devices.WaitFor("press-left (PU620): reset to its factory settings"));
         }
 
+        [Fact]
+        public void ModbusIOSavedOnACI610IsReadBack()
+        {
+            string address = dm.Address("io-modbus");
+            var modbus = (JToken)dm.Request("/Remoter/GetChannelGroupList", address);
+            modbus["Protocol"]["TCP"]["Port"] = "1502";
+            modbus["Protocol"]["TCP"]["KeepAliveTime"] = "2500";
+            modbus["LOC"]["ModuleList"] = new JArray(new JObject { ["PositionName"] = "3", ["ModuleTypeName"] = "DI8" });
+            while (dm.Messages.TryTake(out string earlier)) { }
+            dm.Request("/Remoter/UpdateChannelGroupList", new JObject { ["IPAddress"] = address, ["ModBusIO"] = modbus });
+            Assert.Equal("Information", dm.NextMessage());
+            var read = (JToken)dm.Request("/Remoter/GetChannelGroupList", address);
+            Assert.Equal("1502", read["Protocol"]["TCP"].Value<string>("Port"));
+            Assert.Equal("2500", read["Protocol"]["TCP"].Value<string>("KeepAliveTime"));
+            Assert.Equal("DI8", read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "3").Value<string>("ModuleTypeName"));
+        }
+
         static string TarGz(string dir, string name, string info)
         {
             string root = Path.Combine(dir, "content");

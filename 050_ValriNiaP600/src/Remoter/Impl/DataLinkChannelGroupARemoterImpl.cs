@@ -1830,9 +1830,9 @@ namespace ValriNia.P600.Remoter.Impl {
 
             try
             {
-                // The file is decoded as UTF-8. A byte order mark, if present, remains as a
-                // leading character in the string.
-                xmlString = Encoding.UTF8.GetString(bytes);
+                // The file is decoded as UTF-8, without the byte order mark that the save's
+                // XmlDocument.Save writes first (LoadXml refuses it).
+                xmlString = Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
             }
             catch (Exception ex)
             {

@@ -38,8 +38,8 @@ namespace ValriNia.P600.Service.Impl
         }
 
         /// <summary>
-        /// Runs off the UI thread: Invoke blocks for dialogs whose results are needed, BeginInvoke
-        /// posts notices without waiting.
+        /// Runs off the UI thread: dialogs and notices go through RootGUI.Invoke, which blocks until
+        /// the user answers, so the factory disposes the service only after they are closed.
         /// </summary>
         public void Startup()
         {
@@ -52,7 +52,7 @@ namespace ValriNia.P600.Service.Impl
             {
                 string WarningText = LanguageHelper.Translate("${P600.MessageType.Warning}");
                 string DeviceListEmptyText = LanguageHelper.Translate("${P600.FBU.DeviceListEmpty}");
-                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate ()
+                GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
                 {
                     MessageBox.Show(GUIStack.Peek(), DeviceListEmptyText, WarningText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }));
@@ -102,7 +102,7 @@ namespace ValriNia.P600.Service.Impl
             {
                 string FileErrorText = LanguageHelper.Translate("${P600.FBU.FileError}");
                 string ErroText = LanguageHelper.Translate("${P600.MessageType.Error}");
-                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate ()
+                GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
                 {
                     MessageBox.Show(GUIStack.Peek(), FileErrorText, ErroText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }));
@@ -171,7 +171,7 @@ namespace ValriNia.P600.Service.Impl
             {
                 string WarningText = LanguageHelper.Translate("${P600.MessageType.Warning}");
                 string DeviceListEmptyText = LanguageHelper.Translate("${P600.FBU.DeviceListEmpty}");
-                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate ()
+                GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
                 {
                     MessageBox.Show(GUIStack.Peek(), DeviceListEmptyText, WarningText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }));
