@@ -286,7 +286,7 @@ namespace TorvoLin.Common.TATK
             this.BackColor = Color.FromArgb(color_R1, color_G1, color_B1);
         }
 
-        private void cancelBtn_Click(object sender, EventArgs e)
+        protected virtual void cancelBtn_Click(object sender, EventArgs e)
         {
             // Still on the UI thread; the flag keeps a cancel already in progress from being
             // started twice.

@@ -21,7 +21,7 @@ namespace ValriNia.P500
         void ITTUI.OnError(object param) => OnError(param);
     }
 
-    public class ProgressTaskForm : TorvoLin.Common.TATK.ProgressTaskForm, ITTUI
+    public class ProgressTaskForm : ValriNia.Common.TATK.ProgressTaskForm, ITTUI
     {
         public bool CanCancle { get => CanCancel; set => CanCancel = value; }
         object ITTUI.Task { get => Task; set => Task = value; }

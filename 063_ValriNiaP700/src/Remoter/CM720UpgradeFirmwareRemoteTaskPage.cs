@@ -9,7 +9,7 @@ namespace ValriNia.P700.Remoter
     /// <summary>
     /// To show FirmwareUpgrade Progress TaskPage.
     /// </summary>
-    public class CM720UpgradeFirmwareRemoteTaskPage : TorvoLin.Common.TATK.ProgressTaskForm, ITTUI, IAppUI, ILoggerGUI
+    public class CM720UpgradeFirmwareRemoteTaskPage : ProgressTaskForm, ITTUI, IAppUI, ILoggerGUI
     {
         #region >>> Constructors <<<
 

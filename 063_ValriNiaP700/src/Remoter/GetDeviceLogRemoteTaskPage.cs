@@ -9,7 +9,7 @@ namespace ValriNia.P700.Remoter
 	/// ProgressTaskForm dialog for log retrieval. Unlike the other dialogs it also exposes
 	/// CanCancle.
 	/// </summary>
-	public class GetDeviceLogRemoteTaskPage : TorvoLin.Common.TATK.ProgressTaskForm, ITTUI, ILoggerGUI
+	public class GetDeviceLogRemoteTaskPage : ProgressTaskForm, ITTUI, ILoggerGUI
 	{
 		public GetDeviceLogRemoteTaskPage()
 		{

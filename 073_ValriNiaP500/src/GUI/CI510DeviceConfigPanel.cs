@@ -183,8 +183,7 @@ namespace ValriNia.P500.GUI
 			deviceLanguageConfigPanel.Check();
 			deviceDisplayConfigPanel.Check();
 			ethConfigGroupPanel.Check();
-			flag = passwordConfigPanel.Check();
-			flag = cI510CommunicationParametersPanel.Check();
+			flag = passwordConfigPanel.Check() && cI510CommunicationParametersPanel.Check();
 		
 			log.Debug("检查完成");
 			return flag;

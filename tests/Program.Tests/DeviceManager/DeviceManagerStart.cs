@@ -93,6 +93,9 @@ namespace Program.Tests.DeviceManager
             }
         }
 
+        /// <summary>The texts of the message boxes that WaitFor answered, in their order.</summary>
+        public readonly System.Collections.Generic.List<string> Answered = new System.Collections.Generic.List<string>();
+
         /// <summary>Waits for the condition, answering any message box the program shows; returns their count.</summary>
         public int WaitFor(Func<int, bool> done)
         {
@@ -103,7 +106,7 @@ namespace Program.Tests.DeviceManager
                 boxes += Invoke(() =>
                 {
                     var open = Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList();
-                    open.ForEach(f => f.Close());
+                    open.ForEach(f => { Answered.Add((string)f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f)); f.Close(); });
                     return open.Count;
                 });
             }

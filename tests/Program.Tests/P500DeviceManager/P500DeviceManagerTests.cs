@@ -118,6 +118,45 @@ namespace Program.Tests.P500DeviceManager
         }
 
         [Fact]
+        public void ACI510sWrongOldPasswordIsRefusedAndNothingIsStored()
+        {
+            ((P500DeviceNode)F.Start.Node(F.Start.Device("ci510-test"))).OnDoubleClick();
+            CI510DeviceDetailForm form = F.Shown<CI510DeviceDetailForm>();
+            form.Invoke((MethodInvoker)(() =>
+            {
+                var tree = (TreeView)form.Controls.Find("treeView", true).Single();
+                tree.SelectedNode = tree.Nodes.Find("passwordConfigNode", true).Single();
+                form.Controls.Find("oldPasswordTB", true).Single().Text = "654321";
+                form.Controls.Find("newPasswordTB", true).Single().Text = "10101010";
+            }));
+            // The save's check shows its box on the form's thread.
+            form.BeginInvoke((MethodInvoker)(() => ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick()));
+            Assert.Equal(1, F.WaitFor(b => b > 0));
+            Assert.Equal("The old password is wrong.", F.Start.Answered.Last());
+            Assert.Null(F.Device.WaitFor("ci510-test (CI510): configuration stored", 3000));
+            Assert.True(form.Visible, "the detail form closed as if saved");
+            form.Invoke((MethodInvoker)form.Close);
+        }
+
+        [Fact]
+        public void CancelOnAProgressPageEndsItsTask()
+        {
+            // A log read from an address where no device answers waits for it (six resends, 12 s apart) until Cancel.
+            JObject param = F.Device500();
+            param["IPAddress"] = F.Device.Subnet + ".99";
+            param["FilePath"] = Path.Combine(Path.GetTempPath(), "p500-test-silent.log");
+            // Its page is a new one: a test's page before may still wait for its task's next tick.
+            Form[] before = F.Start.Invoke(() => Application.OpenForms.Cast<Form>().ToArray());
+            F.Request("/Remoter/GetDeviceLog", param);
+            Form page = F.Shown<Form>(f => f.GetType().Name == "GetDeviceLogRemoteTaskPage" && !before.Contains(f));
+            Control cancel = F.Start.Invoke(() => page.Controls["cancelBtn"]);
+            F.WaitFor(b => F.Start.Invoke(() => cancel.Enabled));
+            F.Start.Invoke(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(cancel, new object[] { EventArgs.Empty }));
+            F.WaitFor(b => !page.Visible);
+            Assert.False(page.Visible, "the task's page stays open after Cancel");
+        }
+
+        [Fact]
         public void BlinkRestartAndFactoryResetReachTheDevice()
         {
             int boxes = 0;
@@ -212,9 +251,9 @@ namespace Program.Tests.P500DeviceManager
             P500Fixture.Click(F.Shown<Form>(f => f.GetType().Name == "BetchUpgradeFirmwareForm"), "okBtn");
             // The batch page shows a row for each device; no box for each, one box tells the end, then the page closes.
             Form page = F.Shown<Form>(f => f.GetType().Name == "CM720BetchUpgradeFirmwareRemoteTaskPage");
-            int succeeded = 0;
-            Assert.Equal(1, F.WaitFor(b => (b > 0 || (succeeded = F.Start.Invoke(() => Descendants(page).OfType<Label>().Count(l => l.Visible && l.Text == "Succeeded"))) < 0) && !page.Visible));
-            Assert.Equal(2, succeeded);
+            Assert.Equal(1, F.WaitFor(b => b > 0 && !page.Visible));
+            // The closed page keeps its rows: each tells its device's end.
+            Assert.Equal(2, F.Start.Invoke(() => Descendants(page).OfType<Label>().Count(l => l.Text == "Succeeded")));
             foreach (string device in new[] { "ci510-test", "ci510-b" })
             {
                 Assert.Equal(File.ReadAllBytes(path), File.ReadAllBytes(Path.Combine(F.Device.Folder(device), "firmware.tar.gz")));

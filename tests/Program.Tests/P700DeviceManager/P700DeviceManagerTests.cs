@@ -192,9 +192,14 @@ namespace Program.Tests.P700DeviceManager
             // The archive's [Info] names its versions but no FILE_NAME.
             JObject param = F.Device700();
             param["FilePath"] = MakeFirmware("cm720-no-file-name", 100);
-            new Thread(() => { try { F.Request("/Remote/CM720/UpgradeFirmware", param); } catch (Exception) { } }).Start();
+            // The request returns once its box is answered: it runs on a thread of its own.
+            Exception error = null;
+            var request = new Thread(() => { try { F.Request("/Remote/CM720/UpgradeFirmware", param); } catch (Exception e) { error = e; } });
+            request.Start();
             // The upgrade tells it as an unreadable file (its error box) and ends.
-            Assert.Equal(1, F.WaitFor(b => b > 0));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && !request.IsAlive));
+            Assert.Equal("The firmware file could not be read.", F.Start.Answered.Last());
+            Assert.Null(error);
         }
 
         [Fact]

@@ -15,8 +15,9 @@ using NetworkConnectorImpl = TorvoLin.Common.TATK.NetworkConnectorImpl;
 namespace ValriNia.P500.Remoter.Impl
 {
     /// <summary>
-    /// Registered as the "UpgradeFirmwareRemoter" app service; it pushes a firmware file to one
-    /// device through a begin / data frames / end exchange and resends on silence.
+    /// Registered as the "UpgradeFirmwareRemoter" app service; it pushes a firmware file to a device,
+    /// or to a batch's devices one after another, through a begin / data frames / end exchange and
+    /// resends on silence.
     /// </summary>
     [AppService(
         Name = "UpgradeFirmwareRemoter",
@@ -499,7 +500,7 @@ namespace ValriNia.P500.Remoter.Impl
                                         string message = LanguageHelper.Translate("${P500.UpgradeFirmwareCompleted}");
                                         // Invoke blocks this handler, while holding the task lock,
                                         // until the user closes the dialog; the status is set
-                                        // Completed only afterwards. A batch's row shows it instead.
+                                        // Stop only afterwards. A batch's row shows it instead.
                                         if (BatchPage(taskInstance) == null)
                                         {
                                             GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
