@@ -61,6 +61,10 @@ namespace PelmeDor.Common.GUI
         public AddMitsubishiPLCVariableListPageForm()
         {
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first IO type cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
         }
 
         /// <summary>
@@ -125,7 +129,7 @@ namespace PelmeDor.Common.GUI
 
                         if (row.Cells[3] is DataGridViewComboBoxCell ioTypeBoxCell)
                         {
-                            ioTypeName = ioTypeBoxCell.Value as string;
+                            ioTypeName = ioTypeBoxCell.ChosenValue() as string;
                         }
 
                         if (row.Cells[4] is DataGridViewCheckBoxCell opcBoxCell)

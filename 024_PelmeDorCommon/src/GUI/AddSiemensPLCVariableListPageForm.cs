@@ -58,6 +58,10 @@ namespace PelmeDor.Common.GUI
             // read/write type, OPC, description. The handlers below reach cells by these indexes,
             // 0 to 5.
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first IO type cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
         }
 
         #endregion
@@ -131,7 +135,7 @@ namespace PelmeDor.Common.GUI
                         DataGridViewComboBoxCell ioTypeCell = dataGridViewRow.Cells[3] as DataGridViewComboBoxCell;
                         if (ioTypeCell != null)
                         {
-                            ioType = ioTypeCell.Value as String;
+                            ioType = ioTypeCell.ChosenValue() as String;
                         }
 
                         DataGridViewCheckBoxCell opcCell = dataGridViewRow.Cells[4] as DataGridViewCheckBoxCell;

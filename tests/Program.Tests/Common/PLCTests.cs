@@ -69,6 +69,35 @@ namespace Program.Tests.Common
         }
 
         /// <summary>
+        /// The batch add form (a device's Add variables) stores a row's chosen IO type by its value, as picked in its list.
+        /// </summary>
+        [Fact]
+        public void ASiemensBatchAddStoresTheChosenIOType()
+        {
+            string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = App.AddCPU(), ["Brand"] = "Siemens", ["DeviceType"] = "S7-200", ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000" });
+            App.ShowRoot();
+            var form = App.Bean<AddSiemensPLCVariableListPageForm>("AddSiemensPLCVariableListPageForm");
+            form.Tag = App.Request("/PLC/GetDevice", device);
+            form.Show();
+            var grid = (DataGridView)form.Controls.Find("dataGridView", true).Single();
+            grid.Rows.Add("Level", "VW4", "INT");
+            grid.CurrentCell = grid.Rows[0].Cells[3];
+            grid.BeginEdit(true);
+            var ioTypes = (DataTable)((DataGridViewComboBoxCell)grid.CurrentCell).DataSource;
+            int chosen = ioTypes.Rows.Cast<DataRow>().ToList().FindIndex(r => (string)r["Value"] != "0");
+            ((ComboBox)grid.EditingControl).SelectedIndex = chosen;
+            grid.EndEdit();
+            ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
+            JArray stored = null;
+            for (int i = 0; i < 100 && (stored = App.Request("/PLC/GetVariableList", device) as JArray) == null; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.Equal((string)ioTypes.Rows[chosen]["Value"], stored.Single().Value<string>("IOType"));
+        }
+
+        /// <summary>
         /// The business checks count the groups a device's variables would form (a gap over 2 bytes opens
         /// one): a device takes 100 at most, and a change that would split a group past that is refused.
         /// </summary>

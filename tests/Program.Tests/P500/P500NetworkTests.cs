@@ -68,7 +68,7 @@ namespace Program.Tests.P500
 
         /// <summary>
         /// The same read for a CI510 at an address on no card: the request returns, "No device can be reached" is shown
-        /// over the task's page, and once it is answered the page is gone (it stayed, greying out the window).
+        /// once, and once it is answered the task's page is closed.
         /// </summary>
         [Fact]
         public void ReadingAnUnreachableCI510ShowsItsMessageAndClosesThePage()

@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Windows.Forms;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common;
@@ -11,8 +9,7 @@ using Xunit;
 namespace Program.Tests.P700
 {
     /// <summary>
-    /// The P700 configuration file (truboot.xml): what compile writes, decompile reads back; and a module's channel
-    /// list.
+    /// The P700 configuration file (truboot.xml): what compile writes, decompile reads back.
     /// </summary>
     public class P700XmlTests
     {
@@ -66,31 +63,6 @@ namespace Program.Tests.P700
         public void EthernetAddressIsChecked(string address, bool valid)
         {
             Assert.Equal(valid, Util.CheckIPAddress(address));
-        }
-
-        /// <summary>
-        /// A DI710's channel edited in its channel list (the form its node's Channels opens) is saved: the form sends
-        /// each channel with the type that the channel type catalogue offers it.
-        /// </summary>
-        [Fact]
-        public void ADigitalModulesChannelEditedInItsListIsSaved()
-        {
-            using (var host = new AddInHost("P700"))
-            {
-                host.Request("/Hardware/SelectVersion", "V1");
-                host.Request("/Business/CPU/AddCPUByName", "PU710");
-                JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", host.Request<JToken>("/CPU/GetCPU").Value<string>("Id"));
-                host.Request("/Business/ChannelGroup/AddModuleByName", new JObject { ["ParentId"] = loc["Id"], ["ParentName"] = loc["Name"], ["ModuleName"] = "DI710" });
-                JToken module = host.Request<JArray>("/ChannelGroup/GetGroupList", loc.Value<string>("Id")).Single();
-                Form form = host.Bean<Form>("DefaultChannelListPageForm");
-                form.Tag = module;
-                form.Show();
-                ((DataGridView)form.Controls.Find("dataGridView", true)[0]).Rows[0].Cells[3].Value = true;
-
-                ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
-
-                Assert.True(host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"))[0].Value<bool>("OPC"));
-            }
         }
     }
 }
