@@ -68,6 +68,9 @@ namespace Program.Tests.P500
 
             var groups = (JArray)Request(tr, "/Channel/GetGroupList", locId);
             Assert.Equal(new[] { "DI510", "AI530" }, groups.Select(g => g.Value<string>("ModuleTypeName")));
+            // Each DI510 (the CPU's, the CPU IO's and the LOC510's) keeps its own eight channel variables in the host.
+            var hostGroups = ((HostVariableGroups)Host.Configuration.HostResources.Item("Resource3").Variables.Groups).List.Cast<HostVariableGroup>();
+            Assert.Equal(new[] { 8, 8, 8 }, hostGroups.Where(g => g.Name.Contains("DI510")).Select(g => ((HostVariables)g.Variables).List.Count));
             var channels = (JArray)Request(tr, "/Channel/GetChannelList", groups[1].Value<string>("Id"));
             Assert.Equal(4, channels.Count);
             Request(tr, "/Business/Channel/Default/UpdateChannelList", new JArray(new JObject { ["ChannelId"] = channels[0]["Id"], ["ChannelType"] = "1", ["OPC"] = true }));
@@ -170,7 +173,7 @@ namespace Program.Tests.P500
             tr.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
             Assert.False(errors);
             string truboot = File.ReadAllText(Path.Combine("Hardware.Configuration1.Resource3", "truboot.xml"));
-            Assert.Contains("<channel name=\"DI7\"", truboot);
+            Assert.Contains("<channel name=\"A00_LOC0_2_DI510_CH7\"", truboot);
 
             Directory.CreateDirectory("Hardware.Configuration1.Resource4");
             File.WriteAllText(Path.Combine("Hardware.Configuration1.Resource4", "truboot.xml"), truboot);
@@ -193,15 +196,15 @@ namespace Program.Tests.P500
         [Fact]
         public void AChannelVariableCantBeDeletedInTheHost()
         {
-            HostVariable variable = ChannelVariable("DI0");
+            HostVariable variable = ChannelVariable("A00_LOC0_2_DI510_CH0");
             Assert.Single(Common.SystemVariablesTests.AnswerMessageBoxes(() => Host.Application.DeleteVariable(variable)));
-            Assert.Same(variable, Host.Configuration.HostResources.Item("Resource3").Variables.Item("DI0"));
+            Assert.Same(variable, Host.Configuration.HostResources.Item("Resource3").Variables.Item("A00_LOC0_2_DI510_CH0"));
         }
 
         [Fact]
         public void AChannelVariableRenamedInTheHostRenamesTheChannel()
         {
-            HostVariable variable = ChannelVariable("DI0");
+            HostVariable variable = ChannelVariable("A00_LOC0_2_DI510_CH0");
             Host.Application.ChangeVariable(variable, "Start", variable.IecAddress);
             Assert.Equal("Start", ((JToken)Request(Host.Instance("Resource3"), "/CALVOMEX/GetVariableById", variable.Id)).Value<string>("Name"));
         }

@@ -34,6 +34,18 @@ namespace Program.Tests.P600
         }
 
         /// <summary>
+        /// A DI610 beside the CPU's own DX610: each module's channel variables stand in the host under names of their own.
+        /// </summary>
+        [Fact]
+        public void ADI610BesideTheDX610KeepsItsOwnChannelVariables()
+        {
+            JToken loc = Host.Request<JToken>("/LOC/GetLOCByParentId", Host.Request<string>("/Business/CPU/AddDeviceByName", "PU620"));
+            Host.Request("/Business/Channel/AddGroupByName", new JObject { ["ParentId"] = loc["Id"], ["Name"] = "DI610", ["PositionName"] = "1" });
+            var groups = ((global::Host.HostVariableGroups)Host.Resource.Variables.Groups).List.Cast<global::Host.HostVariableGroup>();
+            Assert.Equal(new[] { 16, 8 }, groups.Where(g => g.Name.Contains("610")).Select(g => ((global::Host.HostVariables)g.Variables).List.Count));
+        }
+
+        /// <summary>
         /// The MBS node's Enable (its menu's first item) enables the CPU's Modbus slave in the project.
         /// </summary>
         [Fact]
@@ -150,9 +162,9 @@ namespace Program.Tests.P600
                 using (var host = new AddInHost("P600", isExpress: true))
                 {
                     AddInHost.Request(((P600TR)host.TR).ServerClient, "/Business/CPU/AddDeviceByName", "PU620");
-                    var copied = (Host.HostVariable)host.Resource.Variables.Item("DI1");
+                    var copied = (Host.HostVariable)host.Resource.Variables.Item("A00_DX610_00_CHI01");
                     var group = (Host.HostVariableGroup)copied.Group;
-                    Assert.Single(Common.SystemVariablesTests.AnswerMessageBoxes(() => Assert.Null(host.Application.AddVariable(group, "DO0", "BOOL", "%IX0.9", copied))));
+                    Assert.Single(Common.SystemVariablesTests.AnswerMessageBoxes(() => Assert.Null(host.Application.AddVariable(group, "A00_DX610_00_CHQ00", "BOOL", "%IX0.9", copied))));
                     Assert.NotNull(host.Application.AddVariable(group, "Spare", "BOOL", "%MX3.0", copied));
                 }
             }
