@@ -133,6 +133,18 @@ namespace Program.Tests.P700DeviceManager
             Assert.False(page.Visible, "the task's page stays open after Cancel");
         }
 
+        [Fact]
+        public void ReadsTheDeviceLogIntoAFile()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "p700-test-device.log");
+            File.Delete(path);
+            JObject param = F.Device700();
+            param["FilePath"] = path;
+            F.Request("/Remote/GetDeviceLog", param);
+            Assert.Equal(1, F.WaitFor(b => b > 0 && File.Exists(path)));
+            Assert.Contains("started at " + F.Device.Addresses[0], File.ReadAllText(path));
+        }
+
         private static string MakeFirmware(string name, int size)
         {
             string path = Path.Combine(Path.GetTempPath(), name + ".tar.gz");
