@@ -1,6 +1,6 @@
 // Part of the stand-in devices (see Program.cs): a P600 device. It answers, through a raw AF_PACKET socket on the card,
-// the TDCP frames (EtherType 0x5448) sent to its own MAC address or to the scan's multicast address: scan, set IP
-// address and blink, parsing and building the frames byte by byte. On its address it runs an SNMP agent (UDP 161) over
+// the TDCP frames (EtherType 0x5448) sent to its own MAC address or to the multicast address: scan, time broadcast, set
+// IP address and blink, parsing and building the frames byte by byte. On its address it runs an SNMP agent (UDP 161) over
 // its state, and an SFTP endpoint (Debian's sshd, SFTP only, chrooted into the device's folder) that lets the program's
 // users in without a password: a firmware file put into /sytavik/system_update is installed when its path is set over
 // SNMP, and the device's log is in /sytavik/log.
@@ -14,6 +14,7 @@ using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using System.Xml;
 
 namespace Devices
 {
@@ -118,13 +119,35 @@ namespace Devices
             v[Base + ".6.6.4"] = new Snmp.Value(Snmp.Integer, Snmp.Unsigned(active ? 0u : 30 * 86400u));
             if (Type == "CI610")
             {
-                v[Base + ".3.1.2"] = Snmp.Text("9600");
-                v[Base + ".3.1.3"] = new Snmp.Value(Snmp.Integer, Snmp.Unsigned(8));
-                v[Base + ".3.1.4"] = Snmp.Text("None");
-                v[Base + ".3.1.5"] = new Snmp.Value(Snmp.Integer, Snmp.Unsigned(1));
+                string[] serial = Serial();
+                v[Base + ".3.1.2"] = Snmp.Text(serial[0]);
+                v[Base + ".3.1.3"] = Number(serial[1]);
+                v[Base + ".3.1.4"] = Snmp.Text(serial[2]);
+                v[Base + ".3.1.5"] = Number(serial[3]);
             }
             foreach (var k in kept) { v[k.Key] = k.Value; }
             return v;
+        }
+
+        /// <summary>
+        /// A CI610's serial settings (baud rate, data bits, parity, stop bits): those of the RTU section of its saved Modbus IO
+        /// configuration, else its factory ones.
+        /// </summary>
+        string[] Serial()
+        {
+            string[] serial = { "9600", "8", "None", "1" }, names = { "baud", "data_bits", "parity_bits", "stop_bits" };
+            var saved = new XmlDocument();
+            try { saved.Load(Path.Combine(Folder, Encoding.UTF8.GetString(kept[Base + ".7.1"].Content).TrimStart('/'))); }
+            catch (Exception) { return serial; }
+            var rtu = saved.SelectSingleNode("//MODBUS/RTU") as XmlElement;
+            for (int i = 0; rtu != null && i < 4; i++) { if (rtu.GetAttribute(names[i]).Length > 0) { serial[i] = rtu.GetAttribute(names[i]); } }
+            return serial;
+        }
+
+        static Snmp.Value Number(string text)
+        {
+            uint n;
+            return uint.TryParse(text, out n) ? new Snmp.Value(Snmp.Integer, Snmp.Unsigned(n)) : Snmp.Text(text);
         }
 
         /// <summary>A set: what it changes on the device; an SNMP error status when the device refuses it.</summary>
@@ -331,6 +354,14 @@ namespace Devices
                 scan.AddRange(Block(0x02, 0x07, Encoding.UTF8.GetBytes(SoftwareVersion + "\n")));
                 scan.AddRange(Block(0x02, 0x08, Encoding.UTF8.GetBytes(HardwareVersion + "\n")));
                 Reply(src, 0x02, xid, Block(0xFF, 0xFF, scan.ToArray()));
+            }
+            else if (toAll && frameType == 0xFF && mark == 0x04 && option == 0xFF && child == 0x01 && length == 8)
+            {
+                // The time broadcast: seconds since 1970 (UTC), most significant byte first; the answer byte 0x00 means done.
+                long seconds = 0;
+                for (int i = 28; i < 36; i++) { seconds = seconds << 8 | f[i]; }
+                SetClock(seconds * 1000);
+                Reply(src, 0x08, xid, Block(0xFF, 0x01, new byte[] { 0x00 }));
             }
             else if (toMe && frameType == 0x01 && mark == 0x04 && option == 0x01 && child == 0x03 && length == 12)
             {

@@ -62,7 +62,9 @@ namespace Program.Tests.P500
 
                 string hubId = host.Request<JToken>("/LOC/GetHubByParentId", deviceId).Value<string>("Id");
                 var loc = host.Request<JArray>("/LOC/GetLOCList", hubId).Single();
-                Assert.Equal(new[] { "DI510", "AI530" }, host.Request<JArray>("/Channel/GetGroupList", loc.Value<string>("Id")).Select(g => g.Value<string>("ModuleTypeName")));
+                var groups = host.Request<JArray>("/Channel/GetGroupList", loc.Value<string>("Id"));
+                Assert.Equal(new[] { "DI510", "AI530" }, groups.Select(g => g.Value<string>("ModuleTypeName")));
+                Assert.Equal(new[] { 8, 4 }, groups.Select(g => host.Request<JArray>("/Channel/GetChannelList", g.Value<string>("Id")).Count));
             }
         }
 

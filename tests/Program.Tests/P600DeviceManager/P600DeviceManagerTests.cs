@@ -103,6 +103,21 @@ namespace Program.Tests.P600DeviceManager
             Assert.NotEqual(0, stamp);
         }
 
+        /// <summary>The toolbar's time sync: its layer-2 time broadcast sets the clock of each P600 device on the card.</summary>
+        [Fact]
+        public void TimeSyncButtonSetsTheDevicesClocks()
+        {
+            dm.Start.Device("press-left");
+            while (dm.Devices.Lines.TryTake(out string earlier)) { }
+            dm.Start.Invoke(() => { dm.Start.Toolbar.Items.OfType<TNTPButton>().Single().PerformClick(); return 0; });
+            foreach (string device in new[] { "press-left", "batch-2" })
+            {
+                string line = dm.Devices.WaitFor(device + " (PU620): clock set to ");
+                DateTime set = DateTime.Parse(line.Substring(line.IndexOf("clock set to ") + 13));
+                Assert.InRange((DateTime.Now - set).TotalSeconds, -5, 60);
+            }
+        }
+
         [Fact]
         public void RestartAndResetEachReachTheDevice()
         {

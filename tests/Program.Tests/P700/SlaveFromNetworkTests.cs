@@ -8,7 +8,7 @@ namespace Program.Tests.P700
 {
     /// <summary>
     /// Slaves added to a P700 CPU from network devices, as the slave hub's "from the network" menu adds them: a CI710,
-    /// a CM710 and a CM720, each as its stand-in device (stubs/Devices) sends its configuration.
+    /// a CM710 and a CM720, each as its stand-in device (stubs/Devices) sends its configuration; and a CPU found there.
     /// </summary>
     public class SlaveFromNetworkTests
     {
@@ -39,6 +39,27 @@ namespace Program.Tests.P700
                 Assert.False(errors);
                 string truboot = File.ReadAllText(Path.Combine(host.ResourcePath, "truboot.xml"));
                 Assert.All(devices.Addresses, address => Assert.Contains(" addr=\"" + address + "\"", truboot));
+            }
+        }
+
+        /// <summary>
+        /// A PU710 found on the network, added as the resource's "add device" dialog adds it: the CPU comes with the local IO
+        /// its device reports (one DI710).
+        /// </summary>
+        [Fact]
+        public void AFoundCPUIsAddedWithItsLocalIO()
+        {
+            using (var host = new AddInHost("P700"))
+            using (var device = new StandInDevice("PU710:pu710"))
+            {
+                host.ShowRoot();
+                host.Request("/Hardware/SelectVersion", "V1");
+                host.Request("/Remote/CPU/AddCPU", new JObject { ["NetworkCardId"] = device.Card, ["IPAddress"] = device.Addresses[0],
+                    ["SubNetMask"] = "255.255.255.0", ["Gateway"] = "", ["CPUName"] = "line-1", ["PNName"] = "line-1" });
+
+                string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+                JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", cpuId);
+                Assert.Equal(new[] { "DI710" }, host.Request<JArray>("/ChannelGroup/GetGroupList", loc.Value<string>("Id")).Select(g => g.Value<string>("ModuleTypeName")));
             }
         }
     }
