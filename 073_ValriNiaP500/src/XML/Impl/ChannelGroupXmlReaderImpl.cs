@@ -6,7 +6,7 @@ namespace ValriNia.P500.XML.Impl
 {
     /// <summary>
     /// 扩展模块（通道组）节点读取对象: a MODULE node (id, type, name, category, DO/DI/AO/AI counts) with
-    /// its CHANNEL nodes (id, type).
+    /// its channel nodes (slot, type), as the add-in reads them from the device's IO file.
     /// </summary>
     [AppService(Name = "ChannelGroupXmlReader", Type = typeof(IChannelGroupXmlReader))]
     public class ChannelGroupXmlReaderImpl : IChannelGroupXmlReader
@@ -33,10 +33,10 @@ namespace ValriNia.P500.XML.Impl
             moduleJToken["AOCount"] = param.Attributes["AO"]?.Value ?? "0";
             moduleJToken["AICount"] = param.Attributes["AI"]?.Value ?? "0";
             JArray channelJArray = new JArray();
-            foreach (XmlNode channelNode in param.SelectNodes("CHANNEL"))
+            foreach (XmlNode channelNode in param.SelectNodes("channel"))
             {
                 JToken channelJToken = new JObject();
-                channelJToken["OrderNumber"] = channelNode.Attributes["id"]?.Value;
+                channelJToken["OrderNumber"] = channelNode.Attributes["slot"]?.Value;
                 channelJToken["ChannelType"] = channelNode.Attributes["type"]?.Value;
                 channelJArray.Add(channelJToken);
             }

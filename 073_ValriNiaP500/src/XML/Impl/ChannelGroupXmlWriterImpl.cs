@@ -36,8 +36,8 @@ namespace ValriNia.P500.XML.Impl
             {
                 foreach (JToken channelJToken in channelJArray)
                 {
-                    XmlElement channelNode = doc.CreateElement("CHANNEL");
-                    channelNode.SetAttribute("id", channelJToken.Value<string>("OrderNumber"));
+                    XmlElement channelNode = doc.CreateElement("channel");
+                    channelNode.SetAttribute("slot", channelJToken.Value<string>("OrderNumber"));
                     channelNode.SetAttribute("type", channelJToken.Value<string>("ChannelType"));
                     moduleNode.AppendChild(channelNode);
                 }
