@@ -1,7 +1,7 @@
 // Stand-in for the host's main window (the IEC programming environment can't be had): it creates
-// the add-in's COM shim and control as the host does, opens an in-memory project, and lets the
-// user add, rename and delete resources, a resource's global variable groups and variables, and
-// compile, so the add-in's observers are called.
+// the add-in's COM shim and control as the host does, opens its project (kept in a file as it
+// closes), and lets the user add, rename and delete resources, a resource's global variable groups
+// and variables, and compile, so the add-in's observers are called.
 using System;
 using System.Drawing;
 using System.Globalization;
@@ -14,9 +14,17 @@ namespace Host
 {
     public class HostForm : Form
     {
+        /// <summary>
+        /// The file the host keeps its project in, beside the resources' folders: written as it closes, read as it starts.
+        /// </summary>
+        private static readonly string ProjectFile = Path.GetFullPath("Project.xml");
+
+        private static readonly string DemoPath = Path.Combine(Path.Combine(Path.GetTempPath(), "Host"), "Demo.mwt");
+
         private readonly HostApplication __Application;
         private SytavikAddin __AddIn;
         private Array __Custom = new object[0];
+        private bool __ShowPending;
 
         private readonly TreeView __ProjectTree = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
         private readonly TextBox __NameBox = new TextBox { Width = 110 };
@@ -57,8 +65,8 @@ namespace Host
             commands.Controls.Add(Command("Change", ChangeVariable));
             commands.Controls.Add(Command("Delete", DeleteVariable));
             __ProjectTree.AfterSelect += (s, e) => ShowSelected();
-            // What the add-in wrote into the project (its groups and variables) shows as the user comes back to the tree.
-            __ProjectTree.Enter += (s, e) => ShowProject();
+            // What the add-in writes into the project (its groups and variables) shows as it is written.
+            HostProject.Changed += ProjectChanged;
 
             SplitContainer project = new SplitContainer { Dock = DockStyle.Fill };
             project.Panel1.Controls.Add(__ProjectTree);
@@ -91,15 +99,21 @@ namespace Host
             __AddInPanel.Controls.Add(new SytavikControl { Dock = DockStyle.Fill });
             __AddIn.OnStartupComplete(ref __Custom);
 
-            __Application.OpenProject(DemoProject());
+            __Application.OpenProject(File.Exists(ProjectFile) ? new HostProject(DemoPath).Load(ProjectFile) : DemoProject());
             ShowProject();
         }
 
         private void Shutdown()
         {
+            HostProject project = __Application.Project;
             __Application.CloseProject();
+            if (project != null)
+            {
+                project.Save(ProjectFile);
+            }
             __AddIn.OnBeginShutdown(ref __Custom);
             __AddIn.OnDisconnection(SyritiaDisconnectMode.syritiaDmHostShutdown, ref __Custom);
+            HostProject.Changed -= ProjectChanged;
             Console.WriteLine("Host: observers still advised: " + __Application.AdvisedCount);
         }
 
@@ -109,7 +123,7 @@ namespace Host
         /// </summary>
         public static HostProject DemoProject()
         {
-            HostProject project = new HostProject(Path.Combine(Path.Combine(Path.GetTempPath(), "Host"), "Demo.mwt"));
+            HostProject project = new HostProject(DemoPath);
             HostConfiguration configuration = ((HostHardware)project.Hardware).AddConfiguration("Configuration1", "SytavikPLC");
             foreach (string[] item in new[] { new[] { "Resource1", "P600" }, new[] { "Resource2", "P700" } })
             {
@@ -125,7 +139,7 @@ namespace Host
         private void AddResource()
         {
             HostConfiguration configuration = SelectedConfiguration();
-            if (configuration != null)
+            if (configuration != null && IsFree(configuration, __NameBox.Text, null))
             {
                 __Application.AddResource(configuration, __NameBox.Text, __ProcessorTypeBox.Text);
                 ShowProject();
@@ -135,11 +149,28 @@ namespace Host
         private void ChangeResource()
         {
             HostResource resource = __ProjectTree.SelectedNode == null ? null : __ProjectTree.SelectedNode.Tag as HostResource;
-            if (resource != null)
+            if (resource != null && IsFree((HostConfiguration)((HostResources)resource.Parent).Parent, __NameBox.Text, resource))
             {
                 __Application.ChangeResource(resource, __NameBox.Text, __ProcessorTypeBox.Text);
                 ShowProject();
             }
+        }
+
+        /// <summary>
+        /// Whether a resource of the configuration (other than `resource`) may take the name; an empty name or one that
+        /// another resource has (in any letter case, as the host's folder names match) is refused with a message: both
+        /// would share a folder.
+        /// </summary>
+        private bool IsFree(HostConfiguration configuration, string name, HostResource resource)
+        {
+            string refused = name.Length == 0 ? "A resource needs a name."
+                : configuration.HostResources.List.Exists(r => r != resource && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase))
+                ? "The configuration " + configuration.Name + " already has a resource named " + name + "." : null;
+            if (refused != null)
+            {
+                MessageBox.Show(this, refused, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            return refused == null;
         }
 
         private void DeleteResource()
@@ -251,6 +282,18 @@ namespace Host
                 __VariableNameBox.Text = ((HostVariable)selected).Name;
                 __DataTypeBox.Text = ((HostVariable)selected).DataType;
                 __AddressBox.Text = ((HostVariable)selected).IecAddress;
+            }
+        }
+
+        /// <summary>
+        /// Shows the project's changes once, on the window's thread (the add-in may write from its own).
+        /// </summary>
+        private void ProjectChanged()
+        {
+            if (IsHandleCreated && !__ShowPending)
+            {
+                __ShowPending = true;
+                BeginInvoke((Action)(() => { __ShowPending = false; ShowProject(); }));
             }
         }
 

@@ -1,8 +1,10 @@
 // Stand-in for the host's project objects (SYRITIALib): an in-memory project the add-in reads.
-// The host (the IEC programming environment) can't be had; only what the add-in calls is here.
+// The host (the IEC programming environment) can't be had; what the add-in calls is here, and what the
+// host's own window uses: Copy, Paste and MoveFolder for its changes, Save and Load to keep the project.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Xml.Linq;
 using SYRITIALib;
 
 namespace Host
@@ -74,6 +76,101 @@ namespace Host
         public string GetLogicalNameOfActiveView()
         {
             return null;
+        }
+
+        /// <summary>
+        /// Raised as a resource's global variable groups or variables are added, changed or deleted (the add-in writes
+        /// them too), so the host's window shows the change.
+        /// </summary>
+        public static event Action Changed;
+
+        internal static void Change()
+        {
+            Action changed = Changed;
+            if (changed != null)
+            {
+                changed();
+            }
+        }
+
+        /// <summary>
+        /// Writes the project's configurations and resources with their global variable groups and variables (attributes
+        /// too) and IO groups to a file, as the host saves its project.
+        /// </summary>
+        public void Save(string file)
+        {
+            XElement project = new XElement("Project");
+            foreach (HostConfiguration configuration in ((HostConfigurations)Hardware.Configurations).List)
+            {
+                XElement configurationElement = new XElement("Configuration", Attribute("Name", configuration.Name), Attribute("PlcType", configuration.PlcType));
+                foreach (HostResource resource in configuration.HostResources.List)
+                {
+                    XElement resourceElement = new XElement("Resource", Attribute("Name", resource.Name), Attribute("ProcessorType", resource.ProcessorType));
+                    foreach (HostVariable variable in ((HostVariables)resource.Variables).List)
+                    {
+                        resourceElement.Add(variable.Save());
+                    }
+                    foreach (HostVariableGroup group in ((HostVariableGroups)resource.Variables.Groups).List)
+                    {
+                        XElement groupElement = new XElement("Group", Attribute("Name", group.Name));
+                        foreach (HostVariable variable in ((HostVariables)group.Variables).List)
+                        {
+                            groupElement.Add(variable.Save());
+                        }
+                        resourceElement.Add(groupElement);
+                    }
+                    foreach (HostIoGroup group in ((HostIoGroups)resource.IoGroups).List)
+                    {
+                        resourceElement.Add(new XElement("IoGroup", Attribute("Name", group.Name), Attribute("Comment", group.Comment), Attribute("DriverName", group.DriverName),
+                            Attribute("Length", group.Length), Attribute("StartAddress", group.StartAddress)));
+                    }
+                    configurationElement.Add(resourceElement);
+                }
+                project.Add(configurationElement);
+            }
+            project.Save(file);
+        }
+
+        /// <summary>
+        /// Reads what Save wrote into this (empty) project, making each resource's folder where it is missing.
+        /// </summary>
+        public HostProject Load(string file)
+        {
+            foreach (XElement configurationElement in XElement.Load(file).Elements("Configuration"))
+            {
+                HostConfiguration configuration = ((HostHardware)Hardware).AddConfiguration((string)configurationElement.Attribute("Name"), (string)configurationElement.Attribute("PlcType"));
+                foreach (XElement resourceElement in configurationElement.Elements("Resource"))
+                {
+                    HostResource resource = new HostResource((string)resourceElement.Attribute("Name"), (string)resourceElement.Attribute("ProcessorType"), configuration.Resources).CreateFolder();
+                    configuration.HostResources.List.Add(resource);
+                    foreach (XElement variable in resourceElement.Elements("Variable"))
+                    {
+                        HostVariable.Load((HostVariables)resource.Variables, variable);
+                    }
+                    foreach (XElement groupElement in resourceElement.Elements("Group"))
+                    {
+                        VariableGroup group = resource.Variables.Groups.Create((string)groupElement.Attribute("Name"));
+                        foreach (XElement variable in groupElement.Elements("Variable"))
+                        {
+                            HostVariable.Load((HostVariables)group.Variables, variable);
+                        }
+                    }
+                    foreach (XElement group in resourceElement.Elements("IoGroup"))
+                    {
+                        ((HostIoGroups)resource.IoGroups).List.Add(new HostIoGroup((HostIoGroups)resource.IoGroups) { Name = (string)group.Attribute("Name"), Comment = (string)group.Attribute("Comment"),
+                            DriverName = (string)group.Attribute("DriverName"), Length = (int)group.Attribute("Length"), StartAddress = (int)group.Attribute("StartAddress") });
+                    }
+                }
+            }
+            return this;
+        }
+
+        /// <summary>
+        /// An attribute of the project file, none for a value the project doesn't hold.
+        /// </summary>
+        internal static XAttribute Attribute(string name, object value)
+        {
+            return value == null ? null : new XAttribute(name, value);
         }
     }
 
@@ -286,6 +383,7 @@ namespace Host
         {
             HostVariable variable = new HostVariable(this, Parent as VariableGroup) { Name = Name, DataType = Type, Comment = Description, InitialValue = InitialValue, IecAddress = IecAddress };
             List.Add(variable);
+            HostProject.Change();
             return variable;
         }
     }
@@ -295,6 +393,9 @@ namespace Host
         private static int __NextId = 1;
 
         private readonly Dictionary<int, object> __Attributes = new Dictionary<int, object>();
+        private string __Name;
+        private string __DataType;
+        private string __IecAddress;
 
         public HostVariable(HostVariables parent, VariableGroup group)
         {
@@ -307,15 +408,27 @@ namespace Host
 
         public int Id { get; private set; }
 
-        public string Name { get; set; }
+        public string Name
+        {
+            get { return __Name; }
+            set { __Name = value; HostProject.Change(); }
+        }
 
-        public string DataType { get; set; }
+        public string DataType
+        {
+            get { return __DataType; }
+            set { __DataType = value; HostProject.Change(); }
+        }
 
         public string Comment { get; set; }
 
         public string InitialValue { get; set; }
 
-        public string IecAddress { get; set; }
+        public string IecAddress
+        {
+            get { return __IecAddress; }
+            set { __IecAddress = value; HostProject.Change(); }
+        }
 
         public bool OPC { get; set; }
 
@@ -367,9 +480,41 @@ namespace Host
             __Attributes[Id] = Value;
         }
 
+        /// <summary>
+        /// The variable as the project file keeps it, with its id and attributes.
+        /// </summary>
+        public XElement Save()
+        {
+            XElement element = new XElement("Variable", HostProject.Attribute("Id", Id), HostProject.Attribute("Name", Name), HostProject.Attribute("DataType", DataType),
+                HostProject.Attribute("Comment", Comment), HostProject.Attribute("InitialValue", InitialValue), HostProject.Attribute("IecAddress", IecAddress), HostProject.Attribute("OPC", OPC));
+            foreach (KeyValuePair<int, object> attribute in __Attributes)
+            {
+                element.Add(new XElement("Attribute", HostProject.Attribute("Id", attribute.Key), attribute.Value));
+            }
+            return element;
+        }
+
+        /// <summary>
+        /// Reads a variable that Save wrote into a resource's or group's variables; it keeps its id (the add-in finds
+        /// variables by it), and variables made later are numbered after it.
+        /// </summary>
+        public static void Load(HostVariables variables, XElement element)
+        {
+            HostVariable variable = (HostVariable)variables.Create((string)element.Attribute("Name"), (string)element.Attribute("DataType"), SyritiaVariableBlockType.syritiaVarBlockVarGlobal,
+                (string)element.Attribute("Comment"), (string)element.Attribute("InitialValue"), (string)element.Attribute("IecAddress"));
+            variable.Id = (int)element.Attribute("Id");
+            __NextId = Math.Max(__NextId, variable.Id + 1);
+            variable.OPC = (bool)element.Attribute("OPC");
+            foreach (XElement attribute in element.Elements("Attribute"))
+            {
+                variable.__Attributes[(int)attribute.Attribute("Id")] = attribute.Value;
+            }
+        }
+
         public void Delete()
         {
             HostParent.List.Remove(this);
+            HostProject.Change();
         }
     }
 
@@ -386,12 +531,15 @@ namespace Host
         {
             HostVariableGroup group = new HostVariableGroup(this) { Name = Name };
             List.Add(group);
+            HostProject.Change();
             return group;
         }
     }
 
     public class HostVariableGroup : VariableGroup
     {
+        private string __Name;
+
         public HostVariableGroup(HostVariableGroups parent)
         {
             HostParent = parent;
@@ -400,7 +548,11 @@ namespace Host
 
         public HostVariableGroups HostParent { get; private set; }
 
-        public string Name { get; set; }
+        public string Name
+        {
+            get { return __Name; }
+            set { __Name = value; HostProject.Change(); }
+        }
 
         public VariableGroups Parent
         {
@@ -420,6 +572,7 @@ namespace Host
         public void Delete()
         {
             HostParent.List.Remove(this);
+            HostProject.Change();
         }
     }
 
