@@ -118,6 +118,25 @@ namespace Program.Tests.P500DeviceManager
         }
 
         [Fact]
+        public void ACI510sSavedIOModuleIsReadBackWithItsChannels()
+        {
+            // The IO page's save: one LOC tab with a DI510 (as the catalogue gives it) at its first position.
+            JObject device = (JObject)F.Start.Device("ci510-test").DeepClone();
+            var channels = new JArray(new JObject { ["OrderNumber"] = "0", ["ChannelType"] = "1" }, new JObject { ["OrderNumber"] = "1", ["ChannelType"] = "2" });
+            var module = new JObject { ["OrderNumber"] = "0", ["ModuleType"] = "0", ["ModuleTypeName"] = "DI510", ["DICount"] = "8", ["ChannelList"] = channels };
+            device["LOCList"] = new JArray(new JObject { ["LOCType"] = "80", ["LOCTypeName"] = "LOC_0", ["Protocol"] = "TRUBUS", ["DICount"] = 8, ["OrderNumber"] = 0, ["ModuleList"] = new JArray(module) });
+            // The page sends it on a thread of its own (the task's boxes show on the GUI thread while the request waits).
+            System.Threading.Tasks.Task.Run(() => F.Request("/Remoter/UpdateIO", device));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Device.WaitFor("ci510-test (CI510): IO configuration", 100) != null));
+            Assert.Equal("The IO modules are saved.", F.Start.Answered.Last());
+            // Scan IO reads it back.
+            JToken loc = F.Request("/Remoter/CI510/GetIO", device).Single(l => (string)l["LOCTypeName"] == "LOC_0");
+            JToken read = loc["ModuleList"].Single();
+            Assert.Equal(new[] { "0", "DI510" }, new[] { (string)read["OrderNumber"], (string)read["ModuleTypeName"] });
+            Assert.Equal(new[] { "0:1", "1:2" }, read["ChannelList"].Select(c => c["OrderNumber"] + ":" + c["ChannelType"]));
+        }
+
+        [Fact]
         public void ACI510sWrongOldPasswordIsRefusedAndNothingIsStored()
         {
             ((P500DeviceNode)F.Start.Node(F.Start.Device("ci510-test"))).OnDoubleClick();

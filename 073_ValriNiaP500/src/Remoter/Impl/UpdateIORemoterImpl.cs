@@ -95,10 +95,9 @@ namespace ValriNia.P500.Remoter.Impl
             // LOC节点
             List<XmlNode> xmlNodeList = null;
             xmlNodeList = LOCXmlWriter.ToNode(xmlDocument, null, LOCList);
-            // The list must hold more than one node; a single node (not only an empty list or
-            // null) takes the error branch, shows the error box and sets Status to 3 without
-            // sending anything.
-            if (xmlNodeList != null && xmlNodeList.Count > 1)
+            // With no LOC node (no module chosen) the error branch shows the error box and sets
+            // Status to 3 without sending anything.
+            if (xmlNodeList != null && xmlNodeList.Count > 0)
             {
                 foreach (XmlNode xmlNode in xmlNodeList)
                 {
