@@ -65,7 +65,7 @@ namespace Host
             commands.Controls.Add(Command("Change", ChangeVariable));
             commands.Controls.Add(Command("Delete", DeleteVariable));
             __ProjectTree.AfterSelect += (s, e) => ShowSelected();
-            // What the add-in writes into the project (its groups and variables) shows as it is written.
+            // What the add-in or the window writes into the project (its groups and variables) shows as it is written.
             HostProject.Changed += ProjectChanged;
 
             SplitContainer project = new SplitContainer { Dock = DockStyle.Fill };
@@ -192,7 +192,6 @@ namespace Host
             if (resource != null)
             {
                 __Application.AddVariableGroup(resource, __VariableNameBox.Text);
-                ShowProject();
             }
         }
 
@@ -205,7 +204,6 @@ namespace Host
             if (group != null)
             {
                 __Application.AddVariable(group, __VariableNameBox.Text, __DataTypeBox.Text, __AddressBox.Text, __ProjectTree.SelectedNode.Tag as HostVariable);
-                ShowProject();
             }
         }
 
@@ -223,7 +221,6 @@ namespace Host
             {
                 __Application.ChangeVariableGroup((HostVariableGroup)selected, __VariableNameBox.Text);
             }
-            ShowProject();
         }
 
         private void DeleteVariable()
@@ -237,7 +234,6 @@ namespace Host
             {
                 __Application.DeleteVariableGroup((HostVariableGroup)selected);
             }
-            ShowProject();
         }
 
         private void Compile()
