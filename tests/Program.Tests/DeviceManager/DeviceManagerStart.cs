@@ -113,6 +113,15 @@ namespace Program.Tests.DeviceManager
             return boxes;
         }
 
+        /// <summary>Clicks a task page's Cancel once the task enables it, then waits for the page to close.</summary>
+        public void Cancel(Form page)
+        {
+            Control cancel = Invoke(() => page.Controls["cancelBtn"]);
+            WaitFor(b => Invoke(() => cancel.Enabled));
+            Invoke(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(cancel, new object[] { EventArgs.Empty }));
+            WaitFor(b => !page.Visible);
+        }
+
         /// <summary>Closes the main window: the app shuts down and the start ends.</summary>
         public void Close()
         {

@@ -168,10 +168,7 @@ namespace Program.Tests.P500DeviceManager
             Form[] before = F.Start.Invoke(() => Application.OpenForms.Cast<Form>().ToArray());
             F.Request("/Remoter/GetDeviceLog", param);
             Form page = F.Shown<Form>(f => f.GetType().Name == "GetDeviceLogRemoteTaskPage" && !before.Contains(f));
-            Control cancel = F.Start.Invoke(() => page.Controls["cancelBtn"]);
-            F.WaitFor(b => F.Start.Invoke(() => cancel.Enabled));
-            F.Start.Invoke(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(cancel, new object[] { EventArgs.Empty }));
-            F.WaitFor(b => !page.Visible);
+            F.Start.Cancel(page);
             Assert.False(page.Visible, "the task's page stays open after Cancel");
         }
 

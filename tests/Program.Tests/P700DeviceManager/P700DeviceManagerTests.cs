@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.GZip;
@@ -126,10 +125,7 @@ namespace Program.Tests.P700DeviceManager
             device["IPAddress"] = F.Device.Subnet + ".99";
             F.Request("/Remote/PU710/UpdateDevice", device);
             Form page = F.Shown("UpdateChannelGroupRemoteTaskPage");
-            Control cancel = F.Start.Invoke(() => page.Controls["cancelBtn"]);
-            F.WaitFor(b => F.Start.Invoke(() => cancel.Enabled));
-            F.Start.Invoke(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cancel, new object[] { EventArgs.Empty }));
-            F.WaitFor(b => !page.Visible);
+            F.Start.Cancel(page);
             Assert.False(page.Visible, "the task's page stays open after Cancel");
         }
 
