@@ -51,9 +51,10 @@ namespace ValriNia.P600.GUI
         {
             if (!(this.Tag is JToken bean)) return;
 
-            ContextMenuStrip cms = null;
-            // The node is made on the scan's receive thread: the menu is made on the GUI thread, which shows it.
-            GUIStack.RootGUI.Invoke(new MethodInvoker(() => cms = new ContextMenuStrip()));
+            // The node is made on the scan's receive thread: its menu is made on the GUI thread, which measures and shows it.
+            if (GUIStack.RootGUI.InvokeRequired) { GUIStack.RootGUI.Invoke(new MethodInvoker(RenderUI)); return; }
+
+            ContextMenuStrip cms = new ContextMenuStrip();
 
             string strEthertMenu = LanguageHelper.Translate("${P600.GUI.Node.Blink}");
             ToolStripMenuItem miEthert = new ToolStripMenuItem();

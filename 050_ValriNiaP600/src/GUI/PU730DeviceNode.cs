@@ -43,9 +43,9 @@ namespace ValriNia.P600.GUI
             {
                 return;
             }
-            ContextMenuStrip context = null;
-            // The node is made on the scan's receive thread: the menu is made on the GUI thread, which shows it.
-            GUIStack.RootGUI.Invoke(new MethodInvoker(() => context = new ContextMenuStrip()));
+            // The node is made on the scan's receive thread: its menu is made on the GUI thread, which measures and shows it.
+            if (GUIStack.RootGUI.InvokeRequired) { GUIStack.RootGUI.Invoke(new MethodInvoker(RenderUI)); return; }
+            var context = new ContextMenuStrip();
             string blinkTXT = LanguageHelper.Translate("${P600.GUI.Node.Blink}");
             ToolStripMenuItem BlinkItem = new ToolStripMenuItem
             {

@@ -41,8 +41,9 @@ namespace ValriNia.P500.GUI
 		/// </summary>
 		public void RenderUI()
 		{
-			// The node is made on the scan's receive thread: the menu is made on the GUI thread, which shows it.
-			GUIStack.RootGUI.Invoke(new MethodInvoker(() => this.ContextMenuStrip = new ContextMenuStrip()));
+			// The node is made on the scan's receive thread: its menu is made on the GUI thread, which measures and shows it.
+			if (GUIStack.RootGUI.InvokeRequired) { GUIStack.RootGUI.Invoke(new MethodInvoker(RenderUI)); return; }
+			this.ContextMenuStrip = new ContextMenuStrip();
 
 			//闪烁按钮
 			var blinkTxt = LanguageHelper.Translate("${P500.Button.Blink}");

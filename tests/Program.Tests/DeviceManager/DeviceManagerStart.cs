@@ -40,9 +40,10 @@ namespace Program.Tests.DeviceManager
             for (int i = 0; i < 300 && Main == null; i++)
             {
                 Thread.Sleep(100);
-                var app = TorvoLin.TAppManager.TApp as ITApp;
-                MainWindowForm main = app?.GetService<MainWindowForm>("MainWindowForm");
-                if (main != null && main.IsHandleCreated && (bool)main.Invoke((Func<bool>)(() => main.Visible))) { App = app; Main = main; }
+                // The main window that the GUI thread made and opened: asking the app for it here would make it on this thread.
+                MainWindowForm main = null;
+                try { main = Application.OpenForms.OfType<MainWindowForm>().FirstOrDefault(); } catch (InvalidOperationException) { }
+                if (main != null && main.IsHandleCreated && (bool)main.Invoke((Func<bool>)(() => main.Visible))) { App = TorvoLin.TAppManager.TApp as ITApp; Main = main; }
             }
             if (Main == null) { throw new InvalidOperationException("the device manager did not show its main window"); }
         }
