@@ -2,8 +2,9 @@ using ValriNia.Common.TATK;
 
 namespace ValriNia.P500
 {
-    // The task pages' bases: TorvoLin.Common.TATK's forms with the members of ValriNia.Common.TATK's ITTUI,
-    // whose task workers (TTUIWorkerImpl, TTTimeoutCheckWorkerImpl) drive these pages.
+    // The task pages' bases (TorvoLin.Common.TATK's WaitingBoxForm, ValriNia.Common.TATK's WaitTaskForm and
+    // ProgressTaskForm) with the members of ValriNia.Common.TATK's ITTUI, whose task workers (TTUIWorkerImpl,
+    // TTTimeoutCheckWorkerImpl) drive these pages.
 
     public class WaitingBoxForm : TorvoLin.Common.TATK.WaitingBoxForm, ITTUI
     {

@@ -216,6 +216,9 @@ namespace ValriNia.P500.GUI
         {
             ShieldEvent = true;
             InitializeComponent();
+            // The panel's own binding context, made before any edit: under Mono the first combo cell edited would
+            // otherwise make it on binding its list, and the grid, rebinding, would commit the cell blank.
+            BindingContext = new BindingContext();
             ShieldEvent = false;
             dataTableSelectIndex = 0;
         }
@@ -289,6 +292,8 @@ namespace ValriNia.P500.GUI
                             }
                             string displayChannelTypeDescription = null;
                             string realChannelType = singleChannelToken.Value<string>("ChannelType");
+                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
+                            string displayChannelTypeName = realChannelType;
                             DataGridViewCell cell = null;
                             #endregion
 
@@ -374,15 +379,15 @@ namespace ValriNia.P500.GUI
                                         if (channelTypeValue == realChannelType)
                                         {
                                             displayChannelTypeDescription = channelTypeDescription;
+                                            displayChannelTypeName = channelTypeToken.Value<string>("Name");
                                         }
                                         channelTypeTable.Rows.Add(channelTypeRow);
                                     }
                                     channelTypeComboBoxCell.DataSource = channelTypeTable;
                                 }
-                                // The cell value is the type's Value, not its Name, because
-                                // ValueMember is "Value"; a value missing from the list can fail
-                                // the grid's check for that cell.
-                                channelTypeComboBoxCell.Value = realChannelType;
+                                // The cell value is the type's Name (read back through ChosenValue);
+                                // a value missing from the list can fail the grid's check for that cell.
+                                channelTypeComboBoxCell.Value = displayChannelTypeName;
                                 cell = channelTypeComboBoxCell;
                             }
 
@@ -602,7 +607,7 @@ namespace ValriNia.P500.GUI
 
                     //变更改变量
                     DataGridViewComboBoxCell changedCell = changedChannelRow.Cells[1] as DataGridViewComboBoxCell;
-                    string changedChannelValues = changedCell.Value.ToString();
+                    string changedChannelValues = changedCell.ChosenValue().ToString();
                     // The new type is written straight into the channel token kept in the row's
                     // Tag, so the module JSON itself carries the edit.
                     changedChannelToken["ChannelType"] = changedChannelValues;

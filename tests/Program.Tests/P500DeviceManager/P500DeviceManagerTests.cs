@@ -120,11 +120,13 @@ namespace Program.Tests.P500DeviceManager
         [Fact]
         public void ACI510sSavedIOModuleIsReadBackWithItsChannels()
         {
-            // The IO page's save: one LOC tab with a DI510 (as the catalogue gives it) at its first position.
+            // The IO page's save: one LOC tab with the module chosen at its first position, taken from the catalogue beside
+            // the program under the name the page shows an AI530 by, and its second channel set to 0-10 V.
             JObject device = (JObject)F.Start.Device("ci510-test").DeepClone();
-            var channels = new JArray(new JObject { ["OrderNumber"] = "0", ["ChannelType"] = "1" }, new JObject { ["OrderNumber"] = "1", ["ChannelType"] = "2" });
-            var module = new JObject { ["OrderNumber"] = "0", ["ModuleType"] = "0", ["ModuleTypeName"] = "DI510", ["DICount"] = "8", ["ChannelList"] = channels };
-            device["LOCList"] = new JArray(new JObject { ["LOCType"] = "80", ["LOCTypeName"] = "LOC_0", ["Protocol"] = "TRUBUS", ["DICount"] = 8, ["OrderNumber"] = 0, ["ModuleList"] = new JArray(module) });
+            JToken module = F.Request("/Hardware/ChannelGroup/GetGroupByName", "AI530(RTD)");
+            module["OrderNumber"] = "0";
+            module["ChannelList"][1]["ChannelType"] = "2";
+            device["LOCList"] = new JArray(new JObject { ["LOCType"] = "80", ["LOCTypeName"] = "LOC_0", ["Protocol"] = "TRUBUS", ["AICount"] = 4, ["OrderNumber"] = 0, ["ModuleList"] = new JArray(module) });
             // The page sends it on a thread of its own (the task's boxes show on the GUI thread while the request waits).
             System.Threading.Tasks.Task.Run(() => F.Request("/Remoter/UpdateIO", device));
             Assert.Equal(1, F.WaitFor(b => b > 0 && F.Device.WaitFor("ci510-test (CI510): IO configuration", 100) != null));
@@ -132,8 +134,8 @@ namespace Program.Tests.P500DeviceManager
             // Scan IO reads it back.
             JToken loc = F.Request("/Remoter/CI510/GetIO", device).Single(l => (string)l["LOCTypeName"] == "LOC_0");
             JToken read = loc["ModuleList"].Single();
-            Assert.Equal(new[] { "0", "DI510" }, new[] { (string)read["OrderNumber"], (string)read["ModuleTypeName"] });
-            Assert.Equal(new[] { "0:1", "1:2" }, read["ChannelList"].Select(c => c["OrderNumber"] + ":" + c["ChannelType"]));
+            Assert.Equal(new[] { "0", "AI530", "AI" }, new[] { (string)read["OrderNumber"], (string)read["ModuleTypeName"], (string)read["Category"] });
+            Assert.Equal(new[] { "0:1", "1:2", "2:1", "3:1" }, read["ChannelList"].Select(c => c["OrderNumber"] + ":" + c["ChannelType"]));
         }
 
         [Fact]

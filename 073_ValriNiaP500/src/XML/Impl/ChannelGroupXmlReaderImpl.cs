@@ -6,7 +6,8 @@ namespace ValriNia.P500.XML.Impl
 {
     /// <summary>
     /// 扩展模块（通道组）节点读取对象: a MODULE node (id, type, name, category, DO/DI/AO/AI counts) with
-    /// its channel nodes (slot, type), as the add-in reads them from the device's IO file.
+    /// its channel nodes (slot, type), as the add-in reads them from the device's IO file; a catalogue file's
+    /// root element (064 Hardware/P500/IO/*.xml) has no category attribute: its name is the category, as 065 reads it.
     /// </summary>
     [AppService(Name = "ChannelGroupXmlReader", Type = typeof(IChannelGroupXmlReader))]
     public class ChannelGroupXmlReaderImpl : IChannelGroupXmlReader
@@ -27,7 +28,7 @@ namespace ValriNia.P500.XML.Impl
             moduleJToken["OrderNumber"] = param.Attributes["id"]?.Value;
             moduleJToken["ModuleType"] = param.Attributes["type"]?.Value;
             moduleJToken["ModuleTypeName"] = param.Attributes["name"]?.Value;
-            moduleJToken["Category"] = param.Attributes["category"]?.Value;
+            moduleJToken["Category"] = param.Attributes["category"]?.Value ?? param.Name;
             moduleJToken["DOCount"] = param.Attributes["DO"]?.Value ?? "0";
             moduleJToken["DICount"] = param.Attributes["DI"]?.Value ?? "0";
             moduleJToken["AOCount"] = param.Attributes["AO"]?.Value ?? "0";
