@@ -798,7 +798,8 @@ namespace PelmeDor.P500.GUI
                         }
                     }
                     variableJToken["OPC"] = OPCValue;
-                    variableJToken["Description"] = descriptionValue;
+                    // An empty description goes as "" (its column is NOT NULL); the service gives the variable its parent's text.
+                    variableJToken["Description"] = descriptionValue ?? "";
 
                     // A name is recorded only after its row passes. So two identical names fail on
                     // the second one, and the first is kept.

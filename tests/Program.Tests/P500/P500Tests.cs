@@ -121,8 +121,8 @@ namespace Program.Tests.P500
 
         /// <summary>
         /// A Modbus RTU device on a COM port: its variable screen (064's, opened by 041's device node) saves a row typed
-        /// into it through the route it chooses by the device's brand (041's actuator, whose task page runs on the GUI
-        /// stack's root).
+        /// into it, its description left empty, through the route it chooses by the device's brand (041's actuator, whose
+        /// task page runs on the GUI stack's root).
         /// </summary>
         [Fact]
         public void AModbusRTUDevicesVariableTypedIntoItsScreenIsSaved()
@@ -141,7 +141,6 @@ namespace Program.Tests.P500
             row.Cells[0].Value = "Power";
             row.Cells[3].Value = "INT";
             row.Cells[4].Value = "10";
-            row.Cells[6].Value = "power";
 
             ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
             // The screen shows the saved rows again (each row then holds its variable) once the save is done.
