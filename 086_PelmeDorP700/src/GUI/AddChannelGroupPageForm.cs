@@ -61,9 +61,9 @@ namespace PelmeDor.P700.GUI
                 return;
             }
             JObject param = new JObject();
+            // The parent's name and description are left to the service, which derives them from the parent's position
+            // (A00_IOC, A02_CI710) as for the modules read from the device.
             param["ParentId"] = parent.Value<string>("Id");
-            param["ParentName"] = parent.Value<string>("Name");
-            param["ParentDescription"] = parent.Value<string>("Description");
             param["ModuleName"] = moduleCBB.SelectedItem.ToString();
             ServerClient.CreateRequest("/Business/ChannelGroup/AddModuleByName", param).Success(id =>
             {

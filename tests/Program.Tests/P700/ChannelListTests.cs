@@ -9,8 +9,9 @@ namespace Program.Tests.P700
     public class ChannelListTests
     {
         /// <summary>
-        /// A DI710's channel list, as its node's Channels item opens it: a channel's type list opened and left with
-        /// Escape keeps the channel's type, and Save stores the dialog's edits.
+        /// A DI710 added to the local IO from the catalogue, as its node's add dialog adds it, named as the local IO's modules
+        /// read from the device are (A00_IOC_...); its channel list, as its node's Channels item opens it: a channel's type
+        /// list opened and left with Escape keeps the channel's type, and Save stores the dialog's edits.
         /// </summary>
         [Fact]
         public void ADigitalChannelEditIsSavedAfterItsTypeListIsLeftWithEscape()
@@ -21,7 +22,12 @@ namespace Program.Tests.P700
                 host.Request("/Hardware/SelectVersion", "V1");
                 host.Request("/Business/CPU/AddCPUByName", "PU710");
                 JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", host.Request<JToken>("/CPU/GetCPU").Value<string>("Id"));
-                host.Request("/Business/ChannelGroup/AddModuleByName", new JObject { ["ParentId"] = loc["Id"], ["ParentName"] = loc["Name"], ["ModuleName"] = "DI710" });
+                var add = host.Bean<AddChannelGroupPageForm>("AddChannelGroupPageForm");
+                add.Tag = loc;
+                add.Show();
+                add.Controls.OfType<ComboBox>().Single().SelectedItem = "DI710";
+                add.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                Assert.NotNull(host.Resource.Variables.Item("A00_IOC_DI710_01_CH01"));
                 JToken module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single();
 
                 var form = host.Bean<DefaultChannelListPageForm>("DefaultChannelListPageForm");

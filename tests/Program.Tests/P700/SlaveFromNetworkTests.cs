@@ -44,7 +44,7 @@ namespace Program.Tests.P700
 
         /// <summary>
         /// A PU710 found on the network, added as the resource's "add device" dialog adds it: the CPU comes with the local IO
-        /// its device reports (one DI710).
+        /// its device reports (one DI710), and with the catalogue PU710's MBS, on the serial port the CPU has.
         /// </summary>
         [Fact]
         public void AFoundCPUIsAddedWithItsLocalIO()
@@ -60,6 +60,7 @@ namespace Program.Tests.P700
                 string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
                 JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", cpuId);
                 Assert.Equal(new[] { "DI710" }, host.Request<JArray>("/ChannelGroup/GetGroupList", loc.Value<string>("Id")).Select(g => g.Value<string>("ModuleTypeName")));
+                Assert.Equal("ttymxc1", host.Request<JToken>("/View/MBS/GetMBSByParentId", cpuId)?.Value<string>("Path"));
             }
         }
     }

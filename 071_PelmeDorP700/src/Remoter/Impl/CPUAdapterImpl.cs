@@ -50,9 +50,10 @@ namespace PelmeDor.P700.Remoter.Impl
             resultJToken["DeviceType"] = name;
             resultJToken["Name"] = param["Name"];
             resultJToken["Redundance"] = param["Redundance"];
-            // OPC UA port and enable flag always come from the catalog, never from the request.
+            // OPC UA port and enable flag and the MBS always come from the catalog, never from the request.
             resultJToken["OPCUAPort"] = hardwareDeviceJToken["OPCUAPort"];
             resultJToken["OPCUAEnable"] = hardwareDeviceJToken["OPCUAEnable"];
+            resultJToken["MBS"] = hardwareDeviceJToken["MBS"];
             var remoteETHJArray = param["ETHList"] as JArray;
             var hardwareETHJArray = hardwareDeviceJToken["ETHList"] as JArray;
             // If the request has Ethernet entries, they are merged onto the catalog ports. If it
