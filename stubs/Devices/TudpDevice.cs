@@ -399,16 +399,18 @@ namespace Devices
                           + "<COM port=\"0\" slot=\"0\" enable=\"1\" speed=\"9600\" databits=\"8\" parity=\"None\" stopbits=\"1\" delay_time=\"10\" timeout=\"1000\" />"
                           + "<COM port=\"1\" slot=\"1\" enable=\"0\" speed=\"9600\" databits=\"8\" parity=\"None\" stopbits=\"1\" delay_time=\"10\" timeout=\"1000\" /></SLAVE>")
                     + "</DEVICE>";
-                // A LOC510 with its modules, in the form the device manager writes it (set.io), their channels as the add-in reads them.
-                ioXml = "<Root_Node><CI model=\"" + Type + "\"><LOC type=\"IO_MODULE\" name=\"LOC510\" interface=\"PGM\" id=\"1\" DI=\"8\" DO=\"0\" AI=\"4\" AO=\"0\">"
-                    + "<MODULE id=\"1\" type=\"0\" name=\"DI510\" category=\"DI\" DO=\"0\" DI=\"8\" AO=\"0\" AI=\"0\">" + Channels(8, "BOOL", "0") + "</MODULE>"
-                    + "<MODULE id=\"2\" type=\"3\" name=\"AI530\" category=\"AI\" DO=\"0\" DI=\"0\" AO=\"0\" AI=\"4\">" + Channels(4, "REAL", "1") + "</MODULE></LOC></CI></Root_Node>";
+                // Its IO configuration from the factory: the first IO tab (LOC_0, type 80) with a DI510 and an AI530 in its first
+                // two positions, each channel with its position and type, as the device manager's IO page saves it (set.io).
+                ioXml = "<Root_Node><CI model=\"" + Type + "\"><LOC type=\"80\" name=\"LOC_0\" interface=\"TRUBUS\" DO=\"0\" DI=\"8\" AO=\"0\" AI=\"4\" id=\"0\">"
+                    + "<MODULE id=\"0\" type=\"0\" name=\"DI510\" category=\"DI\" DO=\"0\" DI=\"8\" AO=\"0\" AI=\"0\">" + Channels(8, "0") + "</MODULE>"
+                    + "<MODULE id=\"1\" type=\"3\" name=\"AI530\" category=\"AI\" DO=\"0\" DI=\"0\" AO=\"0\" AI=\"4\">" + Channels(4, "1") + "</MODULE></LOC></CI></Root_Node>";
             }
             else
             {
                 string tag = Type.Substring(0, 2) == "PU" ? "CPU" : Type.Substring(0, 2);
                 string arg = "<NET mode=\"0\" port=\"1\" slot=\"1\" name=\"ETH1\" " + net + " /><NET mode=\"0\" port=\"2\" slot=\"2\" name=\"ETH2\" " + second + " />";
-                if (Type != "CM720") { arg += "<COM mode=\"0\" port=\"1\" enable=\"1\" slot=\"1\" name=\"COM1\" speed=\"9600\" databits=\"8\" parity=\"0\" stopbits=\"1\" interval=\"10\" timeout=\"1000\" />"; }
+                // Its serial port by its type (RS485), path and parity names, as the programs read and write them.
+                if (Type != "CM720") { arg += "<COM mode=\"RS485\" port=\"ttymxc1\" enable=\"1\" slot=\"1\" name=\"COM1\" speed=\"9600\" databits=\"8\" parity=\"None\" stopbits=\"1\" interval=\"10\" timeout=\"1000\" />"; }
                 // The extended bus and the backplane bus by the names the programs use: TCP, RS-485.
                 if (Type == "CI710") { arg = "<SLAVE_MODE mode=\"TRUBUS_TCP\" /><BACKPLANE_MODE mode=\"TRUBUS_485\" />" + arg; }
                 xml = "<CONFIG><" + tag + " " + device + " id=\"" + station + "\" redu_mode=\"0\" redu_status=\"1\" description=\"\"><SYSTEM>"
@@ -416,7 +418,8 @@ namespace Devices
                     + "<ACTIVATION state=\"0\" remain_day=\"30\" /><SN sn_number=\"" + SerialNumber + "\" /></SYSTEM>"
                     + "<ARG>" + arg + "</ARG></" + tag + "></CONFIG>";
                 ioXml = "<Root_Node><LOC type=\"2\" name=\"" + Type + "\" interface=\"1\" id=\"1\" count=\"1\" slot=\"0\">"
-                    + "<DI type=\"1\" name=\"DI710\" id=\"1\" DI=\"2\" addr_in=\"0\" slot=\"1\"><channel slot=\"1\" name=\"CH1\" mode=\"2\" type=\"0\" /><channel slot=\"2\" name=\"CH2\" mode=\"2\" type=\"0\" /></DI>"
+                    + "<DI type=\"1\" name=\"DI710\" id=\"1\" DI=\"8\" addr_in=\"0\" slot=\"1\">"
+                    + string.Concat(Enumerable.Range(1, 8).Select(i => "<channel slot=\"" + i + "\" name=\"CH" + i + "\" mode=\"2\" type=\"0\" />")) + "</DI>"
                     + "</LOC></Root_Node>";
             }
             config = new XmlDocument();
@@ -424,10 +427,10 @@ namespace Devices
             io = Encoding.UTF8.GetBytes(ioXml);
         }
 
-        /// <summary>A module's channels, numbered from 0, each with its data type (mode) and channel type.</summary>
-        static string Channels(int count, string mode, string type)
+        /// <summary>A P500 module's channels, numbered from 0, each with its channel type.</summary>
+        static string Channels(int count, string type)
         {
-            return string.Concat(Enumerable.Range(0, count).Select(i => "<channel slot=\"" + i + "\" mode=\"" + mode + "\" type=\"" + type + "\" />"));
+            return string.Concat(Enumerable.Range(0, count).Select(i => "<channel slot=\"" + i + "\" type=\"" + type + "\" />"));
         }
 
         void Send(JObject answer, IPEndPoint to)

@@ -46,7 +46,7 @@ namespace Program.Tests.P500
         }
 
         /// <summary>
-        /// A CI510 slave's "Read configuration from device": the modules of the device's IO configuration (a LOC510 with a
+        /// A CI510 slave's "Read configuration from device": the modules of the device's IO configuration (LOC_0 with a
         /// DI510 and an AI530) are added under the slave.
         /// </summary>
         [Fact]

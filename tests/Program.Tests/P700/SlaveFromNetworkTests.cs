@@ -44,7 +44,7 @@ namespace Program.Tests.P700
 
         /// <summary>
         /// A PU710 found on the network, added as the resource's "add device" dialog adds it: the CPU comes with the local IO
-        /// its device reports (one DI710).
+        /// its device reports (one DI710 with its 8 channels) and its COM1 with the parity it reports.
         /// </summary>
         [Fact]
         public void AFoundCPUIsAddedWithItsLocalIO()
@@ -59,7 +59,10 @@ namespace Program.Tests.P700
 
                 string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
                 JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", cpuId);
-                Assert.Equal(new[] { "DI710" }, host.Request<JArray>("/ChannelGroup/GetGroupList", loc.Value<string>("Id")).Select(g => g.Value<string>("ModuleTypeName")));
+                JToken di710 = host.Request<JArray>("/ChannelGroup/GetGroupList", loc.Value<string>("Id")).Single();
+                Assert.Equal("DI710", di710.Value<string>("ModuleTypeName"));
+                Assert.Equal(8, host.Request<JArray>("/Channel/GetChannelList", di710.Value<string>("Id")).Count);
+                Assert.Equal("None", host.Request<JArray>("/COMPort/GetPortList", cpuId).Single().Value<string>("CheckBit"));
             }
         }
     }

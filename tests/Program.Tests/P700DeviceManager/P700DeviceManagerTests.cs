@@ -118,6 +118,27 @@ namespace Program.Tests.P700DeviceManager
         }
 
         [Fact]
+        public void ACI710sSerialPortSetInItsConfigurationFormIsSavedAndReadBack()
+        {
+            // The CI710's information form, then its configuration form: its COM1 page shows the port, a parity of its list
+            // is chosen and the form saved.
+            ((CI710DeviceNode)F.Start.Node(F.Start.Device("ci710"))).OnDoubleClick();
+            Form info = F.Shown("CI710InformationForm");
+            info.BeginInvoke((MethodInvoker)(() => ((Button)info.Controls.Find("configButton", true).Single()).PerformClick()));
+            Form form = F.Shown("CI710ConfigurationForm");
+            form.BeginInvoke((MethodInvoker)(() =>
+            {
+                ((ComboBox)form.Controls.Find("comPagePanel1", true).Single().Controls.Find("checkbitCBB", true).Single()).SelectedItem = "Even";
+                ((Button)form.Controls.Find("saveBtn", true).Single()).PerformClick();
+            }));
+            F.WaitFor(b => !form.Visible && F.Device.WaitFor("ci710 (CI710): configuration stored", 100) != null);
+            Assert.False(form.Visible, "the configuration form stays open");
+            info.BeginInvoke((MethodInvoker)(() => info.Close()));
+            JToken com = F.Request("/Remote/CI710/GetDevice", F.Device700(2))["COMList"].Single();
+            Assert.Equal(new[] { "RS485", "9600", "Even" }, new[] { (string)com["PortTypeName"], (string)com["BaudRate"], (string)com["CheckBit"] });
+        }
+
+        [Fact]
         public void CancelOnASavesWaitPageEndsItsTask()
         {
             // A save to an address where no device answers waits for it (six resends, 12 s apart) until Cancel.
