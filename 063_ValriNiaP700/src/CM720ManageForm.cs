@@ -871,6 +871,7 @@ namespace ValriNia.P700 {
             // 
             resources.ApplyResources(this.blinkTimeTB, "blinkTimeTB");
             this.blinkTimeTB.Name = "blinkTimeTB";
+            this.blinkTimeTB.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.blinkTimeTB_KeyPress);
             // 
             // tabControl
             // 

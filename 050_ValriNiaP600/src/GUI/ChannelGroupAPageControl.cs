@@ -598,7 +598,7 @@ namespace ValriNia.P600.GUI
                         }
                     }
                     // DisplayMember and ValueMember are set before DataSource, so the cell shows
-                    // Name and stores Value. Value is the string that CheckChannel reads back.
+                    // Name and stores Value. Under Mono a pick stores the Name: CheckChannel reads the Value through ChosenValue().
                     typeCell.DisplayMember = "Name";
 
                     typeCell.ValueMember = "Value";
@@ -720,7 +720,7 @@ namespace ValriNia.P600.GUI
                     }
                     else
                     {
-                        string channelType = typeCell.Value as string;
+                        string channelType = typeCell.ChosenValue() as string;
 
                         if (string.IsNullOrEmpty(channelType))
                         {
@@ -938,7 +938,7 @@ namespace ValriNia.P600.GUI
                                             }
                                             else
                                             {
-                                                string channelType = typeCell.Value as string;
+                                                string channelType = typeCell.ChosenValue() as string;
 
                                                 if (string.IsNullOrEmpty(channelType))
                                                 {

@@ -440,7 +440,7 @@ namespace ValriNia.P600.GUI
                 channelTypeCell.DisplayMember = "Name";
                 channelTypeCell.ValueMember = "Value";
                 // DisplayMember and ValueMember are set before DataSource, so the cell binds the
-                // Value column. The cell's Value is the type code, not the display name.
+                // Value column. Under Mono a pick stores the display name: the type code is read through ChosenValue().
                 channelTypeCell.DataSource = channelTypeTable;
                 channelTypeCell.Value = channelType;
                 channelRow.Cells.Insert((int)ChannelColumn.ChannelType, channelTypeCell);
@@ -524,7 +524,7 @@ namespace ValriNia.P600.GUI
                 log.Error("无法获取通道类型单元格");
                 return channelResult;
             }
-            string channelType = channelTypeCell.Value as string;
+            string channelType = channelTypeCell.ChosenValue() as string;
             if (string.IsNullOrEmpty(channelType))
             {
                 MessageBox.Show(GUIStack.Peek(), ChannelTypeNULLText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -645,7 +645,7 @@ namespace ValriNia.P600.GUI
                 }
                 if (channelTypeCell != null)
                 {
-                    string channelType = channelTypeCell.Value as string;
+                    string channelType = channelTypeCell.ChosenValue() as string;
                     if (string.IsNullOrEmpty(channelType))
                     {
                         log.Error("无法获取修改后的通道类型");

@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using ValriNia.Instance.GUI;
+using ValriNia.P600.GUI;
 using Xunit;
 
 namespace Program.Tests.P600DeviceManager
@@ -97,7 +99,7 @@ namespace Program.Tests.P600DeviceManager
         public void TimeSyncSetsTheDeviceClockToNow()
         {
             long stamp = Convert.ToInt64(dm.Request("/Remoter/TSNMP/NTP/PU620/Startup", dm.Address("press-left")));
-            string line = dm.Devices.WaitFor("clock set to ");
+            string line = dm.Devices.WaitFor("press-left (PU620): clock set to ");
             DateTime set = DateTime.Parse(line.Substring(line.IndexOf("clock set to ") + 13));
             Assert.InRange((DateTime.Now - set).TotalSeconds, -5, 60);
             Assert.NotEqual(0, stamp);
@@ -142,6 +144,25 @@ namespace Program.Tests.P600DeviceManager
             Assert.Equal("1502", read["Protocol"]["TCP"].Value<string>("Port"));
             Assert.Equal("2500", read["Protocol"]["TCP"].Value<string>("KeepAliveTime"));
             Assert.Equal("DI8", read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "3").Value<string>("ModuleTypeName"));
+            // The Modbus IO page: a module chosen in position 1 (from the catalogue beside the tests, the add-in's AI610),
+            // its third channel set to 0-10 V (under Mono the cell keeps the name it shows), saved with its OK.
+            var form = dm.Start.Invoke(() => ((CI610DeviceNode)dm.Start.Node(dm.Start.Device("io-modbus"))).AppSession.GetAppBean("ModBusIOAPageForm").GetValue<ModBusIOAPageForm>());
+            Control slot = form.ChannelGroupListPageControl.PageControl2;
+            dm.Start.Invoke(() => { form.Tag = new JObject { ["IPAddress"] = address }; form.Show(dm.Start.Main); return 0; });
+            WaitFor(() => dm.Start.Invoke(() => form.ChannelGroupListPageControl.Parent != null));
+            dm.Start.Invoke(() =>
+            {
+                ((ComboBox)slot.Controls.Find("categoryCBB", true).Single()).SelectedItem = "AI610";
+                var grid = (DataGridView)slot.Controls.Find("dataGridView", true).Single();
+                grid.Rows[2].Cells[1].Value = "0-10 V";
+                Assert.Equal("0-10 V", grid.Rows[2].Cells[2].Value);
+                ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
+                return 0;
+            });
+            Assert.Equal("Information", dm.NextMessage());
+            dm.Start.Invoke(() => { form.Close(); return 0; });
+            read = (JToken)dm.Request("/Remoter/GetChannelGroupList", address);
+            Assert.Equal(new[] { "2", "2", "3", "2" }, read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "1")["ChannelList"].Select(c => c.Value<string>("ChannelType")));
         }
 
         static string TarGz(string dir, string name, string info)

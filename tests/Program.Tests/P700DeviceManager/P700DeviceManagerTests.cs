@@ -211,9 +211,9 @@ namespace Program.Tests.P700DeviceManager
         }
 
         [Fact]
-        public void ThePU710AndCI710BlinkTimesRefuseLetters()
+        public void TheManageFormsBlinkTimesRefuseLetters()
         {
-            foreach (string name in new[] { "PU710ManageForm", "CI710ManageForm" })
+            foreach (string name in new[] { "PU710ManageForm", "CI710ManageForm", "CM710ManageForm", "CM720ManageForm" })
             {
                 var key = new KeyPressEventArgs('x');
                 F.Start.Invoke(() =>
