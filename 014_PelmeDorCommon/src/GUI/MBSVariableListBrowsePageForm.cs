@@ -1112,11 +1112,11 @@ namespace PelmeDor.Common.GUI
                     updatePropertyDTO["ParentId"] = parentId;
                     // Each value is a Code string from the combo cell. A cell with no selection
                     // has a null Value, and ToString on it throws.
-                    updatePropertyDTO["Byte16Order"] = rowCollection[0].Cells[1].Value.ToString();
-                    updatePropertyDTO["Byte32Order"] = rowCollection[1].Cells[1].Value.ToString();
-                    updatePropertyDTO["Byte64Order"] = rowCollection[2].Cells[1].Value.ToString();
-                    updatePropertyDTO["StringOrder"] = rowCollection[3].Cells[1].Value.ToString();
-                    updatePropertyDTO["StringEncode"] = rowCollection[4].Cells[1].Value.ToString();
+                    updatePropertyDTO["Byte16Order"] = rowCollection[0].Cells[1].ChosenValue().ToString();
+                    updatePropertyDTO["Byte32Order"] = rowCollection[1].Cells[1].ChosenValue().ToString();
+                    updatePropertyDTO["Byte64Order"] = rowCollection[2].Cells[1].ChosenValue().ToString();
+                    updatePropertyDTO["StringOrder"] = rowCollection[3].Cells[1].ChosenValue().ToString();
+                    updatePropertyDTO["StringEncode"] = rowCollection[4].Cells[1].ChosenValue().ToString();
                     log.Debug("调用数据库模块修改MBS属性");
                     // This call runs on the UI thread, and its callbacks show the result message
                     // box with this form as owner.

@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using PelmeDor.Common.GUI;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -41,6 +43,24 @@ namespace Program.Tests.Common
             // MCGSPro files carry no OPC column.
             Assert.Equal(new object[] { "Speed", "INT", 4, false, "motor" },
                 new object[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<int>("AddrOffset"), back.Value<bool>("OPC"), back.Value<string>("Description") });
+        }
+
+        /// <summary>
+        /// The device properties page saves a byte order by the code of the item chosen (Mono's combo cell keeps the
+        /// name it shows).
+        /// </summary>
+        [Fact]
+        public void TheDevicePropertiesPageSavesTheChosenByteOrder()
+        {
+            string id = AddMBS();
+            App.ShowRoot();
+            var form = App.Bean<MBSVariableListBrowsePageForm>("MBSVariableListBrowsePageForm");
+            form.Tag = App.Request("/MBS/GetMBS", id);
+            form.Show();
+            ((TabControl)form.Controls.Find("tabControl", true).Single()).SelectedIndex = 1;
+            ((DataGridView)form.Controls.Find("dataGridViewProperty", true).Single()).Rows[1].Cells[1].Value = "2-2143";
+            SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("btnPropSave", true).Single()).PerformClick);
+            Assert.Equal("2", ((JToken)App.Request("/MBS/GetPropertyByParentId", id)).Value<string>("Byte32Order"));
         }
 
         /// <summary>

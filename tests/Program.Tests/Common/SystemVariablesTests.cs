@@ -7,6 +7,7 @@ using System.Xml;
 using PelmeDor.Common.Builder;
 using PelmeDor.Common.XML;
 using Host;
+using Mimevan.Tools.CSS.Local;
 using Newtonsoft.Json.Linq;
 using PelmeDor.Common.Observers;
 using PelmeDor.Common.Service;
@@ -46,6 +47,25 @@ namespace Program.Tests.Common
             Assert.Equal("M2", stored.Value<string>("StorageArea"));
         }
 
+        /// <summary>
+        /// A P500 CPU's system variables lie where its memory map, which hands the PLC, MQTT and ModBus variables
+        /// their addresses, hands out none.
+        /// </summary>
+        [Fact]
+        public void SystemVariablesLieOutsideTheMemoryMap()
+        {
+            IEventServerClient p500 = AddInHost.Field<IEventServerClient>(App.Open("Resource3", "P500"), "ServerClient");
+            AddInHost.Request(p500, "/Business/CPU/AddCPUByName", "P500");
+            string cpu = ((JToken)AddInHost.Request(p500, "/CPU/GetCPU")).Value<string>("Id");
+            JArray blocks = (JArray)AddInHost.Request(p500, "/Memory/GetBlockListByDataId", cpu);
+            JArray variables = (JArray)AddInHost.Request(p500, "/System/GetVariableList", ((JToken)AddInHost.Request(p500, "/System/Variable/GetGroupByParentId", cpu)).Value<string>("Id"));
+
+            Assert.Equal(3, variables.Count);
+            foreach (JToken v in variables)
+                Assert.DoesNotContain(blocks, b => b.Value<string>("StorageArea") == v.Value<string>("StorageArea")
+                    && b.Value<int>("StartIndex") <= v.Value<int>("AddrOffset") * 8 && v.Value<int>("AddrOffset") * 8 < b.Value<int>("StartIndex") + b.Value<int>("Size"));
+        }
+
         [Fact]
         public void SystemVariablesAreWrittenAtCompile()
         {
@@ -80,7 +100,7 @@ namespace Program.Tests.Common
         public void AnAllowedEditIsSaved()
         {
             Variable variable = AddCpu().Variables.Item("SYS_USER_CODE");
-            Variable edited = new HostVariable((HostVariables)variable.Parent, variable.Group) { Name = variable.Name, DataType = variable.DataType, IecAddress = "%MW20", OPC = true, Comment = "Alarm code" };
+            Variable edited = new HostVariable((HostVariables)variable.Parent, variable.Group) { Name = variable.Name, DataType = variable.DataType, IecAddress = variable.IecAddress, OPC = true, Comment = "Alarm code" };
             bool cancel = false;
 
             Assert.Empty(AnswerMessageBoxes(() => Observe(variable, edited, ref cancel)));

@@ -92,6 +92,9 @@ namespace Program.Tests.P600
             range["ChannelType"] = "3";
             range["OPC"] = false;
             TR.ServerClient.CreateRequest("/Business/Channel/UpdateChannelList", new JArray(range)).Request();
+            // The MBS page's byte order, saved in the Modbus slave's properties, is what the compile writes.
+            string mbsId = Host.Request<JToken>("/MBS/GetMBSByParentId", cpuId).Value<string>("Id");
+            Host.Request("/MBS/UpdatePropertyByParentId", new JObject { ["ParentId"] = mbsId, ["Byte16Order"] = "0", ["Byte32Order"] = "2", ["Byte64Order"] = "1", ["StringOrder"] = "0", ["StringEncode"] = "1" });
 
             bool errors = false;
             TR.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
@@ -99,6 +102,7 @@ namespace Program.Tests.P600
             Assert.Equal("3", truboot.Descendants("AI").Single().Elements("channel").First().Attribute("type").Value);
             // The Modbus slave sits on the CPU's own serial port.
             Assert.Equal("ttymxc1", truboot.Element("MB_SLAVE").Element("COM").Attribute("path").Value);
+            Assert.Equal("2", truboot.Element("MB_SLAVE").Element("GROUP").Attribute("byte32_order").Value);
         }
 
         [Fact]

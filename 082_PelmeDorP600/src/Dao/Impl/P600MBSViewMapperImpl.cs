@@ -27,6 +27,7 @@ namespace PelmeDor.P600.Dao.Impl
             sql.Append("p.delay_time AS DelayTime, ");
             sql.Append("p.timeout AS Timeout, ");
             sql.Append("p.protocol AS Protocol, ");
+            sql.Append("s.byte16_order AS Byte16Order, s.byte32_order AS Byte32Order, s.byte64_order AS Byte64Order, s.string_order AS StringOrder, s.string_encode AS StringEncode, ");
             sql.Append("t.port AS Port, ");
             sql.Append("f.data_id AS DataId, ");
             sql.Append("c.port_type AS PortType, ");
@@ -38,6 +39,7 @@ namespace PelmeDor.P600.Dao.Impl
             sql.Append("c.stopbit AS StopBit ");
             sql.Append("FROM mbs m ");
             sql.Append("LEFT JOIN mbs_protocols p ON p.parent_id = m.id ");
+            sql.Append("LEFT JOIN mbs_properties s ON s.parent_id = m.id ");
             sql.Append("LEFT JOIN mbs_tcp_protocols t ON t.parent_id = m.id ");
             sql.Append("LEFT JOIN mbs_rtu_references f ON f.parent_id = m.id ");
             sql.Append("LEFT JOIN com_ports c ON c.id = f.data_id ");
@@ -70,6 +72,7 @@ namespace PelmeDor.P600.Dao.Impl
             sql.Append("p.delay_time AS DelayTime, ");
             sql.Append("p.timeout AS Timeout, ");
             sql.Append("p.protocol AS Protocol, ");
+            sql.Append("s.byte16_order AS Byte16Order, s.byte32_order AS Byte32Order, s.byte64_order AS Byte64Order, s.string_order AS StringOrder, s.string_encode AS StringEncode, ");
             sql.Append("t.port AS Port, ");
             sql.Append("f.data_id AS DataId, ");
             sql.Append("c.port_type AS PortType, ");
@@ -81,6 +84,7 @@ namespace PelmeDor.P600.Dao.Impl
             sql.Append("c.stopbit AS StopBit ");
             sql.Append("FROM mbs m ");
             sql.Append("LEFT JOIN mbs_protocols p ON p.parent_id = m.id ");
+            sql.Append("LEFT JOIN mbs_properties s ON s.parent_id = m.id ");
             sql.Append("LEFT JOIN mbs_tcp_protocols t ON t.parent_id = m.id ");
             sql.Append("LEFT JOIN mbs_rtu_references f ON f.parent_id = m.id ");
             sql.Append("LEFT JOIN com_ports c ON c.id = f.data_id ");

@@ -8,17 +8,20 @@ namespace System.Windows.Forms
     public static class DataGridViewComboBoxCellValue
     {
         /// <summary>
-        /// The chosen item's "Value": under Mono a combo box cell bound to a table keeps the "Name" it shows rather
-        /// than its value member, or the chosen row itself. Any other cell, or a name no item has, gives the cell's own value.
+        /// The chosen item's value member ("Value" unless the cell names another): under Mono a combo box cell bound to a
+        /// table keeps the "Name" it shows rather than its value member, or the chosen row itself. Any other cell, or a name
+        /// no item has, gives the cell's own value.
         /// </summary>
         public static object ChosenValue(this DataGridViewCell cell)
         {
-            if (cell.Value is DataRowView chosen) return chosen["Value"];
+            string member = (cell as DataGridViewComboBoxCell)?.ValueMember;
+            if (string.IsNullOrEmpty(member)) member = "Value";
+            if (cell.Value is DataRowView chosen) return chosen[member];
             if ((cell as DataGridViewComboBoxCell)?.DataSource is DataTable table)
             {
                 foreach (DataRow item in table.Rows)
                 {
-                    if (item["Name"] as string == cell.Value as string) return item["Value"];
+                    if (item["Name"] as string == cell.Value as string) return item[member];
                 }
             }
             return cell.Value;
