@@ -80,6 +80,10 @@ namespace ValriNia.P600.GUI
         public ChannelGroupAPageControl()
         {
             InitializeComponent();
+            // The page's own binding context, made before any edit: under Mono the first type cell
+            // edited would otherwise make it on binding its list, and the grid, rebinding, would
+            // commit the cell with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
         }
 
         [ToolboxItem(false)]
@@ -521,6 +525,9 @@ namespace ValriNia.P600.GUI
 
                 string channelTypeDescription = null;
 
+                // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
+                string channelTypeName = channelType;
+
                 // 通道类型
                 {
                     // Each row gets its own DataTable of options, because the request below
@@ -593,21 +600,23 @@ namespace ValriNia.P600.GUI
                                 if (channelType == valuePart)
                                 {
                                     channelTypeDescription = description;
+
+                                    channelTypeName = name;
                                 }
                             }
                         }
                     }
-                    // DisplayMember and ValueMember are set before DataSource, so the cell shows
-                    // Name and stores Value. Under Mono a pick stores the Name: CheckChannel reads the Value through ChosenValue().
+                    // DisplayMember and ValueMember are set before DataSource. The cell holds the
+                    // type's Name, as a pick does under Mono: CheckChannel reads the Value through ChosenValue().
                     typeCell.DisplayMember = "Name";
 
                     typeCell.ValueMember = "Value";
 
                     typeCell.DataSource = dataTable;
 
-                    // Assigning Value after DataSource selects the option whose Value matches the
-                    // channel's current type.
-                    typeCell.Value = channelType;
+                    // Assigning Value after DataSource selects the option whose Name is the
+                    // channel's current type's.
+                    typeCell.Value = channelTypeName;
 
                     row.Cells.Insert(1, typeCell);
                 }
@@ -1089,6 +1098,22 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
+        /// Under Mono a type cell's list opens at its first item, whatever the cell holds, and
+        /// leaving it by a click elsewhere commits that item: the list opens at the cell's own.
+        /// </summary>
+        private void dataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            ComboBox typeBox = e.Control as ComboBox;
+
+            int index = typeBox == null ? -1 : typeBox.FindStringExact(dataGridView.CurrentCell.Value as string);
+
+            if (index >= 0)
+            {
+                typeBox.SelectedIndex = index;
+            }
+        }
+
+        /// <summary>
         /// Standard designer dispose. It releases the components container, then the base control.
         /// </summary>
         protected override void Dispose(bool disposing)
@@ -1218,6 +1243,7 @@ namespace ValriNia.P600.GUI
             dataGridView.Name = "dataGridView";
             dataGridView.RowTemplate.Height = 23;
             dataGridView.CellValueChanged += new DataGridViewCellEventHandler(dataGridView_CellValueChanged);
+            dataGridView.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(dataGridView_EditingControlShowing);
 
             // ChannelNameColumn
             resources.ApplyResources(ChannelNameColumn, "ChannelNameColumn");

@@ -325,6 +325,10 @@ namespace ValriNia.P600.GUI
         public DXChannelGroupAPageControl()
         {
             InitializeComponent();
+            // The page's own binding context, made before any edit: under Mono the first type cell
+            // edited would otherwise make it on binding its list, and the grid, rebinding, would
+            // commit the cell with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
         }
 
         /// <summary>
@@ -380,6 +384,8 @@ namespace ValriNia.P600.GUI
 
                 var channelTypeCell = new DataGridViewComboBoxCell();
                 string channelTypeDescription = null;
+                // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
+                string channelTypeName = channelType;
                 var channelTypeTable = new DataTable();
                 channelTypeTable.Columns.Add("Name");
                 channelTypeTable.Columns.Add("Value");
@@ -431,6 +437,7 @@ namespace ValriNia.P600.GUI
                             if (channelType == type)
                             {
                                 channelTypeDescription = description;
+                                channelTypeName = name;
                             }
                         }
                     }
@@ -439,10 +446,10 @@ namespace ValriNia.P600.GUI
 
                 channelTypeCell.DisplayMember = "Name";
                 channelTypeCell.ValueMember = "Value";
-                // DisplayMember and ValueMember are set before DataSource, so the cell binds the
-                // Value column. Under Mono a pick stores the display name: the type code is read through ChosenValue().
+                // DisplayMember and ValueMember are set before DataSource. The cell holds the type's
+                // Name, as a pick does under Mono: the type code is read through ChosenValue().
                 channelTypeCell.DataSource = channelTypeTable;
-                channelTypeCell.Value = channelType;
+                channelTypeCell.Value = channelTypeName;
                 channelRow.Cells.Insert((int)ChannelColumn.ChannelType, channelTypeCell);
 
 
@@ -746,6 +753,17 @@ namespace ValriNia.P600.GUI
             ShieldEvent = false;
         }
 
+        /// <summary>
+        /// Under Mono a type cell's list opens at its first item, whatever the cell holds, and
+        /// leaving it by a click elsewhere commits that item: the list opens at the cell's own.
+        /// </summary>
+        private void dataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            var typeBox = e.Control as ComboBox;
+            int index = typeBox == null ? -1 : typeBox.FindStringExact(dataGridView.CurrentCell.Value as string);
+            if (index >= 0) typeBox.SelectedIndex = index;
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -889,6 +907,7 @@ namespace ValriNia.P600.GUI
             this.dataGridView.Name = "dataGridView";
             this.dataGridView.RowTemplate.Height = 23;
             this.dataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView_CellValueChanged);
+            this.dataGridView.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dataGridView_EditingControlShowing);
             // 
             // ChannelNameColumn
             // 

@@ -145,7 +145,8 @@ namespace Program.Tests.P600DeviceManager
             Assert.Equal("2500", read["Protocol"]["TCP"].Value<string>("KeepAliveTime"));
             Assert.Equal("DI8", read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "3").Value<string>("ModuleTypeName"));
             // The Modbus IO page: a module chosen in position 1 (from the catalogue beside the tests, the add-in's AI610),
-            // its third channel set to 0-10 V (under Mono the cell keeps the name it shows), saved with its OK.
+            // its third channel set to 0-10 V (under Mono the cell keeps the name it shows), its first channel's list opened
+            // and left by a click on another row (its type stays), saved with its OK.
             var form = dm.Start.Invoke(() => ((CI610DeviceNode)dm.Start.Node(dm.Start.Device("io-modbus"))).AppSession.GetAppBean("ModBusIOAPageForm").GetValue<ModBusIOAPageForm>());
             Control slot = form.ChannelGroupListPageControl.PageControl2;
             dm.Start.Invoke(() => { form.Tag = new JObject { ["IPAddress"] = address }; form.Show(dm.Start.Main); return 0; });
@@ -155,6 +156,10 @@ namespace Program.Tests.P600DeviceManager
                 ((ComboBox)slot.Controls.Find("categoryCBB", true).Single()).SelectedItem = "AI610";
                 var grid = (DataGridView)slot.Controls.Find("dataGridView", true).Single();
                 grid.Rows[2].Cells[1].Value = "0-10 V";
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                grid.BeginEdit(true);
+                ((ComboBox)grid.EditingControl).DroppedDown = true;
+                grid.CurrentCell = grid.Rows[1].Cells[1];
                 Assert.Equal("0-10 V", grid.Rows[2].Cells[2].Value);
                 ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
                 return 0;
