@@ -172,7 +172,7 @@ namespace ValriNia.P500.GUI
                             string moduleTypeName = jToken.Value<string>("ModuleTypeName");
                             // Any name containing AI530 or AI540 is replaced by a fixed label, so
                             // the cell value matches the text the type list is expected to offer;
-                            // Compare applies the same mapping and the two must stay in step.
+                            // Compare and the module cell's handler apply the same mapping: all must stay in step.
                             if (moduleTypeName.Contains("AI530"))
                             {
                                 moduleTypeName = "AI530(RTD)";
@@ -507,6 +507,14 @@ namespace ValriNia.P500.GUI
                     // throws here; the comparison with the translated empty text is what removes
                     // the module from the slot.
                     string changedComboBoxValues = changedCell.Value.ToString();
+                    // Under Mono a list closed without a pick commits the name it shows: the row's module, named as
+                    // Compare names it, stays as it is.
+                    string moduleTypeName = channelGroupContainer.DisplayMember?.Value<string>("ModuleTypeName") ?? emptyState;
+                    if (changedComboBoxValues == (moduleTypeName.Contains("AI530") ? "AI530(RTD)" : moduleTypeName.Contains("AI540") ? "AI540(TC)" : moduleTypeName))
+                    {
+                        ShieldEvent = false;
+                        return;
+                    }
 
                     if (changedComboBoxValues == emptyState)
                     {

@@ -120,22 +120,36 @@ namespace Program.Tests.P500DeviceManager
         [Fact]
         public void ACI510sSavedIOModuleIsReadBackWithItsChannels()
         {
-            // The IO page's save: one LOC tab with the module chosen at its first position, taken from the catalogue beside
-            // the program under the name the page shows an AI530 by, and its second channel set to 0-10 V.
-            JObject device = (JObject)F.Start.Device("ci510-test").DeepClone();
-            JToken module = F.Request("/Hardware/ChannelGroup/GetGroupByName", "AI530(RTD)");
-            module["OrderNumber"] = "0";
-            module["ChannelList"][1]["ChannelType"] = "2";
-            device["LOCList"] = new JArray(new JObject { ["LOCType"] = "80", ["LOCTypeName"] = "LOC_0", ["Protocol"] = "TRUBUS", ["AICount"] = 4, ["OrderNumber"] = 0, ["ModuleList"] = new JArray(module) });
-            // The page sends it on a thread of its own (the task's boxes show on the GUI thread while the request waits).
-            System.Threading.Tasks.Task.Run(() => F.Request("/Remoter/UpdateIO", device));
-            Assert.Equal(1, F.WaitFor(b => b > 0 && F.Device.WaitFor("ci510-test (CI510): IO configuration", 100) != null));
-            Assert.Equal("The IO modules are saved.", F.Start.Answered.Last());
-            // Scan IO reads it back.
-            JToken loc = F.Request("/Remoter/CI510/GetIO", device).Single(l => (string)l["LOCTypeName"] == "LOC_0");
-            JToken read = loc["ModuleList"].Single();
-            Assert.Equal(new[] { "0", "AI530", "AI" }, new[] { (string)read["OrderNumber"], (string)read["ModuleTypeName"], (string)read["Category"] });
-            Assert.Equal(new[] { "0:1", "1:2", "2:1", "3:1" }, read["ChannelList"].Select(c => c["OrderNumber"] + ":" + c["ChannelType"]));
+            // The CI510's IO page, opened from its detail form's tree; its first tab holds the factory's DI510 and AI530.
+            ((P500DeviceNode)F.Start.Node(F.Start.Device("ci510-test"))).OnDoubleClick();
+            CI510DeviceDetailForm form = F.Shown<CI510DeviceDetailForm>();
+            var tree = F.Start.Invoke(() => (TreeView)form.Controls.Find("treeView", true).Single());
+            form.BeginInvoke((MethodInvoker)(() => tree.SelectedNode = tree.Nodes.Find("iOConfigurationNode", true).Single()));
+            IOConfigurationForm page = F.Shown<IOConfigurationForm>();
+            DataGridView modules = page.IOPanel0.dataGridView1, channels = F.Start.Invoke(() => (DataGridView)page.IOPanel0.Controls.Find("dataGridView2", true).Single());
+            // The first position's module and state and its CH1's type, as the page shows them.
+            Func<object[]> shown = () => F.Start.Invoke(() => new[] { modules.Rows[0].Cells[1].Value, modules.Rows[0].Cells[2].Value, channels.Rows[1].Cells[1].Value });
+            try
+            {
+                // Under Mono a chosen entry is kept as the name it shows: an AI530 in the DI510's place, its CH1 at 0-10 V; Save.
+                F.Start.Invoke(() => modules.Rows[0].Cells[1].Value = "AI530(RTD)");
+                F.Start.Invoke(() => channels.Rows[1].Cells[1].Value = "0-10 V");
+                P500Fixture.Click(page, "saveBtn");
+                // The page is used again once the save's task page, over it, is closed.
+                Assert.Equal(1, F.WaitFor(b => b > 0 && F.Start.Invoke(() => page.Enabled) && F.Device.WaitFor("ci510-test (CI510): IO configuration", 100) != null));
+                Assert.Equal("The IO modules are saved.", F.Start.Answered.Last());
+                // Scan IO reads it back as configured, with its channel's type.
+                P500Fixture.Click(page, "scanIOBtn");
+                F.WaitFor(b => F.Start.Invoke(() => modules.Rows[0].Cells[2].Value as string) == "Configured");
+                Assert.Equal(new object[] { "AI530(RTD)", "Configured", "0-10 V" }, shown());
+                // Its list opened and left without a pick commits the name it shows: the module stays as it was read.
+                F.Start.Invoke(() => { modules.CurrentCell = modules.Rows[0].Cells[1]; modules.BeginEdit(true); return modules.EndEdit(); });
+                Assert.Equal(new object[] { "AI530(RTD)", "Configured", "0-10 V" }, shown());
+            }
+            finally
+            {
+                F.Start.Invoke(() => { page.Close(); form.Close(); return 0; });
+            }
         }
 
         [Fact]
