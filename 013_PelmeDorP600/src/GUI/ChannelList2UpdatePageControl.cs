@@ -44,6 +44,13 @@ namespace PelmeDor.P600.GUI {
         /// </summary>
         public ChannelList2UpdatePageControl() {
             InitializeComponent();
+            // The control's own binding context, made before any edit: under Mono the first type cell edited would
+            // otherwise make it on binding its list, and the grid, rebinding, would commit the cell with its list
+            // item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
+            // Under Mono a type list's box starts an edit at its first item: it is set to the name the cell shows, so a list
+            // left by a click elsewhere commits that name again.
+            dataGridView.EditingControlShowing += (sender, e) => { if (e.Control is ComboBox box) box.Text = dataGridView.CurrentCell.FormattedValue as string; };
         }
 
         /// <summary>
@@ -163,8 +170,9 @@ namespace PelmeDor.P600.GUI {
                         //绑定列表数据
                         channelTypeCell.DataSource = importTable;
 
-                        //默认选中当前类型
-                        channelTypeCell.Value = channelType;
+                        //默认选中当前类型: under Mono the cell shows its value as it is, so it holds the type's name
+                        // (read back through ChosenValue).
+                        channelTypeCell.Value = selectedTypeJToken?.Value<string>("Name") ?? channelType;
                     }
                 }
                 row.Cells.Insert(2, channelTypeCell);

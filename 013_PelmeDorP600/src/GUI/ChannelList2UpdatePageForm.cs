@@ -38,6 +38,13 @@ namespace PelmeDor.P600.GUI
             // the grid; the flag keeps the handler from running against a half-built form.
             ShieldEvent = true;
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first type cell edited would
+            // otherwise make it on binding its list, and the grid, rebinding, would commit the cell with its list
+            // item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
+            // Under Mono a type list's box starts an edit at its first item: it is set to the name the cell shows, so a list
+            // left by a click elsewhere commits that name again.
+            dataGridView.EditingControlShowing += (sender, e) => { if (e.Control is ComboBox box) box.Text = dataGridView.CurrentCell.FormattedValue as string; };
             ShieldEvent = false;
         }
 
@@ -154,9 +161,9 @@ namespace PelmeDor.P600.GUI
                             }
                         }
                         channelTypeCell.DataSource = channelTypeTable;
-                        // Set after DataSource, so the combo shows the stored type only when that
-                        // value appears in the Value column.
-                        channelTypeCell.Value = channelType;
+                        // Set after DataSource, as the name of the entry whose Value is the stored type (under
+                        // Mono the cell shows its value as it is; read back through ChosenValue).
+                        channelTypeCell.Value = gainChannelTypeJToken?.Value<string>("Name") ?? channelType;
                     }
                 }
                 dataGridViewRow.Cells.Insert(2, channelTypeCell);
@@ -225,7 +232,7 @@ namespace PelmeDor.P600.GUI
             string channelType = null;
             {
                 if (row.Cells[2] is not DataGridViewComboBoxCell cell) { log.Error("无法获取通道类型单元格"); goto End; }
-                channelType = cell.Value as string;
+                channelType = cell.ChosenValue() as string;
             }
             //OPC发布使能
             var isOpcChecked = false;
@@ -390,7 +397,7 @@ namespace PelmeDor.P600.GUI
                 //获取该行的通道类型单元格
                 if (row.Cells[2] is not DataGridViewComboBoxCell channelTypeCell) goto End;
                 //获取通道类型
-                var channelType = channelTypeCell.Value as string;
+                var channelType = channelTypeCell.ChosenValue() as string;
 
                 //调用API获取通道类型
                 log.Debug("调用配置模块获取通道类型");

@@ -35,6 +35,13 @@ namespace PelmeDor.P700.GUI
             ShieldEvent = true;
 
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first channel type cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
+            // Under Mono a type list's box starts an edit at its first item: it is set to the name the cell shows, so a list
+            // left by a click elsewhere commits that name again.
+            dataGridView.EditingControlShowing += (sender, e) => { if (e.Control is ComboBox box) box.Text = dataGridView.CurrentCell.FormattedValue as string; };
 
             ShieldEvent = false;
         }
@@ -152,10 +159,10 @@ namespace PelmeDor.P700.GUI
                                     catchChannelTypeJToken = channelTypeJToken;
                                 }
                             }
-                            // The value is set after the DataSource so it is matched against the
-                            // "Value" column rather than the display name.
+                            // The value is set after the DataSource, as the name of the entry whose
+                            // Value is the stored type (under Mono the cell shows its value as it is).
                             channelTypeCell.DataSource = channelTypeDataTable;
-                            channelTypeCell.Value = channelType;
+                            channelTypeCell.Value = catchChannelTypeJToken?.Value<string>("Name") ?? channelType;
                         }
                         row.Cells.Insert(2, channelTypeCell);
 

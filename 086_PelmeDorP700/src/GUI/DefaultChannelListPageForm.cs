@@ -42,6 +42,9 @@ namespace PelmeDor.P700.GUI
             // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
             // with its list item's text ("System.Data.DataRowView").
             BindingContext = new BindingContext();
+            // Under Mono a type list's box starts an edit at its first item: it is set to the name the cell shows, so a list
+            // left by a click elsewhere commits that name again.
+            dataGridView.EditingControlShowing += (sender, e) => { if (e.Control is ComboBox box) box.Text = dataGridView.CurrentCell.FormattedValue as string; };
 
             ShieldEvent = false;
         }
@@ -97,9 +100,8 @@ namespace PelmeDor.P700.GUI
                         row.Cells.Insert(1, dataTypeCell);
 
                         DataGridViewComboBoxCell channelTypeCell = new DataGridViewComboBoxCell();
-                        // With ValueMember "Value", the cell's Value is the channel-type value
-                        // string, not the display name. That is why assigning channelType selects
-                        // the entry and why CheckChannelList saves a type value.
+                        // Under Mono the cell shows its Value as it is, so it holds the type's display
+                        // name; CheckChannelList reads the type value back through ChosenValue.
                         channelTypeCell.ValueMember = "Value";
                         channelTypeCell.DisplayMember = "Name";
 
@@ -163,7 +165,7 @@ namespace PelmeDor.P700.GUI
                             }
 
                             channelTypeCell.DataSource = dataTable;
-                            channelTypeCell.Value = channelType;
+                            channelTypeCell.Value = mainChannelTypeJToken?.Value<string>("Name") ?? channelType;
                         }
                         row.Cells.Insert(2, channelTypeCell);
 

@@ -35,6 +35,13 @@ namespace PelmeDor.P700.GUI
         {
             ShieldEvent = true;
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first channel type cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
+            // Under Mono a type list's box starts an edit at its first item: it is set to the name the cell shows, so a list
+            // left by a click elsewhere commits that name again.
+            dataGridView.EditingControlShowing += (sender, e) => { if (e.Control is ComboBox box) box.Text = dataGridView.CurrentCell.FormattedValue as string; };
             ShieldEvent = false;
         }
 
@@ -135,8 +142,9 @@ namespace PelmeDor.P700.GUI
                             }
                             channelTypeCell.DataSource = channelTypeDataTable;
                             // The value is set only when the list loaded. Otherwise the combo cell
-                            // is left without a data source or value.
-                            channelTypeCell.Value = preChannelType;
+                            // is left without a data source or value. Under Mono the cell shows its
+                            // value as it is, so it holds the stored type's name.
+                            channelTypeCell.Value = selectChannelTypeJToken?.Value<string>("Name") ?? preChannelType;
                         }
                         newRow.Cells.Insert(2, channelTypeCell);
                         DataGridViewTextBoxCell lowerLimitCell = new DataGridViewTextBoxCell();

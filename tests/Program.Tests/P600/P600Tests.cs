@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P600;
@@ -87,11 +88,33 @@ namespace Program.Tests.P600
             TR.ServerClient.CreateRequest("/Business/Channel/AddGroupByName", add).Success(o => groupId = o as string).Request();
             TR.ServerClient.CreateRequest("/View/Channel/GetChannelList", groupId).Success(o => channels = o as JArray).Request();
             Assert.Equal(4, channels.Count);
-            JToken range = new JObject();
-            range["ChannelId"] = channels[0]["Id"];
-            range["ChannelType"] = "3";
-            range["OPC"] = false;
-            TR.ServerClient.CreateRequest("/Business/Channel/UpdateChannelList", new JArray(range)).Request();
+            // Its Edit channels page shows each channel's range by name; channel 1's list left by a click elsewhere keeps its
+            // range, channel 0 takes 0-10 V. The channel list form, as its browse page opens it: channel 3's list left
+            // likewise, channel 2 takes 0-20 mA.
+            JToken group = Host.Request<JArray>("/View/Channel/GetGroupList", loc.Value<string>("Id")).Single(g => g.Value<string>("Id") == groupId);
+            var page = Host.Bean<ChannelList2UpdatePageControl>("ChannelList2UpdatePageControl");
+            page.Tag = group;
+            page.RenderUI();
+            new Form { Controls = { page } }.Show();
+            DataGridView grid = page.Controls.OfType<DataGridView>().Single();
+            Assert.Equal("4-20 mA", grid.Rows[1].Cells[2].FormattedValue);
+            Pick(grid, 1, -1);
+            Pick(grid, 0, 2);
+            // The add-in's explorer, the GUI thread's root control, is on screen in the host.
+            _ = page.GUIStack.RootGUI.Handle;
+            page.UpdateChannelList();
+            var form = Host.Bean<DXChannelList2UpdatePageForm>("DXChannelList2UpdatePageForm");
+            form.Tag = group;
+            form.Show();
+            grid = (DataGridView)form.Controls.Find("dataGridView", true).Single();
+            Pick(grid, 3, -1);
+            Pick(grid, 2, 0);
+            ((Button)form.Controls.Find("saveBtn", true).Single()).PerformClick();
+            for (int i = 0; i < 500 && !form.IsDisposed; i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(10);
+            }
             // The MBS page's byte order, saved in the Modbus slave's properties, is what the compile writes.
             string mbsId = Host.Request<JToken>("/MBS/GetMBSByParentId", cpuId).Value<string>("Id");
             Host.Request("/MBS/UpdatePropertyByParentId", new JObject { ["ParentId"] = mbsId, ["Byte16Order"] = "0", ["Byte32Order"] = "2", ["Byte64Order"] = "1", ["StringOrder"] = "0", ["StringEncode"] = "1" });
@@ -99,7 +122,7 @@ namespace Program.Tests.P600
             bool errors = false;
             TR.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
             XElement truboot = XElement.Load(Path.Combine(TR.AppSession.GetAppBean("ResourcePath").GetValue<string>(), "truboot.xml"));
-            Assert.Equal("3", truboot.Descendants("AI").Single().Elements("channel").First().Attribute("type").Value);
+            Assert.Equal(new[] { "3", "2", "1", "2" }, truboot.Descendants("AI").Single().Elements("channel").Select(c => c.Attribute("type").Value));
             // The Modbus slave sits on the CPU's own serial port.
             Assert.Equal("ttymxc1", truboot.Element("MB_SLAVE").Element("COM").Attribute("path").Value);
             Assert.Equal("2", truboot.Element("MB_SLAVE").Element("GROUP").Attribute("byte32_order").Value);
@@ -153,6 +176,17 @@ namespace Program.Tests.P600
         public void Dispose()
         {
             Host.Dispose();
+        }
+
+        /// <summary>
+        /// Opens a row's channel type list and picks an item (-1: none), then clicks elsewhere.
+        /// </summary>
+        private static void Pick(DataGridView grid, int row, int item)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[2];
+            grid.BeginEdit(true);
+            if (item >= 0) ((ComboBox)grid.EditingControl).SelectedIndex = item;
+            grid.CurrentCell = grid.Rows[row].Cells[0];
         }
 
         /// <summary>
