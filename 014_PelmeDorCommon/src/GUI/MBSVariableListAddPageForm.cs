@@ -157,8 +157,8 @@ namespace PelmeDor.Common.GUI
                         ioDataTable.Rows.Add(dataRow);
                     }
 
-                    // With ValueMember set to "Value", an IO-type cell holds the Value field and
-                    // only shows Name. That is why defaults and CheckVariable use Value.
+                    // Under Mono an IO-type cell shows its value as it is, so it holds the Name;
+                    // CheckVariable reads the Value back through ChosenValue.
                     IOTypeColumn.DisplayMember = "Name";
                     IOTypeColumn.ValueMember = "Value";
                     IOTypeColumn.DataSource = ioDataTable;
@@ -196,9 +196,11 @@ namespace PelmeDor.Common.GUI
                             {
                                 if (ioTypeJArray.Count > 0)
                                 {
-                                    JToken itemToken = ioTypeJArray[0];
-                                    string valueString = itemToken.Value<string>("Value");
-                                    ioTypeCell.Value = valueString;
+                                    // Under Mono the column's list reaches only the rows made after it.
+                                    ioTypeCell.DisplayMember = "Name";
+                                    ioTypeCell.ValueMember = "Value";
+                                    ioTypeCell.DataSource = ioDataTable;
+                                    ioTypeCell.Value = ioTypeJArray[0].Value<string>("Name");
                                 }
                             }
                         }
@@ -250,6 +252,9 @@ namespace PelmeDor.Common.GUI
         {
             ShieldEvent = true;
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first IO type cell edited
+            // would otherwise make it on binding its list, and the grid would commit the cell blank.
+            BindingContext = new BindingContext();
             ShieldEvent = false;
         }
         #endregion
@@ -288,7 +293,7 @@ namespace PelmeDor.Common.GUI
             var dataTypeCell = row.Cells[1] as DataGridViewComboBoxCell;
             string dataTypeStr = dataTypeCell.Value as string;
             var ioTypeCell = row.Cells[2] as DataGridViewComboBoxCell;
-            string ioTypeStr = ioTypeCell.Value as string;
+            string ioTypeStr = ioTypeCell.ChosenValue() as string;
             var addrOffsetCell = row.Cells[3] as DataGridViewIntegerBoxCell;
             string addrOffsetStr = addrOffsetCell.Value as string;
             var bitOffsetCell = row.Cells[4] as DataGridViewComboBoxCell;
@@ -865,6 +870,8 @@ namespace PelmeDor.Common.GUI
                             dataRow["Name"] = ioNameString;
                             dataRow["Value"] = valueString;
                             dataRow["OrderNumber"] = orderNumberString;
+                            // The cell holds the type's Name (read back through ChosenValue).
+                            if (valueString == ioTypeString) ioTypeString = ioNameString;
 
                             ioDataTable.Rows.Add(dataRow);
                         }
@@ -873,8 +880,8 @@ namespace PelmeDor.Common.GUI
                         ioTypeCell.ValueMember = "Value";
                         ioTypeCell.DataSource = ioDataTable;
                     }
-                    // The IO type is set from its Value field even when the list failed to load
-                    // and the cell has no data source.
+                    // The IO type is set, as its Name, even when the list failed to load and the
+                    // cell has no data source (then as its Value).
                     ioTypeCell.Value = ioTypeString;
                     rowItem.Cells.Insert(2, ioTypeCell);
 
@@ -993,8 +1000,7 @@ namespace PelmeDor.Common.GUI
                         if (ioTypeJArray.Count > 0)
                         {
                             JToken itemToken = ioTypeJArray[0];
-                            string valueString = itemToken.Value<string>("Value");
-                            ioTypeCell.Value = valueString;
+                            ioTypeCell.Value = itemToken.Value<string>("Name");
                         }
                     }
                 }
@@ -1175,6 +1181,8 @@ namespace PelmeDor.Common.GUI
                                                     dataRow["Name"] = ioNameString;
                                                     dataRow["Value"] = valueString;
                                                     dataRow["OrderNumber"] = orderNumberInt;
+                                                    // The cell holds the type's Name (read back through ChosenValue).
+                                                    if (valueString == ioTypeString) ioTypeString = ioNameString;
 
                                                     ioDataTable.Rows.Add(dataRow);
                                                 }

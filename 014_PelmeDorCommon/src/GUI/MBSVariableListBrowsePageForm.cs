@@ -36,6 +36,9 @@ namespace PelmeDor.Common.GUI
         public MBSVariableListBrowsePageForm()
         {
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first property cell edited
+            // would otherwise make it on binding its list, and the grid would commit "System.Data.DataRowView".
+            BindingContext = new BindingContext();
         }
 
         private void MBSVariableBrowsePageForm_Load(object sender, EventArgs e)
@@ -204,9 +207,8 @@ namespace PelmeDor.Common.GUI
                                     valueRow["Value"] = value;
                                     valueTable.Rows.Add(valueRow);
                                 }
-                                // The cell shows "Name" but stores "Code", so the cell value is a
-                                // Code string. btnPropSave sends that string back as the saved
-                                // setting.
+                                // Under Mono the cell shows its value as it is, so it holds the
+                                // "Name"; btnPropSave reads the "Code" back through ChosenValue.
                                 valueCell.DisplayMember = "Name";
                                 valueCell.ValueMember = "Code";
                                 valueCell.DataSource = valueTable;
@@ -251,9 +253,11 @@ namespace PelmeDor.Common.GUI
                             DataGridViewComboBoxCell valueCell = row.Cells[1] as DataGridViewComboBoxCell;
                             if (valueCell != null)
                             {
-                                // The stored value must equal one of the row's "Code" entries to
-                                // be displayed as a choice.
+                                // The cell takes the "Name" of the row's entry whose "Code" is the
+                                // stored value; a value no entry has is kept as it is.
                                 valueCell.Value = valueList[row.Index];
+                                foreach (DataRow item in ((DataTable)valueCell.DataSource).Rows)
+                                    if (item["Code"] as string == valueList[row.Index]) valueCell.Value = item["Name"];
                             }
                         }
                     }
@@ -1110,8 +1114,8 @@ namespace PelmeDor.Common.GUI
 
                     JToken updatePropertyDTO = new JObject();
                     updatePropertyDTO["ParentId"] = parentId;
-                    // Each value is a Code string from the combo cell. A cell with no selection
-                    // has a null Value, and ToString on it throws.
+                    // Each value is the Code of the Name the combo cell holds (ChosenValue). A
+                    // cell with no selection has a null Value, and ToString on it throws.
                     updatePropertyDTO["Byte16Order"] = rowCollection[0].Cells[1].ChosenValue().ToString();
                     updatePropertyDTO["Byte32Order"] = rowCollection[1].Cells[1].ChosenValue().ToString();
                     updatePropertyDTO["Byte64Order"] = rowCollection[2].Cells[1].ChosenValue().ToString();

@@ -46,6 +46,9 @@ namespace PelmeDor.Common.GUI
         {
             ShieldEvent = true;
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first IO type cell edited
+            // would otherwise make it on binding its list, and the grid would commit "System.Data.DataRowView".
+            BindingContext = new BindingContext();
             ShieldEvent = false;
         }
 
@@ -144,13 +147,14 @@ namespace PelmeDor.Common.GUI
                                 typeDataRow["Name"] = itemName;
                                 typeDataRow["Value"] = itemValue;
                                 typeDataTable.Rows.Add(typeDataRow);
+                                if (itemValue == ioType) ioType = itemName;
                             }
                             comboBoxCellIOType.DisplayMember = "Name";
                             comboBoxCellIOType.ValueMember = "Value";
                             comboBoxCellIOType.DataSource = typeDataTable;
                         }
-                        // The value must equal one of the "Value" strings in the cell's data
-                        // source, or the grid cannot display it.
+                        // Under Mono the cell shows its value as it is, so it holds the type's Name
+                        // (read back through ChosenValue).
                         comboBoxCellIOType.Value = ioType;
                         row.Cells.Insert(1, comboBoxCellIOType);
                         DataGridViewCheckBoxCell opcCheckBoxCell = new DataGridViewCheckBoxCell();
@@ -206,7 +210,7 @@ namespace PelmeDor.Common.GUI
                     if (!row.IsNewRow)
                     {
                         DataGridViewComboBoxCell iotypeCell = row.Cells[1] as DataGridViewComboBoxCell;
-                        string iotypeRowStr = iotypeCell.Value as string;
+                        string iotypeRowStr = iotypeCell.ChosenValue() as string;
                         DataGridViewCheckBoxCell opcCell = row.Cells[2] as DataGridViewCheckBoxCell;
                         // A null cell value converts to false.
                         bool opcRowStr = Convert.ToBoolean(opcCell.Value);
@@ -299,9 +303,8 @@ namespace PelmeDor.Common.GUI
         {
             foreach (DataGridViewRow item in dataGridView.Rows)
             {
-                // SelectedValue is the "Value" string of the chosen type, which is the same key
-                // the row cells use.
-                item.Cells[1].Value = cbx_IOType.SelectedValue;
+                // The row cells hold the chosen type's Name, the text the box shows.
+                item.Cells[1].Value = cbx_IOType.Text;
             }
         }
 

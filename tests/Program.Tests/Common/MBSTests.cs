@@ -1,4 +1,5 @@
 using System.IO;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using PelmeDor.Common.GUI;
@@ -47,7 +48,7 @@ namespace Program.Tests.Common
 
         /// <summary>
         /// The device properties page saves a byte order by the code of the item chosen (Mono's combo cell keeps the
-        /// name it shows).
+        /// name it shows), and keeps one whose list was left without a pick.
         /// </summary>
         [Fact]
         public void TheDevicePropertiesPageSavesTheChosenByteOrder()
@@ -58,9 +59,69 @@ namespace Program.Tests.Common
             form.Tag = App.Request("/MBS/GetMBS", id);
             form.Show();
             ((TabControl)form.Controls.Find("tabControl", true).Single()).SelectedIndex = 1;
-            ((DataGridView)form.Controls.Find("dataGridViewProperty", true).Single()).Rows[1].Cells[1].Value = "2-2143";
+            var grid = (DataGridView)form.Controls.Find("dataGridViewProperty", true).Single();
+            // The first edit on the fresh tab, its list left without a pick, keeps the 16-bit order (code 1).
+            grid.CurrentCell = grid.Rows[0].Cells[1];
+            grid.BeginEdit(false);
+            grid.EndEdit();
+            grid.Rows[1].Cells[1].Value = "2-2143";
             SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("btnPropSave", true).Single()).PerformClick);
-            Assert.Equal("2", ((JToken)App.Request("/MBS/GetPropertyByParentId", id)).Value<string>("Byte32Order"));
+            JToken saved = (JToken)App.Request("/MBS/GetPropertyByParentId", id);
+            Assert.Equal(new[] { "1", "2" }, new[] { saved.Value<string>("Byte16Order"), saved.Value<string>("Byte32Order") });
+        }
+
+        /// <summary>
+        /// The batch add and batch edit pages store a variable's IO type by the value of the item picked in its list
+        /// (Mono's combo cell keeps the name it shows).
+        /// </summary>
+        [Fact]
+        public void TheBatchAddAndEditPagesStoreTheChosenIOType()
+        {
+            string id = AddMBS();
+            App.ShowRoot();
+            var add = App.Bean<MBSVariableListAddPageForm>("MBSVariableListAddPageForm");
+            add.Tag = App.Request("/MBS/GetMBS", id);
+            add.Show();
+            var grid = (DataGridView)add.Controls.Find("dataGridView", true).Single();
+            grid.Rows.Add("Pump1", "INT", null, "10", "0");
+            Pick(grid, 2, "1");
+            ((Button)add.Controls.Find("okBtn", true).Single()).PerformClick();
+            Assert.Equal("1", WaitForIOType(id, t => t != null));
+
+            var edit = App.Bean<MBSVariableListUpdateColumnsPageForm>("MBSVariableListUpdateColumnsPageForm");
+            edit.Tag = App.Request("/MBS/GetVariableList", id);
+            // The page is filled before it shows, as the variables page opens it.
+            edit.RenderUI();
+            edit.Show();
+            Pick((DataGridView)edit.Controls.Find("dataGridView", true).Single(), 1, "0");
+            ((Button)edit.Controls.Find("okBtn", true).Single()).PerformClick();
+            Assert.Equal("0", WaitForIOType(id, t => t != "1"));
+        }
+
+        /// <summary>
+        /// Picks the item of the value in the first row's list, as a click in the open list does.
+        /// </summary>
+        private static void Pick(DataGridView grid, int column, string value)
+        {
+            grid.CurrentCell = grid.Rows[0].Cells[column];
+            grid.BeginEdit(true);
+            var items = (DataTable)((DataGridViewComboBoxCell)grid.CurrentCell).DataSource;
+            ((ComboBox)grid.EditingControl).SelectedIndex = items.Rows.IndexOf(items.Select().Single(r => (string)r["Value"] == value));
+            grid.EndEdit();
+        }
+
+        /// <summary>
+        /// The IO type of the slave's first variable once it is as awaited (the pages save on a thread of their own).
+        /// </summary>
+        private string WaitForIOType(string id, System.Func<string, bool> done)
+        {
+            string ioType = null;
+            for (int i = 0; i < 100 && !done(ioType = (App.Request("/MBS/GetVariableList", id) as JArray)?.FirstOrDefault()?.Value<string>("IOType")); i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            return ioType;
         }
 
         /// <summary>

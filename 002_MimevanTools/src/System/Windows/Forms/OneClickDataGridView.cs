@@ -21,5 +21,15 @@ namespace System.Windows.Forms
                 }
             }
         }
+
+        protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+        {
+            // Under Mono a list bound to a table opens at its first item, not at the one the cell shows, and a list
+            // left without a pick commits it: the list starts at the cell's item.
+            ComboBox comboBox = e.Control as ComboBox;
+            int index = comboBox?.FindStringExact(CurrentCell.FormattedValue as string) ?? -1;
+            if (index >= 0) comboBox.SelectedIndex = index;
+            base.OnEditingControlShowing(e);
+        }
     }
 }
