@@ -85,6 +85,10 @@ namespace PelmeDor.Common.GUI
         /// </summary>
         public AddDefaultMQTTVariableListPageForm()
         {
+            // The form's own binding context, made before the grid: under Mono the first combo cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
             InitializeComponent();
         }
 
@@ -113,7 +117,7 @@ namespace PelmeDor.Common.GUI
             string dataType = dataTypeBoxCell.Value as string;
 
             DataGridViewComboBoxCell ioTypeBoxCell = row.Cells[2] as DataGridViewComboBoxCell;
-            string ioType = ioTypeBoxCell.Value as string;
+            string ioType = ioTypeBoxCell.ChosenValue() as string;
 
             DataGridViewCheckBoxCell opcCheckBoxCell = row.Cells[3] as DataGridViewCheckBoxCell;
             // A check box the user never touched holds null, and Convert.ToBoolean(null) gives
@@ -450,8 +454,8 @@ namespace PelmeDor.Common.GUI
 
                 DataRow newRow = IOTypeDataTable.NewRow();
                 newRow["Name"] = name;
-                // Read/write types keep a separate Value. The cell value, and so the IOType sent,
-                // is this Value, not the displayed Name.
+                // Read/write types keep a separate Value. The IOType sent is this Value, read back
+                // through ChosenValue (under Mono the cell keeps the displayed Name).
                 newRow["Value"] = value;
 
                 IOTypeDataTable.Rows.Add(newRow);
@@ -695,6 +699,10 @@ namespace PelmeDor.Common.GUI
                 IOTypeColumn.DisplayMember = "Name";
                 IOTypeColumn.ValueMember = "Value";
                 IOTypeColumn.DataSource = IOTypeDataTable;
+                // Under Mono a column's DataSource reaches only the rows made after it is set: the
+                // grid's new row, made with the grid, is made again from the bound columns.
+                dataGridView.AllowUserToAddRows = false;
+                dataGridView.AllowUserToAddRows = true;
 
                 // 获取提示文本的语言对象
                 ErrorText = LanguageHelper.Translate("${MQTT.Default.MessageType.Error}");

@@ -226,6 +226,8 @@ namespace PelmeDor.Common.GUI
                                     ioTypeDataRow["Name"] = name2;
                                     ioTypeDataRow["Value"] = value2;
                                     ioTypeSubDT.Rows.Add(ioTypeDataRow);
+                                    // Under Mono the cell shows its value as it is, so it holds the stored type's name.
+                                    if (value2 == ioType) ioType = name2;
                                 }
                                 ioTypeCell.DisplayMember = "Name";
                                 ioTypeCell.ValueMember = "Value";
@@ -299,7 +301,7 @@ namespace PelmeDor.Common.GUI
             string dataType = dataTypeCell.Value as string;
 
             DataGridViewComboBoxCell ioTypeCell = row.Cells[2] as DataGridViewComboBoxCell;
-            string ioType = ioTypeCell.Value as string;
+            string ioType = ioTypeCell.ChosenValue() as string;
 
             DataGridViewCheckBoxCell opcCell = row.Cells[3] as DataGridViewCheckBoxCell;
             bool opc = Convert.ToBoolean(opcCell.Value);
@@ -511,9 +513,9 @@ namespace PelmeDor.Common.GUI
         {
             foreach (DataGridViewRow row in dataGridView.Rows)
             {
-                // Overwrites the IO type of every row with the selected Value, not the displayed
-                // Name.
-                row.Cells[2].Value = cbx_IOType.SelectedValue;
+                // Overwrites the IO type of every row with the displayed Name, read back through
+                // ChosenValue.
+                row.Cells[2].Value = cbx_IOType.Text;
             }
         }
 

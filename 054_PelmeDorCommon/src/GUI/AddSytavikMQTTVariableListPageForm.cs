@@ -136,9 +136,9 @@ namespace PelmeDor.Common.GUI
                                 DataGridViewComboBoxCell dataTypeCell = row.Cells[1] as DataGridViewComboBoxCell;
                                 string dataType = dataTypeCell.Value as string;
                                 DataGridViewComboBoxCell ioTypeCell = row.Cells[2] as DataGridViewComboBoxCell;
-                                string ioType = ioTypeCell.Value as string;
+                                string ioType = ioTypeCell.ChosenValue() as string;
                                 DataGridViewComboBoxCell qosCell = row.Cells[3] as DataGridViewComboBoxCell;
-                                string qos = qosCell.Value as string;
+                                string qos = qosCell.ChosenValue() as string;
                                 DataGridViewIntegerBoxCell intervalCell = row.Cells[4] as DataGridViewIntegerBoxCell;
                                 // Values are read with "as string". A cell whose value is not a
                                 // string reads as null and then fails the matching emptiness
@@ -334,8 +334,8 @@ namespace PelmeDor.Common.GUI
                     dataRow["Value"] = ioTypeValue;
                     ioSource.Rows.Add(dataRow);
                 }
-                // The IO type and QoS cells store Value while showing Name, so the validation
-                // later reads the value string, not the label.
+                // The IO type and QoS cells hold the Name they show (under Mono a pick stores it),
+                // and the validation reads the Value back through ChosenValue.
                 IOTypeColumn.DisplayMember = "Name";
                 IOTypeColumn.ValueMember = "Value";
                 IOTypeColumn.DataSource = ioSource;
@@ -371,6 +371,10 @@ namespace PelmeDor.Common.GUI
                 QoSColumn.ValueMember = "Value";
                 QoSColumn.DataSource = qosSource;
             }
+            // Under Mono a column's DataSource reaches only the rows made after it is set: the
+            // grid's new row, made with the grid, is made again from the bound columns.
+            dataGridView.AllowUserToAddRows = false;
+            dataGridView.AllowUserToAddRows = true;
             this.dataGridView.SuspendLayout();
             foreach (DataGridViewRow gridRow in dataGridView.Rows)
             {
@@ -381,9 +385,7 @@ namespace PelmeDor.Common.GUI
                     {
                         if (dataTypeJArray.Count > 0)
                         {
-                            // The first list entry acts as the default. The data type stores the
-                            // Name, while IO type and QoS store Value, matching each column's
-                            // ValueMember.
+                            // The first list entry acts as the default, each cell holding its Name.
                             var dataTypeJToken = dataTypeJArray[0];
                             string dataTypeName = dataTypeJToken.Value<string>("Name");
                             dataTypeComboCell.Value = dataTypeName;
@@ -398,8 +400,8 @@ namespace PelmeDor.Common.GUI
                         if (ioTypeJArray.Count > 0)
                         {
                             var ioTypeJToken = ioTypeJArray[0];
-                            string ioTypeValue = ioTypeJToken.Value<string>("Value");
-                            ioTypeComboCell.Value = ioTypeValue;
+                            string ioTypeName = ioTypeJToken.Value<string>("Name");
+                            ioTypeComboCell.Value = ioTypeName;
                         }
                     }
                 }
@@ -411,8 +413,8 @@ namespace PelmeDor.Common.GUI
                         if (qosJArray.Count > 0)
                         {
                             var qosJToken = qosJArray[0];
-                            string qosValue = qosJToken.Value<string>("Value");
-                            qosComboCell.Value = qosValue;
+                            string qosName = qosJToken.Value<string>("Name");
+                            qosComboCell.Value = qosName;
                         }
                     }
                 }
@@ -699,6 +701,8 @@ namespace PelmeDor.Common.GUI
                                                 dataRow["Name"] = ioTypeName;
                                                 dataRow["Value"] = ioTypeVaule;
                                                 ioSource.Rows.Add(dataRow);
+                                                // Under Mono the cell shows its value as it is, so it holds the type's name.
+                                                if (ioTypeVaule == ioType) ioType = ioTypeName;
                                             }
                                             ioTypeBoxCell.DisplayMember = "Name";
                                             ioTypeBoxCell.ValueMember = "Value";
@@ -720,6 +724,7 @@ namespace PelmeDor.Common.GUI
                                                 dataRow["Name"] = qosName;
                                                 dataRow["Value"] = qosValue;
                                                 qosSource.Rows.Add(dataRow);
+                                                if (qosValue == qos) qos = qosName;
                                             }
                                             qosBoxCell.DisplayMember = "Name";
                                             qosBoxCell.ValueMember = "Value";
@@ -854,8 +859,8 @@ namespace PelmeDor.Common.GUI
                             if (ioTypeJArray.Count > 0)
                             {
                                 JToken ioTypeJToken = ioTypeJArray[0];
-                                string ioTypeValue = ioTypeJToken.Value<string>("Value");
-                                ioTypeComboCell.Value = ioTypeValue;
+                                string ioTypeName = ioTypeJToken.Value<string>("Name");
+                                ioTypeComboCell.Value = ioTypeName;
                             }
                         }
                     }
@@ -867,8 +872,8 @@ namespace PelmeDor.Common.GUI
                             if (qosJArray.Count > 0)
                             {
                                 JToken qosJToken = qosJArray[0];
-                                string qosValue = qosJToken.Value<string>("Value");
-                                qosComboCell.Value = qosValue;
+                                string qosName = qosJToken.Value<string>("Name");
+                                qosComboCell.Value = qosName;
                             }
                         }
                     }

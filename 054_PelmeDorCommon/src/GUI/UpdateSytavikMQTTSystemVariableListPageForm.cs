@@ -178,13 +178,14 @@ namespace PelmeDor.Common.GUI
                                 datarow["Name"] = itemName;
                                 datarow["Value"] = itemValue;
                                 dataTable.Rows.Add(datarow);
+                                if (itemValue == QoS) QoS = itemName;
                             }
                             QoSCell.DisplayMember = "Name";
                             QoSCell.ValueMember = "Value";
                             QoSCell.DataSource = dataTable;
                         }
-                        // Value is assigned after DataSource so it can be matched against the
-                        // "Value" column.
+                        // Value is assigned after DataSource, as the QoS's name: under Mono the cell
+                        // shows its value as it is; the QoS is read back through ChosenValue.
                         QoSCell.Value = QoS;
                         row.Cells.Insert(3, QoSCell);
                         DataGridViewIntegerBoxCell IntervalCell = new DataGridViewIntegerBoxCell();
@@ -262,7 +263,7 @@ namespace PelmeDor.Common.GUI
                             DataGridViewTextBoxCell DataTypeCell = item.Cells[2] as DataGridViewTextBoxCell;
                             string DataType = DataTypeCell.Value as string;
                             DataGridViewComboBoxCell QoSCell = item.Cells[3] as DataGridViewComboBoxCell;
-                            string QoS = QoSCell.Value as string;
+                            string QoS = QoSCell.ChosenValue() as string;
                             DataGridViewIntegerBoxCell IntervalCell = item.Cells[4] as DataGridViewIntegerBoxCell;
                             string Interval = IntervalCell.Value as string;
                             DataGridViewCheckBoxCell HistoryCell = item.Cells[5] as DataGridViewCheckBoxCell;
@@ -430,10 +431,10 @@ namespace PelmeDor.Common.GUI
 
         private void cbx_Qos_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Writes the selected "Value" string, not the display name, into every row's QoS cell.
+            // Writes the shown name (read back through ChosenValue) into every row's QoS cell.
             foreach (DataGridViewRow row in this.dataGridView.Rows)
             {
-                row.Cells[3].Value = this.cbx_Qos.SelectedValue;
+                row.Cells[3].Value = this.cbx_Qos.Text;
             }
         }
 

@@ -516,6 +516,7 @@ namespace PelmeDor.Common.GUI
                                     ioTypeRow["Name"] = ioTypeName;
                                     ioTypeRow["Value"] = ioTypeValue;
                                     ioTypeTable.Rows.Add(ioTypeRow);
+                                    if (ioTypeValue == ioType) ioType = ioTypeName;
                                 }
                             }
 
@@ -523,8 +524,8 @@ namespace PelmeDor.Common.GUI
                             ioTypeComboBoxCell.ValueMember = "Value";
                             ioTypeComboBoxCell.DataSource = ioTypeTable;
                         }
-                        // The cell stores the "Value" member, not the display name, so IOType is
-                        // sent back in the same form the server returned it.
+                        // Under Mono the cell shows its value as it is, so it holds the type's name;
+                        // the IOType is read back through ChosenValue.
                         ioTypeComboBoxCell.Value = ioType;
                         dataGridViewRow.Cells.Insert(2, ioTypeComboBoxCell);
                     }
@@ -551,6 +552,7 @@ namespace PelmeDor.Common.GUI
                                     qosRow["Name"] = qosName;
                                     qosRow["Value"] = qosValue;
                                     qosTable.Rows.Add(qosRow);
+                                    if (qosValue == qos) qos = qosName;
                                 }
                             }
 
@@ -685,10 +687,10 @@ namespace PelmeDor.Common.GUI
                         var dataType = dataTypeCell.Value as String;
                         //  获得读写类型。
                         var ioTypeCell = dataGridViewRow.Cells[2] as DataGridViewComboBoxCell;
-                        var ioType = ioTypeCell.Value as String;
+                        var ioType = ioTypeCell.ChosenValue() as String;
                         //  获得服务质量。
                         var qosCell = dataGridViewRow.Cells[3] as DataGridViewComboBoxCell;
-                        var qos = qosCell.Value as String;
+                        var qos = qosCell.ChosenValue() as String;
                         //  获得读写间隔。
                         var intervalCell = dataGridViewRow.Cells[4] as DataGridViewIntegerBoxCell;
                         var intervalString = intervalCell.Value as String;
@@ -953,11 +955,11 @@ namespace PelmeDor.Common.GUI
 
         private void cbx_IOType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Every row is overwritten with the selected "Value", including rows the user set by
-            // hand.
+            // Every row is overwritten with the shown Name (read back through ChosenValue),
+            // including rows the user set by hand.
             foreach (DataGridViewRow dataGridViewRow in this.dataGridView.Rows)
             {
-                    dataGridViewRow.Cells[2].Value = this.cbx_IOType.SelectedValue;
+                    dataGridViewRow.Cells[2].Value = this.cbx_IOType.Text;
             }
         }
 
@@ -968,7 +970,7 @@ namespace PelmeDor.Common.GUI
         {
             foreach (DataGridViewRow dataGridViewRow in this.dataGridView.Rows)
             {
-                    dataGridViewRow.Cells[3].Value = this.cbx_Qos.SelectedValue;
+                    dataGridViewRow.Cells[3].Value = this.cbx_Qos.Text;
             }
         }
 

@@ -105,32 +105,109 @@ namespace Program.Tests.MQTT
         }
 
         /// <summary>
-        /// Aliyun's batch-add screen offers its data types and IO types from the grid's first row on, and a chosen IO
-        /// type is saved as its value (Mono leaves the name it shows in the cell).
+        /// Shows an add-in screen with the Tag its browse page gives it, and returns its grid.
         /// </summary>
-        [Fact]
-        public void AliyunBatchAddOffersItsTypesAndSavesTheChosenIOType()
+        private DataGridView Show(string screen, JToken tag)
         {
-            string id = AddMQTT("1", "Aliyun1");
-            JToken topic = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single();
-            JToken readOnly = ((JArray)App.Request("/Config/MQTT/GetIOTypeList")).First();
-            Form form = App.Session.GetAppBean("AddAliyunMQTTVariableListPageForm").GetValue<Form>();
-            form.Tag = topic;
+            Form form = App.Session.GetAppBean(screen).GetValue<Form>();
+            form.Tag = tag;
             form.Show();
-            DataGridView grid = (DataGridView)form.Controls.Find("dataGridView", true)[0];
-            DataTable Choices(int column) => (DataTable)((DataGridViewComboBoxCell)grid.Rows[0].Cells[column]).DataSource;
-            Assert.Contains("INT", Choices(1).Rows.Cast<DataRow>().Select(item => item["Value"]));
-            Assert.Equal(readOnly.Value<string>("Value"), Choices(2).Rows[0]["Value"]);
+            return (DataGridView)form.Controls.Find("dataGridView", true)[0];
+        }
 
-            grid.Rows.Add("Speed", "INT", readOnly.Value<string>("Name"), false, "motor");
+        /// <summary>
+        /// OK on the grid's screen, waiting until the screen closes after its save.
+        /// </summary>
+        private static void Save(DataGridView grid)
+        {
+            Form form = grid.FindForm();
             ((Button)form.Controls.Find("okBtn", true)[0]).PerformClick();
             for (int i = 0; i < 500 && form.Visible; i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+
+        /// <summary>
+        /// The Aliyun and default batch-add screens offer their data types and IO types from the grid's first row on, and a
+        /// chosen IO type is saved as its value (Mono leaves the name it shows in the cell).
+        /// </summary>
+        [Theory]
+        [InlineData("1", "AddAliyunMQTTVariableListPageForm")]
+        [InlineData("0", "AddDefaultMQTTVariableListPageForm")]
+        public void BatchAddOffersItsTypesAndSavesTheChosenIOType(string type, string screen)
+        {
+            string id = AddMQTT(type, "MQTT1");
+            JToken topic = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single();
+            JToken readOnly = ((JArray)App.Request("/Config/MQTT/GetIOTypeList")).First();
+            DataGridView grid = Show(screen, topic);
+            DataTable Choices(int column) => (DataTable)((DataGridViewComboBoxCell)grid.Rows[0].Cells[column]).DataSource;
+            Assert.Contains("INT", Choices(1).Rows.Cast<DataRow>().Select(item => item["Value"]));
+            Assert.Equal(readOnly.Value<string>("Value"), Choices(2).Rows[0]["Value"]);
+
+            grid.Rows.Add("Speed", "INT", readOnly.Value<string>("Name"), false, "motor");
+            Save(grid);
             JToken saved = ((JArray)App.Request("/MQTT/Default/GetVariableList", topic.Value<string>("Id"))).Single();
             Assert.Equal(new[] { "Speed", readOnly.Value<string>("Value") }, new[] { saved.Value<string>("Name"), saved.Value<string>("IOType") });
+        }
+
+        /// <summary>
+        /// The default variables' edit screen shows a variable's IO type by its name, keeps it when its list is opened by a
+        /// click and left, and saves a chosen one as its value.
+        /// </summary>
+        [Fact]
+        public void DefaultVariableEditShowsKeepsAndSavesTheIOType()
+        {
+            string topicId = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", AddMQTT("0", "OneNet1"))).Single().Value<string>("Id");
+            JArray ioTypes = (JArray)App.Request("/Config/MQTT/GetIOTypeList");
+            var variable = new JObject { ["Name"] = "Speed", ["DataType"] = "INT", ["IOType"] = ioTypes[1]["Value"], ["OPC"] = false, ["Description"] = "motor" };
+            App.Request("/Business/MQTT/Default/AddVariableList", new JObject { ["ParentId"] = topicId, ["VariableList"] = new JArray(variable) });
+            DataGridView grid = Show("UpdateDefaultMQTTVariableListPageForm", (JArray)App.Request("/MQTT/Default/GetVariableList", topicId));
+            Assert.Equal(ioTypes[1].Value<string>("Name"), grid.Rows[0].Cells[2].Value);
+            Controls.ControlInput.Click(grid, 2, 0);
+            grid.EndEdit();
+            Assert.Equal(ioTypes[1].Value<string>("Name"), grid.Rows[0].Cells[2].Value);
+
+            grid.Rows[0].Cells[2].Value = ioTypes[0].Value<string>("Name");
+            Save(grid);
+            Assert.Equal(ioTypes[0].Value<string>("Value"), ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single().Value<string>("IOType"));
+        }
+
+        /// <summary>
+        /// Sytavik's batch-add, edit and system variable screens save a chosen IO type and QoS as their values, and the
+        /// batch-add screen offers its lists from the grid's first row on.
+        /// </summary>
+        [Fact]
+        public void SytavikVariableScreensSaveTheChosenIOTypeAndQoS()
+        {
+            string id = AddMQTT("4", "Sytavik1");
+            string topicId = ((JArray)App.Request("/MQTT/Sytavik/PUB/GetTopicList", id)).Single().Value<string>("Id");
+            JArray ioTypes = (JArray)App.Request("/Config/MQTT/Sytavik/GetIOTypeList");
+            JArray qos = (JArray)App.Request("/Config/MQTT/GetAllQosList");
+            string Name(JArray list, int index) => list[index].Value<string>("Name");
+            string Value(JArray list, int index) => list[index].Value<string>("Value");
+            JToken Saved() => ((JArray)App.Request("/MQTT/Sytavik/GetVariableList", topicId)).Single();
+
+            // The batch-add screen closes through the add-in's root control, which is on screen in the host.
+            System.IntPtr shown = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI.Handle;
+            DataGridView grid = Show("AddSytavikMQTTVariableListPageForm", new JObject { ["Id"] = topicId });
+            Assert.NotNull(((DataGridViewComboBoxCell)grid.Rows[0].Cells[2]).DataSource);
+            grid.Rows.Add("Speed", "INT", Name(ioTypes, 1), Name(qos, 2), "1000", false, false, "motor");
+            Save(grid);
+            Assert.Equal(new[] { Value(ioTypes, 1), Value(qos, 2) }, new[] { Saved().Value<string>("IOType"), Saved().Value<string>("QoS") });
+
+            grid = Show("UpdateSytavikMQTTVariableListPageForm", new JArray(Saved()));
+            grid.Rows[0].Cells[2].Value = Name(ioTypes, 2);
+            grid.Rows[0].Cells[3].Value = Name(qos, 1);
+            Save(grid);
+            Assert.Equal(new[] { Value(ioTypes, 2), Value(qos, 1) }, new[] { Saved().Value<string>("IOType"), Saved().Value<string>("QoS") });
+
+            JToken system = ((JArray)App.Request("/MQTT/Sytavik/System/GetTopicList", id)).Single();
+            grid = Show("UpdateSytavikMQTTSystemVariableListPageForm", system);
+            grid.Rows[0].Cells[3].Value = Name(qos, 2);
+            Save(grid);
+            Assert.Equal(Value(qos, 2), ((JArray)App.Request("/MQTT/Sytavik/System/GetVariableList", system.Value<string>("Id"))).Single().Value<string>("QoS"));
         }
 
         /// <summary>

@@ -17,6 +17,10 @@ namespace System.Windows.Forms
                 ComboBox comboBox = EditingControl as ComboBox;
                 if (comboBox != null)
                 {
+                    // Under Mono a list bound to a table opens at the table's current row, not at the cell's
+                    // shown value, and a click elsewhere would commit that row: it opens at the value.
+                    int shown = comboBox.FindStringExact(CurrentCell.Value as string);
+                    if (shown >= 0) comboBox.SelectedIndex = shown;
                     comboBox.DroppedDown = true;
                 }
             }
