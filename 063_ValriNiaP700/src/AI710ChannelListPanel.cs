@@ -253,6 +253,8 @@ namespace ValriNia.P700
             // edited would otherwise make it on binding its list, and the grid, rebinding, would
             // commit the cell with its list item's text ("System.Data.DataRowView").
             BindingContext = new BindingContext();
+            // Under Mono a type list opens at its first item, which a click elsewhere commits: it opens at the cell's.
+            dataGridView.EditingControlShowing += DataGridViewComboBoxCellValue.OpenAtShownItem;
 
             ShieldEvent = false;
         }

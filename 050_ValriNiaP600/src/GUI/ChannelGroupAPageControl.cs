@@ -1098,22 +1098,6 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
-        /// Under Mono a type cell's list opens at its first item, whatever the cell holds, and
-        /// leaving it by a click elsewhere commits that item: the list opens at the cell's own.
-        /// </summary>
-        private void dataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
-        {
-            ComboBox typeBox = e.Control as ComboBox;
-
-            int index = typeBox == null ? -1 : typeBox.FindStringExact(dataGridView.CurrentCell.Value as string);
-
-            if (index >= 0)
-            {
-                typeBox.SelectedIndex = index;
-            }
-        }
-
-        /// <summary>
         /// Standard designer dispose. It releases the components container, then the base control.
         /// </summary>
         protected override void Dispose(bool disposing)
@@ -1243,7 +1227,8 @@ namespace ValriNia.P600.GUI
             dataGridView.Name = "dataGridView";
             dataGridView.RowTemplate.Height = 23;
             dataGridView.CellValueChanged += new DataGridViewCellEventHandler(dataGridView_CellValueChanged);
-            dataGridView.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(dataGridView_EditingControlShowing);
+            // Under Mono a type list opens at its first item, which a click elsewhere commits: it opens at the cell's.
+            dataGridView.EditingControlShowing += DataGridViewComboBoxCellValue.OpenAtShownItem;
 
             // ChannelNameColumn
             resources.ApplyResources(ChannelNameColumn, "ChannelNameColumn");

@@ -753,17 +753,6 @@ namespace ValriNia.P600.GUI
             ShieldEvent = false;
         }
 
-        /// <summary>
-        /// Under Mono a type cell's list opens at its first item, whatever the cell holds, and
-        /// leaving it by a click elsewhere commits that item: the list opens at the cell's own.
-        /// </summary>
-        private void dataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
-        {
-            var typeBox = e.Control as ComboBox;
-            int index = typeBox == null ? -1 : typeBox.FindStringExact(dataGridView.CurrentCell.Value as string);
-            if (index >= 0) typeBox.SelectedIndex = index;
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -907,7 +896,8 @@ namespace ValriNia.P600.GUI
             this.dataGridView.Name = "dataGridView";
             this.dataGridView.RowTemplate.Height = 23;
             this.dataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView_CellValueChanged);
-            this.dataGridView.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dataGridView_EditingControlShowing);
+            // Under Mono a type list opens at its first item, which a click elsewhere commits: it opens at the cell's.
+            this.dataGridView.EditingControlShowing += System.Windows.Forms.DataGridViewComboBoxCellValue.OpenAtShownItem;
             // 
             // ChannelNameColumn
             // 

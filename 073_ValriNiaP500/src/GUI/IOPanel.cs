@@ -219,6 +219,8 @@ namespace ValriNia.P500.GUI
             // The panel's own binding context, made before any edit: under Mono the first combo cell edited would
             // otherwise make it on binding its list, and the grid, rebinding, would commit the cell blank.
             BindingContext = new BindingContext();
+            // Under Mono a type list opens at its first item, which a click elsewhere commits: it opens at the cell's.
+            dataGridView2.EditingControlShowing += DataGridViewComboBoxCellValue.OpenAtShownItem;
             ShieldEvent = false;
             dataTableSelectIndex = 0;
         }

@@ -39,9 +39,6 @@ namespace PelmeDor.P700.GUI
             // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
             // with its list item's text ("System.Data.DataRowView").
             BindingContext = new BindingContext();
-            // Under Mono a type list's box starts an edit at its first item: it is set to the name the cell shows, so a list
-            // left by a click elsewhere commits that name again.
-            dataGridView.EditingControlShowing += (sender, e) => { if (e.Control is ComboBox box) box.Text = dataGridView.CurrentCell.FormattedValue as string; };
             ShieldEvent = false;
         }
 

@@ -26,5 +26,16 @@ namespace System.Windows.Forms
             }
             return cell.Value;
         }
+
+        /// <summary>
+        /// A grid's EditingControlShowing handler: under Mono a combo box cell's list bound to a table opens at its first
+        /// item, not at the one the cell shows, and a list left without a pick commits it; the list starts at the cell's item.
+        /// </summary>
+        public static void OpenAtShownItem(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            ComboBox comboBox = e.Control as ComboBox;
+            int index = comboBox?.FindStringExact(((DataGridView)sender).CurrentCell.FormattedValue as string) ?? -1;
+            if (index >= 0) comboBox.SelectedIndex = index;
+        }
     }
 }

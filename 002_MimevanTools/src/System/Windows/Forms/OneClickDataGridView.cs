@@ -17,10 +17,6 @@ namespace System.Windows.Forms
                 ComboBox comboBox = EditingControl as ComboBox;
                 if (comboBox != null)
                 {
-                    // Under Mono a list bound to a table opens at the table's current row, not at the cell's
-                    // shown value, and a click elsewhere would commit that row: it opens at the value.
-                    int shown = comboBox.FindStringExact(CurrentCell.Value as string);
-                    if (shown >= 0) comboBox.SelectedIndex = shown;
                     comboBox.DroppedDown = true;
                 }
             }
@@ -28,11 +24,7 @@ namespace System.Windows.Forms
 
         protected override void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
-            // Under Mono a list bound to a table opens at its first item, not at the one the cell shows, and a list
-            // left without a pick commits it: the list starts at the cell's item.
-            ComboBox comboBox = e.Control as ComboBox;
-            int index = comboBox?.FindStringExact(CurrentCell.FormattedValue as string) ?? -1;
-            if (index >= 0) comboBox.SelectedIndex = index;
+            DataGridViewComboBoxCellValue.OpenAtShownItem(this, e);
             base.OnEditingControlShowing(e);
         }
     }
