@@ -387,8 +387,8 @@ namespace PelmeDor.P500.GUI
                                         dt.Rows.Add(newValueDR);
                                     }
                                     ValueCell.DisplayMember = "Name";
-                                    // The combo stores the "Code" column, so the values written
-                                    // back on save are codes, not names or "Value" entries.
+                                    // The combo's value member is the "Code" column, which the save
+                                    // writes back (not names or "Value" entries).
                                     ValueCell.ValueMember = "Code";
                                     ValueCell.DataSource = dt;
                                     row.Cells.Insert(1, ValueCell);//添加属性列表
@@ -445,7 +445,13 @@ namespace PelmeDor.P500.GUI
                                 // Property rows are matched to values by position only. Row 0
                                 // takes Byte16Order and row 6 takes WriteSingleHoldCode, so
                                 // GetPropertyList must return the properties in this same order.
+                                // Under Mono the cell shows its value as it is, so it holds the
+                                // name of the stored code (read back through ChosenValue).
                                 cell.Value = valueCodeList[row.Index];
+                                foreach (DataRow item in ((DataTable)cell.DataSource).Rows)
+                                {
+                                    if (item["Code"] as string == valueCodeList[row.Index]) cell.Value = item["Name"];
+                                }
                             }
                         }
                     }
@@ -550,6 +556,9 @@ namespace PelmeDor.P500.GUI
             this.ShieldEvent = true;
 
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first combo cell
+            // edited would otherwise make it on binding its list and commit "System.Data.DataRowView".
+            BindingContext = new BindingContext();
 
             this.ShieldEvent = false;
 
@@ -2377,15 +2386,15 @@ namespace PelmeDor.P500.GUI
 
                     JToken newJToken = new JObject();
                     newJToken["ParentId"] = parentId;
-                    // Cells[1].Value is the selected "Code". An empty selection makes Value null,
+                    // ChosenValue gives the selected "Code". An empty selection makes it null,
                     // and ToString then throws.
-                    newJToken["Byte16Order"] = rowCollection[0].Cells[1].Value.ToString();
-                    newJToken["Byte32Order"] = rowCollection[1].Cells[1].Value.ToString();
-                    newJToken["Byte64Order"] = rowCollection[2].Cells[1].Value.ToString();
-                    newJToken["StringOrder"] = rowCollection[3].Cells[1].Value.ToString();
-                    newJToken["StringEncode"] = rowCollection[4].Cells[1].Value.ToString();
-                    newJToken["WriteSingleCoilCode"] = rowCollection[5].Cells[1].Value.ToString();
-                    newJToken["WriteSingleHoldCode"] = rowCollection[6].Cells[1].Value.ToString();
+                    newJToken["Byte16Order"] = rowCollection[0].Cells[1].ChosenValue().ToString();
+                    newJToken["Byte32Order"] = rowCollection[1].Cells[1].ChosenValue().ToString();
+                    newJToken["Byte64Order"] = rowCollection[2].Cells[1].ChosenValue().ToString();
+                    newJToken["StringOrder"] = rowCollection[3].Cells[1].ChosenValue().ToString();
+                    newJToken["StringEncode"] = rowCollection[4].Cells[1].ChosenValue().ToString();
+                    newJToken["WriteSingleCoilCode"] = rowCollection[5].Cells[1].ChosenValue().ToString();
+                    newJToken["WriteSingleHoldCode"] = rowCollection[6].Cells[1].ChosenValue().ToString();
 
                     log.Debug("调用数据库模块修改ModBus属性");
                     //调修改属性的接口

@@ -121,8 +121,8 @@ namespace Program.Tests.P500
 
         /// <summary>
         /// A Modbus RTU device on a COM port: its variable screen (064's, opened by 041's device node) saves a row typed
-        /// into it, its description left empty, through the route it chooses by the device's brand (041's actuator, whose
-        /// task page runs on the GUI stack's root).
+        /// into it, its description left empty and its OPC box clicked last, through the route it chooses by the device's
+        /// brand (041's actuator, whose task page runs on the GUI stack's root), and the device's properties.
         /// </summary>
         [Fact]
         public void AModbusRTUDevicesVariableTypedIntoItsScreenIsSaved()
@@ -141,15 +141,33 @@ namespace Program.Tests.P500
             row.Cells[0].Value = "Power";
             row.Cells[3].Value = "INT";
             row.Cells[4].Value = "10";
+            // Its address edited in the grid, then its OPC box clicked last: leaving the grid for Save ends that edit.
+            form.ActiveControl = grid;
+            grid.CurrentCell = row.Cells[4];
+            grid.BeginEdit(true);
+            grid.CurrentCell = row.Cells[5];
+            grid.BeginEdit(false);
+            ((IDataGridViewEditingCell)row.Cells[5]).EditingCellFormattedValue = true;
+            Button save = (Button)form.Controls.Find("saveBtn", true)[0];
+            form.ActiveControl = save;
 
-            ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
+            save.PerformClick();
             // The screen shows the saved rows again (each row then holds its variable) once the save is done.
             for (int i = 0; i < 500 && row.DataGridView != null; i++)
                 Thread.Sleep(10);
             // The save's RenderUI runs on the root window's thread: the form is closed once it has ended.
             ((Control)TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI).Invoke((MethodInvoker)(() => { }));
+            // A click into the grid after the save.
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            JToken saved = ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).Single();
+            Assert.Equal(new object[] { "Power", true }, new object[] { saved.Value<string>("Name"), saved.Value<bool>("OPC") });
+
+            // Its device properties: a byte order picked is saved by its code (Mono's combo cell keeps the name it shows).
+            ((TabControl)form.Controls.Find("tabControl", true)[0]).SelectedIndex = 1;
+            ((DataGridView)form.Controls.Find("dataGridViewProperty", true)[0]).Rows[1].Cells[1].Value = "2-2143";
+            Common.SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("btnPropSave", true)[0]).PerformClick);
             form.Close();
-            Assert.Equal("Power", ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).Single().Value<string>("Name"));
+            Assert.Equal("2", ((JToken)Request(tr, "/ModBus/GetPropertyByParentId", deviceId)).Value<string>("Byte32Order"));
         }
 
         /// <summary>

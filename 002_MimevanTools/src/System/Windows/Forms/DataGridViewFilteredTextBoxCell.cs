@@ -30,11 +30,11 @@ namespace System.Windows.Forms
         public override void DetachEditingControl()
         {
             base.DetachEditingControl();
-            // Mono's grid keeps the editing control among its own controls after the edit: hide it.
-            Control editingControl = DataGridView == null ? null : DataGridView.EditingControl;
-            if (editingControl != null && editingControl.Parent == DataGridView)
+            // Mono's grid keeps the editing control after the edit, so a check box cell edited next read its value from
+            // this box and its edit never ended: release it through the grid's internal setter, as Mono's own cells do.
+            if (DataGridView != null)
             {
-                editingControl.Visible = false;
+                typeof(DataGridView).GetProperty("EditingControlInternal", Reflection.BindingFlags.Instance | Reflection.BindingFlags.NonPublic)?.SetValue(DataGridView, null);
             }
         }
 
