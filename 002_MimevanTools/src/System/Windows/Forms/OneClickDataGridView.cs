@@ -17,10 +17,6 @@ namespace System.Windows.Forms
                 ComboBox comboBox = EditingControl as ComboBox;
                 if (comboBox != null)
                 {
-                    // Mono's combo cell opens a listed box on the list's first item: start it on the item the cell shows,
-                    // so a list left without a pick keeps the cell's value.
-                    int shown = comboBox.FindStringExact(CurrentCell.Value as string ?? "");
-                    if (shown >= 0) comboBox.SelectedIndex = shown;
                     comboBox.DroppedDown = true;
                 }
             }
