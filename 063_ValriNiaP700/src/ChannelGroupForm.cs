@@ -52,6 +52,9 @@ namespace ValriNia.P700
         {
             ShieldEvent = true;
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first module cell edited would
+            // otherwise make it on binding its list, and the grid, rebinding, would commit the cell blank.
+            BindingContext = new BindingContext();
             ShieldEvent = false;
         }
 

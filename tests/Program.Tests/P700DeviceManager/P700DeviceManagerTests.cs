@@ -259,14 +259,22 @@ namespace Program.Tests.P700DeviceManager
                 form.Show(F.Start.Main);
                 try
                 {
+                    // An empty slot's module cell edited first on the fresh form keeps "Empty".
+                    var modules = (DataGridView)((SplitContainer)form.Controls.Find("splitContainer", true).Single()).Panel1.Controls.Find("dataGridView", true).Single();
+                    modules.CurrentCell = modules.Rows[1].Cells[1];
+                    modules.BeginEdit(true);
+                    modules.EndEdit();
+                    Assert.Equal("Empty", modules.Rows[1].Cells[1].Value);
                     Control panel = form.Controls.Find("channlContentPanel", true).Single().Controls.Cast<Control>().Single();
                     Assert.IsType<AI710ChannelListPanel>(panel);
                     var grid = (DataGridView)panel.Controls.Find("dataGridView", true).Single();
                     DataGridViewCell type = grid.Rows[0].Cells[1];
                     Assert.Equal("4-20 mA", type.Value);
-                    // Editing it first leaves the type as it is (the grid rebinding under Mono would store the list item's text).
+                    // Editing it first leaves the type as it is (the grid rebinding under Mono would store the list item's text),
+                    // and its list opens at the type it shows, not at the first (which a click elsewhere would commit).
                     grid.CurrentCell = type;
                     grid.BeginEdit(true);
+                    Assert.Equal("4-20 mA", grid.EditingControl.Text);
                     Assert.Equal("2", (string)channel["ChannelType"]);
                     grid.CancelEdit();
                     // Under Mono a chosen entry is kept as the name it shows.
