@@ -51,6 +51,9 @@ namespace PelmeDor.P500.GUI
         public UpdateDI510ChannelListPageForm()
         {
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first type cell edited would otherwise
+            // make it on binding its list, and the grid, rebinding, would commit the cell with its list item's text.
+            BindingContext = new BindingContext();
         }
 
         /// <summary>
@@ -170,6 +173,7 @@ namespace PelmeDor.P500.GUI
                     .Request();
                     // If the list comes back empty or the call fails, the combo box gets no data
                     // source and only the stored type value is set on it.
+                    string shownName = channelType;
                     if (channelTypeJArray != null && channelTypeJArray.Count > 0)
                     {
                         DataTable channelTypeListDT = new DataTable();
@@ -183,13 +187,15 @@ namespace PelmeDor.P500.GUI
                             typeRow["Name"] = typeName;
                             typeRow["Value"] = typeValue;
                             channelTypeListDT.Rows.Add(typeRow);
+                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
+                            if (typeValue == channelType) shownName = typeName;
                         }
                         channelTypeListCell.DisplayMember = "Name";
                         channelTypeListCell.ValueMember = "Value";
                         channelTypeListCell.DataSource = channelTypeListDT;
                     }
                     //     选中当前的类型
-                    channelTypeListCell.Value = channelType;
+                    channelTypeListCell.Value = shownName;
                     row.Cells.Insert(3, channelTypeListCell);
                     // 描述
                     var descriptionCell = new DataGridViewTextBoxCell();

@@ -144,6 +144,7 @@ namespace PelmeDor.P500.GUI
                             .Request();
 
                         //根据查询到的全部通道类型创建动态列显示数据
+                        string shownName = channelType;
                         if (channelTypeJArray != null && channelTypeJArray.Count > 0)
                         {
                             DataTable channelTypeListDataTable = new DataTable();
@@ -158,16 +159,18 @@ namespace PelmeDor.P500.GUI
                                 dataRow["Name"] = channelTypeName;
                                 dataRow["Value"] = channelTypeValue;
                                 channelTypeListDataTable.Rows.Add(dataRow);
+                                // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
+                                if (channelTypeValue == channelType) shownName = channelTypeName;
                             }
-                            // Name is what the user sees and Value is what gets stored in the cell
-                            // and sent back as ChannelType.
+                            // Name is what the user sees; the Value is read back through ChosenValue and sent
+                            // as ChannelType.
                             channelTypeColumnTextBoxCell.DisplayMember = "Name";
                             channelTypeColumnTextBoxCell.ValueMember = "Value";
                             channelTypeColumnTextBoxCell.DataSource = channelTypeListDataTable;
                         }
 
                         //绑定与通道名称匹配的通道类型
-                        channelTypeColumnTextBoxCell.Value = channelType;
+                        channelTypeColumnTextBoxCell.Value = shownName;
                         dataGridViewRow.Cells.Insert(3, channelTypeColumnTextBoxCell);
 
                         //五,通道类型名称说明，只读
@@ -197,6 +200,9 @@ namespace PelmeDor.P500.GUI
         public UpdateDefaultChannelListPageForm()
         {
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first type cell edited would otherwise
+            // make it on binding its list, and the grid, rebinding, would commit the cell with its list item's text.
+            BindingContext = new BindingContext();
         }
 
         /// <summary>

@@ -73,8 +73,24 @@ namespace Program.Tests.P500
             Assert.Equal(new[] { 8, 8, 8 }, hostGroups.Where(g => g.Name.Contains("DI510")).Select(g => ((HostVariables)g.Variables).List.Count));
             var channels = (JArray)Request(tr, "/Channel/GetChannelList", groups[1].Value<string>("Id"));
             Assert.Equal(4, channels.Count);
-            Request(tr, "/Business/Channel/Default/UpdateChannelList", new JArray(new JObject { ["ChannelId"] = channels[0]["Id"], ["ChannelType"] = "1", ["OPC"] = true }));
-            Assert.True(((JToken)Request(tr, "/Channel/GetChannel", channels[0].Value<string>("Id"))).Value<bool>("OPC"));
+            // The AI530's channels on their screen: a type shows its name, a first edit keeps it, a type picked is saved by its code.
+            Host.ShowRoot();
+            Form form = AddInHost.Field<IAppSession>(tr, "AppSession").GetAppBean("UpdateDefaultChannelListPageForm").GetValue<Form>();
+            form.Tag = groups[1];
+            form.Show();
+            DataGridView grid = (DataGridView)form.Controls.Find("dataGridView", true)[0];
+            Assert.Equal("4-20 mA", grid.Rows[1].Cells[3].Value);
+            grid.CurrentCell = grid.Rows[1].Cells[3];
+            grid.BeginEdit(true);
+            grid.EndEdit();
+            Assert.Equal("4-20 mA", grid.Rows[1].Cells[3].Value);
+            grid.Rows[0].Cells[3].Value = "0-10 V";
+            grid.Rows[0].Cells[2].Value = true;
+            ((Button)form.Controls.Find("okBtn", true)[0]).PerformClick();
+            for (int i = 0; i < 500 && !form.IsDisposed; i++)
+                Thread.Sleep(10);
+            JToken saved = (JToken)Request(tr, "/Channel/GetChannel", channels[0].Value<string>("Id"));
+            Assert.Equal(new object[] { "2", true }, new object[] { saved.Value<string>("ChannelType"), saved.Value<bool>("OPC") });
         }
 
         [Fact]
