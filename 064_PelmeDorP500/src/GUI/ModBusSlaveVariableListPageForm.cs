@@ -51,6 +51,11 @@ namespace PelmeDor.P500.GUI
         private bool ShieldEvent = false;
 
         /// <summary>
+        /// 编辑前的单元格值
+        /// </summary>
+        private object ValueBeforeEdit = null;
+
+        /// <summary>
         /// 变量名检查列表
         /// </summary>
         private List<string> VariableNameCheckBuffer = null;
@@ -559,6 +564,7 @@ namespace PelmeDor.P500.GUI
             // The form's own binding context, made before any edit: under Mono the first combo cell
             // edited would otherwise make it on binding its list and commit "System.Data.DataRowView".
             BindingContext = new BindingContext();
+            dataGridView.CellBeginEdit += (sender, e) => ValueBeforeEdit = dataGridView[e.ColumnIndex, e.RowIndex].Value;
 
             this.ShieldEvent = false;
 
@@ -898,6 +904,9 @@ namespace PelmeDor.P500.GUI
                 DataGridViewCell changedCell = row.Cells[e.ColumnIndex];
                 object chosenValue = changedCell.ChosenValue();
                 if (!ReferenceEquals(chosenValue, changedCell.Value)) changedCell.Value = chosenValue;
+                // A list left without a pick (Escape, a click elsewhere) commits the item it shows: the value the cell held
+                // before its edit leaves the row as it is.
+                if (dataGridView.IsCurrentCellInEditMode && Equals(chosenValue, ValueBeforeEdit)) goto endPoint;
 
                 DataGridViewComboBoxCell functionCodeCell = row.Cells[1] as DataGridViewComboBoxCell;
                 if (functionCodeCell == null)

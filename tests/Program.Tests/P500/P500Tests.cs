@@ -139,7 +139,7 @@ namespace Program.Tests.P500
             DataGridViewRow row = grid.Rows[grid.Rows.Add()];
             row.Cells[1].Value = "4";
             row.Cells[0].Value = "Power";
-            row.Cells[3].Value = "INT";
+            row.Cells[3].Value = "REAL";
             row.Cells[4].Value = "10";
             // Its address edited in the grid, then its OPC box clicked last: leaving the grid for Save ends that edit.
             form.ActiveControl = grid;
@@ -159,6 +159,12 @@ namespace Program.Tests.P500
             ((Control)TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI).Invoke((MethodInvoker)(() => { }));
             // A click into the grid after the save.
             grid.CurrentCell = grid.Rows[0].Cells[0];
+            // Its register list opened and left by a click elsewhere, without a pick: the row keeps its code and data type.
+            grid.CurrentCell = grid.Rows[0].Cells[1];
+            grid.BeginEdit(true);
+            ((ComboBox)grid.EditingControl).DroppedDown = true;
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            Assert.Equal(new object[] { "4", "REAL" }, new[] { grid.Rows[0].Cells[1].Value, grid.Rows[0].Cells[3].Value });
             JToken saved = ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).Single();
             Assert.Equal(new object[] { "Power", true }, new object[] { saved.Value<string>("Name"), saved.Value<bool>("OPC") });
 

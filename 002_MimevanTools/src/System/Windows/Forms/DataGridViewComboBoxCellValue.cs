@@ -29,13 +29,16 @@ namespace System.Windows.Forms
 
         /// <summary>
         /// A grid's EditingControlShowing handler: under Mono a combo box cell's list bound to a table opens at its first
-        /// item, not at the one the cell shows, and a list left without a pick commits it; the list starts at the cell's item.
+        /// item, not at the one the cell shows, and a list left without a pick commits it; the list starts at the cell's item
+        /// (the one of its text, else the one whose value member the cell holds).
         /// </summary>
         public static void OpenAtShownItem(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
             ComboBox comboBox = e.Control as ComboBox;
-            int index = comboBox?.FindStringExact(((DataGridView)sender).CurrentCell.FormattedValue as string) ?? -1;
+            DataGridViewCell cell = ((DataGridView)sender).CurrentCell;
+            int index = comboBox?.FindStringExact(cell.FormattedValue as string) ?? -1;
             if (index >= 0) comboBox.SelectedIndex = index;
+            else if (comboBox?.DataSource != null && cell.Value != null) comboBox.SelectedValue = cell.Value;
         }
     }
 }
