@@ -23,6 +23,9 @@ namespace PelmeDor.P700.GUI
         public COMPortPageForm()
         {
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first cell edited would otherwise
+            // make it on binding its list, and the grid, rebinding, would commit the cell blank.
+            BindingContext = new BindingContext();
         }
 
         #region IAppUI implementation
