@@ -349,10 +349,11 @@ namespace PelmeDor.Common.GUI
                                         log.Error(ex, "配置模块未能成功获取西门子PLC读写类型列表");
                                     })
                                     .Request();
+                        string shownName = ioType;
                         if (ioTypeJArray != null && ioTypeJArray.Count > 0)
                         {
-                            // The IO type cell binds to a table: Name is shown and Value is
-                            // stored. The saved ioType must therefore match a Value, not a Name.
+                            // The IO type cell binds to a table: Name is shown, and the save reads
+                            // the Value back through ChosenValue.
                             DataTable ioTypeDataTable = new DataTable();
                             ioTypeDataTable.Columns.Add("Name");
                             ioTypeDataTable.Columns.Add("Value");
@@ -364,12 +365,14 @@ namespace PelmeDor.Common.GUI
                                 row["Name"] = name_;
                                 row["Value"] = value_;
                                 ioTypeDataTable.Rows.Add(row);
+                                // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
+                                if (value_ == ioType) shownName = name_;
                             }
                             ioTypeCell.DisplayMember = "Name";
                             ioTypeCell.ValueMember = "Value";
                             ioTypeCell.DataSource = ioTypeDataTable;
                         }
-                        ioTypeCell.Value = ioType;
+                        ioTypeCell.Value = shownName;
                         #endregion
                     }
                     viableRow.Cells.Insert(3, ioTypeCell);

@@ -40,8 +40,8 @@ namespace Program.Tests.Common
         }
 
         /// <summary>
-        /// The variable list form stores a variable's chosen IO type by its value: under Mono the edited cell holds
-        /// the name it shows.
+        /// The variable list form shows a variable's IO type by its name and stores a chosen one by its value: under
+        /// Mono the cell shows its value as it is, and the edited cell holds the name it shows.
         /// </summary>
         [Fact]
         public void ASiemensVariableEditStoresTheChosenIOType()
@@ -57,7 +57,9 @@ namespace Program.Tests.Common
             form.Show();
             var grid = (DataGridView)form.Controls.Find("dataGridView", true).Single();
             var ioType = (DataGridViewComboBoxCell)grid.Rows[0].Cells[3];
-            DataRow other = ((DataTable)ioType.DataSource).Rows.Cast<DataRow>().First(r => (string)r["Value"] != "0");
+            var ioTypes = ((DataTable)ioType.DataSource).Rows.Cast<DataRow>();
+            Assert.Equal(ioTypes.Single(r => (string)r["Value"] == "0")["Name"], ioType.Value);
+            DataRow other = ioTypes.First(r => (string)r["Value"] != "0");
             ioType.Value = other["Name"];
             ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
             for (int i = 0; i < 100 && ((JToken)App.Request("/PLC/GetVariable", id)).Value<string>("IOType") == "0"; i++)
