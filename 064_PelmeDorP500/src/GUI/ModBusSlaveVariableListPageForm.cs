@@ -905,8 +905,8 @@ namespace PelmeDor.P500.GUI
                 object chosenValue = changedCell.ChosenValue();
                 if (!ReferenceEquals(chosenValue, changedCell.Value)) changedCell.Value = chosenValue;
                 // A list left without a pick (Escape, a click elsewhere) commits the item it shows: the value the cell held
-                // before its edit leaves the row as it is.
-                if (dataGridView.IsCurrentCellInEditMode && Equals(chosenValue, ValueBeforeEdit)) goto endPoint;
+                // before its edit leaves a row that has its IO type as it is (a new row's first pick still fills it).
+                if (dataGridView.IsCurrentCellInEditMode && Equals(chosenValue, ValueBeforeEdit) && !string.IsNullOrEmpty(row.Cells[2].Value as string)) goto endPoint;
 
                 DataGridViewComboBoxCell functionCodeCell = row.Cells[1] as DataGridViewComboBoxCell;
                 if (functionCodeCell == null)
