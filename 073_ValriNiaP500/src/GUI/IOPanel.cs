@@ -169,19 +169,7 @@ namespace ValriNia.P500.GUI
                             currentContainer.First = jToken;
 
                             DataGridViewCell moduleTypeNameCell = currentRow.Cells[1];
-                            string moduleTypeName = jToken.Value<string>("ModuleTypeName");
-                            // Any name containing AI530 or AI540 is replaced by a fixed label, so
-                            // the cell value matches the text the type list is expected to offer;
-                            // Compare and the module cell's handler apply the same mapping: all must stay in step.
-                            if (moduleTypeName.Contains("AI530"))
-                            {
-                                moduleTypeName = "AI530(RTD)";
-                            }
-                            if (moduleTypeName.Contains("AI540"))
-                            {
-                                moduleTypeName = "AI540(TC)";
-                            }
-                            moduleTypeNameCell.Value = moduleTypeName;
+                            moduleTypeNameCell.Value = ShownModuleName(jToken.Value<string>("ModuleTypeName"));
                             DataGridViewTextBoxCell stateCell = currentRow.Cells[2] as DataGridViewTextBoxCell;
                             stateCell.Value = configuredState;
                         }
@@ -417,6 +405,23 @@ namespace ValriNia.P500.GUI
 
         }
 
+        /// <summary>
+        /// The name a module's cell shows: any name containing AI530 or AI540 is replaced by a fixed label, so the cell
+        /// value matches the text the type list is expected to offer.
+        /// </summary>
+        private static string ShownModuleName(string moduleTypeName)
+        {
+            if (moduleTypeName.Contains("AI530"))
+            {
+                moduleTypeName = "AI530(RTD)";
+            }
+            if (moduleTypeName.Contains("AI540"))
+            {
+                moduleTypeName = "AI540(TC)";
+            }
+            return moduleTypeName;
+        }
+
         // Refreshes every slot's type and state from its container and rebuilds the channel list
         // for the current row, with events shielded so nothing here counts as an edit.
         public void Compare()
@@ -435,16 +440,7 @@ namespace ValriNia.P500.GUI
 
 
                     DataGridViewCell typeCell = dataGridViewRow.Cells[1];
-                    string moduleTypeName = displayContainer.Value<string>("ModuleTypeName");
-                    if (moduleTypeName.Contains("AI530"))
-                    {
-                        moduleTypeName = "AI530(RTD)";
-                    }
-                    if (moduleTypeName.Contains("AI540"))
-                    {
-                        moduleTypeName = "AI540(TC)";
-                    }
-                    typeCell.Value = moduleTypeName;
+                    typeCell.Value = ShownModuleName(displayContainer.Value<string>("ModuleTypeName"));
                     DataGridViewTextBoxCell stateCell = dataGridViewRow.Cells[2] as DataGridViewTextBoxCell;
                     // The state text comes from the container, in place of the fixed configured
                     // text RenderUI uses.
@@ -511,8 +507,8 @@ namespace ValriNia.P500.GUI
                     string changedComboBoxValues = changedCell.Value.ToString();
                     // Under Mono a list closed without a pick commits the name it shows: the row's module, named as
                     // Compare names it, stays as it is.
-                    string moduleTypeName = channelGroupContainer.DisplayMember?.Value<string>("ModuleTypeName") ?? emptyState;
-                    if (changedComboBoxValues == (moduleTypeName.Contains("AI530") ? "AI530(RTD)" : moduleTypeName.Contains("AI540") ? "AI540(TC)" : moduleTypeName))
+                    JToken rowModule = channelGroupContainer.DisplayMember;
+                    if (changedComboBoxValues == (rowModule == null ? emptyState : ShownModuleName(rowModule.Value<string>("ModuleTypeName"))))
                     {
                         ShieldEvent = false;
                         return;
