@@ -28,6 +28,23 @@ namespace System.Windows.Forms
         }
 
         /// <summary>
+        /// What a combo box cell bound to a table holds for a value of its value member: on Windows the value itself (.NET
+        /// looks a bound cell's value up among its value members, and raises DataError for any other); under Mono, whose
+        /// cell shows its value as it is, the "Name" of that value's item (read back through ChosenValue). A value no item
+        /// has is given as it is.
+        /// </summary>
+        public static object ValueFor(this DataGridViewComboBoxCell cell, object value)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT || !(cell.DataSource is DataTable table)) return value;
+            string member = string.IsNullOrEmpty(cell.ValueMember) ? "Value" : cell.ValueMember;
+            foreach (DataRow item in table.Rows)
+            {
+                if (Convert.ToString(item[member]) == Convert.ToString(value)) return item["Name"];
+            }
+            return value;
+        }
+
+        /// <summary>
         /// A grid's EditingControlShowing handler: under Mono a combo box cell's list bound to a table opens at its first
         /// item, not at the one the cell shows, and a list left without a pick commits it; the list starts at the cell's item
         /// (the one of its text, else the one whose value member the cell holds).
