@@ -141,8 +141,6 @@ namespace ValriNia.P700
 
                             log.Debug($"调用配置模块获取通道类型列表");
                             JArray channelTypeJArray = null;
-                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                            string channelTypeName = channelType;
 
                             // Sends the same keys as the single-type lookup. The reply is expected
                             // to be an array of entries with Name, Value and Description.
@@ -187,21 +185,20 @@ namespace ValriNia.P700
                                     if (value == channelType)
                                     {
                                         description = descriptionTmp;
-                                        channelTypeName = jChannelType.Value<string>("Name");
                                     }
                                     dataTable.Rows.Add(dr);
                                 }
 
                                 
                                 // Name is shown and Value is stored (see DisplayMember and
-                                // ValueMember above), so the cell value is the type code and not
-                                // the display text.
+                                // ValueMember above): the cell holds the type code, under Mono
+                                // its Name (ValueFor below, read back through ChosenValue).
                                 cellComboBox.DataSource = dataTable;
                             }
 
                             // Set even when the list is empty or the request failed, so the cell
                             // keeps the stored type whether or not a matching entry exists.
-                            cellComboBox.Value = channelTypeName;
+                            cellComboBox.Value = cellComboBox.ValueFor(channelType);
 
                             cellChannelType = cellComboBox;
                         }

@@ -114,8 +114,6 @@ namespace ValriNia.P700 {
                             #region 从T-LOCAL获取通道类型列表
                             log.Debug("调用配置模块获取通道类型列表");
                             JArray channelTypeJArray = null;
-                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                            string shownName = channelTypeName;
                             Dictionary<string, string> param3 = new Dictionary<string, string>();
                             param3.Add("ModuleType", moduleType);
                             param3.Add("IOType", iOType);
@@ -147,16 +145,15 @@ namespace ValriNia.P700 {
                                     row3["Description"] = description;
                                     // The description shown is taken from the list entry whose
                                     // Value equals the stored type; with no match it stays blank.
-                                    if (typeName == channelTypeName) {
+                                    if (typeName == channelTypeName)
                                         text = description;
-                                        shownName = channelTypeJToken.Value<string>("Name");
-                                    }
                                     comboBoxDataTable.Rows.Add(row3);
                                 }
                                 comboBoxCell.DataSource = comboBoxDataTable;
                             }
-                            // Set after the data source, as the name of the entry whose Value is the stored type.
-                            comboBoxCell.Value = shownName;
+                            // Set after the data source so the value can match a ValueMember
+                            // entry (under Mono, that entry's Name).
+                            comboBoxCell.Value = comboBoxCell.ValueFor(channelTypeName);
                             #endregion
                             channelTypeCell = comboBoxCell;
                         }

@@ -282,8 +282,6 @@ namespace ValriNia.P500.GUI
                             }
                             string displayChannelTypeDescription = null;
                             string realChannelType = singleChannelToken.Value<string>("ChannelType");
-                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                            string displayChannelTypeName = realChannelType;
                             DataGridViewCell cell = null;
                             #endregion
 
@@ -369,15 +367,16 @@ namespace ValriNia.P500.GUI
                                         if (channelTypeValue == realChannelType)
                                         {
                                             displayChannelTypeDescription = channelTypeDescription;
-                                            displayChannelTypeName = channelTypeToken.Value<string>("Name");
                                         }
                                         channelTypeTable.Rows.Add(channelTypeRow);
                                     }
                                     channelTypeComboBoxCell.DataSource = channelTypeTable;
                                 }
-                                // The cell value is the type's Name (read back through ChosenValue);
-                                // a value missing from the list can fail the grid's check for that cell.
-                                channelTypeComboBoxCell.Value = displayChannelTypeName;
+                                // The cell value is the type's Value, not its Name, because
+                                // ValueMember is "Value" (under Mono its Name, read back through
+                                // ChosenValue); a value missing from the list can fail the grid's
+                                // check for that cell.
+                                channelTypeComboBoxCell.Value = channelTypeComboBoxCell.ValueFor(realChannelType);
                                 cell = channelTypeComboBoxCell;
                             }
 
