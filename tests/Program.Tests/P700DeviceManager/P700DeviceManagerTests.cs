@@ -322,13 +322,18 @@ namespace Program.Tests.P700DeviceManager
             JToken ioc = device["IOC"];
             Assert.Equal("DI710", (string)ioc["ModuleList"][0]["ModuleTypeName"]);
 
-            JToken ao = F.Request("/Hardware/ChannelGroup/GetGroupByName", "AO710");
+            JToken ao = F.Request("/Hardware/ChannelGroup/GetGroupByName", "AO710"), dO = F.Request("/Hardware/ChannelGroup/GetGroupByName", "DO710");
             ao["PositionName"] = "2";
+            dO["PositionName"] = "3";
             ((JArray)ioc["ModuleList"]).Add(ao);
+            ((JArray)ioc["ModuleList"]).Add(dO);
             F.Request("/Remote/ChannelGroup/UpdateIOC", device);
             F.WaitFor(b => F.Received("io.xml", 2) != null);
-            Assert.Equal(new[] { "DI710", "AO710" }, F.Request("/Remote/ChannelGroup/GetIOC", F.Device700(2))["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
-            Assert.Equal(new[] { "DI710", "AO710" }, F.Request("/Remote/CI710/GetDevice", F.Device700(2))["IOC"]["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
+            JToken read = F.Request("/Remote/ChannelGroup/GetIOC", F.Device700(2));
+            Assert.Equal(new[] { "DI710", "AO710", "DO710" }, read["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
+            // The catalogue's DO710 is sent with its channels' type.
+            Assert.All(read["ModuleList"][2]["ChannelList"], c => Assert.Equal("0", (string)c["ChannelType"]));
+            Assert.Equal(new[] { "DI710", "AO710", "DO710" }, F.Request("/Remote/CI710/GetDevice", F.Device700(2))["IOC"]["ModuleList"].Select(m => (string)m["ModuleTypeName"]));
         }
     }
 }
