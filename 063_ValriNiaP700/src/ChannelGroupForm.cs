@@ -326,6 +326,13 @@ namespace ValriNia.P700
                 // This is the item the user picked. If it equals the localized Empty text, the
                 // slot is cleared.
                 string value = datagridview_typecell.Value.ToString();
+                // Under Mono a list closed without a pick commits the name it shows: the row's module stays as it is.
+                JToken rowModule = default_ChannelGroupContainer.DisplayMember;
+                if (value == (rowModule == null ? empty_string : rowModule.Value<string>("ModuleTypeName")))
+                {
+                    ShieldEvent = false;
+                    return;
+                }
                 if (value == empty_string)
                 {
                     default_ChannelGroupContainer.User = null;

@@ -283,6 +283,11 @@ namespace Program.Tests.P700DeviceManager
                     Assert.Equal("0", (string)channel["LowerLimit"]);
                     Assert.Equal("10", (string)channel["UpperLimit"]);
                     Assert.Equal("0-10 V", grid.Rows[0].Cells[3].Value);
+                    // Its module's list opened and left without a pick commits the name it shows: the module stays as it is.
+                    modules.CurrentCell = modules.Rows[0].Cells[1];
+                    modules.BeginEdit(true);
+                    modules.EndEdit();
+                    Assert.Equal(new object[] { "Configured", "0-10 V" }, new[] { modules.Rows[0].Cells[2].Value, grid.Rows[0].Cells[1].Value });
                 }
                 finally { form.Close(); }
                 return 0;
