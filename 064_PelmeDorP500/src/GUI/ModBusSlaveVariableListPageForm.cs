@@ -450,13 +450,9 @@ namespace PelmeDor.P500.GUI
                                 // Property rows are matched to values by position only. Row 0
                                 // takes Byte16Order and row 6 takes WriteSingleHoldCode, so
                                 // GetPropertyList must return the properties in this same order.
-                                // Under Mono the cell shows its value as it is, so it holds the
-                                // name of the stored code (read back through ChosenValue).
-                                cell.Value = valueCodeList[row.Index];
-                                foreach (DataRow item in ((DataTable)cell.DataSource).Rows)
-                                {
-                                    if (item["Code"] as string == valueCodeList[row.Index]) cell.Value = item["Name"];
-                                }
+                                // The cell holds what its list gives for the stored code (its name
+                                // under Mono, read back through ChosenValue).
+                                cell.Value = cell.ValueFor(valueCodeList[row.Index]);
                             }
                         }
                     }
