@@ -173,7 +173,6 @@ namespace PelmeDor.P500.GUI
                     .Request();
                     // If the list comes back empty or the call fails, the combo box gets no data
                     // source and only the stored type value is set on it.
-                    string shownName = channelType;
                     if (channelTypeJArray != null && channelTypeJArray.Count > 0)
                     {
                         DataTable channelTypeListDT = new DataTable();
@@ -187,15 +186,13 @@ namespace PelmeDor.P500.GUI
                             typeRow["Name"] = typeName;
                             typeRow["Value"] = typeValue;
                             channelTypeListDT.Rows.Add(typeRow);
-                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                            if (typeValue == channelType) shownName = typeName;
                         }
                         channelTypeListCell.DisplayMember = "Name";
                         channelTypeListCell.ValueMember = "Value";
                         channelTypeListCell.DataSource = channelTypeListDT;
                     }
                     //     选中当前的类型
-                    channelTypeListCell.Value = shownName;
+                    channelTypeListCell.Value = channelTypeListCell.ValueFor(channelType);
                     row.Cells.Insert(3, channelTypeListCell);
                     // 描述
                     var descriptionCell = new DataGridViewTextBoxCell();

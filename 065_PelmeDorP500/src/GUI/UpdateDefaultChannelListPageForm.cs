@@ -144,7 +144,6 @@ namespace PelmeDor.P500.GUI
                             .Request();
 
                         //根据查询到的全部通道类型创建动态列显示数据
-                        string shownName = channelType;
                         if (channelTypeJArray != null && channelTypeJArray.Count > 0)
                         {
                             DataTable channelTypeListDataTable = new DataTable();
@@ -159,8 +158,6 @@ namespace PelmeDor.P500.GUI
                                 dataRow["Name"] = channelTypeName;
                                 dataRow["Value"] = channelTypeValue;
                                 channelTypeListDataTable.Rows.Add(dataRow);
-                                // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                                if (channelTypeValue == channelType) shownName = channelTypeName;
                             }
                             // Name is what the user sees; the Value is read back through ChosenValue and sent
                             // as ChannelType.
@@ -170,7 +167,7 @@ namespace PelmeDor.P500.GUI
                         }
 
                         //绑定与通道名称匹配的通道类型
-                        channelTypeColumnTextBoxCell.Value = shownName;
+                        channelTypeColumnTextBoxCell.Value = channelTypeColumnTextBoxCell.ValueFor(channelType);
                         dataGridViewRow.Cells.Insert(3, channelTypeColumnTextBoxCell);
 
                         //五,通道类型名称说明，只读
