@@ -156,10 +156,11 @@ namespace PelmeDor.P700.GUI
                                     catchChannelTypeJToken = channelTypeJToken;
                                 }
                             }
-                            // The value is set after the DataSource, as the name of the entry whose
-                            // Value is the stored type (under Mono the cell shows its value as it is).
+                            // The value is set after the DataSource so it is matched against the
+                            // "Value" column rather than the display name (under Mono the cell holds
+                            // the name of the entry whose Value is the stored type).
                             channelTypeCell.DataSource = channelTypeDataTable;
-                            channelTypeCell.Value = catchChannelTypeJToken?.Value<string>("Name") ?? channelType;
+                            channelTypeCell.Value = channelTypeCell.ValueFor(channelType);
                         }
                         row.Cells.Insert(2, channelTypeCell);
 

@@ -97,8 +97,9 @@ namespace PelmeDor.P700.GUI
                         row.Cells.Insert(1, dataTypeCell);
 
                         DataGridViewComboBoxCell channelTypeCell = new DataGridViewComboBoxCell();
-                        // Under Mono the cell shows its Value as it is, so it holds the type's display
-                        // name; CheckChannelList reads the type value back through ChosenValue.
+                        // With ValueMember "Value", the cell holds the channel-type value (under Mono, whose
+                        // cell shows its Value as it is, the type's display name); CheckChannelList reads
+                        // the type value back through ChosenValue.
                         channelTypeCell.ValueMember = "Value";
                         channelTypeCell.DisplayMember = "Name";
 
@@ -162,7 +163,7 @@ namespace PelmeDor.P700.GUI
                             }
 
                             channelTypeCell.DataSource = dataTable;
-                            channelTypeCell.Value = mainChannelTypeJToken?.Value<string>("Name") ?? channelType;
+                            channelTypeCell.Value = channelTypeCell.ValueFor(channelType);
                         }
                         row.Cells.Insert(2, channelTypeCell);
 

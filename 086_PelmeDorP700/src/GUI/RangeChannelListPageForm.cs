@@ -139,9 +139,9 @@ namespace PelmeDor.P700.GUI
                             }
                             channelTypeCell.DataSource = channelTypeDataTable;
                             // The value is set only when the list loaded. Otherwise the combo cell
-                            // is left without a data source or value. Under Mono the cell shows its
-                            // value as it is, so it holds the stored type's name.
-                            channelTypeCell.Value = selectChannelTypeJToken?.Value<string>("Name") ?? preChannelType;
+                            // is left without a data source or value. Under Mono the cell holds the
+                            // stored type's name.
+                            channelTypeCell.Value = channelTypeCell.ValueFor(preChannelType);
                         }
                         newRow.Cells.Insert(2, channelTypeCell);
                         DataGridViewTextBoxCell lowerLimitCell = new DataGridViewTextBoxCell();
