@@ -169,9 +169,9 @@ namespace PelmeDor.P600.GUI {
                         //绑定列表数据
                         channelTypeCell.DataSource = importTable;
 
-                        //默认选中当前类型: under Mono the cell shows its value as it is, so it holds the type's name
-                        // (read back through ChosenValue).
-                        channelTypeCell.Value = selectedTypeJToken?.Value<string>("Name") ?? channelType;
+                        //默认选中当前类型: the type's value (under Mono, which shows a cell's value as it is, its name;
+                        // read back through ChosenValue).
+                        channelTypeCell.Value = channelTypeCell.ValueFor(channelType);
                     }
                 }
                 row.Cells.Insert(2, channelTypeCell);

@@ -160,9 +160,9 @@ namespace PelmeDor.P600.GUI
                             }
                         }
                         channelTypeCell.DataSource = channelTypeTable;
-                        // Set after DataSource, as the name of the entry whose Value is the stored type (under
-                        // Mono the cell shows its value as it is; read back through ChosenValue).
-                        channelTypeCell.Value = gainChannelTypeJToken?.Value<string>("Name") ?? channelType;
+                        // Set after DataSource: the stored type (under Mono, which shows a cell's value as it is,
+                        // the name of its entry; read back through ChosenValue).
+                        channelTypeCell.Value = channelTypeCell.ValueFor(channelType);
                     }
                 }
                 dataGridViewRow.Cells.Insert(2, channelTypeCell);

@@ -200,7 +200,7 @@ namespace PelmeDor.Common.GUI
                                     ioTypeCell.DisplayMember = "Name";
                                     ioTypeCell.ValueMember = "Value";
                                     ioTypeCell.DataSource = ioDataTable;
-                                    ioTypeCell.Value = ioTypeJArray[0].Value<string>("Name");
+                                    ioTypeCell.Value = ioTypeCell.ValueFor(ioTypeJArray[0].Value<string>("Value"));
                                 }
                             }
                         }
@@ -870,8 +870,6 @@ namespace PelmeDor.Common.GUI
                             dataRow["Name"] = ioNameString;
                             dataRow["Value"] = valueString;
                             dataRow["OrderNumber"] = orderNumberString;
-                            // The cell holds the type's Name (read back through ChosenValue).
-                            if (valueString == ioTypeString) ioTypeString = ioNameString;
 
                             ioDataTable.Rows.Add(dataRow);
                         }
@@ -880,9 +878,9 @@ namespace PelmeDor.Common.GUI
                         ioTypeCell.ValueMember = "Value";
                         ioTypeCell.DataSource = ioDataTable;
                     }
-                    // The IO type is set, as its Name, even when the list failed to load and the
-                    // cell has no data source (then as its Value).
-                    ioTypeCell.Value = ioTypeString;
+                    // The IO type is set even when the list failed to load and the cell has no data
+                    // source (then as its Value; under Mono, with the list, as its Name).
+                    ioTypeCell.Value = ioTypeCell.ValueFor(ioTypeString);
                     rowItem.Cells.Insert(2, ioTypeCell);
 
                     // 生成DataGridView单元格-AddrOffset
@@ -1000,7 +998,7 @@ namespace PelmeDor.Common.GUI
                         if (ioTypeJArray.Count > 0)
                         {
                             JToken itemToken = ioTypeJArray[0];
-                            ioTypeCell.Value = itemToken.Value<string>("Name");
+                            ioTypeCell.Value = ioTypeCell.ValueFor(itemToken.Value<string>("Value"));
                         }
                     }
                 }
@@ -1181,8 +1179,6 @@ namespace PelmeDor.Common.GUI
                                                     dataRow["Name"] = ioNameString;
                                                     dataRow["Value"] = valueString;
                                                     dataRow["OrderNumber"] = orderNumberInt;
-                                                    // The cell holds the type's Name (read back through ChosenValue).
-                                                    if (valueString == ioTypeString) ioTypeString = ioNameString;
 
                                                     ioDataTable.Rows.Add(dataRow);
                                                 }
@@ -1193,7 +1189,7 @@ namespace PelmeDor.Common.GUI
                                                 // Unlike batch generation, the IO type is set only
                                                 // when the list loaded. Otherwise the cell stays
                                                 // empty and fails validation.
-                                                ioTypeCell.Value = ioTypeString;
+                                                ioTypeCell.Value = ioTypeCell.ValueFor(ioTypeString);
                                             }
 
                                             rowItem.Cells.Insert(2, ioTypeCell);

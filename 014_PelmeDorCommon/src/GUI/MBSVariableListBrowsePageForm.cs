@@ -207,8 +207,8 @@ namespace PelmeDor.Common.GUI
                                     valueRow["Value"] = value;
                                     valueTable.Rows.Add(valueRow);
                                 }
-                                // Under Mono the cell shows its value as it is, so it holds the
-                                // "Name"; btnPropSave reads the "Code" back through ChosenValue.
+                                // The cell holds the "Code" (under Mono, which shows a cell's value
+                                // as it is, the "Name"); btnPropSave reads the "Code" through ChosenValue.
                                 valueCell.DisplayMember = "Name";
                                 valueCell.ValueMember = "Code";
                                 valueCell.DataSource = valueTable;
@@ -253,11 +253,7 @@ namespace PelmeDor.Common.GUI
                             DataGridViewComboBoxCell valueCell = row.Cells[1] as DataGridViewComboBoxCell;
                             if (valueCell != null)
                             {
-                                // The cell takes the "Name" of the row's entry whose "Code" is the
-                                // stored value; a value no entry has is kept as it is.
-                                valueCell.Value = valueList[row.Index];
-                                foreach (DataRow item in ((DataTable)valueCell.DataSource).Rows)
-                                    if (item["Code"] as string == valueList[row.Index]) valueCell.Value = item["Name"];
+                                valueCell.Value = valueCell.ValueFor(valueList[row.Index]);
                             }
                         }
                     }

@@ -147,15 +147,15 @@ namespace PelmeDor.Common.GUI
                                 typeDataRow["Name"] = itemName;
                                 typeDataRow["Value"] = itemValue;
                                 typeDataTable.Rows.Add(typeDataRow);
-                                if (itemValue == ioType) ioType = itemName;
                             }
                             comboBoxCellIOType.DisplayMember = "Name";
                             comboBoxCellIOType.ValueMember = "Value";
                             comboBoxCellIOType.DataSource = typeDataTable;
                         }
-                        // Under Mono the cell shows its value as it is, so it holds the type's Name
-                        // (read back through ChosenValue).
-                        comboBoxCellIOType.Value = ioType;
+                        // The value must equal one of the "Value" strings in the cell's data
+                        // source, or the grid cannot display it (under Mono, which shows a cell's
+                        // value as it is, its Name; read back through ChosenValue).
+                        comboBoxCellIOType.Value = comboBoxCellIOType.ValueFor(ioType);
                         row.Cells.Insert(1, comboBoxCellIOType);
                         DataGridViewCheckBoxCell opcCheckBoxCell = new DataGridViewCheckBoxCell();
                         opcCheckBoxCell.Value = opc;
@@ -303,8 +303,9 @@ namespace PelmeDor.Common.GUI
         {
             foreach (DataGridViewRow item in dataGridView.Rows)
             {
-                // The row cells hold the chosen type's Name, the text the box shows.
-                item.Cells[1].Value = cbx_IOType.Text;
+                // SelectedValue is the "Value" string of the chosen type, which is the same key
+                // the row cells use (under Mono, its Name).
+                item.Cells[1].Value = ((DataGridViewComboBoxCell)item.Cells[1]).ValueFor(cbx_IOType.SelectedValue);
             }
         }
 

@@ -340,7 +340,6 @@ namespace PelmeDor.Common.GUI
                             log.Error(ex, "配置模块未能成功获取三菱PLC读写类型列表");
                         })
                         .Request();
-                    string shownName = ioType;
                     if (ioTypeJArray != null && ioTypeJArray.Count > 0)
                     {
                         // The read/write choices are bound through a DataTable. The cell shows
@@ -356,14 +355,12 @@ namespace PelmeDor.Common.GUI
                             dataRow["Name"] = ioTypeName;
                             dataRow["Value"] = ioTypeValue;
                             dataTable.Rows.Add(dataRow);
-                            // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                            if (ioTypeValue == ioType) shownName = ioTypeName;
                         }
                         ioTypeCell.DisplayMember = "Name";
                         ioTypeCell.ValueMember = "Value";
                         ioTypeCell.DataSource = dataTable;
                     }
-                    ioTypeCell.Value = shownName;
+                    ioTypeCell.Value = ioTypeCell.ValueFor(ioType);
                     dataGridViewRow.Cells.Add(ioTypeCell);
                     DataGridViewCheckBoxCell opcCell = new DataGridViewCheckBoxCell();
                     opcCell.Value = opc;

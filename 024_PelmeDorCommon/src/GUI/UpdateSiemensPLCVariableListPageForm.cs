@@ -349,7 +349,6 @@ namespace PelmeDor.Common.GUI
                                         log.Error(ex, "配置模块未能成功获取西门子PLC读写类型列表");
                                     })
                                     .Request();
-                        string shownName = ioType;
                         if (ioTypeJArray != null && ioTypeJArray.Count > 0)
                         {
                             // The IO type cell binds to a table: Name is shown, and the save reads
@@ -365,14 +364,12 @@ namespace PelmeDor.Common.GUI
                                 row["Name"] = name_;
                                 row["Value"] = value_;
                                 ioTypeDataTable.Rows.Add(row);
-                                // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                                if (value_ == ioType) shownName = name_;
                             }
                             ioTypeCell.DisplayMember = "Name";
                             ioTypeCell.ValueMember = "Value";
                             ioTypeCell.DataSource = ioTypeDataTable;
                         }
-                        ioTypeCell.Value = shownName;
+                        ioTypeCell.Value = ioTypeCell.ValueFor(ioType);
                         #endregion
                     }
                     viableRow.Cells.Insert(3, ioTypeCell);
