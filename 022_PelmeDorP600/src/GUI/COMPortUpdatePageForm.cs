@@ -28,6 +28,9 @@ namespace PelmeDor.P600.GUI
         public COMPortUpdatePageForm()
         {
             InitializeComponent();
+            // The form's own binding context, made before any edit: under Mono the first cell edited would otherwise
+            // make it on binding its list, and the grid, rebinding, would commit the cell blank.
+            BindingContext = new BindingContext();
         }
 
         private bool ShieldEvent;

@@ -128,6 +128,23 @@ namespace Program.Tests.P600
             Assert.Equal("2", truboot.Element("MB_SLAVE").Element("GROUP").Attribute("byte32_order").Value);
         }
 
+        /// <summary>
+        /// The CPU's Serial ports page: a first edit on the fresh page, its list left without a pick, keeps the data bits.
+        /// </summary>
+        [Fact]
+        public void TheSerialPortsPageKeepsTheDataBitsThroughAFirstEdit()
+        {
+            Host.Request("/Business/CPU/AddDeviceByName", "PU620");
+            var form = Host.Bean<COMPortUpdatePageForm>("COMPortUpdatePageForm");
+            form.Tag = Host.Request<JToken>("/CPU/GetDevice");
+            form.Show();
+            var grid = (DataGridView)form.Controls.Find("dataGridView", true).Single();
+            grid.CurrentCell = grid.Rows[0].Cells[3];
+            grid.BeginEdit(false);
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            Assert.Equal("8", grid.Rows[0].Cells[3].Value);
+        }
+
         [Fact]
         public void ADeviceScannedOnTheChosenCardIsAddedAsTheResourcesCPU()
         {
