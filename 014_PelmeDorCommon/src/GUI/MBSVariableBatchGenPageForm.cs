@@ -222,7 +222,7 @@ namespace PelmeDor.Common.GUI
                             // the data type and the last index.
                             int byteCount = datatypeSize / 8;
                             int byteOffset = rangecount * byteCount;
-                            endOffset = offset + byteOffset - 1;
+                            endOffset = offset + byteOffset;
                             endOffsetString = endOffset.ToString();
                         }
 

@@ -99,6 +99,23 @@ namespace Program.Tests.Common
         }
 
         /// <summary>
+        /// The batch generation page (the add page's Generate) shows the range of the addresses it makes: INT from
+        /// offset 20, two rows, ends at the second row's VW22.
+        /// </summary>
+        [Fact]
+        public void TheBatchGenerationPageShowsTheLastRowsAddress()
+        {
+            App.ShowRoot();
+            var form = App.Bean<MBSVariableBatchGenPageForm>("MBSVariableBatchGenPageForm");
+            form.Show();
+            T Find<T>(string name) => (T)(object)form.Controls.Find(name, true).Single();
+            Find<ComboBox>("dataTypeCBB").SelectedItem = "INT";
+            Find<NumericUpDown>("addressStartNUD").Value = 20;
+            Find<NumericUpDown>("nameEndNUD").Value = Find<NumericUpDown>("nameStartNUD").Value + 1;
+            Assert.Equal("VW20\r\n...\r\nVW22", Find<Label>("addressPreviewDetailLB").Text);
+        }
+
+        /// <summary>
         /// Picks the item of the value in the first row's list, as a click in the open list does.
         /// </summary>
         private static void Pick(DataGridView grid, int column, string value)
