@@ -85,8 +85,8 @@ namespace Program.Tests.Common
             var grid = (DataGridView)add.Controls.Find("dataGridView", true).Single();
             grid.Rows.Add("Pump1", "INT", null, "10", "0");
             Pick(grid, 2, "1");
-            ((Button)add.Controls.Find("okBtn", true).Single()).PerformClick();
-            Assert.Equal("1", WaitForIOType(id, t => t != null));
+            PlugInApp.OK(add);
+            Assert.Equal("1", IOType(id));
 
             var edit = App.Bean<MBSVariableListUpdateColumnsPageForm>("MBSVariableListUpdateColumnsPageForm");
             edit.Tag = App.Request("/MBS/GetVariableList", id);
@@ -94,8 +94,8 @@ namespace Program.Tests.Common
             edit.RenderUI();
             edit.Show();
             Pick((DataGridView)edit.Controls.Find("dataGridView", true).Single(), 1, "0");
-            ((Button)edit.Controls.Find("okBtn", true).Single()).PerformClick();
-            Assert.Equal("0", WaitForIOType(id, t => t != "1"));
+            PlugInApp.OK(edit);
+            Assert.Equal("0", IOType(id));
         }
 
         /// <summary>
@@ -111,18 +111,9 @@ namespace Program.Tests.Common
         }
 
         /// <summary>
-        /// The IO type of the slave's first variable once it is as awaited (the pages save on a thread of their own).
+        /// The IO type of the slave's first variable.
         /// </summary>
-        private string WaitForIOType(string id, System.Func<string, bool> done)
-        {
-            string ioType = null;
-            for (int i = 0; i < 100 && !done(ioType = (App.Request("/MBS/GetVariableList", id) as JArray)?.FirstOrDefault()?.Value<string>("IOType")); i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
-            return ioType;
-        }
+        private string IOType(string id) => (App.Request("/MBS/GetVariableList", id) as JArray)?.FirstOrDefault()?.Value<string>("IOType");
 
         /// <summary>
         /// A slave address is a V prefix naming the data type, a byte offset and, for BOOL only, a bit 0-7.

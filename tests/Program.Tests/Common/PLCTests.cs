@@ -61,12 +61,7 @@ namespace Program.Tests.Common
             Assert.Equal(ioTypes.Single(r => (string)r["Value"] == "0")["Name"], ioType.Value);
             DataRow other = ioTypes.First(r => (string)r["Value"] != "0");
             ioType.Value = other["Name"];
-            ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
-            for (int i = 0; i < 100 && ((JToken)App.Request("/PLC/GetVariable", id)).Value<string>("IOType") == "0"; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
+            PlugInApp.OK(form);
             Assert.Equal((string)other["Value"], ((JToken)App.Request("/PLC/GetVariable", id)).Value<string>("IOType"));
         }
 
@@ -89,14 +84,8 @@ namespace Program.Tests.Common
             int chosen = ioTypes.Rows.Cast<DataRow>().ToList().FindIndex(r => (string)r["Value"] != "0");
             ((ComboBox)grid.EditingControl).SelectedIndex = chosen;
             grid.EndEdit();
-            ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
-            JArray stored = null;
-            for (int i = 0; i < 100 && (stored = App.Request("/PLC/GetVariableList", device) as JArray) == null; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
-            Assert.Equal((string)ioTypes.Rows[chosen]["Value"], stored.Single().Value<string>("IOType"));
+            PlugInApp.OK(form);
+            Assert.Equal((string)ioTypes.Rows[chosen]["Value"], ((JArray)App.Request("/PLC/GetVariableList", device)).Single().Value<string>("IOType"));
         }
 
         /// <summary>

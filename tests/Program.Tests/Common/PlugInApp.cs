@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 
 namespace Program.Tests.Common
@@ -20,6 +22,20 @@ namespace Program.Tests.Common
         {
             Request("/Business/CPU/AddCPUByName", "P500");
             return ((JToken)Request("/CPU/GetCPU")).Value<string>("Id");
+        }
+
+        /// <summary>
+        /// Presses a page's OK and waits until the page has closed: its save runs on a thread of its own that then closes
+        /// the page, and a test that ends while that thread still calls a window ends the runner.
+        /// </summary>
+        public static void OK(Form page)
+        {
+            ((Button)page.Controls.Find("okBtn", true).Single()).PerformClick();
+            for (int i = 0; i < 500 && !page.IsDisposed; i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
         }
     }
 }

@@ -138,19 +138,12 @@ namespace Program.Tests.P500
         /// <summary>
         /// A Modbus RTU device on a COM port: its variable screen (064's, opened by 041's device node) saves a row typed
         /// into it, its description left empty and its OPC box clicked last, through the route it chooses by the device's
-        /// brand (041's actuator, whose task page runs on the GUI stack's root), and the device's properties.
+        /// brand (041's actuator, whose task page runs on the GUI stack's root).
         /// </summary>
         [Fact]
         public void AModbusRTUDevicesVariableTypedIntoItsScreenIsSaved()
         {
-            ITRInstance tr = Open("Resource3");
-            Host.ShowRoot();
-            string portId = ((JArray)Request(tr, "/COM/GetPortList", AddCPU(tr)))[0].Value<string>("Id");
-            string deviceId = (string)Request(tr, "/Business/P500PLC/AddDevice", new JObject { ["ParentId"] = portId, ["Brand"] = "Modbus",
-                ["DeviceType"] = "Modbus", ["Name"] = "Meter1", ["SlaveId"] = "3", ["Timeout"] = "500", ["Description"] = "energy meter" });
-            Form form = AddInHost.Field<IAppSession>(tr, "AppSession").GetAppBean("ModBusSlaveVariableListPageForm").GetValue<Form>();
-            form.Tag = ((JArray)Request(tr, "/View/ModbusRTU/GetDeviceListByParentId", portId)).Single(d => d.Value<string>("Id") == deviceId);
-            form.Show();
+            (ITRInstance tr, string deviceId, Form form) = ModbusRTUScreen();
             DataGridView grid = (DataGridView)form.Controls.Find("dataGridView", true)[0];
             DataGridViewRow row = grid.Rows[grid.Rows.Add()];
             row.Cells[1].Value = "4";
@@ -171,7 +164,7 @@ namespace Program.Tests.P500
             // The screen shows the saved rows again (each row then holds its variable) once the save is done.
             for (int i = 0; i < 500 && row.DataGridView != null; i++)
                 Thread.Sleep(10);
-            // The save's RenderUI runs on the root window's thread: the form is closed once it has ended.
+            // The save's RenderUI runs on the root window's thread: the grid is used once it has ended.
             ((Control)TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI).Invoke((MethodInvoker)(() => { }));
             // A click into the grid after the save.
             grid.CurrentCell = grid.Rows[0].Cells[0];
@@ -183,13 +176,37 @@ namespace Program.Tests.P500
             Assert.Equal(new object[] { "4", "REAL" }, new[] { grid.Rows[0].Cells[1].Value, grid.Rows[0].Cells[3].Value });
             JToken saved = ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).Single();
             Assert.Equal(new object[] { "Power", true }, new object[] { saved.Value<string>("Name"), saved.Value<bool>("OPC") });
+        }
 
-            // Its device properties: a byte order picked is saved by its code (Mono's combo cell keeps the name it shows).
+        /// <summary>
+        /// The device properties on the Modbus RTU device's screen: a byte order picked is saved by its code (Mono's combo
+        /// cell keeps the name it shows).
+        /// </summary>
+        [Fact]
+        public void AModbusRTUDevicesPropertiesAreSavedByTheirCodes()
+        {
+            (ITRInstance tr, string deviceId, Form form) = ModbusRTUScreen();
             ((TabControl)form.Controls.Find("tabControl", true)[0]).SelectedIndex = 1;
             ((DataGridView)form.Controls.Find("dataGridViewProperty", true)[0]).Rows[1].Cells[1].Value = "2-2143";
             Common.SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("btnPropSave", true)[0]).PerformClick);
             form.Close();
             Assert.Equal("2", ((JToken)Request(tr, "/ModBus/GetPropertyByParentId", deviceId)).Value<string>("Byte32Order"));
+        }
+
+        /// <summary>
+        /// A Modbus RTU device added on the CPU's first COM port, and its screen (064's, opened by 041's device node) shown.
+        /// </summary>
+        private (ITRInstance, string, Form) ModbusRTUScreen()
+        {
+            ITRInstance tr = Open("Resource3");
+            Host.ShowRoot();
+            string portId = ((JArray)Request(tr, "/COM/GetPortList", AddCPU(tr)))[0].Value<string>("Id");
+            string deviceId = (string)Request(tr, "/Business/P500PLC/AddDevice", new JObject { ["ParentId"] = portId, ["Brand"] = "Modbus",
+                ["DeviceType"] = "Modbus", ["Name"] = "Meter1", ["SlaveId"] = "3", ["Timeout"] = "500", ["Description"] = "energy meter" });
+            Form form = AddInHost.Field<IAppSession>(tr, "AppSession").GetAppBean("ModBusSlaveVariableListPageForm").GetValue<Form>();
+            form.Tag = ((JArray)Request(tr, "/View/ModbusRTU/GetDeviceListByParentId", portId)).Single(d => d.Value<string>("Id") == deviceId);
+            form.Show();
+            return (tr, deviceId, form);
         }
 
         /// <summary>
