@@ -85,6 +85,12 @@ namespace Program.Tests.Common
             var grid = (DataGridView)add.Controls.Find("dataGridView", true).Single();
             grid.Rows.Add("Pump1", "INT", null, "10", "0");
             Pick(grid, 2, "1");
+            // A new row's empty IO type, its list opened after that pick and left by a click elsewhere, stays empty.
+            grid.Rows.Add("Pump2", "INT", null, "12", "0");
+            Controls.ControlInput.Click(grid, 2, 1);
+            Controls.ControlInput.Click(grid, 0, 1);
+            Assert.Equal("", System.Convert.ToString(grid.Rows[1].Cells[2].Value));
+            grid.Rows.RemoveAt(1);
             PlugInApp.OK(add);
             Assert.Equal("1", IOType(id));
 

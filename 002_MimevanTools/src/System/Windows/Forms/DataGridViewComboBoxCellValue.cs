@@ -45,9 +45,10 @@ namespace System.Windows.Forms
         }
 
         /// <summary>
-        /// A grid's EditingControlShowing handler: under Mono a combo box cell's list bound to a table opens at its first
-        /// item, not at the one the cell shows, and a list left without a pick commits it; the list starts at the cell's item
-        /// (the one of its text, else the one whose value member the cell holds).
+        /// A grid's EditingControlShowing handler: under Mono a combo box cell's list bound to a table opens at the item last
+        /// picked from that table (at first its first item), not at the one the cell shows, and a list left without a pick
+        /// commits it; the list starts at the cell's item (the one of its text, else the one whose value member the cell
+        /// holds), and at none for an empty cell.
         /// </summary>
         public static void OpenAtShownItem(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
@@ -55,6 +56,13 @@ namespace System.Windows.Forms
             DataGridViewCell cell = ((DataGridView)sender).CurrentCell;
             int index = comboBox?.FindStringExact(cell.FormattedValue as string) ?? -1;
             if (index >= 0) comboBox.SelectedIndex = index;
+            else if (comboBox != null && Convert.ToString(cell.Value) == "" && Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                // Mono's list set to none from another item follows its table's position to the first item; set to none
+                // again from there, it stays at none.
+                comboBox.SelectedIndex = -1;
+                comboBox.SelectedIndex = -1;
+            }
             else if (comboBox?.DataSource != null && cell.Value != null) comboBox.SelectedValue = cell.Value;
         }
     }
