@@ -59,6 +59,10 @@ namespace Program.Tests.Common
             var ioType = (DataGridViewComboBoxCell)grid.Rows[0].Cells[3];
             var ioTypes = ((DataTable)ioType.DataSource).Rows.Cast<DataRow>();
             Assert.Equal(ioTypes.Single(r => (string)r["Value"] == "0")["Name"], ioType.Value);
+            // A first click into the Name cell gives its box the keyboard (under Mono End and BackSpace went to the grid).
+            Controls.ControlInput.Click(grid, 0, 0);
+            Assert.True(grid.EditingControl.Focused);
+            grid.EndEdit();
             DataRow other = ioTypes.First(r => (string)r["Value"] != "0");
             ioType.Value = other["Name"];
             PlugInApp.OK(form);

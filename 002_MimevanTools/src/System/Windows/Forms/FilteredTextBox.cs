@@ -115,6 +115,12 @@ namespace System.Windows.Forms
 
         void IDataGridViewEditingControl.PrepareEditingControlForEdit(bool selectAll)
         {
+            // The grid has just shown the box: Mono's grid leaves it without the keyboard (a first click's End or
+            // BackSpace went to the grid), where Windows' grid gives it the focus.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                Focus();
+            }
             if (selectAll)
             {
                 SelectAll();
