@@ -59,14 +59,13 @@ namespace Program.Tests.Common
             var ioType = (DataGridViewComboBoxCell)grid.Rows[0].Cells[3];
             var ioTypes = ((DataTable)ioType.DataSource).Rows.Cast<DataRow>();
             Assert.Equal(ioTypes.Single(r => (string)r["Value"] == "0")["Name"], ioType.Value);
+            // A first click into the Name cell gives its box the keyboard (under Mono End and BackSpace went to the grid).
+            Controls.ControlInput.Click(grid, 0, 0);
+            Assert.True(grid.EditingControl.Focused);
+            grid.EndEdit();
             DataRow other = ioTypes.First(r => (string)r["Value"] != "0");
             ioType.Value = other["Name"];
-            ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
-            for (int i = 0; i < 100 && ((JToken)App.Request("/PLC/GetVariable", id)).Value<string>("IOType") == "0"; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
+            PlugInApp.OK(form);
             Assert.Equal((string)other["Value"], ((JToken)App.Request("/PLC/GetVariable", id)).Value<string>("IOType"));
         }
 
@@ -89,14 +88,8 @@ namespace Program.Tests.Common
             int chosen = ioTypes.Rows.Cast<DataRow>().ToList().FindIndex(r => (string)r["Value"] != "0");
             ((ComboBox)grid.EditingControl).SelectedIndex = chosen;
             grid.EndEdit();
-            ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
-            JArray stored = null;
-            for (int i = 0; i < 100 && (stored = App.Request("/PLC/GetVariableList", device) as JArray) == null; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
-            Assert.Equal((string)ioTypes.Rows[chosen]["Value"], stored.Single().Value<string>("IOType"));
+            PlugInApp.OK(form);
+            Assert.Equal((string)ioTypes.Rows[chosen]["Value"], ((JArray)App.Request("/PLC/GetVariableList", device)).Single().Value<string>("IOType"));
         }
 
         /// <summary>
