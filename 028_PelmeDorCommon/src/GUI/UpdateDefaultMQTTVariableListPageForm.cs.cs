@@ -226,14 +226,12 @@ namespace PelmeDor.Common.GUI
                                     ioTypeDataRow["Name"] = name2;
                                     ioTypeDataRow["Value"] = value2;
                                     ioTypeSubDT.Rows.Add(ioTypeDataRow);
-                                    // Under Mono the cell shows its value as it is, so it holds the stored type's name.
-                                    if (value2 == ioType) ioType = name2;
                                 }
                                 ioTypeCell.DisplayMember = "Name";
                                 ioTypeCell.ValueMember = "Value";
                                 ioTypeCell.DataSource = ioTypeSubDT;
                             }
-                            ioTypeCell.Value = ioType;
+                            ioTypeCell.Value = ioTypeCell.ValueFor(ioType);
                             row.Cells.Insert(2, ioTypeCell);
 
                             DataGridViewCheckBoxCell opcCell = new DataGridViewCheckBoxCell();
@@ -513,9 +511,9 @@ namespace PelmeDor.Common.GUI
         {
             foreach (DataGridViewRow row in dataGridView.Rows)
             {
-                // Overwrites the IO type of every row with the displayed Name, read back through
-                // ChosenValue.
-                row.Cells[2].Value = cbx_IOType.Text;
+                // Overwrites the IO type of every row with the selected Value (under Mono its Name,
+                // read back through ChosenValue).
+                row.Cells[2].Value = ((DataGridViewComboBoxCell)row.Cells[2]).ValueFor(cbx_IOType.SelectedValue);
             }
         }
 

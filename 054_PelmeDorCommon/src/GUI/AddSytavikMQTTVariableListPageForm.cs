@@ -334,8 +334,8 @@ namespace PelmeDor.Common.GUI
                     dataRow["Value"] = ioTypeValue;
                     ioSource.Rows.Add(dataRow);
                 }
-                // The IO type and QoS cells hold the Name they show (under Mono a pick stores it),
-                // and the validation reads the Value back through ChosenValue.
+                // The IO type and QoS cells store Value while showing Name (under Mono they hold the
+                // Name), and the validation reads the Value back through ChosenValue.
                 IOTypeColumn.DisplayMember = "Name";
                 IOTypeColumn.ValueMember = "Value";
                 IOTypeColumn.DataSource = ioSource;
@@ -385,7 +385,7 @@ namespace PelmeDor.Common.GUI
                     {
                         if (dataTypeJArray.Count > 0)
                         {
-                            // The first list entry acts as the default, each cell holding its Name.
+                            // The first list entry acts as the default.
                             var dataTypeJToken = dataTypeJArray[0];
                             string dataTypeName = dataTypeJToken.Value<string>("Name");
                             dataTypeComboCell.Value = dataTypeName;
@@ -400,8 +400,8 @@ namespace PelmeDor.Common.GUI
                         if (ioTypeJArray.Count > 0)
                         {
                             var ioTypeJToken = ioTypeJArray[0];
-                            string ioTypeName = ioTypeJToken.Value<string>("Name");
-                            ioTypeComboCell.Value = ioTypeName;
+                            string ioTypeValue = ioTypeJToken.Value<string>("Value");
+                            ioTypeComboCell.Value = ioTypeComboCell.ValueFor(ioTypeValue);
                         }
                     }
                 }
@@ -413,8 +413,8 @@ namespace PelmeDor.Common.GUI
                         if (qosJArray.Count > 0)
                         {
                             var qosJToken = qosJArray[0];
-                            string qosName = qosJToken.Value<string>("Name");
-                            qosComboCell.Value = qosName;
+                            string qosValue = qosJToken.Value<string>("Value");
+                            qosComboCell.Value = qosComboCell.ValueFor(qosValue);
                         }
                     }
                 }
@@ -701,14 +701,12 @@ namespace PelmeDor.Common.GUI
                                                 dataRow["Name"] = ioTypeName;
                                                 dataRow["Value"] = ioTypeVaule;
                                                 ioSource.Rows.Add(dataRow);
-                                                // Under Mono the cell shows its value as it is, so it holds the type's name.
-                                                if (ioTypeVaule == ioType) ioType = ioTypeName;
                                             }
                                             ioTypeBoxCell.DisplayMember = "Name";
                                             ioTypeBoxCell.ValueMember = "Value";
                                             ioTypeBoxCell.DataSource = ioSource;
                                         }
-                                        ioTypeBoxCell.Value = ioType;
+                                        ioTypeBoxCell.Value = ioTypeBoxCell.ValueFor(ioType);
                                         row.Cells.Insert(2, ioTypeBoxCell);
                                         DataGridViewComboBoxCell qosBoxCell = new DataGridViewComboBoxCell();
                                         if (qosJArray != null && qosJArray.Count > 0)
@@ -724,13 +722,12 @@ namespace PelmeDor.Common.GUI
                                                 dataRow["Name"] = qosName;
                                                 dataRow["Value"] = qosValue;
                                                 qosSource.Rows.Add(dataRow);
-                                                if (qosValue == qos) qos = qosName;
                                             }
                                             qosBoxCell.DisplayMember = "Name";
                                             qosBoxCell.ValueMember = "Value";
                                             qosBoxCell.DataSource = qosSource;
                                         }
-                                        qosBoxCell.Value = qos;
+                                        qosBoxCell.Value = qosBoxCell.ValueFor(qos);
                                         row.Cells.Insert(3, qosBoxCell);
                                         DataGridViewIntegerBoxCell intervalBoxCell = new DataGridViewIntegerBoxCell();
                                         // Interval is kept as the string taken from the file, so
@@ -859,8 +856,8 @@ namespace PelmeDor.Common.GUI
                             if (ioTypeJArray.Count > 0)
                             {
                                 JToken ioTypeJToken = ioTypeJArray[0];
-                                string ioTypeName = ioTypeJToken.Value<string>("Name");
-                                ioTypeComboCell.Value = ioTypeName;
+                                string ioTypeValue = ioTypeJToken.Value<string>("Value");
+                                ioTypeComboCell.Value = ioTypeComboCell.ValueFor(ioTypeValue);
                             }
                         }
                     }
@@ -872,8 +869,8 @@ namespace PelmeDor.Common.GUI
                             if (qosJArray.Count > 0)
                             {
                                 JToken qosJToken = qosJArray[0];
-                                string qosName = qosJToken.Value<string>("Name");
-                                qosComboCell.Value = qosName;
+                                string qosValue = qosJToken.Value<string>("Value");
+                                qosComboCell.Value = qosComboCell.ValueFor(qosValue);
                             }
                         }
                     }

@@ -178,15 +178,15 @@ namespace PelmeDor.Common.GUI
                                 datarow["Name"] = itemName;
                                 datarow["Value"] = itemValue;
                                 dataTable.Rows.Add(datarow);
-                                if (itemValue == QoS) QoS = itemName;
                             }
                             QoSCell.DisplayMember = "Name";
                             QoSCell.ValueMember = "Value";
                             QoSCell.DataSource = dataTable;
                         }
-                        // Value is assigned after DataSource, as the QoS's name: under Mono the cell
-                        // shows its value as it is; the QoS is read back through ChosenValue.
-                        QoSCell.Value = QoS;
+                        // Value is assigned after DataSource so it can be matched against the
+                        // "Value" column (under Mono the cell holds its Name; the QoS is read back
+                        // through ChosenValue).
+                        QoSCell.Value = QoSCell.ValueFor(QoS);
                         row.Cells.Insert(3, QoSCell);
                         DataGridViewIntegerBoxCell IntervalCell = new DataGridViewIntegerBoxCell();
                         // Interval is kept as a string here. It is converted to an int only when
@@ -431,10 +431,11 @@ namespace PelmeDor.Common.GUI
 
         private void cbx_Qos_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Writes the shown name (read back through ChosenValue) into every row's QoS cell.
+            // Writes the selected "Value" string (under Mono its name, read back through ChosenValue)
+            // into every row's QoS cell.
             foreach (DataGridViewRow row in this.dataGridView.Rows)
             {
-                row.Cells[3].Value = this.cbx_Qos.Text;
+                row.Cells[3].Value = ((DataGridViewComboBoxCell)row.Cells[3]).ValueFor(this.cbx_Qos.SelectedValue);
             }
         }
 

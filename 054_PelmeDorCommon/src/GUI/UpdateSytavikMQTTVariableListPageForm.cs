@@ -516,7 +516,6 @@ namespace PelmeDor.Common.GUI
                                     ioTypeRow["Name"] = ioTypeName;
                                     ioTypeRow["Value"] = ioTypeValue;
                                     ioTypeTable.Rows.Add(ioTypeRow);
-                                    if (ioTypeValue == ioType) ioType = ioTypeName;
                                 }
                             }
 
@@ -524,9 +523,9 @@ namespace PelmeDor.Common.GUI
                             ioTypeComboBoxCell.ValueMember = "Value";
                             ioTypeComboBoxCell.DataSource = ioTypeTable;
                         }
-                        // Under Mono the cell shows its value as it is, so it holds the type's name;
-                        // the IOType is read back through ChosenValue.
-                        ioTypeComboBoxCell.Value = ioType;
+                        // The cell stores the "Value" member, not the display name (under Mono it holds
+                        // the Name; the IOType is read back through ChosenValue).
+                        ioTypeComboBoxCell.Value = ioTypeComboBoxCell.ValueFor(ioType);
                         dataGridViewRow.Cells.Insert(2, ioTypeComboBoxCell);
                     }
                     #endregion
@@ -552,7 +551,6 @@ namespace PelmeDor.Common.GUI
                                     qosRow["Name"] = qosName;
                                     qosRow["Value"] = qosValue;
                                     qosTable.Rows.Add(qosRow);
-                                    if (qosValue == qos) qos = qosName;
                                 }
                             }
 
@@ -560,7 +558,7 @@ namespace PelmeDor.Common.GUI
                             qosComboBoxCell.ValueMember = "Value";
                             qosComboBoxCell.DataSource = qosTable;
                         }
-                        qosComboBoxCell.Value = qos;
+                        qosComboBoxCell.Value = qosComboBoxCell.ValueFor(qos);
                         dataGridViewRow.Cells.Insert(3, qosComboBoxCell);
                     }
                     #endregion
@@ -955,11 +953,11 @@ namespace PelmeDor.Common.GUI
 
         private void cbx_IOType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Every row is overwritten with the shown Name (read back through ChosenValue),
-            // including rows the user set by hand.
+            // Every row is overwritten with the selected "Value" (under Mono its Name), including
+            // rows the user set by hand.
             foreach (DataGridViewRow dataGridViewRow in this.dataGridView.Rows)
             {
-                    dataGridViewRow.Cells[2].Value = this.cbx_IOType.Text;
+                    dataGridViewRow.Cells[2].Value = ((DataGridViewComboBoxCell)dataGridViewRow.Cells[2]).ValueFor(this.cbx_IOType.SelectedValue);
             }
         }
 
@@ -970,7 +968,7 @@ namespace PelmeDor.Common.GUI
         {
             foreach (DataGridViewRow dataGridViewRow in this.dataGridView.Rows)
             {
-                    dataGridViewRow.Cells[3].Value = this.cbx_Qos.Text;
+                    dataGridViewRow.Cells[3].Value = ((DataGridViewComboBoxCell)dataGridViewRow.Cells[3]).ValueFor(this.cbx_Qos.SelectedValue);
             }
         }
 
