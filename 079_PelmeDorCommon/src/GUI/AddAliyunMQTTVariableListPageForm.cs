@@ -85,6 +85,10 @@ namespace PelmeDor.Common.GUI
         /// </summary>
         public AddAliyunMQTTVariableListPageForm()
         {
+            // The form's own binding context, made before the grid: under Mono the first combo cell edited
+            // would otherwise make it on binding its list, and the grid, rebinding, would commit the cell
+            // with its list item's text ("System.Data.DataRowView").
+            BindingContext = new BindingContext();
             InitializeComponent();
         }
 

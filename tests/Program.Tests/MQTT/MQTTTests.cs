@@ -130,8 +130,9 @@ namespace Program.Tests.MQTT
         }
 
         /// <summary>
-        /// The Aliyun and default batch-add screens offer their data types and IO types from the grid's first row on, and a
-        /// chosen IO type is saved as its value (Mono leaves the name it shows in the cell).
+        /// The Aliyun and default batch-add screens offer their data types and IO types from the grid's first row on, a first
+        /// click into a fresh screen's IO type cell leaves it as it was, and a chosen IO type is saved as its value (Mono leaves
+        /// the name it shows in the cell).
         /// </summary>
         [Theory]
         [InlineData("1", "AddAliyunMQTTVariableListPageForm")]
@@ -142,6 +143,9 @@ namespace Program.Tests.MQTT
             JToken topic = ((JArray)App.Request("/MQTT/Default/PUB/GetTopicList", id)).Single();
             JToken readOnly = ((JArray)App.Request("/Config/MQTT/GetIOTypeList")).First();
             DataGridView grid = Show(screen, topic);
+            Controls.ControlInput.Click(grid, 2, 0);
+            Assert.NotEqual("System.Data.DataRowView", grid.Rows[0].Cells[2].Value);
+            grid.CancelEdit();
             DataTable Choices(int column) => (DataTable)((DataGridViewComboBoxCell)grid.Rows[0].Cells[column]).DataSource;
             Assert.Contains("INT", Choices(1).Rows.Cast<DataRow>().Select(item => item["Value"]));
             Assert.Equal(readOnly.Value<string>("Value"), Choices(2).Rows[0]["Value"]);
