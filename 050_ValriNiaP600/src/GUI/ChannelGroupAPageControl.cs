@@ -525,9 +525,6 @@ namespace ValriNia.P600.GUI
 
                 string channelTypeDescription = null;
 
-                // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                string channelTypeName = channelType;
-
                 // 通道类型
                 {
                     // Each row gets its own DataTable of options, because the request below
@@ -600,23 +597,21 @@ namespace ValriNia.P600.GUI
                                 if (channelType == valuePart)
                                 {
                                     channelTypeDescription = description;
-
-                                    channelTypeName = name;
                                 }
                             }
                         }
                     }
-                    // DisplayMember and ValueMember are set before DataSource. The cell holds the
-                    // type's Name, as a pick does under Mono: CheckChannel reads the Value through ChosenValue().
+                    // DisplayMember and ValueMember are set before DataSource. CheckChannel reads the
+                    // Value through ChosenValue(), as a pick under Mono keeps the type's Name.
                     typeCell.DisplayMember = "Name";
 
                     typeCell.ValueMember = "Value";
 
                     typeCell.DataSource = dataTable;
 
-                    // Assigning Value after DataSource selects the option whose Name is the
-                    // channel's current type's.
-                    typeCell.Value = channelTypeName;
+                    // Assigning Value after DataSource selects the option whose Value matches the
+                    // channel's current type (under Mono the cell holds that option's Name).
+                    typeCell.Value = typeCell.ValueFor(channelType);
 
                     row.Cells.Insert(1, typeCell);
                 }

@@ -384,8 +384,6 @@ namespace ValriNia.P600.GUI
 
                 var channelTypeCell = new DataGridViewComboBoxCell();
                 string channelTypeDescription = null;
-                // Under Mono the cell shows its value as it is, so it holds the name of the stored type.
-                string channelTypeName = channelType;
                 var channelTypeTable = new DataTable();
                 channelTypeTable.Columns.Add("Name");
                 channelTypeTable.Columns.Add("Value");
@@ -437,7 +435,6 @@ namespace ValriNia.P600.GUI
                             if (channelType == type)
                             {
                                 channelTypeDescription = description;
-                                channelTypeName = name;
                             }
                         }
                     }
@@ -446,10 +443,11 @@ namespace ValriNia.P600.GUI
 
                 channelTypeCell.DisplayMember = "Name";
                 channelTypeCell.ValueMember = "Value";
-                // DisplayMember and ValueMember are set before DataSource. The cell holds the type's
-                // Name, as a pick does under Mono: the type code is read through ChosenValue().
+                // DisplayMember and ValueMember are set before DataSource, so the cell binds the
+                // Value column. The cell's Value is the type code (under Mono its Name), read back
+                // through ChosenValue().
                 channelTypeCell.DataSource = channelTypeTable;
-                channelTypeCell.Value = channelTypeName;
+                channelTypeCell.Value = channelTypeCell.ValueFor(channelType);
                 channelRow.Cells.Insert((int)ChannelColumn.ChannelType, channelTypeCell);
 
 
