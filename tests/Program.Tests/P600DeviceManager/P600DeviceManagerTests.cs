@@ -146,7 +146,7 @@ namespace Program.Tests.P600DeviceManager
             Assert.Equal("DI8", read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "3").Value<string>("ModuleTypeName"));
             // The Modbus IO page: a module chosen in position 1 (from the catalogue beside the tests, the add-in's AI610),
             // its third channel set to 0-10 V (under Mono the cell keeps the name it shows), its first channel's list opened
-            // and left by a click on another row (its type stays), saved with its OK.
+            // and left by a click on another row (its type stays), and the DX610 (050's catalogue) in position 0, saved with its OK.
             var form = dm.Start.Invoke(() => ((CI610DeviceNode)dm.Start.Node(dm.Start.Device("io-modbus"))).AppSession.GetAppBean("ModBusIOAPageForm").GetValue<ModBusIOAPageForm>());
             Control slot = form.ChannelGroupListPageControl.PageControl2;
             dm.Start.Invoke(() => { form.Tag = new JObject { ["IPAddress"] = address }; form.Show(dm.Start.Main); return 0; });
@@ -161,6 +161,7 @@ namespace Program.Tests.P600DeviceManager
                 ((ComboBox)grid.EditingControl).DroppedDown = true;
                 grid.CurrentCell = grid.Rows[1].Cells[1];
                 Assert.Equal("0-10 V", grid.Rows[2].Cells[2].Value);
+                ((ComboBox)form.ChannelGroupListPageControl.PageControl1.Controls.Find("categoryCBB", true).Single()).SelectedItem = "DX610";
                 ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
                 return 0;
             });
@@ -168,6 +169,9 @@ namespace Program.Tests.P600DeviceManager
             dm.Start.Invoke(() => { form.Close(); return 0; });
             read = (JToken)dm.Request("/Remoter/GetChannelGroupList", address);
             Assert.Equal(new[] { "2", "2", "3", "2" }, read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "1")["ChannelList"].Select(c => c.Value<string>("ChannelType")));
+            var dx = read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "0");
+            Assert.Equal("DX610", dx.Value<string>("ModuleTypeName"));
+            Assert.Equal(Enumerable.Repeat("1", 16), dx["ChannelList"].Select(c => c.Value<string>("ChannelType")));
         }
 
         static string TarGz(string dir, string name, string info)
