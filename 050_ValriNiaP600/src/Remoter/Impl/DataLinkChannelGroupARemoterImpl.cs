@@ -1975,7 +1975,12 @@ namespace ValriNia.P600.Remoter.Impl {
             mainWorker.TaskResult = modbusJToken;
             #endregion
             L0:
-            task.UpdateStatus("Stop");
+            // The download began under the task's lock: a small file can end before the task's
+            // resources are stored, so the task stops once that lock is free.
+            lock (TTLockHelper.GetTaskLock(task) ?? new object())
+            {
+                task.UpdateStatus("Stop");
+            }
             return;
         }
 
