@@ -343,7 +343,8 @@ namespace PelmeDor.Common.GUI
                     if (ioTypeJArray != null && ioTypeJArray.Count > 0)
                     {
                         // The read/write choices are bound through a DataTable. The cell shows
-                        // Name, and the save reads the Value back through ChosenValue.
+                        // Name but its Value is the Value column, so IOType is stored and compared
+                        // by Value, not by the text the user sees.
                         DataTable dataTable = new DataTable();
                         dataTable.Columns.Add("Name");
                         dataTable.Columns.Add("Value");

@@ -351,8 +351,8 @@ namespace PelmeDor.Common.GUI
                                     .Request();
                         if (ioTypeJArray != null && ioTypeJArray.Count > 0)
                         {
-                            // The IO type cell binds to a table: Name is shown, and the save reads
-                            // the Value back through ChosenValue.
+                            // The IO type cell binds to a table: Name is shown and Value is
+                            // stored. The saved ioType must therefore match a Value, not a Name.
                             DataTable ioTypeDataTable = new DataTable();
                             ioTypeDataTable.Columns.Add("Name");
                             ioTypeDataTable.Columns.Add("Value");
