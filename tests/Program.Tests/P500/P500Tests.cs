@@ -86,9 +86,7 @@ namespace Program.Tests.P500
             Assert.Equal("4-20 mA", grid.Rows[1].Cells[3].Value);
             grid.Rows[0].Cells[3].Value = "0-10 V";
             grid.Rows[0].Cells[2].Value = true;
-            ((Button)form.Controls.Find("okBtn", true)[0]).PerformClick();
-            for (int i = 0; i < 500 && !form.IsDisposed; i++)
-                Thread.Sleep(10);
+            Common.PlugInApp.OK(form);
             JToken saved = (JToken)Request(tr, "/Channel/GetChannel", channels[0].Value<string>("Id"));
             Assert.Equal(new object[] { "2", true }, new object[] { saved.Value<string>("ChannelType"), saved.Value<bool>("OPC") });
         }
