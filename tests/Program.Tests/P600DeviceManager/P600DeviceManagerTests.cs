@@ -144,31 +144,36 @@ namespace Program.Tests.P600DeviceManager
             Assert.Equal("1502", read["Protocol"]["TCP"].Value<string>("Port"));
             Assert.Equal("2500", read["Protocol"]["TCP"].Value<string>("KeepAliveTime"));
             Assert.Equal("DI8", read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "3").Value<string>("ModuleTypeName"));
-            // The Modbus IO page: a module chosen in position 1 (from the catalogue beside the tests, the add-in's AI610),
-            // its third channel set to 0-10 V (under Mono the cell keeps the name it shows), its first channel's list opened
-            // and left by a click on another row (its type stays), and the DX610 (050's catalogue) in position 0, saved with its OK.
+            // The Modbus IO page, on the device manager's own catalogue and channel types: an AI8 chosen in position 1, its
+            // third channel set to 0-10 V (under Mono the cell keeps the name it shows), its first channel's list opened
+            // and left by a click on another row (its type stays), and the DX610 in position 0 (its channels' lists hold
+            // their type), saved with its OK.
             var form = dm.Start.Invoke(() => ((CI610DeviceNode)dm.Start.Node(dm.Start.Device("io-modbus"))).AppSession.GetAppBean("ModBusIOAPageForm").GetValue<ModBusIOAPageForm>());
             Control slot = form.ChannelGroupListPageControl.PageControl2;
             dm.Start.Invoke(() => { form.Tag = new JObject { ["IPAddress"] = address }; form.Show(dm.Start.Main); return 0; });
             WaitFor(() => dm.Start.Invoke(() => form.ChannelGroupListPageControl.Parent != null));
             dm.Start.Invoke(() =>
             {
-                ((ComboBox)slot.Controls.Find("categoryCBB", true).Single()).SelectedItem = "AI610";
+                ((ComboBox)slot.Controls.Find("categoryCBB", true).Single()).SelectedItem = "AI8";
                 var grid = (DataGridView)slot.Controls.Find("dataGridView", true).Single();
                 grid.Rows[2].Cells[1].Value = "0-10 V";
                 grid.CurrentCell = grid.Rows[0].Cells[1];
                 grid.BeginEdit(true);
                 ((ComboBox)grid.EditingControl).DroppedDown = true;
                 grid.CurrentCell = grid.Rows[1].Cells[1];
-                Assert.Equal("0-10 V", grid.Rows[2].Cells[2].Value);
-                ((ComboBox)form.ChannelGroupListPageControl.PageControl1.Controls.Find("categoryCBB", true).Single()).SelectedItem = "DX610";
+                Assert.Equal("Voltage, 0-10 V", grid.Rows[2].Cells[2].Value);
+                Control dxSlot = form.ChannelGroupListPageControl.PageControl1;
+                ((ComboBox)dxSlot.Controls.Find("categoryCBB", true).Single()).SelectedItem = "DX610";
+                var dxGrid = (DataGridView)dxSlot.Controls.Find("dataGridView", true).Single();
+                Assert.Equal(new[] { "CHI0", "CHQ0" }, new[] { dxGrid.Rows[0].Cells[0].Value, dxGrid.Rows[8].Cells[0].Value });
+                Assert.Equal(new[] { 1, 1 }, new[] { 0, 8 }.Select(r => ((System.Data.DataTable)((DataGridViewComboBoxCell)dxGrid.Rows[r].Cells[1]).DataSource).Rows.Count));
                 ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
                 return 0;
             });
             Assert.Equal("Information", dm.NextMessage());
             dm.Start.Invoke(() => { form.Close(); return 0; });
             read = (JToken)dm.Request("/Remoter/GetChannelGroupList", address);
-            Assert.Equal(new[] { "2", "2", "3", "2" }, read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "1")["ChannelList"].Select(c => c.Value<string>("ChannelType")));
+            Assert.Equal(new[] { "2", "2", "3", "2", "2", "2", "2", "2" }, read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "1")["ChannelList"].Select(c => c.Value<string>("ChannelType")));
             var dx = read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "0");
             Assert.Equal("DX610", dx.Value<string>("ModuleTypeName"));
             Assert.Equal(Enumerable.Repeat("1", 16), dx["ChannelList"].Select(c => c.Value<string>("ChannelType")));

@@ -1782,6 +1782,17 @@ namespace ValriNia.P600.Remoter.Impl {
             IAsyncResult param
             )
         {
+            // SSH.NET can end a short download on the thread that began it, before BeginDownloadFile
+            // returns: that thread holds the task's lock, which lets it in again, so the task would
+            // stop (and its resources go) under the running start. The end is then handled on a
+            // thread of its own, which waits for that lock.
+            object startLock = TTLockHelper.GetTaskLock(param?.AsyncState);
+            if (startLock != null && System.Threading.Monitor.IsEntered(startLock))
+            {
+                System.Threading.ThreadPool.QueueUserWorkItem(_ => OnDownloadCompleted(param));
+                return;
+            }
+
             if (param == null) {
                 return;
             }
@@ -1975,8 +1986,8 @@ namespace ValriNia.P600.Remoter.Impl {
             mainWorker.TaskResult = modbusJToken;
             #endregion
             L0:
-            // The download began under the task's lock: a small file can end before the task's
-            // resources are stored, so the task stops once that lock is free.
+            // The download began under the task's lock: a small file can end on another thread
+            // before the task's resources are stored, so the task stops once that lock is free.
             lock (TTLockHelper.GetTaskLock(task) ?? new object())
             {
                 task.UpdateStatus("Stop");
