@@ -12,7 +12,7 @@ namespace Program.Tests.P700
         /// A DI710 added to the local IO from the catalogue, as its node's add dialog adds it, named as the local IO's modules
         /// read from the device are (A00_IOC_...); its channel list, as its node's Channels item opens it: a channel's type
         /// shows its name, its list opened and left with Escape keeps the channel's type, and Save stores the dialog's edits.
-        /// An AI710's channel list likewise, a channel set to 0-10V: its type list left by a click elsewhere keeps its type.
+        /// An AI710's channel list likewise, a channel set to 0-10 V: its type list left by a click elsewhere keeps its type.
         /// </summary>
         [Fact]
         public void ChannelEditsAreSavedAfterTheirTypeListsAreLeftWithoutAPick()
@@ -55,18 +55,18 @@ namespace Program.Tests.P700
                 module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single(m => m.Value<string>("ModuleType") == "5");
                 channels = host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"));
                 channels[0]["ChannelId"] = channels[0]["Id"];
-                channels[0]["ChannelType"] = "2";
+                channels[0]["ChannelType"] = "3";
                 host.Request("/Business/Channel/UpdateChannelList", new JArray(channels[0]));
                 var ai = host.Bean<AI710ChannelListPageForm>("AI710ChannelListPageForm");
                 ai.Tag = module;
                 ai.Show();
                 grid = (DataGridView)ai.Controls.Find("dataGridView", true).Single();
-                Assert.Equal("0-10V", grid.Rows[0].Cells[2].FormattedValue);
+                Assert.Equal("0-10 V", grid.Rows[0].Cells[2].FormattedValue);
                 grid.CurrentCell = grid.Rows[0].Cells[2];
                 grid.BeginEdit(true);
                 grid.CurrentCell = grid.Rows[0].Cells[0];
                 ((Button)ai.Controls.Find("saveBtn", true).Single()).PerformClick();
-                Assert.Equal("2", host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"))[0].Value<string>("ChannelType"));
+                Assert.Equal("3", host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"))[0].Value<string>("ChannelType"));
             }
         }
     }
