@@ -1,5 +1,8 @@
+using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P700.GUI;
 using Xunit;
@@ -67,6 +70,51 @@ namespace Program.Tests.P700
                 grid.CurrentCell = grid.Rows[0].Cells[0];
                 ((Button)ai.Controls.Find("saveBtn", true).Single()).PerformClick();
                 Assert.Equal("3", host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"))[0].Value<string>("ChannelType"));
+            }
+        }
+
+        /// <summary>
+        /// An AI730 added to the local IO from the catalogue, as its node's add dialog adds it; its range page, as its node's
+        /// Channels item opens it: a channel's range picked from its list takes that range's limits, Save stores them, and
+        /// the compile writes them to truboot.xml.
+        /// </summary>
+        [Fact]
+        public void ARangePickedOnAnAI730sRangePageIsSavedAndCompiledToTruboot()
+        {
+            using (var host = new AddInHost("P700"))
+            {
+                host.ShowRoot();
+                host.Request("/Hardware/SelectVersion", "V1");
+                host.Request("/Business/CPU/AddCPUByName", "PU710");
+                JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", host.Request<JToken>("/CPU/GetCPU").Value<string>("Id"));
+                var add = host.Bean<AddChannelGroupPageForm>("AddChannelGroupPageForm");
+                add.Tag = loc;
+                add.Show();
+                add.Controls.OfType<ComboBox>().Single().SelectedItem = "AI730";
+                add.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                JToken module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single();
+
+                var form = host.Bean<RangeChannelListPageForm>("RangeChannelListPageForm");
+                form.Tag = module;
+                form.Show();
+                var grid = (DataGridView)form.Controls.Find("dataGridView", true).Single();
+                Assert.Equal(8, grid.Rows.Count);
+                Assert.Equal("4-20 mA", grid.Rows[1].Cells[2].FormattedValue);
+                grid.CurrentCell = grid.Rows[1].Cells[2];
+                grid.BeginEdit(true);
+                var ranges = (DataTable)((DataGridViewComboBoxCell)grid.CurrentCell).DataSource;
+                ((ComboBox)grid.EditingControl).SelectedIndex = ranges.Rows.IndexOf(ranges.Select().Single(r => (string)r["Value"] == "1"));
+                grid.EndEdit();
+                Assert.Equal(new object[] { "0", "20", "mA" }, new[] { grid.Rows[1].Cells[3].Value, grid.Rows[1].Cells[4].Value, grid.Rows[1].Cells[5].Value });
+                ((Button)form.Controls.Find("saveBtn", true).Single()).PerformClick();
+
+                bool errors = false;
+                host.TR.GetDevice().CompileObserver.OnCompile(host.Project, SYRITIALib.SyritiaCompileType.syritiaCtMake, ref errors);
+                Assert.False(errors);
+                var channels = XDocument.Load(Path.Combine(host.ResourcePath, "truboot.xml")).Descendants("AI")
+                    .Single(m => (string)m.Attribute("name") == "AI730").Elements("channel").ToList();
+                Assert.Equal(new[] { "1", "0", "20" }, new[] { "type", "lower", "upper" }.Select(a => (string)channels[1].Attribute(a)));
+                Assert.Equal(new[] { "2", "4", "20" }, new[] { "type", "lower", "upper" }.Select(a => (string)channels[0].Attribute(a)));
             }
         }
     }
