@@ -22,15 +22,8 @@ namespace Program.Tests.P700
         {
             using (var host = new AddInHost("P700"))
             {
-                host.ShowRoot();
-                host.Request("/Hardware/SelectVersion", "V1");
-                host.Request("/Business/CPU/AddCPUByName", "PU710");
-                JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", host.Request<JToken>("/CPU/GetCPU").Value<string>("Id"));
-                var add = host.Bean<AddChannelGroupPageForm>("AddChannelGroupPageForm");
-                add.Tag = loc;
-                add.Show();
-                add.Controls.OfType<ComboBox>().Single().SelectedItem = "DI710";
-                add.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                JToken loc = LocalIO(host);
+                Add(host, loc, "DI710");
                 Assert.NotNull(host.Resource.Variables.Item("A00_IOC_DI710_01_CH01"));
                 JToken module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single();
 
@@ -50,11 +43,7 @@ namespace Program.Tests.P700
                 Assert.Equal(new[] { "0", "0" }, channels.Take(2).Select(c => c.Value<string>("ChannelType")));
                 Assert.True(channels[1].Value<bool>("OPC"));
 
-                add = host.Bean<AddChannelGroupPageForm>("AddChannelGroupPageForm");
-                add.Tag = loc;
-                add.Show();
-                add.Controls.OfType<ComboBox>().Single().SelectedItem = "AI710";
-                add.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                Add(host, loc, "AI710");
                 module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single(m => m.Value<string>("ModuleType") == "5");
                 channels = host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"));
                 channels[0]["ChannelId"] = channels[0]["Id"];
@@ -83,15 +72,8 @@ namespace Program.Tests.P700
         {
             using (var host = new AddInHost("P700"))
             {
-                host.ShowRoot();
-                host.Request("/Hardware/SelectVersion", "V1");
-                host.Request("/Business/CPU/AddCPUByName", "PU710");
-                JToken loc = host.Request<JToken>("/LOC/GetIOCByParentId", host.Request<JToken>("/CPU/GetCPU").Value<string>("Id"));
-                var add = host.Bean<AddChannelGroupPageForm>("AddChannelGroupPageForm");
-                add.Tag = loc;
-                add.Show();
-                add.Controls.OfType<ComboBox>().Single().SelectedItem = "AI730";
-                add.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                JToken loc = LocalIO(host);
+                Add(host, loc, "AI730");
                 JToken module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single();
 
                 var form = host.Bean<RangeChannelListPageForm>("RangeChannelListPageForm");
@@ -116,6 +98,25 @@ namespace Program.Tests.P700
                 Assert.Equal(new[] { "1", "0", "20" }, new[] { "type", "lower", "upper" }.Select(a => (string)channels[1].Attribute(a)));
                 Assert.Equal(new[] { "2", "4", "20" }, new[] { "type", "lower", "upper" }.Select(a => (string)channels[0].Attribute(a)));
             }
+        }
+
+        /// <summary>A P700 resource's PU710 (catalogue V1), as its tree adds it; returns its local IO.</summary>
+        static JToken LocalIO(AddInHost host)
+        {
+            host.ShowRoot();
+            host.Request("/Hardware/SelectVersion", "V1");
+            host.Request("/Business/CPU/AddCPUByName", "PU710");
+            return host.Request<JToken>("/LOC/GetIOCByParentId", host.Request<JToken>("/CPU/GetCPU").Value<string>("Id"));
+        }
+
+        /// <summary>A catalogue module added to the local IO, as its node's add dialog adds it.</summary>
+        static void Add(AddInHost host, JToken loc, string name)
+        {
+            var add = host.Bean<AddChannelGroupPageForm>("AddChannelGroupPageForm");
+            add.Tag = loc;
+            add.Show();
+            add.Controls.OfType<ComboBox>().Single().SelectedItem = name;
+            add.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
         }
     }
 }
