@@ -20,5 +20,21 @@ namespace TorvoLin.Common.TATK
             }
             return lockWorker.TaskLock;
         }
+
+        /// <summary>
+        /// For an asynchronous call's end: when the calling thread holds the lock of the task in the call's state (a
+        /// library ended a short call on the thread that began it, under that lock), the end is handed to a thread of
+        /// its own, which waits for the lock, and true is returned; else false, and the caller handles the end.
+        /// </summary>
+        public static bool EndOnOwnThreadIfLockHeld(System.IAsyncResult param, System.AsyncCallback callback)
+        {
+            object taskLock = GetTaskLock(param?.AsyncState);
+            if (taskLock == null || !System.Threading.Monitor.IsEntered(taskLock))
+            {
+                return false;
+            }
+            System.Threading.ThreadPool.QueueUserWorkItem(_ => callback(param));
+            return true;
+        }
     }
 }

@@ -1786,10 +1786,8 @@ namespace ValriNia.P600.Remoter.Impl {
             // returns: that thread holds the task's lock, which lets it in again, so the task would
             // stop (and its resources go) under the running start. The end is then handled on a
             // thread of its own, which waits for that lock.
-            object startLock = TTLockHelper.GetTaskLock(param?.AsyncState);
-            if (startLock != null && System.Threading.Monitor.IsEntered(startLock))
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnDownloadCompleted))
             {
-                System.Threading.ThreadPool.QueueUserWorkItem(_ => OnDownloadCompleted(param));
                 return;
             }
 

@@ -877,10 +877,8 @@ namespace ValriNia.P600.Remoter.Impl
             // returns: that thread holds the child's lock, which lets it in again, so the child would
             // stop (and its resources go) under the running start. The end is then handled on a
             // thread of its own, which waits for that lock.
-            object startLock = TTLockHelper.GetTaskLock(param?.AsyncState);
-            if (startLock != null && System.Threading.Monitor.IsEntered(startLock))
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnDownloadCompleted))
             {
-                System.Threading.ThreadPool.QueueUserWorkItem(_ => OnDownloadCompleted(param));
                 return;
             }
             // Cancelling is allowed only while a transfer is running; it is turned off again as
