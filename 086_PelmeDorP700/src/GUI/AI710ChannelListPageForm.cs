@@ -378,11 +378,12 @@ namespace PelmeDor.P700.GUI
                                 string limitLower = channelTypeJToken.Value<string>("LowerLimit");
                                 string limitUpper = channelTypeJToken.Value<string>("UpperLimit");
                                 // The worked examples below assume the type's range is 0 to 100.
-                                // Empty cells hold null, so the null checks decide the branch.
+                                // Empty cells hold null (an empty text under Mono), so those
+                                // checks decide the branch.
                                 // Both empty gives 0 and 100.
-                                if (_lowerLimit == null)
+                                if (string.IsNullOrEmpty(_lowerLimit))
                                 {
-                                    if (_upperLimit == null)
+                                    if (string.IsNullOrEmpty(_upperLimit))
                                     {
                                         lowerCell.Value = limitLower;
                                         upperCell.Value = limitUpper;
@@ -423,7 +424,7 @@ namespace PelmeDor.P700.GUI
                                     int _limitUpper = int.Parse(limitUpper);
                                     // Only lower is set. Lower 150 or -5 gives 0 and 0. Lower 30
                                     // gives 30 and 100.
-                                    if (_upperLimit == null)
+                                    if (string.IsNullOrEmpty(_upperLimit))
                                     {
                                         if (_lower > _limitUpper)
                                         {

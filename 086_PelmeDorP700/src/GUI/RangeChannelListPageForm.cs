@@ -379,12 +379,12 @@ namespace PelmeDor.P700.GUI
                                 // below, or int.Parse throws.
                                 string preLowerLimit = channelTypeJToken.Value<string>("LowerLimit");
                                 string preUperLimit = channelTypeJToken.Value<string>("UpperLimit");
-                                // A cleared cell holds null, and an edit can only clear one cell
-                                // at a time. When both cells are null, both go back to the type's
-                                // bounds.
-                                if (lowerLimit == null)
+                                // A cleared cell holds null (an empty text under Mono), and an
+                                // edit can only clear one cell at a time. When both cells are
+                                // cleared, both go back to the type's bounds.
+                                if (string.IsNullOrEmpty(lowerLimit))
                                 {
-                                    if (upperLimit == null)
+                                    if (string.IsNullOrEmpty(upperLimit))
                                     {
                                         lowerLimitCell.Value = preLowerLimit;
                                         upperLimitCell.Value = preUperLimit;
@@ -424,12 +424,12 @@ namespace PelmeDor.P700.GUI
                                     int ilower = int.Parse(lowerLimit);
                                     int iprelower = int.Parse(preLowerLimit);
                                     int ipreuper = int.Parse(preUperLimit);
-                                    if (upperLimit == null)
+                                    if (string.IsNullOrEmpty(upperLimit))
                                     {
                                         // With only the lower limit given, the upper cell is set
-                                        // to preLowerLimit on every path. For example, lower 5
-                                        // gives 5 with an upper of -10, and lower 200 or lower -20
-                                        // gives both -10.
+                                        // to preUperLimit, or both to preLowerLimit when the lower
+                                        // is out of range. For example, lower 5 gives 5 with an
+                                        // upper of 100, and lower 200 or lower -20 gives both -10.
                                         if (ilower > ipreuper)
                                         {
                                             lowerLimitCell.Value = preLowerLimit;
@@ -444,7 +444,7 @@ namespace PelmeDor.P700.GUI
                                             }
                                             else
                                             {
-                                                upperLimitCell.Value = preLowerLimit;
+                                                upperLimitCell.Value = preUperLimit;
                                             }
                                         }
                                     }

@@ -147,7 +147,7 @@ namespace Program.Tests.P600DeviceManager
             // The Modbus IO page, on the device manager's own catalogue and channel types: an AI8 chosen in position 1, its
             // third channel set to 0-10 V (under Mono the cell keeps the name it shows), its first channel's list opened
             // and left by a click on another row (its type stays), and the DX610 in position 0 (its channels' lists hold
-            // their type), saved with its OK.
+            // their 24 V DC type), saved with its OK.
             var form = dm.Start.Invoke(() => ((CI610DeviceNode)dm.Start.Node(dm.Start.Device("io-modbus"))).AppSession.GetAppBean("ModBusIOAPageForm").GetValue<ModBusIOAPageForm>());
             Control slot = form.ChannelGroupListPageControl.PageControl2;
             dm.Start.Invoke(() => { form.Tag = new JObject { ["IPAddress"] = address }; form.Show(dm.Start.Main); return 0; });
@@ -166,7 +166,7 @@ namespace Program.Tests.P600DeviceManager
                 ((ComboBox)dxSlot.Controls.Find("categoryCBB", true).Single()).SelectedItem = "DX610";
                 var dxGrid = (DataGridView)dxSlot.Controls.Find("dataGridView", true).Single();
                 Assert.Equal(new[] { "CHI0", "CHQ0" }, new[] { dxGrid.Rows[0].Cells[0].Value, dxGrid.Rows[8].Cells[0].Value });
-                Assert.Equal(new[] { 1, 1 }, new[] { 0, 8 }.Select(r => ((System.Data.DataTable)((DataGridViewComboBoxCell)dxGrid.Rows[r].Cells[1]).DataSource).Rows.Count));
+                Assert.Equal(new[] { "24 V DC", "24 V DC" }, new[] { 0, 8 }.Select(r => (string)((System.Data.DataTable)((DataGridViewComboBoxCell)dxGrid.Rows[r].Cells[1]).DataSource).Rows.Cast<System.Data.DataRow>().Single()["Name"]));
                 ((Button)form.Controls.Find("okBtn", true).Single()).PerformClick();
                 return 0;
             });

@@ -64,8 +64,9 @@ namespace Program.Tests.P700
 
         /// <summary>
         /// An AI730 added to the local IO from the catalogue, as its node's add dialog adds it; its range page, as its node's
-        /// Channels item opens it: a channel's range picked from its list takes that range's limits, Save stores them, and
-        /// the compile writes them to truboot.xml.
+        /// Channels item opens it: a channel's range picked from its list takes that range's limits, a lower limit typed and
+        /// the upper one emptied (as Mono leaves it, "") takes back the range's upper bound, Save stores them, and the
+        /// compile writes them to truboot.xml.
         /// </summary>
         [Fact]
         public void ARangePickedOnAnAI730sRangePageIsSavedAndCompiledToTruboot()
@@ -88,6 +89,9 @@ namespace Program.Tests.P700
                 ((ComboBox)grid.EditingControl).SelectedIndex = ranges.Rows.IndexOf(ranges.Select().Single(r => (string)r["Value"] == "1"));
                 grid.EndEdit();
                 Assert.Equal(new object[] { "0", "20", "mA" }, new[] { grid.Rows[1].Cells[3].Value, grid.Rows[1].Cells[4].Value, grid.Rows[1].Cells[5].Value });
+                grid.Rows[1].Cells[3].Value = "5";
+                grid.Rows[1].Cells[4].Value = "";
+                Assert.Equal(new object[] { "5", "20" }, new[] { grid.Rows[1].Cells[3].Value, grid.Rows[1].Cells[4].Value });
                 ((Button)form.Controls.Find("saveBtn", true).Single()).PerformClick();
 
                 bool errors = false;
@@ -95,7 +99,7 @@ namespace Program.Tests.P700
                 Assert.False(errors);
                 var channels = XDocument.Load(Path.Combine(host.ResourcePath, "truboot.xml")).Descendants("AI")
                     .Single(m => (string)m.Attribute("name") == "AI730").Elements("channel").ToList();
-                Assert.Equal(new[] { "1", "0", "20" }, new[] { "type", "lower", "upper" }.Select(a => (string)channels[1].Attribute(a)));
+                Assert.Equal(new[] { "1", "5", "20" }, new[] { "type", "lower", "upper" }.Select(a => (string)channels[1].Attribute(a)));
                 Assert.Equal(new[] { "2", "4", "20" }, new[] { "type", "lower", "upper" }.Select(a => (string)channels[0].Attribute(a)));
             }
         }
