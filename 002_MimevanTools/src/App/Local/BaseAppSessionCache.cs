@@ -54,8 +54,7 @@ namespace Mimevan.Tools.App.Local
 
         public IEnumerator<object> GetEnumerator()
         {
-            // The enumerator yields exactly one item even when no object is held, and that item is
-            // then null.
+            // The enumerator yields exactly one item when an object is held, and none otherwise.
             return new AppSessionCacheEnumerator(__BeanObject);
         }
 
@@ -99,7 +98,7 @@ namespace Mimevan.Tools.App.Local
 
             public bool MoveNext()
             {
-                if (curIndex == -1)
+                if (curIndex == -1 && __Current != null)
                 {
                     curIndex = 0;
                     return true;

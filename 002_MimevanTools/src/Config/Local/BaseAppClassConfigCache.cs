@@ -57,7 +57,7 @@ namespace Mimevan.Tools.Config.Local
 
         public IEnumerator<Object> GetEnumerator()
         {
-            // The enumerator yields one item even when the slot is empty, and that item is null.
+            // The enumerator yields one item when the slot holds an object, and none otherwise.
             return new AppClassConfigCacheEnumerator(__BeanObject);
         }
 
@@ -113,7 +113,7 @@ namespace Mimevan.Tools.Config.Local
 
             public Boolean MoveNext()
             {
-                if (-1 == curIndex)
+                if (-1 == curIndex && __Current != null)
                 {
                     curIndex = 0;
                     return true;

@@ -141,9 +141,8 @@ namespace Mimevan.Tools.Db.Local
             /// <returns></returns>
             public bool MoveNext()
             {
-                // Yields exactly one element, even when the captured object is null, so a foreach
-                // over an empty cache runs once with null.
-                if (curIndex == -1)
+                // Yields exactly one element when an object is captured, and none otherwise.
+                if (curIndex == -1 && __Current != null)
                 {
                     curIndex = 0;
                     return true;
