@@ -72,16 +72,19 @@ namespace Mimevan.Tools.CSS.Local
         /// </summary>
         public override void Dispose()
         {
-            if (ServerClientList != null)
+            lock (lockObj)
             {
-                // Not under lockObj, so a requester finishing on another thread during Dispose can
-                // change the list while it is being enumerated.
-                foreach (var item in ServerClientList)
+                if (ServerClientList != null)
                 {
-                    item.Dispose();
+                    // Under lockObj, so a requester finishing on another thread during Dispose cannot
+                    // change the list while it is being enumerated.
+                    foreach (var item in ServerClientList)
+                    {
+                        item.Dispose();
+                    }
+                    ServerClientList.Clear();
+                    ServerClientList = null;
                 }
-                ServerClientList.Clear();
-                ServerClientList = null;
             }
             // Base Dispose clears the session, after which a pending requester can no longer send.
             base.Dispose();
@@ -105,7 +108,10 @@ namespace Mimevan.Tools.CSS.Local
         {
             lock (lockObj)
             {
-                ServerClientList.Remove(param as IDisposable);
+                if (ServerClientList != null)
+                {
+                    ServerClientList.Remove(param as IDisposable);
+                }
             }
         }
 
