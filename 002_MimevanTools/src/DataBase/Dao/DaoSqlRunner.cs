@@ -49,6 +49,7 @@ namespace Mimevan.Tools.DataBase.Dao
                         catch (Exception e)
                         {
                             log.Error(e);
+                            throw;
                         }
 
 
@@ -89,6 +90,7 @@ namespace Mimevan.Tools.DataBase.Dao
             });
 
             if (reader != null)
+            using (reader)
             {
                 dataTable = new DataTable();
                 var fieldCount = reader.FieldCount;
