@@ -277,7 +277,7 @@ namespace Mimevan.Tools.DataBase.SQLite
             //////////////////////////////////////
             /// 整理根据主键删除一条语句 根据主键删除
             /////////////////////////////////////
-            deleteByPrimaryKeySqlStr = deleteBeforeAndWhereSqlStr + afterWherePrimaryKeyOrSqlStr;
+            deleteByPrimaryKeySqlStr = deleteBeforeAndWhereSqlStr + afterWherePrimaryKeyAndSqlStr;
 
             //////////////////////////////////////
             /// 整理删除一条语句 根据属性参数组和值删除
@@ -380,6 +380,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                         catch (Exception ex)
                         {
                             log.Error(ex);
+                            throw;
                         }
                     }
                 });
@@ -447,6 +448,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                         catch (Exception ex)
                         {
                             log.Error(ex);
+                            throw;
                         }
                     }
                 });
@@ -510,6 +512,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                         catch (Exception ex)
                         {
                             log.Error(ex);
+                            throw;
                         }
                     }
                 });
@@ -557,6 +560,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                         catch (Exception ex)
                         {
                             log.Error(ex);
+                            throw;
                         }
                     }
                 });
@@ -600,6 +604,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                         catch (Exception ex)
                         {
                             log.Error(ex);
+                            throw;
                         }
                     }
                 });
@@ -645,6 +650,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     catch (Exception ex)
                     {
                         log.Error(ex);
+                        throw;
                     }
                 }
             });
@@ -674,6 +680,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     catch (Exception ex)
                     {
                         log.Error(ex);
+                        throw;
                     }
                 }
             });
