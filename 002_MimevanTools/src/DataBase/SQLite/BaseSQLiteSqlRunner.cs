@@ -95,6 +95,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                         catch (Exception ex)
                         {
                             log.Error(ex);
+                            throw;
                         }
                         log.Debug("Update: " + rowNumber + " Row(s)");
                         result += rowNumber;
