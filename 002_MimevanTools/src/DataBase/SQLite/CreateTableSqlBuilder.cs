@@ -56,6 +56,13 @@ namespace Mimevan.Tools.DataBase.SQLite
 
             //获取类型的所有属性
             var properties = type.GetProperties();
+            //复合主键的字段名
+            var keyNames = new List<string>();
+            var keyCount = 0;
+            if (properties != null)
+                foreach (var property in properties)
+                    if (Attribute.GetCustomAttribute(property, typeof(ColumnAttribute)) is ColumnAttribute keyColumn && keyColumn.IsPrimaryKey)
+                        keyCount++;
             if (properties != null && properties.Length > 0)
                 foreach (var property in properties)
                 {
@@ -79,6 +86,8 @@ namespace Mimevan.Tools.DataBase.SQLite
                         sb.Append(property.Name);
                     }
 
+                    if (primaryKey) keyNames.Add(sb.ToString());
+
                     sb.Append(" ");
 
                     var type2 = property.PropertyType;
@@ -96,7 +105,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     else
                         sb.Append("VARCHAR(50)");
 
-                    if (primaryKey) sb.Append(" PRIMARY KEY");
+                    if (primaryKey && keyCount < 2) sb.Append(" PRIMARY KEY");
 
                     if (notNull) sb.Append(" NOT NULL");
 
@@ -113,6 +122,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     }
                 }
 
+            if (keyNames.Count > 1) ColumnList.Add("PRIMARY KEY (" + string.Join(", ", keyNames) + ")");
 
             return this;
         }
