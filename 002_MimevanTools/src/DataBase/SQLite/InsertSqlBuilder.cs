@@ -1,5 +1,6 @@
 using System;
 using System.Data.Linq.Mapping;
+using System.Globalization;
 using System.Text;
 
 namespace Mimevan.Tools.DataBase.SQLite
@@ -79,8 +80,10 @@ namespace Mimevan.Tools.DataBase.SQLite
                     var val = property.GetValue(DataObj, null);
                     string valStr = null;
 
-                    if (val != null)
-                        valStr = val.ToString();
+                    if (val is DateTime dateVal)
+                        valStr = dateVal.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+                    else if (val != null)
+                        valStr = System.Convert.ToString(val, CultureInfo.InvariantCulture);
                     else
                         valStr = "NULL";
 
@@ -109,7 +112,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     }
                     else
                     {
-                        if (type.Equals(typeof(string)))
+                        if (val is string || val is DateTime || val is Guid || val is char)
                         {
                             valueSb.Append("'");
                             valueSb.Append(valStr.Replace("'", "''"));
