@@ -1,5 +1,6 @@
 using System;
 using System.Data.Linq.Mapping;
+using System.Globalization;
 using System.Text;
 
 namespace Mimevan.Tools.DataBase.SQLite
@@ -100,7 +101,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                         string valStr = null;
 
                         if (val != null)
-                            valStr = val.ToString();
+                            valStr = System.Convert.ToString(val, CultureInfo.InvariantCulture);
                         else
                             valStr = "NULL";
 
@@ -129,10 +130,16 @@ namespace Mimevan.Tools.DataBase.SQLite
                         }
                         else
                         {
-                            if (type.Equals(typeof(string)))
+                            if (type.Equals(typeof(string)) || val is char || val is Guid)
                             {
                                 fieldSb.Append("'");
                                 fieldSb.Append(valStr.Replace("'", "''"));
+                                fieldSb.Append("'");
+                            }
+                            else if (val is DateTime dateVal)
+                            {
+                                fieldSb.Append("'");
+                                fieldSb.Append(dateVal.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture));
                                 fieldSb.Append("'");
                             }
                             else
