@@ -208,9 +208,8 @@ namespace Mimevan.Tools.IO.INI
             // duplicate-section errors.
             if(iniStr != null && iniStr.Length > 0)
             {
-                // Any exception thrown while parsing is stored in ex and then dropped, so a
-                // malformed file leaves the sections read before the error in place and gives the
-                // caller no signal.
+                // Any exception thrown while parsing is stored in ex and rethrown to the caller;
+                // the sections read before the error stay in place.
                 Exception ex = null;
                 System.IO.StringReader reader = new System.IO.StringReader(iniStr);
                 try
@@ -234,7 +233,7 @@ namespace Mimevan.Tools.IO.INI
                                 if(sectionName != null && sectionName.Length > 0)
                                 {
                                     // A repeated section header throws from CreateSection, which
-                                    // the catch below swallows, so parsing ends at the duplicate.
+                                    // the catch below passes on, so parsing ends at the duplicate.
                                     section = CreateSection(sectionName);
                                 } else
                                 {
@@ -274,7 +273,7 @@ namespace Mimevan.Tools.IO.INI
                                     if (key != null && key.Length > 0)
                                     {
                                         // A key before any section header leaves section null, and
-                                        // the NullReferenceException is swallowed by the catch
+                                        // the NullReferenceException is passed on by the catch
                                         // below.
                                         section.Add(key, value);
                                     }
@@ -286,6 +285,7 @@ namespace Mimevan.Tools.IO.INI
                 }catch(Exception e)
                 {
                     ex = e;
+                    throw;
                 } finally
                 {
                     if(reader != null)

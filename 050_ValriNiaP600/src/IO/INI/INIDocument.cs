@@ -515,10 +515,10 @@ namespace ValriNia.P600.IO.INI
 				}
 				catch (Exception ex)
 				{
-					// Any parse error is caught and stored in error, which is never read, so
-					// LoadINI returns normally and keeps the sections parsed before the failing
-					// line.
+					// Any parse error is stored in error and passed on to the caller; the sections
+					// parsed before the failing line stay in place.
 					error = ex;
+					throw;
 				}
 				finally
 				{
