@@ -81,14 +81,14 @@ namespace Mimevan.Tools.UI.Local
             private object __Current;
 
             /// <summary>
-            /// Current is valid only after the first MoveNext; the enumerator always yields exactly
-            /// one item, even when that item is null.
+            /// Current is valid only after the first MoveNext; the enumerator yields exactly
+            /// one item, or none when that item is null.
             /// </summary>
             public object Current => (curIndex == 0) ? __Current : null;
 
             public bool MoveNext()
             {
-                if (curIndex == -1)
+                if (curIndex == -1 && __Current != null)
                 {
                     curIndex = 0;
                     return true;
