@@ -46,7 +46,7 @@ CREATE TABLE dp_channel_packs (
     output_address INTEGER DEFAULT 0,
     input_address INTEGER DEFAULT 0,
     order_number INTEGER DEFAULT 0,
-    description VARCAHR(200)
+    description VARCHAR(200)
 );
 -- DPConfigEntity (Entity/DPConfigEntity.cs)
 CREATE TABLE dp_configs (
@@ -114,7 +114,7 @@ CREATE TABLE dp_template_channel_packs (
     output_address INTEGER DEFAULT 0,
     input_address INTEGER DEFAULT 0,
     order_number INTEGER DEFAULT 0,
-    description VARCAHR(200)
+    description VARCHAR(200)
 );
 -- DPTemplateConfigEntity (Entity/DPTemplateConfigEntity.cs)
 CREATE TABLE dp_template_configs (

@@ -54,7 +54,7 @@ namespace PelmeDor.Common.Entity
         /// <summary>
         /// Declared type text is used as written.
         /// </summary>
-        [Column(Name = "description", DbType = "VARCAHR(200)", CanBeNull = true)]
+        [Column(Name = "description", DbType = "VARCHAR(200)", CanBeNull = true)]
         public String Description { get; set; }
 
         public DPChannelPackEntity() { }

@@ -35,7 +35,7 @@ namespace PelmeDor.Common.Entity
         /// <summary>
         /// This is the only column allowed to be null.
         /// </summary>
-        [Column(Name = "description", DbType = "VARCAHR(200)", CanBeNull = true)]
+        [Column(Name = "description", DbType = "VARCHAR(200)", CanBeNull = true)]
         public string Description { get; set; }
     }
 }
