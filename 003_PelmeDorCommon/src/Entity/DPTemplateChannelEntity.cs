@@ -46,7 +46,7 @@ namespace PelmeDor.Common.Entity
         /// <summary>
         /// Declared type text is passed through as written.
         /// </summary>
-        [Column(Name = "order_number", DbType = "INTEGER DEFALUT 0")]
+        [Column(Name = "order_number", DbType = "INTEGER DEFAULT 0")]
         public Int32 OrderNumber { get; set; }
 
         [Column(Name = "description", DbType = "VARCHAR(200)", CanBeNull = true)]
