@@ -30,6 +30,19 @@ namespace PelmeDor.Common.GUI
     // would add another 15 pedestals and duplicate every row.
     public void RenderUI()
     {
+      for (int i = this.topFLP.Controls.Count - 1; i >= 0; i--)
+      {
+        PictureBox oldBox = this.topFLP.Controls[i] as PictureBox;
+        if (oldBox != null)
+        {
+          Image oldImage = oldBox.Image;
+          oldBox.Dispose();
+          if (oldImage != null)
+          {
+            oldImage.Dispose();
+          }
+        }
+      }
       this.topFLP.Controls.Clear();
       this.dataGridView.Rows.Clear();
 
