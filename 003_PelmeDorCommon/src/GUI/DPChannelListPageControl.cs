@@ -47,7 +47,19 @@ namespace PelmeDor.Common.GUI
       String no = LanguageHelper.Translate("${DP.GUI.No}");
 
       // Cleared first so that repeated renders do not stack pedestals or rows.
+      Control[] oldControls = new Control[this.topFLP.Controls.Count];
+      this.topFLP.Controls.CopyTo(oldControls, 0);
       this.topFLP.Controls.Clear();
+      foreach (Control oldControl in oldControls)
+      {
+        PictureBox oldPicBox = oldControl as PictureBox;
+        Image oldImage = oldPicBox != null ? oldPicBox.Image : null;
+        oldControl.Dispose();
+        if (oldImage != null)
+        {
+          oldImage.Dispose();
+        }
+      }
       this.dataGridView.Rows.Clear();
 
       // Draws the same fixed strip of 15 pedestals as the other pages: 104 x 68 at y 115 in a 104
