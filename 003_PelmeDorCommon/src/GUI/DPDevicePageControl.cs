@@ -33,6 +33,20 @@ namespace PelmeDor.Common.GUI
     /// </summary>
     public void RenderUI()
     {
+      for (int i = this.topFLP.Controls.Count - 1; i >= 0; i--)
+      {
+        PictureBox oldBox = this.topFLP.Controls[i] as PictureBox;
+        if (oldBox != null)
+        {
+          Image oldImage = oldBox.Image;
+          oldBox.Image = null;
+          oldBox.Dispose();
+          if (oldImage != null)
+          {
+            oldImage.Dispose();
+          }
+        }
+      }
       this.topFLP.Controls.Clear();
       this.dataGridView.Rows.Clear();
 
