@@ -29,6 +29,11 @@ namespace PelmeDor.Common.GUI
         private Boolean ShieldEvent = false;
 
         /// <summary>
+        /// 是否已压入界面堆栈
+        /// </summary>
+        private Boolean Pushed = false;
+
+        /// <summary>
         /// 框架事件
         /// </summary>
         [AppResource]
@@ -86,9 +91,9 @@ namespace PelmeDor.Common.GUI
 
             //获取列表
             log.Debug("调用数据库模块获取DP配置列表");
-            // Stays null if the request fails, and then the delete goes ahead as if nothing
-            // referred to it.
+            // Stays null if the request fails, and then the delete is abandoned.
             JArray dpConfigJArray = null;
+            Boolean listFailed = false;
             // The result is read straight after Request(), so this code relies on the Success
             // callback having already run by then.
             ServerClient.CreateRequest("/DP/GetConfigList", ConfigTemplateId)
@@ -100,8 +105,14 @@ namespace PelmeDor.Common.GUI
                 .Error((ex) =>
                 {
                     log.Error(ex, "数据库模块未能成功获取DP配置列表");
+                    listFailed = true;
                 })
                 .Request();
+
+            if (listFailed)
+            {
+                return false;
+            }
 
             //存在关联项
             if (dpConfigJArray != null && dpConfigJArray.Count > 0)
@@ -281,7 +292,11 @@ namespace PelmeDor.Common.GUI
             ShieldEvent = false;
 
             //将该窗口压入界面堆栈
-            GUIStack.Push(this);
+            if (!Pushed)
+            {
+                GUIStack.Push(this);
+                Pushed = true;
+            }
         }
 
         /// <summary>
@@ -291,6 +306,7 @@ namespace PelmeDor.Common.GUI
         {
             //弹出堆栈
             GUIStack.Pop();
+            Pushed = false;
 
             //解除绑定
             GUIStack = null;
@@ -404,9 +420,11 @@ namespace PelmeDor.Common.GUI
 
                             // A background thread keeps the UI responsive while the import runs;
                             // RenderUI is sent back to the UI thread.
+                            IEventServerClient serverClient = ServerClient;
+                            var rootGUI = GUIStack.RootGUI;
                             new Thread(() =>
                             {                        
-                                ServerClient.CreateRequest("/Actuator/DP/Template/AddConfig", addDPConfigParam)
+                                serverClient.CreateRequest("/Actuator/DP/Template/AddConfig", addDPConfigParam)
                                 .Success((_) =>
                                 {
                                     log.Debug("异步任务模块成功导入DP配置模板");
@@ -419,10 +437,13 @@ namespace PelmeDor.Common.GUI
 
                                 // The grid must be rebuilt on the UI thread, so the call goes
                                 // through the root window's Invoke.
-                                GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                rootGUI.Invoke(new MethodInvoker(() =>
                                 {
                                     //刷新该界面的Grid
-                                    RenderUI();
+                                    if (GUIStack != null)
+                                    {
+                                        RenderUI();
+                                    }
                                 }));
 
                                 // Written from the worker thread after the Invoke returns, so it
