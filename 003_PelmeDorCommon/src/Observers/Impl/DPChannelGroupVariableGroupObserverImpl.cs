@@ -44,7 +44,7 @@ namespace PelmeDor.Common.Observers.Impl{
 					// A lookup error leaves the token null, so it is treated as "name is free".
 					log.Error(ex,"公共模块未能成功获取变量分组");
 				}).Request();
-				if(newGroupJToken != null){
+				if(newGroupJToken != null && newGroupName != (string)oldGroupJToken["Name"]){
 					String errorMessage = LanguageHelper.Translate("${DP.Observer.VariableGroupNameRepeat}");
 					String title = LanguageHelper.Translate("${DP.MessageType.Warning}");
 					MessageBox.Show(errorMessage, title, MessageBoxButtons.OK, MessageBoxIcon.Error);

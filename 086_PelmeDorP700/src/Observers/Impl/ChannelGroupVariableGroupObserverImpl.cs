@@ -57,9 +57,9 @@ namespace PelmeDor.P700.Observers.Impl
                     })
                     .Error(ex => log.Error(ex, "公共模块未能成功获取变量分组"))
                     .Request();
-                // Any group found under the name counts as a duplicate, including one whose name
-                // the request matched for another reason.
-                if (newGroupJToken != null)
+                // A group found under the name counts as a duplicate, unless the name is the
+                // group's own (an edit that keeps the name).
+                if (newGroupJToken != null && newGroupName != (string)oldGroupJToken["Name"])
                 {
                     // 名称重复，提示并取消修改
                     String text = LanguageHelper.Translate("${P700.Observer.ChannelGroup.VariableGroupNameRepeat}");
