@@ -49,6 +49,8 @@ namespace Program.Tests.Common
             Assert.True(File.Exists(Path.Combine(App.ResourcePath, "Sytavik", "P700", "DP", "Templates", "DP1.nxd")));
             JToken device = ((JArray)App.Request("/DP/Template/GetDeviceList", config)).Single();
             Assert.Equal(new object[] { "Valve_3", "Valve", 3, 1 }, new object[] { device.Value<string>("Name"), device.Value<string>("DeviceType"), device.Value<int>("Position"), device.Value<int>("ModuleCount") });
+            // The pack keeps the identifier bytes as its module type.
+            Assert.Equal("[64, 0]", ((JArray)App.Request("/DP/Template/GetPackList", device.Value<string>("Id"))).Single().Value<string>("ModuleType"));
 
             // The CM720 places the template's slaves in its input and output memory, as 071's CM720 service does.
             string input = (string)App.Request("/TMMM/CreateGroup", new JObject { ["DataId"] = "CM720", ["StorageArea"] = "I", ["Category"] = "I", ["StartIndex"] = 0UL, ["Size"] = 256UL, ["MinSize"] = 256UL });

@@ -703,6 +703,8 @@ namespace PelmeDor.Common.Service.Impl
                         inOutIdentifierJArray.Add(inOutIdentifierJToken);
                         identifierJToken["OutputIdentifierList"] = inOutIdentifierJArray;
 
+                        identifierJToken["ModuleTypeList"] = JArray.FromObject(identifierList);
+
                         identifierJArray.Add(identifierJToken);
                     }
                     else if (aByte == 0x40)
@@ -768,6 +770,8 @@ namespace PelmeDor.Common.Service.Impl
                         var inOutIdentifierJArray = new JArray();
                         inOutIdentifierJArray.Add(inOutIdentifierJToken);
                         identifierJToken["InputIdentifierList"] = inOutIdentifierJArray;
+
+                        identifierJToken["ModuleTypeList"] = JArray.FromObject(identifierList);
 
                         identifierJArray.Add(identifierJToken);
                     }
