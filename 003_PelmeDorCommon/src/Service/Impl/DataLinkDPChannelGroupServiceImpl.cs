@@ -163,9 +163,8 @@ namespace PelmeDor.Common.Service.Impl
 
             //调用数据库模块添加DP扩展模块
             log.Debug("调用数据库模块添加DP扩展模块");
-            // groupId is set only by the Success callback, so it stays null if the add fails; the
-            // global variable group and the channels are then still added, with a null DataId and
-            // ParentId.
+            // groupId is set only by the Success callback; if the add fails the error is rethrown,
+            // so no global variable group or channels are added.
             string groupId = null;
             var addGroupParamJToken = new JObject();
 
@@ -200,6 +199,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Error(ex => 
                 {
                     log.Error(ex, "数据库模块未能成功添加DP扩展模块");
+                    throw ex;
                 })
                 .Request();
 
