@@ -54,11 +54,15 @@ namespace PelmeDor.Common.Service.Impl
             })
             .Error((ex) =>
             {
-                // Only logged, so configId may be null and the devices are still added under a
-                // null parent.
+                // Only logged; configId stays null and no devices are added.
                 log.Error(ex, "数据库模块未能成功添加DP配置");
             })
             .Request();
+
+            if (configId == null)
+            {
+                return configId;
+            }
 
             log.Debug("调用数据模块获取DP设备模板列表");
             JArray deviceJArray = null;
