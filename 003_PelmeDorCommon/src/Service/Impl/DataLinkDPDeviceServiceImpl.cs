@@ -101,10 +101,15 @@ namespace PelmeDor.Common.Service.Impl
             })
             .Error((ex) =>
             {
-                // Only logged, so deviceId can be null and the packs are still added under it.
+                // Only logged; deviceId stays null and no packs are added under it.
                 log.Error(ex, "数据库模块未能成功添加DP设备");
             })
             .Request();
+
+            if (deviceId == null)
+            {
+                return null;
+            }
 
             log.Debug("调用数据库模块获取DP扩展模块分组模板列表");
             JArray packJArray = null;
