@@ -119,8 +119,7 @@ namespace PelmeDor.Common.Service.Impl
             addGroupRequestParam["OrderNumber"] = orderNumber;
             addGroupRequestParam["Description"] = parentDesc;
             // groupId stays null unless the Success callback has run by the time Request returns.
-            // A failed add is only logged, so the channels below are then sent with a null
-            // ParentId.
+            // A failed add is logged and rethrown, so no channels are added for it.
             ServerClient.CreateRequest("/DP/Template/AddGroup", addGroupRequestParam)
                 .Success(groupIdObject =>
                 {
@@ -130,6 +129,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "数据库模块未能成功添加DP扩展模块模板");
+                    throw ex;
                 })
                 .Request();
             if (channelJArray != null && channelJArray.Count > 0)
