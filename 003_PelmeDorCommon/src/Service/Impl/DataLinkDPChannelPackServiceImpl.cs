@@ -102,8 +102,7 @@ namespace PelmeDor.Common.Service.Impl
 
             //调用数据库模块添加DP扩展模块分组
             log.Debug("调用数据库模块添加DP扩展模块分组");
-            // packId stays null if /DP/AddPack fails, and the modules below are then added with a
-            // null ParentId.
+            // packId stays null if /DP/AddPack fails, and then no modules are added below it.
             string packId = null;
             var addPackParamJToken = new JObject();
 
@@ -148,7 +147,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Request();
 
             //如果DP扩展模块列表不为空,则添加DP扩展模块列表
-            if (moduleJArray != null && moduleJArray.Count > 0)
+            if (packId != null && moduleJArray != null && moduleJArray.Count > 0)
             {
                 var addGroupListParam = new JObject();
 

@@ -122,9 +122,8 @@ namespace PelmeDor.Common.Service.Impl
             }
             ).Request();
 
-            // Channel groups are created even when packId stays null after an error, and they are
-            // then sent with a null ParentId.
-            if (outputInputModuleList.Count > 0)
+            // Channel groups are created only when the pack was added and packId is set.
+            if (packId != null && outputInputModuleList.Count > 0)
             {
                 JToken addChannelListParam = new JObject();
                 addChannelListParam["ParentId"] = packId;
