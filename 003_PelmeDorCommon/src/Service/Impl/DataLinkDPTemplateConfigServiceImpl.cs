@@ -150,6 +150,10 @@ namespace PelmeDor.Common.Service.Impl
                 log.Error(ex, "数据库模块未能成功添加DP配置模板");
             }
             ).Request();
+            if (configId == null)
+            {
+                return null;
+            }
             // The position is allocated only after the config exists, because the allocation needs
             // configId as DataId.
             log.Debug("调用数据模块分配DP配置模板的位置");
