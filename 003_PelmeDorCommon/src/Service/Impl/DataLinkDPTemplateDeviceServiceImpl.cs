@@ -127,7 +127,7 @@ namespace PelmeDor.Common.Service.Impl
                     .Request();
 
             //3.调用通道包ImplService，添加DP设备下的所有通道包
-            if ((modulePackListJArray != null) && (modulePackListJArray.Count() > 0))
+            if ((deviceId != null) && (modulePackListJArray != null) && (modulePackListJArray.Count() > 0))
             {
                 // For position "3" the group name is "DP_3" and the description is "DP(3)"; a
                 // TF_CI720 device gets "DP_CI720_3" but keeps the same description.
@@ -138,8 +138,8 @@ namespace PelmeDor.Common.Service.Impl
                     groupName = "DP_CI720_" + position;
                 }
                 JToken packJToken = new JObject();
-                // If the device insert failed, deviceId is still null here and the packs are added
-                // with a null parent.
+                // The packs are only added when the device insert succeeded, so deviceId is set
+                // here.
                 packJToken["ParentId"] = deviceId;
                 packJToken["DeviceType"] = deviceType;
                 packJToken["ParentGVariableName"] = groupName;
