@@ -144,10 +144,12 @@ namespace PelmeDor.Common.GUI
                 if (protocolJToken != null)
                 {
                     log.Debug("调用业务模块修改施耐德MQTT协议");
+                    bool updated = false;
                     ServerClient.CreateRequest("/Business/MQTT/Zallanex/UpdateProtocol", protocolJToken)
                     .Success((_) =>
                     {
                         log.Debug("业务模块成功修改施耐德MQTT协议");
+                        updated = true;
                     })
                     .Error((ex) =>
                     {
@@ -155,9 +157,12 @@ namespace PelmeDor.Common.GUI
                     })
                     .Request();
 
-                    // Close runs whether the update succeeded or failed; the only record of a
-                    // failure is the log.
-                    Close();
+                    // Close runs only when the update succeeded; on failure the form stays open
+                    // so the edits are kept.
+                    if (updated)
+                    {
+                        Close();
+                    }
                 }
 
                 ShieldEvent = false;

@@ -117,10 +117,12 @@ namespace PelmeDor.Common.GUI
                 if(protocolJToken != null)
                 {
                     log.Debug("调用业务模块修改示例厂商MQTT协议");
+                    bool updated = false;
                     this.ServerClient.CreateRequest("/Business/MQTT/Sytavik/UpdateProtocol", protocolJToken)
                         .Success((_) =>
                         {
                             log.Debug("业务模块成功修改示例厂商MQTT协议");
+                            updated = true;
                         })
                         .Error((ex) =>
                         {
@@ -128,9 +130,12 @@ namespace PelmeDor.Common.GUI
                         })
                         .Request();
 
-                    // Close runs after Request() whether the update succeeded or failed; an error
-                    // is only logged.
-                    Close();
+                    // Close runs only when the update succeeded; on failure the form stays open
+                    // so the edits are kept.
+                    if (updated)
+                    {
+                        Close();
+                    }
                 }
 
                 ShieldEvent = false;
