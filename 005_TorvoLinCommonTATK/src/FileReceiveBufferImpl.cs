@@ -178,7 +178,7 @@ namespace TorvoLin.Common.TATK
                 {
                     LinkedListNode<FileDataFrame> head = __FrameList.First;
                     FileDataFrame frame = head.Value;
-                    Int32 sliceSize = frame.DataContent.Length;
+                    Int32 sliceSize = frame.DataContent != null ? frame.DataContent.Length : 0;
                     // Only sizes the first allocation from the first chunk's length. The stream
                     // grows if later chunks are longer. Example: 3 frames of 1024 reserve 3072
                     // bytes.
