@@ -169,11 +169,12 @@ namespace PelmeDor.Common.GSD.Project.GUI
                             // The service call runs off the UI thread. fileJArray is read after
                             // Request() returns, so it holds the reply only if a callback set it
                             // by then.
+                            IEventServerClient client = ServerClient;
                             new Thread(() =>
                             {
                                 JArray fileJArray = null;
 
-                                ServerClient.CreateRequest("/Actuator/Project/GSD/DeleteFileList", fileIdJArray).Success(
+                                client.CreateRequest("/Actuator/Project/GSD/DeleteFileList", fileIdJArray).Success(
                                 (object fileListObject) =>
                                 {
                                     log.Debug("异步任务模块成功删除未使用的GSD文件");
@@ -189,10 +190,21 @@ namespace PelmeDor.Common.GSD.Project.GUI
                                 // ListBox may only be changed on the thread that created it, so
                                 // the refresh is marshalled back with Invoke. After an error,
                                 // fileJArray is still null and the list is cleared.
-                                Invoke(new MethodInvoker(() =>
+                                try
                                 {
-                                    RefreshFileList(fileJArray);
-                                }));
+                                    Invoke(new MethodInvoker(() =>
+                                    {
+                                        RefreshFileList(fileJArray);
+                                    }));
+                                }
+                                catch (ObjectDisposedException)
+                                {
+                                    // The page was closed before the reply arrived.
+                                }
+                                catch (InvalidOperationException)
+                                {
+                                    // The page was closed before the reply arrived.
+                                }
                             }).Start();
                         }
                     }
@@ -216,12 +228,13 @@ namespace PelmeDor.Common.GSD.Project.GUI
                 ShieldEvent = true;
                 log.Debug("调用异步任务模块获取未使用的GSD文件列表");
                 JArray fileJArray = null;
+                IEventServerClient client = ServerClient;
 
                 new Thread(() =>
                 {
                     // The request is sent without a payload; the reply is expected to be an array
                     // of objects with Name and Id fields.
-                    ServerClient.CreateRequest("/Actuator/Project/GSD/GetUnusedFileList").Success(
+                    client.CreateRequest("/Actuator/Project/GSD/GetUnusedFileList").Success(
                     (object fileListObject) =>
                     {
                         log.Debug("异步任务模块成功获取未使用的GSD文件列表");
@@ -234,10 +247,21 @@ namespace PelmeDor.Common.GSD.Project.GUI
 
                     // The refresh runs on the UI thread; when the request fails, RefreshFileList
                     // receives null and shows an empty list.
-                    Invoke(new MethodInvoker(() =>
+                    try
                     {
-                        RefreshFileList(fileJArray);
-                    }));
+                        Invoke(new MethodInvoker(() =>
+                        {
+                            RefreshFileList(fileJArray);
+                        }));
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                        // The page was closed before the reply arrived.
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The page was closed before the reply arrived.
+                    }
                 }).Start();
 
                 ShieldEvent = false;
