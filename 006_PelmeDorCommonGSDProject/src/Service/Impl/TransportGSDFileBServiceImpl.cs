@@ -56,8 +56,9 @@ namespace PelmeDor.Common.GSD.Project.Service.Impl
                     string id = fileJToken.Value<string>("Id");
 
                     log.Debug("调用数据库模块获取GSD文件引用的数量");
-                    // If the count request fails, count stays 0, so the file is listed as unused.
+                    // If the count request fails, the file is not listed as unused.
                     int count = 0;
+                    bool countFailed = false;
                     ServerClient.CreateRequest("/Project/GSD/File/GetReferenceCount", id)
                         .Success(countObject =>
                         {
@@ -67,10 +68,11 @@ namespace PelmeDor.Common.GSD.Project.Service.Impl
                         .Error(ex =>
                         {
                             log.Error(ex, "数据库模块未能成功获取GSD文件引用项的数量");
+                            countFailed = true;
                         })
                         .Request();
 
-                    if (count < 1)
+                    if (!countFailed && count < 1)
                     {
                         // The entry is cloned so that adding "Count" leaves the list returned by
                         // the database module unchanged.
