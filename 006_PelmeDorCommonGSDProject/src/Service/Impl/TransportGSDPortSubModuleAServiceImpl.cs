@@ -53,7 +53,7 @@ namespace PelmeDor.Common.GSD.Project.Service.Impl
                 string orderNumber = moduleInfoJToken.Value<string>("OrderNumber");
 
                 moduleJToken["HardwareRelease"] = hardwareRelease;
-                moduleJToken["SoftwareRelase"] = softwareRelease;
+                moduleJToken["SoftwareRelease"] = softwareRelease;
                 // The info's OrderNumber is exposed under the key SerialNumber.
                 moduleJToken["SerialNumber"] = orderNumber;
             }
