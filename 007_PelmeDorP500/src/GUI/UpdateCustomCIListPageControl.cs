@@ -496,6 +496,7 @@ namespace PelmeDor.P500.GUI
                         // 再检查结果
                         if (result == DialogResult.Yes)
                         {
+                            Exception saveError = null;
                             log.Debug("调用业务模块修改自定义的从站控制器");
                             ServerClient.CreateRequest("/Business/CI/Custom/UpdateCI", ciData)
                                 .Success((object _) =>
@@ -505,18 +506,27 @@ namespace PelmeDor.P500.GUI
                                 .Error((Exception ex) =>
                                 {
                                     log.Error(ex, "业务模块未能成功修改自定义的从站控制器");
+                                    saveError = ex;
                                 })
                                 .Request();
 
-                            // Tag is set to the saved name before the reload so that name is
-                            // selected again. This runs even when the server call failed.
-                            rightPanel.Tag = name;
-                            RefreshCIList();
+                            if (saveError == null)
+                            {
+                                // Tag is set to the saved name before the reload so that name is
+                                // selected again.
+                                rightPanel.Tag = name;
+                                RefreshCIList();
+                            }
+                            else
+                            {
+                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                         }
                     }
                     // 直接添加
                     else
                     {
+                        Exception addError = null;
                         log.Debug("调用业务模块添加自定义的从站控制器");
                         ServerClient.CreateRequest("/Business/CI/Custom/AddCI", ciData)
                             .Success((object _) =>
@@ -526,11 +536,20 @@ namespace PelmeDor.P500.GUI
                             .Error((Exception ex) =>
                             {
                                 log.Error(ex, "业务模块未能成功添加自定义的从站控制器");
+                                addError = ex;
                             })
                             .Request();
 
-                        rightPanel.Tag = name;
-                        RefreshCIList();
+                        if (addError == null)
+                        {
+                            rightPanel.Tag = name;
+                            RefreshCIList();
+                        }
+                        else
+                        {
+                            string errorTitle = LanguageHelper.Translate("${P500.Custom.MessageType.Error}");
+                            MessageBox.Show(GUIStack.Peek(), addError.Message, errorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                 }
 
@@ -574,6 +593,7 @@ namespace PelmeDor.P500.GUI
                     // 重复了，直接修改
                     if (repeat == true)
                     {
+                        Exception saveError = null;
                         log.Debug("调用业务模块修改自定义的从站控制器");
                         ServerClient.CreateRequest("/Business/CI/Custom/UpdateCI", ciData)
                             .Success((object _) =>
@@ -583,11 +603,19 @@ namespace PelmeDor.P500.GUI
                             .Error((Exception ex) =>
                             {
                                 log.Error(ex, "业务模块未能成功修改自定义的从站控制器");
+                                saveError = ex;
                             })
                             .Request();
 
-                        rightPanel.Tag = name;
-                        RefreshCIList();
+                        if (saveError == null)
+                        {
+                            rightPanel.Tag = name;
+                            RefreshCIList();
+                        }
+                        else
+                        {
+                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                     // 不重复，提示是否添加
                     else
@@ -597,6 +625,7 @@ namespace PelmeDor.P500.GUI
                         // 再检查结果
                         if (result == DialogResult.Yes)
                         {
+                            Exception saveError = null;
                             log.Debug("调用业务模块添加自定义的从站控制器");
                             ServerClient.CreateRequest("/Business/CI/Custom/AddCI", ciData)
                                 .Success((object _) =>
@@ -606,11 +635,19 @@ namespace PelmeDor.P500.GUI
                                 .Error((Exception ex) =>
                                 {
                                     log.Error(ex, "业务模块未能成功添加自定义的从站控制器");
+                                    saveError = ex;
                                 })
                                 .Request();
 
-                            rightPanel.Tag = name;
-                            RefreshCIList();
+                            if (saveError == null)
+                            {
+                                rightPanel.Tag = name;
+                                RefreshCIList();
+                            }
+                            else
+                            {
+                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                         }
                     }
                 }

@@ -512,6 +512,7 @@ namespace PelmeDor.P500.GUI
                         DialogResult result = MessageBox.Show(GUIStack.Peek(), displayText, question, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                         if (result == DialogResult.Yes)
                         {
+                            Exception saveError = null;
                             log.Debug("调用业务模块修改自定义的控制器设备");
                             ServerClient.CreateRequest("/Business/CPU/Custom/UpdateCPU", data)
                                .Success((Object _) =>
@@ -521,17 +522,26 @@ namespace PelmeDor.P500.GUI
                                .Error((Exception ex) =>
                                {
                                    log.Error(ex, "业务模块未能成功修改自定义的控制器设备");
+                                   saveError = ex;
                                })
                                .Request();
 
-                            // Tag is set before the refresh so the saved device is selected again
-                            // in the reloaded list.
-                            rightPanel.Tag = name;
-                            RefreshCPUList();
+                            if (saveError == null)
+                            {
+                                // Tag is set before the refresh so the saved device is selected again
+                                // in the reloaded list.
+                                rightPanel.Tag = name;
+                                RefreshCPUList();
+                            }
+                            else
+                            {
+                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                         }
                     }
                     else
                     {
+                        Exception saveError = null;
                         log.Debug("调用业务模块添加自定义的控制器设备");
                         ServerClient.CreateRequest("/Business/CPU/Custom/AddCPU", data)
                            .Success((Object _) =>
@@ -541,11 +551,19 @@ namespace PelmeDor.P500.GUI
                            .Error((Exception ex) =>
                            {
                                log.Error(ex, "业务模块未能成功添加自定义的控制器设备");
+                               saveError = ex;
                            })
                            .Request();
 
-                        rightPanel.Tag = name;
-                        RefreshCPUList();
+                        if (saveError == null)
+                        {
+                            rightPanel.Tag = name;
+                            RefreshCPUList();
+                        }
+                        else
+                        {
+                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                 }
 
@@ -595,6 +613,7 @@ namespace PelmeDor.P500.GUI
                     // without asking, and a missing name is added only after confirmation.
                     if (repeat)
                     {
+                        Exception saveError = null;
                         log.Debug("调用业务模块修改自定义的控制器设备");
                         ServerClient.CreateRequest("/Business/CPU/Custom/UpdateCPU", data)
                            .Success((Object _) =>
@@ -604,11 +623,19 @@ namespace PelmeDor.P500.GUI
                            .Error((Exception ex) =>
                            {
                                log.Error(ex, "业务模块未能成功修改自定义的控制器设备");
+                               saveError = ex;
                            })
                            .Request();
 
-                        rightPanel.Tag = name;
-                        RefreshCPUList();
+                        if (saveError == null)
+                        {
+                            rightPanel.Tag = name;
+                            RefreshCPUList();
+                        }
+                        else
+                        {
+                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                     else
                     {
@@ -616,6 +643,7 @@ namespace PelmeDor.P500.GUI
                         DialogResult result = MessageBox.Show(GUIStack.Peek(), displayText, question, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                         if (result == DialogResult.Yes)
                         {
+                            Exception saveError = null;
                             log.Debug("调用业务模块添加自定义的控制器设备");
                             ServerClient.CreateRequest("/Business/CPU/Custom/AddCPU", data)
                                .Success((Object _) =>
@@ -625,11 +653,19 @@ namespace PelmeDor.P500.GUI
                                .Error((Exception ex) =>
                                {
                                    log.Error(ex, "业务模块未能成功添加自定义的控制器设备");
+                                   saveError = ex;
                                })
                                .Request();
 
-                            rightPanel.Tag = name;
-                            RefreshCPUList();
+                            if (saveError == null)
+                            {
+                                rightPanel.Tag = name;
+                                RefreshCPUList();
+                            }
+                            else
+                            {
+                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                         }
                     }
                 }

@@ -468,6 +468,7 @@ namespace PelmeDor.P500.GUI
                             MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                         if (questionResult == DialogResult.Yes)
                         {
+                            Exception saveError = null;
                             log.Debug("调用业务模块修改自定义的通道控制器");
                             ServerClient.CreateRequest("/Business/LOC/Custom/UpdateLOC", locInfo)
                                 .Success(_ =>
@@ -477,20 +478,28 @@ namespace PelmeDor.P500.GUI
                                 .Error(ex =>
                                 {
                                     log.Error(ex, "业务模块未能成功修改自定义的通道控制器");
+                                    saveError = ex;
                                 })
                                 .Request();
-                            // The Tag is set to the saved name before the refresh, so
-                            // RefreshLOCList reselects the controller. That reselection raises
-                            // SelectedIndexChanged, but ShieldEvent is still true here, so the
-                            // added-group list is not reloaded from the backend.
-                            rightPanel.Tag = name;
-                            // The refresh runs whether or not UpdateLOC succeeded, because the
-                            // Error callback only logs.
-                            RefreshLOCList();
+
+                            if (saveError == null)
+                            {
+                                // The Tag is set to the saved name before the refresh, so
+                                // RefreshLOCList reselects the controller. That reselection raises
+                                // SelectedIndexChanged, but ShieldEvent is still true here, so the
+                                // added-group list is not reloaded from the backend.
+                                rightPanel.Tag = name;
+                                RefreshLOCList();
+                            }
+                            else
+                            {
+                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                         }
                     }
                     else
                     {
+                        Exception saveError = null;
                         log.Debug("调用业务模块添加自定义的通道控制器");
                         ServerClient.CreateRequest("/Business/LOC/Custom/AddLOC", locInfo)
                             .Success(_ =>
@@ -500,10 +509,19 @@ namespace PelmeDor.P500.GUI
                             .Error(ex =>
                             {
                                 log.Error(ex, "业务模块未能成功添加自定义的通道控制器");
+                                saveError = ex;
                             })
                             .Request();
-                        rightPanel.Tag = name;
-                        RefreshLOCList();
+
+                        if (saveError == null)
+                        {
+                            rightPanel.Tag = name;
+                            RefreshLOCList();
+                        }
+                        else
+                        {
+                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                 }
                 ShieldEvent = false;
@@ -545,6 +563,7 @@ namespace PelmeDor.P500.GUI
                         .Request();
                     if (repeat)
                     {
+                        Exception saveError = null;
                         log.Debug("调用业务模块修改自定义的通道控制器");
                         ServerClient.CreateRequest("/Business/LOC/Custom/UpdateLOC", locInfo)
                             .Success(_ =>
@@ -554,10 +573,19 @@ namespace PelmeDor.P500.GUI
                             .Error(ex =>
                             {
                                 log.Error(ex, "业务模块未能成功修改自定义的通道控制器");
+                                saveError = ex;
                             })
                             .Request();
-                        rightPanel.Tag = name;
-                        RefreshLOCList();
+
+                        if (saveError == null)
+                        {
+                            rightPanel.Tag = name;
+                            RefreshLOCList();
+                        }
+                        else
+                        {
+                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        }
                     }
                     else
                     {
@@ -566,6 +594,7 @@ namespace PelmeDor.P500.GUI
                             MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                         if (questionResult == DialogResult.Yes)
                         {
+                            Exception saveError = null;
                             log.Debug("调用业务模块添加自定义的通道控制器");
                             ServerClient.CreateRequest("/Business/LOC/Custom/AddLOC", locInfo)
                                 .Success(_ =>
@@ -575,10 +604,19 @@ namespace PelmeDor.P500.GUI
                                 .Error(ex =>
                                 {
                                     log.Error(ex, "业务模块未能成功添加自定义的通道控制器");
+                                    saveError = ex;
                                 })
                                 .Request();
-                            rightPanel.Tag = name;
-                            RefreshLOCList();
+
+                            if (saveError == null)
+                            {
+                                rightPanel.Tag = name;
+                                RefreshLOCList();
+                            }
+                            else
+                            {
+                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                         }
                     }
                 }
