@@ -185,6 +185,7 @@ namespace PelmeDor.P500.Impl
             String hardwareFilePath = Path.Combine(P500CommonDataPath, "Hardware");
             String cpuFilePath = Path.Combine(hardwareFilePath, "CPU");
             CustomCPUPath = Path.Combine(cpuFilePath, "Custom");
+            EnsureDirectory(CustomCPUPath);
         }
 
         private void SetCustomLOCPath()
@@ -192,6 +193,7 @@ namespace PelmeDor.P500.Impl
             String hardwareFilePath = Path.Combine(P500CommonDataPath, "Hardware");
             String locFilePath = Path.Combine(hardwareFilePath, "LOC");
             CustomLOCPath = Path.Combine(locFilePath, "Custom");
+            EnsureDirectory(CustomLOCPath);
         }
 
         private void SetCustomCIPath()
@@ -199,6 +201,19 @@ namespace PelmeDor.P500.Impl
             String hardwareFilePath = Path.Combine(P500CommonDataPath, "Hardware");
             String ciFilePath = Path.Combine(hardwareFilePath, "CI");
             CustomCIPath = Path.Combine(ciFilePath, "Custom");
+            EnsureDirectory(CustomCIPath);
+        }
+
+        private void EnsureDirectory(String path)
+        {
+            try
+            {
+                Directory.CreateDirectory(path);
+            }
+            catch (Exception e)
+            {
+                log.Error(e, "无法创建目录: {0}", path);
+            }
         }
 
         /// <summary>
