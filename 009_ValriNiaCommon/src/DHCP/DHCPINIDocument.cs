@@ -323,6 +323,9 @@ namespace ValriNia.Common.DHCP
                         exception = ex;
                     }
                 }
+                if (exception != null) {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(exception).Throw();
+                }
             }
         }
 
