@@ -217,8 +217,8 @@ namespace ValriNia.Common.DHCP.Service.Impl
                             process_StartInfo.Arguments = "-v";
                             //禁用操作系统程序启动
                             process_StartInfo.UseShellExecute = false;
-                            // Redirected streams are never read, so if the "-v" output fills the
-                            // pipe buffer the helper may block.
+                            // Redirected output and error are drained asynchronously once the
+                            // helper has started, so the "-v" output cannot fill the pipe buffer.
                             process_StartInfo.RedirectStandardOutput = true;
                             process_StartInfo.RedirectStandardError = true;
                             process_StartInfo.RedirectStandardInput = true;
@@ -226,9 +226,17 @@ namespace ValriNia.Common.DHCP.Service.Impl
                             
                             __OpenDHCPServerProcess.StartInfo = process_StartInfo;
                         }
-                        // If Start throws, the process field is already set but not running, while
-                        // the id still names this adapter.
-                        __OpenDHCPServerProcess.Start();
+                        // If Start throws, the process field and the adapter id are cleared.
+                        try {
+                            __OpenDHCPServerProcess.Start();
+                        }
+                        catch {
+                            __OpenDHCPServerProcess = null;
+                            __NetworkCardId = null;
+                            throw;
+                        }
+                        __OpenDHCPServerProcess.BeginOutputReadLine();
+                        __OpenDHCPServerProcess.BeginErrorReadLine();
                         string pindex = __OpenDHCPServerProcess.StartInfo.WorkingDirectory;
                         log.Debug($"OpenDHCPServer工作目录：{pindex}");
                     }
@@ -260,12 +268,17 @@ namespace ValriNia.Common.DHCP.Service.Impl
                         if (processes != null && processes.Length > 0) {
                             string baseDir = AppDomain.CurrentDomain.BaseDirectory;
                             foreach(var process in processes) {
-                                // Process.StartInfo of a process obtained from GetProcessesByName
-                                // does not reflect how it was started, so this working directory
-                                // is usually empty.
-                                string currentDic = process.StartInfo.WorkingDirectory;
-                                // A process is adopted only when its working directory lies under
-                                // this application's base directory.
+                                // The helper's directory is taken from the path of its main
+                                // module; a process whose module cannot be read is skipped.
+                                string currentDic = null;
+                                try {
+                                    currentDic = Path.GetDirectoryName(process.MainModule.FileName);
+                                }
+                                catch (Exception) {
+                                    continue;
+                                }
+                                // A process is adopted only when its executable directory lies
+                                // under this application's base directory.
                                 if (currentDic.StartsWith(baseDir)) {
                                     __OpenDHCPServerProcess = process;
                                     break;
