@@ -84,8 +84,8 @@ namespace TorvoLin.Common.TATK
                 try
                 {
                     // Copies at most the structure size, so longer input is truncated; shorter
-                    // input leaves the rest of the buffer holding whatever the allocation
-                    // contained.
+                    // input leaves the rest of the buffer zero-filled.
+                    Marshal.Copy(new byte[datsize], 0, allocPtr, datsize);
                     Marshal.Copy(data, 0, allocPtr, Math.Min(data.Length, datsize));
                     var obj = Marshal.PtrToStructure(allocPtr, type);
                     result = obj;

@@ -102,8 +102,8 @@ namespace ValriNia.Common.TATK
                 try
                 {
                     // At most objSize bytes are copied. When data is shorter, the rest of the
-                    // unmanaged block is left uninitialised, so the trailing fields get
-                    // unspecified values.
+                    // unmanaged block is left zero-filled.
+                    Marshal.Copy(new byte[objSize], 0, pStruct, objSize);
                     Marshal.Copy(data, 0, pStruct, Math.Min(data.Length, objSize));
                     object temp = Marshal.PtrToStructure(pStruct, type);
                     result = temp;
