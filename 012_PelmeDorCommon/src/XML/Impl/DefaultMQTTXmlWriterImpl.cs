@@ -38,10 +38,10 @@ namespace PelmeDor.Common.XML.Impl
         {
             log.Debug("将默认MQTT视图转化为默认MQTT节点...");
             XmlNode mqttNode = doc.CreateElement("MQTT");
-            // Enable is always written as "1" whatever the view holds, so a disabled connection
-            // comes back enabled after a round trip.
+            // Enable is written as "0" when the view holds false, otherwise as "1".
             XmlAttribute att = doc.CreateAttribute("enable");
-            att.Value = "1";
+            Newtonsoft.Json.Linq.JToken enableJToken = mqttJToken["Enable"];
+            att.Value = (enableJToken != null && enableJToken.Type == Newtonsoft.Json.Linq.JTokenType.Boolean && !(bool)enableJToken) ? "0" : "1";
             mqttNode.Attributes.Append(att);
 
             String mqttType = mqttJToken.Value<String>("MQTTType");
