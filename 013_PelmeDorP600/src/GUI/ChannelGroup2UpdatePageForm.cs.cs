@@ -54,6 +54,11 @@ namespace PelmeDor.P600.GUI
         private bool ShieldEvent = false;
 
         /// <summary>
+        /// 后台更新运行标识
+        /// </summary>
+        private bool UpdateRunning = false;
+
+        /// <summary>
         /// 确认按钮
         /// </summary>
         private Button okBtn;
@@ -170,6 +175,11 @@ namespace PelmeDor.P600.GUI
         /// <param name="e"></param>
         private void ChannelGroup2UpdatePageForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (UpdateRunning && e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                return;
+            }
             CloseUI();
         }
 
@@ -190,9 +200,9 @@ namespace PelmeDor.P600.GUI
         /// <param name="e"></param>
         private void okBtn_Click(object sender, EventArgs e)
         {
-            // This flag guards only the synchronous part of the handler. It is cleared as soon as
-            // the thread starts, so a second click while the update runs starts another thread.
-            if (ShieldEvent) { return; }
+            // ShieldEvent guards only the synchronous part of the handler; UpdateRunning stays set
+            // while the update thread runs, so a second click is ignored.
+            if (ShieldEvent || UpdateRunning) { return; }
             ShieldEvent = true;
 
             // 判断Tag是否为空
@@ -243,14 +253,23 @@ namespace PelmeDor.P600.GUI
                             // 设置实例界面
                             LoggerGUI.LoggerGUI = gui;
 
-                            // 设置分组信息
-                            PageControl.UpdateGroup();
+                            try
+                            {
+                                // 设置分组信息
+                                PageControl.UpdateGroup();
+                            }
+                            catch (Exception ex)
+                            {
+                                log.Error(ex);
+                            }
+                            finally
+                            {
+                                // 卸载实例界面
+                                LoggerGUI.LoggerGUI = null;
 
-                            // 卸载实例界面
-                            LoggerGUI.LoggerGUI = null;
-
-                            // 停止运行
-                            inst.UpdateStatus("Stop");
+                                // 停止运行
+                                inst.UpdateStatus("Stop");
+                            }
                         }
                     }
 
@@ -259,10 +278,12 @@ namespace PelmeDor.P600.GUI
                     this.Invoke(new MethodInvoker(
                         () =>
                         {
+                            UpdateRunning = false;
                             Close();
                         }
                     ));
                 });
+                UpdateRunning = true;
                 thread.Start();
             }
 
