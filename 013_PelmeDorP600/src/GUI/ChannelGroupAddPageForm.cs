@@ -129,6 +129,7 @@ namespace PelmeDor.P600.GUI
         {
             if (ShieldEvent) { return; }
             ShieldEvent = true;
+            var Started = false;
             try
             {
                 if (!(Tag is JToken BrowseTag)) { return; }
@@ -146,29 +147,40 @@ namespace PelmeDor.P600.GUI
                     /* 调用异步任务模块添加通道分组 */
                     log.Debug("调用异步任务模块添加通道分组");
                     var AddGroupRequest = ServerClient.CreateRequest("/Actuator/Channel/AddGroupByName", AddGroupParam);
-                    AddGroupRequest.Success((Object _) =>
+                    var Added = false;
+                    AddGroupRequest.Success((Object groupIdObject) =>
                     {
                         log.Debug("异步任务模块成功添加通道分组");
+                        // A refused or failed add still succeeds here, with no group id.
+                        Added = groupIdObject != null;
                     }).Error((Exception ex) =>
                     {
                         log.Error(ex, "异步任务模块未能成功添加通道分组");
                     }).Request();
 
-                    // Closing must be marshalled back to the UI thread. Yes is set after the
-                    // request returns whether it succeeded or logged an error.
-                    Invoke(new MethodInvoker(() =>
+                    // Closing must be marshalled back to the UI thread. Yes is set only when a
+                    // group was added; otherwise the dialog stays open for another attempt.
+                    try
                     {
-                        DialogResult = DialogResult.Yes;
-                        Close();
-                    }));
+                        Invoke(new MethodInvoker(() =>
+                        {
+                            ShieldEvent = false;
+                            if (!Added) { return; }
+                            DialogResult = DialogResult.Yes;
+                            Close();
+                        }));
+                    }
+                    catch (ObjectDisposedException) { }
+                    catch (InvalidOperationException) { }
                 });
                 Thread.Start();
+                Started = true;
             }
             finally
             {
-                // Cleared as soon as the thread starts, not when it finishes, so another click can
-                // start a second request.
-                ShieldEvent = false;
+                // Kept set while the request runs, so another click cannot start a second
+                // request.
+                if (!Started) { ShieldEvent = false; }
             }
         }
 
