@@ -9,6 +9,7 @@ namespace PelmeDor.P600.GUI
     using System;
     using System.ComponentModel;
     using System.Windows.Forms;
+    using TorvoLin;
 
     [Obsolete]
     /**
@@ -24,6 +25,9 @@ namespace PelmeDor.P600.GUI
 
         [AppResource]
         public IEventServerClient ServerClient = null;
+
+        [AppResource("LanguageHelper")]
+        public ILanguageHelper LanguageHelper = null;
 
         /// <summary>
         /// The embedded page that holds the position picker and builds the update payload.
@@ -98,20 +102,26 @@ namespace PelmeDor.P600.GUI
 
                 //调用业务模块的修改通道分组接口，修改分组
                 log.Debug("调用业务模块修改通道分组");
+                bool updated = false;
                 ServerClient.CreateRequest("/Business/Channel/UpdateGroup", channelJToken)
                             .Success(_ =>
                             {
                                 log.Debug("业务模块成功修改通道分组");
+                                updated = true;
                             })
                             .Error(ex =>
                             {
                                 log.Error(ex, "业务模块未能成功修改通道分组");
+                                MessageBox.Show(this, ex.Message, LanguageHelper.Translate("${P600.Channel.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                             })
                             .Request();
 
-                // The form closes after the request returns, whether it succeeded or failed;
-                // failure is only logged.
-                Close();
+                // The form closes after the request returns successfully; on failure the user
+                // is told and the form stays open.
+                if (updated)
+                {
+                    Close();
+                }
 
                 // 启用事件
                 ShieldEvent = false;
