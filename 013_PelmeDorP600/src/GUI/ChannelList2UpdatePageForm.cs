@@ -331,12 +331,13 @@ namespace PelmeDor.P600.GUI
             if (updateChannelListParam == null) goto End;
 
             // The request runs off the UI thread, so the dialog stays responsive while it waits.
+            var serverClient = ServerClient;
             var thread = new System.Threading.Thread(() =>
             {
                 //调用异步任务模块修改通道列表
                 log.Debug("调用异步任务模块修改通道列表");
                 // Close follows whether the update succeeded or failed; a failure is only logged.
-                ServerClient.CreateRequest("/Actuator/Channel/UpdateChannelList", updateChannelListParam)
+                serverClient.CreateRequest("/Actuator/Channel/UpdateChannelList", updateChannelListParam)
                 .Success(
                 _ =>
                 {
@@ -348,13 +349,20 @@ namespace PelmeDor.P600.GUI
                 })
                 .Request();
                 //关闭界面
-                Invoke(new MethodInvoker(() =>
+                try
                 {
-                    Close();
-                }));
+                    Invoke(new MethodInvoker(() =>
+                    {
+                        ShieldEvent = false;
+                        Close();
+                    }));
+                }
+                catch (System.ObjectDisposedException) { }
+                catch (System.InvalidOperationException) { }
             });
             thread.Start();
-        // Lowered as soon as the thread starts, not when the save completes.
+            return;
+        // Reached only when no save starts; a started save lowers the flag when it completes.
         End:
             ShieldEvent = false;
         }
