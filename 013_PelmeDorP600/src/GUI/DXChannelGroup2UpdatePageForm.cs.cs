@@ -54,6 +54,11 @@ namespace PelmeDor.P600.GUI
         private bool ShieldEvent = false;
 
         /// <summary>
+        /// 后台更新运行标识
+        /// </summary>
+        private bool UpdateRunning = false;
+
+        /// <summary>
         /// 确认按钮
         /// </summary>
         private Button okBtn;
@@ -160,6 +165,11 @@ namespace PelmeDor.P600.GUI
         /// <param name="e"></param>
         private void DXChannelGroup2UpdatePageForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (UpdateRunning && e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                return;
+            }
             CloseUI();
         }
 
@@ -180,7 +190,8 @@ namespace PelmeDor.P600.GUI
         /// <param name="e"></param>
         private void okBtn_Click(object sender, EventArgs e)
         {
-            if (ShieldEvent) { return; }
+            // UpdateRunning stays set while the update thread runs, so a second click is ignored.
+            if (ShieldEvent || UpdateRunning) { return; }
             ShieldEvent = true;
 
             // 判断Tag是否为空
@@ -224,24 +235,40 @@ namespace PelmeDor.P600.GUI
                             // 设置实例界面
                             LoggerGUI.LoggerGUI = gui;
 
-                            // 设置分组信息
-                            PageControl.UpdateGroup();
+                            try
+                            {
+                                // 设置分组信息
+                                PageControl.UpdateGroup();
+                            }
+                            catch (Exception ex)
+                            {
+                                log.Error(ex);
+                            }
+                            finally
+                            {
+                                // 卸载实例界面
+                                LoggerGUI.LoggerGUI = null;
 
-                            // 卸载实例界面
-                            LoggerGUI.LoggerGUI = null;
-
-                            // 停止运行
-                            inst.UpdateStatus("Stop");
+                                // 停止运行
+                                inst.UpdateStatus("Stop");
+                            }
                         }
                     }
 
-                    this.Invoke(new MethodInvoker(
-                        () =>
-                        {
-                            Close();
-                        }
-                    ));
+                    try
+                    {
+                        this.Invoke(new MethodInvoker(
+                            () =>
+                            {
+                                UpdateRunning = false;
+                                Close();
+                            }
+                        ));
+                    }
+                    catch (ObjectDisposedException) { }
+                    catch (InvalidOperationException) { }
                 });
+                UpdateRunning = true;
                 thread.Start();
             }
 
