@@ -35,10 +35,11 @@ namespace PelmeDor.P600.Service.Impl
             }
             catch (System.Exception ex)
             {
-                // The error is logged and rolled back, not rethrown, so callers cannot tell
+                // The error is logged and rolled back, then rethrown so callers can tell
                 // failure from success.
                 log.Error(ex, "通道修改失败");
                 SqlSession.Rollback();
+                throw;
             }
             log.Debug("修改完成");
         }

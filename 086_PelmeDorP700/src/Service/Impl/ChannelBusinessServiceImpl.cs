@@ -39,8 +39,9 @@ namespace PelmeDor.P700.Service.Impl
             catch (Exception ex)
             {
                 SqlSession.Rollback();
-                // The exception is not rethrown, so callers get no failure signal.
+                // The exception is rethrown, so callers can tell failure from success.
                 log.Error(ex, "无法修改通道列表");
+                throw;
             }
             log.Debug("修改完成");
         }
