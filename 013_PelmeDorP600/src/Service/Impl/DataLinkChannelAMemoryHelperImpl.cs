@@ -100,15 +100,17 @@ namespace PelmeDor.P600.Service.Impl
             }
 
             log.Debug($"调用内存管理模块获取内存变量的绝对地址");
-            // Stays 0 if the address request fails; there is no check here, so GenerateAddress
-            // then runs with 0.
+            // Stays 0 if the address request fails; the flag below stops GenerateAddress from
+            // running in that case.
             int address = 0;
+            bool addressReceived = false;
             void handleGetAbsoluteAddress(object addressObject)
             {
                 log.Debug($"内存管理模块成功获取内存变量的绝对地址");
                 // A direct cast: a reply that is not a boxed int throws inside the success
                 // callback.
                 address = (int)addressObject;
+                addressReceived = true;
             }
             void handleGetAbsoluteAddressError(Exception ex)
             {
@@ -119,6 +121,11 @@ namespace PelmeDor.P600.Service.Impl
                 Success(handleGetAbsoluteAddress).
                 Error(handleGetAbsoluteAddressError).
                 Request();
+            if (!addressReceived)
+            {
+                log.Error($"无法获取内存变量的绝对地址");
+                goto addEnd;
+            }
 
             log.Debug($"调用全局变量模块获取全局变量的地址");
             void handleGenerateAddress(object addressObject)
