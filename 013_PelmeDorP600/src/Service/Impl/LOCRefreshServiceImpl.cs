@@ -19,13 +19,13 @@ namespace PelmeDor.P600.Service.Impl
         public ILOCRefreshMapper LOCMapper;
 
         /// <summary>
-        /// The controller ID is read from ParentId, which matches the group data
-        /// DataLinkLOCRefreshService sends on; a caller passing LOCId gives the mapper null.
+        /// The controller ID is read from LOCId, which matches the data
+        /// DataLinkLOCRefreshService sends on.
         /// </summary>
         public void UpdateLOC(JToken param)
         {
             //通道控制器ID
-            string locId = param.Value<string>("ParentId");
+            string locId = param.Value<string>("LOCId");
             //名称
             string name = param.Value<string>("Name");
             //描述
