@@ -307,16 +307,21 @@ namespace PelmeDor.Common.GUI
                         {
                             log.Debug("调用异步任务模块禁用MBS配置");
 
+                            bool disabled = false;
+
                             this.ServerClient.CreateRequest("/Actuator/MBS/Disable", mbsId)
                                 .Success(delegate (Object _)
                                 {
                                     log.Debug("异步任务模块成功禁用MBS配置");
+                                    disabled = true;
                                 })
                                 .Error(delegate (Exception ex)
                                 {
                                     log.Error(ex, "异步任务模块未能成功禁用MBS配置");
                                 })
                             .Request();
+
+                            if (!disabled) return;
 
                             // The menu changes and the Tag update are marshalled back to the UI
                             // thread. Enable is flipped only here, so a later click reads the new
@@ -338,16 +343,21 @@ namespace PelmeDor.Common.GUI
                         {
                             log.Debug("调用异步任务模块启用MBS配置");
 
+                            bool enabled = false;
+
                             this.ServerClient.CreateRequest("/Actuator/MBS/Enable", mbsId)
                                 .Success(delegate (Object _)
                                 {
                                     log.Debug("异步任务模块成功启用MBS配置");
+                                    enabled = true;
                                 })
                                 .Error(delegate (Exception ex)
                                 {
                                     log.Error(ex, "异步任务模块未能成功启用MBS配置");
                                 })
                             .Request();
+
+                            if (!enabled) return;
 
                             // Same as above for enabling: Edit and Variables become usable again
                             // and the Enable item is relabelled "Disable".

@@ -392,16 +392,20 @@ namespace PelmeDor.P600.GUI
                         { 
                             // 调用禁用MBS
                             log.Debug("调用异步任务模块禁用MBS配置");
+                            bool disabled = false;
                             ServerClient.CreateRequest("/Actuator/MBS/Disable", mbsId).
                                 Success((_) =>
                                 {
                                     log.Debug("异步任务模块成功禁用MBS配置");
+                                    disabled = true;
                                 }).
                                 Error((ex) =>
                                 {
                                     log.Error(ex, "异步任务模块未能成功禁用MBS配置");
                                 }).
                                 Request();
+
+                            if (!disabled) return;
 
                             // 刷新界面
                             GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
@@ -424,16 +428,20 @@ namespace PelmeDor.P600.GUI
                         {
                             // 调用启用MBS
                             log.Debug("调用异步任务模块启用MBS配置");
+                            bool enabled = false;
                             ServerClient.CreateRequest("/Actuator/MBS/Enable", mbsId).
                                 Success((_) =>
                                 {
                                     log.Debug("异步任务模块成功启用MBS配置");                               
+                                    enabled = true;
                                 }).
                                 Error((ex) =>
                                 {
                                     log.Error(ex, "异步任务模块未能成功启用MBS配置");
                                 }).
                                 Request();
+
+                            if (!enabled) return;
 
                             GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
                             {
