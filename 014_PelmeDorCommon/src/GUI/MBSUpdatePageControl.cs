@@ -561,44 +561,44 @@ namespace PelmeDor.Common.GUI
                 return checkJToken;
             }
 
-            // Port, serial port and line settings are required whatever the protocol, including
-            // fields disabled for it, so both sets must hold values for Check to succeed.
-            if (string.IsNullOrEmpty(port))
+            // Port is required unless the protocol is MODBUS_RTU, and serial port and line settings
+            // are required unless it is MODBUS_TCP, since those fields are disabled for it.
+            if (protocol != "MODBUS_RTU" && string.IsNullOrEmpty(port))
             {
                 MessageBox.Show(GUIStack.Peek(), portNULL, messageTypeWarning, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 log.Debug("检查完成");
                 return checkJToken;
             }
 
-            if (string.IsNullOrEmpty(com))
+            if (protocol != "MODBUS_TCP" && string.IsNullOrEmpty(com))
             {
                 MessageBox.Show(GUIStack.Peek(), dataIdNULL, messageTypeWarning, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 log.Debug("检查完成");
                 return checkJToken;
             }
 
-            if (string.IsNullOrEmpty(baudRate))
+            if (protocol != "MODBUS_TCP" && string.IsNullOrEmpty(baudRate))
             {
                 MessageBox.Show(GUIStack.Peek(), baudRateNULL, messageTypeWarning, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 log.Debug("检查完成");
                 return checkJToken;
             }
 
-            if (string.IsNullOrEmpty(dataBit))
+            if (protocol != "MODBUS_TCP" && string.IsNullOrEmpty(dataBit))
             {
                 MessageBox.Show(GUIStack.Peek(), dataBitNULL, messageTypeWarning, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 log.Debug("检查完成");
                 return checkJToken;
             }
 
-            if (string.IsNullOrEmpty(checkBit))
+            if (protocol != "MODBUS_TCP" && string.IsNullOrEmpty(checkBit))
             {
                 MessageBox.Show(GUIStack.Peek(), checkBitNULL, messageTypeWarning, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 log.Debug("检查完成");
                 return checkJToken;
             }
 
-            if (string.IsNullOrEmpty(stopBit))
+            if (protocol != "MODBUS_TCP" && string.IsNullOrEmpty(stopBit))
             {
                 MessageBox.Show(GUIStack.Peek(), stopBitNULL, messageTypeWarning, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 log.Debug("检查完成");

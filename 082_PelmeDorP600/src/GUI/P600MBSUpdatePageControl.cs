@@ -354,16 +354,15 @@ namespace PelmeDor.P600.GUI
                 return null;
             }
 
-            // Port is required even under RTU, where the box is disabled but still holds the
-            // loaded text.
-            if (string.IsNullOrEmpty(port))
+            // Port is required unless the protocol is RTU, where the box is disabled.
+            if (protocol != "MODBUS_RTU" && string.IsNullOrEmpty(port))
             {
                 MessageBox.Show(GUIStack.Peek(), PortNULLText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
             }
 
-            // DataId is required even under TCP, where the serial port box is disabled.
-            if (string.IsNullOrEmpty(dataId))
+            // DataId is required unless the protocol is TCP, where the serial port box is disabled.
+            if (protocol != "MODBUS_TCP" && string.IsNullOrEmpty(dataId))
             {
                 MessageBox.Show(GUIStack.Peek(), DataIdNULL, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
