@@ -25,6 +25,9 @@ namespace PelmeDor.Common.GUI
         [AppResource("GUIStack")]
         public IGUIStack GUIStack;
 
+        [AppResource("LanguageHelper")]
+        public ILanguageHelper LanguageHelper;
+
         [AppResource("MBSUpdatePageControl")]
         public MBSUpdatePageControl PageControl;
 
@@ -97,19 +100,24 @@ namespace PelmeDor.Common.GUI
                 if (PageControl.Check() is JToken param)
                 {
                     log.Debug("调用业务模块修改MBS配置");
+                    bool updated = false;
                     ServerClient.CreateRequest("/Business/MBS/UpdateMBS", param)
                         .Success((_) =>
                         {
                             log.Debug("业务模块成功修改MBS配置");
+                            updated = true;
                         })
                         .Error((ex) =>
                         {
                             log.Error(ex, "业务模块未能成功修改MBS配置");
+                            MessageBox.Show(this, ex.Message, LanguageHelper.Translate("${MBS.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }).Request();
 
-                    // The form closes after the request call returns, whether Success or Error
-                    // ran.
-                    Close();
+                    // The form closes after the request call returns, only if Success ran.
+                    if (updated)
+                    {
+                        Close();
+                    }
                 }
 
                 ShieldEvent = false;

@@ -32,6 +32,9 @@ namespace PelmeDor.P600.GUI
         [AppResource("GUIStack")]
         public IGUIStack GUIStack;
 
+        [AppResource("LanguageHelper")]
+        public ILanguageHelper LanguageHelper;
+
         /// <summary>
         /// mbs菜单
         /// </summary>
@@ -108,19 +111,25 @@ namespace PelmeDor.P600.GUI
                 if (mbsPacket != null)
                 {
                     log.Debug("调用业务模块修改MBS");
+                    bool updated = false;
                     ServerClient.CreateRequest("/Business/MBS/UpdateMBS", mbsPacket)
                     .Success(_ =>
                     {
                         log.Debug("业务模块成功修改MBS");
+                        updated = true;
                     })
                     .Error(ex =>
                     {
                         log.Error(ex, "业务模块未能成功修改MBS");
+                        MessageBox.Show(this, ex.Message, LanguageHelper.Translate("${MBS.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     })
                     .Request();
 
-
-                    this.Close();
+                    // The form closes only if the update succeeded.
+                    if (updated)
+                    {
+                        this.Close();
+                    }
                 }
                 ShieldEvent = false;
             }
