@@ -254,10 +254,17 @@ namespace PelmeDor.Common.GUI
 
                 variableJToken = new JObject();
                 variableJToken["ParentId"] = idString;
-                // int.Parse throws on text that is not a whole number or does not fit in an int.
-                // The code relies on addrOffsetTB and the bit offset items holding such text, and
-                // the empty case was rejected above.
-                int addrOffsetInt = int.Parse(addrOffsetString);
+                // Address offset text that is not a whole number or does not fit in an int is
+                // rejected with a message. The code relies on the bit offset items holding such
+                // text, and the empty case was rejected above.
+                int addrOffsetInt;
+                if (!int.TryParse(addrOffsetString, out addrOffsetInt))
+                {
+                    variableJToken = null;
+                    MessageBox.Show(GUIStack.Peek(), addrOffsetNULLString, messageTypeErrorString, MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                    goto label;
+                }
                 int bitOffsetInt = int.Parse(bitOffsetString);
                 variableJToken["Name"] = nameString;
                 variableJToken["DataType"] = dataTypeString;

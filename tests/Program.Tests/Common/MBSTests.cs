@@ -105,6 +105,25 @@ namespace Program.Tests.Common
         }
 
         /// <summary>
+        /// The add page refuses an address offset that is no whole number (its integer box lets a lone "-" through).
+        /// </summary>
+        [Fact]
+        public void TheAddPageRefusesAnOffsetThatIsNoNumber()
+        {
+            string id = AddMBS();
+            App.ShowRoot();
+            var form = App.Bean<MBSVariableAddPageForm>("MBSVariableAddPageForm");
+            form.Tag = App.Request("/MBS/GetMBS", id);
+            form.Show();
+            form.Controls.Find("nameTB", true).Single().Text = "Speed";
+            form.Controls.Find("addrOffsetTB", true).Single().Text = "-";
+            ((ComboBox)form.Controls.Find("bitOffsetCBB", true).Single()).SelectedIndex = 0;
+            JToken variable = new JObject();
+            Assert.Single(SystemVariablesTests.AnswerMessageBoxes(() => variable = form.PageControl.CheckVariable()));
+            Assert.Null(variable);
+        }
+
+        /// <summary>
         /// The batch generation page (the add page's Generate) shows the range of the addresses it makes: INT from
         /// offset 20, two rows, ends at the second row's VW22.
         /// </summary>
