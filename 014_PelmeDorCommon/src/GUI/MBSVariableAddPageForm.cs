@@ -133,11 +133,12 @@ namespace PelmeDor.Common.GUI
                     //开启一个线程在这边等待异步模块的返回
                     log.Debug("调用异步任务模块添加MBS变量");
                     // The add request runs on a separate thread so the UI thread stays free while
-                    // it waits for the result. ShieldEvent is cleared right after Start, so while
-                    // the request is pending a second OK click can start another addition.
+                    // it waits for the result. ShieldEvent stays set while the request is pending,
+                    // so further OK clicks are ignored until the form closes.
+                    IEventServerClient serverClient = this.ServerClient;
                     Thread thread = new Thread(new ThreadStart(() =>
                     {
-                        this.ServerClient.CreateRequest("/Actuator/MBS/AddVariable", addVariableParam)
+                        serverClient.CreateRequest("/Actuator/MBS/AddVariable", addVariableParam)
                             .Success((object variableIdObject) => {
                                 log.Debug("异步任务模块成功添加MBS变量");
                                 this.NewVariableId = variableIdObject as string;
@@ -147,14 +148,23 @@ namespace PelmeDor.Common.GUI
                             })
                             .Request();
                         //添加请求结束后，就关闭窗口
-                        this.Invoke(new MethodInvoker(delegate
+                        try
                         {
-                            this.Close();
-                        }));
+                            this.Invoke(new MethodInvoker(delegate
+                            {
+                                this.Close();
+                            }));
+                        }
+                        catch (ObjectDisposedException)
+                        {
+                        }
+                        catch (InvalidOperationException)
+                        {
+                        }
                     }));
                     thread.Start();
 
-                    break;
+                    return;
                 }
                 while (false);
                 this.ShieldEvent = false;

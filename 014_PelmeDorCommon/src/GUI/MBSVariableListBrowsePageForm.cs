@@ -297,6 +297,7 @@ namespace PelmeDor.Common.GUI
                     {
                         string variableId = variableJToken.Value<string>("Id");
                         log.Debug("调用异步任务模块删除MBS变量");
+                        IEventServerClient serverClient = this.ServerClient;
                         (new Thread(new ThreadStart(() =>
                         {
                             // The static locker is shared by every instance of this page, so
@@ -304,7 +305,7 @@ namespace PelmeDor.Common.GUI
                             // threads acquire the lock.
                             lock (locker)
                             {
-                                this.ServerClient.CreateRequest("/Actuator/MBS/DeleteVariable", variableId)
+                                serverClient.CreateRequest("/Actuator/MBS/DeleteVariable", variableId)
                                 .Success(_ =>
                                 {
                                     log.Debug("异步任务模块成功删除MBS变量");
@@ -316,17 +317,26 @@ namespace PelmeDor.Common.GUI
                                 .Request();
                                 // Controls may only be touched on the UI thread. Invoke waits
                                 // until the button update has run there, while still holding the
-                                // lock.
-                                this.Invoke(new MethodInvoker(() =>
+                                // lock. A form closed meanwhile has no buttons left to update.
+                                try
                                 {
-                                    // This count is read after the grid has removed the deleted
-                                    // row, so 1000 rows minus one re-enables adding.
-                                    if (this.dataGridView.Rows.Count < 1000)
+                                    this.Invoke(new MethodInvoker(() =>
                                     {
-                                        this.addBtn.Enabled = true;
-                                        this.batchAddBtn.Enabled = true;
-                                    }
-                                }));
+                                        // This count is read after the grid has removed the
+                                        // deleted row, so 1000 rows minus one re-enables adding.
+                                        if (this.dataGridView.Rows.Count < 1000)
+                                        {
+                                            this.addBtn.Enabled = true;
+                                            this.batchAddBtn.Enabled = true;
+                                        }
+                                    }));
+                                }
+                                catch (ObjectDisposedException)
+                                {
+                                }
+                                catch (InvalidOperationException)
+                                {
+                                }
                             }
                         }))).Start();
                     }
@@ -438,23 +448,32 @@ namespace PelmeDor.Common.GUI
                             }
                             // Removal happens on the UI thread through Invoke, after the server
                             // call has returned. The rows are removed whether the call succeeded
-                            // or failed.
-                            this.Invoke(new MethodInvoker(() =>
+                            // or failed; a form closed meanwhile is left as it is.
+                            try
                             {
-                                this.dataGridView.SuspendLayout();
-                                foreach (DataGridViewRow row in rowList2)
+                                this.Invoke(new MethodInvoker(() =>
                                 {
-                                    this.dataGridView.Rows.Remove(row);
-                                }
-                                this.dataGridView.ResumeLayout(true);
-                                // This re-enables the add buttons once the grid drops below the
-                                // 1000-row limit.
-                                if (this.dataGridView.Rows.Count < 1000)
-                                {
-                                    this.addBtn.Enabled = true;
-                                    this.batchAddBtn.Enabled = true;
-                                }
-                            }));
+                                    this.dataGridView.SuspendLayout();
+                                    foreach (DataGridViewRow row in rowList2)
+                                    {
+                                        this.dataGridView.Rows.Remove(row);
+                                    }
+                                    this.dataGridView.ResumeLayout(true);
+                                    // This re-enables the add buttons once the grid drops below
+                                    // the 1000-row limit.
+                                    if (this.dataGridView.Rows.Count < 1000)
+                                    {
+                                        this.addBtn.Enabled = true;
+                                        this.batchAddBtn.Enabled = true;
+                                    }
+                                }));
+                            }
+                            catch (ObjectDisposedException)
+                            {
+                            }
+                            catch (InvalidOperationException)
+                            {
+                            }
                         }))).Start();
                     }
                     break;
