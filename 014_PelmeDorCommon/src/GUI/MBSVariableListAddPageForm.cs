@@ -393,9 +393,9 @@ namespace PelmeDor.Common.GUI
                 return null;
             }
 
-            // The offsets are kept as strings in their cells, so emptiness is checked before
-            // parsing.
-            if (string.IsNullOrEmpty(addrOffsetStr))
+            // The offsets are kept as strings in their cells. An address offset that is empty or
+            // not a whole number (a lone "-" in the integer box) is refused.
+            if (!int.TryParse(addrOffsetStr, out int addrOffsetInt))
             {
                 MessageBox.Show(this,
                 messageString6,
@@ -413,9 +413,8 @@ namespace PelmeDor.Common.GUI
                 return null;
             }
 
-            // int.Parse throws on text that is not an integer. It relies on the integer-box cell
-            // and on the "0" to "7" items to hold digits only.
-            int addrOffsetInt = int.Parse(addrOffsetStr);
+            // int.Parse throws on text that is not an integer. It relies on the "0" to "7" items to
+            // hold digits only.
             int bitOffsetInt = int.Parse(bitOffsetStr);
 
             // 生成数据模型
@@ -650,12 +649,14 @@ namespace PelmeDor.Common.GUI
             // 创建异步任务线程
             log.Debug("调用异步任务模块添加MBS变量列表");
             // The submit runs off the UI thread, so the form stays responsive while the server
-            // works. ServerClient is captured through this and must still be set when the thread
-            // runs.
+            // works. ShieldEvent stays set while it runs, so a second OK cannot submit the rows
+            // again.
+            IEventServerClient serverClient = ServerClient;
             Thread thread = new Thread(delegate ()
             {
                 JArray variableIdJArray = null;
-                ServerClient.CreateRequest("/Actuator/MBS/AddVariableList", addVariableListParam)
+                Exception addException = null;
+                serverClient.CreateRequest("/Actuator/MBS/AddVariableList", addVariableListParam)
                 .Success((object variableIdListObject) =>
                 {
                     // 成功
@@ -666,6 +667,7 @@ namespace PelmeDor.Common.GUI
                 {
                     // 失败
                     log.Error(ex, "异步任务模块未能成功添加MBS变量列表");
+                    addException = ex;
                 })
                 .Request();
 
@@ -678,16 +680,33 @@ namespace PelmeDor.Common.GUI
                     NewVariableIdList = variableIdJArray.ToObject<List<string>>();
                 }
 
-                // 界面线程调用
-                this.Invoke(new MethodInvoker(delegate ()
+                // 界面线程调用; a form closed meanwhile is left as it is.
+                try
                 {
-                    Close();
-                }));
+                    this.Invoke(new MethodInvoker(delegate ()
+                    {
+                        // A failed submit keeps the form and its rows open, and OK usable again.
+                        if (addException != null)
+                        {
+                            ShieldEvent = false;
+                            string typeString = this.LanguageHelper.Translate("${MBS.MessageType.Error}");
+                            MessageBox.Show(this,
+                            addException.Message,
+                            typeString,
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            return;
+                        }
+                        Close();
+                    }));
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+                catch (InvalidOperationException)
+                {
+                }
             });
             thread.Start();
-
-            // The flag is reset as soon as the thread starts, not when the submit ends.
-            ShieldEvent = false;
         }
 
         /// <summary>
