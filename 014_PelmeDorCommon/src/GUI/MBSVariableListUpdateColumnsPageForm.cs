@@ -268,9 +268,11 @@ namespace PelmeDor.Common.GUI
                         log.Debug("调用异步任务模块修改MBS变量列表");
                         // The request runs off the UI thread so the dialog does not freeze while
                         // it waits.
+                        IEventServerClient serverClient = ServerClient;
+                        IGUIStack guiStack = GUIStack;
                         new System.Threading.Thread(() =>
                         {
-                            ServerClient.CreateRequest("/Actuator/MBS/UpdateVariableList", variableJArray)
+                            serverClient.CreateRequest("/Actuator/MBS/UpdateVariableList", variableJArray)
                                 .Success((object _) =>
                                 {
                                     log.Debug("异步任务模块成功修改MBS变量列表");
@@ -283,9 +285,12 @@ namespace PelmeDor.Common.GUI
                             // Close must run on the UI thread, so it is marshalled through the
                             // root form. The dialog closes after the request whether it succeeded
                             // or failed.
-                            GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                            guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                             {
-                                Close();
+                                if (!IsDisposed)
+                                {
+                                    Close();
+                                }
                             }));
                         }).Start();
                     }
