@@ -202,17 +202,30 @@ namespace PelmeDor.Common.GUI
                             .Request();
 
                             // The form closes after the request whether it succeeded or failed.
-                            this.Invoke((MethodInvoker)delegate ()
+                            try
                             {
-                                this.Close();
-                            });
+                                if (!this.IsDisposed && this.IsHandleCreated)
+                                {
+                                    this.Invoke((MethodInvoker)delegate ()
+                                    {
+                                        this.Close();
+                                    });
+                                }
+                            }
+                            catch (ObjectDisposedException)
+                            {
+                            }
+                            catch (InvalidOperationException)
+                            {
+                            }
                         });
                         thread.Start();
+                        return;
                     }
                 }
 
-                // The flag is cleared right away while the worker may still be running, so a
-                // further click can start another save.
+                // The flag is cleared only when no save was started; a running save keeps it set
+                // until the form closes.
                 ShieldEvent = false;
             }
         }
