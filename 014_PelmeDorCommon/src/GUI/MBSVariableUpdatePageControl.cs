@@ -386,7 +386,12 @@ namespace PelmeDor.Common.GUI
                 updateVariableParam = varibleUpdateBeanJToken.DeepClone();
 
                 //获取地址偏移和位偏移的整型值
-                Int32 addrOffsetValue = Int32.Parse(varibleUpdateBean_Addr_Offset_Text);
+                if (!Int32.TryParse(varibleUpdateBean_Addr_Offset_Text, out Int32 addrOffsetValue))
+                {
+                    MessageBox.Show(GUIStack.Peek(), addrOffsetNull, messageType_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    log.Debug("检查完成");
+                    return null;
+                }
                 Int32 bitOffsetValue = Int32.Parse(varibleUpdateBean_Bit_Offset_SelectedText);
 
                 //将各个参数覆盖至更新变量参数上 优先使用变量参数
