@@ -145,11 +145,13 @@ namespace PelmeDor.Common.GUI
 
                 log.Debug("调用异步任务模块修改MBS变量");
 
+                IEventServerClient serverClient = ServerClient;
+
                 //创建异步线程
                 new Thread(delegate ()
                 {
                     //将页面控制器检查的变量传递给异步任务模块
-                    ServerClient.CreateRequest("/Actuator/MBS/UpdateVariable", updateVariableParam)
+                    serverClient.CreateRequest("/Actuator/MBS/UpdateVariable", updateVariableParam)
                         .Success((Object _) =>
                         {
                             log.Debug("异步任务模块成功修改MBS变量");
@@ -162,18 +164,32 @@ namespace PelmeDor.Common.GUI
 
                     // Close has to be marshalled back to the UI thread; Invoke blocks this worker
                     // until it finishes.
-                    this.Invoke(((MethodInvoker)delegate ()
+                    try
                     {
-                        //关闭窗体
-                        this.Close();
-                    }));
+                        if (!this.IsDisposed)
+                        {
+                            this.Invoke(((MethodInvoker)delegate ()
+                            {
+                                //关闭窗体
+                                if (!this.IsDisposed)
+                                    this.Close();
+                            }));
+                        }
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
 
                 }).Start();
             }
-
-            // This runs straight after the thread starts, so OK can be clicked again before the
-            // form has closed.
-            ShieldEvent = false;
+            else
+            {
+                // No request was started, so OK can be clicked again.
+                ShieldEvent = false;
+            }
         }
 
         /// <summary>
