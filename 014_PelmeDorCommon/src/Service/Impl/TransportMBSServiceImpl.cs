@@ -104,14 +104,19 @@ public class TransportMBSServiceImpl : ITransportMBSService
                 JToken updateEnableJToken = new JObject();
                 updateEnableJToken["MBSId"] = param;
                 updateEnableJToken["Enable"] = false;
+                var disabled = false;
                 ServerClient.CreateRequest("/MBS/UpdateEnable", updateEnableJToken).Success(_ =>
                 {
                     log.Debug("数据库模块成功禁用MBS");
+                    disabled = true;
                 }).Error(ex => { log.Error(ex, "数据库模块未能成功禁用MBS"); }).Request();
 
                 // Variables are deleted before their group is released.
-                VariableService.DeleteVariableList(param);
-                CALVOMEXReleaser.DeleteGroupByDataId(param);
+                if (disabled)
+                {
+                    VariableService.DeleteVariableList(param);
+                    CALVOMEXReleaser.DeleteGroupByDataId(param);
+                }
             }
         }
 
