@@ -66,6 +66,7 @@ namespace PelmeDor.Common.Service.Impl
 
                     log.Debug("调用配置模块获取MBS地址");
                     string address = null;
+                    bool addressFailed = false;
 
                     {
                         JToken mergeJToken = new JObject();
@@ -74,8 +75,7 @@ namespace PelmeDor.Common.Service.Impl
                         mergeJToken["BitOffset"] = bitOffset;
 
                         // The address string is computed from DataType and the two offsets. If
-                        // this request fails, address stays null and the row is still added with a
-                        // null Address.
+                        // this request fails, the variable is not added.
                         ServerClient.CreateRequest("/Config/MBS/Address/Merge", mergeJToken).Success((addressObject) =>
                         {
                             log.Debug("配置模块成功获取MBS地址");
@@ -84,8 +84,15 @@ namespace PelmeDor.Common.Service.Impl
                         }).Error((ex) =>
                         {
                             log.Error(ex, "配置模块未能成功获取MBS地址");
+                            addressFailed = true;
 
                         }).Request();
+                    }
+
+                    if (addressFailed)
+                    {
+                        log.Error("无法添加MBS变量");
+                        return null;
                     }
 
                     string showMessage = string.Format(showMsgFmt, name);

@@ -55,6 +55,7 @@ namespace PelmeDor.Common.Service.Impl
 
                 log.Debug("调用配置模块获取MBS地址");
                 string address = null;
+                bool addressFailed = false;
 
                 {
                     JToken mergeJToken = new JObject();
@@ -63,7 +64,7 @@ namespace PelmeDor.Common.Service.Impl
                     mergeJToken["BitOffset"] = bitOffset;
 
                     // The address is recomputed because DataType or the offsets may have changed.
-                    // If this request fails, Address is written as null.
+                    // If this request fails, the variable is not updated.
                     ServerClient.CreateRequest("/Config/MBS/Address/Merge", mergeJToken).Success((addressObject) =>
                     {
                         log.Debug("配置模块成功获取MBS地址");
@@ -72,8 +73,14 @@ namespace PelmeDor.Common.Service.Impl
                     }).Error((ex) =>
                     {
                         log.Error(ex, "配置模块未能成功获取MBS地址");
+                        addressFailed = true;
 
                     }).Request();
+                }
+
+                if (addressFailed)
+                {
+                    return;
                 }
 
                 log.Debug("调用数据库模块修改MBS变量");
