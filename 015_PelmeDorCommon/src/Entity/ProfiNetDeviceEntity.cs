@@ -16,7 +16,7 @@ namespace PelmeDor.Common.Entity
         [Column(Name = "id", DbType = "VARCHAR(50)", IsPrimaryKey = true)]
         public string Id { get; set; }
 
-        [Column(Name = "parent_id", DbType = "VARCAHR(50) NOT NULL")]
+        [Column(Name = "parent_id", DbType = "VARCHAR(50) NOT NULL")]
         public string ParentId { get; set; }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace PelmeDor.Common.Entity
         [Column(Name = "parent_id", DbType = "VARCHAR(50) NOT NULL")]
         public string ParentId { get; set; }
 
-        [Column(Name = "t_gsd_id", DbType = "VARCAHR(50) NOT NULL")]
+        [Column(Name = "t_gsd_id", DbType = "VARCHAR(50) NOT NULL")]
         public string TGSDId { get; set; }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace PelmeDor.Common.Entity
         /// <summary>
         /// Value is nullable text; a null means no value was stored for this parameter.
         /// </summary>
-        [Column(Name = "value", DbType = "VARCAHR(50)", CanBeNull = true)]
+        [Column(Name = "value", DbType = "VARCHAR(50)", CanBeNull = true)]
         public string Value { get; set; }
     }
 

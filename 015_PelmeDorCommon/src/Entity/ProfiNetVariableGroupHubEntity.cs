@@ -14,7 +14,7 @@ namespace PelmeDor.Common.Entity
         [System.Data.Linq.Mapping.Column(Name = "id", DbType = "VARCHAR(50)", IsPrimaryKey = true)]
         public string Id { get; set; }
 
-        [System.Data.Linq.Mapping.Column(Name = "parent_id", DbType = "VARCAHR(50) NOT NULL")]
+        [System.Data.Linq.Mapping.Column(Name = "parent_id", DbType = "VARCHAR(50) NOT NULL")]
         public string ParentId { get; set; }
 
         [System.Data.Linq.Mapping.Column(Name = "name", DbType = "VARCHAR(50) NOT NULL")]
