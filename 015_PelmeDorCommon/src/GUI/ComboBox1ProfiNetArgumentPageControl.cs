@@ -117,10 +117,10 @@ namespace PelmeDor.Common.GUI
                     {
                         comboBox.SelectedValue = defaultValue;
                     }
-                    else
+                    else if (comboBox.Items.Count > 0)
                     {
-                        // If every entry was skipped the table has no rows and setting index 0
-                        // throws.
+                        // If every entry was skipped the table has no rows, so index 0 is only
+                        // set when at least one entry was bound.
                         comboBox.SelectedIndex = 0;
                     }
                 }
