@@ -122,9 +122,12 @@ namespace PelmeDor.Common.GUI
                     }
                     else
                     {
-                        // Reached only when there is neither a Value nor a DefaultValue; an empty
-                        // item list makes SelectedIndex 0 throw, since nothing was added.
-                        comboBox.SelectedIndex = 0;
+                        // Reached only when there is neither a Value nor a DefaultValue; with an empty
+                        // item list nothing is selected, since SelectedIndex 0 would throw.
+                        if (comboBox.Items.Count > 0)
+                        {
+                            comboBox.SelectedIndex = 0;
+                        }
                     }
                 }
             }
