@@ -5,6 +5,7 @@ using Newtonsoft.Json.Linq;
 using NLog;
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace PelmeDor.Common.GUI
@@ -199,9 +200,9 @@ namespace PelmeDor.Common.GUI
                 float newValue = 0;
                 try
                 {
-                    // float.Parse and ToString use the current culture, so the decimal separator
-                    // expected and written follows the user's locale settings.
-                    newValue = float.Parse(value);
+                    // float.Parse and ToString use the invariant culture, so the decimal separator
+                    // expected and written is always a dot.
+                    newValue = float.Parse(value, CultureInfo.InvariantCulture);
                 }
                 catch (Exception ex)
                 {
@@ -214,14 +215,14 @@ namespace PelmeDor.Common.GUI
                 }
                 // Round-tripping through float can change the text: "0.1000" becomes "0.1", and
                 // digits beyond float precision are dropped.
-                Value = newValue.ToString();
+                Value = newValue.ToString(CultureInfo.InvariantCulture);
             }
             else if (DataType.EndsWith("64"))
             {
                 double newValue = 0;
                 try
                 {
-                    newValue = double.Parse(value);
+                    newValue = double.Parse(value, CultureInfo.InvariantCulture);
                 }
                 catch (Exception ex)
                 {
@@ -232,7 +233,7 @@ namespace PelmeDor.Common.GUI
                     result["Check"] = false;
                     return result;
                 }
-                Value = newValue.ToString();
+                Value = newValue.ToString(CultureInfo.InvariantCulture);
             }
             else
             {

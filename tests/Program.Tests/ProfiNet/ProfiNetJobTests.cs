@@ -132,6 +132,31 @@ namespace Program.Tests.ProfiNet
         }
 
         /// <summary>
+        /// A decimal parameter typed with a point on the argument page keeps its value where the user's decimal separator
+        /// is a comma.
+        /// </summary>
+        [Fact]
+        public void EditDecimalParameterUnderCommaCulture()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                var page = app.Bean<PelmeDor.Common.GUI.IProfiNetArgumentPageControl>("FloatBoxProfiNetArgumentPageControl");
+                page.Tag = new JObject { ["Id"] = "a1", ["Name"] = "Gain", ["DataType"] = "Float32", ["Value"] = "1.5", ["Changeable"] = true };
+                page.RenderUI();
+                System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    Assert.Equal("1.5", (string)page.GetArgument()["Value"]);
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            }
+        }
+
+        /// <summary>
         /// The CPU's PROFINET name and IP address, set as 022's CPU page sets them, are read back from the project.
         /// </summary>
         [Fact]
