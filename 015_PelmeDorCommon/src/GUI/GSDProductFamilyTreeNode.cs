@@ -52,8 +52,8 @@ namespace PelmeDor.Common.GUI
                         // Count is exactly 1 here, so no serial-number level is shown; for
                         // example, one serial with two groups adds two device-group nodes here.
                         JArray? device_group_list_array = part["DeviceGroupList"] as JArray;
-                        if (device_group_list_array == null) break;
-                        if (device_group_list_array.Count < 1) break;
+                        if (device_group_list_array == null) continue;
+                        if (device_group_list_array.Count < 1) continue;
 
                         foreach (JToken ds_part in device_group_list_array)
                         {
