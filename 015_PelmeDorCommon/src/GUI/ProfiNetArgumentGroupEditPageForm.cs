@@ -163,6 +163,8 @@ namespace PelmeDor.Common.GUI
                         {
                             lock (taskLock)
                             {
+                                try
+                                {
                                 // The lock is held for the whole load, including every UI-thread
                                 // Invoke, until the status is set to "Stop".
                                 String parentId = parentJToken.Value<String>("Id");
@@ -309,9 +311,17 @@ namespace PelmeDor.Common.GUI
                                     this.ResumeLayout(true);
                                 }));
 
-                                // Ends the task page created by the UI worker once the layout is
-                                // applied.
-                                pTTInstance.UpdateStatus("Stop");
+                                }
+                                catch (Exception ex)
+                                {
+                                    log.Warn(ex, "加载PROFINET参数分组列表已中断");
+                                }
+                                finally
+                                {
+                                    // Ends the task page created by the UI worker once the layout is
+                                    // applied, or once loading stops early.
+                                    pTTInstance.UpdateStatus("Stop");
+                                }
                             }
                         }
 
