@@ -140,9 +140,10 @@ namespace PelmeDor.Common.GUI
                 .Error(delegate (Exception ex)
                 {
                     log.Error(ex, "业务模块未能成功修改PROFINET控制器设备");
+                    MessageBox.Show("修改PROFINET控制器设备失败：" + ex.Message);
                 })
                 .Request();
-            // Closes without waiting for the result; a failed update is only logged.
+            // Closes without waiting for the result; a failed update is logged and shown to the user.
             Close();
             ShieldEvent = false;
         }
