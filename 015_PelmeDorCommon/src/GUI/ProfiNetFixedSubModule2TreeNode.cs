@@ -52,10 +52,10 @@ namespace PelmeDor.Common.GUI
             }
 
             string rGSDName = SubModuleJToken.Value<string>("GSDName");
-            string rPositionName = SubModuleJToken.Value<string>("PositionName");
+            string rPositionName = SubModuleJToken.Value<string>("PositionName") ?? string.Empty;
             string rPositionNameFixed = rPositionName;
-            // A null PositionName throws here, which leaves ShieldEvent set and blocks every later
-            // click on this node.
+            // A missing PositionName is treated as empty, so rendering completes and ShieldEvent
+            // is cleared for later clicks on this node.
             int rPostionNameLength = rPositionName.Length;
             // Pads single-character positions so labels sort and align, e.g. GSDName "DI8" with
             // position "3" gives "DI8_03"; "12" stays "12".

@@ -59,7 +59,7 @@ namespace PelmeDor.Common.GUI
 			else
 			{
 				string text2 = jToken.Value<string>("GSDName");
-				string text3 = jToken.Value<string>("PositionName");
+				string text3 = jToken.Value<string>("PositionName") ?? string.Empty;
 				string obj = text3;
 				int num = text3.Length;
 				// Pads one-character positions to two digits. For example, position "3" gives

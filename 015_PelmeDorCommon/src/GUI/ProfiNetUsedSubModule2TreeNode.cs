@@ -50,7 +50,7 @@ namespace PelmeDor.Common.GUI
             }
 
             string gsdName = sourceToken.Value<string>("GSDName");
-            string positionName = sourceToken.Value<string>("PositionName");
+            string positionName = sourceToken.Value<string>("PositionName") ?? string.Empty;
             string positionNameEdit = positionName;
 
             // Single-character slot names are padded to two digits so "3" shows as "03", giving
@@ -191,7 +191,7 @@ namespace PelmeDor.Common.GUI
 
             // 从控制器返回中获取刷新后的数据以刷新UI
             string refGsdName = moduleJToken.Value<string>("GSDName");
-            string refPositionName = moduleJToken.Value<string>("PositionName");
+            string refPositionName = moduleJToken.Value<string>("PositionName") ?? string.Empty;
             string refPositionNameEdit = refPositionName;
 
             // Same two-digit padding as in RenderUI, so the text matches what a fresh render would

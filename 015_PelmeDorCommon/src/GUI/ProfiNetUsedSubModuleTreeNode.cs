@@ -60,9 +60,9 @@ namespace PelmeDor.Common.GUI
 				ShieldEvent = false;
 				return;
 			}
-			// If PositionName is missing, Length throws and ShieldEvent stays set.
+			// A missing PositionName is treated as empty, so rendering completes and ShieldEvent is cleared.
 			string text = jToken.Value<string>("GSDName");
-			string text2 = jToken.Value<string>("PositionName");
+			string text2 = jToken.Value<string>("PositionName") ?? string.Empty;
 			string obj = text2;
 			int num = text2.Length;
 			// Pads one-character positions to two digits, so "3" becomes "03" and the label reads
@@ -268,7 +268,7 @@ namespace PelmeDor.Common.GUI
 				base.Tag = null;
 				base.Tag = moduleJToken1;
 				string text2 = moduleJToken1.Value<string>("GSDName");
-				string text3 = moduleJToken1.Value<string>("PositionName");
+				string text3 = moduleJToken1.Value<string>("PositionName") ?? string.Empty;
 				string obj = text3;
 				int num = text3.Length;
 				if (num < 2)

@@ -45,7 +45,7 @@ namespace PelmeDor.Common.GUI {
             }
 
             string gsdName = sourceToken.Value<string>("GSDName");
-            string positionName = sourceToken.Value<string>("PositionName");
+            string positionName = sourceToken.Value<string>("PositionName") ?? string.Empty;
             string positionNameEdit = positionName;
 
             // Single-character slot names are padded, so "7" shows as "07" in the node text.
