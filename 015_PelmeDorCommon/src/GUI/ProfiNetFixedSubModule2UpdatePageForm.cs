@@ -128,7 +128,8 @@ namespace PelmeDor.Common.GUI
                         {
                             // The dialog closes only when UpdateModule returns true. On false it
                             // stays open for another try.
-                            bool isOK = this.PageControl.UpdateModule();
+                            var pageControl = this.PageControl;
+                            bool isOK = pageControl != null && pageControl.UpdateModule();
                             if (isOK)
                             {
                                 this.Invoke(new MethodInvoker(() =>
