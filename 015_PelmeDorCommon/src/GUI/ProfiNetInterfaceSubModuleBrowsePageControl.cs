@@ -204,7 +204,7 @@ namespace PelmeDor.Common.GUI
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(ProfiNetInterfaceSubModuleHubBrowsePageControl));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(ProfiNetInterfaceSubModuleBrowsePageControl));
             this.dataGridView = new DataGridView();
             this.NameColumn = new DataGridViewTextBoxColumn();
             this.PositionColumn = new DataGridViewTextBoxColumn();
