@@ -176,22 +176,28 @@ namespace PelmeDor.Common.GUI
                 {
                     // 调用数据库模块修改PROFINET接口子模块
                     log.Debug("调用数据库模块修改PROFINET接口子模块");
-                    // The form closes after the request whether it succeeded or failed; a failure
-                    // is only logged.
+                    // The form closes only after the request succeeded; a failure is logged and
+                    // shown to the user, and the form stays open.
+                    Boolean updated = false;
                     ServerClient.CreateRequest("/ProfiNet/Interface/Sub/UpdateModule", moduleJToken)
                                 .Success((object _) =>
                                 {
                                     // 成功修改PROFINET接口子模块
                                     log.Debug("数据库模块成功修改PROFINET接口子模块");
+                                    updated = true;
                                 })
                                 .Error((Exception ex) =>
                                 {
                                     // 产生异常
                                     log.Error(ex, "数据库模块未能成功修改PROFINET接口子模块");
+                                    MessageBox.Show(this, "未能成功修改PROFINET接口子模块", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }).Request();
 
                     // 关闭窗体
-                    Close();
+                    if (updated)
+                    {
+                        Close();
+                    }
                 }
                 ShieldEvent = false;
             }
