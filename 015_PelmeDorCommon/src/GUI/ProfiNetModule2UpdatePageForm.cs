@@ -104,7 +104,7 @@ namespace PelmeDor.Common.GUI
 		private void okBtn_Click(object sender, EventArgs e)
 		{
 			// ShieldEvent stops a re-entrant click from starting a second update while this
-			// handler is still running.
+			// handler or its update request is still running.
 			if (ShieldEvent) { return; }
 			ShieldEvent = true;
 
@@ -130,14 +130,21 @@ namespace PelmeDor.Common.GUI
 						.Request();
 					// Close must run on the UI thread, hence the Invoke. The form closes after the
 					// request whether it succeeded or failed; failures are only logged.
-					this.Invoke(new MethodInvoker(() =>
+					try
 					{
-						Close();
-					}));
+						this.Invoke(new MethodInvoker(() =>
+						{
+							Close();
+						}));
+					}
+					catch (ObjectDisposedException) { }
+					catch (InvalidOperationException) { }
 				})).Start();
 			}
-
-			ShieldEvent = false;
+			else
+			{
+				ShieldEvent = false;
+			}
 		}
 
 
