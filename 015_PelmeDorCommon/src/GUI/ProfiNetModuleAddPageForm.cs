@@ -293,13 +293,15 @@ namespace PelmeDor.Common.GUI
                         if (string.IsNullOrEmpty(moduleId))
                         {
                             log.Error("无法添加PROFINET模块");
+                            this.Invoke(new MethodInvoker(() => { ShieldEvent = false; }));
                             return;
                         }
                         this.Invoke(new MethodInvoker(() => { this.DialogResult = DialogResult.Yes; }));
                     })).Start();
+                    return;
                 }
             }
-            // The guard is released as soon as the thread starts, not when the request finishes.
+            // The guard is released here only when no request thread was started.
             ShieldEvent = false;
         }
 

@@ -422,6 +422,7 @@ namespace PelmeDor.Common.GUI
                             if (String.IsNullOrEmpty(moduleId))
                             {
                                 log.Error($"无法添加PROFINET子模块");
+                                this.Invoke(new MethodInvoker(() => { ShieldEvent = false; }));
                             }
                             else
                             {
@@ -433,11 +434,11 @@ namespace PelmeDor.Common.GUI
                                 }));
                             }
                         }).Start();
+                        return;
                     }
                 }
 
-                // The guard is released as soon as the thread starts, so a second click can send
-                // another add request before the first returns.
+                // The guard is released here only when no request thread was started.
                 ShieldEvent = false;
             }
         }
