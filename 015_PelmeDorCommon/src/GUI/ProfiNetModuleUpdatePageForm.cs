@@ -155,14 +155,25 @@ namespace PelmeDor.Common.GUI
 
                         // Close must run on the UI thread, so it is marshalled back with Invoke;
                         // it runs after Request returns, whether the update succeeded or failed.
-                        Invoke(new MethodInvoker(() => {
-                            Close();
-                        }));
+                        try
+                        {
+                            Invoke(new MethodInvoker(() => {
+                                Close();
+                            }));
+                        }
+                        catch (ObjectDisposedException)
+                        {
+                        }
+                        catch (InvalidOperationException)
+                        {
+                        }
                     })).Start();
                 }
-
-                // 释放屏蔽事件的值。
-                ShieldEvent = false;
+                else
+                {
+                    // 释放屏蔽事件的值。
+                    ShieldEvent = false;
+                }
             }
         }
 
