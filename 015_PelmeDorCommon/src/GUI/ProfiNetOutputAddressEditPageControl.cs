@@ -117,8 +117,8 @@ namespace PelmeDor.Common.GUI
             else
             {
                 log.Debug("调用业务模块修改PROFINET变量分组");
-                // result starts true and only the Success callback changes it, so a failed request
-                // leaves it true and shows no error message.
+                // result starts true; the Success callback sets it from the reply and the Error
+                // callback sets it to false, so a failed request shows the error message.
                 ServerClient.CreateRequest("/Business/ProfiNet/Variable/UpdateGroup", checkResult)
                     .Success(resultObject =>
                     {
@@ -128,6 +128,7 @@ namespace PelmeDor.Common.GUI
                     .Error(ex =>
                     {
                         log.Error(ex, "业务模块未能成功修改PROFINET变量分组");
+                        result = false;
                     }).Request();
                 
                 if (!result)
