@@ -95,20 +95,26 @@ namespace PelmeDor.Common.GUI
                 {
                     log.Debug("调用业务模块修改PROFINET端口子模块");
 
-                    // Synchronous request. The form closes once Check() passes, whether the update
-                    // succeeded or not; a failure is only logged.
+                    // Synchronous request. The form closes only when the update succeeded; a failure
+                    // is logged and shown to the user.
+                    bool updated = false;
                     this.ServerClient.CreateRequest("/Business/ProfiNet/Port/Sub/UpdateModule", jToken)
                         .Success((object _) =>
                         {
+                            updated = true;
                             log.Debug("业务模块成功修改PROFINET端口子模块");
                         })
                         .Error((Exception ex) =>
                         {
                             log.Error(ex, "业务模块未能成功修改PROFINET端口子模块");
+                            MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         })
                         .Request();
 
-                    this.Close();
+                    if (updated)
+                    {
+                        this.Close();
+                    }
                 }
 
                 ShieldEvent = false;
