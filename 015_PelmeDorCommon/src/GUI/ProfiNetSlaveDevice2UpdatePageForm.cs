@@ -134,17 +134,30 @@ namespace PelmeDor.Common.GUI
                             log.Error(ex, "异步任务模块未能成功修改PROFINET从站设备");
                         }).Request();
                     // Close must run on the UI thread, so it is marshalled through the form.
-                    this.Invoke(
-                        new MethodInvoker(
-                            () =>
-                            {
-                                this.Close();
-                            }
-                        )
-                    );
+                    if (this.IsDisposed || !this.IsHandleCreated)
+                    {
+                        return;
+                    }
+                    try
+                    {
+                        this.Invoke(
+                            new MethodInvoker(
+                                () =>
+                                {
+                                    ShieldEvent = false;
+                                    this.Close();
+                                }
+                            )
+                        );
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
                 }
             ).Start();
-            ShieldEvent = false;
         }
 
         private void cancelBtn_Click(object sender, EventArgs e)
