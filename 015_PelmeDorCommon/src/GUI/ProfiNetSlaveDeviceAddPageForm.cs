@@ -313,8 +313,8 @@ namespace PelmeDor.Common.GUI
                         {
                             log.Error(ex, "异步任务模块未能成功添加PROFINET从站设备");
                         }).Request();
-                    // A missing id is only logged; the dialog still closes with Yes, so callers
-                    // cannot infer success from the result alone.
+                    // A missing id is logged and the dialog stays open, so a Yes result means the
+                    // device was added.
                     if (string.IsNullOrEmpty(deviceId)) {
                         log.Error("无法添加PROFINET从站设备");
                     }
@@ -324,6 +324,11 @@ namespace PelmeDor.Common.GUI
                         new MethodInvoker(
                             () =>
                             {
+                                if (string.IsNullOrEmpty(deviceId))
+                                {
+                                    ShieldEvent = false;
+                                    return;
+                                }
                                 DialogResult = DialogResult.Yes;
                                 return;
                             }
@@ -331,9 +336,7 @@ namespace PelmeDor.Common.GUI
                     );
                 }
             ).Start();
-            // Reset right after the thread starts, not when the request ends, so OK can be clicked
-            // again while the request is running.
-            ShieldEvent = false;
+            // ShieldEvent stays raised until the request ends, so OK is ignored while it runs.
         }
 
         /// <summary>
