@@ -101,8 +101,8 @@ namespace PelmeDor.Common.GUI
 
         /// <summary>
         /// The blocking update runs on its own thread, and the form then closes whatever the
-        /// result; failures appear only in the log. ShieldEvent is cleared as soon as the thread
-        /// starts, not when the request completes.
+        /// result; failures appear only in the log. ShieldEvent stays set until the request
+        /// completes.
         /// </summary>
         private void okBtn_Click(object sender, EventArgs e)
         {
@@ -135,17 +135,24 @@ namespace PelmeDor.Common.GUI
                         {
                             log.Error(ex, "异步任务模块未能成功修改PROFINET从站设备");
                         }).Request();
-                    this.Invoke(
-                        new MethodInvoker(
-                            () =>
-                            {
-                                this.Close();
-                            }
-                        )
-                    );
+                    try
+                    {
+                        this.Invoke(
+                            new MethodInvoker(
+                                () =>
+                                {
+                                    ShieldEvent = false;
+                                    this.Close();
+                                }
+                            )
+                        );
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The form was already closed; nothing left to close.
+                    }
                 }
             ).Start();
-            ShieldEvent = false;
         }
 
         private void cancelBtn_Click(object sender, EventArgs e)
