@@ -89,13 +89,7 @@ namespace PelmeDor.Common.GUI
                 return;
             }
 
-            // An empty free list also leaves every field blank, even though the current position
-            // alone would be a valid choice.
-            if (positionJArray.Count < 1)
-            {
-                return;
-            }
-
+            // An empty free list still binds the page, with the current position as the only choice.
             foreach (JToken jToken in positionJArray)
             {
                 var id = jToken.Value<string>("Id");
@@ -164,9 +158,11 @@ namespace PelmeDor.Common.GUI
 
             log.Debug("调用业务模块修改PROFINET子模块");
 
+            var moduleUpdated = false;
             ServerClient.CreateRequest("/Business/ProfiNet/Sub/UpdateModule", updateModuleParam)
                 .Success(_ =>
                 {
+                    moduleUpdated = true;
                     log.Debug("业务模块成功修改PROFINET子模块");
                 })
                 .Error(ex =>
@@ -175,8 +171,15 @@ namespace PelmeDor.Common.GUI
                 })
                 .Request();
 
-            // The result of the module update is not checked; the return value comes only from the
+            // A failed module update is reported as false; otherwise the return value comes from the
             // variable group update.
+            if (!moduleUpdated)
+            {
+                bRe = false;
+
+                return bRe;
+            }
+
             bRe = VariableGroupHubPageControl.UpdateHub();
 
             return bRe;
