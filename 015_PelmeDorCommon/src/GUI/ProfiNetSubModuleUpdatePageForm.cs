@@ -104,9 +104,10 @@ namespace PelmeDor.Common.GUI
                 if (updateModuleParam != null)
                 {
                     log.Debug("调用异步任务模块修改PROFINET子模块");
+                    IEventServerClient serverClient = ServerClient;
                     new Thread(() =>
                     {
-                        ServerClient.CreateRequest("/Actuator/ProfiNet/Sub/UpdateModule", updateModuleParam)
+                        serverClient.CreateRequest("/Actuator/ProfiNet/Sub/UpdateModule", updateModuleParam)
                             .Success((Object _) =>
                             {
                                 log.Debug("异步任务模块成功修改PROFINET子模块");
@@ -116,14 +117,26 @@ namespace PelmeDor.Common.GUI
                                 log.Error(ex, $"异步任务模块未能成功修改PROFINET子模块");
                             })
                             .Request();
-                        this.Invoke(new MethodInvoker(() =>
+                        try
                         {
-                            Close();
-                        }));
+                            this.Invoke(new MethodInvoker(() =>
+                            {
+                                Close();
+                            }));
+                        }
+                        catch (ObjectDisposedException)
+                        {
+                        }
+                        catch (InvalidOperationException)
+                        {
+                        }
                     }).Start();
                 }
                     
-                ShieldEvent = false;
+                else
+                {
+                    ShieldEvent = false;
+                }
             }
         }
 
