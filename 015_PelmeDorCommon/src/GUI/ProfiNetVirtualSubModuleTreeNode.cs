@@ -44,8 +44,8 @@ namespace PelmeDor.Common.GUI
 		private static Logger log = LogManager.GetCurrentClassLogger();
 
 		/// <summary>
-		/// Always loads variable groups, with no role check. A missing PositionName throws and
-		/// leaves ShieldEvent set.
+		/// Always loads variable groups, with no role check. A missing PositionName is treated as
+		/// an empty position.
 		/// </summary>
 		public void RenderUI()
 		{
@@ -59,7 +59,7 @@ namespace PelmeDor.Common.GUI
 			else
 			{
 				string text2 = jToken.Value<string>("GSDName");
-				string text3 = jToken.Value<string>("PositionName");
+				string text3 = jToken.Value<string>("PositionName") ?? string.Empty;
 				string obj = text3;
 				int num = text3.Length;
 				// Pads one-character positions to two digits. For example, position "7" gives
