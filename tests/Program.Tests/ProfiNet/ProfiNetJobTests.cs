@@ -95,6 +95,25 @@ namespace Program.Tests.ProfiNet
         }
 
         /// <summary>
+        /// Two slave devices at one IP address: the configuration program's consistency errors fail the compile.
+        /// </summary>
+        [Fact]
+        public void CompileReportsConsistencyErrors()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                string cpuId = AddCPU(app);
+                UpdateCPU(app, cpuId);
+                AddDevice(app, cpuId, "io-1");
+                AddDevice(app, cpuId, "io-2");
+                bool errors = false;
+                app.TR.GetDevice().CompileObserver.OnCompile(app.Project, SyritiaCompileType.syritiaCtMake, ref errors);
+                Assert.True(errors);
+                Assert.False(File.Exists(Path.Combine(app.Folder, "pnboot.xml")));
+            }
+        }
+
+        /// <summary>
         /// A slave device's name and address, changed as its edit page sends them, are read back from the project.
         /// </summary>
         [Fact]

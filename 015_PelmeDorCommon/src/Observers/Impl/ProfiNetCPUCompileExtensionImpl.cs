@@ -213,6 +213,7 @@ namespace PelmeDor.Common.Observers.Impl
                         MULTIPROGLogger.Build(message);
                         if (severity == "Error")
                         {
+                            Errors = true;
                             MULTIPROGLogger.Error(message);
                         }
                     }
@@ -262,7 +263,7 @@ namespace PelmeDor.Common.Observers.Impl
 
         /// <summary>
         /// Runs the generator synchronously and blocks the compile until it exits; the exit code
-        /// and stdout are not read.
+        /// is not read and stdout is drained and discarded.
         /// </summary>
         private void PNConfigLibRunner(String param)
         {
@@ -294,6 +295,7 @@ namespace PelmeDor.Common.Observers.Impl
             process.StartInfo.FileName = PNConfigLibRunnerPath;
             process.StartInfo.Arguments = processArgs;
             process.Start();
+            process.StandardOutput.ReadToEnd();
             process.WaitForExit();
             process.Close();
         }
