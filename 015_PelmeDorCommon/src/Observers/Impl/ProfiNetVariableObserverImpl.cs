@@ -111,6 +111,7 @@ namespace PelmeDor.Common.Observers.Impl
                 updateVariableRequestJToken["OPC"] = NewVariable.OPC;
                 updateVariableRequestJToken["DefaultValue"] = NewVariable.InitialValue;
                 updateVariableRequestJToken["Description"] = NewVariable.Comment;
+                bool updateFailed = false;
                 ServerClient.CreateRequest("/Business/Observer/ProfiNet/UpdateVariable", updateVariableRequestJToken)
                     .Success(delegate (Object _)
                     {
@@ -119,8 +120,13 @@ namespace PelmeDor.Common.Observers.Impl
                     .Error(delegate (Exception ex)
                     {
                         log.Error(ex, "业务模块未能成功修改PROFINET变量");
+                        updateFailed = true;
                     })
                     .Request();
+                if (updateFailed)
+                {
+                    Cancel = true;
+                }
             }
         }
     }
