@@ -245,9 +245,8 @@ namespace PelmeDor.Common.Service.Impl
                     // the same preset can overwrite each other's increment.
                     lengthCount += size;
                     JToken updateCountJToken = new JObject();
-                    // The key is PresetId, but the value sent is parentId, not the presetId read
-                    // above.
-                    updateCountJToken["PresetId"] = parentId;
+                    // The preset's own id goes under "Id", the key the preset service reads.
+                    updateCountJToken["Id"] = presetId;
                     updateCountJToken["Count"] = lengthCount;
                     TransportPresetService.UpdateInputLengthCount(updateCountJToken);
                 }
@@ -256,7 +255,7 @@ namespace PelmeDor.Common.Service.Impl
                     Int32 lengthCount = presetJToken.Value<Int32>("OutputLengthCount");
                     lengthCount += size;
                     JToken updateCountJToken = new JObject();
-                    updateCountJToken["PresetId"] = parentId;
+                    updateCountJToken["Id"] = presetId;
                     updateCountJToken["Count"] = lengthCount;
                     TransportPresetService.UpdateOutputLengthCount(updateCountJToken);
                 }
