@@ -42,10 +42,10 @@ namespace PelmeDor.Common.Service.Impl
         }
         public void UpdateHub(JToken param)
         {
-            // Fields are read by exact key, so "name" here is lowercase while UpdateHubByParentId
-            // reads "Name".
+            // Fields are read by exact key, so "Name" here matches the key UpdateHubByParentId
+            // reads.
             string hubId = param.Value<string>("HubId");
-            string name = param.Value<string>("name");
+            string name = param.Value<string>("Name");
             string description = param.Value<string>("Description");
             HubMapper.UpdateHub(hubId, name, description);
         }
