@@ -70,9 +70,10 @@ namespace PelmeDor.Common.Service.Impl
             }
 
             log.Debug("调用内存管理模块获取内存变量的绝对地址");
-            // If the GetAbsoluteAddress request fails, address stays 0, and GenerateAddress is
-            // still called with 0.
+            // If the GetAbsoluteAddress request fails, null is returned and GenerateAddress is
+            // not called.
             int address = 0;
+            bool addressFound = false;
             {
                 ServerClient.CreateRequest("/TMMM/Variable/GetAbsoluteAddress", mVariableId)
                     .Success((object addressObject) =>
@@ -81,12 +82,19 @@ namespace PelmeDor.Common.Service.Impl
                         // This direct cast throws if the reply is not a boxed int, so the
                         // endpoint's reply type must stay int.
                         address = (int)addressObject;
+                        addressFound = true;
                     })
                     .Error((Exception ex) =>
                     {
                         log.Error(ex, "内存管理模块未能成功获取内存变量的绝对地址");
                     })
                     .Request();
+            }
+
+            if (!addressFound)
+            {
+                log.Debug("添加完成");
+                return null;
             }
 
             log.Debug("调用全局变量模块获取全局变量的地址");
