@@ -27,7 +27,7 @@ namespace PelmeDor.Common.Service.Impl
         {
             log.Debug("获取PROFINET控制器设备的内存分组的绝对地址...");
             //获取PROFINET控制器设备的内存分组的绝对地址
-            int addr = 0;
+            int? addr = null;
             //获取PROFINET控制器设备
             log.Debug("调用数据库模块获取PROFINET控制器设备");
             JToken cpuJToken = null;
@@ -92,7 +92,11 @@ namespace PelmeDor.Common.Service.Impl
                 }
             }
             log.Debug("获取完成");
-            return addr;
+            if (addr == null)
+            {
+                throw new InvalidOperationException("无法获取PROFINET控制器设备的内存分组的绝对地址");
+            }
+            return addr.Value;
         }
 
         /// <summary>
