@@ -194,8 +194,8 @@ namespace Syritia.Eclr.VersionHandling
 							pVersion2 = new Version(pVersion2.Major, pVersion2.Minor);
 							break;
 						case 3:
-							pVersion1 = new Version(pVersion1.Major, pVersion1.Minor, pVersion1.Build);
-							pVersion2 = new Version(pVersion2.Major, pVersion2.Minor, pVersion2.Build);
+							pVersion1 = new Version(pVersion1.Major, pVersion1.Minor, Math.Max(pVersion1.Build, 0));
+							pVersion2 = new Version(pVersion2.Major, pVersion2.Minor, Math.Max(pVersion2.Build, 0));
 							break;
 						default:
 							break;
