@@ -89,7 +89,7 @@ namespace JalsaRix {
         public static ushort __Process([VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {      
             return (ushort)IN;
         }
-        public static bool __Process(out ushort OUT, [VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {
+        public static bool __Process_ENO(out ushort OUT, [VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {
             OUT = (ushort)IN;
             return IN > ushort.MaxValue ? false : true;
         }
