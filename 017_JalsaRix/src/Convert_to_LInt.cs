@@ -11,7 +11,7 @@ namespace JalsaRix {
         public static long __Process([VAR_INPUT("UDINT"), NameVisible(false)] uint IN) {      
             return IN;
         }
-        public static bool __Process_ENO(out long OUT, [VAR_INPUT("UDINT"), NameVisible(false)] ushort IN) {
+        public static bool __Process_ENO(out long OUT, [VAR_INPUT("UDINT"), NameVisible(false)] uint IN) {
             OUT = IN;
             return IN > Int64.MaxValue ? false : true;
         }
