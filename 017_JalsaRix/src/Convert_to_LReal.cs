@@ -8,10 +8,10 @@ namespace JalsaRix {
     /// </summary>
     [FUNCTION("LREAL", IsInline = true)]
     public static class UDINT_TO_LREAL {
-        public static double __Process([VAR_INPUT("UDINT"), NameVisible(false)] ushort IN) {      
+        public static double __Process([VAR_INPUT("UDINT"), NameVisible(false)] uint IN) {      
             return IN;
         }
-        public static bool __Process_ENO(out double OUT, [VAR_INPUT("UDINT"), NameVisible(false)] ushort IN) {
+        public static bool __Process_ENO(out double OUT, [VAR_INPUT("UDINT"), NameVisible(false)] uint IN) {
             OUT = IN;
             return true;
         }
@@ -27,7 +27,7 @@ namespace JalsaRix {
         public static double __Process([VAR_INPUT("UINT"), NameVisible(false)] ushort IN) {      
             return IN;
         }
-        public static bool __Process_ENO(out double OUT, [VAR_INPUT("UNIT"), NameVisible(false)] ushort IN) {
+        public static bool __Process_ENO(out double OUT, [VAR_INPUT("UINT"), NameVisible(false)] ushort IN) {
             OUT = IN;
             return true;
         }
