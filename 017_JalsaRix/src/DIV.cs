@@ -119,7 +119,7 @@ namespace JalsaRix
 
       /// <summary>
       /// Int32.MinValue / -1 has no int promotion to absorb it and throws OverflowException; the
-      /// ENO variant does not test for it.
+      /// ENO variant returns false for it.
       /// </summary>
       public static Int32 __Process([VAR_INPUT("DINT", true), NameVisible(false)] Int32 IN1, [VAR_INPUT("DINT", true), NameVisible(false)] Int32 IN2)
       {
@@ -128,7 +128,7 @@ namespace JalsaRix
 
       public static bool __Process_ENO(out Int32 DIV, [VAR_INPUT("DINT", true), NameVisible(false)] Int32 IN1, [VAR_INPUT("DINT", true), NameVisible(false)] Int32 IN2)
       {
-         if (IN2 == 0)
+         if (IN2 == 0 || (IN2 == -1 && IN1 == Int32.MinValue))
          {
             DIV = IN1;
             return false;
