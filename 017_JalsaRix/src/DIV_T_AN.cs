@@ -149,8 +149,8 @@ namespace JalsaRix
       }
 
       /// <summary>
-      /// Unlike the matching overload in DIV_T_AI, this one does not reject a negative divisor, so
-      /// a wrapped quotient returns true.
+      /// Like the other signed overloads, this one rejects a negative divisor, so a wrapped
+      /// quotient returns false.
       /// </summary>
       public static bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("LINT", true), NameVisible(false)] Int64 IN2)
       {
@@ -161,6 +161,11 @@ namespace JalsaRix
          }
 
          DIV = (UInt32)((Int64)IN1 / IN2);
+
+         if (IN2 < 0)
+         {
+            return false;
+         }
 
          return true;
       }
@@ -186,7 +191,8 @@ namespace JalsaRix
          // even when false is returned.
          DIV = (UInt32)((Single)IN1 / IN2);
 
-         if (IN2 < 0)
+         // A negative divisor or a quotient beyond the TIME range cannot be represented.
+         if (IN2 < 0 || (Double)((Single)IN1 / IN2) > UInt32.MaxValue)
          {
             return false;
          }
@@ -217,7 +223,8 @@ namespace JalsaRix
 
          DIV = (UInt32)(IN1 / IN2);
 
-         if (IN2 < 0)
+         // A negative divisor or a quotient beyond the TIME range cannot be represented.
+         if (IN2 < 0 || IN1 / IN2 > UInt32.MaxValue)
          {
             return false;
          }
