@@ -35,7 +35,11 @@ namespace JalsaRix
 				return false;
 				}           
 
-			DIV = (UInt32)((Single)IN1 / IN2);
+			Single quot = (Single)IN1 / IN2;
+			DIV = (UInt32)quot;
+
+			// A quotient beyond the TIME range cannot be represented and is reported as a failure.
+			if ((Double)quot > UInt32.MaxValue) return false;
 
 			// A negative divisor still produces a result, but it is reported as a failure.
 			if (IN2 < 0) return false;
