@@ -1532,14 +1532,24 @@ namespace JalsaRix
             }
             
             // The result is always written, even after a parse error, so OUT holds zero when
-            // conversion fails. The narrowing casts do not lose digits because each parser already
-            // limits the value to the target's range.
+            // conversion fails. The narrowing casts do not lose digits because values outside the
+            // target's range are rejected first.
             if (dataType == IecType.BYTE || dataType == IecType.USINT)
             {
+                if (unsignedInteger > Byte.MaxValue)
+                {
+                    unsignedInteger = 0;
+                    error = -3;    // out-of-range
+                }
                 *(byte*)OUT = (byte)unsignedInteger;
             }
             else if (dataType == IecType.WORD || dataType == IecType.UINT)
             {
+                if (unsignedInteger > UInt16.MaxValue)
+                {
+                    unsignedInteger = 0;
+                    error = -3;    // out-of-range
+                }
                 *(UInt16*)OUT = (UInt16)unsignedInteger;
             }
             else if (dataType == IecType.DWORD || dataType == IecType.UDINT || dataType == IecType.TIME)
@@ -1548,10 +1558,20 @@ namespace JalsaRix
             }
             else if (dataType == IecType.SINT)
             {
+                if (integer > SByte.MaxValue || integer < SByte.MinValue)
+                {
+                    integer = 0;
+                    error = -2;    // out-of-range
+                }
                 *(sbyte*)OUT = (sbyte)integer;
             }
             else if (dataType == IecType.INT)
             {
+                if (integer > Int16.MaxValue || integer < Int16.MinValue)
+                {
+                    integer = 0;
+                    error = -2;    // out-of-range
+                }
                 *(Int16*)OUT = (Int16)integer;
             }
             else if (dataType == IecType.DINT)
@@ -1858,7 +1878,7 @@ namespace JalsaRix
         public unsafe static int CreateFormatString(IecType dataType, byte* pUserFormatStr, out int userFormatStrLen, byte* pInternalFormatStr)
         {
             // Copies the user's % specifier into the 31-byte internal buffer, inserting the length
-            // flag 'l' (and a second 'l' for LINT) that the helper formatters expect.
+            // flag 'l' (and a second 'l' for LINT, ULINT and LWORD) that the helper formatters expect.
             // userFormatStrLen covers only the specifier, so the caller can splice the value in
             // its place.
             byte* pUserFormat = pUserFormatStr;
@@ -1969,7 +1989,7 @@ namespace JalsaRix
                         ++pUserFormat;
                     }
 
-                    if (dataType == IecType.LINT)
+                    if (dataType == IecType.LINT || dataType == IecType.ULINT || dataType == IecType.LWORD)
                     {
                         if (*(pUserFormat) == 'l')
                         {

@@ -62,5 +62,11 @@ namespace Program.Tests.Runtime
         {
             Assert.Equal(new[] { "error 16#8000 20", "program aborted with code 9" }, Run(1, Library, "REPLACE", "IN1='Hello world'", "IN2='there'", "L=5", "P=0"));
         }
+
+        [Fact]
+        public void TypedLiteralBeyondTargetTypeLogsErrorAndStopsProgram()
+        {
+            Assert.Equal(new[] { "error 16#8000 24", "program aborted with code 9" }, Run(1, Library, "STRING_TO_BYTE", "IN='DWORD#300'"));
+        }
     }
 }
