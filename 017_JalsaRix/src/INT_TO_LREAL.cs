@@ -11,7 +11,7 @@ namespace JalsaRix {
         /// valid.
         /// </summary>
         public static bool __Process_ENO(out Double OUT, [VAR_INPUT("INT"), NameVisible(false)]UInt16 IN) {
-            OUT = (Double)IN;
+            OUT = (Double)unchecked((Int16)IN);
             return true;
         }
     }
