@@ -11,7 +11,7 @@ namespace JalsaRix {
         /// flagged valid.
         /// </summary>
         public static bool __Process_ENO(out Single OUT, [VAR_INPUT("INT"), NameVisible(false)]UInt16 IN) {
-            OUT = (Single)IN;
+            OUT = (Single)unchecked((Int16)IN);
             return true;
         }
     }
