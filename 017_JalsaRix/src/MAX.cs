@@ -237,7 +237,7 @@ namespace JalsaRix
 			return true;
 		}
 
-		public static bool __Process_ENO(out long OUT, [VAR_INPUT(VariableType.DINT)][NameVisible( false)] long IN1, [VAR_INPUT(VariableType.DINT)][NameVisible( false)] long IN2)
+		public static bool __Process_ENO(out long OUT, [VAR_INPUT(VariableType.LINT)][NameVisible( false)] long IN1, [VAR_INPUT(VariableType.LINT)][NameVisible( false)] long IN2)
 		{
 			OUT = IN1;
 			if (IN2 > IN1)
@@ -245,7 +245,7 @@ namespace JalsaRix
 			return true;
 		}
 
-		public static bool __Process_ENO(out ulong OUT, [VAR_INPUT(VariableType.UDINT)][NameVisible( false)] ulong IN1, [VAR_INPUT(VariableType.UDINT)][NameVisible( false)] ulong IN2)
+		public static bool __Process_ENO(out ulong OUT, [VAR_INPUT(VariableType.ULINT)][NameVisible( false)] ulong IN1, [VAR_INPUT(VariableType.ULINT)][NameVisible( false)] ulong IN2)
 		{
 			OUT = IN1;
 			if (IN2 > IN1)
@@ -266,12 +266,12 @@ namespace JalsaRix
 			// by their IEEE 754 pattern.
 			uint wIN1 = *(uint*)&IN1;
 			uint wIN2 = *(uint*)&IN2;
-			// Masking the sign bit makes the test match both +infinity and -infinity. 0xFFC00000
-			// is rejected as one exact NaN pattern. Other NaN bit patterns pass this check.
+			// Masking the sign bit makes the test match both +infinity and -infinity. Any masked
+			// pattern above infinity is a NaN, whatever its payload or sign.
 			return ((wIN1 & 0x7FFFFFFF) != 0x7F800000) &&
-				   (wIN1 != 0xFFC00000) &&
+				   ((wIN1 & 0x7FFFFFFF) <= 0x7F800000) &&
 				   ((wIN2 & 0x7FFFFFFF) != 0x7F800000) &&
-				   (wIN2 != 0xFFC00000);
+				   ((wIN2 & 0x7FFFFFFF) <= 0x7F800000);
 		}
 
 		public static unsafe bool __Process_ENO(out double OUT, [VAR_INPUT(VariableType.LREAL)][NameVisible( false)] double IN1, [VAR_INPUT(VariableType.LREAL)][NameVisible( false)] double IN2)

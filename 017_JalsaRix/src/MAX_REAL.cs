@@ -19,8 +19,8 @@ namespace JalsaRix
 		}
 
 		/// <summary>
-		/// Computes the same result as __Process and reports infinities and one NaN pattern through
-		/// ENO. OUT is written even when ENO is false.
+		/// Computes the same result as __Process and reports infinities and NaNs through ENO. OUT
+		/// is written even when ENO is false.
 		/// </summary>
 		public static unsafe bool __Process_ENO(out float OUT, [VAR_INPUT(VariableType.REAL)][NameVisible( false)] float IN1, [VAR_INPUT(VariableType.REAL)][NameVisible( false)] float IN2)
 		{
@@ -28,9 +28,9 @@ namespace JalsaRix
 			uint wIN1 = *(uint*)&IN1;
 			uint wIN2 = *(uint*)&IN2;
 			return ((wIN1 & 0x7FFFFFFF) != 0x7F800000) &&
-				   (wIN1 != 0xFFC00000) &&
+				   ((wIN1 & 0x7FFFFFFF) <= 0x7F800000) &&
 				   ((wIN2 & 0x7FFFFFFF) != 0x7F800000) &&
-				   (wIN2 != 0xFFC00000);
+				   ((wIN2 & 0x7FFFFFFF) <= 0x7F800000);
 		}
 	}
 }

@@ -12,6 +12,7 @@ namespace System.Iec61131Lib
         public const string INT = "INT";
         public const string DINT = "DINT";
         public const string LINT = "LINT";
+        public const string ULINT = "ULINT";
         public const string USINT = "USINT";
         public const string UINT = "UINT";
         public const string UDINT = "UDINT";
