@@ -311,9 +311,9 @@ namespace JalsaRix
 		/// <param name = "OUT">Output of function</param>
 		/// <param name = "IN1">IN1 of type LINT</param>
 		/// <param name = "IN2">IN2 of type LINT</param>
-	    public static bool __Process_ENO(out long OUT, [VAR_INPUT("DINT")] [NameVisible(false)] long IN1, [VAR_INPUT("DINT")] [NameVisible(false)] long IN2)
+	    public static bool __Process_ENO(out long OUT, [VAR_INPUT("LINT")] [NameVisible(false)] long IN1, [VAR_INPUT("LINT")] [NameVisible(false)] long IN2)
 		{
-            // This overload takes 64-bit values although its VAR_INPUT attributes name DINT; the
+            // This overload takes 64-bit values declared as LINT; the
             // comparison uses the full long range.
             OUT = IN1;
             if (IN2 < IN1)
@@ -330,10 +330,10 @@ namespace JalsaRix
 		/// <param name = "OUT">Output of function</param>
 		/// <param name = "IN1">IN1 of type ULINT</param>
 		/// <param name = "IN2">IN2 of type ULINT</param>
-	    public static bool __Process_ENO(out ulong OUT, [VAR_INPUT("UDINT")] [NameVisible(false)] ulong IN1, [VAR_INPUT("UDINT")] [NameVisible(false)] ulong IN2)
+	    public static bool __Process_ENO(out ulong OUT, [VAR_INPUT("ULINT")] [NameVisible(false)] ulong IN1, [VAR_INPUT("ULINT")] [NameVisible(false)] ulong IN2)
 		{
-            // This overload takes 64-bit unsigned values although its VAR_INPUT attributes name
-            // UDINT.
+            // This overload takes 64-bit unsigned values declared as
+            // ULINT.
             OUT = IN1;
             if (IN2 < IN1)
             {
@@ -364,13 +364,13 @@ namespace JalsaRix
             uint IN1BinaryForm = *(uint*)(&IN1);
             uint IN2BinaryForm = *(uint*)(&IN2);
 
-            // Masking off the sign bit makes one test catch both +infinity and -infinity. NaN is
-            // matched against a single stored pattern only, so a NaN with any other payload or
-            // sign passes this check.
+            // Masking off the sign bit makes one test catch both +infinity and -infinity. Any
+            // masked pattern above infinity is a NaN, whatever its payload or
+            // sign.
             return ((IN1BinaryForm & FWUtils.BinaryRepresentation.NonSignMask) != FWUtils.BinaryRepresentation.Infinity)
-                   && (IN1BinaryForm != (uint)FWUtils.BinaryRepresentation.NaN)
+                   && ((IN1BinaryForm & FWUtils.BinaryRepresentation.NonSignMask) <= FWUtils.BinaryRepresentation.Infinity)
                    && ((IN2BinaryForm & FWUtils.BinaryRepresentation.NonSignMask) != FWUtils.BinaryRepresentation.Infinity)
-                   && (IN2BinaryForm != (uint)FWUtils.BinaryRepresentation.NaN);
+                   && ((IN2BinaryForm & FWUtils.BinaryRepresentation.NonSignMask) <= FWUtils.BinaryRepresentation.Infinity);
         }
 		
 		/// <summary>

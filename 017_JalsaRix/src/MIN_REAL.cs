@@ -55,9 +55,9 @@ namespace JalsaRix
             uint IN2BinaryForm = *(uint*)(&IN2);
 
             return ((IN1BinaryForm & FWUtils.BinaryRepresentation.NonSignMask) != FWUtils.BinaryRepresentation.Infinity)
-                    && (IN1BinaryForm != (uint)FWUtils.BinaryRepresentation.NaN)
+                    && ((IN1BinaryForm & FWUtils.BinaryRepresentation.NonSignMask) <= FWUtils.BinaryRepresentation.Infinity)
                     && ((IN2BinaryForm & FWUtils.BinaryRepresentation.NonSignMask) != FWUtils.BinaryRepresentation.Infinity)
-                    && (IN2BinaryForm != (uint)FWUtils.BinaryRepresentation.NaN);
+                    && ((IN2BinaryForm & FWUtils.BinaryRepresentation.NonSignMask) <= FWUtils.BinaryRepresentation.Infinity);
         }
         #endregion
 	}
