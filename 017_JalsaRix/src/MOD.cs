@@ -164,8 +164,8 @@ namespace JalsaRix
         }
 
         /// <summary>
-        /// DINT works in int directly, so the plain form needs IN2 nonzero to avoid a division
-        /// exception.
+        /// DINT goes through long, so Int32.MinValue MOD -1 gives 0; the plain form needs IN2
+        /// nonzero to avoid a division exception.
         /// </summary>
         public static int __Process(
             [VAR_INPUT("DINT", true)]
@@ -176,8 +176,8 @@ namespace JalsaRix
             int IN2
             )
         {
-            var res = ((int)IN1) % ((int)IN2);
-            return res;
+            var res = ((long)IN1) % ((long)IN2);
+            return (int)res;
         }
         public static bool __Process_ENO(
             out int MOD,
@@ -196,8 +196,8 @@ namespace JalsaRix
             }
 
             // The zero check runs first so the remainder below only sees a nonzero divisor.
-            var res = ((int)IN1) % ((int)IN2);
-            MOD = res;
+            var res = ((long)IN1) % ((long)IN2);
+            MOD = (int)res;
             return true;
         }
 

@@ -5,7 +5,7 @@ using static Program.Tests.Runtime.StandInRuntime;
 
 namespace Program.Tests.Runtime
 {
-    /// <summary>Blocks of the IEC standard library (017), run through the stand-in runtime as from its command line.</summary>
+    /// <summary>Blocks of the IEC standard library (017), run through the stand-in runtime as from its command line; the ENO forms and typed overloads, which it does not pick, called directly.</summary>
     public class StandardLibraryTests
     {
         const string Library = "JalsaRix.Iec61131Standard";
@@ -67,6 +67,15 @@ namespace Program.Tests.Runtime
         public void TypedLiteralBeyondTargetTypeLogsErrorAndStopsProgram()
         {
             Assert.Equal(new[] { "error 16#8000 24", "program aborted with code 9" }, Run(1, Library, "STRING_TO_BYTE", "IN='DWORD#300'"));
+        }
+
+        [Fact]
+        public void SmallestDintByMinusOneGivesResultOrEno()
+        {
+            Assert.False(JalsaRix.DIV.__Process_ENO(out int quotient, int.MinValue, -1));
+            Assert.True(JalsaRix.MOD.__Process_ENO(out int remainder, int.MinValue, -1));
+            Assert.Equal(0, remainder);
+            Assert.Equal(0, JalsaRix.MOD.__Process(int.MinValue, -1));
         }
     }
 }
