@@ -102,7 +102,7 @@ namespace JalsaRix
            ushort IN2
            )
         {
-            int val = IN1 * IN2;
+            long val = (long)IN1 * (long)IN2;
             MUL = (ushort)val;
             return val <= UInt16.MaxValue;
         }
