@@ -18,9 +18,9 @@ namespace JalsaRix {
         }
 
         /// <summary>
-        /// The _ENO overload takes a ushort input and widens it to double. ENO is always true.
+        /// The _ENO overload takes a float input and widens it to double. ENO is always true.
         /// </summary>
-        public static bool __Process_ENO(out double OUT, [System.Iec61131Lib.VAR_INPUT("REAL")] [System.Iec61131Lib.NameVisibleAttribute(false)]ushort IN)
+        public static bool __Process_ENO(out double OUT, [System.Iec61131Lib.VAR_INPUT("REAL")] [System.Iec61131Lib.NameVisibleAttribute(false)]float IN)
         {
             OUT = 0;
 
