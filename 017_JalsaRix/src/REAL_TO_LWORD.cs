@@ -23,9 +23,9 @@ namespace JalsaRix {
             bool ENO = true;
             {
                 OUT = (ulong)(IN > 0 ? IN + 0.5f : IN - 0.5f);    
-                // ENO accepts inputs strictly between -2097152 and 2097152, so some negative
-                // inputs pass even though the result type is unsigned.
-                ENO = IN > -2097152f && IN < 2097152f;
+                // ENO accepts inputs from 0 up to, but not including, 2097152. Negative inputs
+                // clear ENO, as the result type is unsigned.
+                ENO = IN >= 0f && IN < 2097152f;
             }
             return ENO;
         }
