@@ -23,8 +23,8 @@ namespace JalsaRix
         public static bool __Process_ENO(out UInt64 OUT, [System.Iec61131Lib.VAR_INPUT("REAL")] [System.Iec61131Lib.NameVisible(false)] float IN)
         {
             OUT = (UInt64)(IN > 0 ? (IN + 0.5f) : (IN - 0.5f));
-            // The returned flag is true only for inputs strictly between -2097152 and 2097152.
-            return IN > -2097152 && IN < 2097152; 
+            // The returned flag is true only for inputs from 0 up to, but not including, 2097152.
+            return IN >= 0f && IN < 2097152; 
         }
     }
 }
