@@ -22,9 +22,9 @@ namespace JalsaRix
             bool retVal = true;
             ulong myOut = 0;
 
-            // This path parses with the LINT type and reinterprets the 64-bit result as unsigned,
-            // so its accepted range differs from __Process.
-            FWUtils.StringToValue64(out retVal, (void*)&myOut, FWUtils.IecType.LINT, ref IN);
+            // This path parses with the ULINT type,
+            // so its accepted range matches __Process.
+            FWUtils.StringToValue64(out retVal, (void*)&myOut, FWUtils.IecType.ULINT, ref IN);
             OUT = retVal ? (ulong)(long)myOut : 0;
 
             return retVal;
