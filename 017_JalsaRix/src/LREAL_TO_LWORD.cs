@@ -23,9 +23,9 @@ namespace JalsaRix
     {
       OUT = (UInt64)(IN > (Double)0.0 ?
                               IN + 0.5 : IN - 0.5);
-      // UInt64.MaxValue rounds up to 2^64 as a double, so an input of exactly 2^64 still passes
-      // this test.
-      return ((IN >= 0.0) && (IN <= (Double)UInt64.MaxValue));
+      // UInt64.MaxValue rounds up to 2^64 as a double, which does not fit, so an input of
+      // exactly 2^64 fails this test.
+      return ((IN >= 0.0) && (IN < (Double)UInt64.MaxValue));
     }
   }
 }

@@ -349,7 +349,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn <= (float)int.MaxValue && realIn >= (float)int.MinValue))
+                    (realIn < (float)int.MaxValue && realIn >= (float)int.MinValue))
                 {
                     return true;
                 }
@@ -371,7 +371,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn <= (float)uint.MaxValue && realIn >= (float)uint.MinValue))
+                    (realIn < (float)uint.MaxValue && realIn >= (float)uint.MinValue))
                 {
                     return true;
                 }
@@ -392,7 +392,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn <= (float)Int64.MaxValue && realIn >= (float)Int64.MinValue))
+                    (realIn < (float)Int64.MaxValue && realIn >= (float)Int64.MinValue))
                 {
                     return true;
                 }
@@ -414,7 +414,7 @@ namespace JalsaRix
             
                   if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn <= (float)UInt64.MaxValue && realIn >= (float)ulong.MinValue))
+                    (realIn < (float)UInt64.MaxValue && realIn >= (float)ulong.MinValue))
                 {
                     return true;
                 }
@@ -580,7 +580,7 @@ namespace JalsaRix
                 if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) && 
                     (result != 0xFFF8000000000000UL) &&
-                    (realIn <= (double)Int64.MaxValue && realIn >= (double)Int64.MinValue))
+                    (realIn < (double)Int64.MaxValue && realIn >= (double)Int64.MinValue))
                 {
                     return true;
                 }
@@ -602,7 +602,7 @@ namespace JalsaRix
                 if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) &&
                     (result != 0xFFF8000000000000UL) &&
-                    (realIn <= (double)UInt64.MaxValue && realIn >= (double)UInt64.MinValue))
+                    (realIn < (double)UInt64.MaxValue && realIn >= (double)UInt64.MinValue))
                 {
                     return true;
                 }

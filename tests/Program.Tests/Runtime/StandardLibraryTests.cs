@@ -77,5 +77,13 @@ namespace Program.Tests.Runtime
             Assert.Equal(0, remainder);
             Assert.Equal(0, JalsaRix.MOD.__Process(int.MinValue, -1));
         }
+
+        [Fact]
+        public void EnoIsFalseForResultsOutOfRange()
+        {
+            Assert.False(JalsaRix.MUL.__Process_ENO(out ushort product, 50000, 50000));
+            Assert.False(JalsaRix.TRUNC.__Process_ENO(out int truncated, 2147483648f));
+            Assert.False(JalsaRix.REAL_TO_ULINT.__Process_ENO(out ulong rounded, -3f));
+        }
     }
 }
