@@ -23,7 +23,7 @@ namespace JalsaRix
             // Beyond the special-value checks, the input must lie within plus or minus 2147483647.
             // The lower bound excludes -2147483648.
             return ((in1 & 0x7fffffff) != 0x7f800000 && in1 != 0xffc00000 && 
-                    realIn <= 2147483647 && realIn >= -2147483647);
+                    realIn < 2147483648f && realIn >= -2147483647);
         }
     }
 }
