@@ -18,7 +18,7 @@ namespace JalsaRix {
       // This reads the raw float bits, so that special encodings are checked separately from the
       // numeric range.
       uint x = *(uint*)&realIn;
-      return ((x & 0x7fffffff) != 0x7f800000 && x != 0xffc00000 && realIn <= long.MaxValue && realIn >= long.MinValue);
+      return ((x & 0x7fffffff) != 0x7f800000 && x != 0xffc00000 && realIn < long.MaxValue && realIn >= long.MinValue);
     }
   }
 }
