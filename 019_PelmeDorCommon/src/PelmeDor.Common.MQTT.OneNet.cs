@@ -809,12 +809,14 @@ namespace PelmeDor.Common.GUI
                             {
                                 // 修改中国移动MQTT协议
                                 log.Debug("调用业务模块修改中国移动MQTT协议");
-                                // Close() runs once the request returns, whether Success or Error
-                                // was called.
+                                // Close() runs once the request returns, and only if Success
+                                // was called; on Error the dialog stays open with the edits.
+                                bool updated = false;
                                 ServerClient.CreateRequest("/Business/MQTT/OneNet/UpdateProtocol", protocolJToken)
                                     .Success((_) =>
                                     {
                                         log.Debug("业务模块成功修改中国移动MQTT协议");
+                                        updated = true;
                                     })
                                     .Error((ex) =>
                                     {
@@ -823,7 +825,14 @@ namespace PelmeDor.Common.GUI
                                     .Request();
 
                                 // 关闭窗口
-                                Close();
+                                if (updated)
+                                {
+                                    Close();
+                                }
+                                else
+                                {
+                                    log.Error("无法修改中国移动MQTT协议");
+                                }
                             }
                         }
 
