@@ -83,7 +83,9 @@ namespace TorvoLin
                {
                     // Posting under the lock keeps this task from being queued in the middle of a
                     // batch that Run is posting.
-                    lock (lockObj)
+                    object sync = lockObj;
+                    if (sync == null) return;
+                    lock (sync)
                     {
                          GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                          {
@@ -123,7 +125,9 @@ namespace TorvoLin
                     // still waits its turn in the screen thread's message queue.
                     Thread.Sleep(delay);
 
-                    lock (lockObj)
+                    object sync = lockObj;
+                    if (sync == null) return;
+                    lock (sync)
                     {
                          GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                          {
@@ -157,6 +161,8 @@ namespace TorvoLin
                // The event starts signalled, so the first WaitOne returns at once and any tasks
                // queued before Startup are posted then.
                __Thread.Name = "GUITaskThread";
+               /* 设置运行标记 */
+               __IsRunning = true;
                __Thread.Start();
           }
 
@@ -218,9 +224,6 @@ namespace TorvoLin
           /// </summary>
           private void Run()
           {
-               /* 设置运行标记 */
-               __IsRunning = true;
-
                while (__IsRunning)
                {
                     /* 挂起线程 */
