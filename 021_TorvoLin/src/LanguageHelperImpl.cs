@@ -51,7 +51,7 @@ namespace TorvoLin
                     String name = key.Replace("${", "").Replace("}", "");
 
                     /* 获取缓存文本 */
-                    String text = LanguageBuffer.GetText(name);
+                    String text = LanguageBuffer.GetText(language + ":" + name);
                     if (!String.IsNullOrEmpty(text))
                     {
                          value = text;
@@ -113,7 +113,7 @@ namespace TorvoLin
                                    value = text_;
 
                                    /* 缓存文本 */
-                                   LanguageBuffer.AddText(name, value);
+                                   LanguageBuffer.AddText(language + ":" + name, value);
                               }
                          }
                     }
