@@ -34,21 +34,21 @@ namespace TorvoLin
           {
 
                // With no target set, log lines are dropped.
-               if (__LoggerGUI != null)
+               ILoggerGUI loggerGUI = __LoggerGUI;
+               if (loggerGUI != null)
                {
                     /* 打印日志消息 */
                     GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                     {
                          try
                          {
-                              // __LoggerGUI is read when the posted call runs, not when it is
-                              // posted. If Dispose has cleared it by then, this call throws and
-                              // the catch itself throws again.
-                              __LoggerGUI.ShowMessage(message);
+                              // The target is captured when the call is posted, so a later
+                              // Dispose does not clear it for this call.
+                              loggerGUI.ShowMessage(message);
                          }
                          catch (Exception ex)
                          {
-                              Type type = __LoggerGUI.GetType();
+                              Type type = loggerGUI.GetType();
                               String typeName = type.FullName;
                               log.Error(ex, "日志界面显示错误: LoggerGUI: {0}", typeName);
                          }
