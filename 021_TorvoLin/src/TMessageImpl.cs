@@ -539,10 +539,11 @@ namespace TorvoLin
                     {
                          List<String> triggeredListenerIdList = new List<String>();
 
-                         foreach (String id in __ListenerIdDictionary.Keys)
+                         foreach (String id in new List<String>(__ListenerIdDictionary.Keys))
                          {
                               /* 触发器无效时, 跳过 */
-                              ITMessageListener listener = __ListenerIdDictionary[id];
+                              ITMessageListener listener;
+                              if (!__ListenerIdDictionary.TryGetValue(id, out listener)) continue;
                               if (listener == null) continue;
                               // Disabled listeners stay registered, are not called, and are never
                               // removed for DisposeOnTriggered.
@@ -551,9 +552,9 @@ namespace TorvoLin
                               /* 触发监听器 */
                               try
                               {
-                                   // Listeners are called while the lock is held. A listener that
-                                   // calls AddListener or RemoveListener on this message changes
-                                   // the dictionary being enumerated, and the loop then throws.
+                                   // Listeners are called while the lock is held. The loop walks a
+                                   // copy of the IDs, so a listener may call AddListener or
+                                   // RemoveListener on this message.
                                    listener.OnTrigger(this);
                               }
                               catch (Exception ex)
@@ -666,11 +667,11 @@ namespace TorvoLin
                     {
                          foreach (IDisposable res in __ResourceNameDictionary.Values)
                          {
+                              if (res == null) continue;
                               try
                               {
-                                   // Null resource entries are not skipped here, unlike the other
-                                   // removal paths. A null entry throws, and the catch then throws
-                                   // again at GetType.
+                                   // Null resource entries are skipped, as in the other removal
+                                   // paths.
                                    res.Dispose();
                               }
                               catch (Exception ex)
