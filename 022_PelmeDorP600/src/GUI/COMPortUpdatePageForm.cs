@@ -580,8 +580,9 @@ namespace PelmeDor.P600.GUI
 
                 // 后台修改端口列表
                 log.Debug("调用业务模块修改串行端口列表");
-                // The form closes after Request() returns, even if the Error callback ran. The
-                // failure is only logged, and the user is not told.
+                // The form closes after Request() returns, unless the Error callback ran. Then the
+                // failure is logged, the user is told, and the form stays open.
+                var updateFailed = false;
                 ServerClient.CreateRequest("/Business/COM/UpdatePortList", updatePortJArray)
                     .Success(_ =>
                     {
@@ -589,8 +590,13 @@ namespace PelmeDor.P600.GUI
                     })
                     .Error(ex =>
                     {
+                        updateFailed = true;
                         log.Error(ex, "业务模块未能成功修改串行端口列表");
+                        MessageBox.Show(this, ex.Message, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }).Request();
+
+                if (updateFailed)
+                    break;
 
                 Close();
             } while (false);
