@@ -21,6 +21,8 @@ namespace PelmeDor.P600.GUI
         public IEventServerClient ServerClient;
         [AppResource("GUIStack")]
         public IGUIStack GUIStack;
+        [AppResource("LanguageHelper")]
+        public ILanguageHelper LanguageHelper;
         [AppResource("CPUUpdatePageControl")]
         public CPUUpdatePageControl PageControl;
         private bool ShieldEvent;
@@ -132,15 +134,16 @@ namespace PelmeDor.P600.GUI
                         .Success(_ =>
                         {
                             log.Debug("业务模块成功修改控制器设备");
+                            Close();
                         })
                         .Error(ex =>
                         {
                             log.Error(ex, "业务模块未能成功修改控制器设备");
+                            MessageBox.Show(this, ex.Message, LanguageHelper.Translate("${P600.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         })
                         .Request();
-                    // The form closes after the request whatever its outcome; a failure shows only
-                    // in the log.
-                    Close();
+                    // The form closes only after a successful request; a failure is shown to the
+                    // user and the form stays open with the edits.
                 }
             }
 
