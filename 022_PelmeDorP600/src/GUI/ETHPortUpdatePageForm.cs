@@ -267,20 +267,28 @@ namespace PelmeDor.P600.GUI
 
                 log.Debug("调用业务模块修改网络端口列表");
 
-                // Only the checked list is sent; the dialog closes whether the request succeeds or
-                // fails, and the outcome is only logged.
+                // Only the checked list is sent; the dialog closes only when the request succeeds,
+                // and a failure is shown to the user so the edits stay open for another try.
+                bool savedBool = false;
                 ServerClient.CreateRequest("/Business/ETH/UpdatePortList", portListJArray)
                     .Success(_ =>
                     {
                         log.Debug("业务模块成功修改网络端口列表");
+                        savedBool = true;
                     })
                     .Error(ex =>
                     {
                         log.Error(ex, "业务模块未能成功修改网络端口列表");
+                        MessageBox.Show(
+                            this,
+                            ex.Message,
+                            ErrorText,
+                            MessageBoxButtons.OK,
+                            MessageBoxIcon.Error);
                     })
                     .Request();
 
-                this.Close();
+                if (savedBool) this.Close();
                 __exitsaveBtn_Click:;
                 ShieldEvent = false;
             }
