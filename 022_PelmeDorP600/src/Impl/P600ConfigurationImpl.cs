@@ -73,14 +73,14 @@ namespace PelmeDor.P600.Impl
                     __ProjectAction = __Config.Value<string>("Action");
 
                     // An explicit IsSimulation value wins. Otherwise the flag is derived from
-                    // ProcessorType, which must then be non-null or Contains throws.
+                    // ProcessorType, and is false when ProcessorType is absent.
                     if (__Config["IsSimulation"] is JValue jValue)
                     {
                         __IsSimulation = jValue.Value<bool>();
                     }
                     else
                     {
-                        __IsSimulation = __ProcessorType.Contains("Simulation");
+                        __IsSimulation = __ProcessorType != null && __ProcessorType.Contains("Simulation");
                     }
                 }
                 else
