@@ -490,6 +490,7 @@ namespace PelmeDor.P600
             catch (Exception exception)
             {
                 log.Error(exception, "无法备份目录: Source: " + sourcePath + " To: " + targetPath);
+                ((JObject)contextJToken).Remove("Install");
             }
             failed:
             log.Debug("备份完成");
@@ -572,6 +573,10 @@ namespace PelmeDor.P600
                 catch (Exception exception)
                 {
                     log.Error(exception, "无法创建备份目录: Path: " + backUpPath);
+                    if (backUpToken["Index"] != null)
+                    {
+                        ((JObject)contextJToken).Remove("Install");
+                    }
                     goto failed;
                 }
             }

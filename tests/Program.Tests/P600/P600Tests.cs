@@ -207,6 +207,35 @@ namespace Program.Tests.P600
         }
 
         /// <summary>
+        /// The project's P600 database when a newer template is installed over it.
+        /// </summary>
+        public class DataSource
+        {
+            [Fact]
+            public void AProjectDatabaseThatCannotBeBackedUpIsNotOverwritten()
+            {
+                string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+                string template = Path.Combine(dir, "Data", "Projects", "P600"), project = Path.Combine(dir, "Resource", "Sytavik", "P600");
+                Directory.CreateDirectory(Path.Combine(template, "2"));
+                Directory.CreateDirectory(Path.Combine(project, "2"));
+                File.WriteAllText(Path.Combine(template, "Version.ini"), "[Version]\nVersion=2\n");
+                File.WriteAllText(Path.Combine(template, "2", "P600.db"), "template");
+                File.WriteAllText(Path.Combine(project, "2", "P600.db"), "project");
+                // A file stands where the BackUp folder would be made.
+                File.WriteAllText(Path.Combine(project, "BackUp"), "");
+                try
+                {
+                    new P600DataSourceFactoryImpl { StaticDataPath = Path.Combine(dir, "Data"), ResourcePath = Path.Combine(dir, "Resource") }.Initialization();
+                    Assert.Equal("project", File.ReadAllText(Path.Combine(project, "2", "P600.db")));
+                }
+                finally
+                {
+                    Directory.Delete(dir, true);
+                }
+            }
+        }
+
+        /// <summary>
         /// The host's express edition, whose add-in is told of a new variable (of its first resource, Resource1).
         /// </summary>
         public class Express
