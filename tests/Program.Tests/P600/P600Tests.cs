@@ -126,6 +126,8 @@ namespace Program.Tests.P600
             // The Modbus slave sits on the CPU's own serial port.
             Assert.Equal("ttymxc1", truboot.Element("MB_SLAVE").Element("COM").Attribute("path").Value);
             Assert.Equal("2", truboot.Element("MB_SLAVE").Element("GROUP").Attribute("byte32_order").Value);
+            // Each network port is written under its name, which the decompile reads back.
+            Assert.Equal(Host.Request<JArray>("/ETH/GetPortList", cpuId).Select(p => p.Value<string>("Name")), truboot.Elements("ETH").Select(e => (string)e.Attribute("name")));
         }
 
         /// <summary>

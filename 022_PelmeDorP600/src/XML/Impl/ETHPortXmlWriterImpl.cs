@@ -28,8 +28,8 @@ namespace PelmeDor.P600.XML.Impl
         }
 
         /// <summary>
-        /// Unlike the COM writer, no ARG child is written, and the Name field of the view is not
-        /// written back, so it is lost on a round trip.
+        /// Unlike the COM writer, no ARG child is written; the Name field of the view is written
+        /// back as the name attribute.
         /// </summary>
         public XmlNode ToNode(XmlDocument doc, XmlNode parentNode, JToken param)
         {
@@ -40,6 +40,9 @@ namespace PelmeDor.P600.XML.Impl
             XmlAttribute mode = doc.CreateAttribute("mode");
             mode.Value = param.Value<string>("PortTypeName");
             node.Attributes.Append(mode);
+            XmlAttribute name = doc.CreateAttribute("name");
+            name.Value = param.Value<string>("Name");
+            node.Attributes.Append(name);
             XmlAttribute path = doc.CreateAttribute("path");
             path.Value = param.Value<string>("Path");
             node.Attributes.Append(path);
