@@ -509,8 +509,8 @@ namespace TorvoLin.Common.TATK
             TextRenderer.DrawText(g, Progress, ProgressFont, ProgressRectangle, Color.Black,
                 TextFormatFlags.EndEllipsis | TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
 
-            // This Graphics belongs to the paint event arguments and is disposed here.
-            g.Dispose();
+            // This Graphics belongs to the paint event arguments; only the brush is disposed here.
+            brush.Dispose();
         }
 
 
