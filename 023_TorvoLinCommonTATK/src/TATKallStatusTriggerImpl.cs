@@ -114,7 +114,7 @@ namespace TorvoLin.Common.TATK
                                     {
                                         ITTSubWorker subWorker = null;
                                         parentInstance.TryGetObject("SubWorker", out subWorker);
-                                        if (subWorker != null)
+                                        if (subWorker != null && Object.ReferenceEquals(subWorker.Task, task))
                                         {
                                             subWorker.Task = null;
                                         }
@@ -167,7 +167,7 @@ namespace TorvoLin.Common.TATK
                                     {
                                         ITTSubWorker subWorker = null;
                                         parentInstance.TryGetObject("SubWorker", out subWorker);
-                                        if (subWorker != null)
+                                        if (subWorker != null && Object.ReferenceEquals(subWorker.Task, task))
                                         {
                                             subWorker.Task = null;
                                         }
