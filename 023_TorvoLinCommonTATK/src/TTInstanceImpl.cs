@@ -187,7 +187,12 @@ namespace TorvoLin.Common.TATK
             Thread t = new Thread(delegate ()
             {
                 ITTLockWorker tlw = null;
-                __Container.TryGetObject("LockWorker", out tlw);
+                ITTContainer container = __Container;
+                if (container == null)
+                {
+                    return;
+                }
+                container.TryGetObject("LockWorker", out tlw);
                 if (tlw == null)
                 {
                     return;
@@ -199,6 +204,10 @@ namespace TorvoLin.Common.TATK
                 }
                 lock (tl)
                 {
+                    if (__Container == null)
+                    {
+                        return;
+                    }
                     bool action = true;
                     ITTCancelWorker ttk = null;
                     __Container.TryGetObject("CancelWorker", out ttk);

@@ -116,6 +116,9 @@ namespace Program.Tests.TATK
             Assert.True(cancelled);
             for (int i = 0; i < 100 && !page.IsDisposed && page.Visible; i++) Thread.Sleep(50);
             Assert.False(!page.IsDisposed && page.Visible, "the wait form stayed open");
+            // A second press of Cancel, once the task has ended, does nothing.
+            task.Cancel();
+            Thread.Sleep(500);
             Assert.InRange(page.Reported.Count, 5, 99);
             Assert.Equal(0.01f, page.Reported[0]);
         }
