@@ -92,6 +92,8 @@ namespace TorvoLin.Common.TATK
                         __TimeCount = 0;
                     }
 
+                    try
+                    {
                     //任务的执行实例
                     ITTInstance task = __Task as ITTInstance;
                     if (task == null)
@@ -134,7 +136,15 @@ namespace TorvoLin.Common.TATK
                         }
                     }
                     
-                    Monitor.Exit(lockObj);
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error(ex, "报告任务执行时间时发生错误");
+                    }
+                    finally
+                    {
+                        Monitor.Exit(lockObj);
+                    }
 				}
 			}
 		}
