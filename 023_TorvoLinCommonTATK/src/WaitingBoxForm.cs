@@ -443,7 +443,7 @@ namespace TorvoLin.Common.TATK
                 Color.Red,
                 TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter);
 
-            g.Dispose();
+            brush.Dispose();
         }
 
     }
