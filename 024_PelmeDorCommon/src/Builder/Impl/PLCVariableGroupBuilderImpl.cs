@@ -114,18 +114,23 @@ namespace PelmeDor.Common.Builder.Impl
 
             log.Debug("调用内存管理模块获取PLC变量分组的地址");
             int address = 0;
-            // When this call fails, address stays 0 and no exception is thrown. The group is then
-            // placed at the conversion of address 0.
+            bool addressFound = false;
+            // When this call fails, the exception below ends the build.
             ServerClient.CreateRequest("/TMMM/Group/GetAbsoluteAddress", mId).Success(delegate (Object addressObject)
             {
                 log.Debug("内存管理模块成功获取PLC变量分组的地址");
                 // A direct cast, so the bus must return a boxed int. Any other type throws inside
                 // the success handler.
                 address = (int)addressObject;
+                addressFound = true;
             }).Error(delegate (System.Exception ex)
             {
                 log.Error(ex, "内存管理模块未能成功获取PLC变量分组的地址");
             }).Request();
+            if (!addressFound)
+            {
+                throw new System.NullReferenceException("无法获取PLC变量分组的地址");
+            }
             log.Debug("调用全局变量管理模块获取PLC变量分组的地址");
             JToken addressJToken = null;
             ServerClient.CreateRequest("/CALVOMEX/GenerateAddress", address).Success(delegate (Object addressObject)
