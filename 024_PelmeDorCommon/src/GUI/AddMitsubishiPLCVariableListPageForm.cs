@@ -614,9 +614,9 @@ namespace PelmeDor.Common.GUI
                     if (addVariableListParam != null)
                     {
                         log.Debug("调用业务模块检查是否能够添加三菱PLC变量列表");
-                        // This starts as true, so when the business check request fails the
-                        // submission still goes ahead.
-                        var check = true;
+                        // This starts as false, so when the business check request fails the
+                        // batch is not submitted.
+                        var check = false;
                         ServerClient.CreateRequest("/Business/PLC/Mitsubishi/CheckAddVariableList", addVariableListParam).Success(checkObject =>
                         {
                             log.Debug("业务模块成功检查是否能够添加三菱PLC变量列表");
@@ -629,19 +629,23 @@ namespace PelmeDor.Common.GUI
                         if (check)
                         {
                             log.Debug("调用异步任务模块添加三菱PLC变量列表");
-                            // The add request runs on a separate thread. ShieldEvent is cleared as
-                            // soon as the thread starts, so a second OK click before the form
-                            // closes can submit the batch again.
+                            // The add request runs on a separate thread. ShieldEvent stays set
+                            // until the request ends, so a second OK click cannot submit the
+                            // batch again.
+                            var serverClient = ServerClient;
+                            var guiStack = GUIStack;
                             new Thread(() =>
                             {
                                 JArray variableIdJArray = null;
-                                ServerClient.CreateRequest("/Actuator/PLC/Mitsubishi/AddVariableList", addVariableListParam).Success(variableIdListObject =>
+                                string addError = null;
+                                serverClient.CreateRequest("/Actuator/PLC/Mitsubishi/AddVariableList", addVariableListParam).Success(variableIdListObject =>
                                 {
                                     log.Debug("异步任务模块成功添加三菱PLC变量列表");
                                     variableIdJArray = variableIdListObject as JArray;
                                 }).Error(ex =>
                                 {
                                     log.Error(ex, "异步任务模块未能成功添加三菱PLC变量列表");
+                                    addError = ex.Message;
                                 }).Request();
 
                                 if (variableIdJArray != null && variableIdJArray.Count > 0)
@@ -654,15 +658,30 @@ namespace PelmeDor.Common.GUI
 
                                 // Close must run on the UI thread, so it is marshalled through the
                                 // root GUI rather than this worker thread.
-                                GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                                 {
+                                    if (GUIStack == null)
+                                    {
+                                        return;
+                                    }
+
+                                    if (addError != null)
+                                    {
+                                        ShieldEvent = false;
+                                        MessageBox.Show(this, addError, messageBoxTitle, MessageBoxButtons.OK,
+                                            MessageBoxIcon.Error);
+                                        return;
+                                    }
+
                                     Close();
                                 }));
                             }).Start();
+                            return;
                         }
                         else
                         {
-                            // This message is shown only when the business module answers false.
+                            // This message is shown when the business module answers false or the
+                            // check fails.
                             // Row validation errors were already shown inside CheckVariableList.
                             MessageBox.Show(this, messageBoxString, messageBoxTitle, MessageBoxButtons.OK,
                                 MessageBoxIcon.Error);
