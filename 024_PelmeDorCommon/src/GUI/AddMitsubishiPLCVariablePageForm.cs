@@ -104,12 +104,13 @@ namespace PelmeDor.Common.GUI
         private void okBtn_Click(object sender, EventArgs e)
         {
             log.Debug("添加三菱PLC变量的按钮的点击事件...");
-            // ShieldEvent blocks re-entry while this handler runs; it is cleared before the
-            // background add finishes, so it does not cover the add thread.
+            // ShieldEvent blocks re-entry while this handler runs; once the background add
+            // starts it stays set, so it also covers the add thread.
             if (ShieldEvent == false)
             {
                 // 屏蔽事件
                 ShieldEvent = true;
+                bool adding = false;
 
                 // 设备数据
                 JToken parentPLCJToken = this.Tag as JToken;
@@ -129,9 +130,9 @@ namespace PelmeDor.Common.GUI
 
                         // 检查配置是否能够添加变量
                         log.Debug("调用业务模块检查是否能够添加三菱PLC变量");
-                        bool check = true;
-                        // The check flag starts true and only the Success callback can clear it,
-                        // so an Error leaves it true and the add still proceeds.
+                        bool check = false;
+                        // The check flag starts false and only the Success callback can set it,
+                        // so an Error leaves it false and the add does not proceed.
                         ServerClient.CreateRequest("/Business/PLC/Mitsubishi/CheckAddVariable", variableJToken).Success((object checkObject) => {
 
                             log.Debug("业务模块成功检查是否能够添加三菱PLC变量");
@@ -148,6 +149,7 @@ namespace PelmeDor.Common.GUI
                         {
                             // 添加新三菱PLC变量
                             log.Debug("调用异步任务模块添加三菱PLC变量");
+                            IGUIStack guiStack = GUIStack;
                             // The add request runs on its own thread so the dialog stays
                             // responsive; the form is closed back on the UI thread through
                             // RootGUI.Invoke, since Close must not run on this worker thread.
@@ -168,13 +170,14 @@ namespace PelmeDor.Common.GUI
                                     }).Request();
 
                                 // 关闭添加变量窗口
-                                GUIStack.RootGUI.Invoke(new MethodInvoker(Close));
+                                guiStack.RootGUI.Invoke(new MethodInvoker(Close));
                             }));
                             thread.Start();
+                            adding = true;
                         }
                         else
                         {
-                            // Only a false check result reaches here; the message text is the
+                            // A false or failed check reaches here; the message text is the
                             // count error.
                             string messageType = LanguageHelper.Translate("${PLC.MessageType.Warning}");
                             string message = LanguageHelper.Translate("${PLC.GUI.Variable.Add.CountError}");
@@ -184,7 +187,10 @@ namespace PelmeDor.Common.GUI
                 }
 
                 // 解除事件屏蔽
-                ShieldEvent = false;
+                if (!adding)
+                {
+                    ShieldEvent = false;
+                }
             }
             log.Debug("事件完成");
         }
