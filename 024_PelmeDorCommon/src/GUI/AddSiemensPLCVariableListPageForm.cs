@@ -679,6 +679,7 @@ namespace PelmeDor.Common.GUI
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
+                Boolean addStarted = false;
 
                 // Tag is checked here as well as inside Check. With no parent item, OK leaves the
                 // form open and silent.
@@ -692,9 +693,9 @@ namespace PelmeDor.Common.GUI
 
                         log.Debug("调用业务模块检查是否能够添加西门子PLC变量列表");
 
-                        // check starts as true and is only changed by a successful response. If
-                        // that request fails, the list is still submitted.
-                        Boolean check = true;
+                        // check starts as false and is only changed by a successful response. If
+                        // that request fails, the list is not submitted.
+                        Boolean check = false;
                         ServerClient.CreateRequest("/Business/PLC/Siemens/CheckAddVariableList", addVariableListParam).
                         Success(checkObject =>
                         {
@@ -718,10 +719,12 @@ namespace PelmeDor.Common.GUI
                             // Creating the list runs on a separate thread so the dialog does not
                             // block while the service works. Close is sent back through the root
                             // GUI's Invoke because a form must be closed on its UI thread.
+                            IEventServerClient serverClient = ServerClient;
+                            IGUIStack guiStack = GUIStack;
                             Thread addThread = new Thread(() =>
                             {
                                 JArray variableIdJArray = null;
-                                ServerClient.CreateRequest("/Actuator/PLC/Siemens/AddVariableList", addVariableListParam).
+                                serverClient.CreateRequest("/Actuator/PLC/Siemens/AddVariableList", addVariableListParam).
                                 Success(variableIdListObject =>
                                 {
                                     log.Debug("异步任务模块成功添加西门子PLC变量列表");
@@ -741,27 +744,35 @@ namespace PelmeDor.Common.GUI
                                     NewVariableIdList = variableIdJArray.ToObject<List<String>>();
                                 }
 
-                                GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                                 {
-                                    Close();
+                                    ShieldEvent = false;
+                                    if (GUIStack != null)
+                                    {
+                                        Close();
+                                    }
                                 }));
                             });
                             addThread.Start();
+                            addStarted = true;
 
                             #endregion
                         }
                         else
                         {
                             // This message appears when the business module reports that the list
-                            // cannot be added.
+                            // cannot be added, or the check fails.
                             MessageBox.Show(this, addVariableListCountError, warningCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }
 
-                // The guard is released as soon as the thread is started, not when the add
-                // finishes.
-                ShieldEvent = false;
+                // When the add thread has been started, the guard is released once the add
+                // finishes rather than here.
+                if (!addStarted)
+                {
+                    ShieldEvent = false;
+                }
             }
 
             log.Debug("事件完成");
