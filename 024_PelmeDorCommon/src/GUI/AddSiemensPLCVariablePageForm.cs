@@ -140,10 +140,10 @@ namespace PelmeDor.Common.GUI
 
                         //- 调用业务模块检查是否能够添加西门子PLC变量
                         log.Debug("调用业务模块检查是否能够添加西门子PLC变量");
-                        // Starts as true, so if the check request fails and only the Error
-                        // callback runs, the add still goes ahead; the later test reads this value
+                        // Starts as false, so if the check request fails and only the Error
+                        // callback runs, the add does not go ahead; the later test reads this value
                         // right after Request() returns.
-                        bool check = true;
+                        bool check = false;
                         ServerClient.CreateRequest("/Business/PLC/Siemens/CheckAddVariable", variableJToken).
                              Success((checkObject) =>
                              {
@@ -160,12 +160,14 @@ namespace PelmeDor.Common.GUI
                         {
                             log.Debug("调用异步任务模块添加西门子PLC变量");
                             // The add request runs on a worker thread, so the dialog stays open
-                            // while it is in flight. ShieldEvent is cleared as soon as the thread
-                            // starts, so a second OK click can start a second add.
+                            // while it is in flight. ShieldEvent stays set until the form closes,
+                            // so a second OK click cannot start a second add.
+                            IEventServerClient serverClient = ServerClient;
+                            IGUIStack guiStack = GUIStack;
                             new System.Threading.Thread(
                                 new System.Threading.ThreadStart(() =>
                                 {
-                                    ServerClient.CreateRequest("/Actuator/PLC/Siemens/AddVariable", variableJToken).
+                                    serverClient.CreateRequest("/Actuator/PLC/Siemens/AddVariable", variableJToken).
                                          Success((variableIdObject) =>
                                          {
                                              log.Debug("异步任务模块成功添加西门子PLC变量");
@@ -183,18 +185,22 @@ namespace PelmeDor.Common.GUI
                                     // The worker thread may not touch the form, so Close is
                                     // marshalled through the root GUI's Invoke. The form closes
                                     // whether the add succeeded or failed.
-                                    GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                    guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                                     {
                                         //关闭窗口
-                                        this.Close();
+                                        if (PageControl != null)
+                                        {
+                                            this.Close();
+                                        }
                                     }));
                                 })).Start();
+                            return;
                         }
                         else
                         {
                             //返回失败
                             string warning = LanguageHelper.Translate("${PLC.MessageType.Warning}");
-                            // Shown when the server check returns false.
+                            // Shown when the server check returns false or fails.
                             string message = LanguageHelper.Translate("${PLC.GUI.Variable.Add.CountError}");
                             MessageBox.Show(this, message, warning, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
