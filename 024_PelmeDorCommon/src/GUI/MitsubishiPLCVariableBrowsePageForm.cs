@@ -359,9 +359,11 @@ namespace PelmeDor.Common.GUI {
 							// The server delete runs off the UI thread, so the grid does not wait
 							// for it. The grid row is already gone whether or not the delete
 							// succeeds.
+							IEventServerClient serverClient = ServerClient!;
+							IGUIStack guiStack = GUIStack!;
 							Thread thread = new Thread(() => {
 								lock (locker) {
-									ServerClient!
+									serverClient
 										.CreateRequest("/Actuator/PLC/Mitsubishi/DeleteVariable", variableId)
 										.Success<object?>(_ => {
 											log.Debug("异步任务模块成功删除三菱PLC变量");
@@ -372,12 +374,12 @@ namespace PelmeDor.Common.GUI {
 										.Request();
 									// Button state must be changed on the UI thread, so the count
 									// refresh is marshalled through the root GUI.
-									GUIStack!.RootGUI!.Invoke(new MethodInvoker(() => {
+									guiStack.RootGUI!.Invoke(new MethodInvoker(() => {
 										if (this.Tag is JToken parent) {
 											string parentId = parent.Value<string>("Id")!;
 											log.Debug("调用数据库模块获取三菱PLC变量分组的数量");
 											int count = 0;
-											ServerClient!
+											serverClient
 												.CreateRequest("/PLC/GetGroupCount", parentId)
 												.Success<object?>(countObject => {
 													log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
@@ -630,7 +632,9 @@ namespace PelmeDor.Common.GUI {
 								row.Selected = true;
 							}
 						}
-						dataGridView.FirstDisplayedScrollingRowIndex = dataGridView.Rows.Count - 1;
+						if (dataGridView.Rows.Count > 0) {
+							dataGridView.FirstDisplayedScrollingRowIndex = dataGridView.Rows.Count - 1;
+						}
 						dataGridView.ResumeLayout(true);
 						string parentId3 = parent.Value<string>("Id")!;
 						log.Debug("调用数据库模块获取三菱PLC变量分组的数量");
@@ -746,6 +750,7 @@ namespace PelmeDor.Common.GUI {
 							if (row.Cells[5] is DataGridViewTextBoxCell dataGridViewTextBoxCell6) {
 								dataGridViewTextBoxCell6.Value = description;
 							}
+							dataGridView.ResumeLayout(false);
 						}
 					}
 					dataGridView.ResumeLayout(true);
@@ -839,8 +844,10 @@ namespace PelmeDor.Common.GUI {
 									.Request();
 								if (check) {
 									log.Debug("调用远程任务模块删除三菱PLC变量列表");
+									IEventServerClient serverClient = ServerClient!;
+									IGUIStack guiStack = GUIStack!;
 									Thread thread = new Thread(() => {
-										ServerClient!
+										serverClient
 											.CreateRequest("/Actuator/PLC/Mitsubishi/DeleteVariableList", variableJArray)
 											.Success<object?>(_ => {
 												log.Debug("远程任务模块成功删除三菱PLC变量列表");
@@ -856,8 +863,12 @@ namespace PelmeDor.Common.GUI {
 											rowList2.Add(row);
 										}
 										// Grid and button changes are made back on the UI thread
-										// through this form.
-										this.Invoke(new MethodInvoker(() => {
+										// through the root GUI; a form closed meanwhile is left as
+										// it is.
+										guiStack.RootGUI!.Invoke(new MethodInvoker(() => {
+											if (IsDisposed || ServerClient == null) {
+												return;
+											}
 											dataGridView.SuspendLayout();
 											foreach (DataGridViewRow row in rowList2) {
 												dataGridView.Rows.Remove(row);
