@@ -34,6 +34,8 @@ namespace PelmeDor.Common.GUI
 
         protected ToolStripMenuItem AddDeviceButton;//添加设备的按钮指针
 
+        private int lastDeviceCount;
+
         public virtual void RenderUI()
         {
 
@@ -76,7 +78,7 @@ namespace PelmeDor.Common.GUI
                 // The add item needs both a brand and a device type, because AddDeviceButton_Click
                 // copies both into the new device. This check runs again every time the menu is
                 // shown.
-                AddDeviceButton.Enabled = (null != brandString && brandString.Length > 0 && null != deviceType && deviceType.Length > 0);
+                AddDeviceButton.Enabled = (null != brandString && brandString.Length > 0 && null != deviceType && deviceType.Length > 0) && lastDeviceCount < 32;
             }
         }
 
@@ -149,6 +151,7 @@ namespace PelmeDor.Common.GUI
                             { }
                         }
                         int deviceCount = deviceJArray.Count;
+                        lastDeviceCount = deviceCount;
                         // Caps a location at 32 devices. With 31 the add item stays enabled, and
                         // with 32 or more it is disabled.
                         if (deviceCount >= 32)

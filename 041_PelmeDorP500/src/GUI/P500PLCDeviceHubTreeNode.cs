@@ -27,6 +27,8 @@ namespace PelmeDor.P500.GUI
 
         protected ToolStripMenuItem AddDeviceButton;
 
+        private int lastDeviceCount;
+
         public virtual void RenderUI()
         {
 
@@ -65,9 +67,9 @@ namespace PelmeDor.P500.GUI
             {
                 string Brand = args.Value<string>("Brand");
                 string DeviceType = args.Value<string>("DeviceType");
-                // This overrides whatever FlushDeviceList set from the device count, so a full
-                // group can show the add button enabled again.
-                AddDeviceButton.Enabled = !string.IsNullOrEmpty(Brand) && !string.IsNullOrEmpty(DeviceType);
+                // The device count from the last FlushDeviceList keeps a full group's add item
+                // disabled.
+                AddDeviceButton.Enabled = !string.IsNullOrEmpty(Brand) && !string.IsNullOrEmpty(DeviceType) && lastDeviceCount < 32;
             }
         }
 
@@ -177,6 +179,7 @@ namespace PelmeDor.P500.GUI
                             }
                         }
                         var count1 = deviceJArray.Count;
+                        lastDeviceCount = count1;
                         // A group allows at most 32 controllers: with 31 devices adding is still
                         // allowed, and at 32 or more it is blocked.
                         if (count1 >= 32)
