@@ -1027,9 +1027,12 @@ namespace PelmeDor.Common.GUI
                                 row.Selected = true;
                             }
                         }
-                        // Scrolls to the last row after all additions. When variableIdList is
-                        // non-empty, at least one row exists here.
-                        this.dataGridView.FirstDisplayedScrollingRowIndex = this.dataGridView.Rows.Count - 1;
+                        // Scrolls to the last row after all additions, if any row exists (the
+                        // grid can be empty when every fetch failed).
+                        if (this.dataGridView.Rows.Count > 0)
+                        {
+                            this.dataGridView.FirstDisplayedScrollingRowIndex = this.dataGridView.Rows.Count - 1;
+                        }
                         this.dataGridView.ResumeLayout(true);
                         // A batch can go past 1000 rows, because the limit is checked only after
                         // adding. The buttons are then disabled.

@@ -553,11 +553,13 @@ namespace PelmeDor.Common.GUI
                             // The backend delete runs on a new thread so the UI is not blocked.
                             // ShieldEvent is cleared as soon as the thread starts, not when it
                             // finishes.
+                            Mimevan.Tools.CSS.Local.IEventServerClient serverClient = ServerClient;
+                            IGUIStack guiStack = GUIStack;
                             Thread thread = new Thread(() =>
                             {
                                 lock (locker)
                                 {
-                                    ServerClient.CreateRequest("/Actuator/PLC/Siemens/DeleteVariable", variableId)
+                                    serverClient.CreateRequest("/Actuator/PLC/Siemens/DeleteVariable", variableId)
                                         .Success((_) =>
                                         {
                                             log.Debug("异步任务模块成功删除西门子PLC变量");
@@ -571,10 +573,10 @@ namespace PelmeDor.Common.GUI
                                     // The count refresh and button updates are marshalled onto the
                                     // UI thread through the root GUI. Controls may only be changed
                                     // on the thread that created them.
-                                    GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                    guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                                     {
                                         JToken parentData = this.Tag as JToken;
-                                        if (parentData != null)
+                                        if (parentData != null && ServerClient != null)
                                         {
                                             string parentId = parentData.Value<string>("Id");
 
@@ -976,7 +978,10 @@ namespace PelmeDor.Common.GUI
                         }
 
                         // This scrolls so the last added row is visible.
-                        dataGridView.FirstDisplayedScrollingRowIndex = dataGridView.Rows.Count - 1;
+                        if (dataGridView.Rows.Count > 0)
+                        {
+                            dataGridView.FirstDisplayedScrollingRowIndex = dataGridView.Rows.Count - 1;
+                        }
 
                         dataGridView.ResumeLayout(true);
 
@@ -1057,7 +1062,7 @@ namespace PelmeDor.Common.GUI
                     string no = LanguageHelper.Translate("${PLC.GUI.Variable.No}");
 
                     // Layout is suspended here for the whole loop. The inner SuspendLayout calls
-                    // are matched by the single ResumeLayout after the loop.
+                    // are each matched by a ResumeLayout at the end of their row.
                     dataGridView.SuspendLayout();
                     foreach (DataGridViewRow row in dataGridViewSelectedRowCollection)
                     {
@@ -1166,6 +1171,7 @@ namespace PelmeDor.Common.GUI
                                     cell.Value = description;
                                 }
                             }
+                            dataGridView.ResumeLayout(false);
                         }
                     }
                     dataGridView.ResumeLayout(true);
@@ -1331,6 +1337,7 @@ namespace PelmeDor.Common.GUI
                                     // The worker sends the delete, waits for the reply, and only
                                     // then removes the rows on the UI thread. Rows are removed
                                     // whether the delete succeeded or failed.
+                                    IGUIStack guiStack = GUIStack;
                                     Thread thread = new Thread(() =>
                                     {
                                         ServerClient.CreateRequest("/Actuator/PLC/Siemens/DeleteVariableList", variableJArray)
@@ -1354,9 +1361,13 @@ namespace PelmeDor.Common.GUI
                                         }
 
                                         // This marshals the grid changes and button updates onto
-                                        // the form's UI thread.
-                                        this.Invoke(new MethodInvoker(() =>
+                                        // the UI thread through the root GUI.
+                                        guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                                         {
+                                            if (IsDisposed || ServerClient == null)
+                                            {
+                                                return;
+                                            }
                                             dataGridView.SuspendLayout();
                                             foreach (DataGridViewRow row in rowList2)
                                             {
