@@ -293,7 +293,8 @@ namespace PelmeDor.Common.GUI
                     });
                     dataGridViewRow.Cells.Add(new DataGridViewVariableAddressBoxCell()
                     {
-                        Value = plcAddress
+                        Value = plcAddress,
+                        Tag = plcAddress
                     });
                     DataGridViewComboBoxCell dataTypeCell = new DataGridViewComboBoxCell();
                     log.Debug("调用配置模块获取三菱PLC数据类型列表");
@@ -661,6 +662,7 @@ namespace PelmeDor.Common.GUI
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
+                bool sending = false;
                 #region 分析输入的参数是否符合要求
                 Newtonsoft.Json.Linq.JArray variableJArray = CheckVariableList();
                 #endregion
@@ -668,9 +670,9 @@ namespace PelmeDor.Common.GUI
                 if (variableJArray != null && variableJArray.Count > 0)
                 {
                     log.Debug("调用业务模块检查是否能够修改三菱PLC变量列表");
-                    // Starts as true, so a failed check request does not block the update. Only a
-                    // reply of false stops it.
-                    bool check = true;
+                    // Starts as false, so only a reply of true lets the update go ahead; a failed
+                    // check request stops it.
+                    bool check = false;
                     ServerClient
                         .CreateRequest("/Business/PLC/Mitsubishi/CheckUpdateVariableList", variableJArray)
                         .Success((checkObject) =>
@@ -688,9 +690,12 @@ namespace PelmeDor.Common.GUI
                         log.Debug("调用异步任务模块修改三菱PLC变量列表");
                         // The update request runs off the UI thread so the dialog does not freeze
                         // while it waits.
+                        IEventServerClient serverClient = ServerClient;
+                        TorvoLin.IGUIStack guiStack = GUIStack;
+                        sending = true;
                         new System.Threading.Thread(() =>
                         {
-                            ServerClient.CreateRequest("/Actuator/PLC/Mitsubishi/UpdateVariableList", variableJArray)
+                            serverClient.CreateRequest("/Actuator/PLC/Mitsubishi/UpdateVariableList", variableJArray)
                                 .Success((_) =>
                                 {
                                     log.Debug("异步任务模块成功修改三菱PLC变量列表");
@@ -703,23 +708,23 @@ namespace PelmeDor.Common.GUI
                             // Close must run on the UI thread, so it is sent through the root
                             // GUI's Invoke. The form closes whether the update succeeded or
                             // failed.
-                            GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                            guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                             {
-                                Close();
+                                if (!IsDisposed) Close();
                             }));
                         }).Start();
                     }
                     else
                     {
-                        // Shown only when the business check replies false.
+                        // Shown when the business check replies false or fails.
                         string messageType = LanguageHelper.Translate("${PLC.MessageType.Warning}");
                         string message = LanguageHelper.Translate("${PLC.GUI.Variable.Update.List.CountError}");
                         MessageBox.Show(this, message, messageType, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
                 #endregion
-                // Reset as soon as the worker thread is started, not when it finishes.
-                ShieldEvent = false;
+                // Left set while the worker thread runs; the form closes when it finishes.
+                if (!sending) ShieldEvent = false;
             }
             log.Debug("事件完成");
         }
