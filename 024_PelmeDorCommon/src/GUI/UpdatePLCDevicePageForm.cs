@@ -24,6 +24,9 @@ namespace PelmeDor.Common.GUI
         [AppResource("UpdatePLCDevicePageControl")]
         public UpdatePLCDevicePageControl PageControl;
 
+        [AppResource("LanguageHelper")]
+        public ILanguageHelper LanguageHelper;
+
         /// <summary>
         /// Guards okBtn_Click so a repeated click during the blocking requests does not send a
         /// second update.
@@ -88,20 +91,26 @@ namespace PelmeDor.Common.GUI
                     if(device != null)
                     {
                         log.Debug("调用业务模块修改PLC设备");
+                        bool updated = false;
                         this.ServerClient.CreateRequest("/Business/PLC/UpdateDevice", device)
                             .Success((object _) =>
                             {
                                 log.Debug("业务模块成功修改PLC设备");
+                                updated = true;
                             })
                             .Error((Exception ex) =>
                             {
                                 log.Error(ex, "业务模块未能成功修改PLC设备");
+                                MessageBox.Show(this, ex.Message, LanguageHelper.Translate("${PLC.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                             })
                             .Request();
 
-                        // The form closes after the request returns whether the update succeeded
-                        // or only logged an error.
-                        this.Close();
+                        // The form closes after the request returns only when the update
+                        // succeeded; on error it stays open so the edits are kept.
+                        if (updated)
+                        {
+                            this.Close();
+                        }
                     }
                 }
                     
