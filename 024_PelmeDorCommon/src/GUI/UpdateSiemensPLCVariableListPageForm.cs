@@ -296,6 +296,7 @@ namespace PelmeDor.Common.GUI
                     viableRow.Cells.Insert(0, nameCell);
                     DataGridViewVariableAddressBoxCell plcAddressCell = new DataGridViewVariableAddressBoxCell();
                     plcAddressCell.Value = plcAddress;
+                    plcAddressCell.Tag = plcAddress;
                     viableRow.Cells.Insert(1, plcAddressCell);
                     DataGridViewComboBoxCell dataTypeCell = new DataGridViewComboBoxCell();
                     {
@@ -602,9 +603,8 @@ namespace PelmeDor.Common.GUI
                         DataGridViewVariableAddressBoxCell plcAddressCell = row.Cells[1] as DataGridViewVariableAddressBoxCell;
                         if (plcAddressCell != null)
                         {
-                            // Tag holds the last address seen for this cell. It starts as null, so
-                            // the first edit that commits any text clears both type cells, even if
-                            // the text matches the loaded address.
+                            // Tag holds the last address seen for this cell. RenderUI sets it to
+                            // the loaded address.
                             string oldPlcAddress = plcAddressCell.Tag as string;
                             string newPlcAddress = plcAddressCell.Value as string;
                             if (newPlcAddress != oldPlcAddress)
@@ -646,7 +646,7 @@ namespace PelmeDor.Common.GUI
         /// <summary>
         /// Validates the rows, asks the business module whether the update is allowed, and then
         /// sends the update on a background thread. The form closes only after that request
-        /// returns.
+        /// succeeds.
         /// </summary>
         private void okBtn_Click(object sender, EventArgs e)
         {
@@ -654,15 +654,16 @@ namespace PelmeDor.Common.GUI
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
+                bool updating = false;
                 JArray variableJArray = CheckVariableList();
                 // An empty or invalid list does nothing further. The warning, if any, has already
                 // been shown.
                 if (variableJArray != null && variableJArray.Count > 0)
                 {
                     log.Debug("调用业务模块检查是否能够修改西门子PLC变量列表");
-                    // The value starts as true, so if the check call fails the update still goes
+                    // The value starts as false, so if the check call fails the update does not go
                     // ahead.
-                    bool check = true;
+                    bool check = false;
                     ServerClient.CreateRequest("/Business/PLC/Siemens/CheckUpdateVariableList", variableJArray)
                                 .Success((checkObject) =>
                                 {
@@ -679,9 +680,13 @@ namespace PelmeDor.Common.GUI
                         log.Debug("调用异步任务模块修改西门子PLC变量列表");
                         // The update request runs off the UI thread so the dialog does not block
                         // while the server works.
+                        IEventServerClient serverClient = ServerClient;
+                        IGUIStack guiStack = GUIStack;
+                        updating = true;
                         Thread updateSiemensPLCVariableThread = new Thread(() => 
                         {
-                            ServerClient.CreateRequest("/Actuator/PLC/Siemens/UpdateVariableList", variableJArray)
+                            string updateErrorMessage = null;
+                            serverClient.CreateRequest("/Actuator/PLC/Siemens/UpdateVariableList", variableJArray)
                                         .Success((_) =>
                                         {
                                             log.Debug("异步任务模块成功修改西门子PLC变量列表");
@@ -689,28 +694,45 @@ namespace PelmeDor.Common.GUI
                                         .Error((ex) =>
                                         {
                                             log.Error(ex, "异步任务模块未能成功修改西门子PLC变量列表");
+                                            updateErrorMessage = ex.Message;
                                         })
                                         .Request();
                             // Close must run on the UI thread, so it is marshalled through the
-                            // root GUI. It runs after the request, because closing nulls
-                            // ServerClient through CloseUI.
-                            GUIStack.RootGUI.Invoke(new MethodInvoker(() => 
+                            // root GUI. A form closed meanwhile (CloseUI nulled GUIStack) is left
+                            // as it is.
+                            guiStack.RootGUI.Invoke(new MethodInvoker(() => 
                             {
-                                Close();
+                                if (GUIStack == null)
+                                {
+                                    return;
+                                }
+                                if (updateErrorMessage == null)
+                                {
+                                    Close();
+                                }
+                                else
+                                {
+                                    ShieldEvent = false;
+                                    MessageBox.Show(this, updateErrorMessage, LanguageHelper.Translate("${PLC.MessageType.Warning}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                }
                             }));
                         });
                         updateSiemensPLCVariableThread.Start();
                     }
                     else 
                     {
+                        // Shown when the business check replies false or fails.
                         string warningString = LanguageHelper.Translate("${PLC.MessageType.Warning}");
                         string message_1 = LanguageHelper.Translate("${PLC.GUI.Variable.Update.List.CountError}");
                         MessageBox.Show(this, message_1, warningString, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
-                // The guard is released as soon as the thread starts. It does not cover the time
-                // the background update is in flight.
-                ShieldEvent = false;
+                // While the background update is in flight the guard stays set; it is released on
+                // the UI thread if the request fails.
+                if (!updating)
+                {
+                    ShieldEvent = false;
+                }
             }
             log.Debug("事件完成");
         }

@@ -41,7 +41,8 @@ namespace Program.Tests.Common
 
         /// <summary>
         /// The variable list form shows a variable's IO type by its name and stores a chosen one by its value: under
-        /// Mono the cell shows its value as it is, and the edited cell holds the name it shows.
+        /// Mono the cell shows its value as it is, and the edited cell holds the name it shows. An address left
+        /// unchanged keeps the row's data type.
         /// </summary>
         [Fact]
         public void ASiemensVariableEditStoresTheChosenIOType()
@@ -63,6 +64,10 @@ namespace Program.Tests.Common
             Controls.ControlInput.Click(grid, 0, 0);
             Assert.True(grid.EditingControl.Focused);
             grid.EndEdit();
+            grid.CurrentCell = grid.Rows[0].Cells[1];
+            grid.BeginEdit(false);
+            grid.EndEdit();
+            Assert.Equal("INT", grid.Rows[0].Cells[2].Value);
             DataRow other = ioTypes.First(r => (string)r["Value"] != "0");
             ioType.Value = other["Name"];
             PlugInApp.OK(form);
