@@ -457,7 +457,7 @@ namespace PelmeDor.Common.GUI
                         {
                             ioTypeCBB.SelectedValue = selectedIOType;
                         }
-                        else
+                        else if (ioTypeCBB.Items.Count > 0)
                         {
                             ioTypeCBB.SelectedIndex = 0;
                         }
