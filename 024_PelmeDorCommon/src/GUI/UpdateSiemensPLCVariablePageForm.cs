@@ -97,9 +97,9 @@ namespace PelmeDor.Common.GUI
                 if (variableJToken != null)
                 {
                     log.Debug("调用业务模块检查是否能够修改西门子PLC变量");
-                    // Starts as true, so if the request fails or its callbacks have not run, the
-                    // update goes ahead.
-                    bool check = true;
+                    // Starts as false, so if the request fails or its callbacks have not run, the
+                    // update does not go ahead.
+                    bool check = false;
                     ServerClient.CreateRequest("/Business/PLC/Siemens/CheckUpdateVariable", variableJToken)
                     .Success((checkObject) =>
                     {
@@ -117,6 +117,7 @@ namespace PelmeDor.Common.GUI
                         // The update request runs on a separate thread, so the UI stays responsive
                         // while it is sent. ShieldEvent is reset as soon as the thread starts, not
                         // when the update finishes.
+                        TorvoLin.IGUIStack guiStack = GUIStack;
                         Thread updateVariableThread = new Thread(
                             new ThreadStart(
                                 delegate
@@ -134,7 +135,7 @@ namespace PelmeDor.Common.GUI
                                     // The form is closed through Invoke on the root GUI, because
                                     // Close must run on the UI thread. The form closes whether the
                                     // update succeeded or failed.
-                                    GUIStack.RootGUI.Invoke(new MethodInvoker(
+                                    guiStack.RootGUI.Invoke(new MethodInvoker(
                                         delegate
                                         {
                                             Close();
