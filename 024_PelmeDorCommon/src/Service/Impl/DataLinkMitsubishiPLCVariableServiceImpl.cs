@@ -196,8 +196,7 @@ namespace PelmeDor.Common.Service.Impl
             mVariableParam["StartIndex"] = mAddrOffset;
             mVariableParam["Size"] = size;
 
-            // A failed insert leaves mVariableId null, and the address request below is still sent
-            // with it.
+            // A failed insert leaves mVariableId null and stops the addition below.
             ServerClient.CreateRequest("/TMMM/InsertVariable", mVariableParam)
                 .Success((object mVariableIdObject) =>
                 {
@@ -211,24 +210,36 @@ namespace PelmeDor.Common.Service.Impl
                 })
                 .Request();
 
+            if (mVariableId == null || mVariableId.Length < 1)
+            {
+                throw new NullReferenceException("无法添加PLC变量的内存变量：" + name);
+            }
+
             log.Debug("调用内存管理模块获取PLC变量的内存地址");
 
             int address = 0;
+            bool addressFound = false;
 
             ServerClient.CreateRequest("/TMMM/Variable/GetAbsoluteAddress", mVariableId)
                 .Success((object addressObject) =>
                 {
                     log.Debug("内存管理模块成功获取PLC变量的内存地址");
 
-                    // This cast assumes the reply is a boxed int. If the request fails, address
-                    // stays 0.
+                    // This cast assumes the reply is a boxed int. If the request fails, the check
+                    // below stops the addition.
                     address = (int)addressObject;
+                    addressFound = true;
                 })
                 .Error((Exception ex) =>
                 {
                     log.Error(ex, "内存管理模块未能成功获取PLC变量的内存地址");
                 })
                 .Request();
+
+            if (!addressFound)
+            {
+                throw new NullReferenceException("无法获取PLC变量的内存地址：" + name);
+            }
 
             log.Debug("调用全局管理模块获取PLC变量的地址");
 

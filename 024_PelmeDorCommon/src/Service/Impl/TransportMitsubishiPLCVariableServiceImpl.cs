@@ -409,19 +409,24 @@ namespace PelmeDor.Common.Service.Impl
 
             // 获取PLC变量的内存地址
             log.Debug("调用内存管理模块获取PLC变量的内存地址");
-            // Stays 0 if the address request fails, since that Error callback only logs. The next
-            // call would then use address 0.
+            // A failed address request stops the method below, so address 0 is never used for it.
             int address = 0;
+            bool addressFound = false;
             ServerClient.CreateRequest("/TMMM/Variable/GetAbsoluteAddress", mVariableId).Success(addressObject =>
             {
                 log.Debug("内存管理模块成功获取PLC变量的内存地址");
                 // The cast assumes the reply is a boxed int. Any other type throws
                 // InvalidCastException inside the callback.
                 address = (int)addressObject;
+                addressFound = true;
             }).Error(ex =>
             {
                 log.Error(ex, "内存管理模块未能成功获取PLC变量的内存地址");
             }).Request();
+            if (!addressFound)
+            {
+                throw new NullReferenceException("无法获取PLC变量的内存地址");
+            }
 
             // 反向解析PLC变量的内存地址为PLC地址
             log.Debug("调用全局变量管理模块获取PLC变量的地址");
