@@ -263,20 +263,32 @@ namespace PelmeDor.Common.Service.Impl
 			})
 			.Request();
 
+			if (mVariableId == null || mVariableId.Length < 1)
+			{
+				throw new NullReferenceException("无法添加PLC变量的内存变量：" + name);
+			}
+
 			log.Debug("调用内存管理模块获取PLC变量的内存地址");
-			// Stays 0 if the lookup fails, so a global address is then generated from 0.
+			// Stays 0 until the lookup succeeds; a failed lookup stops the add.
 			int address = 0;
+			bool addressFound = false;
 			ServerClient.CreateRequest("/TMMM/Variable/GetAbsoluteAddress", mVariableId)
 			.Success(addressObject =>
 			{
 				log.Debug("内存管理模块成功获取PLC变量的内存地址");
 				address = (int)addressObject;
+				addressFound = true;
 			})
 			.Error(ex =>
 			{
 				log.Error(ex, "内存管理模块未能成功获取PLC变量的内存地址");
 			})
 			.Request();
+
+			if (!addressFound)
+			{
+				throw new NullReferenceException("无法获取PLC变量的内存地址：" + name);
+			}
 
 			log.Debug("调用全局管理模块获取PLC变量的地址");
 			JToken addressJToken2 = null;

@@ -433,12 +433,14 @@ namespace PelmeDor.Common.Service.Impl
             // 获取开始存储地址
             log.Debug("调用内存管理模块获取PLC变量的内存地址");
             int address = 0;
-            // If this request fails, address stays 0 and is still passed on to address generation.
+            bool addressFound = false;
+            // If this request fails, the exception below stops the addition.
             ServerClient.CreateRequest("/TMMM/Variable/GetAbsoluteAddress", mVariableId)
             .Success((object addressObject) =>
             {
                 log.Debug("内存管理模块成功获取PLC变量的内存地址");
                 address = (int) addressObject;
+                addressFound = true;
             })
             .Error((Exception ex) =>
             {
@@ -446,6 +448,10 @@ namespace PelmeDor.Common.Service.Impl
             }
             )
             .Request();
+            if (!addressFound)
+            {
+                throw new NullReferenceException("无法获取PLC变量的内存地址");
+            }
 
             // 生成标准化地址
             log.Debug("调用全局变量管理模块获取PLC变量的地址");
