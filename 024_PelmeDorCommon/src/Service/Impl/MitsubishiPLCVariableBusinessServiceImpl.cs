@@ -48,6 +48,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法添加三菱PLC变量列表");
+                throw;
             }
             log.Debug("添加完成");
             return addList;
@@ -103,6 +104,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改三菱PLC变量列表");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -124,6 +126,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改三菱PLC变量");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -151,6 +154,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法删除三菱PLC变量列表");
+                throw;
             }
             log.Debug("删除完成");
         }
@@ -172,6 +176,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法删除三菱PLC变量");
+                throw;
             }
             log.Debug("删除完成");
         }

@@ -45,6 +45,7 @@ namespace PelmeDor.Common.Service.Impl {
             catch (Exception e) {
                 SqlSession.Rollback();
                 log.Error(e, "无法添加西门子PLC变量列表");
+                throw;
             }
             log.Debug("添加完成");
             return res;
@@ -87,6 +88,7 @@ namespace PelmeDor.Common.Service.Impl {
             catch (Exception e) {
                 SqlSession.Rollback();
                 log.Error(e, "无法修改西门子PLC变量列表");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -101,6 +103,7 @@ namespace PelmeDor.Common.Service.Impl {
             catch (Exception e) {
                 SqlSession.Rollback();
                 log.Error(e, "无法修改西门子PLC变量");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -123,12 +126,13 @@ namespace PelmeDor.Common.Service.Impl {
             catch (Exception e) {
                 SqlSession.Rollback();
                 log.Error(e, "无法删除西门子PLC变量列表");
+                throw;
             }
             log.Debug("删除完成");
         }
 
         /// <summary>
-        /// The id string is passed straight through; a failed delete is only logged.
+        /// The id string is passed straight through; a failed delete is rolled back and rethrown.
         /// </summary>
         public void DeleteVariable(string param) {
             log.Debug("删除西门子PLC变量...");
@@ -140,6 +144,7 @@ namespace PelmeDor.Common.Service.Impl {
             catch (Exception e) {
                 SqlSession.Rollback();
                 log.Error(e, "无法删除西门子PLC变量");
+                throw;
             }
             log.Debug("删除完成");
         }
