@@ -78,6 +78,23 @@ namespace PelmeDor.P500.GUI
         #endregion
         #region 方法
         /// <summary>
+        /// After a save: on success the saved name is put in the Tag before the reload, so it is
+        /// selected again; on failure the request's error is shown and the edits stay.
+        /// </summary>
+        private void ReloadAfterSave(Exception saveError, string name)
+        {
+            if (saveError == null)
+            {
+                rightPanel.Tag = name;
+                RefreshCIList();
+            }
+            else
+            {
+                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
         /// 刷新自定义的从站控制器列表
         /// </summary>
         private void RefreshCIList()
@@ -510,17 +527,7 @@ namespace PelmeDor.P500.GUI
                                 })
                                 .Request();
 
-                            if (saveError == null)
-                            {
-                                // Tag is set to the saved name before the reload so that name is
-                                // selected again.
-                                rightPanel.Tag = name;
-                                RefreshCIList();
-                            }
-                            else
-                            {
-                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            }
+                            ReloadAfterSave(saveError, name);
                         }
                     }
                     // 直接添加
@@ -540,16 +547,7 @@ namespace PelmeDor.P500.GUI
                             })
                             .Request();
 
-                        if (addError == null)
-                        {
-                            rightPanel.Tag = name;
-                            RefreshCIList();
-                        }
-                        else
-                        {
-                            string errorTitle = LanguageHelper.Translate("${P500.Custom.MessageType.Error}");
-                            MessageBox.Show(GUIStack.Peek(), addError.Message, errorTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        }
+                        ReloadAfterSave(addError, name);
                     }
                 }
 
@@ -607,15 +605,7 @@ namespace PelmeDor.P500.GUI
                             })
                             .Request();
 
-                        if (saveError == null)
-                        {
-                            rightPanel.Tag = name;
-                            RefreshCIList();
-                        }
-                        else
-                        {
-                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        }
+                        ReloadAfterSave(saveError, name);
                     }
                     // 不重复，提示是否添加
                     else
@@ -639,15 +629,7 @@ namespace PelmeDor.P500.GUI
                                 })
                                 .Request();
 
-                            if (saveError == null)
-                            {
-                                rightPanel.Tag = name;
-                                RefreshCIList();
-                            }
-                            else
-                            {
-                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            }
+                            ReloadAfterSave(saveError, name);
                         }
                     }
                 }

@@ -51,6 +51,23 @@ namespace PelmeDor.P500.GUI
         }
 
         /// <summary>
+        /// After a save: on success the saved name is put in the Tag before the reload, so it is
+        /// selected again; on failure the request's error is shown and the edits stay.
+        /// </summary>
+        private void ReloadAfterSave(Exception saveError, string name)
+        {
+            if (saveError == null)
+            {
+                rightPanel.Tag = name;
+                RefreshCPUList();
+            }
+            else
+            {
+                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
         /// 刷新控制器设备列表
         /// </summary>
         private void RefreshCPUList()
@@ -526,17 +543,7 @@ namespace PelmeDor.P500.GUI
                                })
                                .Request();
 
-                            if (saveError == null)
-                            {
-                                // Tag is set before the refresh so the saved device is selected again
-                                // in the reloaded list.
-                                rightPanel.Tag = name;
-                                RefreshCPUList();
-                            }
-                            else
-                            {
-                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            }
+                            ReloadAfterSave(saveError, name);
                         }
                     }
                     else
@@ -555,15 +562,7 @@ namespace PelmeDor.P500.GUI
                            })
                            .Request();
 
-                        if (saveError == null)
-                        {
-                            rightPanel.Tag = name;
-                            RefreshCPUList();
-                        }
-                        else
-                        {
-                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        }
+                        ReloadAfterSave(saveError, name);
                     }
                 }
 
@@ -627,15 +626,7 @@ namespace PelmeDor.P500.GUI
                            })
                            .Request();
 
-                        if (saveError == null)
-                        {
-                            rightPanel.Tag = name;
-                            RefreshCPUList();
-                        }
-                        else
-                        {
-                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        }
+                        ReloadAfterSave(saveError, name);
                     }
                     else
                     {
@@ -657,15 +648,7 @@ namespace PelmeDor.P500.GUI
                                })
                                .Request();
 
-                            if (saveError == null)
-                            {
-                                rightPanel.Tag = name;
-                                RefreshCPUList();
-                            }
-                            else
-                            {
-                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            }
+                            ReloadAfterSave(saveError, name);
                         }
                     }
                 }

@@ -55,6 +55,23 @@ namespace PelmeDor.P500.GUI
         }
 
         /// <summary>
+        /// After a save: on success the saved name is put in the Tag before the reload, so it is
+        /// selected again; on failure the request's error is shown and the edits stay.
+        /// </summary>
+        private void ReloadAfterSave(Exception saveError, string name)
+        {
+            if (saveError == null)
+            {
+                rightPanel.Tag = name;
+                RefreshLOCList();
+            }
+            else
+            {
+                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
         /// 刷新自定义通道控制器列表
         /// </summary>
         private void RefreshLOCList()
@@ -482,19 +499,10 @@ namespace PelmeDor.P500.GUI
                                 })
                                 .Request();
 
-                            if (saveError == null)
-                            {
-                                // The Tag is set to the saved name before the refresh, so
-                                // RefreshLOCList reselects the controller. That reselection raises
-                                // SelectedIndexChanged, but ShieldEvent is still true here, so the
-                                // added-group list is not reloaded from the backend.
-                                rightPanel.Tag = name;
-                                RefreshLOCList();
-                            }
-                            else
-                            {
-                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            }
+                            // RefreshLOCList reselects the saved controller. That reselection raises
+                            // SelectedIndexChanged, but ShieldEvent is still true here, so the
+                            // added-group list is not reloaded from the backend.
+                            ReloadAfterSave(saveError, name);
                         }
                     }
                     else
@@ -513,15 +521,7 @@ namespace PelmeDor.P500.GUI
                             })
                             .Request();
 
-                        if (saveError == null)
-                        {
-                            rightPanel.Tag = name;
-                            RefreshLOCList();
-                        }
-                        else
-                        {
-                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        }
+                        ReloadAfterSave(saveError, name);
                     }
                 }
                 ShieldEvent = false;
@@ -577,15 +577,7 @@ namespace PelmeDor.P500.GUI
                             })
                             .Request();
 
-                        if (saveError == null)
-                        {
-                            rightPanel.Tag = name;
-                            RefreshLOCList();
-                        }
-                        else
-                        {
-                            MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        }
+                        ReloadAfterSave(saveError, name);
                     }
                     else
                     {
@@ -608,15 +600,7 @@ namespace PelmeDor.P500.GUI
                                 })
                                 .Request();
 
-                            if (saveError == null)
-                            {
-                                rightPanel.Tag = name;
-                                RefreshLOCList();
-                            }
-                            else
-                            {
-                                MessageBox.Show(GUIStack.Peek(), saveError.Message, LanguageHelper.Translate("${P500.Custom.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            }
+                            ReloadAfterSave(saveError, name);
                         }
                     }
                 }
