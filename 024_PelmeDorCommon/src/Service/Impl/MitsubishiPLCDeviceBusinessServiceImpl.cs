@@ -126,6 +126,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改三菱PLC设备");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -147,6 +148,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法删除三菱PLC设备");
+                throw;
             }
             log.Debug("删除完成");
         }

@@ -105,6 +105,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改PLC设备");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -126,6 +127,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法删除PLC设备");
+                throw;
             }
             log.Debug("删除完成");
         }

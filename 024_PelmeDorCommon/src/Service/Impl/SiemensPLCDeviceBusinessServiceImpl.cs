@@ -98,8 +98,7 @@ namespace PelmeDor.Common.Service.Impl {
         }
 
         /// <summary>
-        /// Errors are rolled back and logged only, so callers cannot tell a failed update from a
-        /// successful one.
+        /// Errors are rolled back, logged and rethrown to the caller.
         /// </summary>
         public void UpdateDevice(JToken param) {
             log.Debug("修改西门子PLC设备...");
@@ -111,6 +110,7 @@ namespace PelmeDor.Common.Service.Impl {
             catch (Exception e) {
                 SqlSession.Rollback();
                 log.Error(e, "无法修改西门子PLC设备");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -125,6 +125,7 @@ namespace PelmeDor.Common.Service.Impl {
             catch (Exception e) {
                 SqlSession.Rollback();
                 log.Error(e, "无法删除西门子PLC设备");
+                throw;
             }
             log.Debug("删除完成");
         }

@@ -117,8 +117,7 @@ namespace PelmeDor.P500.Service.Impl
         }
 
         /// <summary>
-        /// Updates a PLC device in one transaction. Failures are rolled back and logged, and the
-        /// caller gets no signal.
+        /// Updates a PLC device in one transaction. Failures are rolled back, logged and rethrown.
         /// </summary>
         public void UpdateDevice(JToken param)
         {
@@ -133,12 +132,13 @@ namespace PelmeDor.P500.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法修改PLC设备");
+                throw;
             }
             log.Debug("修改完成");
         }
 
         /// <summary>
-        /// Deletes by the given value in one transaction. Failures are rolled back and logged, not
+        /// Deletes by the given value in one transaction. Failures are rolled back, logged and
         /// rethrown.
         /// </summary>
         public void DeleteDevice(string param)
@@ -154,6 +154,7 @@ namespace PelmeDor.P500.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法删除PLC设备");
+                throw;
             }
             log.Debug("删除完成");
         }
