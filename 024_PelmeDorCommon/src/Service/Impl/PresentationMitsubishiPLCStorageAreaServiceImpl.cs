@@ -105,6 +105,7 @@ namespace PelmeDor.Common.Service.Impl
             log.Debug("调用数据库模块获取需要分配的PLC变量列表");
 
             JArray variableJArray = null;
+            bool variableListFailed = false;
             JToken variableParam = new JObject();
             variableParam["ParentId"] = parentId;
             variableParam["StorageArea"] = storageArea;
@@ -119,8 +120,14 @@ namespace PelmeDor.Common.Service.Impl
                 .Error((Exception ex) =>
                 {
                     log.Error(ex, "数据库模块未能成功获取需要分配的PLC变量列表");
+                    variableListFailed = true;
                 })
                 .Request();
+
+            if (variableListFailed)
+            {
+                throw new InvalidOperationException("无法获取需要分配的PLC变量列表");
+            }
 
             // If there are no variables, the area stays cleared and no global group or memory
             // block lookup is made.
