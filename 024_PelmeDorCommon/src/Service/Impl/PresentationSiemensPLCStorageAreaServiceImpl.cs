@@ -115,6 +115,7 @@ namespace PelmeDor.Common.Service.Impl
 
 			log.Debug("调用数据库模块获取需要分配的PLC变量列表");
 			JArray variableJArray = null;
+			var variableListFailed = false;
 			JToken getAreaParam = new JObject();
 			getAreaParam["ParentId"] = parentId;
 			getAreaParam["StorageArea"] = storageArea;
@@ -127,8 +128,14 @@ namespace PelmeDor.Common.Service.Impl
 			.Error(ex =>
 			{
 				log.Error(ex, "数据库模块未能成功获取需要分配的PLC变量列表");
+				variableListFailed = true;
 			})
 			.Request();
+
+			if (variableListFailed)
+			{
+				throw new InvalidOperationException("无法获取需要分配的PLC变量列表");
+			}
 
 			// With no variables in the area, the area stays cleared and neither the global group
 			// nor the memory group is looked up.
