@@ -51,8 +51,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Success((groupIdObject) =>
                 {
                     log.Debug("数据库模块成功添加PLC变量分组");
-                    // Stays null when the database add fails; the memory request below is still
-                    // sent with a null DataId.
+                    // Stays null when the database add fails; no memory group is created then.
                     groupId = groupIdObject as string;
                 })
                 .Error((Exception ex) =>
@@ -60,6 +59,10 @@ namespace PelmeDor.Common.Service.Impl
                     log.Error(ex, "数据库模块未能成功添加PLC变量分组");
                 })
                 .Request();
+            if (groupId == null)
+            {
+                throw new InvalidOperationException("数据库模块未能成功添加PLC变量分组");
+            }
 
             // 调用内存管理模块服务创建PLC变量分组的内存分组
             log.Debug("调用内存管理模块添加PLC变量分组的内存分组");
@@ -85,6 +88,10 @@ namespace PelmeDor.Common.Service.Impl
                     log.Error(ex, "内存管理模块未能成功添加PLC变量分组的内存分组");
                 })
                 .Request();
+            if (mBlockId == null)
+            {
+                throw new InvalidOperationException("内存管理模块未能成功添加PLC变量分组的内存分组");
+            }
 
             // 返回
             group["Id"] = groupId;
