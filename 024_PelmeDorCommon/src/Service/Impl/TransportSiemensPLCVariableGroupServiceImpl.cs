@@ -56,13 +56,16 @@ namespace PelmeDor.Common.Service.Impl
                     log.Error(ex, "数据库模块未能成功添加PLC变量分组");
                 })
                 .Request();
+            if (groupId == null)
+            {
+                throw new InvalidOperationException("数据库模块未能成功添加PLC变量分组");
+            }
 
             log.Debug("调用内存管理模块添加PLC变量分组的内存分组");
             string mBlockId = null;
             JToken mBlockParam = new JObject();
             mBlockParam["ParentId"] = parentMBlockId;
-            // groupId stays null if the add request failed, since errors are only logged; the
-            // memory group is still requested with that value.
+            // The memory group is tied to the database group through DataId.
             mBlockParam["DataId"] = groupId;
             mBlockParam["StorageArea"] = "M3";
             mBlockParam["Category"] = "PLC";
@@ -80,6 +83,10 @@ namespace PelmeDor.Common.Service.Impl
                     log.Error(ex, "内存管理模块未能成功添加PLC变量分组的内存分组");
                 })
                 .Request();
+            if (mBlockId == null)
+            {
+                throw new InvalidOperationException("内存管理模块未能成功添加PLC变量分组的内存分组");
+            }
 
             resultJToken["Id"] = groupId;
             resultJToken["MBlockId"] = mBlockId;
