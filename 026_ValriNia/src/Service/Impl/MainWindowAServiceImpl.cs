@@ -237,10 +237,18 @@ namespace ValriNia.Service.Impl
                 {
                     var mtsiDds = mtsi.DropDownItems;
                     // A separator is added only when the drop-down already has items, so a
-                    // drop-down never starts with one. Its children are not visited.
+                    // drop-down never starts with one. Its children are still visited.
                     if (mtsiDds.Count > 0)
                     {
                         mtsiDds.Add(seperator);
+                    }
+                    List<ITMSI> sMSIList = __MSIManager.GetMSIList(tName);
+                    if (sMSIList != null)
+                    {
+                        foreach (ITMSI msi in sMSIList)
+                        {
+                            this.AddMenuItem(msi);
+                        }
                     }
                 }
                 else
