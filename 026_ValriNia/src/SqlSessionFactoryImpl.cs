@@ -1202,6 +1202,7 @@ namespace ValriNia
             catch(Exception ex)
             {
                 log.Error(ex, "无法安装数据库: Source: "+dbInstallSource+" To: "+dbInstallPath);
+                (installToken as JObject)?.Remove("Version");
             }
 
             EndLabel:;
