@@ -82,9 +82,9 @@ namespace ValriNia
         {
             lock (lockObj)
             {
-                // The previous list is cleared before being replaced, so any caller still holding
-                // it sees it emptied.
-                if (__TDNList != null)
+                // A previous, other list is cleared before being replaced, so any caller still
+                // holding it sees it emptied; the same list assigned again is kept.
+                if (__TDNList != null && !ReferenceEquals(__TDNList, param))
                 {
                     __TDNList.Clear();
                     __TDNList = null;
