@@ -264,10 +264,10 @@ namespace PelmeDor.Common.TRSM.Service.Impl
                                                                                                     // instance itself.
                                                                                                     fbInstanceVariableMap["VariableId"] = fbInstanceVariable.Id;
                                                                                                     fbInstanceVariableMap["VariableName"] = fbInstanceVariable.Name;
-                                                                                                    // No separator is placed between the block instance
-                                                                                                    // name and the variable name, so instance Main,
-                                                                                                    // block Fb1 and variable Run give Main.Fb1Run.
-                                                                                                    fbInstanceVariableMap["Name"] = programInstanceGroupName + "." + fbInstanceName + fbInstanceVariable.Name;
+                                                                                                    // A dot separates the block instance name and the
+                                                                                                    // variable name, so instance Main, block Fb1 and
+                                                                                                    // variable Run give Main.Fb1.Run.
+                                                                                                    fbInstanceVariableMap["Name"] = programInstanceGroupName + "." + fbInstanceName + "." + fbInstanceVariable.Name;
                                                                                                     fbInstanceVariableMap["GroupName"] = programInstanceGroupName;
                                                                                                     fbInstanceVariableMap["DataType"] = fbInstanceVariable.DataType;
                                                                                                     fbInstanceVariableMap["Address"] = fbInstanceVariable.IecAddress;
