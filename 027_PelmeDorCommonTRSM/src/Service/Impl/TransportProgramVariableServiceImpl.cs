@@ -145,8 +145,8 @@ namespace PelmeDor.Common.TRSM.Service.Impl
         }
 
         /// <summary>
-        /// Recursive step sharing the cycle-check list by reference; it never adds to that list, so
-        /// only the type passed to the public overload is guarded against repeats.
+        /// Recursive step sharing the cycle-check list by reference; it holds its own type in that
+        /// list while its members are expanded, so every type along the chain is guarded.
         /// </summary>
         private List<JToken> GetVariableList(JToken param, ref List<string> loopCheckList)
         {
@@ -158,6 +158,8 @@ namespace PelmeDor.Common.TRSM.Service.Impl
 
             //数据类型
             String dataType = param.Value<String>("DataType");
+
+            loopCheckList.Add(dataType);
 
             JToken variableToken = null;
 
@@ -239,6 +241,8 @@ namespace PelmeDor.Common.TRSM.Service.Impl
             }
 
           
+
+            loopCheckList.Remove(dataType);
 
             // Null rather than an empty list when the type yields no members.
             if (variableList != null && variableList.Count > 0)
