@@ -132,12 +132,14 @@ namespace PelmeDor.Common.GUI
 			dataTypeCBB.DisplayMember = "Name";
 			dataTypeCBB.ValueMember = "Value";
 			dataTypeCBB.DataSource = DataTypeDataTable;
-			dataTypeCBB.SelectedIndex = 0;
+			if (dataTypeCBB.Items.Count > 0)
+				dataTypeCBB.SelectedIndex = 0;
 
 			ioTypeCBB.DisplayMember = "Name";
 			ioTypeCBB.ValueMember = "Value";
 			ioTypeCBB.DataSource = IOTypeDataTable;
-			ioTypeCBB.SelectedIndex = 0;
+			if (ioTypeCBB.Items.Count > 0)
+				ioTypeCBB.SelectedIndex = 0;
 
 			#endregion
 
