@@ -118,6 +118,7 @@ namespace PelmeDor.Common.GUI
             if (!this.ShieldEvent)
             {
                 this.ShieldEvent = true;
+                bool addStarted = false;
                 //获取页面标识
                 if (this.Tag is JToken tokenObject)
                 {
@@ -179,14 +180,20 @@ namespace PelmeDor.Common.GUI
                                         log.Error(ex, "异步任务模块未能成功添加默认MQTT变量");
                                     })
                                     .Request();
-                                this.Invoke(new MethodInvoker(() => { this.Close(); }));
+                                try
+                                {
+                                    this.Invoke(new MethodInvoker(() => { this.ShieldEvent = false; this.Close(); }));
+                                }
+                                catch (ObjectDisposedException) { }
+                                catch (InvalidOperationException) { }
                             }).Start();
+                            addStarted = true;
                         }
                     }
                 }
-                // Reset as soon as the worker starts, not when the add finishes, so the button is
-                // not blocked during the background request.
-                this.ShieldEvent = false;
+                // Kept set while the background add request runs so a second click cannot start
+                // another add; the worker clears it when it finishes.
+                this.ShieldEvent = addStarted;
             }
             log.Debug("事件完成");
         }

@@ -161,6 +161,8 @@ namespace PelmeDor.Common.GUI
                                     Close();
                                 });
                             }).Start();
+                            log.Debug("事件完成");
+                            return;
                         }
                     }
                 }
