@@ -123,6 +123,7 @@ namespace PelmeDor.Common.GUI
 				if (resultJToken != null)
 				{
 					Tag = resultJToken;
+					RenderUI();
 				}
 			}
 			log.Debug("显示完成");
