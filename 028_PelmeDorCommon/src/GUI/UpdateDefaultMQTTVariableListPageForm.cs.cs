@@ -477,8 +477,11 @@ namespace PelmeDor.Common.GUI
                             }));
                         })).Start();
                     }
+                    else
+                    {
+                        ShieldEvent = false;
+                    }
                 }
-                ShieldEvent = false;
             }
             log.Debug("事件完成");
         }
