@@ -91,14 +91,17 @@ namespace PelmeDor.Common.GUI {
             dataTypeCBB.DisplayMember = "Name";
             dataTypeCBB.ValueMember = "Value";
             dataTypeCBB.DataSource = DataTypeDataTable;
-            // Setting index 0 on an empty list throws, so an empty or failed server response makes
-            // rendering fail here.
-            dataTypeCBB.SelectedIndex = 0;
+            // Setting index 0 on an empty list throws, so index 0 is only set when the list has rows.
+            if (DataTypeDataTable.Rows.Count > 0) {
+                dataTypeCBB.SelectedIndex = 0;
+            }
 
             ioTypeCBB.DisplayMember = "Name";
             ioTypeCBB.ValueMember = "Value";
             ioTypeCBB.DataSource = IOTypeDataTable;
-            ioTypeCBB.SelectedIndex = 0;
+            if (IOTypeDataTable.Rows.Count > 0) {
+                ioTypeCBB.SelectedIndex = 0;
+            }
 
             ErrorText = LanguageHelper.Translate("${MQTT.Default.MessageType.Error}");
             NameNULLText = LanguageHelper.Translate("${MQTT.Default.GUI.Variable.NameNULL}");
