@@ -86,13 +86,14 @@ namespace PelmeDor.Common.GUI
 		private void cancelBtn_Click(object sender, EventArgs e)
 		{
 			CloseUI();
+			Close();
 		}
 
 		private void okBtn_Click(object sender, EventArgs e)
 		{
 			log.Debug("修改MQTT变量按钮点击事件...");
-			// Guards against re-entry while the handler runs, but it is reset before the worker
-			// thread ends, so it does not cover the request in flight.
+			// Guards against re-entry; it stays set once the worker thread starts, since the
+			// form closes when that request ends.
 			if (!ShieldEvent)
 			{
 				ShieldEvent = true;
@@ -123,6 +124,8 @@ namespace PelmeDor.Common.GUI
 								Close();
 							}));
 						}).Start();
+						log.Debug("事件完成");
+						return;
 					}
 				}
 				ShieldEvent = false;

@@ -122,8 +122,8 @@ namespace PelmeDor.Common.GUI
         private void okBtn_Click(object sender, EventArgs e)
         {
             log.Debug("修改MQTT变量按钮点击事件...");
-            // The flag is cleared as soon as the thread starts, so it only blocks re-entry during
-            // validation, not a second click while the save is still running.
+            // The flag stays set once the thread starts, since the form closes when that save
+            // ends.
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
@@ -158,6 +158,8 @@ namespace PelmeDor.Common.GUI
                             }));
                         });
                         thread.Start();
+                        log.Debug("事件完成");
+                        return;
                     }
                 }
                 ShieldEvent = false;

@@ -143,6 +143,7 @@ namespace PelmeDor.Common.GUI
         {
             //关闭图形界面
             CloseUI();
+            Close();
         }
 
         /**
@@ -174,7 +175,7 @@ namespace PelmeDor.Common.GUI
                         //发送修改指令
                         log.Debug("调用异步任务模块修改默认MQTT变量");
                         // The request runs on a worker thread so the UI thread is not blocked.
-                        // ShieldEvent is reset right after Start, not when the request finishes.
+                        // ShieldEvent stays set, since the form closes when the request ends.
                         new System.Threading.Thread(() =>
                         {
                             // The request runs to its end before the close below, so the dialog
@@ -200,6 +201,8 @@ namespace PelmeDor.Common.GUI
                                 Close();
                             }));
                         }).Start();
+                        log.Debug("事件完成");
+                        return;
                     }
                 }
 

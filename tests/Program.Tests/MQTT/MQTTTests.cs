@@ -158,7 +158,7 @@ namespace Program.Tests.MQTT
 
         /// <summary>
         /// The default variables' edit screen shows a variable's IO type by its name, keeps it when its list is opened by a
-        /// click and left, and saves a chosen one as its value.
+        /// click and left, and saves a chosen one as its value; a single variable's edit screen closes on Cancel.
         /// </summary>
         [Fact]
         public void DefaultVariableEditShowsKeepsAndSavesTheIOType()
@@ -176,6 +176,12 @@ namespace Program.Tests.MQTT
             grid.Rows[0].Cells[2].Value = ioTypes[0].Value<string>("Name");
             Save(grid);
             Assert.Equal(ioTypes[0].Value<string>("Value"), ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single().Value<string>("IOType"));
+
+            Form single = App.Session.GetAppBean("UpdateDefaultMQTTVariablePageForm").GetValue<Form>();
+            single.Tag = ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single();
+            single.Show();
+            ((Button)single.Controls.Find("cancelBtn", true)[0]).PerformClick();
+            Assert.False(single.Visible);
         }
 
         /// <summary>
