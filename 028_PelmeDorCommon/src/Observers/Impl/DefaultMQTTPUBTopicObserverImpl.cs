@@ -65,8 +65,9 @@ namespace PelmeDor.Common.Observers.Impl
             JToken parameterGroup02JToken = new JObject();
             parameterGroup02JToken["TopicId"] = varGroupDataId;
             parameterGroup02JToken["Name"] = varGroupName;
-            // Failure here is only logged; Cancel stays false, so the edit is accepted even if the
-            // business update failed.
+            // Failure here is logged and sets Cancel, so the edit is rejected if the business
+            // update failed.
+            bool updateFailed = false;
             ServerClient.CreateRequest("/Business/Observer/MQTT/Default/PUB/UpdateTopic", parameterGroup02JToken)
                 .Success(_ =>
                 {
@@ -75,8 +76,13 @@ namespace PelmeDor.Common.Observers.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "业务模块未能成功修改默认MQTT发布主题");
+                    updateFailed = true;
                 })
                 .Request();
+            if (updateFailed)
+            {
+                Cancel = true;
+            }
         }
     }
 }
