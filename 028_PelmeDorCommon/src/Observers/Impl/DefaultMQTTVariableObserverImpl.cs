@@ -90,7 +90,8 @@ namespace PelmeDor.Common.Observers.Impl
             parameterVariable02JToken["OPC"] = NewVariable.OPC;
             parameterVariable02JToken["DefaultValue"] = NewVariable.InitialValue;
             parameterVariable02JToken["Description"] = NewVariable.Comment;
-            // A failed update is only logged and does not cancel the edit.
+            // A failed update is logged and cancels the edit.
+            bool updateFailed = false;
             ServerClient.CreateRequest("/Business/Observer/MQTT/Default/UpdateVariable", parameterVariable02JToken)
                 .Success(_ =>
                 {
@@ -99,8 +100,13 @@ namespace PelmeDor.Common.Observers.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "业务模块未能成功修改默认MQTT变量");
+                    updateFailed = true;
                 })
                 .Request();
+            if (updateFailed)
+            {
+                Cancel = true;
+            }
         }
     }
 }
