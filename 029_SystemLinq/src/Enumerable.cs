@@ -5,8 +5,15 @@ namespace System.Linq
         public static bool Contains<TSource>(System.Collections.Generic.IEnumerable<TSource> source, TSource value)
         {
             var coll = source as System.Collections.Generic.ICollection<TSource>;
-            // Null or non-collection sources return false without being enumerated.
-            return coll != null && coll.Contains(value);
+            // Null sources return false; non-collection sources are enumerated.
+            if (coll != null) return coll.Contains(value);
+            if (source == null) return false;
+            var comparer = System.Collections.Generic.EqualityComparer<TSource>.Default;
+            foreach (var item in source)
+            {
+                if (comparer.Equals(item, value)) return true;
+            }
+            return false;
         }
     }
 }
