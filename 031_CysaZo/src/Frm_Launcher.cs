@@ -212,6 +212,27 @@ namespace CysaZo
                 catch (Exception ex)
                 {
                     MessageBox.Show($"系统错误：{ex}");
+                    // Let the pending hide run first, then bring the launcher back so the user can
+                    // start a tool again.
+                    Thread.Sleep(1500);
+                    this.Invoke(new Action(() =>
+                    {
+                        this.ShowInTaskbar = true;
+                        this.Show();
+                        if (!_BothStart)
+                        {
+                            this.btn_UDP.Enabled = true;
+                            this.btn_DCP.Enabled = true;
+                        }
+                        else if (protocol == Protocol.UDP)
+                        {
+                            this.btn_UDP.Enabled = true;
+                        }
+                        else if (protocol == Protocol.DCP)
+                        {
+                            this.btn_DCP.Enabled = true;
+                        }
+                    }));
                 }
             });
         }
