@@ -155,11 +155,11 @@ namespace TorvoLin.Common.TATK
         /// </summary>
         public virtual void Load(String param, Int32 size)
         {
-            // Reloading drops the old frames but does not clear the current-frame pointer. It
-            // still points into the old list.
+            // Reloading drops the old frames and clears the current-frame pointer.
             lock (lockObj)
             {
                 FrameList = new LinkedList<FileDataFrame>();
+                __Frame = null;
                 __Transmitting = false;
                 __ErrorCount = 0;
                 __SendTime = null;
@@ -228,6 +228,7 @@ namespace TorvoLin.Common.TATK
             lock (lockObj)
             {
                 FrameList = new LinkedList<FileDataFrame>();
+                __Frame = null;
                 __Transmitting = false;
                 __ErrorCount = 0;
                 __SendTime = null;

@@ -195,9 +195,10 @@ namespace ValriNia.Common.TATK
         {
             lock (lockObj)
             {
-                // Loading always replaces the frame list and clears the transmit state, but the
-                // current-frame node is not reset here.
+                // Loading always replaces the frame list, resets the current-frame node and
+                // clears the transmit state.
                 this.FrameList = new LinkedList<FileDataFrame>();
+                this.__Frame = null;
                 this.__Transmitting = false;
                 this.__ErrorCount = 0;
                 this.__SendTime = null;
@@ -264,6 +265,7 @@ namespace ValriNia.Common.TATK
             lock (lockObj)
             {
                 this.FrameList = new LinkedList<FileDataFrame>();
+                this.__Frame = null;
                 this.__Transmitting = false;
                 this.__ErrorCount = 0;
                 this.__SendTime = null;
@@ -426,10 +428,10 @@ namespace ValriNia.Common.TATK
                 }
                 else
                 {
-                    // With a current node, the result is true when a previous node exists, that
-                    // is, when the current frame is not the first one.
+                    // With a current node, the result is true when no previous node exists, that
+                    // is, when the current frame is the first one.
                     LinkedListNode<FileDataFrame> temp = this.__Frame.Previous;
-                    result = (temp != null);
+                    result = (temp == null);
                 }
             }
             return result;
