@@ -246,6 +246,10 @@ namespace ValriNia.Common.TATK
 
             string[] remoteIPS = param.ToObject<string[]>();
             JArray cardList = GetCardList();
+            if (cardList == null)
+            {
+                return result;
+            }
          
             String NetworkCardId = null;
             String IPAddress = null;
