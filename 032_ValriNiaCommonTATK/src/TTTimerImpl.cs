@@ -104,7 +104,9 @@ namespace ValriNia.Common.TATK
         {
             // Ticks are serialised by this lock; the check itself runs on its own thread so a slow
             // check does not hold up the tick.
-            lock (__TimerLock)
+            object timerLock = __TimerLock;
+            if (timerLock == null) return;
+            lock (timerLock)
             {
                 if (param != null)
                 {
@@ -193,6 +195,8 @@ namespace ValriNia.Common.TATK
                         //再次判断任务是否正在执行
                         if (Monitor.TryEnter(taskLock))
                         {
+                            try
+                            {
                             //判断任务是否已经退出
                             int curStatus = mainWorker.Status;
                             bool isOK = true;
@@ -226,8 +230,16 @@ namespace ValriNia.Common.TATK
                                 ttInstance.Dispose();
                             }
 
-                            //释放任务执行锁
-                            Monitor.Exit(taskLock);
+                            }
+                            catch (Exception ex)
+                            {
+                                log.Error(ex, "检查任务时发生错误");
+                            }
+                            finally
+                            {
+                                //释放任务执行锁
+                                Monitor.Exit(taskLock);
+                            }
                         }
                     }
                 }
