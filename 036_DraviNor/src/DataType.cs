@@ -984,7 +984,7 @@ namespace DraviNor
 				else if( Tscan>0)
 				{
 					KI = 0;
-					PID_Increment = PID_Index * (KP * PID_ERR_3);
+					PID_Increment = PID_Index * (KP * (PID_ERR_3 - PID_ERR_2));
 					Yout = Yout + PID_Increment ;
 				}
 				else
@@ -1175,7 +1175,7 @@ namespace DraviNor
                         PID_ERR_1 = PID_ERR_2; //准备迭代计算，当前误差变被误差
 				        PID_ERR_2 = PID_ERR_3; 
 
-                        if (PID_ERR_3 > 0)
+                        if (PID_ERR_3 < 0)
                         {
                             if (DIRECTN)
                             {
@@ -1206,7 +1206,7 @@ namespace DraviNor
                     {
 				        // TI and TD are used here directly as gains, not scaled by the scan time.
 				        PID_Increment = PID_Index * (KP * (PID_ERR_3 - PID_ERR_2) + 
-						        				        TI * PID_ERR_3 + 
+						        				        TI * KI_Index * PID_ERR_3 + 
 							        			        TD * (PID_ERR_3 - 2 * PID_ERR_2 + PID_ERR_1 ));  //增量计算，不用位置式是避免突变
 				        PID_ERR_1 = PID_ERR_2; //准备迭代计算，当前误差变被误差
 				        PID_ERR_2 = PID_ERR_3;

@@ -60,6 +60,17 @@ namespace Program.Tests.Runtime
         }
 
         [Fact]
+        public void PidWithoutIntegralHoldsItsOutputAndFarErrorDrivesToTheActingLimit()
+        {
+            string[] cycles = Run(0, "DraviNor", "TRU_FPID", "AUTO=TRUE", "SPL=50", "X=40", "KP=1", "TI=0", "Tscan=0.1", "HIGH=100", "LOW=0",
+                "YoutIn=-1", "ErrNextIn=@ErrNext", "ErrLastIn=@ErrLast", "--cycles", "3");
+            Assert.Equal("cycle 3: Yout=10 ErrNext=10 ErrLast=10 Yout2=10", cycles[2]);
+            // Set point above the process value: a reverse-acting loop raises its output.
+            Assert.Equal("cycle 1: Yout=100 ErrNext=0 ErrLast=50 Yout2=100",
+                Run(0, "DraviNor", "TRU_FPID_PRO", "AUTO=TRUE", "SPL=50", "PV=0", "KP=1", "HIGH=100", "LOW=0", "ERRMax=20", "YoutIn=-1").Single());
+        }
+
+        [Fact]
         public void Unpack16SplitsWordIntoBits()
         {
             string line = Run(0, "JalsaRix.Unpack16", "UNPACK16", "IN=16#8005").Single();
