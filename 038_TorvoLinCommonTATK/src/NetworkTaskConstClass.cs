@@ -57,9 +57,9 @@ namespace TorvoLin.Common.TATK
 	
 							string tip = iep.Address.ToString();
 	
-							// Only listeners on exactly this address string count; listeners on
-							// other addresses are ignored.
-							if(tip == param)
+							// Listeners on exactly this address string or on the wildcard address
+							// count; listeners on other addresses are ignored.
+							if(tip == param || iep.Address.Equals(IPAddress.Any) || iep.Address.Equals(IPAddress.IPv6Any))
 							{
 								//存放端口
 	

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -113,6 +115,15 @@ namespace Program.Tests.TATK
                 {
                     connector.Shutdown();
                 }
+            }
+        }
+
+        [Fact]
+        public void PortsTakenOnAllAddressesAreNotHandedOut()
+        {
+            using (var taken = new UdpClient(new IPEndPoint(IPAddress.Any, 49152)))
+            {
+                Assert.NotEqual(49152, (int)NetworkTaskConstClass.GeneratePorts(VethFixture.Address)["Sender"]);
             }
         }
     }
