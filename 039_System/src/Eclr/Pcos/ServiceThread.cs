@@ -55,7 +55,7 @@ namespace Eclr.Pcos
                 }
                 else
                 {
-                    bool found = false;
+                    bool found = (top == service);
                     ServiceFB copy = top;
                     // This walk stops at the tail and also detects an entry that is already
                     // queued, so an entry is never added twice.
