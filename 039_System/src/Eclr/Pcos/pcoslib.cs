@@ -1003,7 +1003,7 @@ namespace Eclr.Pcos
                 // With the defaults, fullCycFakt is 100 and usedFakt is 30, so a run of 3000 us
                 // gives 3000 * 70 / 30 = 7000 us of free time before the next run. The value is
                 // raised to at least MinFreeTick.
-                uint curFree = endUs * (Resource.fullCycFakt - Resource.usedFakt) / Resource.usedFakt;
+                uint curFree = Resource.usedFakt == 0 ? 0 : endUs * (Resource.fullCycFakt - Resource.usedFakt) / Resource.usedFakt;
                 if (curFree < Resource.MinFreeTick)
                 {
                     curFree = Resource.MinFreeTick;
