@@ -25,6 +25,8 @@ namespace PelmeDor.P500.GUI
         bool ShieldEvent = false;
         [AppResource]
         public IEventServerClient ServerClient;
+        [AppResource("LanguageHelper")]
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("UpdatePLCDevicePageControl")]
         public UpdatePLCDevicePageControl PLCPageControl;
         [AppResource("UpdateModbusDevicePageControl")]
@@ -136,19 +138,26 @@ namespace PelmeDor.P500.GUI
                         if (deviceJToken != null)
                         {
                             log.Debug("调用业务模块添加P500PLC设备");
+                            bool added = false;
                             ServerClient.CreateRequest("/Business/P500PLC/AddDevice", deviceJToken)
-                                .Success(_ =>
+                                .Success(deviceIdObject =>
                                 {
                                     log.Debug("业务模块成功添加P500PLC设备");
+                                    // A failed store is rolled back and answered with a null id.
+                                    added = deviceIdObject != null;
                                 })
                                 .Error(ex =>
                                 {
                                     log.Error(ex, "业务模块未能成功添加P500PLC设备");
+                                    MessageBox.Show(this, ex.Message, LanguageHelper.Translate("${PLC.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 })
                                 .Request();
-                            // The form closes whether the request succeeded or failed; failures
-                            // are only logged.
-                            Close();
+                            // The form closes only when the device was added; otherwise it stays
+                            // open with the entries.
+                            if (added)
+                            {
+                                Close();
+                            }
                         }
                     }
 

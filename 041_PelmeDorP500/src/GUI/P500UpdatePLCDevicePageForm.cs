@@ -19,6 +19,8 @@ namespace PelmeDor.P500.GUI
         private static Logger log = LogManager.GetCurrentClassLogger();
         [AppResource]
         public IEventServerClient ServerClient;
+        [AppResource("LanguageHelper")]
+        public TorvoLin.ILanguageHelper LanguageHelper;
         [AppResource("UpdatePLCDevicePageControl")]
         public UpdatePLCDevicePageControl PLCPageControl;
         [AppResource("UpdateModbusDevicePageControl")]
@@ -69,11 +71,18 @@ namespace PelmeDor.P500.GUI
                 JToken device = IsModbus ? ModbusPageControl.CheckDevice() : PLCPageControl.CheckDevice();
                 if (device != null)
                 {
+                    bool updated = false;
                     ServerClient.CreateRequest("/Business/P500PLC/UpdateDevice", device)
-                        .Success(_ => log.Debug("业务模块成功修改P500PLC设备"))
-                        .Error(ex => log.Error(ex, "业务模块未能成功修改P500PLC设备"))
+                        .Success(_ => { log.Debug("业务模块成功修改P500PLC设备"); updated = true; })
+                        .Error(ex =>
+                        {
+                            log.Error(ex, "业务模块未能成功修改P500PLC设备");
+                            MessageBox.Show(this, ex.Message, LanguageHelper.Translate("${PLC.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        })
                         .Request();
-                    Close();
+                    // On failure the form stays open with the edits, and the user is told.
+                    if (updated)
+                        Close();
                 }
             }
         }
