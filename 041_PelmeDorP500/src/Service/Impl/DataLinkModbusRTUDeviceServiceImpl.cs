@@ -292,14 +292,19 @@ namespace PelmeDor.P500.Service.Impl {
             updateModBusRTUDeviceParam["ScanRate"] = scanRate;
             updateModBusRTUDeviceParam["Changed"] = changed;
             updateModBusRTUDeviceParam["Description"] = description;
+            bool deviceUpdated = false;
             this.ServerClient.CreateRequest("/ModbusRTU/UpdateDevice", updateModBusRTUDeviceParam)
                 .Success(_ => {
                     log.Debug("数据库模块成功修改ModbusRTU设备");
+                    deviceUpdated = true;
                 })
                 .Error(ex => {
                     log.Error(ex, "数据库模块未能成功修改ModbusRTU设备");
                 })
                 .Request();
+            if (!deviceUpdated) {
+                throw new InvalidOperationException("无法修改ModbusRTU设备");
+            }
             log.Debug("调用全局变量管理模块修改ModbusRTU设备的全局变量分组");
             // The fetched group is cloned and edited, keeping any fields this method does not set.
             JToken updateModBusRTUDeviceGGroup = gGroupJToken.DeepClone();
@@ -319,7 +324,7 @@ namespace PelmeDor.P500.Service.Impl {
             flushVariableListParam["ParentId"] = deviceId;
             flushVariableListParam["ParentName"] = name;
             flushVariableListParam["ParentDescription"] = description;
-            // Runs even when the update requests above failed, since those errors are only logged.
+            // Runs even when the group update above failed, since that error is only logged.
             this.DataLinkVariableService.FlushVariableList(flushVariableListParam);
             log.Debug("修改完成");
         }
@@ -386,8 +391,8 @@ namespace PelmeDor.P500.Service.Impl {
             // GetDeviceList.
             string deviceId = param.Value<string>("Id");
             log.Debug("调用全局变量管理模块删除ModbusRTU设备的全局变量分组");
-            // The group goes first, then the properties, then the device row; each failure is only
-            // logged and the remaining steps still run.
+            // The group goes first, then the properties, then the device row; the first two failures
+            // are only logged and the remaining steps still run, while a failed device delete throws.
             this.ServerClient.CreateRequest("/CALVOMEX/DeleteGroupByDataId", deviceId)
                 .Success(_ => {
                     log.Debug("全局变量管理模块成功删除ModbusRTU设备的全局变量分组");
@@ -406,14 +411,19 @@ namespace PelmeDor.P500.Service.Impl {
                 })
                 .Request();
             log.Debug("调用数据库模块删除ModbusRTU设备");
+            bool deviceDeleted = false;
             this.ServerClient.CreateRequest("/ModbusRTU/DeleteDevice", deviceId)
                 .Success(_ => {
                     log.Debug("数据库模块成功删除ModbusRTU设备");
+                    deviceDeleted = true;
                 })
                 .Error(ex => {
-                    log.Debug("数据库模块未能成功删除ModbusRTU设备");
+                    log.Error(ex, "数据库模块未能成功删除ModbusRTU设备");
                 })
                 .Request();
+            if (!deviceDeleted) {
+                throw new InvalidOperationException("无法删除ModbusRTU设备");
+            }
             log.Debug("删除完成");
         }
     }
