@@ -453,6 +453,8 @@ namespace PelmeDor.Simulation
             catch (Exception e)
             {
                 log.Error(e, $"无法安装数据库: Source: {source} To: {to}");
+                // A failed copy may leave part of the file behind, so no version file is written.
+                ((JObject)installJToken).Remove("Version");
             }
             end:
             log.Debug("安装完成");
@@ -532,10 +534,12 @@ namespace PelmeDor.Simulation
                     goto end;
                 }
             }
-            // The database is installed before the version file, so a failed database copy can
-            // still be followed by a version update. In that case the next start sees matching
-            // versions and the missing-file check leaves DataSource unset.
+            // The database is installed before the version file, and the version file is only
+            // written when the database was copied whole, so a failed install is retried on the
+            // next start.
             InstallIndex(contextJToken);
+            JToken installDBJToken = installJToken["DB"];
+            if (installDBJToken == null || !File.Exists(installDBJToken.Value<string>("To"))) goto end;
             InstallVersion(contextJToken);
             end:
             log.Debug("安装完成");
