@@ -242,8 +242,8 @@ namespace Syritia.Eclr.Reflection
             for (uint field = 0; field < @unmanaged.GetFieldAmount(); field++)
             {
                 var unmanagedField = @unmanaged.GetField(field);
-                // A null field entry would throw here, unlike GetEclrFields, which skips it.
-                if (String.Compare(unmanagedField.GetName(), name) == 0)
+                // A null field entry is skipped, as in GetEclrFields.
+                if (unmanagedField != null && String.Compare(unmanagedField.GetName(), name) == 0)
                 {
                     result = new EclrFieldInfo(metaData, unmanagedField);
                     break;
