@@ -624,6 +624,7 @@ namespace PelmeDor.P600
             catch (Exception exception)
             {
                 log.Error(exception, "无法安装数据库: Source: " + srcPath + " To: " + targetPath);
+                ((JObject)installToken).Remove("Version");
             }
             failed:
             log.Debug("安装完成");
@@ -700,8 +701,8 @@ namespace PelmeDor.P600
             }
             try
             {
-                // The version file is copied after the database step, whether or not the database
-                // copy succeeded.
+                // The version file is copied after the database step; a failed database copy drops
+                // it from the plan, so the install is retried on the next start.
                 File.Copy(srcPath, targetPath, true);
             }
             catch (Exception exception)

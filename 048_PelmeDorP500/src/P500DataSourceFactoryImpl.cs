@@ -515,6 +515,7 @@ namespace PelmeDor.P500
                 catch (Exception ex)
                 {
                     log.Error(ex, "无法安装数据库: Source: "+ dbSource + " To: " + targetPath);
+                    ((JObject)installToken).Remove("Version");
                 }
             } while (false);
 
@@ -584,8 +585,8 @@ namespace PelmeDor.P500
                 try
                 {
                     // The project Version.ini is written after the database. If the database copy
-                    // fails, the new version is still recorded and no reinstall happens on the
-                    // next start.
+                    // fails, the version plan is dropped, so the install is retried on the next
+                    // start.
                     File.Copy(versionSource, targetPath, true);
                 }
                 catch (Exception ex)

@@ -590,6 +590,7 @@ namespace PelmeDor.P700
             catch (Exception ex)
             {
                 log.Error(ex, "无法安装数据库: Source: " + sourceDataBasePath + " To: " + installDataBasePath);
+                ((JObject)installJToken).Remove("Version");
             }
 
             label_return:

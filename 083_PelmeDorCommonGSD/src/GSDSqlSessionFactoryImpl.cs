@@ -722,6 +722,7 @@ namespace PelmeDor.Common.GSD
                 catch( Exception e )
                 {
                     log.Error( e, "无法安装数据库: Source: " + source + " To: " + to );
+                    ( (JObject)installJToken ).Remove( "Version" );
                 }
             } while( false );
 
@@ -825,9 +826,8 @@ namespace PelmeDor.Common.GSD
             log.Debug( "安装完成" );
         }
         /// <summary>
-        /// Creates the project root, then the database and then Version.ini. Version.ini is written
-        /// last, so after a failed database copy the next start may already see a matching version
-        /// and skip reinstalling.
+        /// Creates the project root, then the database and then Version.ini. A failed database copy
+        /// leaves Version.ini unwritten, so the next start reinstalls.
         /// </summary>
         private void Install(JToken contextJToken)
         {
