@@ -51,6 +51,7 @@ namespace PelmeDor.P500.Service.Impl {
 
             log.Debug("调用数据库模块获取项目");
             JToken projectJToken = null;
+            bool projectGetFailed = false;
             ServerClient
                 .CreateRequest("/Project/Get", null)
                 .Success((projectObject => {
@@ -60,8 +61,13 @@ namespace PelmeDor.P500.Service.Impl {
                 }))
                 .Error((ex => {
                     log.Error(ex, "数据库模块未能成功获取项目");
+                    projectGetFailed = true;
                 }))
                 .Request();
+
+            if (projectGetFailed) {
+                return;
+            }
 
             // No stored project means first start: create the record, set up the IO group, then
             // import the CPU from the boot file.
