@@ -59,6 +59,10 @@ namespace ValriNia.P600.GUI
 
             // The remote call runs off the UI thread so the page stays responsive; only the final
             // rendering is marshalled back.
+            var serverClient = ServerClient;
+            var languageHelper = LanguageHelper;
+            var guiStack = GUIStack;
+
             new Thread(() =>
             {
                 log.Debug("调用远程任务模块获取设备详情");
@@ -67,7 +71,7 @@ namespace ValriNia.P600.GUI
 
                 // The null check below reads detailJToken right after Request returns, so it
                 // relies on Request having run the Success or Error callback by then.
-                ServerClient.CreateRequest("/Remoter/CI610/GetDeviceDetail", ipAddress)
+                serverClient.CreateRequest("/Remoter/CI610/GetDeviceDetail", ipAddress)
                             .Success(detailObject =>
                             {
                                 log.Debug("远程任务模块成功获取设备详情");
@@ -89,18 +93,18 @@ namespace ValriNia.P600.GUI
 
                 // The texts are translated here, before BeginInvoke, so RenderDetail and the later
                 // button handlers find them already set.
-                DaysText = LanguageHelper.Translate("${P600.Time.Days}");
-                HoursText = LanguageHelper.Translate("${P600.Time.Hours}");
-                MinutesText = LanguageHelper.Translate("${P600.Time.Minutes}");
-                SecondsText = LanguageHelper.Translate("${P600.Time.Seconds}");
-                ErrorText = LanguageHelper.Translate("${P600.MessageType.Error}");
-                DeviceNameNULL = LanguageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameNULL}");
-                DeviceNameTooLongNULL = LanguageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameTooLong}");
+                DaysText = languageHelper.Translate("${P600.Time.Days}");
+                HoursText = languageHelper.Translate("${P600.Time.Hours}");
+                MinutesText = languageHelper.Translate("${P600.Time.Minutes}");
+                SecondsText = languageHelper.Translate("${P600.Time.Seconds}");
+                ErrorText = languageHelper.Translate("${P600.MessageType.Error}");
+                DeviceNameNULL = languageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameNULL}");
+                DeviceNameTooLongNULL = languageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameTooLong}");
 
                 // Controls may only be touched on the UI thread, so rendering goes through the
                 // root window's BeginInvoke. Layout is suspended around it so the many text
                 // changes produce one layout pass.
-                GUIStack.RootGUI.BeginInvoke((MethodInvoker)(() =>
+                guiStack.RootGUI.BeginInvoke((MethodInvoker)(() =>
                 {
                     SuspendLayout();
 
@@ -254,11 +258,14 @@ namespace ValriNia.P600.GUI
                 {
                     log.Debug("调用远程任务模块时间同步");
 
+                    var serverClient = ServerClient;
+                    var guiStack = GUIStack;
+
                     new Thread(() =>
                     {
                         long systemTime1 = 0;
 
-                        ServerClient.CreateRequest("/Remoter/TSNMP/NTP/CI610/Startup", ipAddress)
+                        serverClient.CreateRequest("/Remoter/TSNMP/NTP/CI610/Startup", ipAddress)
                                     .Success(systemTimeObject =>
                                     {
                                         log.Debug("远程任务模块成功时间同步");
@@ -285,7 +292,7 @@ namespace ValriNia.P600.GUI
                         var systemTime2 = DateTime.FromBinary(systemTime1);
                         var systemTime3 = systemTime2.ToString("yyyy/MM/dd HH:mm:ss");
 
-                        GUIStack.RootGUI.BeginInvoke((MethodInvoker)(() =>
+                        guiStack.RootGUI.BeginInvoke((MethodInvoker)(() =>
                         {
                             systemTimeTB.Text = systemTime3;
                         }));

@@ -62,6 +62,8 @@ namespace ValriNia.P600.GUI
             {
                 return;
             }
+            var serverClient = ServerClient;
+            var guiStack = GUIStack;
             new Thread(()=>
             {
                 log.Debug("调用远程任务模块获取设备网络端口");
@@ -69,7 +71,7 @@ namespace ValriNia.P600.GUI
                 // ethJToken is read right after Request() returns, so this relies on Request()
                 // running the Success callback before returning; otherwise it is still null and
                 // the page is skipped.
-                ServerClient.CreateRequest("/Remoter/CI610/GetETH", ipAddress)
+                serverClient.CreateRequest("/Remoter/CI610/GetETH", ipAddress)
                     .Success((_ethObject) =>
                     {
                         log.Debug("远程任务模块成功获取设备网络端口");
@@ -88,7 +90,7 @@ namespace ValriNia.P600.GUI
                 }
                 // Controls can only be touched on the UI thread, so the layout work is marshalled
                 // through the root GUI instead of running on this worker thread.
-                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                         {
                             /* 设置 ETHAPageControl */
                             contentPanel.SuspendLayout();
