@@ -115,12 +115,13 @@ namespace ValriNia.P600.GUI
         /// </summary>
         public void CloseUI()
         {
-            // Worker threads that were started earlier read ServerClient and GUIStack when they
-            // run. After this call those fields are null.
+            // Worker threads that were started earlier use copies of ServerClient and GUIStack
+            // taken before they started. After this call those fields are null.
             ServerClient = null;
             LanguageHelper = null;
             GUIStack = null;
         }
+
 
         /// <summary>
         /// 处理文件条目键盘按下事件
@@ -160,13 +161,15 @@ namespace ValriNia.P600.GUI
                                 // is not blocked. Controls are touched only through BeginInvoke on
                                 // the root GUI. ShieldEvent is cleared as soon as this thread
                                 // starts, so it guards only the synchronous part of the handler.
+                                IEventServerClient serverClient = ServerClient;
+                                TorvoLin.IGUIStack guiStack = GUIStack;
                                 new Thread(() =>
                                 {
                                     //设置任务文件为空
                                     JToken fileJToken = null;
 
                                     //通知本地任务模块分析固件
-                                    ServerClient.CreateRequest("/Actuator/Upgrade/CI610/GetFile", filePath)
+                                    serverClient.CreateRequest("/Actuator/Upgrade/CI610/GetFile", filePath)
                                         .Success((fileObject) =>
                                         {
                                             //获取任务文件
@@ -189,7 +192,7 @@ namespace ValriNia.P600.GUI
                                     if (fileJToken != null)
                                     {
                                         //切换到界面线程
-                                        GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                                        guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                                         {
                                             //获取硬件版本
                                             string hardwareVersion = fileJToken.Value<string>("HardwareVersion");
@@ -210,10 +213,10 @@ namespace ValriNia.P600.GUI
                                     else
                                     {
                                         //切换到界面线程
-                                        GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                                        guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                                         {
                                             //显示错误信息
-                                            MessageBox.Show(GUIStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                            MessageBox.Show(guiStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                         }));
                                     }
                                 }).Start();
@@ -272,13 +275,15 @@ namespace ValriNia.P600.GUI
                                 // is not blocked. Results reach the controls only through
                                 // BeginInvoke. ShieldEvent is cleared right after Start, not when
                                 // the analysis finishes.
+                                IEventServerClient serverClient = ServerClient;
+                                TorvoLin.IGUIStack guiStack = GUIStack;
                                 new Thread(() =>
                                 {
                                     //设置任务文件为空
                                     JToken fileJToken = null;
 
                                     //通知本地任务模块分析固件
-                                    ServerClient.CreateRequest("/Actuator/Upgrade/CI610/GetFile", filePath)
+                                    serverClient.CreateRequest("/Actuator/Upgrade/CI610/GetFile", filePath)
                                         .Success((fileObject) =>
                                         {
                                             //获取任务文件
@@ -300,7 +305,7 @@ namespace ValriNia.P600.GUI
                                     if (fileJToken != null)
                                     {
                                         //切换到界面线程
-                                        GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                                        guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                                         {
                                             //获取硬件版本
                                             string hardwareVersion = fileJToken.Value<string>("HardwareVersion");
@@ -321,10 +326,10 @@ namespace ValriNia.P600.GUI
                                     else
                                     {
                                         //切换到界面线程
-                                        GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                                        guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                                         {
                                             //显示错误信息
-                                            MessageBox.Show(GUIStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                            MessageBox.Show(guiStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                         }));
                                     }
                                 }).Start();
@@ -462,17 +467,19 @@ namespace ValriNia.P600.GUI
                                 else
                                 {
                                     //比较软件版本
-                                    int v = String.Compare(upgradeSoftwareVersion, softwareVersion);
+                                    Version upgradeVersion, currentVersion;
+                                    int v = Version.TryParse(upgradeSoftwareVersion.TrimStart('V'), out upgradeVersion) && Version.TryParse(softwareVersion.TrimStart('V'), out currentVersion)
+                                        ? upgradeVersion.CompareTo(currentVersion)
+                                        : String.Compare(upgradeSoftwareVersion, softwareVersion);
                                     //描述用户响应
                                     DialogResult result = DialogResult.Yes;
 
                                     //检查版本
                                     if (v < 0)
                                     {
-                                        // String.Compare is a culture-aware text comparison, not a
-                                        // numeric one. It compares character by character, so
-                                        // "1.10" sorts before "1.9" and would be treated here as a
-                                        // lower version that needs confirmation.
+                                        // Versions such as "V1.10.0" are compared as numbers after
+                                        // the leading "V", so "V1.9" is lower than "V1.10" and
+                                        // needs confirmation here.
                                         result = MessageBox.Show(GUIStack.Peek(), LessVersionText, QuestionText, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                                     }
                                     else if (v == 0)
@@ -502,10 +509,11 @@ namespace ValriNia.P600.GUI
                                         // worker starts, so the thread only reads values that were
                                         // already captured. The upgrade outcome is only logged and
                                         // nothing is shown to the user.
+                                        IEventServerClient serverClient = ServerClient;
                                         new Thread(() =>
                                         {
                                             //通知远程任务模块升级固件
-                                            ServerClient.CreateRequest("/Remoter/CI610/UpgradeFirmware", upgradeFirmwareParam)
+                                            serverClient.CreateRequest("/Remoter/CI610/UpgradeFirmware", upgradeFirmwareParam)
                                                 .Success((_) =>
                                                 {
                                                     //打印成功日志
