@@ -630,9 +630,9 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
-        /// Returns the channels in grid order, or null if the grid is empty or any row fails
-        /// CheckChannel. A single failing row discards the whole list, so a partial list is never
-        /// sent.
+        /// Returns the channels in OrderNumber order, however the grid is sorted, or null if the
+        /// grid is empty or any row fails CheckChannel. A single failing row discards the whole
+        /// list, so a partial list is never sent.
         /// </summary>
         private JArray CheckChannelList()
         {
@@ -676,7 +676,7 @@ namespace ValriNia.P600.GUI
 
             if (result != null && result.Count > 0)
             {
-                return result;
+                return new JArray(result.OrderBy(channel => channel.Value<int>("OrderNumber")));
             }
 
             return null;
@@ -703,9 +703,11 @@ namespace ValriNia.P600.GUI
                 }
                 else
                 {
-                    // OrderNumber is taken from the row's position in the grid, not from the
-                    // channel token. The third row gets 2, because the index starts at zero.
-                    var index = row.Index;
+                    // OrderNumber is taken from the channel token stored in the row's Tag, so
+                    // sorting the grid does not change it. The row index is used only without a token.
+                    JToken rowChannelJToken = row.Tag as JToken;
+
+                    var index = rowChannelJToken != null ? rowChannelJToken.Value<int>("OrderNumber") : row.Index;
 
                     string name = null;
 

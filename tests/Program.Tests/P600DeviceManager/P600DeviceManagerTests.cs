@@ -162,6 +162,9 @@ namespace Program.Tests.P600DeviceManager
                 ((ComboBox)grid.EditingControl).DroppedDown = true;
                 grid.CurrentCell = grid.Rows[1].Cells[1];
                 Assert.Equal("Voltage, 0-10 V", grid.Rows[2].Cells[2].Value);
+                // Sorted by type, the 0-10 V channel shows first: it is saved as the third all the same.
+                grid.Sort(grid.Columns[1], System.ComponentModel.ListSortDirection.Ascending);
+                Assert.NotEqual("CH2", grid.Rows[2].Cells[0].Value);
                 Control dxSlot = form.ChannelGroupListPageControl.PageControl1;
                 ((ComboBox)dxSlot.Controls.Find("categoryCBB", true).Single()).SelectedItem = "DX610";
                 var dxGrid = (DataGridView)dxSlot.Controls.Find("dataGridView", true).Single();
