@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using TorvoLin;
 
@@ -460,8 +461,9 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
-        /// Builds the channel list in grid order. The first invalid row clears the list and ends
-        /// the loop, so the method returns either every row or null.
+        /// Builds the channel list in OrderNumber order, however the grid is sorted. The first
+        /// invalid row clears the list and ends the loop, so the method returns either every row
+        /// or null.
         /// </summary>
         private JArray CheckChannelList()
         {
@@ -492,7 +494,7 @@ namespace ValriNia.P600.GUI
 
             if (result != null && result.Count > 0)
             {
-                return result;
+                return new JArray(result.OrderBy(channel => channel.Value<int>("OrderNumber")));
             }
             return null;
         }
@@ -509,10 +511,10 @@ namespace ValriNia.P600.GUI
             if (row.IsNewRow) return channelResult;
 
 
-            // OrderNumber is taken from the grid row index, not from the token in Tag. The rows
-            // must therefore keep the order they were rendered in; the grid allows no adding or
-            // deleting of rows.
-            int orderNumber = row.Index;
+            // OrderNumber is taken from the channel token in Tag, so sorting the rows does not
+            // change which channel a type belongs to. The row index is used only without a token.
+            JToken rowChannelJToken = row.Tag as JToken;
+            int orderNumber = rowChannelJToken != null ? rowChannelJToken.Value<int>("OrderNumber") : row.Index;
 
 
             string channelName = null;
