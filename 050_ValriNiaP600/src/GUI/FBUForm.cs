@@ -180,10 +180,13 @@ namespace ValriNia.P600.GUI
                 // 取得狀態變更內容
                 bool DevCanUpdate  = false;
                 string changeStatus = null;
-                // string.Compare orders the versions as culture-sensitive text, not by number, so
-                // "10.0" sorts before "9.0" and would be labelled a downgrade. A null on either
-                // side sorts first: a device with no SoftwareVersion always counts as an upgrade.
-                int cp = string.Compare(newSoftwareVersion, softwareVersion);
+                // Versions such as "V10.0" are compared as numbers after the leading "V", so they
+                // sort after "V9.0"; other text, and a null, as text. A null on either side sorts
+                // first: a device with no SoftwareVersion always counts as an upgrade.
+                Version newVersion, oldVersion;
+                int cp = Version.TryParse(newSoftwareVersion?.TrimStart('V'), out newVersion) && Version.TryParse(softwareVersion?.TrimStart('V'), out oldVersion)
+                    ? newVersion.CompareTo(oldVersion)
+                    : string.Compare(newSoftwareVersion, softwareVersion);
                 if (cp < 0)
                 {
                     changeStatus = this.LessVersionText;
