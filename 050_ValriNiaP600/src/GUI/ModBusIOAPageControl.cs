@@ -81,11 +81,12 @@ namespace ValriNia.P600.GUI
                     .Request();
                     // Unlike the window, this control does not close on failure. Without data it
                     // simply stays empty.
-                    if (channelGroupJArray != null)
+                    TorvoLin.IGUIStack guiStack = GUIStack;
+                    if (channelGroupJArray != null && guiStack != null)
                     {
                         // Marshals through the root GUI's BeginInvoke, not the control's own, to
                         // get back onto the UI thread.
-                        GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                        guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                         {
                             __ModBusIOJToken = channelGroupJArray;
                             RenderModBusIO();
