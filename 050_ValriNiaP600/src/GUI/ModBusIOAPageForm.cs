@@ -73,6 +73,26 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
+        /// Posts the action to the UI thread, doing nothing if the window is already gone.
+        /// </summary>
+        private void PostToUI(MethodInvoker action)
+        {
+            try
+            {
+                if (!IsDisposed && IsHandleCreated)
+                {
+                    BeginInvoke(action);
+                }
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+            catch (InvalidOperationException)
+            {
+            }
+        }
+
+        /// <summary>
         /// Runs on the UI thread. It clears both panels and refills them from __ModBusIOJToken,
         /// suspending layout so the child controls are arranged once at the end.
         /// </summary>
@@ -244,14 +264,14 @@ namespace ValriNia.P600.GUI
                         // arrives, the window closes itself.
                         if (channelGroupJArray == null)
                         {
-                            BeginInvoke(new MethodInvoker(() =>
+                            PostToUI(new MethodInvoker(() =>
                             {
                                 Close();
                             }));
                         }
                         else
                         {
-                            BeginInvoke(new MethodInvoker(() =>
+                            PostToUI(new MethodInvoker(() =>
                             {
                                 // The field is assigned on the UI thread, right before the render
                                 // that reads it.
