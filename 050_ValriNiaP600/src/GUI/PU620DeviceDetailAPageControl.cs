@@ -81,16 +81,22 @@ namespace ValriNia.P600.GUI
                 }
                 // The unit and message texts are loaded only after a successful fetch, so the
                 // validation dialogs depend on this step having run.
-                this.DaysText = this.LanguageHelper.Translate("${P600.Time.Days}");
-                this.HoursText = this.LanguageHelper.Translate("${P600.Time.Hours}");
-                this.MinutesText = this.LanguageHelper.Translate("${P600.Time.Minutes}");
-                this.SecondsText = this.LanguageHelper.Translate("${P600.Time.Seconds}");
-                this.ErrorText = this.LanguageHelper.Translate("${P600.MessageType.Error}");
-                this.DeviceNameNULL = this.LanguageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameNULL}");
-                this.DeviceNameTooLongNULL = this.LanguageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameTooLong}");
+                var languageHelper = this.LanguageHelper;
+                var guiStack = this.GUIStack;
+                if (languageHelper == null || guiStack == null)
+                {
+                    return;
+                }
+                this.DaysText = languageHelper.Translate("${P600.Time.Days}");
+                this.HoursText = languageHelper.Translate("${P600.Time.Hours}");
+                this.MinutesText = languageHelper.Translate("${P600.Time.Minutes}");
+                this.SecondsText = languageHelper.Translate("${P600.Time.Seconds}");
+                this.ErrorText = languageHelper.Translate("${P600.MessageType.Error}");
+                this.DeviceNameNULL = languageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameNULL}");
+                this.DeviceNameTooLongNULL = languageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameTooLong}");
                 // Controls may only be touched on the UI thread, so rendering is marshalled
                 // through the root GUI.
-                this.GUIStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
+                guiStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
                 {
                     // Layout is suspended while all fields are filled so the table lays out once
                     // at the end instead of per field.
@@ -279,7 +285,12 @@ namespace ValriNia.P600.GUI
                     }
                     DateTime date = DateTime.FromBinary(systemTime);
                     var systemTimeCaption = date.ToString("yyyy/MM/dd HH:mm:ss");
-                    this.GUIStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
+                    var guiStack = this.GUIStack;
+                    if (guiStack == null)
+                    {
+                        return;
+                    }
+                    guiStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
                     {
                         systemTimeTB.Text = systemTimeCaption;
                     }));

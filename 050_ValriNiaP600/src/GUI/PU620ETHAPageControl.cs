@@ -50,6 +50,8 @@ namespace ValriNia.P600.GUI
                 string MACAddressTxt = jToken.Value<string>("MACAddress");
                 if (string.IsNullOrEmpty(MACAddressTxt)) return;
 
+                var serverClient = ServerClient;
+                var guiStack = GUIStack;
                 new Thread(() => {
 
                     log.Debug("调用远程任务模块获取网络端口列表");
@@ -63,7 +65,7 @@ namespace ValriNia.P600.GUI
                     // The port list is read after Request() returns, so this relies on Success
                     // having already run; if it has not, or Error ran, ethListJToken stays null
                     // and nothing is shown.
-                    ServerClient.CreateRequest("/Remoter/PU620/GetETHList",
+                    serverClient.CreateRequest("/Remoter/PU620/GetETHList",
                     getETHListParam).Success((ethListObject) => {
 
                         log.Debug("远程任务模块成功获取网络端口列表");
@@ -85,7 +87,7 @@ namespace ValriNia.P600.GUI
                         {
                             // Control changes must run on the UI thread; BeginInvoke queues them
                             // on the root window without waiting.
-                            GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                            guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                             {
                                 // Layout is suspended while the child control is set up and added,
                                 // and resumed with a single layout pass afterwards.
@@ -100,7 +102,7 @@ namespace ValriNia.P600.GUI
                         }
                         if (eth2JToken != null)
                         {
-                            GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                            guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                             {
                                 eth2GB.SuspendLayout();
                                 ETH2PageControl.Tag = eth2JToken;
@@ -118,8 +120,8 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
-        /// Drops the injected references. A load or save thread still running afterwards will then
-        /// meet null fields.
+        /// Drops the injected references. The load thread keeps its own copies; a save thread still
+        /// running afterwards will then meet a null ServerClient.
         /// </summary>
         public void CloseUI()
         {
