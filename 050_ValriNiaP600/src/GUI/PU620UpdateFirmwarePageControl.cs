@@ -40,6 +40,7 @@ namespace ValriNia.P600.GUI
         private string EqualVersionText;
         private string FileNotExistText;
         private string FileErrorText;
+        private string AnalysedFilePath;
 
         public void RenderUI()
         {
@@ -74,8 +75,8 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
-        /// Drops the injected services. Any handler or worker thread that runs after this would
-        /// dereference null.
+        /// Drops the injected services. Any handler that runs after this would dereference null;
+        /// the analysis threads use the references they took before they started.
         /// </summary>
         public void CloseUI()
         {
@@ -91,9 +92,9 @@ namespace ValriNia.P600.GUI
 
         private void fileTB_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Only Enter (as a '\n' character) starts analysis of the typed path; any other key is
+            // Only Enter (as a '\r' character) starts analysis of the typed path; any other key is
             // left to the text box.
-            if (e.KeyChar != '\n')
+            if (e.KeyChar != '\r')
             {
                 return;
             }
@@ -137,9 +138,11 @@ namespace ValriNia.P600.GUI
             // the service reads the file. The results are marshalled back through
             // RootGUI.BeginInvoke, because the text boxes and message boxes must only be touched
             // on the UI thread.
+            IEventServerClient serverClient = this.ServerClient;
+            IGUIStack guiStack = this.GUIStack;
             new System.Threading.Thread(() => {
                 JToken fileJToken = null;
-                this.ServerClient
+                serverClient
                     .CreateRequest("/Actuator/Upgrade/PU620/GetFile", filePath)
                     .Success((object fileObject) => {
                         log.Debug("异步任务模块成功分析固件升级文件");
@@ -154,7 +157,7 @@ namespace ValriNia.P600.GUI
                 // JToken; both cases end in the same file-error message.
                 if (fileJToken != null)
                 {
-                    this.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
                         String upgradeHardwareVersion = fileJToken.Value<String>("HardwareVersion");
                         String upgradeSoftwareVersion = fileJToken.Value<String>("SoftwareVersion");
                         String upgradeFilePath = fileJToken.Value<String>("FilePath");
@@ -163,12 +166,13 @@ namespace ValriNia.P600.GUI
                         // The path box is overwritten with the path the service reports, so the
                         // upgrade step sends that path rather than the one the user typed.
                         this.fileTB.Text = upgradeFilePath;
+                        this.AnalysedFilePath = this.fileTB.Text.Trim();
                     }));
                 }
                 else
                 {
-                    this.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
-                        MessageBox.Show(this.GUIStack.Peek(), this.FileErrorText, this.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
+                        MessageBox.Show(guiStack.Peek(), this.FileErrorText, this.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }));
                 }
                 
@@ -221,9 +225,11 @@ namespace ValriNia.P600.GUI
             log.Debug("调用异步任务模块分析固件升级文件");
 
             // This does the same analysis as fileTB_KeyPress, using the path picked in the dialog.
+            IEventServerClient serverClient = this.ServerClient;
+            IGUIStack guiStack = this.GUIStack;
             new System.Threading.Thread(() => {
                 JToken fileJToken = null;
-                this.ServerClient
+                serverClient
                     .CreateRequest("/Actuator/Upgrade/PU620/GetFile", filePath)
                     .Success((object fileObject) => {
                         log.Debug("异步任务模块成功分析固件升级文件");
@@ -236,19 +242,20 @@ namespace ValriNia.P600.GUI
 
                 if (fileJToken != null)
                 {
-                    this.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
                         String upgradeHardwareVersion = fileJToken.Value<String>("HardwareVersion");
                         String upgradeSoftwareVersion = fileJToken.Value<String>("SoftwareVersion");
                         String upgradeFilePath = fileJToken.Value<String>("FilePath");
                         this.upgradeHardwareVersionTB.Text = upgradeHardwareVersion;
                         this.upgradeSoftwareVersionTB.Text = upgradeSoftwareVersion;
                         this.fileTB.Text = upgradeFilePath;
+                        this.AnalysedFilePath = this.fileTB.Text.Trim();
                     }));
                 }
                 else
                 {
-                    this.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
-                        MessageBox.Show(this.GUIStack.Peek(), this.FileErrorText, this.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
+                        MessageBox.Show(guiStack.Peek(), this.FileErrorText, this.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }));
                 }
 
@@ -293,7 +300,8 @@ namespace ValriNia.P600.GUI
 
 
             // Version checks use the text boxes, not Tag. The upgrade boxes are only filled by a
-            // successful file analysis, so an unanalysed file fails the empty checks below.
+            // successful file analysis, so an unanalysed file (or a path changed since its
+            // analysis) fails the empty checks below.
             String currentHardwareVersion = this.currentHardwareVersionTB.Text.Trim();
 
             String currentSofewareVersion = this.currentSofewareVersionTB.Text.Trim();
@@ -303,6 +311,12 @@ namespace ValriNia.P600.GUI
             String upgradeSoftwareVersion = this.upgradeSoftwareVersionTB.Text.Trim();
 
             String filePath = this.fileTB.Text.Trim();
+
+            if (filePath != this.AnalysedFilePath)
+            {
+                upgradeHardwareVersion = String.Empty;
+                upgradeSoftwareVersion = String.Empty;
+            }
 
             if (string.IsNullOrEmpty(currentHardwareVersion))
             {
@@ -369,11 +383,14 @@ namespace ValriNia.P600.GUI
                 return;
             }
 
-            // Ordinal-style string comparison, not numeric: "1.10" sorts before "1.9", so a newer
-            // file can be treated as a downgrade and trigger the confirmation. Less than zero
-            // means the file's version sorts before the unit's, zero means the two strings are
-            // identical.
-            int compareSoftwareVersion = String.Compare(upgradeSoftwareVersion, currentSofewareVersion);
+            // Dotted numeric versions, with or without a leading "V", are compared numerically;
+            // anything else falls back to string comparison. Less than zero means the file's
+            // version is lower than the unit's, zero means the two are equal.
+            Version upgradeVersion;
+            Version currentVersion;
+            int compareSoftwareVersion = Version.TryParse(upgradeSoftwareVersion.TrimStart('V'), out upgradeVersion) && Version.TryParse(currentSofewareVersion.TrimStart('V'), out currentVersion)
+                ? upgradeVersion.CompareTo(currentVersion)
+                : String.Compare(upgradeSoftwareVersion, currentSofewareVersion);
             // A higher version goes ahead without asking. A lower or equal version needs an
             // explicit Yes, and closing the dialog counts as No.
             DialogResult dialogResult = DialogResult.Yes;

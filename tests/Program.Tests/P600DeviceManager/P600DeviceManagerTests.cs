@@ -229,6 +229,29 @@ namespace Program.Tests.P600DeviceManager
                 Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(dm.Devices.Folder("press-fw") + "/sytavik/system_update/PU620_V2.0.0.tar.gz"));
                 var detail = (JToken)dm.Request("/Remoter/PU620/GetDeviceDetail", dm.Address("press-fw"));
                 Assert.Equal("V2.0.0", detail.Value<string>("SoftwareVersion"));
+                // On the device's firmware page a typed path is analysed on Enter, and a file older than the unit's
+                // software (V1.9.0 on a unit at V1.10.0) is asked about before it is sent (the fixture answers no).
+                string older = TarGz(Path.Combine(dir, "old"), "PU620_V1.9.0.tar.gz", "hardware_version=\"{1.0}\"\nsoftware_version=\"V1.9.0\"\n");
+                JToken unit = dm.Start.Device("press-fw").DeepClone();
+                unit["HardwareVersion"] = "1.0";
+                unit["SoftwareVersion"] = "V1.10.0";
+                var form = dm.Start.Invoke(() => ((PU620DeviceNode)dm.Start.Node(dm.Start.Device("press-fw"))).AppSession.GetAppBean("PU620DeviceDetailAPageForm").GetValue<PU620DeviceDetailAPageForm>());
+                var page = form.FirmwarePageControl;
+                Control find(string name) => page.Controls.Find(name, true).Single();
+                dm.Start.Invoke(() =>
+                {
+                    form.Tag = unit;
+                    ((TabControl)form.Controls.Find("tabControl", true).Single()).SelectedTab = (TabPage)form.Controls.Find("firmwareTP", true).Single();
+                    form.Show(dm.Start.Main);
+                    find("fileTB").Text = older;
+                    Program.Tests.Controls.ControlInput.Type(find("fileTB"), "\r");
+                    return 0;
+                });
+                // Once the file is analysed, and no progress page holds the form, the upgrade is clicked.
+                WaitFor(() => dm.Start.Invoke(() => form.Enabled && find("upgradeSoftwareVersionTB").Text == "V1.9.0"));
+                while (dm.Messages.TryTake(out string earlier)) { }
+                dm.Start.Invoke(() => { ((Button)find("upgradeBtn")).PerformClick(); form.Close(); return 0; });
+                Assert.Equal("Question", dm.NextMessage());
             }
             finally { Directory.Delete(dir, true); }
         }
