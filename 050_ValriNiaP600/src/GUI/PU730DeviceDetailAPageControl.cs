@@ -64,12 +64,15 @@ namespace ValriNia.P600.GUI
             {
                 return;
             }
+            var serverClient = ServerClient;
+            var languageHelper = LanguageHelper;
+            var guiStack = GUIStack;
             //查询设备详情
             new Thread(new ThreadStart(() =>
             {
                 log.Debug("调用远程任务模块获取设备详情");
                 JToken detailJToken = null;
-                ServerClient.CreateRequest("/Remoter/PU730/GetDeviceDetail", ipAddress)
+                serverClient.CreateRequest("/Remoter/PU730/GetDeviceDetail", ipAddress)
                 .Success((detailObject) =>
                 {
                     log.Debug("远程任务模块成功获取设备详情");
@@ -88,15 +91,15 @@ namespace ValriNia.P600.GUI
                     return;
                 }
                 ////语言翻译,为了效率在子线程中进行
-                DaysText = LanguageHelper.Translate("${P600.Time.Days}");
-                HoursText = LanguageHelper.Translate("${P600.Time.Hours}");
-                MinutesText = LanguageHelper.Translate("${P600.Time.Minutes}");
-                SecondsText = LanguageHelper.Translate("${P600.Time.Seconds}");
-                ErrorText = LanguageHelper.Translate("${P600.MessageType.Error}");
-                DeviceNameNULL = LanguageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameNULL}");
-                DeviceNameTooLongNULL = LanguageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameTooLong}");
+                DaysText = languageHelper.Translate("${P600.Time.Days}");
+                HoursText = languageHelper.Translate("${P600.Time.Hours}");
+                MinutesText = languageHelper.Translate("${P600.Time.Minutes}");
+                SecondsText = languageHelper.Translate("${P600.Time.Seconds}");
+                ErrorText = languageHelper.Translate("${P600.MessageType.Error}");
+                DeviceNameNULL = languageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameNULL}");
+                DeviceNameTooLongNULL = languageHelper.Translate("${P600.GUI.Device.Detail.DeviceNameTooLong}");
                 //UI显示
-                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                 {
                     SuspendLayout();
                     RenderDetail(detailJToken);
@@ -106,8 +109,8 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
-        /// Clearing these references means any worker thread that finishes after the page closes
-        /// will hit null.
+        /// Clears the injected references. Worker threads still running keep the copies they took
+        /// before they started.
         /// </summary>
         public void CloseUI()
         {
@@ -279,10 +282,11 @@ namespace ValriNia.P600.GUI
                 var updateNameParam = new JObject();
                 updateNameParam["IPAddress"] = ipAddress;
                 updateNameParam["DeviceName"] = deviceName;
+                var serverClient = ServerClient;
                 //修改设备名称
                 new Thread(new ThreadStart(() =>
                 {
-                    ServerClient.CreateRequest("/Remoter/PU730/UpdateDeviceName", updateNameParam)
+                    serverClient.CreateRequest("/Remoter/PU730/UpdateDeviceName", updateNameParam)
                     .Success((_) =>
                     {
                         log.Debug("远程任务模块成功修改设备名称");
@@ -321,12 +325,14 @@ namespace ValriNia.P600.GUI
                     return;
                 }
                 log.Debug("调用远程任务模块时间同步");
+                var serverClient = ServerClient;
+                var guiStack = GUIStack;
                 //时间同步
                 new Thread(new ThreadStart(() =>
                 {
                     //成功同步的系统时间
                     long systemTime0 = 0L;
-                    ServerClient.CreateRequest("/Remoter/TSNMP/NTP/PU730/Startup", ipAddress)
+                    serverClient.CreateRequest("/Remoter/TSNMP/NTP/PU730/Startup", ipAddress)
                     .Success((systemTimeObject) =>
                     {
                         log.Debug("远程任务模块成功时间同步");
@@ -350,7 +356,7 @@ namespace ValriNia.P600.GUI
                     var systemTimeDateTime = DateTime.FromBinary(systemTime0);
                     var systemTimeText = systemTimeDateTime.ToString("yyyy/MM/dd HH:mm:ss");
                     //显示
-                    GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                     {
                         // Only the clock box is refreshed after a sync; uptime and the other
                         // fields keep the values from the last detail query.
