@@ -50,6 +50,9 @@ namespace ValriNia.P600.GUI
                 string MACAddressTxt = jToken.Value<string>("MACAddress");
                 if (string.IsNullOrEmpty(MACAddressTxt)) return;
 
+                var serverClient = ServerClient;
+                var guiStack = GUIStack;
+
                 new Thread(() => {
 
                         log.Debug("调用远程任务模块获取网络端口列表");
@@ -63,7 +66,7 @@ namespace ValriNia.P600.GUI
                         // The result is read once Request() returns. If Success has not run by
                         // then, or Error ran instead, ethListJToken stays null and both panels
                         // stay empty.
-                        ServerClient.CreateRequest(
+                        serverClient.CreateRequest(
                         "/Remoter/PU730/GetETHList",
                         getETHListParam).Success((ethListObject) => {
 
@@ -86,7 +89,7 @@ namespace ValriNia.P600.GUI
                             {
                                 // Panel updates are queued onto the root window's UI thread
                                 // because this code runs on the worker thread.
-                                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(()=> {
+                                guiStack.RootGUI.BeginInvoke(new MethodInvoker(()=> {
                                     eth1GB.SuspendLayout();
                                     ETH1PageControl.Tag = eth1JToken;
                                     ETH1PageControl.RenderUI();
@@ -98,7 +101,7 @@ namespace ValriNia.P600.GUI
                             }
                             if (eth2JToken!=null)
                             {
-                                GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                                guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                                 {
                                     eth2GB.SuspendLayout();
                                     ETH2PageControl.Tag = eth2JToken;
@@ -116,8 +119,8 @@ namespace ValriNia.P600.GUI
         }
 
         /// <summary>
-        /// Clears the injected references. Any thread still running will then find ServerClient or
-        /// GUIStack null.
+        /// Clears the injected references. Threads still running keep the copies they took before
+        /// they started.
         /// </summary>
         public void CloseUI()
         {
@@ -164,12 +167,13 @@ namespace ValriNia.P600.GUI
 
                                     // The request runs off the UI thread so the form stays
                                     // responsive; nothing is reported back to the operator.
+                                    var serverClient = ServerClient;
                                     new Thread(() => {
 
 
                                         log.Debug("调用远程任务模块修改网络端口列表");
 
-                                        ServerClient.CreateRequest(
+                                        serverClient.CreateRequest(
                                         "/Remoter/PU730/UpdateETHList",
                                         updateETHListParam).Success((_) => {
 
