@@ -51,8 +51,8 @@ namespace ValriNia.P600.GUI
 
         public void CloseUI()
         {
-            // After CloseUI these are null, so a worker thread still running would fail when it
-            // touches GUIStack or ServerClient.
+            // After CloseUI these are null; a worker thread still running uses the references
+            // it took before it started.
             LanguageHelper = null;
             GUIStack = null;
             ServerClient = null;
@@ -89,16 +89,18 @@ namespace ValriNia.P600.GUI
                     return;
                 }
                 // 点击按钮后禁用
+                var guiStack = GUIStack;
+                var serverClient = ServerClient;
                 new System.Threading.Thread(() =>
                 {
                     // Control changes from the worker thread go through BeginInvoke on the root
                     // GUI, because WinForms controls must be changed on their UI thread.
-                    GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                     {
                         resetBtn.Enabled = false;
                     }));
                     log.Debug("调用远程任务模块重置设备");
-                    ServerClient.CreateRequest("/Remoter/TSNMP/PU730/ResetDevice", ipAddress)
+                    serverClient.CreateRequest("/Remoter/TSNMP/PU730/ResetDevice", ipAddress)
                     .Success((_) =>
                     {
                         log.Debug("远程任务模块成功重置设备");
@@ -110,7 +112,7 @@ namespace ValriNia.P600.GUI
                     .Request();
                     // Queued after Request returns; whether that means the reset has finished
                     // depends on the client's Request.
-                    GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                     {
                         resetBtn.Enabled = true;
                     }));
