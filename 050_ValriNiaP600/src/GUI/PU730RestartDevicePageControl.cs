@@ -77,19 +77,21 @@ namespace ValriNia.P600.GUI
                 {
                     // The request runs on its own thread so the UI thread is not blocked while it
                     // is sent.
+                    var rootGUI = GUIStack.RootGUI;
+                    var serverClient = ServerClient;
                     new Thread(() =>
                     {
                         // Button state is changed through BeginInvoke on the root GUI because
                         // controls may only be touched from the UI thread.
-                        GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() => restartBtn.Enabled = false));
+                        rootGUI.BeginInvoke(new MethodInvoker(() => restartBtn.Enabled = false));
 
                         log.Debug("调用远程任务模块重启设备");
-                        ServerClient.CreateRequest("/Remoter/TSNMP/PU730/RestartDevice", ipAddress)
+                        serverClient.CreateRequest("/Remoter/TSNMP/PU730/RestartDevice", ipAddress)
                             .Success(_ => log.Debug("远程任务模块成功重启设备"))
                             .Error(ex => log.Error(ex, "远程任务模块未能成功重启设备"))
                             .Request();
 
-                        GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() => restartBtn.Enabled = true));
+                        rootGUI.BeginInvoke(new MethodInvoker(() => restartBtn.Enabled = true));
                     }).Start();
                 }
             }
