@@ -72,7 +72,10 @@ namespace ValriNia.P700
                             gridView.Cells.Insert(5, deviceSV);
 
                             DataGridViewTextBoxCell changeStatus = new DataGridViewTextBoxCell();
-                            int result = string.Compare(firmwareSoftwareVersion, deviceSoftwareVersion);
+                            Version firmwareVersion, deviceVersion;
+                            int result = Version.TryParse(firmwareSoftwareVersion?.TrimStart('V'), out firmwareVersion) && Version.TryParse(deviceSoftwareVersion?.TrimStart('V'), out deviceVersion)
+                                ? firmwareVersion.CompareTo(deviceVersion)
+                                : string.Compare(firmwareSoftwareVersion, deviceSoftwareVersion);
                             if (result < 0)
                             {
                                 changeStatus.Value = demotion_Str;

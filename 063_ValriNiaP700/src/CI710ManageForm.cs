@@ -374,10 +374,12 @@ namespace ValriNia.P700
                 }
 
                 if (doUpgradeFlag) {
-                    // String.Compare compares the version strings as text, not as numbers. For
-                    // example, "1.10" sorts before "1.9" because '1' < '9', so going from 1.9 to
-                    // 1.10 is treated as a downgrade and triggers the lower-version prompt.
-                    int versionCompResult = String.Compare(updateSoftwareVersion, nowSoftwareVersion);
+                    // Versions such as "V1.10" are compared as numbers after a leading "V", so going
+                    // from 1.9 to 1.10 is an upgrade; other text is compared as text.
+                    Version updateVersion, nowVersion;
+                    int versionCompResult = Version.TryParse(updateSoftwareVersion.TrimStart('V'), out updateVersion) && Version.TryParse(nowSoftwareVersion.TrimStart('V'), out nowVersion)
+                        ? updateVersion.CompareTo(nowVersion)
+                        : String.Compare(updateSoftwareVersion, nowSoftwareVersion);
                     DialogResult messageBoxResult = DialogResult.Yes;
                     // A lower or equal target version asks for confirmation, and answering No
                     // cancels the upgrade. Only a strictly greater string goes ahead without

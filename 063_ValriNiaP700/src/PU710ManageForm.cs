@@ -380,10 +380,12 @@ namespace ValriNia.P700
                 }
 
                 if (verifyState == true) {
-                    // String.Compare compares the text with culture rules, not as version numbers.
-                    // For example "2.10" against "2.9" gives a negative result because '1' sorts
-                    // before '9', so that case is treated as a downgrade.
-                    int updateVal = String.Compare(updateSoftwareVersion, nowSoftwareVersion);
+                    // Versions such as "V2.10" are compared as numbers after a leading "V", so "2.10"
+                    // is newer than "2.9"; other text is compared as text.
+                    Version updateVersion, nowVersion;
+                    int updateVal = Version.TryParse(updateSoftwareVersion.TrimStart('V'), out updateVersion) && Version.TryParse(nowSoftwareVersion.TrimStart('V'), out nowVersion)
+                        ? updateVersion.CompareTo(nowVersion)
+                        : String.Compare(updateSoftwareVersion, nowSoftwareVersion);
                     // A newer version goes ahead without asking. An older or equal version needs
                     // the user to answer Yes before the upgrade request is sent.
                     DialogResult tipResult = DialogResult.Yes;

@@ -20,7 +20,7 @@ namespace Devices
 {
     public sealed class DcpDevice : Device
     {
-        public static readonly string[] Types = { "PU620", "CI610" };
+        public static readonly string[] Types = { "PU620", "CI610", "PU730" };
         static readonly byte[] ScanMulticast = { 0x01, 0x0E, 0xFC, 0x00, 0x00, 0x00 };
         static int socket = -1;
 
@@ -38,7 +38,7 @@ namespace Devices
         {
             Mac = new byte[] { 0x02, 0x54, 0x48 }.Concat(address.GetAddressBytes().Skip(1)).ToArray();
             NetworkName = "p600-" + name;
-            Base = "1.3.6.1.4.1.99619." + (type == "CI610" ? 3 : 2);
+            Base = "1.3.6.1.4.1.99619." + (type == "CI610" ? 3 : type == "PU730" ? 4 : 2);
             Position = address.GetAddressBytes()[3] % 16;
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the controllers that the device managers and the add-in's scans talk to, which can't be had: the P500
 // (PU510, CI510) and P700 (PU710, CI710, CM710, CM720) devices, which answer TUDP2019 (UDP JSON on port 1024, files in
-// binary chunks), and the P600 devices (PU620, CI610), which answer TDCP frames (EtherType 0x5448), SNMP v1/v2c on UDP
+// binary chunks), and the P600 devices (PU620, CI610, PU730), which answer TDCP frames (EtherType 0x5448), SNMP v1/v2c on UDP
 // port 161 and SFTP (Debian's sshd). Started on a card inside a network namespace, it answers as the devices named on
 // its command line; every answer is computed from the device's own state, which the program's sets change.
 //

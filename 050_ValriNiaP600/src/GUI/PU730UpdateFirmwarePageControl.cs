@@ -34,8 +34,13 @@ namespace ValriNia.P600.GUI
         private bool ShieldEvent = false;
 
         /// <summary>
-        /// Injected by the host through AppResource. After CloseUI it is null, so any handler or
-        /// worker thread that runs later cannot reach it.
+        /// Path written to fileTB by the last successful analysis.
+        /// </summary>
+        private string analysedFilePath = null;
+
+        /// <summary>
+        /// Injected by the host through AppResource. After CloseUI it is null; worker threads
+        /// started earlier keep the copy they took.
         /// </summary>
         [AppResource]
         public IEventServerClient ServerClient;
@@ -130,8 +135,8 @@ namespace ValriNia.P600.GUI
             FileErrorText = LanguageHelper.Translate("${P600.Upgrade.FileError}");
         }
         /// <summary>
-        /// Drops the injected services. Threads that were started before this still refer to these
-        /// fields when they run.
+        /// Drops the injected services. Threads that were started before this use the copies they
+        /// took when they started.
         /// </summary>
         public void CloseUI()
         {
@@ -142,9 +147,9 @@ namespace ValriNia.P600.GUI
 
         private void fileTB_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // In Windows Forms, only Ctrl+Enter delivers '\n' here. A plain Enter arrives as '\r'
-            // and does not start the analysis.
-            if (e.KeyChar == '\n')
+            // In Windows Forms a plain Enter arrives as '\r' and Ctrl+Enter as '\n'; either one
+            // starts the analysis.
+            if (e.KeyChar == '\r' || e.KeyChar == '\n')
             {
                 if (ShieldEvent == false)
                 {
@@ -172,13 +177,15 @@ namespace ValriNia.P600.GUI
                         // The analysis request runs off the UI thread so the page stays
                         // responsive. All control updates go back through BeginInvoke on the root
                         // GUI.
+                        var serverClient = ServerClient;
+                        var guiStack = GUIStack;
                         new Thread(()=> 
                         {
                             JToken fileJToken = null;
                             // The null check below relies on Request() returning only after the
                             // Success or Error callback has run. If the request fails or the reply
                             // is not a JToken, fileJToken stays null and the file error is shown.
-                            ServerClient.CreateRequest("/Actuator/Upgrade/PU730/GetFile", filePath).Success((object fileObject) => {
+                            serverClient.CreateRequest("/Actuator/Upgrade/PU730/GetFile", filePath).Success((object fileObject) => {
                                     log.Debug("异步任务模块成功分析固件升级文件");
                                     fileJToken = fileObject as JToken;
                             }).Error((Exception ex) => {
@@ -186,7 +193,7 @@ namespace ValriNia.P600.GUI
                             }).Request();
                             if(fileJToken!=null)
                             {
-                                GUIStack.RootGUI.BeginInvoke((MethodInvoker)delegate {
+                                guiStack.RootGUI.BeginInvoke((MethodInvoker)delegate {
 
                                     string hardwareVersion = fileJToken.Value<string>("HardwareVersion");
                                     string softwareVersion = fileJToken.Value<string>("SoftwareVersion");
@@ -197,13 +204,14 @@ namespace ValriNia.P600.GUI
                                     // That path, not the one the user typed, is the one later sent
                                     // with the upgrade.
                                     fileTB.Text = filePathPaser;
+                                    analysedFilePath = fileTB.Text.Trim();
                                 });
                                 
                             }
                             else
                             {
-                                GUIStack.RootGUI.BeginInvoke((MethodInvoker)delegate {
-                                    MessageBox.Show(GUIStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                guiStack.RootGUI.BeginInvoke((MethodInvoker)delegate {
+                                    MessageBox.Show(guiStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 });
                             }
 
@@ -253,10 +261,12 @@ namespace ValriNia.P600.GUI
                     log.Debug("调用异步任务模块分析固件升级文件");
                     // Same analysis flow as the Enter key in fileTB: the request runs on a worker
                     // thread and results come back through BeginInvoke.
+                    var serverClient = ServerClient;
+                    var guiStack = GUIStack;
                     new Thread(() =>
                     {
                         JToken fileJToken = null;
-                        ServerClient.CreateRequest("/Actuator/Upgrade/PU730/GetFile", filePath).Success((object fileObject) => {
+                        serverClient.CreateRequest("/Actuator/Upgrade/PU730/GetFile", filePath).Success((object fileObject) => {
                             log.Debug("异步任务模块成功分析固件升级文件");
                             fileJToken = fileObject as JToken;
                         }).Error((Exception ex) => {
@@ -264,7 +274,7 @@ namespace ValriNia.P600.GUI
                         }).Request();
                         if (fileJToken != null)
                         {
-                            GUIStack.RootGUI.BeginInvoke((MethodInvoker)delegate {
+                            guiStack.RootGUI.BeginInvoke((MethodInvoker)delegate {
 
                                 string hardwareVersion = fileJToken.Value<string>("HardwareVersion");
                                 string softwareVersion = fileJToken.Value<string>("SoftwareVersion");
@@ -272,13 +282,14 @@ namespace ValriNia.P600.GUI
                                 upgradeHardwareVersionTB.Text = hardwareVersion;
                                 upgradeSoftwareVersionTB.Text = softwareVersion;
                                 fileTB.Text = filePathPaser;
+                                analysedFilePath = fileTB.Text.Trim();
                             });
 
                         }
                         else
                         {
-                            GUIStack.RootGUI.BeginInvoke((MethodInvoker)delegate {
-                                MessageBox.Show(GUIStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            guiStack.RootGUI.BeginInvoke((MethodInvoker)delegate {
+                                MessageBox.Show(guiStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             });
                         }
 
@@ -371,6 +382,12 @@ namespace ValriNia.P600.GUI
                     ShieldEvent = false;
                     return;
                 }
+                if (filePath != analysedFilePath)
+                {
+                    MessageBox.Show(GUIStack.Peek(), FileErrorText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    ShieldEvent = false;
+                    return;
+                }
                 // The file's hardware version may list several compatible versions separated by
                 // ';'. Empty entries are dropped, so "A1;B2;" gives [A1, B2]. The current version
                 // must equal one entry exactly, case included. The whole string is trimmed, but
@@ -391,9 +408,13 @@ namespace ValriNia.P600.GUI
                     return;
                 }
 
-                // The comparison is textual and culture-aware, not numeric. For example, "1.10"
-                // compares as less than "1.9", so it would be treated as a downgrade.
-                int versionResult = String.Compare(updateSofewareVersion, currentSofewareVersion);
+                // Versions in dotted numeric form, with or without a leading "V", are compared
+                // numerically; any other form falls back to a textual, culture-aware comparison.
+                Version updateVersionNumber;
+                Version currentVersionNumber;
+                int versionResult = (Version.TryParse(updateSofewareVersion.TrimStart('V', 'v'), out updateVersionNumber) && Version.TryParse(currentSofewareVersion.TrimStart('V', 'v'), out currentVersionNumber))
+                    ? updateVersionNumber.CompareTo(currentVersionNumber)
+                    : String.Compare(updateSofewareVersion, currentSofewareVersion);
                 // A newer version goes ahead without asking. A lower or equal version needs the
                 // user to answer Yes.
                 DialogResult dr = DialogResult.Yes;
@@ -422,9 +443,10 @@ namespace ValriNia.P600.GUI
                 upgradeFirmwareParam["FilePath"] = filePath;
                 // The upgrade is fired on a worker thread and its outcome is only logged. The page
                 // gives the user no result, and the button can be pressed again at once.
+                var serverClient = ServerClient;
                 new Thread(() =>
                 {
-                    ServerClient.CreateRequest("/Remoter/PU730/UpgradeFirmware", upgradeFirmwareParam).Success((object _) => {
+                    serverClient.CreateRequest("/Remoter/PU730/UpgradeFirmware", upgradeFirmwareParam).Success((object _) => {
                         log.Debug("远程任务模块成功升级固件");
                     }).Error((Exception ex) => {
                         log.Error(ex, "远程任务模块未能成功升级固件");

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
@@ -300,6 +301,44 @@ namespace Program.Tests.P600DeviceManager
                 Assert.Contains("started at " + dm.Address("press-left"), read());
                 // The job ends asking whether to open the folder (the fixture answers no).
                 Assert.Equal("Question", dm.NextMessage());
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        /// <summary>
+        /// The PU730 firmware page on a device running V1.10.0: a V1.9.0 file, analysed on Enter, asks before it is
+        /// sent; a path typed after the analysis and not analysed is refused.
+        /// </summary>
+        [Fact]
+        public void PU730FirmwarePageAsksBeforeAnOlderFileAndRefusesAnUnanalysedPath()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p600fw" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                string file = TarGz(dir, "PU730_V1.9.0.tar.gz", "hardware_version=\"{1.0}\"\nsoftware_version=\"V1.9.0\"\n");
+                string other = Path.Combine(dir, "PU730_V1.9.1.tar.gz");
+                File.Copy(file, other);
+                JToken device = dm.Start.Device("unit-fw").DeepClone();
+                device["SoftwareVersion"] = "V1.10.0";
+                var page = dm.Start.Invoke(() => ((PU730DeviceNode)dm.Start.Node(dm.Start.Device("unit-fw"))).AppSession.GetAppBean("PU730UpdateFirmwarePageControl").GetValue<PU730UpdateFirmwarePageControl>());
+                TextBox box(string name) => (TextBox)page.Controls.Find(name, true).Single();
+                Action upgrade = () => dm.Start.Invoke(() => { ((Button)page.Controls.Find("upgradeBtn", true).Single()).PerformClick(); return 0; });
+                dm.Start.Invoke(() =>
+                {
+                    page.Tag = device;
+                    page.RenderUI();
+                    box("fileTB").Text = file;
+                    typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box("fileTB"), new object[] { new KeyPressEventArgs('\r') });
+                    return 0;
+                });
+                WaitFor(() => dm.Start.Invoke(() => box("upgradeSoftwareVersionTB").Text == "V1.9.0"));
+                while (dm.Messages.TryTake(out string earlier)) { }
+                upgrade();
+                Assert.Equal("Question", dm.NextMessage());
+                dm.Start.Invoke(() => box("fileTB").Text = other);
+                upgrade();
+                Assert.Equal("Error", dm.NextMessage());
+                Assert.Null(dm.Devices.WaitFor("unit-fw (PU730): firmware", 2000));
             }
             finally { Directory.Delete(dir, true); }
         }

@@ -16,8 +16,8 @@ namespace Program.Tests.P600DeviceManager
     /// </summary>
     public sealed class P600Fixture : IDisposable
     {
-        public static readonly string[] Names = { "press-left", "press-move", "press-name", "press-fw", "batch-1", "batch-2", "io-modbus" };
-        public readonly StandInDevice Devices = new StandInDevice(Names.Select(name => (name.StartsWith("io-") ? "CI610:" : "PU620:") + name).ToArray());
+        public static readonly string[] Names = { "press-left", "press-move", "press-name", "press-fw", "batch-1", "batch-2", "io-modbus", "unit-fw", "unit-log" };
+        public readonly StandInDevice Devices = new StandInDevice(Names.Select(name => (name.StartsWith("io-") ? "CI610:" : name.StartsWith("unit-") ? "PU730:" : "PU620:") + name).ToArray());
         public readonly DeviceManagerStart Start = new DeviceManagerStart(DeviceManagerStart.Dcp);
 
         /// <summary>The titles of the message boxes the jobs showed, each closed as its user would.</summary>
