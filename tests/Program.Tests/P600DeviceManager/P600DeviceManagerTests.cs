@@ -181,6 +181,15 @@ namespace Program.Tests.P600DeviceManager
             var dx = read["LOC"]["ModuleList"].Single(m => m.Value<string>("PositionName") == "0");
             Assert.Equal("DX610", dx.Value<string>("ModuleTypeName"));
             Assert.Equal(Enumerable.Repeat("1", 16), dx["ChannelList"].Select(c => c.Value<string>("ChannelType")));
+            // A file the device refuses to overwrite: the save ends in an error.
+            string saved = dm.Devices.Folder("io-modbus") + "/sytavik/config/modbus_io.xml";
+            File.SetAttributes(saved, FileAttributes.ReadOnly);
+            try
+            {
+                dm.Request("/Remoter/UpdateChannelGroupList", new JObject { ["IPAddress"] = address, ["ModBusIO"] = read });
+                Assert.Equal("Error", dm.NextMessage());
+            }
+            finally { File.SetAttributes(saved, FileAttributes.Normal); }
         }
 
         static string TarGz(string dir, string name, string info)
@@ -293,6 +302,9 @@ namespace Program.Tests.P600DeviceManager
             while (dm.Messages.TryTake(out string earlier)) { }
             try
             {
+                // A device whose log folder is empty ends its job at once, and the next reading is served.
+                File.Delete(dm.Devices.Folder("batch-1") + "/sytavik/log/device.log");
+                dm.Request("/Remoter/PU620/GetDeviceLog", new JObject { ["IPAddress"] = dm.Address("batch-1"), ["DirectoryPath"] = dir });
                 dm.Request("/Remoter/PU620/GetDeviceLog", new JObject { ["IPAddress"] = dm.Address("press-left"), ["DirectoryPath"] = dir });
                 string copy = Path.Combine(dir, "device.log");
                 // The copy is readable once the download has closed it.
@@ -341,6 +353,79 @@ namespace Program.Tests.P600DeviceManager
                 Assert.Null(dm.Devices.WaitFor("unit-fw (PU730): firmware", 2000));
             }
             finally { Directory.Delete(dir, true); }
+        }
+
+        /// <summary>A PU730 whose log folder holds no bytes ends the job at once, so the next read copies the log.</summary>
+        [Fact]
+        public void ReadingAnEmptyPU730LogLetsTheNextReadCopyIt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p600log" + Guid.NewGuid().ToString("N"));
+            string log = dm.Devices.Folder("unit-log") + "/sytavik/log/device.log";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var param = new JObject { ["IPAddress"] = dm.Address("unit-log"), ["DirectoryPath"] = dir };
+                File.WriteAllText(log, "");
+                dm.Request("/Remoter/PU730/GetDeviceLog", param);
+                File.WriteAllText(log, "kept for the second read\n");
+                string copy = Path.Combine(dir, "device.log");
+                Func<string> read = () => { try { return File.ReadAllText(copy); } catch (IOException) { return ""; } };
+                WaitFor(() => { dm.Request("/Remoter/PU730/GetDeviceLog", param); Thread.Sleep(400); return read().Length > 0; });
+                Assert.Equal("kept for the second read\n", read());
+            }
+            finally { Directory.Delete(dir, true); }
+        }
+
+        /// <summary>
+        /// A PU730 upgrade whose upload fails (the device keeps an older file of that name that it won't let be
+        /// overwritten) ends in an error, and the device isn't told to install what it holds.
+        /// </summary>
+        [Fact]
+        public void PU730UpgradeWhoseUploadFailsEndsInAnErrorAndInstallsNothing()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p600fw" + Guid.NewGuid().ToString("N"));
+            string kept = dm.Devices.Folder("unit-fw") + "/sytavik/system_update/PU730_V2.0.0.tar.gz";
+            try
+            {
+                File.Copy(TarGz(Path.Combine(dir, "old"), "PU730_V2.0.0.tar.gz", "hardware_version=\"{1.0}\"\nsoftware_version=\"V1.5.0\"\n"), kept);
+                File.SetAttributes(kept, FileAttributes.ReadOnly);
+                string file = TarGz(dir, "PU730_V2.0.0.tar.gz", "hardware_version=\"{1.0}\"\nsoftware_version=\"V2.0.0\"\n");
+                while (dm.Messages.TryTake(out string earlier)) { }
+                dm.Request("/Remoter/PU730/UpgradeFirmware", new JObject { ["IPAddress"] = dm.Address("unit-fw"), ["FilePath"] = file });
+                Assert.Equal("Error", dm.NextMessage());
+                var detail = (JToken)dm.Request("/Remoter/PU730/GetDeviceDetail", dm.Address("unit-fw"));
+                Assert.Equal("V1.0.0", detail.Value<string>("SoftwareVersion"));
+            }
+            finally
+            {
+                File.Delete(kept);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>A CI610's log read from an empty log folder ends, so the next read is taken and copies the log.</summary>
+        [Fact]
+        public void ReadingAnEmptyCI610LogFolderEndsAndTheNextReadCopiesTheLog()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "p600log" + Guid.NewGuid().ToString("N"));
+            string log = dm.Devices.Folder("io-modbus") + "/sytavik/log/device.log";
+            Directory.CreateDirectory(dir);
+            File.Move(log, dir + ".log");
+            while (dm.Messages.TryTake(out string earlier)) { }
+            try
+            {
+                var param = new JObject { ["IPAddress"] = dm.Address("io-modbus"), ["DirectoryPath"] = dir };
+                dm.Request("/Remoter/CI610/GetDeviceLog", param);
+                File.Move(dir + ".log", log);
+                dm.Request("/Remoter/CI610/GetDeviceLog", param);
+                Assert.Equal("Question", dm.NextMessage());
+                Assert.Contains("started at " + dm.Address("io-modbus"), File.ReadAllText(Path.Combine(dir, "device.log")));
+            }
+            finally
+            {
+                if (File.Exists(dir + ".log")) { File.Move(dir + ".log", log); }
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

@@ -127,10 +127,11 @@ namespace ValriNia.P600.Remoter.Impl
                     error = false;
 
                     long total = fileList.Value<long>("TotalSize");
-                    // Zero bytes means nothing to download, so the task ends without a "Succeed"
-                    // status.
+                    // Zero bytes means nothing to download, so the task ends at once with a
+                    // "Succeed" status.
                     if (total < 1)
                     {
+                        parentTask.UpdateStatus("Succeed");
                         break;
                     }
 
@@ -1054,6 +1055,25 @@ namespace ValriNia.P600.Remoter.Impl
             if (childTask == null)
             {
                 log.Error("无法获取子任务");
+                return;
+            }
+
+            SftpClient ftpClient = TTParentHelper.GetSharedResource<SftpClient>(childTask, "SftpClient");
+            if (ftpClient == null)
+            {
+                log.Error("无法获取SFTP客户端");
+                childTask.UpdateStatus("Error");
+                return;
+            }
+
+            try
+            {
+                ftpClient.EndDownloadFile(param);
+            }
+            catch (Exception ex)
+            {
+                log.Error(ex, "文件下载失败");
+                childTask.UpdateStatus("Error");
                 return;
             }
 
