@@ -120,14 +120,13 @@ namespace ValriNia.P600.Remoter.Impl
             }
             
             // 解析数据
-            isError = false;
             ISnmpData resData = resVariable.Data;
             if (resData == null)
             {
                 log.Error("无法获取响应数据");
                 goto Complete;
             }
-            byte[] resDataByteArray = resData.ToBytes();
+            byte[] resDataByteArray = (resData as IP)?.GetRaw();
             if (resDataByteArray == null)
             {
                 log.Error("无法获取响应数据字节数组");
