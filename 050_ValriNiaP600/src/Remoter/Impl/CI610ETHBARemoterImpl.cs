@@ -141,9 +141,7 @@ namespace ValriNia.P600.Remoter.Impl
                 log.Error("无法获取响应数据");
                 goto finish;
             }
-            // ToBytes gives the encoded form of the value, so the bytes logged and wrapped below
-            // are the whole encoded value, not just the text.
-            var responseDataByteArray = tmpData.ToBytes();
+            var responseDataByteArray = (tmpData as Lextm.SharpSnmpLib.OctetString)?.GetRaw();
             if (responseDataByteArray == null)
             {
                 log.Error("无法获取响应数据字节数组");
@@ -180,9 +178,7 @@ namespace ValriNia.P600.Remoter.Impl
                 log.Error("无法获取MAC地址字符串");
                 goto finish;
             }
-            // sTarMACAddress is overwritten with the reply before the comparison, so any non-empty
-            // reply string gives true.
-            sTarMACAddress = sResponseMACAddress;
+            // The reply text is compared with the MAC address that was sent.
             if (sTarMACAddress == sResponseMACAddress)
             {
                 ret = true;
