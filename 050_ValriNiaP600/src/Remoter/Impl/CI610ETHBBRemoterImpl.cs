@@ -67,6 +67,11 @@ namespace ValriNia.P600.Remoter.Impl
 
             //根据ETH JSON对象生成对应的原始数据
             byte[] ETHRAW = GetRaw(ETHJSON);
+            if (ETHRAW == null)
+            {
+                //网络端口参数不合法
+                goto finish;
+            }
 
             //根据ETH的原始的数据获取对应的设置变量列表
             IList<Lextm.SharpSnmpLib.Variable> requestVariableList = GetRequestVariableList(ETHRAW);
@@ -109,7 +114,7 @@ finish:
         private byte[] GetRaw(JToken param)
         {
             //设置用的原始数据值
-            byte[] raw = new byte[12];
+            byte[] raw = null;
 
             string sIPAddress = null;    //IP地址
             string sSubNetMask = null;   //子网掩码
@@ -151,8 +156,8 @@ finish:
             catch (Exception e)
             {
                 log.Error(e, "IP地址不合法: IPAddress: {0}", sIPAddress);
-                // After a parse failure the jump to finish returns all twelve bytes as zero, even
-                // if earlier fields were valid.
+                // After a parse failure the jump to finish returns null, even if earlier fields
+                // were valid.
                 goto finish;
             }
 
@@ -194,7 +199,7 @@ finish:
                 goto finish;
             }
 
-            // IPv4 only; a 16-byte IPv6 result also returns the all-zero array.
+            // IPv4 only; a 16-byte IPv6 result also returns null.
             if(ipAddressBytes.Length != 4)
             {
                 goto finish;
@@ -220,6 +225,7 @@ finish:
                 goto finish;
             }
 
+            raw = new byte[12];
             //IP地址
             raw[0] = ipAddressBytes[0];
             raw[1] = ipAddressBytes[1];
@@ -388,9 +394,8 @@ finish:
             }
 
             int raw1Length = raw1.Length;
-            // When raw1 is non-empty, raw2 is not checked for null here, so a null reply fails at
-            // this point.
-            int raw2Length = raw2.Length;
+            // When raw1 is non-empty, a null raw2 counts as length zero and so does not match.
+            int raw2Length = raw2 == null ? 0 : raw2.Length;
 
             // Arrays match only when they have the same length and the same bytes in the same
             // order.
