@@ -106,7 +106,7 @@ namespace ValriNia.P600.Remoter.Impl
             addressData[2] = ipAddressBytes[2];
             addressData[3] = ipAddressBytes[3];
 
-            Lextm.SharpSnmpLib.ISnmpData ipSetData = Lextm.SharpSnmpLib.DataFactory.CreateSnmpData(addressData);
+            Lextm.SharpSnmpLib.ISnmpData ipSetData = new Lextm.SharpSnmpLib.IP(addressData);
 
             if (ipSetData == null)
             {
@@ -176,15 +176,15 @@ namespace ValriNia.P600.Remoter.Impl
                 log.Error("无法获取响应数据");
                 goto finish;
             }
-            var responseDataByteArray = tmpData.ToBytes();
+            var responseDataByteArray = (tmpData as Lextm.SharpSnmpLib.IP)?.GetRaw();
             if (responseDataByteArray == null)
             {
                 log.Error("无法获取响应数据字节数组");
                 goto finish;
             }
-            // The length is taken from the request bytes, so it is always 4 and the length check
-            // below never rejects the reply.
-            var responseDataByteArrayLength = addressData.Length;
+            // The length is taken from the reply bytes, so the length check below rejects a reply
+            // that does not carry exactly four bytes.
+            var responseDataByteArrayLength = responseDataByteArray.Length;
             StringBuilder logData = new StringBuilder("ResponseDataByteArray: [");
             if (responseDataByteArrayLength > 0)
             {
@@ -194,7 +194,7 @@ namespace ValriNia.P600.Remoter.Impl
                     {
                         logData.Append(", ");
                     }
-                    logData.Append(addressData[i].ToString());
+                    logData.Append(responseDataByteArray[i].ToString());
                 }
             }
             logData.Append("]");
