@@ -105,7 +105,7 @@ namespace ValriNia.P600.Remoter.Impl
             addressData[2] = maskAddress[2];
             addressData[3] = maskAddress[3];
 
-            Lextm.SharpSnmpLib.ISnmpData subNetMaskData = Lextm.SharpSnmpLib.DataFactory.CreateSnmpData(addressData);
+            Lextm.SharpSnmpLib.ISnmpData subNetMaskData = new Lextm.SharpSnmpLib.IP(addressData);
 
             if (subNetMaskData == null)
             {
@@ -175,7 +175,7 @@ namespace ValriNia.P600.Remoter.Impl
                 log.Error("无法获取响应数据");
                 goto finish;
             }
-            var responseDataByteArray = tmpData.ToBytes();
+            var responseDataByteArray = (tmpData as Lextm.SharpSnmpLib.IP)?.GetRaw();
             if (responseDataByteArray == null)
             {
                 log.Error("无法获取响应数据字节数组");
