@@ -106,9 +106,8 @@ namespace ValriNia.P600.Remoter.Impl
             addressData[2] = gatewayAddress[2];
             addressData[3] = gatewayAddress[3];
 
-            // The four raw bytes are handed to DataFactory.CreateSnmpData, which builds the SNMP
-            // value sent in the set request.
-            Lextm.SharpSnmpLib.ISnmpData gateWayData = Lextm.SharpSnmpLib.DataFactory.CreateSnmpData(addressData);
+            // The four raw bytes are wrapped as an SNMP IpAddress value sent in the set request.
+            Lextm.SharpSnmpLib.ISnmpData gateWayData = new Lextm.SharpSnmpLib.IP(addressData);
 
             if(gateWayData == null)
             {
@@ -178,9 +177,7 @@ namespace ValriNia.P600.Remoter.Impl
                 log.Error("无法获取响应数据");
                 goto finish;
             }
-            // ToBytes returns the value's encoded bytes, not only its payload, so the length check
-            // below depends on how the device's reply encodes.
-            var responseDataByteArray = tmpData.ToBytes();
+            var responseDataByteArray = (tmpData as Lextm.SharpSnmpLib.IP)?.GetRaw();
             if (responseDataByteArray == null)
             {
                 log.Error("无法获取响应数据字节数组");
