@@ -427,10 +427,9 @@ namespace ValriNia.P600.Remoter.Impl
                 var Device = Row.Tag as JToken;
                 if (Device == null)
                 {
-                    // This returns null like an empty queue, so OnChildTaskOver marks the parent
-                    // Succeed and stops at this row.
+                    // This row is skipped and the next queued row is tried instead.
                     log.Error("无法获取需要升级的设备");
-                    return null;
+                    return CreateSubTask();
                 }
 
                 //获取升级地设备IP地址
@@ -438,7 +437,7 @@ namespace ValriNia.P600.Remoter.Impl
                 if (string.IsNullOrEmpty(IPAddress))
                 {
                     log.Error("无法获取需要升级固件的设备的IP地址");
-                    return null;
+                    return CreateSubTask();
                 }
 
                 //创建SubInstance
@@ -722,8 +721,8 @@ namespace ValriNia.P600.Remoter.Impl
                 return;
             }
 
-            // Null here covers both an empty queue and a bad row; either way the whole batch ends
-            // as Succeed.
+            // Null here means no queued row is left to process, so the whole batch ends as
+            // Succeed.
             TorvoLin.Common.TATK.ITTInstance SubInstance = CreateSubTask();
             if (SubInstance == null)
             {
@@ -782,6 +781,12 @@ namespace ValriNia.P600.Remoter.Impl
         {
             // This runs on the SFTP library's callback thread, not the UI thread.
             log.Debug("文件上传完成...");
+            // SSH.NET can end a failed upload on the thread that began it, which holds the task's
+            // lock: the end is then handled on a thread of its own, which waits for that lock.
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnUploadCompleted))
+            {
+                return;
+            }
 
             if (param == null)
             {
@@ -807,11 +812,28 @@ namespace ValriNia.P600.Remoter.Impl
                 return;
             }
 
-            // This locks the class-wide lockObj rather than TaskLockObj, so completions are
-            // serialized against parent creation and cleanup.
-            lock (lockObj)
+            // The child's own lock: a transfer that ends at once waits here until its start has
+            // finished.
+            lock (TaskLockObj)
             {
                 bool IsError = true;
+
+                //结束SFTP上传
+                var _SftpClient = TTResourceHelper.GetResource<SftpClient>(TaskInstance, "SftpClient");
+                if (_SftpClient == null)
+                {
+                    log.Error("无法获取SFTP客户端");
+                    goto Complete;
+                }
+                try
+                {
+                    _SftpClient.EndUploadFile(param);
+                }
+                catch (Exception ex)
+                {
+                    log.Error(ex, "固件升级文件SFTP传输失败");
+                    goto Complete;
+                }
 
                 //获取远程设备固件升级文件存储路径
                 var RemoteFilePath = TTParentHelper.GetSharedResource<string>(TaskInstance, "RemoteFilePath");
