@@ -175,10 +175,15 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 else
                 {
-                    // For any other type, the first eight bytes of the encoded value are taken as
-                    // a raw Int64, without unit conversion.
-                    var t = BitConverter.ToInt64(respDataBytes, 0);
-                    runningTime = t;
+                    // For any other type, an Integer32 value is taken as a raw Int64, without
+                    // unit conversion.
+                    var integer32 = respData as Integer32;
+                    if (integer32 == null)
+                    {
+                        log.Error("无法解析已运行时间");
+                        goto Result;
+                    }
+                    runningTime = integer32.ToInt32();
                 }
             }
 
