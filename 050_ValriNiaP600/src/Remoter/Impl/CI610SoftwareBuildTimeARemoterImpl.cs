@@ -144,7 +144,7 @@ namespace ValriNia.P600.Remoter.Impl
                                     else
                                     {
                                         //获取数据字节数组
-                                        byte[] responseDataByteArray = data.ToBytes();
+                                        byte[] responseDataByteArray = (data as OctetString)?.GetRaw();
                                         //如果无法获取数据字节数组
                                         if (responseDataByteArray == null)
                                         {
@@ -179,8 +179,8 @@ namespace ValriNia.P600.Remoter.Impl
                                             //尝试实例化数据字节对象
                                             try
                                             {
-                                                // The bytes come from data.ToBytes(), so this wraps
-                                                // the encoded data rather than the value alone.
+                                                // The bytes are the OctetString's content, without
+                                                // its type and length.
                                                 value = new OctetString(responseDataByteArray);
                                             }
                                             //捕捉数据字节对象实例化过程的异常
