@@ -223,12 +223,16 @@ namespace ValriNia.P600.Remoter.Impl
                                             else
                                             {
                                                 //解析系统时间
-                                                int sysTime = BitConverter.ToInt32(responseDataByteArray, 0);
-                                                // BitConverter.ToInt32 reads the first 4 bytes in
-                                                // machine byte order, which is little-endian on x86.
-                                                // It needs at least 4 bytes. The int is widened to
-                                                // long with no epoch conversion.
-                                                result = sysTime;
+                                                Integer32 integer32 = data as Integer32;
+                                                if (integer32 == null)
+                                                {
+                                                    log.Error("无法获取32位整数对象");
+                                                    //跳出语句
+                                                    break;
+                                                }
+                                                // The int is widened to long with no epoch
+                                                // conversion.
+                                                result = integer32.ToInt32();
                                             }
                                         }
                                     }
