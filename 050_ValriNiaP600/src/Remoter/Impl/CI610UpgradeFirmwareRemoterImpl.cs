@@ -524,6 +524,12 @@ namespace ValriNia.P600.Remoter.Impl
         private void OnUploadCompleted(IAsyncResult param)
         {
             log.Debug("文件上传完成...");
+            // SSH.NET can end a failed upload on the thread that began it, which holds the task's
+            // lock: the end is then handled on a thread of its own, which waits for that lock.
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnUploadCompleted))
+            {
+                return;
+            }
             if (param == null)
             {
                 goto __out__;
@@ -543,9 +549,9 @@ namespace ValriNia.P600.Remoter.Impl
                 taskInstance.Shutdown();
                 goto __out__;
             }
-            // This takes the same lockObj that guards __Instance, so the SNMP step cannot overlap
-            // OnTaskOver clearing the slot or GetInstance creating the next task.
-            lock(lockObj)
+            // The task's own lock: a transfer that ends at once waits here until its start has
+            // finished.
+            lock(taskLock)
             {
                 //获取资源
                 TTCheckHelper.UpdateEnable(taskInstance, false);
@@ -553,6 +559,21 @@ namespace ValriNia.P600.Remoter.Impl
                 var isError = true;
                 for (; ; )
                 {
+                    var sftpClient = TTResourceHelper.GetResource<SftpClient>(taskInstance, "SftpClient");
+                    if (sftpClient == null)
+                    {
+                        log.Error("无法获取SFTP客户端");
+                        break;
+                    }
+                    try
+                    {
+                        sftpClient.EndUploadFile(param);
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error(ex, "固件升级文件上传失败");
+                        break;
+                    }
                     // These values are read through TTResourceHelper on the instance that came
                     // with the callback, not through __Instance.
                     var remoteFilePath = TTResourceHelper.GetResource<String>(taskInstance, "RemoteFilePath");
