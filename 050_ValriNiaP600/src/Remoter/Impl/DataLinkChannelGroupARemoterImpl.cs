@@ -142,6 +142,8 @@ namespace ValriNia.P600.Remoter.Impl {
 
             timeoutChecker.Total = 1200;                    // 设定超时总时长
 
+            task.AddObject(timeoutChecker);
+
             #endregion
 
             #region 2. 主工作器
