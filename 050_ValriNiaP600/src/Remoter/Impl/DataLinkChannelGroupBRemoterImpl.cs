@@ -90,6 +90,7 @@ namespace ValriNia.P600.Remoter.Impl
             timeout.IsError = true;
             timeout.BackWait = false;
             timeout.Total = 20 * 60;
+            instance.AddObject(timeout);
 
             // 创建并添加主任务工作者
             ITTMainWorker main = new TTMainWorkerImpl();
@@ -123,6 +124,7 @@ namespace ValriNia.P600.Remoter.Impl
             {
                 // SFTP传输任务的异步操作状态
                 IAsyncResult result = null;
+                bool serviceStopped = false;
 
                 // 获取资源工作者
                 ITTResourceWorker resource = null;
@@ -161,9 +163,11 @@ namespace ValriNia.P600.Remoter.Impl
                 if (!CloseRemoteModBusService(instance))
                 {
                     // The service is stopped before the upload, so the file is replaced while
-                    // nothing is using it. It is restarted only from OnUploadCompleted.
+                    // nothing is using it. It is restarted from OnUploadCompleted, or below if a
+                    // later step fails.
                     goto ERROR;
                 }
+                serviceStopped = true;
 
                 // 3. 创建SFTP客户端
                 SftpClient sftp = OpenSftpClient(instance);
@@ -189,6 +193,10 @@ namespace ValriNia.P600.Remoter.Impl
                 // 出现任何异常就停止任务
                 if (result == null)
                 {
+                    if (serviceStopped)
+                    {
+                        RestartRemoteModBusService(instance);
+                    }
                     instance.UpdateStatus("Error");
                 }
             }
@@ -540,6 +548,27 @@ namespace ValriNia.P600.Remoter.Impl
         }
 
         /// <summary>
+        /// 重新启动远程设备上的Modbus服务
+        /// </summary>
+        /// <param name="param">任务实例对象</param>
+        private void RestartRemoteModBusService(object param)
+        {
+            string ipAddress = TTResourceHelper.GetResource<string>(param, "IPAddress");
+            try
+            {
+                Messenger.Set(VersionCode.V1,
+                    new IPEndPoint(IPAddress.Parse(ipAddress), 161),
+                    new OctetString("<snmp-community>"),
+                    new List<Variable>() { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.7.2"), new OctetString("restart")) },
+                    3000);
+            }
+            catch (Exception ex)
+            {
+                log.Error(ex, "无法重启远程设备上的MODBUS服务");
+            }
+        }
+
+        /// <summary>
         /// 释放XML文件内存流对象
         /// </summary>
         /// <param name="ms">XML文件内存流对象</param>
@@ -856,6 +885,13 @@ namespace ValriNia.P600.Remoter.Impl
         {
             log.Debug("文件上传完成...");
 
+            // SSH.NET can end a failed upload on the thread that began it, which holds the task's
+            // lock: the end is then handled on a thread of its own, which waits for that lock.
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnUploadCompleted))
+            {
+                return;
+            }
+
             if (param == null)
             {
                 goto END;
@@ -894,6 +930,17 @@ namespace ValriNia.P600.Remoter.Impl
             {
                 // 重新启动远程设备中运行的Modbus IO服务
                 string restartResult = null;
+                bool uploaded = true;
+                try
+                {
+                    SftpClient sftpClient = TTResourceHelper.GetResource<SftpClient>(instance, "SftpClient");
+                    sftpClient.EndUploadFile(param);
+                }
+                catch (Exception ex)
+                {
+                    log.Error(ex, "MODBUS组态文件SFTP传输失败");
+                    uploaded = false;
+                }
 
                 // 禁止主动断开连接
                 TTCheckHelper.UpdateEnable(instance, false);
@@ -981,7 +1028,7 @@ namespace ValriNia.P600.Remoter.Impl
             // an echoed "restart" gives "Succeed".
             ERROR:
                 // 检查重新启动远程设备中运行的Modbus IO服务结果
-                if (restartResult == "restart")
+                if (uploaded && restartResult == "restart")
                 {
                     instance.UpdateStatus("Succeed");
                 }
