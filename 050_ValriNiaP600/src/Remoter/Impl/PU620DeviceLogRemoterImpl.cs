@@ -104,11 +104,12 @@ namespace ValriNia.P600.Remoter.Impl
                             break;
                         }
                         // From here on the task is no longer marked Failed. An empty listing ends
-                        // quietly, without a child task being started.
+                        // it as succeeded, without a child task being started.
                         pass = false;
                         long totalSize = fileTotal.Value<long>("TotalSize");
                         if(totalSize < 1)
                         {
+                            task.UpdateStatus("Succeed");
                             break;//结束任务，暂时没有文件
                         }
                         // The parent task is passed in so that the same handler that later
@@ -881,6 +882,17 @@ namespace ValriNia.P600.Remoter.Impl
             if (subTask == null)
             {
                 log.Error("无法获取子任务");
+                return;
+            }
+            try
+            {
+                SftpClient client = TTParentHelper.GetSharedResource<SftpClient>(subTask, "SftpClient");
+                client.EndDownloadFile(param);
+            }
+            catch (Exception ex)
+            {
+                log.Error(ex, "文件下载失败");
+                subTask.UpdateStatus("Error");
                 return;
             }
             JToken file = TTResourceHelper.GetResource<JToken>(subTask, "File");
