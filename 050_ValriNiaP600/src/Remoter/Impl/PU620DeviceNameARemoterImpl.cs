@@ -123,7 +123,7 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                byte[] responseDataByteArray = responseData.ToBytes();
+                byte[] responseDataByteArray = (responseData as OctetString)?.GetRaw();
 
                 if(responseDataByteArray == null)
                 {
