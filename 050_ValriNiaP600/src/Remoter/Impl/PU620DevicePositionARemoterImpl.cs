@@ -161,10 +161,9 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 else
                 {
-                    // Any other type is read as a 32-bit integer from the first four payload bytes
-                    // in machine byte order. BitConverter throws if there are fewer than four
-                    // bytes.
-                    result_devicePosition = BitConverter.ToInt32(responseDataByteArray, 0).ToString();
+                    // Any other type carries no position, so DevicePosition stays null.
+                    log.Error("响应数据类型不是Integer32: {0}", responseData.TypeCode);
+                    break;
                 }
 
             } while (false);
