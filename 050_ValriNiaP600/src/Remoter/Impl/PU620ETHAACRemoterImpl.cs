@@ -114,10 +114,6 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
                 
-                // From here on, Error is already false, so the checks on data that follow end with
-                // Error=false and a null IPAddress.
-                err = false;
-
                 ISnmpData data = item1.Data;
 
                 if (data == null)
@@ -126,9 +122,8 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                // ToBytes returns the BER encoding of the value, which includes the tag and length
-                // bytes in front of the content.
-                byte[] byteArr = data.ToBytes();
+                // GetRaw gives the address's own bytes, without the value's tag and length.
+                byte[] byteArr = (data as IP)?.GetRaw();
 
                 if(byteArr == null)
                 {
@@ -154,7 +149,7 @@ namespace ValriNia.P600.Remoter.Impl
                 sb.Append("]");
                 log.Debug(sb.ToString());
 
-                // Only an encoding of exactly four bytes goes on to be read as an address.
+                // Only exactly four bytes go on to be read as an address.
                 if (length != 4)
                 {
                     log.Error("响应数据字节数组长度异常: ResponseDataByteArrayLength: {0}", length);
