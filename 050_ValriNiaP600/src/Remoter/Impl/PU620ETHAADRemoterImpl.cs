@@ -112,10 +112,6 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                // Error is cleared here, so the failures on data below return Error=false with a
-                // null SubNetMask.
-                err = false;
-
                 ISnmpData data = item1.Data;
 
                 if (data == null)
@@ -124,8 +120,8 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                // ToBytes returns the BER-encoded value, with its tag and length bytes included.
-                byte[] byteArr = data.ToBytes();
+                // GetRaw gives the address's own bytes, without the value's tag and length.
+                byte[] byteArr = (data as IP)?.GetRaw();
 
                 if (byteArr == null)
                 {
