@@ -112,10 +112,6 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                // Error is cleared here, so failures further on return Error=false with a null
-                // Gateway.
-                err = false;
-
                 ISnmpData data = item1.Data;
 
                 if (data == null)
@@ -124,8 +120,8 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                // ToBytes returns the BER encoding of the value, header bytes included.
-                byte[] byteArr = data.ToBytes();
+                // GetRaw gives the address's own bytes, without the value's tag and length.
+                byte[] byteArr = (data as IP)?.GetRaw();
 
                 if (byteArr == null)
                 {
@@ -151,7 +147,7 @@ namespace ValriNia.P600.Remoter.Impl
                 sb.Append("]");
                 log.Debug(sb.ToString());
 
-                // Only a four-byte encoding is read as an address.
+                // Only a four-byte value is read as an address.
                 if (length != 4)
                 {
                     log.Error("响应数据字节数组长度异常: ResponseDataByteArrayLength: {0}", length);
