@@ -83,7 +83,7 @@ namespace ValriNia.P600.Remoter.Impl
                 // MAC地址
                 JToken macResult = ETHAService.GetMACAddress(param);
 
-                if(ethResult == null)
+                if(macResult == null)
                 {
                     break;
                 }

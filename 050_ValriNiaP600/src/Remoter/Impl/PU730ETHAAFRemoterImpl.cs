@@ -59,7 +59,7 @@ namespace ValriNia.P600.Remoter.Impl
             subNetMask = jETHB.Value<String>("SubNetMask");
             gateway = jETHB.Value<String>("Gateway");
             JToken jMACAddress = this.ETHAService.GetMACAddress(param);
-            if (jETHB == null)
+            if (jMACAddress == null)
                 goto FINISH;
             bool errorMacAddress = jMACAddress.Value<bool>("Error");
             if (errorMacAddress)
