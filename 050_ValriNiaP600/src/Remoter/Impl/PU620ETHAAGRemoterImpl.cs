@@ -119,7 +119,7 @@ namespace ValriNia.P600.Remoter.Impl
                 // MAC地址
                 JToken macResult = ETHAService.GetMACAddress(param);
 
-                if (ipaddressResult == null)
+                if (macResult == null)
                 {
                     break;
                 }

@@ -75,7 +75,7 @@ namespace ValriNia.P600.Remoter.Impl
                 goto FINISH;
             gateway = jGateway.Value<String>("Gateway");
             JToken jMACAddress = this.ETHAService.GetMACAddress(param);
-            if (jIPAddress == null)
+            if (jMACAddress == null)
                 goto FINISH;
             bool errorMacAddress = jMACAddress.Value<bool>("Error");
             if (errorMacAddress)
