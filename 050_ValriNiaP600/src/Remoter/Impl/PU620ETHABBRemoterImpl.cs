@@ -42,9 +42,12 @@ namespace ValriNia.P600.Remoter.Impl {
             }
 
 			JToken ethToken = param["ETH"];
-			// GetRaw never returns null; invalid or non-IPv4 input yields a 12-byte array that is
-			// still zero-filled, and that array is what gets sent.
+			// GetRaw returns null when a value cannot be parsed, and nothing is sent; non-IPv4 input
+			// yields a 12-byte array that is still zero-filled, and that array is what gets sent.
 			byte[] raw = GetRaw(ethToken);
+			if (raw == null) {
+				goto end;
+			}
 			IList<Variable> requestVariableList = GetRequestVariableList(raw);
 			IList<Variable> resultList = null;
             try {
@@ -93,6 +96,7 @@ namespace ValriNia.P600.Remoter.Impl {
 				ipAddress_p = IPAddress.Parse(ipAddress);
 			} catch (Exception e) {
 				log.Error(e, "IP地址不合法: IPAddress: {0}", ipAddress);
+				r = null;
 				goto end;
 			}
 			IPAddress subNetMask_p = null;
@@ -100,6 +104,7 @@ namespace ValriNia.P600.Remoter.Impl {
 				subNetMask_p = IPAddress.Parse(subNetMask);
 			} catch (Exception e) {
 				log.Error(e, "子网掩码不合法: SubNetMask: {0}", subNetMask);
+				r = null;
 				goto end;
 			}
 			IPAddress gateway_p = null;
@@ -107,6 +112,7 @@ namespace ValriNia.P600.Remoter.Impl {
 				gateway_p = IPAddress.Parse(gateway);
 			} catch (Exception e) {
 				log.Error(e, "网关不合法: Gateway: {0}", gateway);
+				r = null;
 				goto end;
 			}
 			
