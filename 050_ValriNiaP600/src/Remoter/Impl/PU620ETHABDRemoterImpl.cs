@@ -70,7 +70,7 @@ namespace ValriNia.P600.Remoter.Impl {
 			bytes_2[1] = bytes_1[1];
 			bytes_2[2] = bytes_1[2];
 			bytes_2[3] = bytes_1[3];
-            ISnmpData iSnmpData = DataFactory.CreateSnmpData(bytes_2);
+            ISnmpData iSnmpData = new IP(bytes_2);
             if (iSnmpData == null) {
                 goto end;
             }
@@ -118,21 +118,20 @@ namespace ValriNia.P600.Remoter.Impl {
 				log.Error("无法获取响应数据");
 				goto end;
 			}
-			byte[] bytes = responseData.ToBytes();
+			byte[] bytes = (responseData as IP)?.GetRaw();
 			if (bytes == null) {
 				log.Error("无法获取响应数据字节数组");
 				goto end;
 			}
-			// Count, the log output and the length check all use the sent array, whose length is
-			// always 4, so the length check never fails.
-			int count = bytes_2.Length;
+			// Count, the log output and the length check all use the reply array.
+			int count = bytes.Length;
 			StringBuilder logsb = new StringBuilder("ResponseDataByteArray: [");
 			if (count > 0) {
 				for (int i = 0; i < count; i++) {
 					if (i > 0) {
 						logsb.Append(", ");
 					}
-					logsb.Append(bytes_2[i].ToString());
+					logsb.Append(bytes[i].ToString());
 				}
 			}
 			logsb.Append("]");
@@ -145,8 +144,7 @@ namespace ValriNia.P600.Remoter.Impl {
 			bool isEQ = true;
 			for (int i = 0; i < 4; i++) {
 				byte b1 = bytes_2[i];
-				// Reads the reply bytes by index; if the reply has fewer than four bytes, this
-				// throws.
+				// Reads the reply bytes by index; the length check above ensures four bytes.
 				byte b2 = bytes[i];
 				if (b1 == b2) {
 				} else {
