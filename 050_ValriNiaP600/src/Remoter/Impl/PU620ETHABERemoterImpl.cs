@@ -70,7 +70,7 @@ namespace ValriNia.P600.Remoter.Impl {
 			bytes_2[1] = bytes_1[1];
 			bytes_2[2] = bytes_1[2];
 			bytes_2[3] = bytes_1[3];
-            ISnmpData iSnmpData = DataFactory.CreateSnmpData(bytes_2);
+            ISnmpData iSnmpData = new IP(bytes_2);
             if (iSnmpData == null) {
                 goto end;
             }
@@ -118,7 +118,7 @@ namespace ValriNia.P600.Remoter.Impl {
 				log.Error("无法获取响应数据");
 				goto end;
 			}
-			byte[] bytes = responseData.ToBytes();
+			byte[] bytes = (responseData as IP)?.GetRaw();
 			if (bytes == null) {
 				log.Error("无法获取响应数据字节数组");
 				goto end;
@@ -136,9 +136,6 @@ namespace ValriNia.P600.Remoter.Impl {
 			logsb.Append("]");
 			log.Debug(logsb.ToString());
 
-			// Unlike the IP and mask services, this service checks the actual length of the reply,
-			// so a reply of any length other than four bytes is rejected before the byte
-			// comparison.
 			if (count != 4) {
 				log.Error("响应数据字节数组长度异常: ResponseDataByteArrayLength: {0}", count);
 				goto end;
