@@ -18,7 +18,7 @@ namespace ValriNia.P600.Remoter.Impl
     {
         // Tag Method : Gateway
         // OID: 1.3.6.1.4.1.99619.2.2.3.5
-        // Type : OctetString (16 Bit)
+        // Type : IpAddress
         // Description : 网关   byte[] (4)
 
         // auto generate 20240415 14:05 =========================================
@@ -33,8 +33,7 @@ namespace ValriNia.P600.Remoter.Impl
         public JToken GetGateway(string param)
         {
             log.Debug("获取网关...");
-            // Error is true only for a bad input address, a failed request or an OID mismatch;
-            // later data problems give Error false with a null Gateway.
+            // Error is cleared only once the gateway has been read.
             bool getError = true;
             // must string
             string gateway = null;
@@ -126,7 +125,6 @@ namespace ValriNia.P600.Remoter.Impl
                 log.Error("请求方法和响应方法不同: {RequestMethod: [{0}], ResponseMethod: [{1}]}", method, responseMethodString);
                 goto L;
             }
-            getError = false;
 
             ISnmpData data = responseVariable.Data;
             if (data == null)
@@ -135,9 +133,8 @@ namespace ValriNia.P600.Remoter.Impl
                 goto L;
             }
 
-            // ToBytes is the full encoded SNMP value, not the raw content bytes, and its length is
-            // what gets checked against 4 below.
-            byte[] responseData = data.ToBytes();
+            // GetRaw gives the address's own bytes, and their length is checked against 4 below.
+            byte[] responseData = (data as IP)?.GetRaw();
             if (responseData == null)
             {
                 log.Error("无法获取响应数据字节数组");
