@@ -98,7 +98,7 @@ namespace ValriNia.P600.Remoter.Impl
             // 获取MAC地址
             ////////////////////////////////////////////////
             JToken getMACAddress = ETHAService.GetMACAddress(param);
-            if (getETH == null)
+            if (getMACAddress == null)
             {
                 goto L;
             }
