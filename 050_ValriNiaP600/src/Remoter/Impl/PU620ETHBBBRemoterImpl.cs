@@ -69,6 +69,7 @@ namespace ValriNia.P600.Remoter.Impl
 
                 //Request
                 byte[] requestRaw = this.GetRaw(ethData);
+                if (requestRaw == null) goto E2;
                 // requestRaw is kept so the reply can be compared against exactly what was sent.
                 IList<Variable> requestVariableList = this.GetRequestVariableList(requestRaw);
 
@@ -145,7 +146,7 @@ namespace ValriNia.P600.Remoter.Impl
             catch (Exception ex)
             {
                 log.Error(ex, "IP地址不合法: IPAddress: {0}", ipAddressString);
-                goto E2;
+                return null;
             }
 
             //Parse SubNetMask
@@ -157,7 +158,7 @@ namespace ValriNia.P600.Remoter.Impl
             catch (Exception ex)
             {
                 log.Error(ex, "子网掩码不合法: SubNetMask: {0}", subNetMaskString);
-                goto E2;
+                return null;
             }
             //Parse Gateway
             IPAddress gateway = null;
@@ -168,15 +169,16 @@ namespace ValriNia.P600.Remoter.Impl
             catch (Exception ex)
             {
                 log.Error(ex, "网关不合法: Gateway: {0}", gatewayString);
-                goto E2;
+                return null;
             }
 
             //IP地址
             byte[] ipAddresses = ipAddress.GetAddressBytes();
             byte[] subNetMasks = subNetMask.GetAddressBytes();
             byte[] gateways = gateway.GetAddressBytes();
-            // Copying starts only after all three values have parsed and checked out. Any failure
-            // leaves all 12 bytes zero, and that array is still returned.
+            // Copying starts only after all three values have parsed and checked out. A parse
+            // failure returns null; any failed check below leaves all 12 bytes zero, and that
+            // array is still returned.
             if (ipAddresses == null) goto E2;
             // An IPv6 address gives 16 bytes and is rejected, because only four bytes per field
             // fit the layout.
