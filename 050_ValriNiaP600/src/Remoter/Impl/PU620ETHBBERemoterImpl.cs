@@ -93,7 +93,7 @@ namespace ValriNia.P600.Remoter.Impl
                 requestData[2] = address2Bytes[2];
                 requestData[3] = address2Bytes[3];
 
-                ISnmpData data = DataFactory.CreateSnmpData(requestData);
+                ISnmpData data = new IP(requestData);
                 if (data == null)
                 {
                     break;
@@ -164,7 +164,7 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                var responseDataByteArray = responseData.ToBytes();
+                var responseDataByteArray = (responseData as IP)?.GetRaw();
                 if (responseDataByteArray == null)
                 {
                     log.Error("无法获取响应数据字节数组");
