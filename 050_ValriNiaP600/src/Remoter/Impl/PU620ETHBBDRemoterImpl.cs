@@ -99,9 +99,8 @@ namespace ValriNia.P600.Remoter.Impl
                 ipAddressByteArray3[1] = ipAddressByteArray[1];
                 ipAddressByteArray3[2] = ipAddressByteArray[2];
                 ipAddressByteArray3[3] = ipAddressByteArray[3];
-                // The SNMP value is built from the four mask bytes through DataFactory. A null
-                // result aborts before any network traffic.
-                ISnmpData requestData2 = DataFactory.CreateSnmpData(ipAddressByteArray3);
+                // The SNMP value is an IP address value of the four mask bytes.
+                ISnmpData requestData2 = new IP(ipAddressByteArray3);
                 if (requestData2 == null) goto E2;
 
 
@@ -169,13 +168,13 @@ namespace ValriNia.P600.Remoter.Impl
                     log.Error("无法获取响应数据");
                     goto E2;
                 }
-                byte[] responseDataByteArray = responseData2.ToBytes();
+                byte[] responseDataByteArray = (responseData2 as IP)?.GetRaw();
                 if (responseDataByteArray == null)
                 {
                     log.Error("无法获取响应数据字节数组");
                     goto E2;
                 }
-                int responseDataByteArrayLength = ipAddressByteArray3.Length;
+                int responseDataByteArrayLength = responseDataByteArray.Length;
                 StringBuilder sb = new StringBuilder("ResponseDataByteArray: [");
                 if (responseDataByteArrayLength > 0)
                 {
@@ -185,7 +184,7 @@ namespace ValriNia.P600.Remoter.Impl
                         {
                             sb.Append(", ");
                         }
-                        sb.Append(ipAddressByteArray3[x].ToString());
+                        sb.Append(responseDataByteArray[x].ToString());
                     }
                 }
                 sb.Append("]");
