@@ -855,6 +855,12 @@ namespace ValriNia.P600.Remoter.Impl
         private void OnUploadCompleted(IAsyncResult param)
         {
             log.Debug("文件上传完成...");
+            // SSH.NET can end a failed upload on the thread that began it, which holds the task's
+            // lock: the end is then handled on a thread of its own, which waits for that lock.
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnUploadCompleted))
+            {
+                return;
+            }
 
             // 判断参数
             if (param == null)
@@ -881,10 +887,29 @@ namespace ValriNia.P600.Remoter.Impl
             }
 
             var blnResult = false;
-            lock (lockObj)
+            lock (objSubLockObj)
             {
                 // 设置默认处理状态为错误
                 blnResult = true;
+
+                // 结束异步传输
+                var objSftpClient = TTResourceHelper.GetResource<SftpClient>(objSubTask, "SftpClient");
+                if (objSftpClient == null)
+                {
+                    log.Error("无法获取SFTP客户端");
+
+                    goto Over;
+                }
+                try
+                {
+                    objSftpClient.EndUploadFile(param);
+                }
+                catch (Exception e)
+                {
+                    log.Error(e, "固件升级文件SFTP传输失败");
+
+                    goto Over;
+                }
 
                 // 获取远程设备固件升级文件存储路径
                 var strRemoteFilePath = TTParentHelper.GetSharedResource<string>(objSubTask, "RemoteFilePath");
