@@ -100,7 +100,7 @@ namespace ValriNia.P600.Remoter.Impl
                                         if (responseData != null)
                                         {
                                             //&: 返回数据的字节数组表述
-                                            byte[] responseDataByteArray = responseData.ToBytes();
+                                            byte[] responseDataByteArray = (responseData as OctetString)?.GetRaw();
                                             if (responseDataByteArray != null)
                                             {
                                                 //打印reponseDataByteArray
