@@ -175,10 +175,8 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 else
                 {
-                    // For any other type, the first eight bytes of the encoded value are taken as
-                    // a raw Int64, without unit conversion.
-                    var t = BitConverter.ToInt64(respDataBytes, 0);
-                    runningTime = t;
+                    // Any other type carries no running time, so RunningTime stays 0.
+                    log.Error("无法识别的已运行时间数据类型: {0}", respData.TypeCode);
                 }
             }
 
