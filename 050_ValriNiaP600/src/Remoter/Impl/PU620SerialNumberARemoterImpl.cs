@@ -124,7 +124,7 @@ namespace ValriNia.P600.Remoter.Impl
                     goto Result;
                 }
 
-                var respDataBytes = respData.ToBytes();
+                var respDataBytes = (respData as OctetString)?.GetRaw();
                 if (respDataBytes == null)
                 {
                     log.Error("无法获取响应数据字节数组");
