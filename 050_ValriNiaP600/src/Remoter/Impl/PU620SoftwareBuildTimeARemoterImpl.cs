@@ -121,9 +121,9 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                // ToBytes gives the full encoded data, which is then wrapped again as an octet
-                // string before being read as UTF-8 text.
-                var responseBytes = responseObj.ToBytes();
+                // For an octet string the raw content bytes are taken, which are then wrapped again
+                // as an octet string before being read as UTF-8 text.
+                var responseBytes = (responseObj as OctetString)?.GetRaw();
                 if (responseBytes == null)
                 {
                     log.Error("无法获取响应数据字节数组");
