@@ -148,7 +148,7 @@ namespace ValriNia.P600.Remoter.Impl
                                     else
                                     {
                                         //获取数据字节数组
-                                        byte[] responseDataByteArray = data.ToBytes();
+                                        byte[] responseDataByteArray = (data as OctetString)?.GetRaw();
                                         //如果无法获取数据字节数组
                                         if (responseDataByteArray == null)
                                         {
@@ -184,8 +184,8 @@ namespace ValriNia.P600.Remoter.Impl
                                             //尝试实例化数据字节对象
                                             try
                                             {
-                                                // The bytes come from data.ToBytes(), so this wraps
-                                                // the encoded data rather than the value alone.
+                                                // For an OctetString response the bytes are its raw
+                                                // value, so this wraps the value alone.
                                                 value = new OctetString(responseDataByteArray);
                                             }
                                             //捕捉数据字节对象实例化过程的异常
