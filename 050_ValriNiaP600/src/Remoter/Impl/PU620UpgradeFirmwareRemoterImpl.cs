@@ -611,6 +611,12 @@ namespace ValriNia.P600.Remoter.Impl
         void OnUploadCompleted(IAsyncResult param)
         {
             log.Debug("文件上传完成...");
+            // SSH.NET can end a failed upload on the thread that began it, which holds the task's
+            // lock: the end is then handled on a thread of its own, which waits for that lock.
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnUploadCompleted))
+            {
+                return;
+            }
 
             do
             {
@@ -636,7 +642,7 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                lock(lockObj)
+                lock(taskLock)
                 {
                     //禁止检查任务执行超时
                     TTCheckHelper.UpdateEnable(instance,false);
@@ -648,6 +654,26 @@ namespace ValriNia.P600.Remoter.Impl
 
                     do
                     {
+                        var sftpClient = TTResourceHelper.GetResource<SftpClient>(instance,"SftpClient");
+
+                        if(sftpClient == null)
+                        {
+                            log.Error("无法获取SFTP客户端");
+
+                            break;
+                        }
+
+                        try
+                        {
+                            sftpClient.EndUploadFile(param);
+                        }
+                        catch(Exception e)
+                        {
+                            log.Error(e, "固件升级文件SFTP传输失败");
+
+                            break;
+                        }
+
                         var destPath = TTResourceHelper.GetResource<string>(instance,"RemoteFilePath");
 
                         if(string.IsNullOrEmpty(destPath))
