@@ -525,8 +525,8 @@ namespace ValriNia.P600.Remoter.Impl
             }
             else
             {
-                // TypeCode is an enum, so {0:x2} prints it as hexadecimal.
-                string strMessage = String.Format("无法识别的SNMP响应数据类型: {0:x2}", snmpData.TypeCode);
+                // The type code is printed as hexadecimal.
+                string strMessage = String.Format("无法识别的SNMP响应数据类型: {0:x2}", (int)snmpData.TypeCode);
                 log.Error(strMessage);
                 return result;
             }
@@ -606,7 +606,7 @@ namespace ValriNia.P600.Remoter.Impl
             }
             else
             {
-                string strMessage = String.Format("无法识别的SNMP响应数据类型: {0:x2}", snmpData.TypeCode);
+                string strMessage = String.Format("无法识别的SNMP响应数据类型: {0:x2}", (int)snmpData.TypeCode);
                 log.Error(strMessage);
                 return result;
             }

@@ -625,7 +625,7 @@ namespace ValriNia.P600.Remoter.Impl
             {
                 // {0:x2} formats the SnmpType enum as hexadecimal, e.g. OctetString (0x04) appears
                 // as "04".
-                string message = string.Format("无法识别的SNMP响应数据类型: {0:x2}", snmpData.TypeCode);
+                string message = string.Format("无法识别的SNMP响应数据类型: {0:x2}", (int)snmpData.TypeCode);
                 log.Error(message);
                 goto __ExitProcessing;
             }
@@ -698,7 +698,7 @@ namespace ValriNia.P600.Remoter.Impl
             }
             else
             {
-                string message = string.Format("无法识别的SNMP响应数据类型: {0:x2}", snmpData.TypeCode);
+                string message = string.Format("无法识别的SNMP响应数据类型: {0:x2}", (int)snmpData.TypeCode);
                 log.Error(message);
                 goto __ExitProcessing;
             }
