@@ -70,7 +70,7 @@ namespace ValriNia.P600.Remoter.Impl
                 lock (taskLock)
                 {
                     // flag stays true only for failures before the listing succeeded; an empty
-                    // listing leaves the parent neither failed nor finished here.
+                    // listing finishes the parent as succeeded here.
                     bool flag = true;
                     do
                     {
@@ -110,6 +110,7 @@ namespace ValriNia.P600.Remoter.Impl
                         long fileTotalSize = indexToken.Value<long>("TotalSize");
                         if (fileTotalSize < 1)
                         {
+                            parentTask.UpdateStatus("Succeed");
                             break;
                         }
                         //创建第一个子任务并执行
@@ -895,6 +896,23 @@ namespace ValriNia.P600.Remoter.Impl
             if (childInstance == null)
             {
                 log.Error("无法获取子任务");
+                return;
+            }
+            SftpClient sftpClient = TTParentHelper.GetSharedResource<SftpClient>(childInstance, "SftpClient");
+            if (sftpClient == null)
+            {
+                log.Error("无法获取SFTP客户端");
+                childInstance.UpdateStatus("Error");
+                return;
+            }
+            try
+            {
+                sftpClient.EndDownloadFile(param);
+            }
+            catch (Exception ex)
+            {
+                log.Error(ex, "文件下载失败");
+                childInstance.UpdateStatus("Error");
                 return;
             }
             JToken fileToken = TTResourceHelper.GetResource<JToken>(childInstance, "File");
