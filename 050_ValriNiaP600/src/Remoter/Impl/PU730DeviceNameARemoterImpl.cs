@@ -124,7 +124,7 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                byte[] responseDataByteArray = responseData.ToBytes();
+                byte[] responseDataByteArray = responseData is OctetString ? ((OctetString)responseData).GetRaw() : null;
 
                 if(responseDataByteArray == null)
                 {
