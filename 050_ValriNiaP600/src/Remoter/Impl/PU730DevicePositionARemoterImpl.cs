@@ -143,7 +143,8 @@ namespace ValriNia.P600.Remoter.Impl
                                                 }
                                                 else
                                                 {
-                                                    devicePosition = BitConverter.ToInt32(responseDataByteArray, 0).ToString();
+                                                    error = true;
+                                                    log.Error("响应数据类型不是Integer32: {0}", responseDataTypeCode);
                                                 }
                                             }
                                             else
