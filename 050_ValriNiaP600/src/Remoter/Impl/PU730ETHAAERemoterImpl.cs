@@ -65,19 +65,15 @@ namespace ValriNia.P600.Remoter.Impl
                                 log.Error("请求方法和响应方法不同: {RequestMethod: [{0}], ResponseMethod: [{1}]}", reqMethod, method);
                             else
                             {
-                                // Error is cleared before the data is checked, so a missing or
-                                // wrong-length payload still returns Error false with a null
-                                // gateway.
-                                error = false;
+                                // Error stays set until a gateway has been read from the data.
                                 ISnmpData data = dVariable.Data;
                                 if (data == null)
                                     log.Error("无法获取响应数据");
                                 else
                                 {
-                                    // ToBytes returns the BER-encoded form including tag and
-                                    // length bytes, not just the payload, which affects the length
-                                    // check below.
-                                    byte[] data1 = data.ToBytes();
+                                    // An IP address value yields its four content bytes; any
+                                    // other type yields none.
+                                    byte[] data1 = data is IP ? ((IP)data).GetRaw() : null;
                                     if (data1 == null)
                                         log.Error("无法获取响应数据字节数组");
                                     else
