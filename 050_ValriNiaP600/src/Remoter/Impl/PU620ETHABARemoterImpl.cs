@@ -103,7 +103,7 @@ namespace ValriNia.P600.Remoter.Impl {
 				log.Error("无法获取响应数据");
 				goto end;
 			}
-			byte[] bytes = responseData.ToBytes();
+			byte[] bytes = (responseData as OctetString)?.GetRaw();
 			if (bytes == null) {
 				log.Error("无法获取响应数据字节数组");
 				goto end;
@@ -132,9 +132,6 @@ namespace ValriNia.P600.Remoter.Impl {
 				log.Error("无法获取MAC地址字符串");
 				goto end;
 			}
-			// The reply text is assigned before the comparison, so the check that follows only
-			// tests that a non-empty string came back, not that it matches the MAC that was sent.
-			macAddress_str = reciveDataStr;
 			if (macAddress_str == reciveDataStr) {
 				ret = true;
 				goto end;

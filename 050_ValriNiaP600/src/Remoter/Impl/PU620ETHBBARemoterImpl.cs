@@ -151,7 +151,7 @@ namespace ValriNia.P600.Remoter.Impl
                     log.Error("无法获取响应数据");
                     goto E2;
                 }
-                byte[] responseDataByteArray = responseData2.ToBytes();
+                byte[] responseDataByteArray = (responseData2 as OctetString)?.GetRaw();
                 if (responseDataByteArray == null)
                 {
                     log.Error("无法获取响应数据字节数组");
@@ -191,7 +191,6 @@ namespace ValriNia.P600.Remoter.Impl
                     log.Error("无法获取MAC地址字符串");
                     goto E2;
                 }
-                macAddress = outputRequestMacAddress;
                 if (outputRequestMacAddress.Equals(macAddress))
                 {
                     e = true;

@@ -31,7 +31,7 @@ namespace ValriNia.P600.Remoter.Impl
         /// <summary>
         /// Sets the device MAC address with one SNMP set. param must carry "IPAddress" for the
         /// target device and may carry "ETH.MACAddress"; it returns true only when the reply echoes
-        /// the same OID and a non-empty string.
+        /// the same OID and the MAC that was sent.
         /// </summary>
         public bool UpdateMACAddress(JToken param)
         {
@@ -173,13 +173,14 @@ namespace ValriNia.P600.Remoter.Impl
                     OctetString result = null;
                     try
                     {
-                        // The OctetString is built from the whole encoded array, so the header
-                        // bytes are also part of the text that is read back.
-                        result = new OctetString(bytesOfResponse);
+                        // The OctetString is taken from the decoded reply value, so only the
+                        // string content is read back.
+                        result = (OctetString)data;
                     }
                     catch (Exception e)
                     {
                         log.Error(e, "无法将响应字节数组转化为字符串");
+                        goto Finish;
                     }
                     string macOfResponse = result.ToString(System.Text.Encoding.UTF8);
                     if (string.IsNullOrEmpty(macOfResponse) == true)
@@ -187,9 +188,6 @@ namespace ValriNia.P600.Remoter.Impl
                         log.Error("无法获取MAC地址字符串");
                         goto Finish;
                     }
-                    // mac is overwritten with the reply before the comparison, so the check that
-                    // follows only depends on the reply string being non-empty.
-                    mac = macOfResponse;
                     // 根据请求,判定设置是否成功
                     if (mac == macOfResponse)
                     {
