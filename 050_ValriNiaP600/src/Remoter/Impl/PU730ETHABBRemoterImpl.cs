@@ -69,6 +69,10 @@ namespace ValriNia.P600.Remoter.Impl
                     // This array is used both as the request payload and as the reference the
                     // reply is checked against, so both must come from the same call.
                     byte[] ethRaw = GetRaw(ethConfig);
+                    if (ethRaw == null)
+                    {
+                        goto Finish;
+                    }
                     // 获取请求字节数组
                     IList<Variable> requestVariableList = GetRequestVariableList(ethRaw);
                     IList<Variable> responseVariableList = null;
@@ -118,9 +122,9 @@ namespace ValriNia.P600.Remoter.Impl
 
         private byte[] GetRaw(JToken param)
         {
-            // The array starts as all zeros, so any parse or length failure below still returns 12
-            // zero bytes, and those are sent.
-            byte[] ans = new byte[3 * 4];
+            // The array stays null until every address is valid, so any parse or length failure
+            // below returns null.
+            byte[] ans = null;
 
             string ip = null;
             string subnetmask = null;
@@ -135,7 +139,8 @@ namespace ValriNia.P600.Remoter.Impl
             #region 数据预处理
             if (string.IsNullOrEmpty(ip) == true)
             {
-                ip = "0.0.0.0";
+                log.Error("IP地址为空");
+                goto Finish;
             }
             if (string.IsNullOrEmpty(subnetmask) == true)
             {
@@ -189,8 +194,7 @@ namespace ValriNia.P600.Remoter.Impl
             {
                 goto Finish;
             }
-            // An IPv6 address gives 16 bytes and fails here, which leaves that slot and every
-            // later slot zero.
+            // An IPv6 address gives 16 bytes and fails here, which returns null.
             if (ipBytes.Length != 4)
             {
                 goto Finish;
@@ -212,6 +216,7 @@ namespace ValriNia.P600.Remoter.Impl
                 goto Finish;
             }
             // 组装 3 个字节数组
+            ans = new byte[3 * 4];
             ans[0] = ipBytes[0];
             ans[1] = ipBytes[1];
             ans[2] = ipBytes[2];
@@ -349,9 +354,8 @@ namespace ValriNia.P600.Remoter.Impl
                 else
                 {
                     int raw1Length = raw1.Length;
-                    // raw2 may be null here when raw1 is non-empty, and reading its Length would
-                    // then throw.
-                    int raw2Length = raw2.Length;
+                    // raw2 may be null here when raw1 is non-empty; it then counts as length 0.
+                    int raw2Length = raw2 == null ? 0 : raw2.Length;
                     // 长度相同
                     if (raw1Length == raw2Length)
                     {
