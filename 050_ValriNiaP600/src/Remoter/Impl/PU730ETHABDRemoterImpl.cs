@@ -97,9 +97,8 @@ namespace ValriNia.P600.Remoter.Impl
                     data[1] = subnetmaskBytes[1];
                     data[2] = subnetmaskBytes[2];
                     data[3] = subnetmaskBytes[3];
-                    // The library decides the SNMP type from these bytes. A null result means no
-                    // value could be built, and nothing is sent.
-                    ISnmpData d = DataFactory.CreateSnmpData(data);
+                    // The mask bytes are sent as an SNMP IpAddress value.
+                    ISnmpData d = new IP(data);
                     if (d == null)
                     {
                         goto Finish;
@@ -168,17 +167,14 @@ namespace ValriNia.P600.Remoter.Impl
                         log.Error("无法获取响应数据");
                         goto Finish;
                     }
-                    // ToBytes includes the BER header, so these bytes are not only the four mask
-                    // bytes.
-                    byte[] bytesOfResponse = data1.ToBytes();
+                    // The reply's content bytes, when it is an IP address value.
+                    byte[] bytesOfResponse = data1 is IP ? ((IP)data1).GetRaw() : null;
                     if (bytesOfResponse == null)
                     {
                         log.Error("无法获取响应数据字节数组");
                         goto Finish;
                     }
-                    // The length and the logged bytes come from the request array data, not from
-                    // the reply. That makes this length always 4.
-                    int bytesOfResponseLen = data.Length;
+                    int bytesOfResponseLen = bytesOfResponse.Length;
                     StringBuilder buffer = new StringBuilder("ResponseDataByteArray: [");
                     if (bytesOfResponseLen > 0)
                     {
@@ -188,7 +184,7 @@ namespace ValriNia.P600.Remoter.Impl
                             {
                                 buffer.Append(", ");
                             }
-                            buffer.Append(data[i].ToString());
+                            buffer.Append(bytesOfResponse[i].ToString());
                         }
                     }
                     buffer.Append("]");
@@ -207,8 +203,6 @@ namespace ValriNia.P600.Remoter.Impl
                     while (idx < 4)
                     {
                         byte b1 = data[idx];
-                        // The first four bytes of the encoded reply are compared with the mask
-                        // bytes that were sent.
                         byte b2 = bytesOfResponse[idx];
                         if (b1 != b2)
                         {
