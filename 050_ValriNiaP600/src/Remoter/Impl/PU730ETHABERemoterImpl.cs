@@ -97,9 +97,8 @@ namespace ValriNia.P600.Remoter.Impl
                     data[1] = gatewayBytes[1];
                     data[2] = gatewayBytes[2];
                     data[3] = gatewayBytes[3];
-                    // The library decides the SNMP type from these bytes. A null result means no
-                    // value could be built, and nothing is sent.
-                    ISnmpData d = DataFactory.CreateSnmpData(data);
+                    // The bytes are sent as an SNMP IP address value.
+                    ISnmpData d = new IP(data);
                     if (d == null)
                     {
                         goto Finish;
@@ -168,16 +167,13 @@ namespace ValriNia.P600.Remoter.Impl
                         log.Error("无法获取响应数据");
                         goto Finish;
                     }
-                    // ToBytes includes the BER header, so its length is checked against 4 just
-                    // below.
-                    byte[] bytesOfResponse = data1.ToBytes();
+                    // The reply's content bytes, when it is an IP address value.
+                    byte[] bytesOfResponse = data1 is IP ? ((IP)data1).GetRaw() : null;
                     if (bytesOfResponse == null)
                     {
                         log.Error("无法获取响应数据字节数组");
                         goto Finish;
                     }
-                    // This setter reads the length and logged bytes from the reply itself, unlike
-                    // the IP and mask setters.
                     int bytesOfResponseLen = bytesOfResponse.Length;
                     StringBuilder buffer = new StringBuilder("ResponseDataByteArray: [");
                     if (bytesOfResponseLen > 0)
