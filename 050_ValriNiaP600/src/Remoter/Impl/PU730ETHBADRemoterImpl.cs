@@ -69,12 +69,10 @@ namespace ValriNia.P600.Remoter.Impl
             // The reply must name the same OID that was requested. A reply for any other object is
             // rejected before its data is read.
             if (responseOIDStr != requestOIDStr) { log.Error("请求方法和响应方法不同: {RequestMethod: [{0}], ResponseMethod: [{1}]}", requestOIDStr, responseOIDStr); goto Exit; }
-            // From here on Error is false, even if the data checks below reject the value and
-            // SubNetMask stays null.
-            retSign = false;
+            // Error stays set until the value has been read from the data.
             var data = variable.Data;
             if (data == null) { log.Error("无法获取响应数据"); goto Exit; }
-            var responseDataByteArray = data.ToBytes();
+            var responseDataByteArray = data is IP ? ((IP)data).GetRaw() : null;
             if (responseDataByteArray == null) { log.Error("无法获取响应数据字节数组"); goto Exit; }
             var ResponseDataByteArrayLength = responseDataByteArray.Length;
             // The full byte dump is logged at Debug level before the length check, so a rejected
