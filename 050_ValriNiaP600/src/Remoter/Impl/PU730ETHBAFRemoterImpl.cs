@@ -48,7 +48,7 @@ namespace ValriNia.P600.Remoter.Impl
             mask = ethInfo.Value<string>("SubNetMask");
             gateway = ethInfo.Value<string>("Gateway");
             var macInfo = ETHAService.GetMACAddress(param);
-            if (ethInfo == null) { goto Exit; }
+            if (macInfo == null) { goto Exit; }
             var macSign = macInfo.Value<Boolean>("Error");
             if (macSign) { goto Exit; }
             // Error is false only when all three lookups reported success.
