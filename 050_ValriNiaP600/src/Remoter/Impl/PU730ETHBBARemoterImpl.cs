@@ -172,11 +172,12 @@ namespace ValriNia.P600.Remoter.Impl
                 OctetString responseData0 = null;
                 try
                 {
-                    responseData0 = new OctetString(responseDataByteArray);
+                    responseData0 = (OctetString)responseData;
                 }
                 catch (Exception ex)
                 {
                     log.Error(ex, "无法将响应字节数组转化为字符串");
+                    break;
                 }
 
                 string responseData0Str = responseData0.ToString(Encoding.UTF8);
@@ -186,7 +187,6 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                mac = responseData0Str;
                 if (mac == responseData0Str)
                 {
                     //设置成功
