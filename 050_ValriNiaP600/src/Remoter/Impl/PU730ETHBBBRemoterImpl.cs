@@ -64,6 +64,10 @@ namespace ValriNia.P600.Remoter.Impl
                 //获取原始数据
                 JToken eth = param["ETH"];
                 byte[] raw = GetRaw(eth);
+                if (raw == null)
+                {
+                    break;
+                }
 
                 //获取请求类型和数据
                 IList<Variable> requestVariableList = GetRequestVariableList(raw);
@@ -110,7 +114,7 @@ namespace ValriNia.P600.Remoter.Impl
         /// </returns>
         private byte[] GetRaw(JToken param)
         {
-            byte[] result = new byte[12];
+            byte[] result = null;
 
             string ipAddress = null;
             string subNetMask = null;
@@ -125,7 +129,8 @@ namespace ValriNia.P600.Remoter.Impl
 
             if (string.IsNullOrEmpty(ipAddress))
             {
-                ipAddress = "0.0.0.0";
+                log.Error("IP地址为空");
+                return null;
             }
 
             if (string.IsNullOrEmpty(subNetMask))
@@ -212,6 +217,7 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
+                result = new byte[12];
                 result[0] = ipAddressByteArray[0];
                 result[1] = ipAddressByteArray[1];
                 result[2] = ipAddressByteArray[2];
