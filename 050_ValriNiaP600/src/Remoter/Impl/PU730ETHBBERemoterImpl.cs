@@ -103,7 +103,7 @@ namespace ValriNia.P600.Remoter.Impl
             requestDataByteArray[1] = requestGatewayBytes[1];
             requestDataByteArray[2] = requestGatewayBytes[2];
             requestDataByteArray[3] = requestGatewayBytes[3];
-            ISnmpData requestData = DataFactory.CreateSnmpData(requestDataByteArray);
+            ISnmpData requestData = new IP(requestDataByteArray);
             if (requestData == null)
             {
                 return false;
@@ -175,7 +175,7 @@ namespace ValriNia.P600.Remoter.Impl
                 return false;
             }
 
-            byte[] responseDataByteArray = responseData.ToBytes();
+            byte[] responseDataByteArray = responseData is IP ? ((IP)responseData).GetRaw() : null;
             if (responseDataByteArray == null)
             {
                 log.Error("无法获取响应数据字节数组");
