@@ -108,7 +108,7 @@ namespace ValriNia.P600.Remoter.Impl
                 subNetMaskByteArray4[2] = subNetMaskByteArray[2];
                 subNetMaskByteArray4[3] = subNetMaskByteArray[3];
 
-                ISnmpData responseData = DataFactory.CreateSnmpData(subNetMaskByteArray4);
+                ISnmpData responseData = new IP(subNetMaskByteArray4);
                 if (responseData == null)
                 {
                     break;
@@ -178,7 +178,7 @@ namespace ValriNia.P600.Remoter.Impl
                     break;
                 }
 
-                byte[] responseDataByteArray = responseData0.ToBytes();
+                byte[] responseDataByteArray = responseData0 is IP ? ((IP)responseData0).GetRaw() : null;
                 if (responseDataByteArray == null)
                 {
                     log.Error("无法获取响应数据字节数组");
@@ -186,7 +186,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
 
                 //输出响应数据
-                int responseDataByteArrayLength = subNetMaskByteArray4.Length;
+                int responseDataByteArrayLength = responseDataByteArray.Length;
                 StringBuilder strbld = new StringBuilder("ResponseDataByteArray: [");
                 if (responseDataByteArrayLength > 0)
                 {
@@ -197,7 +197,7 @@ namespace ValriNia.P600.Remoter.Impl
                             strbld.Append(", ");
                         }
 
-                        strbld.Append(subNetMaskByteArray[j].ToString());
+                        strbld.Append(responseDataByteArray[j].ToString());
                     }
                 }
                 strbld.Append("]");
