@@ -426,6 +426,7 @@ namespace ValriNia.P600.Remoter.Impl
                             if(Device==null)
                             {
                                 log.Error("无法获取需要升级的设备");
+                                SubInstance = CreateSubTask();
                             }
                             #endregion
                             else
@@ -435,6 +436,7 @@ namespace ValriNia.P600.Remoter.Impl
                                 if(string.IsNullOrEmpty(IPAddress))
                                 {
                                     log.Error("无法获取需要升级固件的设备的IP地址");
+                                    SubInstance = CreateSubTask();
                                 }
                                 #endregion
                                 else
@@ -808,6 +810,12 @@ namespace ValriNia.P600.Remoter.Impl
         void OnUploadCompleted(IAsyncResult param)
         {
             log.Debug("文件上传完成...");
+            // SSH.NET can end a failed upload on the thread that began it, which holds the task's
+            // lock: the end is then handled on a thread of its own, which waits for that lock.
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnUploadCompleted))
+            {
+                return;
+            }
             if (param != null)
             {
                 #region 获取子任务
@@ -830,14 +838,31 @@ namespace ValriNia.P600.Remoter.Impl
                     {
                         #region 设置文件上传后固件升级文件生效
                         bool Ret = true;
-                        lock (lockObj)
+                        // The child's own lock: a transfer that ends at once waits here until its
+                        // start has finished.
+                        lock (TaskLock)
                         {
                             Ret = true;
+                            bool Uploaded = false;
+                            try
+                            {
+                                SftpClient SftpClient = TTResourceHelper.GetResource<SftpClient>(Task, "SftpClient");
+                                SftpClient.EndUploadFile(param);
+                                Uploaded = true;
+                            }
+                            catch (Exception e)
+                            {
+                                log.Error(e, "固件升级文件上传失败");
+                            }
                             #region 获取固件升级文件存储路径
                             // The remote path comes from the parent's shared resources, while the
                             // IP comes from this child's own resources.
                             string FilePath = TTParentHelper.GetSharedResource<string>(Task, "RemoteFilePath");
-                            if (string.IsNullOrEmpty(FilePath))
+                            if (!Uploaded)
+                            {
+                                log.Error("固件升级文件未完整上传");
+                            }
+                            else if (string.IsNullOrEmpty(FilePath))
                             {
                                 log.Error("无法获取远程设备固件升级文件存储路径");
                             }
