@@ -830,6 +830,12 @@ namespace ValriNia.P600.Remoter.Impl
             #region 初始化
 
             log.Debug("文件上传完成...");
+            // SSH.NET can end a failed upload on the thread that began it, which holds the task's
+            // lock: the end is then handled on a thread of its own, which waits for that lock.
+            if (TTLockHelper.EndOnOwnThreadIfLockHeld(param, OnUploadCompleted))
+            {
+                return;
+            }
 
             #endregion
 
@@ -871,7 +877,9 @@ namespace ValriNia.P600.Remoter.Impl
 
                     #region 加锁
 
-                    lock (this.lockObj)
+                    // The task's own lock: a transfer that ends at once waits here until its start
+                    // has finished.
+                    lock (taskLock)
                     {
                         #region 更新任务状态
 
@@ -887,6 +895,28 @@ namespace ValriNia.P600.Remoter.Impl
                         // This stays true on every path that jumps to END or fails to get a
                         // readable reply, and those paths end as "Error".
                         bool isError = true;
+
+                        #endregion
+
+                        #region 结束文件传输
+
+                        SftpClient client = TTResourceHelper.GetResource<SftpClient>(task, "SftpClient");
+
+                        if (client == null)
+                        {
+                            log.Error("无法获取SFTP客户端");
+                            goto END;
+                        }
+
+                        try
+                        {
+                            client.EndUploadFile(param);
+                        }
+                        catch (Exception e)
+                        {
+                            log.Error(e, "固件升级文件SFTP传输失败");
+                            goto END;
+                        }
 
                         #endregion
 
