@@ -28,12 +28,20 @@ namespace ValriNia.P600
             IDataLinkCI610FBUAService fbuService = this.AppSession.GetAppBean("DataLinkCI610FBUAService").GetValue<IDataLinkCI610FBUAService>();
             System.Threading.Thread thread = new System.Threading.Thread(() =>
             {
-                fbuService.ParamJToken = param;
-                fbuService.Startup();
-
-                // Disposed only after Startup returns; if Startup throws, Dispose is skipped and
-                // the exception is unhandled on that thread.
-                fbuService.Dispose();
+                try
+                {
+                    fbuService.ParamJToken = param;
+                    fbuService.Startup();
+                }
+                catch (System.Exception ex)
+                {
+                    log.Error(ex, "TCI610FBUFactory service startup failed");
+                }
+                finally
+                {
+                    // Disposed once Startup returns or throws; an exception is logged on that thread.
+                    fbuService.Dispose();
+                }
             });
             thread.Start();
         }
