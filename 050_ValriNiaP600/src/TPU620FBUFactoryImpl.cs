@@ -24,14 +24,23 @@ namespace ValriNia.P600
         public void Startup(JToken param)
         {
             // Same pattern as the CI610 factory: the service is resolved now, started and then
-            // disposed on its own foreground thread, with Dispose skipped if Startup throws.
+            // disposed on its own foreground thread, with Dispose still called if Startup throws.
             IDataLinkPU620FBUAService fbuService = this.AppSession.GetAppBean("DataLinkPU620FBUAService").GetValue<IDataLinkPU620FBUAService>();
             System.Threading.Thread thread = new System.Threading.Thread(() =>
             {
-                fbuService.ParamJToken = param;
-                fbuService.Startup();
-
-                fbuService.Dispose();
+                try
+                {
+                    fbuService.ParamJToken = param;
+                    fbuService.Startup();
+                }
+                catch (System.Exception ex)
+                {
+                    log.Error(ex, "DataLinkPU620FBUAService startup failed");
+                }
+                finally
+                {
+                    fbuService.Dispose();
+                }
             });
             thread.Start();
         }
