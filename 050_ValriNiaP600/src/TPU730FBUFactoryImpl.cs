@@ -40,13 +40,23 @@ namespace ValriNia.P600
             ValriNia.P600.Service.IDataLinkPU730FBUAService fbuService = AppSession.GetAppBean("DataLinkPU730FBUAService").GetValue<ValriNia.P600.Service.IDataLinkPU730FBUAService>();
 
             // Loading runs on a separate thread so the caller is not blocked; the service is
-            // disposed only after Startup returns, and an exception there skips Dispose and ends
-            // the thread.
+            // disposed when loading ends, and an exception there is logged rather than ending
+            // the process.
             new Thread(delegate ()
             {
-                fbuService.ParamJToken = param;
-                fbuService.Startup();
-                fbuService.Dispose();
+                try
+                {
+                    fbuService.ParamJToken = param;
+                    fbuService.Startup();
+                }
+                catch (System.Exception ex)
+                {
+                    log.Error(ex, "DataLinkPU730FBUAService startup failed");
+                }
+                finally
+                {
+                    fbuService.Dispose();
+                }
             }).Start();
         }
 
