@@ -25,6 +25,7 @@ namespace ValriNia.P600.XML.Impl
                 {
                     StringBuilder builder = new StringBuilder();
                     string channelType;
+                    bool first = true;
                     foreach (JToken channelJToken in channelJArray)
                     {
                         channelType = channelJToken.Value<string>("ChannelType");
@@ -34,17 +35,18 @@ namespace ValriNia.P600.XML.Impl
                             // their index when read back.
                             channelType = "";
                         }
-                        if (builder.Length > 0)
+                        if (!first)
                         {
                             builder.Append(' ');
                         }
+                        first = false;
                         builder.Append(channelType);
                     }
 
                     string value = builder.ToString();
-                    // If every type is empty the joined string is empty and no attribute is
-                    // created; null is returned.
-                    if (!string.IsNullOrEmpty(value))
+                    // If every type is empty the joined string holds only separators and no
+                    // attribute is created; null is returned.
+                    if (!string.IsNullOrWhiteSpace(value))
                     {
                         attr = doc.CreateAttribute("channel");
                         attr.Value = value;
