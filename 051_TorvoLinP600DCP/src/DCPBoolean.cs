@@ -8,7 +8,7 @@ namespace TorvoLin.P600.DCP
         public static _DCPType DCPType { get { if (__DCPType == null) { __DCPType = new _DCPType(); }; return __DCPType; } }
 
         private static _DCPOption __TRUE;
-        public static _DCPOption TRUE { get { if (__TRUE == null) { __TRUE = new _DCPOption(); }; return __TRUE; } }
+        public static _DCPOption TRUE { get { if (__TRUE == null) { __TRUE = new _DCPOption { Bytes = new byte[] { 0x00 } }; }; return __TRUE; } }
 
         private static _DCPOption __FALSE;
         public static _DCPOption FALSE { get { if (__FALSE == null) { __FALSE = new _DCPOption { Bytes = new byte[] { 0x01 } }; }; return __FALSE; } }
