@@ -108,15 +108,15 @@ namespace TorvoLin.P600.DCP
                     {
                         return;
                     }
-                    // Only the part of the length above 28 is read as data; for a length of 40
-                    // that is 12 bytes from offset 10.
-                    if (dataLength > 28)
+                    // The full length is read as data; for a length of 40 that is 40 bytes from
+                    // offset 10.
+                    if (dataLength > 0)
                     {
                         if (__Data == null)
                         {
                             __Data = new DCPDataBlock._DCPValue();
                         }
-                        var dl = dataLength - 28;
+                        var dl = dataLength;
                         __Data.CopyFrom(bytes, 10, dl);
                     }
                 }
@@ -143,7 +143,7 @@ namespace TorvoLin.P600.DCP
             }
 
             /// <summary>
-            /// Unlike the Bytes setter, this takes the header length as the full data size and
+            /// Like the Bytes setter, this takes the header length as the full data size, but
             /// always creates a data block, even of size zero.
             /// </summary>
             public override int CopyFrom(byte[] source, int index)
