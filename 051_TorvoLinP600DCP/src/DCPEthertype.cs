@@ -66,8 +66,8 @@ namespace TorvoLin.P600.DCP
             {
                 result = null;
 
-                // This compares by reference, so only the shared option object itself reports
-                // "0x5448"; a separate value holding the same bytes returns null.
+                // DCPValue's == compares name, length and bytes, so any value holding the same
+                // bytes as the shared option reports "0x5448".
                 if (this == DCPEthertype.Option5448)
                 {
                     result = "0x5448";
