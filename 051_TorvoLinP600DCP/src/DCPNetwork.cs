@@ -81,7 +81,7 @@ namespace TorvoLin.P600.DCP
         {
             public void GetValue(out String param)
             {
-                // Reference comparison, so only the shared static option instances return a name.
+                // DCPValue's == compares content, so values created from an option also return its name.
                 if (this == DCPNetwork.Name)
                 {
                     param = "Name";
