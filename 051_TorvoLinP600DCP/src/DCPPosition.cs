@@ -50,8 +50,8 @@ namespace TorvoLin.P600.DCP
                 byte[] bytes = Bytes;
                 if (bytes == null) { return; }
                 if (bytes.Length == 0) { return; }
-                // Only the first encoded byte is turned into text.
-                var p0 = bytes[0];
+                // The stored position is turned into text.
+                var p0 = __Position;
                 param = p0.ToString();
             }
 
@@ -61,7 +61,7 @@ namespace TorvoLin.P600.DCP
                 // Text that is not an integer, or is null, leaves the stored position unchanged.
                 try { p0 = Int32.Parse(param); }
                 catch { return; }
-                Bytes = BitConverter.GetBytes(p0);
+                __Position = p0;
             }
 
             public _DCPValue()
