@@ -9,7 +9,7 @@ namespace TorvoLin.P600.DCP
         public static _DCPType DCPType { get { if (__DCPType == null) { __DCPType = new _DCPType(); }; return __DCPType; } }
 
         /// <summary>
-        /// A string with Length rounded up to a multiple of 4. Length counts characters, not UTF-8
+        /// A string with Length rounded up to a multiple of 4. Length set from String counts UTF-8
         /// bytes.
         /// </summary>
         public class _DCPValue : DCPValue
@@ -23,9 +23,9 @@ namespace TorvoLin.P600.DCP
                     __String = value;
                     if (!string.IsNullOrEmpty(__String))
                     {
-                        var length = __String.Length;
-                        // The length is rounded up to a multiple of 4: 5 characters give Length 8,
-                        // and 8 characters stay 8. Null or empty gives 0.
+                        var length = Encoding.UTF8.GetByteCount(__String);
+                        // The length is rounded up to a multiple of 4: 5 bytes give Length 8,
+                        // and 8 bytes stay 8. Null or empty gives 0.
                         var l1 = length % 4;
                         if (l1 != 0)
                         {
@@ -54,7 +54,7 @@ namespace TorvoLin.P600.DCP
                     // A null or empty string encodes as null, not as an empty array.
                     if (string.IsNullOrEmpty(__String)) { return result; }
 
-                    var length = __String.Length;
+                    var length = Encoding.UTF8.GetByteCount(__String);
                     var l1 = length % 4;
                     if (l1 != 0)
                     {
@@ -64,7 +64,7 @@ namespace TorvoLin.P600.DCP
                         length = l4;
                     }
 
-                    // The buffer is sized from the padded character count. Padding bytes stay
+                    // The buffer is sized from the padded UTF-8 byte count. Padding bytes stay
                     // zero.
                     result = new byte[length];
                     var bytes = Encoding.UTF8.GetBytes(__String);
@@ -73,8 +73,7 @@ namespace TorvoLin.P600.DCP
                     if (bytes.Length < 1) { return result; }
 
                     var q1 = bytes.Length;
-                    // UTF-8 bytes are copied only up to the padded size. Multi-byte text longer
-                    // than that is cut off, possibly mid-character.
+                    // UTF-8 bytes are copied up to the padded size.
                     if (q1 < length)
                     {
                         length = q1;
