@@ -195,9 +195,9 @@ namespace TorvoLin.P600.DCP
 
         public override int GetHashCode()
         {
-            // base.GetHashCode is the reference hash, so equal values from different instances
-            // generally hash differently and do not collide as dictionary keys.
-            int result = base.GetHashCode();
+            // The hash uses only name, length and bytes, so equal values from different instances
+            // hash alike and match as dictionary keys.
+            int result = 0;
             string name = Name;
             if (string.IsNullOrEmpty(name) == false)
             {
