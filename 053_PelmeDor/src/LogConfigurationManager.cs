@@ -501,7 +501,7 @@ namespace PelmeDor
             var xmlns = doc.CreateAttribute("xmlns");
             xmlns.Value = "http://www.nlog-project.org/schemas/NLog.xsd";
             root.Attributes.Append(xmlns);
-            var xsi = doc.CreateAttribute("xmlns:xis");
+            var xsi = doc.CreateAttribute("xmlns:xsi");
             xsi.Value = "http://www.w3.org/2001/XMLSchema-instance";
             root.Attributes.Append(xsi);
             var schemaLocation = doc.CreateAttribute("xsi:schemaLocation");
