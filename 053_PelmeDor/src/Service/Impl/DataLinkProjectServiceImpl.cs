@@ -25,6 +25,7 @@ namespace PelmeDor.Service.Impl
 
             log.Debug("调用数据库模块获取项目");
             JToken projectJToken = null;
+            bool projectFetchFailed = false;
             ServerClient
                 .CreateRequest("/Project/Get")
                 .Success(projectObject =>
@@ -35,12 +36,13 @@ namespace PelmeDor.Service.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "数据库模块未能成功获取项目");
+                    projectFetchFailed = true;
                 })
                 .Request();
 
-            // A null result covers both "no project" and a failed fetch, so a fetch error also
+            // A null result covers both "no project" and a failed fetch; only "no project"
             // triggers the add below.
-            if (projectJToken == null)
+            if (projectJToken == null && !projectFetchFailed)
             {
                 log.Debug("调用数据库模块添加项目");
                 string projectId = null;
