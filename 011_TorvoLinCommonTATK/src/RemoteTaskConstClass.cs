@@ -32,10 +32,10 @@ namespace TorvoLin.Common.TATK
         /// <returns>13位时间戳</returns>
         public static string GenerateTimestamp()
         {
-            DateTime time1970 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            DateTime currentTime = DateTime.Now;
-            // Milliseconds since the epoch in local time, rounded half away from zero; for dates
-            // after 2001 this is 13 digits, e.g. 1700000000000.
+            DateTime time1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            DateTime currentTime = DateTime.UtcNow;
+            // Unix milliseconds (UTC), rounded half away from zero; for dates after 2001 this is
+            // 13 digits, e.g. 1700000000000.
             long unixTime = (long)Math.Round((currentTime - time1970).TotalMilliseconds, MidpointRounding.AwayFromZero);
             string result = unixTime.ToString();
             return result;
@@ -49,9 +49,9 @@ namespace TorvoLin.Common.TATK
         /// <returns>获取到的Json是否成功</returns>
         public static bool TryGetJson(byte[] data, out string json)
         {
-            // Throws on an empty array; a null array also throws. Only the first byte is checked,
+            // An empty array yields false; a null array throws. Only the first byte is checked,
             // so any data starting with '{' counts as JSON without being parsed.
-            var firstData = data[0];
+            var firstData = data.Length > 0 ? data[0] : (byte)0;
             var dataString = (char)firstData;
             if (dataString == '{')
             {

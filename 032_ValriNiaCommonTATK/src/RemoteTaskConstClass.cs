@@ -49,11 +49,9 @@ namespace ValriNia.Common.TATK
         /// </summary>
         public static string GenerateTimestamp()
         {
-            // The epoch is converted to local time and compared with local now, so the result
-            // stays close to Unix milliseconds, apart from any gap between the epoch's offset and
-            // the current offset.
-            DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0));
-            DateTime nowTime = DateTime.Now;
+            // The UTC epoch is compared with UTC now, so the result is Unix milliseconds.
+            DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            DateTime nowTime = DateTime.UtcNow;
             long timestap = (long)Math.Round((nowTime - startTime).TotalMilliseconds, MidpointRounding.AwayFromZero);
             string result = timestap.ToString();
             return result;
@@ -67,9 +65,9 @@ namespace ValriNia.Common.TATK
         /// <returns>成功获取数据对象返回true，失败返回false</returns>
         public static bool TryGetJson(byte[] data, out string json)
         {
-            // Only the first byte is checked for '{'. An empty array throws, and content is not
-            // validated as JSON beyond that first character.
-            byte b = data[0];
+            // Only the first byte is checked for '{'. An empty array yields false, and content is
+            // not validated as JSON beyond that first character.
+            byte b = data.Length > 0 ? data[0] : (byte)0;
             char c = (char)b;
             if (c == '{')
             {
