@@ -235,13 +235,19 @@ namespace PelmeDor.Common.Service.Impl
             updateVariableJToken["AddrOffset"] = addrOffset;
             updateVariableJToken["BitOffset"] = bitOffset;
             updateVariableJToken["Description"] = description;
+            bool updated = false;
             ServerClient.CreateRequest("/PLC/UpdateVariable", updateVariableJToken).Success(_ =>
             {
                 log.Debug("数据库模块成功修改PLC变量");
+                updated = true;
             }).Error(ex =>
             {
                 log.Error(ex, "数据库模块未能成功修改PLC变量");
             }).Request();
+            if (!updated)
+            {
+                throw new NullReferenceException("无法修改PLC变量");
+            }
 
             // 添加变更存储区域
             if (oldStorageArea != storageArea)
@@ -289,15 +295,20 @@ namespace PelmeDor.Common.Service.Impl
 
             // 删除PLC变量
             log.Debug("调用数据库模块删除PLC变量");
-            // The storage area is appended to the list whatever the outcome here, since the Error
-            // callback only logs.
+            // The storage area is appended to the list only after the delete request succeeds.
+            bool deleted = false;
             ServerClient.CreateRequest("/PLC/DeleteVariable", id).Success(_ =>
             {
                 log.Debug("数据库模块成功删除PLC变量");
+                deleted = true;
             }).Error(ex =>
             {
                 log.Error(ex, "数据库模块未能成功删除PLC变量");
             }).Request();
+            if (!deleted)
+            {
+                throw new NullReferenceException("无法删除PLC变量");
+            }
 
             // 添加变更存储区域
             changeStorageAreaList.Add(storageArea);
@@ -369,13 +380,19 @@ namespace PelmeDor.Common.Service.Impl
             relationJToken["VariableId"] = id;
             // The group relation is added before the memory variable. If a later step throws, this
             // relation stays in place.
+            bool relationAdded = false;
             ServerClient.CreateRequest("/PLC/VariableGroup/AddRelation", relationJToken).Success(_ =>
             {
                 log.Debug("数据库模块成功添加PLC变量分组关系");
+                relationAdded = true;
             }).Error(ex =>
             {
                 log.Error(ex, "数据库模块未能成功添加PLC变量分组关系");
             }).Request();
+            if (!relationAdded)
+            {
+                throw new NullReferenceException("无法添加PLC变量分组关系");
+            }
 
             // 添加PLC变量的内存变量
             log.Debug("调用内存管理模块添加PLC变量的内存变量");
@@ -462,13 +479,19 @@ namespace PelmeDor.Common.Service.Impl
             gVariableJToken["BitOffset"] = groupBit;
             gVariableJToken["OPC"] = opc;
             gVariableJToken["Description"] = description;
+            bool gVariableAdded = false;
             ServerClient.CreateRequest("/CALVOMEX/AddVariable", gVariableJToken).Success(_ =>
             {
                 log.Debug("全局变量管理模块成功添加PLC变量的全局变量");
+                gVariableAdded = true;
             }).Error(ex =>
             {
                 log.Error(ex, "全局变量管理模块未能成功添加PLC变量的全局变量");
             }).Request();
+            if (!gVariableAdded)
+            {
+                throw new NullReferenceException("无法添加PLC变量的全局变量");
+            }
 
             // The end address is counted in address units from the variable's own AddrOffset.
             // Sizes below 8 take one unit. Otherwise it is size / 8. Example: AddrOffset 12 with

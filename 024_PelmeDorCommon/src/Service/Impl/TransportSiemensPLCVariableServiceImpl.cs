@@ -221,11 +221,13 @@ namespace PelmeDor.Common.Service.Impl
             variableDataJToken["AddrOffset"] = newAddrOffset;
             variableDataJToken["BitOffset"] = newBitOffset;
             variableDataJToken["Description"] = newDescription;
-            // A failed update is only logged; the storage areas below are still recorded.
+            // A failed update stops here, before the storage areas below are recorded.
+            bool updated = false;
             ServerClient.CreateRequest("/PLC/UpdateVariable", variableDataJToken)
             .Success((object _) =>
             {
                 log.Debug("数据库模块成功修改PLC变量");
+                updated = true;
             })
             .Error((Exception ex) =>
             {
@@ -233,6 +235,10 @@ namespace PelmeDor.Common.Service.Impl
             }
             )
             .Request();
+            if (!updated)
+            {
+                throw new NullReferenceException("无法修改PLC变量");
+            }
 
             // When the area changed both old and new are recorded so both can be refreshed; when
             // unchanged it is recorded once.
@@ -275,12 +281,14 @@ namespace PelmeDor.Common.Service.Impl
             string storageArea = variableJToken.Value<string>("StorageArea");
 
             log.Debug("调用数据库模块删除PLC变量");
-            // A failed delete is only logged, and the storage area comes from the input, not from
-            // the stored record.
+            // A failed delete stops here, and the storage area comes from the input, not from the
+            // stored record.
+            bool deleted = false;
             ServerClient.CreateRequest("/PLC/DeleteVariable", id)
             .Success((object _) =>
             {
                 log.Debug("数据库模块成功删除PLC变量");
+                deleted = true;
             })
             .Error((Exception ex) =>
             {
@@ -288,6 +296,10 @@ namespace PelmeDor.Common.Service.Impl
             }
             )
             .Request();
+            if (!deleted)
+            {
+                throw new NullReferenceException("无法删除PLC变量");
+            }
 
             storageAreaJArray.Add(storageArea);
 
@@ -388,10 +400,12 @@ namespace PelmeDor.Common.Service.Impl
             JToken paramJToken = new JObject();
             paramJToken["GroupId"] = vGroupId;
             paramJToken["VariableId"] = varId;
+            bool relationAdded = false;
             ServerClient.CreateRequest("/PLC/VariableGroup/AddRelation", paramJToken)
             .Success((object _) => 
             {
                 log.Debug("数据库模块成功添加PLC变量分组关系");
+                relationAdded = true;
             })
             .Error((Exception ex) =>
             {
@@ -399,6 +413,10 @@ namespace PelmeDor.Common.Service.Impl
             }
             )
             .Request();
+            if (!relationAdded)
+            {
+                throw new NullReferenceException("无法添加PLC变量分组关系");
+            }
 
             // 添加内存变量
             log.Debug("调用内存管理模块添加PLC变量的内存变量");
@@ -489,11 +507,13 @@ namespace PelmeDor.Common.Service.Impl
             gVariableDataJToken["BitOffset"] = bitOffset;
             gVariableDataJToken["OPC"] = opc;
             gVariableDataJToken["Description"] = varDesc;
-            // A failed global variable add is only logged; the group counters are still advanced.
+            // A failed global variable add stops here, before the group counters are advanced.
+            bool gVariableAdded = false;
             ServerClient.CreateRequest("/CALVOMEX/AddVariable", gVariableDataJToken)
             .Success((object _) =>
             {
                 log.Debug("全局变量管理模块成功添加PLC变量的全局变量");
+                gVariableAdded = true;
             })
             .Error((Exception ex) =>
             {
@@ -501,6 +521,10 @@ namespace PelmeDor.Common.Service.Impl
             }
             )
             .Request();
+            if (!gVariableAdded)
+            {
+                throw new NullReferenceException("无法添加PLC变量的全局变量");
+            }
 
             // 下一个变量地址偏移量，如果类型不是BOOL或不是Char，则存在结束地址
             int endAddrOffset = varAddrOffset;
