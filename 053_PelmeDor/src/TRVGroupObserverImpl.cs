@@ -116,12 +116,12 @@ namespace PelmeDor
                 VariableGroups parent = VariableGroup.Parent;
                 if (parent != null)
                 {
-                    // These casts throw if a parent is of a different type, e.g. a group that is
-                    // not under a resource.
-                    Variables r4 = (Variables)parent.Parent;
+                    // A parent of a different type, e.g. a group that is not under a resource,
+                    // yields null and nothing is routed.
+                    Variables r4 = parent.Parent as Variables;
                     if (r4 != null)
                     {
-                        Resource r3 = (Resource)r4.Parent;
+                        Resource r3 = r4.Parent as Resource;
                         if (r3 != null)
                         {
                             Resources r2 = r3.Parent;
@@ -209,10 +209,10 @@ namespace PelmeDor
                 VariableGroups parent = VariableGroup.Parent;
                 if (parent != null)
                 {
-                    Variables r3 = (Variables)parent.Parent;
+                    Variables r3 = parent.Parent as Variables;
                     if (r3 != null)
                     {
-                        Resource r2 = (Resource)r3.Parent;
+                        Resource r2 = r3.Parent as Resource;
                         if (r2 != null)
                         {
                             Resources r1 = r2.Parent;
@@ -314,10 +314,10 @@ namespace PelmeDor
                 VariableGroups parent = OldVariableGroup.Parent;
                 if (parent != null)
                 {
-                    Variables r3 = (Variables)parent.Parent;
+                    Variables r3 = parent.Parent as Variables;
                     if (r3 != null)
                     {
-                        Resource r2 = (Resource)r3.Parent;
+                        Resource r2 = r3.Parent as Resource;
                         if (r2 != null)
                         {
                             Resources r1 = r2.Parent;

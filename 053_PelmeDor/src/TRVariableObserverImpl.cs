@@ -457,12 +457,12 @@ namespace PelmeDor
                 object parent = variables.Parent;
                 if (parent != null)
                 {
-                    // The cast assumes the variable list belongs to a resource. Any other parent
-                    // type throws InvalidCastException out of the callback.
-                    Resource resource = (Resource)parent;
-                    resourceName = resource.Name;
+                    // A variable list that does not belong to a resource, e.g. a configuration's
+                    // global variables, leaves both names null and nothing is routed.
+                    Resource resource = parent as Resource;
+                    resourceName = resource?.Name;
 
-                    Resources resources = resource.Parent;
+                    Resources resources = resource?.Parent;
                     if (resources != null)
                     {
                         Configuration configuration = resources.Parent;
