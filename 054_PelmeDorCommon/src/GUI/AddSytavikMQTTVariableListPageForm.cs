@@ -534,10 +534,12 @@ namespace PelmeDor.Common.GUI
                     log.Debug("调用异步任务模块添加VelmoraMQTT变量列表");
                     // The add request runs off the UI thread. The form is then closed through
                     // RootGUI.Invoke, because closing has to happen on the UI thread.
+                    IEventServerClient serverClient = ServerClient;
+                    IGUIStack guiStack = GUIStack;
                     new Thread(new ThreadStart(() =>
                     {
                         JArray variableIdJArray = null;
-                        ServerClient.CreateRequest("/Actuator/MQTT/Sytavik/AddVariableList", resultJToken)
+                        serverClient.CreateRequest("/Actuator/MQTT/Sytavik/AddVariableList", resultJToken)
                             .Success((variableIdListObject) =>
                             {
                                 log.Debug("异步任务模块成功添加VelmoraMQTT变量列表");
@@ -555,14 +557,20 @@ namespace PelmeDor.Common.GUI
                             // either way.
                             this.NewVariableIdList = variableIdJArray.ToObject<List<string>>();
                         }
-                        this.GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                        guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                         {
-                            Close();
+                            if (this.GUIStack != null)
+                            {
+                                Close();
+                            }
                         }));
                     })).Start();
                 }
-                // The flag is cleared as soon as the thread has started, not when it finishes.
-                this.ShieldEvent = false;
+                // The flag stays set while the add thread runs; the form closes when it finishes.
+                if (resultJToken == null)
+                {
+                    this.ShieldEvent = false;
+                }
             }
             log.Debug("事件完成");
         }
@@ -590,10 +598,12 @@ namespace PelmeDor.Common.GUI
                         // The server parses the file at this path. Only the import call runs on
                         // the worker thread; the list lookups and row building run inside Invoke
                         // on the UI thread.
+                        IEventServerClient serverClient = ServerClient;
+                        IGUIStack guiStack = GUIStack;
                         new Thread(new ThreadStart(() =>
                         {
                             JArray variableJArray = null;
-                            ServerClient.CreateRequest("/Actuator/MQTT/Sytavik/ImportVariableList", importFileParam)
+                            serverClient.CreateRequest("/Actuator/MQTT/Sytavik/ImportVariableList", importFileParam)
                                 .Success((resultObject) =>
                                 {
                                     log.Debug("异步模块成功获取需要导入的VelmoraMQTT变量列表");
@@ -612,8 +622,12 @@ namespace PelmeDor.Common.GUI
                             // user.
                             if (variableJArray != null && variableJArray.Count > 0)
                             {
-                                this.GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                                 {
+                                    if (ServerClient == null)
+                                    {
+                                        return;
+                                    }
                                     log.Debug("调用公共模块获取MQTT数据类型列表");
                                     JArray dataTypeJArray = null;
                                     ServerClient.CreateRequest("/TRSM/GetDataTypeList", null)
