@@ -139,8 +139,8 @@ namespace PelmeDor.Common.GUI
                 }
                 // 获取MQTT订阅主题列表
                 log.Debug("调用数据库模块获取宏拓MQTT订阅主题列表");
-                // The subscribe hub is filled here, but the constructor adds only the system and
-                // publish hubs to Nodes, so these children are not shown under this node.
+                // The subscribe hub is filled here and shown under this node alongside the system
+                // and publish hubs.
                 JArray subTopicJArray = null;
                 ServerClient.CreateRequest("/MQTT/Sytavik/SUB/GetTopicList", mqttId).Success(subTopicListObject =>
                 {
@@ -275,7 +275,9 @@ namespace PelmeDor.Common.GUI
                 // 系统主题树
                 SystemTopicHubTreeNode,
                 // 发布主题树
-                PUBTopicHubTreeNode
+                PUBTopicHubTreeNode,
+                // 订阅主题树
+                SUBTopicHubTreeNode
             });
         }
 
