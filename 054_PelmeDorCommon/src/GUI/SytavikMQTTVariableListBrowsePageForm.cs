@@ -255,6 +255,8 @@ namespace PelmeDor.Common.GUI
                     if (variableJToken != null)
                     {
                         string variableId = variableJToken.Value<string>("Id");
+                        IEventServerClient serverClient = this.ServerClient;
+                        IGUIStack guiStack = this.GUIStack;
 
                         log.Debug("调用异步任务模块删除示例MQTT变量");
                         // Nothing cancels the event, so the grid removes the row itself. This
@@ -266,7 +268,7 @@ namespace PelmeDor.Common.GUI
                             // this page reach the server one at a time.
                             lock (locker)
                             {
-                                this.ServerClient.CreateRequest("/Actuator/MQTT/Sytavik/DeleteVariable", variableId).Success(_ =>
+                                serverClient.CreateRequest("/Actuator/MQTT/Sytavik/DeleteVariable", variableId).Success(_ =>
                                 {
                                     log.Debug("异步任务模块成功删除MQTT变量");
                                 }).Error(ex =>
@@ -276,12 +278,12 @@ namespace PelmeDor.Common.GUI
 
                                 // The worker thread cannot touch controls, so the button update is
                                 // marshalled through the root GUI's Invoke onto its UI thread.
-                                this.GUIStack.RootGUI.Invoke(new MethodInvoker(delegate
+                                guiStack.RootGUI.Invoke(new MethodInvoker(delegate
                                 {
                                     // The 1000-row cap is checked the same way in every handler:
                                     // adding disables both add buttons at 1000 or more rows, and
                                     // deleting enables them again below 1000.
-                                    if (this.dataGridView.Rows.Count < 1000)
+                                    if (!this.IsDisposed && this.dataGridView.Rows.Count < 1000)
                                     {
                                         this.addBtn.Enabled = true;
                                         this.batchAddBtn.Enabled = true;
