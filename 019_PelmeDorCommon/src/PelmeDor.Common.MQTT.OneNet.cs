@@ -418,15 +418,15 @@ namespace PelmeDor.Common.GUI
                 DateTime expireTime = expireTimeDTP.Value;
 
                 // 校验
-                if (string.IsNullOrEmpty(keepAlive))
+                if (!int.TryParse(keepAlive, out int maxKeepAlive))
                 {
                     ShowMessageBox(KeepAliveNULLText);
                 }
-                else if (string.IsNullOrEmpty(upDataMinTimeout))
+                else if (!int.TryParse(upDataMinTimeout, out int minSegment))
                 {
                     ShowMessageBox(MinUpDataTimeoutNULLText);
                 }
-                else if (string.IsNullOrEmpty(upDataMaxTimeout))
+                else if (!int.TryParse(upDataMaxTimeout, out int maxFrequency))
                 {
                     ShowMessageBox(MaxUpDataTimeoutNULLText);
                 }
@@ -460,9 +460,6 @@ namespace PelmeDor.Common.GUI
                         protocolJToken = srcProtocolJToken.DeepClone();
 
                         // 输入的时间转为Int32后加入
-                        int maxKeepAlive = int.Parse(keepAlive);
-                        int minSegment = int.Parse(upDataMinTimeout);
-                        int maxFrequency = int.Parse(upDataMaxTimeout);
                         protocolJToken["KeepAlive"] = maxKeepAlive;
                         protocolJToken["UpDataMinTimeout"] = minSegment;
                         protocolJToken["UpDataMaxTimeout"] = maxFrequency;

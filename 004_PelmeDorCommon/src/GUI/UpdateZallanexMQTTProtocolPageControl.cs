@@ -128,11 +128,11 @@ namespace PelmeDor.Common.GUI {
 			string password=passwordTB.Text.Trim();
 			JToken mqttProtocolJToken=Tag as JToken;
 			if(mqttProtocolJToken==null){
-			}else if(String.IsNullOrEmpty(keepAliveString)){
+			}else if(!int.TryParse(keepAliveString,out int keepAlive)){
 				ShowMessageBox(KeepAliveNULLText);
-			}else if(String.IsNullOrEmpty(upDataMinTimeString)){
+			}else if(!int.TryParse(upDataMinTimeString,out int upDataMinTimeout)){
 				ShowMessageBox(MinUpDataTimeoutNULLText);
-			}else if(String.IsNullOrEmpty(upDataMaxTimeString)){
+			}else if(!int.TryParse(upDataMaxTimeString,out int upDataMaxTimeout)){
 				ShowMessageBox(MaxUpDataTimeoutNULLText);
 			}else if(String.IsNullOrEmpty(clientId)){
 				ShowMessageBox(ClientIDNULLText);
@@ -141,11 +141,6 @@ namespace PelmeDor.Common.GUI {
 			}else if(String.IsNullOrEmpty(password)){
 				ShowMessageBox(PasswordNULLText);
 			}else{
-				// int.Parse throws on values beyond the int range; IntegerBox is assumed to allow
-				// only digits.
-				int keepAlive=int.Parse(keepAliveString);
-				int upDataMinTimeout=int.Parse(upDataMinTimeString);
-				int upDataMaxTimeout=int.Parse(upDataMaxTimeString);
 				zallanexMQTTProtocolJToken=mqttProtocolJToken.DeepClone();
 				zallanexMQTTProtocolJToken["KeepAlive"]=keepAlive;
 				zallanexMQTTProtocolJToken["UpDataMinTimeout"]=upDataMinTimeout;

@@ -323,6 +323,22 @@ namespace PelmeDor.Common.GUI
             {
                 message = keyNotExistsMessage;
             }
+            else if (int.TryParse(port, out var portValue) != true)
+            {
+                message = portNULLMessage;
+            }
+            else if (int.TryParse(timeout, out var timeoutValue) != true)
+            {
+                message = timeoutNULLMessage;
+            }
+            else if (int.TryParse(keepAlive, out var keepAliveValue) != true)
+            {
+                message = keepaliveNULLMessage;
+            }
+            else if (int.TryParse(inflight, out var inflightValue) != true)
+            {
+                message = inflightNULLMessage;
+            }
             else
             {
                 // The settings object is edited in place. Whoever holds Tag sees the new values
@@ -330,12 +346,8 @@ namespace PelmeDor.Common.GUI
                 token = this.Tag as JToken;
                 if (token != null)
                 {
-                    // These values are parsed only after all the empty checks have passed. Parsing
+                    // The numeric values were parsed after all the empty checks passed. Parsing
                     // normalises them, for example "0080" becomes 80.
-                    var portValue = int.Parse(port);
-                    var timeoutValue = int.Parse(timeout);
-                    var keepAliveValue = int.Parse(keepAlive);
-                    var inflightValue = int.Parse(inflight);
                     token["Address"] = ipAddress;
                     token["AutoGetAddress"] = autoGetAddr;
                     // Port is written back as a string, for example "0080" becomes "80". Timeout,

@@ -189,23 +189,23 @@ namespace PelmeDor.Common.GUI
 
 
                 // 检查是否存在为空的情况
-                if (string.IsNullOrEmpty(keepAlive))
+                if (!int.TryParse(keepAlive, out int keepAliveInt))
                 {
                     ShowMessageBox(KeepAliveNULLText);
                 }
-                else if (string.IsNullOrEmpty(saveDataMinTimeout))
+                else if (!int.TryParse(saveDataMinTimeout, out int saveDataMinTimeoutInt))
                 {
                     ShowMessageBox(MinSaveDataTimeoutNULLText);
                 }
-                else if (string.IsNullOrEmpty(saveDataMaxTimeout))
+                else if (!int.TryParse(saveDataMaxTimeout, out int saveDataMaxTimeoutInt))
                 {
                     ShowMessageBox(MaxSaveDataTimeoutNULLText);
                 }
-                else if (string.IsNullOrEmpty(upDataMinTimeout))
+                else if (!int.TryParse(upDataMinTimeout, out int upDataMinTimeoutInt))
                 {
                     ShowMessageBox(MinUpDataTimeoutNULLText);
                 }
-                else if (string.IsNullOrEmpty(upDataMaxTimeout))
+                else if (!int.TryParse(upDataMaxTimeout, out int upDataMaxTimeoutInt))
                 {
                     ShowMessageBox(MaxUpDataTimeoutNULLText);
                 }
@@ -224,11 +224,6 @@ namespace PelmeDor.Common.GUI
                 else
                 {
                     // 合成协议
-                    int keepAliveInt = int.Parse(keepAlive);
-                    int saveDataMinTimeoutInt = int.Parse(saveDataMinTimeout);
-                    int saveDataMaxTimeoutInt = int.Parse(saveDataMaxTimeout);
-                    int upDataMinTimeoutInt = int.Parse(upDataMinTimeout);
-                    int upDataMaxTimeoutInt = int.Parse(upDataMaxTimeout);
                     // The copy keeps any fields of the loaded protocol that this page does not
                     // edit, and leaves the Tag object untouched if the caller discards the result.
                     rt = protocol.DeepClone();

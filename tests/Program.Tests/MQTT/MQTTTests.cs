@@ -221,6 +221,35 @@ namespace Program.Tests.MQTT
         }
 
         /// <summary>
+        /// The Sytavik protocol screen warns of a port that is a lone minus sign, which its number box lets through, and
+        /// stays open.
+        /// </summary>
+        [Fact]
+        public void SytavikProtocolScreenWarnsOfAPortThatIsNoNumber()
+        {
+            Form form = App.Session.GetAppBean("UpdateSytavikMQTTProtocolPageForm").GetValue<Form>();
+            form.Tag = new JObject { ["Id"] = AddMQTT("4", "Sytavik1", new JObject { ["DeviceId"] = "plc1" }) };
+            form.Show();
+            form.Controls.Find("portTB", true)[0].Text = "-";
+            bool warned = false;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(open => open.GetType().Name.Contains("MessageBox")).ToList())
+                    {
+                        warned = true;
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                ((Button)form.Controls.Find("okBtn", true)[0]).PerformClick();
+            }
+            Assert.True(warned && form.Visible);
+            form.Close();
+        }
+
+        /// <summary>
         /// A Zallanex protocol's password is stored DES-encrypted and shown plain again on the edit screen;
         /// the publish topic's QoS is edited through the topic screen's route.
         /// </summary>
