@@ -286,7 +286,12 @@ namespace PelmeDor.Common.GUI
                                 break;
                             }
                             // Stored as a number rather than text, e.g. "500" becomes 500.
-                            int _Interval = int.Parse(Interval);
+                            int _Interval;
+                            if (!int.TryParse(Interval, out _Interval))
+                            {
+                                messageContent = IntervalEmptyMessage;
+                                break;
+                            }
                             //修改原数据内容
                             variableParam["Name"] = Name;
                             variableParam["Enable"] = Enable;
@@ -354,7 +359,7 @@ namespace PelmeDor.Common.GUI
             log.Debug("修改云帆MQTT系统变量的按钮点击事件...");
             if (!ShieldEvent)
             {
-                // Guards against a second click being handled while this handler is still running.
+                // Guards against a second click; it stays set once the update has been sent.
                 ShieldEvent = true;
                 //检查是否附带了TAG参数
                 if (this.Tag is JToken parameterParam)
@@ -371,9 +376,11 @@ namespace PelmeDor.Common.GUI
                         log.Debug("调用异步任务模块修改云帆MQTT系统变量列表");
                         // The request runs on a worker thread so the UI is not blocked while it
                         // waits.
+                        var serverClient = ServerClient;
+                        var guiStack = GUIStack;
                         new Thread(() =>
                         {
-                            ServerClient.CreateRequest("/Actuator/MQTT/Sytavik/System/UpdateVariableList", updateVariableListParam)
+                            serverClient.CreateRequest("/Actuator/MQTT/Sytavik/System/UpdateVariableList", updateVariableListParam)
                                 .Success((_) =>
                                 {
                                     log.Debug("异步任务模块成功修改云帆MQTT系统变量列表");
@@ -386,11 +393,13 @@ namespace PelmeDor.Common.GUI
                             // Form.Close must run on the UI thread, so it is marshalled through
                             // RootGUI. The dialog closes whether the update succeeded or failed;
                             // failures only reach the log.
-                            GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                            guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                             {
                                 this.Close();
                             }));
                         }).Start();
+                        log.Debug("事件完成");
+                        return;
                     }
                 }
                 ShieldEvent = false;
