@@ -802,10 +802,14 @@ namespace PelmeDor.Common.GUI
                         }
                         #endregion
                         
-                        // int.Parse throws on anything that is not a whole number within Int32
-                        // range. For example, "99999999999" overflows. Only emptiness is checked
-                        // before this point.
-                        int interval = int.Parse(intervalString);
+                        // Anything that is not a whole number within Int32 range, for example
+                        // "99999999999", is reported with the interval error.
+                        int interval;
+                        if (!int.TryParse(intervalString, out interval))
+                        {
+                            errorString = variableIntervalNullErrorString;
+                            break;
+                        }
 
                         // 克隆对象必须有，因为没有的话无法提交数据到服务器告诉其要修改哪个编号的变量。
                         JToken variableJToken = dataGridViewRow.Tag as JToken;
@@ -883,9 +887,8 @@ namespace PelmeDor.Common.GUI
         private void okBtn_Click(object sender, EventArgs e)
         {
             log.Debug("修改远星MQTT变量的按钮点击事件...");
-            // The flag is cleared as soon as the worker thread has been started. It therefore only
-            // blocks re-entry while CheckVariableList runs, not while the update request is in
-            // flight.
+            // The flag stays set while the update request is in flight, so a second click cannot
+            // start another update. It is cleared only when nothing is sent.
             if (!this.ShieldEvent)
             {
                 // 屏蔽事件。
@@ -900,9 +903,11 @@ namespace PelmeDor.Common.GUI
                     log.Debug("调用异步任务模块修改远星MQTT变量列表");
                     // The update runs on a separate thread so the UI stays responsive while the
                     // request blocks.
+                    IEventServerClient serverClient = this.ServerClient;
+                    IGUIStack guiStack = this.GUIStack;
                     new Thread(new ThreadStart(() =>
                     {
-                        this.ServerClient.CreateRequest("/Actuator/MQTT/Sytavik/UpdateVariableList", variableJArray)
+                        serverClient.CreateRequest("/Actuator/MQTT/Sytavik/UpdateVariableList", variableJArray)
                             .Success((System.Object _) =>
                             {
                                 log.Debug("异步任务模块成功修改远星MQTT变量列表");
@@ -915,16 +920,18 @@ namespace PelmeDor.Common.GUI
 
                         // Close must run on the UI thread, so it is marshalled through the root
                         // GUI. It runs whether the update succeeded or failed.
-                        this.GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                        guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                         {
                             this.Close();
                         }));
 
                     })).Start();
                 }
-
-                // 取消事件屏蔽。
-                this.ShieldEvent = false;
+                else
+                {
+                    // 取消事件屏蔽。
+                    this.ShieldEvent = false;
+                }
             }
             log.Debug("事件完成");
         }
