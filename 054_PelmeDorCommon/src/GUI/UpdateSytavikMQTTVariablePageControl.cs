@@ -69,8 +69,8 @@ namespace PelmeDor.Common.GUI
                 log.Error(ex, "公共模块未能成功获取MQTT数据类型列表");
             })
             .Request();
-            // An empty or failed result leaves dataTypeCBB with no items, and the SelectedIndex =
-            // 0 assignment in the new-variable branch then throws ArgumentOutOfRangeException.
+            // An empty or failed result leaves dataTypeCBB with no items, and the new-variable
+            // branch then leaves it without a selection.
             if (dataTypeJArray != null && dataTypeJArray.Count > 0)
             {
                 foreach (JToken dataTypeJToken in dataTypeJArray)
@@ -129,8 +129,8 @@ namespace PelmeDor.Common.GUI
                 log.Error(ex, "配置模块未能成功获取MQTT服务质量");
             })
             .Request();
-            // Failure is handled as for the IO types: no DataSource is set, and SelectedIndex = 0
-            // further down throws.
+            // Failure is handled as for the IO types: no DataSource is set, and the combo box is
+            // left without a selection further down.
             if (qosJArray != null && qosJArray.Count > 0)
             {
                 DataTable qosDataTable = new DataTable();
@@ -180,9 +180,18 @@ namespace PelmeDor.Common.GUI
             }
             else
             {
-                this.dataTypeCBB.SelectedIndex = 0;
-                this.ioTypeCBB.SelectedIndex = 0;
-                this.qosCBB.SelectedIndex = 0;
+                if (this.dataTypeCBB.Items.Count > 0)
+                {
+                    this.dataTypeCBB.SelectedIndex = 0;
+                }
+                if (this.ioTypeCBB.Items.Count > 0)
+                {
+                    this.ioTypeCBB.SelectedIndex = 0;
+                }
+                if (this.qosCBB.Items.Count > 0)
+                {
+                    this.qosCBB.SelectedIndex = 0;
+                }
                 this.intervalTB.Text = "1000";
             }
         }
