@@ -138,9 +138,11 @@ namespace PelmeDor.Common.GUI
                         // The request runs on a worker thread so the UI stays responsive; Close is
                         // sent back to the UI thread through RootGUI.Invoke, because closing a
                         // form from another thread is not allowed.
+                        IEventServerClient serverClient = this.ServerClient;
+                        IGUIStack guiStack = this.GUIStack;
                         Thread thread = new Thread(() =>
                         {
-                            ServerClient.CreateRequest("/Actuator/MQTT/Sytavik/UpdateVariable", jToken)
+                            serverClient.CreateRequest("/Actuator/MQTT/Sytavik/UpdateVariable", jToken)
                             .Success((_) =>
                             {
                                 log.Debug("异步任务模块成功修改创恒MQTT变量");
@@ -152,7 +154,7 @@ namespace PelmeDor.Common.GUI
                             .Request();
                             // The dialog closes whether the update succeeded or failed; a failure
                             // is only logged.
-                            this.GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                            guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                             {
                                 Close();
                             }));
