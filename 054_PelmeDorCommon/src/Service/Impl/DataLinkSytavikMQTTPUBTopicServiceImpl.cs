@@ -131,6 +131,12 @@ namespace PelmeDor.Common.Service.Impl
                 })
             .Request();
 
+            if (topicId == null)
+            {
+                log.Error("MQTT主题未添加，不再添加全局变量分组和变量列表");
+                return null;
+            }
+
             log.Debug("调用全局变量模块添加MQTT主题的全局变量分组");
             JToken addGroupParam = new JObject();
             // The group is keyed by the topic id, which is how DeleteTopic later finds it through
