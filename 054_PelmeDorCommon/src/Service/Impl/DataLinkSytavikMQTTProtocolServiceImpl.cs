@@ -407,6 +407,10 @@ namespace PelmeDor.Common.Service.Impl
             {
                 log.Error(ex, "数据库模块未能成功获取需要修改的启明MQTT协议");
             }).Request();
+            if (oldProtocolJToken == null)
+            {
+                throw new NullReferenceException("无法获取需要修改的启明MQTT协议");
+            }
             // A non-empty password is re-encrypted. An empty one replaces the stored password with
             // the empty value.
             if (password != null && password.Length > 0)
