@@ -50,7 +50,8 @@ namespace Program.Tests.MQTT
 
         /// <summary>
         /// A Sytavik connection gets its protocol, topics and system variables from its template; a variable is
-        /// added to its publish topic, renamed, exported to a TSL file and read back from it, and deleted with it.
+        /// added to its publish topic, renamed, exported to a TSL file and read back from it, and deleted with it,
+        /// as its subscribe topic is.
         /// </summary>
         [Fact]
         public void SytavikConnectionKeepsItsTopicsAndVariables()
@@ -60,6 +61,7 @@ namespace Program.Tests.MQTT
             JToken system = ((JArray)App.Request("/MQTT/Sytavik/System/GetTopicList", id)).Single();
             Assert.Equal("MQTT_STATUS", ((JArray)App.Request("/MQTT/Sytavik/System/GetVariableList", system.Value<string>("Id"))).Single().Value<string>("Name"));
             string topicId = ((JArray)App.Request("/MQTT/Sytavik/PUB/GetTopicList", id)).Single().Value<string>("Id");
+            Assert.Single((JArray)App.Request("/MQTT/Sytavik/SUB/GetTopicList", id));
 
             string variableId = (string)App.Request("/Business/MQTT/Sytavik/AddVariable", new JObject { ["ParentId"] = topicId, ["Name"] = "Speed",
                 ["DataType"] = "INT", ["IOType"] = "0", ["QoS"] = "0", ["OPC"] = false, ["Description"] = "motor" });
@@ -79,6 +81,7 @@ namespace Program.Tests.MQTT
             App.Request("/Business/MQTT/DeleteMQTT", id);
             Assert.Null(App.Request("/MQTT/Sytavik/GetVariable", variableId));
             Assert.Null(App.Request("/MQTT/Sytavik/GetProtocolByParentId", id));
+            Assert.Null(App.Request("/MQTT/Sytavik/SUB/GetTopicList", id));
         }
 
         /// <summary>

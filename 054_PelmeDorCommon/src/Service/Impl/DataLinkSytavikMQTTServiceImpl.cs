@@ -190,6 +190,9 @@ namespace PelmeDor.Common.Service.Impl
             // 删除MQTT的发布主题列表
             PUBTopicService.DeleteTopicList(mqttId);
 
+            // 删除MQTT的订阅主题列表
+            SUBTopicService.DeleteTopicList(mqttId);
+
             log.Debug("调用数据库模块删除MQTT");
             // The record is deleted even when a child deletion failed, because those steps only
             // log their errors.
