@@ -104,7 +104,7 @@ namespace PelmeDor.Common.Service.Impl
 
             log.Debug("调用数据库模块添加MQTT主题");
             // Set during the synchronous request, and stays null on failure; the group and
-            // variables then get a null id.
+            // variables are then not added.
             string topicId = null;
             JToken data = new JObject();
             data["ParentId"] = parentId;
@@ -124,6 +124,11 @@ namespace PelmeDor.Common.Service.Impl
                     log.Error(ex, "数据库模块未能成功添加MQTT主题");
                 })
             .Request();
+
+            if (topicId == null)
+            {
+                return null;
+            }
 
             log.Debug("调用全局变量模块添加MQTT主题的全局变量分组");
             JToken addGroupParam = new JObject();
