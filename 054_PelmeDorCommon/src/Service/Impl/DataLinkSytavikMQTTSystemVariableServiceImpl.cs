@@ -239,16 +239,22 @@ namespace PelmeDor.Common.Service.Impl
             serverVariableParam["History"] = history;
             serverVariableParam["Enable"] = enable;
             serverVariableParam["Description"] = description;
+            bool updated = false;
             ServerClient.CreateRequest("/MQTT/Sytavik/System/UpdateVariable", serverVariableParam).Success(_ =>
             {
                 log.Debug("数据库模块成功修改示例MQTT系统变量");
+                updated = true;
             }).Error(ex =>
             {
                 log.Error(ex, "数据库模块未能成功修改示例MQTT系统变量");
             }).Request();
+            if (!updated)
+            {
+                throw new NullReferenceException("无法修改示例MQTT系统变量");
+            }
 
-            // This call runs even if the database update failed, because that Error branch only
-            // logs. The two modules can then disagree on OPC.
+            // This call runs only after the database update succeeded, so the two modules agree
+            // on OPC.
             log.Debug("调用业务模块修改系统变量");
             JToken updateVariableOPCParam = new JObject();
             updateVariableOPCParam["Name"] = name;
@@ -327,15 +333,20 @@ namespace PelmeDor.Common.Service.Impl
             #endregion
 
             log.Debug("调用数据库模块删除示例MQTT系统变量列表");
-            // A failed delete is only logged and does not throw. A following add can then sit
-            // beside the old variables.
+            // A failed delete throws, so no following add runs beside the old variables.
+            bool deleted = false;
             ServerClient.CreateRequest("/MQTT/Sytavik/System/DeleteVariableList", parentId).Success(_ =>
             {
                 log.Debug("数据库模块成功删除示例MQTT系统变量列表");
+                deleted = true;
             }).Error(ex =>
             {
                 log.Error(ex, "数据库模块未能成功删除示例MQTT系统变量列表");
             }).Request();
+            if (!deleted)
+            {
+                throw new NullReferenceException("无法删除示例MQTT系统变量列表");
+            }
 
             log.Debug("清空完成");
         }
