@@ -76,7 +76,7 @@ namespace PelmeDor.Common.Service.Impl
             variableJObject["ParentGGroupName"] = parentGGroupName;
             // 开启数据库连接事务
             SqlSession.BeginTransaction();
-            // An exception is logged after rollback and not rethrown, so a caller cannot tell a
+            // An exception is logged after rollback and rethrown, so a caller can tell a
             // failed update from a successful one.
             try
             {
@@ -90,6 +90,7 @@ namespace PelmeDor.Common.Service.Impl
                 // 回滚数据库连接事务
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改创恒MQTT系统变量列表");
+                throw;
             }
             log.Debug("修改完成");
         }
