@@ -23,7 +23,7 @@ namespace PelmeDor.Common.Service.Impl
 
         /// <summary>
         /// If any topic's group is missing, a NullReferenceException is thrown before the
-        /// transaction starts. Failures in the write itself are only rolled back and logged.
+        /// transaction starts. Failures in the write itself are rolled back, logged and rethrown.
         /// </summary>
         public void UpdateVariableList(JToken param)
         {
@@ -153,6 +153,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改创恒MQTT物模型变量列表");
+                throw;
             }
             log.Debug("修改完成");
         }
