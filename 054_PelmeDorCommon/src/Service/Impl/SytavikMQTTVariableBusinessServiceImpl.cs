@@ -187,6 +187,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改创恒MQTT变量列表");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -233,6 +234,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法刷新MQTT变量列表");
+                throw;
             }
             log.Debug("刷新完成");
         }
@@ -272,6 +274,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法删除创恒MQTT变量");
+                throw;
             }
             log.Debug("删除完成");
         }
@@ -289,6 +292,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法删除创恒MQTT变量列表");
+                throw;
             }
             log.Debug("删除完成");
         }
