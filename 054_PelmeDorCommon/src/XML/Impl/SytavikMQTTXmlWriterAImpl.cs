@@ -51,10 +51,11 @@ namespace PelmeDor.Common.XML.Impl
             log.Debug("将创恒MQTT视图转化为创恒MQTT节点...");
             // 包含协议、系统主题组、发布主题组、订阅主题组的信息
             XmlNode mqttNode = doc.CreateElement("MQTT");
-            // The enable and type attributes are fixed: every MQTT element written here carries
-            // enable "1" and type "4", whatever the view holds.
+            // The enable attribute follows the view's Enable flag ("1" unless it is false); the
+            // type attribute is fixed at "4", whatever the view holds.
             XmlAttribute mqttEnableAtt = doc.CreateAttribute("enable");
-            mqttEnableAtt.Value = "1";
+            JToken enableJToken = mqttJToken["Enable"];
+            mqttEnableAtt.Value = (enableJToken != null && enableJToken.Type == JTokenType.Boolean && !(bool)enableJToken) ? "0" : "1";
             mqttNode.Attributes.Append(mqttEnableAtt);
             XmlAttribute mqttTypeAtt = doc.CreateAttribute("type");
             mqttTypeAtt.Value = "4";
