@@ -59,22 +59,32 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                         deleteJToken["GroupName"] = groupName;
                         // Delete must come before add: adding first would target a group that
                         // still exists under that name.
+                        bool deleted = false;
                         ServerClient.CreateRequest("/Global2/DeleteGroup", deleteJToken)
-                            .Success(_ => log.Debug("全局变量管理模块成功删除全局分组"))
+                            .Success(_ => { deleted = true; log.Debug("全局变量管理模块成功删除全局分组"); })
                             .Error(ex => log.Error(ex, "全局变量管理模块未能成功删除全局分组"))
                             .Request();
+                        if (!deleted)
+                        {
+                            return;
+                        }
 
                         log.Debug("调用全局变量管理模块添加全局分组");
                         JToken addJToken = new JObject();
                         addJToken["GroupName"] = groupName;
+                        bool added = false;
                         ServerClient.CreateRequest("/Global2/AddGroup", addJToken)
-                            .Success(_ => log.Debug("全局变量管理模块成功添加全局分组"))
+                            .Success(_ => { added = true; log.Debug("全局变量管理模块成功添加全局分组"); })
                             .Error(ex => log.Error(ex, "全局变量管理模块未能成功添加全局分组"))
                             .Request();
+                        if (!added)
+                        {
+                            return;
+                        }
 
                         log.Debug("调用数据库模块删除全局变量列表");
-                        // Runs even if the delete or re-add above failed, so the database list can
-                        // be gone while the module still holds the old variables.
+                        // Runs only once the delete and re-add above have both succeeded, so the
+                        // database list is not removed while the module still holds the old variables.
                         ServerClient.CreateRequest("/Global/DeleteVariableList", param)
                             .Success(_ => log.Debug("数据库模块成功删除全局变量列表"))
                             .Error(ex => log.Error(ex, "数据库模块未能成功删除全局变量列表"))
