@@ -202,6 +202,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
                     log.Debug("调用全局变量管理模块拼接地址");
                     string address = null;
+                    bool joined = false;
                     JToken addressJToken = new JObject();
                     // The address is always rebuilt, so a changed data type yields a new address
                     // from the unchanged area and offsets.
@@ -213,9 +214,17 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                         .Success(addressObject => {
                             log.Debug("全局变量管理模块成功拼接地址");
                             address = addressObject as string;
+                            joined = true;
                         })
                         .Error(ex => log.Error(ex, "全局变量管理模块未能成功拼接地址"))
                         .Request();
+                    // A null address is a valid reply (no address); only a failed join would
+                    // send null in place of the variable's address.
+                    if (!joined)
+                    {
+                        log.Error("无法拼接全局变量的地址[DataId: {0}]", dataId);
+                        return;
+                    }
 
                     log.Debug("调用全局变量管理模块修改全局变量");
                     JToken updateJToken = new JObject();
@@ -298,6 +307,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
                     log.Debug("调用全局变量管理模块拼接地址");
                     string address = null;
+                    bool joined = false;
                     JToken addressJToken = new JObject();
                     addressJToken["DataType"] = dataType;
                     addressJToken["StorageArea"] = storageArea;
@@ -307,9 +317,17 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                         .Success(addressObject => {
                             log.Debug("全局变量管理模块成功拼接地址");
                             address = addressObject as string;
+                            joined = true;
                         })
                         .Error(ex => log.Error(ex, "全局变量管理模块未能成功拼接地址"))
                         .Request();
+                    // A null address is a valid reply (no address); only a failed join would
+                    // send null in place of the variable's address.
+                    if (!joined)
+                    {
+                        log.Error("无法拼接全局变量的地址[DataId: {0}]", dataId);
+                        return;
+                    }
 
                     log.Debug("调用全局变量管理模块修改全局变量");
                     JToken updateJToken = new JObject();

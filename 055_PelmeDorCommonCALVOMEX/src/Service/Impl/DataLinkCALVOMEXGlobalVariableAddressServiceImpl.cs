@@ -106,6 +106,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
             // 调用全局变量管理模块拼接地址
             string address = null;
+            bool joined = false;
             // The address string is built by the management module from type, area and offsets;
             // this service never formats it itself.
             JToken addresJToken = new JObject();
@@ -119,9 +120,10 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                     // 日志
                     log.Debug("全局变量管理模块成功拼接地址");
 
-                    // If the join fails or returns a non-string, address stays null and is still
-                    // sent in the update below.
+                    // A null address is a valid reply (no address, e.g. storage area None);
+                    // only a failed join stops the update below.
                     address = responseObject as string;
+                    joined = true;
                 })
                 .Error(ex =>
                 {
@@ -129,6 +131,15 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                     log.Error(ex, "全局变量管理模块未能成功拼接地址");
                 })
                 .Request();
+            if (!joined)
+            {
+                // 日志
+                log.Error("无法拼接全局变量的地址[DataId: {0}]", dataId);
+                log.Debug("修改完成");
+
+                // 返回值
+                return;
+            }
 
             // 日志
             log.Debug("调用全局变量管理模块修改全局变量");
