@@ -99,6 +99,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
             // 调用全局变量管理模块拼接地址
             string address = null;
+            bool joined = false;
             JToken addresJToken = new JObject();
             addresJToken["DataType"] = dataType;
             addresJToken["StorageArea"] = storageArea;
@@ -112,9 +113,10 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                     // 日志
                     log.Debug("全局变量管理模块成功拼接地址");
 
-                    // A failed join leaves address null, and that null is still sent in the update
-                    // below.
+                    // A null address is a valid reply (no address, e.g. storage area None);
+                    // only a failed join skips the update below.
                     address = responseObject as string;
+                    joined = true;
                 })
                 .Error(ex =>
                 {
@@ -123,6 +125,16 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                 })
                 .Request();
             
+            if (!joined)
+            {
+                // 日志
+                log.Error("无法拼接需要修改OPC的全局变量的地址[DataId: {0}]", dataId);
+                log.Debug("修改完成");
+
+                // 返回值
+                return;
+            }
+
             // 日志
             log.Debug("调用全局变量管理模块修改全局变量");
 
