@@ -70,9 +70,10 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                     bool opc = variableJToken.Value<bool>("OPC");
 
                     log.Debug("调用全局变量管理模块拼接地址");
-                    // Stays null when the join request fails or returns a non-string, and the
-                    // update below is still sent with that null address.
+                    // Null is also a valid reply (no address, e.g. storage area None); only a
+                    // failed join request leaves neither module updated.
                     string address = null;
+                    bool joined = false;
                     JToken addressJToken = new JObject();
                     addressJToken["DataType"] = dataType;
                     addressJToken["StorageArea"] = storageArea;
@@ -82,9 +83,15 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                         .Success(addressObject => {
                             log.Debug("全局变量管理模块成功拼接地址");
                             address = addressObject as string;
+                            joined = true;
                         })
                         .Error(ex => log.Error(ex, "全局变量管理模块未能成功拼接地址"))
                         .Request();
+                    if (!joined)
+                    {
+                        log.Error("无法拼接全局变量地址[DataId: {0}]", dataId);
+                        return;
+                    }
 
                     log.Debug("调用全局变量管理模块修改全局变量");
                     JToken updateJToken = new JObject();
