@@ -483,7 +483,11 @@ namespace System.Globalization
             List<CultureInfo> list = new List<CultureInfo>(cultureIndexCount);
             for (int i = 0; i < cultureIndexCount; i++)
             {
-                list.Add(GetSupportedCultureInfo((CultureIndex)i));
+                CultureInfo ci = GetSupportedCultureInfo((CultureIndex)i);
+                if ((ci.CultureTypes & types) != 0)
+                {
+                    list.Add(ci);
+                }
             }
             return list.ToArray();
         }
