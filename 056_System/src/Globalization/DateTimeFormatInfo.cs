@@ -10,8 +10,8 @@ namespace System.Globalization
     public class DateTimeFormatInfo: IFormatProvider
     {
         /// <summary>
-        /// Stays null until the Calendar getter first runs; GetEraName reads this field directly
-        /// and so throws until then.
+        /// Stays null until the Calendar getter first runs; GetEraName reads the Calendar
+        /// property and so creates it when needed.
         /// </summary>
         internal Calendar m_Calendar = null;
         internal bool     m_bIsReadOnly = false;
@@ -464,10 +464,10 @@ namespace System.Globalization
 
         public String GetEraName(int era)
         {
-            // Uses the field rather than the Calendar property, so nothing is created here; the
-            // call fails unless the Calendar getter or setter has already run.
-            if (m_Calendar != null)
-                return (m_Calendar.GetEraName(era,false));
+            // Uses the Calendar property, so the default calendar is created here when none has
+            // been read or set yet.
+            if (Calendar != null)
+                return (Calendar.GetEraName(era,false));
             
             throw new InvalidOperationException();
         }
