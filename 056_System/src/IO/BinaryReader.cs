@@ -314,11 +314,15 @@ namespace System.IO
 			} else {
 				if (charBytes == null || charBytes.Length < 256)
 					charBytes = new byte [256];
+				Decoder decoder = encoding.GetDecoder ();
+				char[] decoded = new char [2];
 				while (charsRead < count) {
-					int nread = stream.Read (charBytes, 0, 256);
+					int nread = stream.Read (charBytes, 0, 1);
 					if (nread == 0)
 						break;
-					charsRead += encoding.GetChars (charBytes, 0, nread, buffer, index + charsRead);
+					int n = decoder.GetChars (charBytes, 0, nread, decoded, 0);
+					for (int i = 0; i < n && charsRead < count; i++)
+						buffer [index + charsRead++] = decoded [i];
 				}
 				encoding.GetDecoder ().Reset ();
 			}
