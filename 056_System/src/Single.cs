@@ -24,10 +24,10 @@ namespace System
 
         public static unsafe bool IsNaN(float value)
         {
-            // Compares the raw 32 bits with NaNPattern because a float == test cannot find NaN,
-            // which never equals itself; only values whose bits match NaNPattern exactly report
-            // true.
-            return *(UInt32*)(&value) == NaNPattern;
+            // Examines the raw 32 bits because a float == test cannot find NaN,
+            // which never equals itself; any value with all exponent bits set and a nonzero
+            // mantissa reports true.
+            return (*(UInt32*)(&value) & 0x7FFFFFFF) > 0x7F800000;
         }
 
         // Determines whether a specified value is negative or positive infinity.
