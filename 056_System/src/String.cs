@@ -198,7 +198,7 @@ namespace System {
 
 			if(encoding == null) {
 				for(int i = 0; i < count; i++) {
-					*((ushort*)dest) = ((ushort)input[index + i]);
+					*((ushort*)dest) = ((ushort)(byte)input[index + i]);
 					dest++;
 				}
 			} else {
@@ -366,7 +366,8 @@ namespace System {
 			// Calc total length
 			int str_count = (count - 1) * separator.Length;
 			for (int i = startIndex; i < startIndex + count; i ++) {
-				str_count += values [i].m_len;
+				if (values [i] != null)
+					str_count += values [i].m_len;
 			}
 
 			// The uint cast also catches a total that wrapped negative.
@@ -386,7 +387,7 @@ namespace System {
 
 			// Main loop
 			for (int i = startIndex; i < startIndex + count; i++) {
-				String value = values [i];
+				String value = values [i] ?? Empty;
 				char* src_0 = value.begin();
 
 				GCInternal.memcpy (dest + start_pos, src_0, value.m_len * 2u);
@@ -1045,7 +1046,11 @@ namespace System {
 
 		public int LastIndexOf(string str, int startIndex)
 		{
-			return LastIndexOf(str, startIndex, startIndex);
+			// A startIndex at the end starts at the last char, so the window reaches index 0
+			// without a count above the length.
+			if (startIndex == m_len && m_len > 0)
+				startIndex--;
+			return LastIndexOf(str, startIndex, m_len == 0 ? 0 : startIndex + 1);
 		}
 
 		unsafe public int LastIndexOf(string str, int startIndex, int count)
@@ -1119,12 +1124,12 @@ namespace System {
 
 		public int LastIndexOf(char c)
 		{
-			return LastIndexOf(c, m_len, m_len);
+			return m_len == 0 ? -1 : LastIndexOf(c, m_len - 1, m_len);
 		}
 
 		public int LastIndexOf(char c, int startIndex)
 		{
-			return LastIndexOf(c, startIndex, startIndex);
+			return LastIndexOf(c, startIndex, startIndex + 1);
 		}
 
 		unsafe public int LastIndexOf(char c, int startIndex, int count)
@@ -1783,7 +1788,7 @@ namespace System {
 				else
 				{
 					iIndex = Int32.Parse (strFormatItem.Substring (0, formatIndex), CultureInfo.InvariantCulture);
-          strFormat = strFormatItem.Substring (formatIndex + 1, comaIndex - formatIndex);
+          strFormat = strFormatItem.Substring (formatIndex + 1, comaIndex - formatIndex - 1);
           strAlign = strFormatItem.Substring (comaIndex + 1);
 				}
 			}
@@ -2032,7 +2037,7 @@ namespace System {
 		public int LastIndexOfAny(char[] anyOf, int startIndex)
 		{
 			// count runs from startIndex down to index 0.
-			return LastIndexOfAny(anyOf, startIndex, m_len - startIndex + 1);
+			return LastIndexOfAny(anyOf, startIndex, startIndex + 1);
 		}
 
 		unsafe public int LastIndexOfAny(char[] anyOf, int startIndex, int count)
