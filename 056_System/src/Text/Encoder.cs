@@ -128,7 +128,7 @@ namespace System.Text {
 			// The out values are set first so they hold defaults if nothing fits.
 			charsUsed = 0;
 			bytesUsed = 0;
-			completed = false;
+			completed = (charCount == 0);
 			
 			
 			// The char count is halved until the encoded size fits the output; e.g. 10 chars into
@@ -148,9 +148,9 @@ namespace System.Text {
 			if (flush)
 				Reset ();
 
-			// If no char fits, including when charCount is zero, nothing is produced and this
+			// If no char fits, nothing is produced and this
 			// throws.
-			if (bytesUsed == 0)
+			if (charsUsed == 0 && charCount > 0)
 				throw new ArgumentException ();
 		}
 		
