@@ -20,7 +20,7 @@ namespace System.Text {
 
         //Bits or-ed into the first byte of a sequence, indexed by its length.
         //Using a lookup table avoids a branch.
-        private static readonly byte[] firstByteBits = { 0 /*Invalid*/, 0xFE, 0xFC, 0xF8, 0xF0, 0xE0, 0xC0, 0x80, 0x00 };
+        private static readonly byte[] firstByteBits = { 0 /*Invalid*/, 0x00, 0xC0, 0xE0, 0xF0, 0xF8, 0xFC };
         private enum BitMasks {
             Low6Bits = 0x3F,
             High2Bits = 0xC0,
@@ -116,7 +116,10 @@ namespace System.Text {
                                 // Space for all four bytes is checked before any is written, so a
                                 // pair is never split across calls.
                                 if(pDestEnd - dstPtr < 4) {
-                                    return byteCount;
+                                    if (encoder != null && iCurrentCount == 1) {
+                                        encoder.RemainingChar = w1;
+                                    }
+                                    return byteCount - 4;
                                 }
                                 
                                 // The bits at (1 << 16) through (1 << 20) are used.
@@ -184,7 +187,7 @@ namespace System.Text {
                         if(pDestEnd - dstPtr < bytesUsed) {
                             //Stop here, so that we'll be able to handle the rest of this guy
                             //next time.
-                            return byteCount;
+                            return byteCount - bytesUsed;
                         }
                     
                         //Each loop creates one output byte, the first one is handled specially
