@@ -60,10 +60,11 @@ namespace System.Threading
         {
             // Each BeginInvoke replaces the stored result, so only the latest one is accepted by
             // EndInvoke.
-            this.asyncResult = new AsyncResult(callback, state);
-            // The caller's state object is passed through, though RunOperationAsync ignores it.
-            ThreadPool.QueueUserWorkItem(RunOperationAsync, state);
-            return this.asyncResult;
+            AsyncResult result = new AsyncResult(callback, state);
+            this.asyncResult = result;
+            // Each queued run is given the result created for it, so it completes that one.
+            ThreadPool.QueueUserWorkItem(RunOperationAsync, result);
+            return result;
         }
 
         /// <summary>
@@ -93,19 +94,20 @@ namespace System.Threading
         /// <summary>
         /// Executes the operation delegate, calling complete appropriately.
         /// </summary>
-        /// <param name="state">Not used</param>
+        /// <param name="state">The <see cref="AsyncResult"/> to complete.</param>
         private void RunOperationAsync(object state)
         {
+            AsyncResult result = (AsyncResult)state;
             try
             {
                 // SetComplete runs only after the operation returns. If it throws, the catch
                 // records the exception as the completion instead.
                 this.operation();
-                this.asyncResult.SetComplete();
+                result.SetComplete();
             }
             catch (Exception e)
             {
-                this.asyncResult.SetComplete(e);
+                result.SetComplete(e);
             }
         }
     }
