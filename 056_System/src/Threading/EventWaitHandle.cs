@@ -53,7 +53,7 @@ namespace System.Threading {
             
             bool interrupted = false;
             // An interrupted wait throws ThreadInterruptedException instead of returning a result.
-            bool exclusiveAccess = EventInternal.WaitOne(eventInternal, 0, ref interrupted);
+            bool exclusiveAccess = EventInternal.WaitOne(eventInternal, Timeout.Infinite, ref interrupted);
             if (interrupted)
                 throwThreadInterruptedException();
     
