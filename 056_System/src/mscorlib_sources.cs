@@ -46,15 +46,17 @@ namespace System {
 			long resLong = 0;
 			Exception e = null;
 			// Parsing always goes through the 64-bit parser. The result is narrowed afterwards, so
-			// values outside the int range are handled by Convert.ToInt32 rather than by the
+			// values outside the int range are rejected by a range check rather than by the
 			// parser.
 			if (!NumberParser.ParseLong(input, numberStyle, System.Globalization.NumberFormatInfo.GetInstance(provider),
 				false, out resLong, out e)) {
 				return false;
 			}
-			// Convert.ToInt32 on a long outside -2147483648..2147483647 throws OverflowException.
-			// So this TryParse can throw instead of returning false for input such as
-			// "3000000000".
+			// Convert.ToInt32 on a long outside -2147483648..2147483647 throws OverflowException,
+			// so such values make this TryParse return false instead.
+			if (resLong < MinValue || resLong > MaxValue) {
+				return false;
+			}
 			result = System.Convert.ToInt32(resLong);
 			return true;
 		}
@@ -444,9 +446,8 @@ namespace System.IO
 
 		public static void WriteAllText(string path, string contents, Encoding encoding)
 		{
-			// Null or empty contents both throw ArgumentNullException, so this never creates an
-			// empty file.
-			if (String.IsNullOrEmpty(contents)) {
+			// Null contents throw ArgumentNullException; empty contents create an empty file.
+			if (contents == null) {
 				throw new ArgumentNullException();
 			}
 			using (StreamWriter sw = new StreamWriter(path, false, encoding)) {
@@ -461,8 +462,8 @@ namespace System.IO
 
 		public static void WriteAllLines(string path, string[] contents, Encoding encoding)
 		{
-			// A null or zero-length array throws ArgumentNullException before the file is opened.
-			if (contents == null || contents.Length == 0) {
+			// A null array throws ArgumentNullException before the file is opened.
+			if (contents == null) {
 				throw new ArgumentNullException();
 			}
 			using (StreamWriter sw = new StreamWriter(path, false, encoding)) {
@@ -881,6 +882,9 @@ namespace System.IO {
 			}
 			if (!m_canRead) {
 				throw new NotSupportedException();
+			}
+			if (count == 0) {
+				return 0;
 			}
 			// Pinning at buffer[offset] hands the native reader a pointer to the first target
 			// byte, so it fills from there and at most count bytes.
