@@ -85,9 +85,9 @@ namespace PelmeDor.P500
             }
             catch (Exception ex)
             {
-                // The error is logged and swallowed, so startup goes on with a partly filled
-                // reptile rather than failing.
+                // The error is logged and rethrown; no factory is built from a partial scan.
                 log.Error(ex, "类型扫描失败");
+                throw;
             }
             BaseApplicationFactory factoryImpl = new BaseApplicationFactory(reptile);
             return factoryImpl;

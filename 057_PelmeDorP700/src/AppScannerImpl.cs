@@ -16,11 +16,11 @@ namespace PelmeDor.P700
         public override IApplicationFactory Scan()
         {
             // The reptile collects factory types from every assembly scanned below; the factory
-            // built at the end wraps whatever it holds, even if scanning stopped partway.
+            // built at the end wraps what it holds once every scan has completed.
             var factoryReptile = new Mimevan.Tools.App.Local.BaseAppFactoryReptile();
 
             // One try covers every load, so the first assembly that fails to load or scan skips
-            // all the ones after it, and the factory is built from the partial set.
+            // all the ones after it, and the failure is passed on to the caller.
             try
             {
                 //扫描SDK中的全局设备工厂类型到程序工厂反射器
@@ -96,8 +96,9 @@ namespace PelmeDor.P700
             }
             catch (System.Exception e)
             {
-                // The failure is only logged; Scan still returns a factory rather than throwing.
+                // The failure is logged and rethrown; no factory is built from a partial scan.
                 log.Error(e, "类型扫描失败");
+                throw;
             }
 
             // 构造类型工厂
