@@ -138,7 +138,7 @@ namespace PelmeDor.P700.GUI
                 // RenderUI adds at most one row, so the edited device is always row 0. Only name,
                 // redundancy and OPC UA on/off are refreshed here; type, port and description keep
                 // the values from the last render.
-                DataGridViewRow row = dataGridView.Rows[0];
+                DataGridViewRow row = dataGridView.Rows.Count > 0 ? dataGridView.Rows[0] : null;
                 if (row != null)
                 {
                     JToken jData = node.Tag as JToken;
