@@ -628,8 +628,14 @@ namespace PelmeDor.P700.GUI
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
-                LoadNetworkCardList();
-                ShieldEvent = false;
+                try
+                {
+                    LoadNetworkCardList();
+                }
+                finally
+                {
+                    ShieldEvent = false;
+                }
             }
 
         }
