@@ -39,6 +39,8 @@ namespace PelmeDor.P700.Impl
             set
             {
                 __Config = value;
+                __ProjectDataPath = null;
+                __P700ProjectDataPath = null;
                 if (__Config != null)
                 {
                     // Value<string> yields null for a missing key, so absent entries leave the
