@@ -35,8 +35,8 @@ namespace PelmeDor.P700.Modules.Actuator.Pages
 
         public void Start()
         {
-            // Placed at the back of the z-order.
-            this.SendToBack();
+            // Placed at the front of the z-order.
+            this.BringToFront();
             this.Visible = true;
         }
 
