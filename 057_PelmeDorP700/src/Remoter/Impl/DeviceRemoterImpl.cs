@@ -41,8 +41,8 @@ namespace PelmeDor.P700.Remoter.Impl
             //新建任务容器
             ITTInstance tInstance = new TTInstanceImpl();
             //新建任务超时检测器
-            ITTTimeoutChecker tChecker = new TTTimeoutCheckerImpl{ Enable = false, IsError = true, BackWait =  false, Total = 30 };
-            // The checker is added disabled, so the wait below is not bounded by this checker's
+            ITTTimeoutChecker tChecker = new TTTimeoutCheckerImpl{ Enable = true, IsError = true, BackWait =  false, Total = 30 };
+            // The checker is added enabled, so the wait below is bounded by this checker's
             // 30-second total.
             tInstance.AddObject(tChecker);
             //新建任务主工作器
