@@ -622,22 +622,17 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                         break;
                     }
                 }
-                else
-                {
-                    if(!string.IsNullOrEmpty(freeNextId))
-                    {
-                        if (unusedNextId == freeId)
-                        {
-                            log.Error("需要交换的空闲内存块[{0}]不能是需要交换的内存块[{1}]的下一个兄弟内存块，请使用下移内存块的方法", freeId, unusedId);
-                            break;
-                        }
 
-                        if (freeNextId == unusedId)
-                        {
-                            log.Error("需要交换的内存块[{0}]不能是需要交换的空闲内存块[{1}]的下一个兄弟内存块，请使用上移内存块的方法", unusedId, freeId);
-                            break;
-                        }
-                    }
+                if (unusedNextId == freeId)
+                {
+                    log.Error("需要交换的空闲内存块[{0}]不能是需要交换的内存块[{1}]的下一个兄弟内存块，请使用下移内存块的方法", freeId, unusedId);
+                    break;
+                }
+
+                if (freeNextId == unusedId)
+                {
+                    log.Error("需要交换的内存块[{0}]不能是需要交换的空闲内存块[{1}]的下一个兄弟内存块，请使用上移内存块的方法", unusedId, freeId);
+                    break;
                 }
 
                 // 获取父内存块的第一个子内存块和最后一个子内存块
