@@ -207,11 +207,8 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                 goto done;
             }
 
-            // isMoved becomes true before Move runs, so the result only means the checks passed.
-            // It stays true even if Move then stops early, for example on a free block.
-            isMoved = true;
-
-            Move(param);
+            // isMoved is true only when Move reports that the block moved up.
+            isMoved = MoveUp(param);
 
         done:
             log.Debug("尝试上移完成");
@@ -225,7 +222,16 @@ namespace PelmeDor.Common.TMMM.Service.Impl
         /// <param name="param">移动参数</param>
         public void Move(JToken param)
         {
+            MoveUp(param);
+        }
+
+        /// <summary>
+        /// 上移内存块并返回是否成功
+        /// </summary>
+        private bool MoveUp(JToken param)
+        {
             log.Debug("上移内存块...");
+            bool moved = false;
 
             if (null == param)
             {
@@ -392,6 +398,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
             .Success(_ =>
             {
                 log.Debug("内存管理模块成功上移内存块");
+                moved = true;
             })
             .Error(ex =>
             {
@@ -401,6 +408,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
 
         done:
             log.Debug("上移完成");
+            return moved;
         }
     }
 }

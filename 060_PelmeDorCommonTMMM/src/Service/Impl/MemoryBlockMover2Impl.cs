@@ -206,12 +206,10 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                   }
                   else
                   {
-                    // The flag is set before the move runs, and the move reports no result, so
-                    // true means the checks passed, not that the swap succeeded.
-                    flag = true;
-                    // Move repeats all the checks and the query with the same parameters rather
+                    // The flag is true only when the move reports that the swap succeeded.
+                    // MoveCore repeats all the checks and the query with the same parameters rather
                     // than reusing the block found here.
-                    Move(param);
+                    flag = MoveCore(param);
                   }
                 }
               }
@@ -230,7 +228,18 @@ namespace PelmeDor.Common.TMMM.Service.Impl
     /// <param name="param">参数，类型 <see cref="JToken"/> </param>
     public void Move(JToken param)
     {
+      MoveCore(param);
+    }
+
+    /// <summary>
+    /// 移动内存块并返回是否交换成功
+    /// </summary>
+    /// <param name="param">参数，类型 <see cref="JToken"/> </param>
+    /// <returns>是否交换成功，类型 <see cref="bool"/> </returns>
+    private bool MoveCore(JToken param)
+    {
       log.Debug("上交换内存块...");
+      bool moved = false;
       if (param == null)
       {
         log.Error("无法获取上交换内存块的参数");
@@ -381,11 +390,12 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                               req["BlockId"] = blockId;
                               req["FreeId"] = freeId;
                               // The swap is sent with the occupied block ID and the free block ID;
-                              // its outcome is only logged and not returned to the caller.
+                              // its outcome is logged and returned by MoveCore.
                               ServerClient.CreateRequest("/Memory/Block/Calculation2/Exchange", req)
                                           .Success(_ =>
                                           {
                                             log.Debug("内存管理模块成功交换内存块");
+                                            moved = true;
                                           })
                                           .Error(ex =>
                                           {
@@ -405,6 +415,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
         }
       }
       log.Debug("上交换完成");
+      return moved;
     }
   }
 }

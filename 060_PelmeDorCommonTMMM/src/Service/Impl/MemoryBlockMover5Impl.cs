@@ -153,8 +153,8 @@ namespace PelmeDor.Common.TMMM.Service.Impl
         }
 
         /// <summary>
-        /// Runs the same checks as IsMovable and then calls Move. It returns true once Move has
-        /// been called, whether or not the cut and swap requests succeed.
+        /// Runs the same checks as IsMovable and then calls Move. It returns true only when the
+        /// swap request succeeds.
         /// </summary>
         public bool TryMove(JToken param)
         {
@@ -241,8 +241,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                         }
                                         else
                                         {
-                                            isMoved = true;
-                                            Move(param);
+                                            isMoved = MoveDown(param);
                                         }
                                     }
                                 }
@@ -262,7 +261,16 @@ namespace PelmeDor.Common.TMMM.Service.Impl
         /// </summary>
         public void Move(JToken param)
         {
+            MoveDown(param);
+        }
+
+        /// <summary>
+        /// 下交换内存块并返回是否成功
+        /// </summary>
+        private bool MoveDown(JToken param)
+        {
             log.Debug("下交换内存块...");
+            bool moved = false;
 
             if (param == null)
             {
@@ -403,6 +411,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                                     .Success((_) =>
                                                     {
                                                         log.Debug("内存管理模块成功交换内存块");
+                                                        moved = true;
                                                     })
                                                     .Error((ex) =>
                                                     {
@@ -419,6 +428,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                 }
             }
             log.Debug("下交换完成");
+            return moved;
         }
     }
 }

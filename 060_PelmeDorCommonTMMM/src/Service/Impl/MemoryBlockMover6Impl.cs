@@ -156,10 +156,8 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                 log.Debug("需要追加交换的内存块[{0}]的目标起始地址[{1}]小于父内存块[{2}]已使用的容量[{3}]", blockId, startIndex, parentId, pblock.UsedSize);
                 goto End;
             }
-            // Success is set before Move runs, so a failed service request inside Move still
-            // returns true and stops the caller from trying other movers.
-            isSuccess = true;
-            Move(param);
+            // Success is true only when the swap request inside Move succeeds.
+            isSuccess = MoveAppend(param);
             goto End;
             End:
             log.Debug("尝试追加交换完成");
@@ -171,8 +169,16 @@ namespace PelmeDor.Common.TMMM.Service.Impl
         /// <param name="param">要移动的内存块的参数</param>
         public void Move(JToken param)
         {
+            MoveAppend(param);
+        }
+        /// <summary>
+        /// 追加交换内存块并返回是否成功
+        /// </summary>
+        private bool MoveAppend(JToken param)
+        {
             // Move checks everything again because it is public and may be called without TryMove.
             log.Debug("追加交换内存块...");
+            bool moved = false;
             /* 检查参数 */
             if (param == null)
             {
@@ -307,11 +313,12 @@ namespace PelmeDor.Common.TMMM.Service.Impl
             // Exchange swaps the block with the free block, so the block ends up at the target
             // start; freeId's block gets the old place.
             ServerClient.CreateRequest("/Memory/Block/Calculation2/Exchange", request2)
-            .Success(_ => log.Debug("内存管理模块成功交换内存块"))
+            .Success(_ => { log.Debug("内存管理模块成功交换内存块"); moved = true; })
             .Error(ex => log.Error(ex, "内存管理模块未能成功交换内存块"))
             .Request();
             End:
             log.Debug("追加交换完成");
+            return moved;
         }
 
         private static Logger log = LogManager.GetCurrentClassLogger();
