@@ -202,10 +202,8 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                     }
                     else
                     {
-                      flag = true;
-                      // The flag is set before the move runs and the move reports no result, so
-                      // true means the checks passed, not that the block moved.
-                      Move(param);
+                      // The flag is true only when the checks passed and the block actually moved.
+                      flag = MoveDown(param);
                     }
                   }
                 }
@@ -225,7 +223,18 @@ namespace PelmeDor.Common.TMMM.Service.Impl
     /// <param name="param">参数，类型 <see cref="JToken"/> </param>
     public void Move(JToken param)
     {
+      MoveDown(param);
+    }
+
+    /// <summary>
+    /// 下移内存块并返回是否成功
+    /// </summary>
+    /// <param name="param">参数，类型 <see cref="JToken"/> </param>
+    /// <returns>是否移动，类型 <see cref="bool"/> </returns>
+    private bool MoveDown(JToken param)
+    {
       log.Debug("下移内存块...");
+      bool moved = false;
       if (param == null)
       {
         log.Error("无法获取下移内存块的参数");
@@ -381,6 +390,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                               .Success(_ =>
                                               {
                                                 log.Debug("内存管理模块成功下移内存块");
+                                                moved = true;
                                               })
                                               .Error(ex =>
                                               {
@@ -403,6 +413,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
       }
 
       log.Debug("下移完成");
+      return moved;
     }
   }
 }
