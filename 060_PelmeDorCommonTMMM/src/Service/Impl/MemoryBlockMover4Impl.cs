@@ -99,8 +99,8 @@ namespace PelmeDor.Common.TMMM.Service.Impl
         }
 
         /// <summary>
-        /// Runs the same feasibility checks as IsMovable and then calls Move. It returns true once
-        /// Move has been called, even if the later service calls inside Move fail.
+        /// Runs the same feasibility checks as IsMovable and then calls Move. It returns true only
+        /// when Move reports that the block moved down.
         /// </summary>
         public bool TryMove(JToken param)
         {
@@ -134,11 +134,15 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                         {
                             log.Error("无法获取ID为“{0}”的内存块", id);
                         }
+                        else if (startIndex <= block.StartIndex)
+                        {
+                            log.Debug("内存块[{0}]移动的目标地址[{1}]小于等于当前的起始地址[{2}]",
+                                id, startIndex, block.StartIndex);
+                        }
                         else
                         {
-                            // There is no check that startIndex is greater than the current start,
-                            // so the offset can be zero or negative and still pass. Move rejects
-                            // those cases itself, yet the method still returns true.
+                            // startIndex is greater than the current start here, so the offset
+                            // is always positive.
                             int indexOffset = startIndex - block.StartIndex;
                             if (indexOffset > block.Size)
                             {
@@ -154,10 +158,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                 }
                                 else
                                 {
-                                    // The flag is set before Move runs, and Move reports nothing
-                                    // back, so the result only means the checks here passed.
-                                    isMoved = true;
-                                    Move(param);
+                                    isMoved = MoveDown(param);
                                 }
                             }
                         }
@@ -175,7 +176,16 @@ namespace PelmeDor.Common.TMMM.Service.Impl
         /// </summary>
         public void Move(JToken param)
         {
+            MoveDown(param);
+        }
+
+        /// <summary>
+        /// 下追加内存块并返回是否成功
+        /// </summary>
+        private bool MoveDown(JToken param)
+        {
             log.Debug("下追加内存块...");
+            bool moved = false;
 
             if (param == null)
             {
@@ -307,6 +317,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                                             .Success((_) =>
                                                             {
                                                                 log.Debug("内存管理模块成功下移内存块");
+                                                                moved = true;
                                                             })
                                                             .Error((ex) =>
                                                             {
@@ -325,6 +336,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                 }
             }
             log.Debug("下追加完成");
+            return moved;
         }
     }
 }
