@@ -63,9 +63,9 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                         else if(!blockType.Equals("Variable"))
                         {
                             log.Error("内存块[{0}]不是内存变量", blockId);
-                            // Stops at the first child that is not a variable, so a mixed parent
-                            // yields only the variables ordered before it.
-                            break;
+                            // Skips a child that is not a variable; later variables under a mixed
+                            // parent are still collected.
+                            continue;
                         }
                         else
                         {
