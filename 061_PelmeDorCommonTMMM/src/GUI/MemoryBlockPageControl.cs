@@ -60,8 +60,8 @@ namespace PelmeDor.Common.TMMM.GUI
             Brush usedBrush = new SolidBrush(Color.LightGray);
 
             // Pixels per unit. For size 1000 on 1600 pixels the scale is 1.6, so 250 used units
-            // fill 400 pixels. A size of 0 makes this infinite.
-            double scale = pixel * 1.0 / size;
+            // fill 400 pixels. A size of 0 gives a scale of 0.
+            double scale = size > 0 ? pixel * 1.0 / size : 0;
 
             Graphics g = Graphics.FromImage(memoryBitmap);
             int fontHeight = this.Font.Height;
