@@ -32,6 +32,9 @@ namespace PelmeDor.Common.TMMM.GUI
 
       public void RenderUI()
       {
+         var guiStack = this.GUIStack;
+         var appSession = this.AppSession;
+         var serverClient = this.ServerClient;
          (new System.Threading.Thread(delegate ()
          {
 
@@ -46,7 +49,7 @@ namespace PelmeDor.Common.TMMM.GUI
                // The request is read as blocking: blockJArray is only checked after Request()
                // returns, so if the callbacks ran later the list would still be null here and
                // nothing would show.
-               ServerClient.CreateRequest("/Memory/GetBlockListByDataId", rootId)
+               serverClient.CreateRequest("/Memory/GetBlockListByDataId", rootId)
                   .Success(delegate (object blockListObject)
                   {
                      log.Debug("数据库模块成功获取内存块列表");
@@ -71,7 +74,7 @@ namespace PelmeDor.Common.TMMM.GUI
 
                // BeginUpdate and EndUpdate bracket every Add; an early return between them would
                // leave the tree not redrawing.
-               this.GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
+               guiStack.RootGUI.Invoke(new MethodInvoker(delegate ()
                {
                   this.treeView.BeginUpdate();
                }));
@@ -80,16 +83,16 @@ namespace PelmeDor.Common.TMMM.GUI
                {
                   // Each node is built and rendered on this worker thread, fetching its own
                   // children, before it is added; the tree fills one root block at a time.
-                  MemoryBlockTreeNode blockNode = this.AppSession.GetAppBean("MemoryBlockTreeNode").GetValue<MemoryBlockTreeNode>();
+                  MemoryBlockTreeNode blockNode = appSession.GetAppBean("MemoryBlockTreeNode").GetValue<MemoryBlockTreeNode>();
                   blockNode.Tag = blockJToken;
                   blockNode.RenderUI();
-                  this.GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
+                  guiStack.RootGUI.Invoke(new MethodInvoker(delegate ()
                   {
                      this.treeView.Nodes.Add(blockNode);
                   }));
                }
 
-               this.GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
+               guiStack.RootGUI.Invoke(new MethodInvoker(delegate ()
                {
                   this.treeView.EndUpdate();
                }));

@@ -97,6 +97,17 @@ namespace Program.Tests.Common
             Assert.Equal("32", browser.Controls.Find("usedSizeTB", true)[0].Text);
             Assert.Single(browser.Controls.Find("usedTP", true)[0].Controls.OfType<MemoryUsedPageControl>());
             browser.Close();
+
+            // Closed while its tree is still loading: the loading thread must not end the program.
+            browser = App.Bean<MemoryDebugBrowserForm>("MemoryDebugBrowserForm");
+            browser.Tag = new JObject { ["Id"] = "CPU1" };
+            browser.Show();
+            browser.Close();
+            for (int i = 0; i < 50; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
         }
 
         public void Dispose()
