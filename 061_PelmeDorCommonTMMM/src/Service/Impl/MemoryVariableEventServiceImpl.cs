@@ -80,18 +80,24 @@ namespace PelmeDor.Common.TMMM.Service.Impl {
             }
 
             log.Debug("调用内存管理模块获取内存变量的绝对地址");
-            // If the address request fails, startIndex stays 0 and Moved is still called with
-            // address 0.
+            // If the address request fails, Moved is not called.
             int startIndex = 0;
+            bool addressFound = false;
             ServerClient.CreateRequest("/Memory/Block/Count/GetAbsoluteAddress", param)
                 .Success((startIndexObject) => {
                     log.Debug("内存管理模块成功获取内存变量的绝对地址");
                     startIndex = (int)startIndexObject;
+                    addressFound = true;
                 })
                 .Error((ex) => {
                     log.Error(ex, "内存管理模块未能成功获取内存变量的绝对地址");
                 })
                 .Request();
+
+            if (!addressFound) {
+                log.Debug("事件完成");
+                return;
+            }
 
             // This is a direct in-process call to the injected monitor, not a request through the
             // event server.
