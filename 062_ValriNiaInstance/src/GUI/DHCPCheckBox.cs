@@ -131,10 +131,11 @@ namespace ValriNia.Instance.GUI {
                 // ToolTipText belong to the UI thread. Invoke blocks this worker thread until the
                 // update finishes.
                 GUIStack.RootGUI.Invoke(new MethodInvoker(delegate () {
-                    // This assignment raises CheckedChanged. By then ShieldEvent is already false,
-                    // so the handler sends a Startup or Shutdown request that matches the state
-                    // just read.
+                    // This assignment raises CheckedChanged. ShieldEvent is set around it, so the
+                    // handler does not send a Startup or Shutdown request for the state just read.
+                    ShieldEvent = true;
                     Checked = check;
+                    ShieldEvent = false;
                     if(check) {
                         this.ToolTipText = DisableText;
                     } else {
@@ -159,8 +160,8 @@ namespace ValriNia.Instance.GUI {
 
         /// <summary>
         /// The combo box event is routed through the same ShieldEvent flag as CheckedChanged. The
-        /// flag is cleared right after starting the worker thread, so it does not cover the
-        /// thread's later Invoke.
+        /// flag is cleared right after starting the worker thread, so the thread's later Invoke
+        /// sets it again around the Checked update.
         /// </summary>
         private void TSIComboBox_SelectedIndexChanged(object sender, EventArgs e) {
             if(!ShieldEvent) {
@@ -212,7 +213,9 @@ namespace ValriNia.Instance.GUI {
                                     }).Request();
 
                                     GUIStack.RootGUI.Invoke(new MethodInvoker(delegate () {
+                                        ShieldEvent = true;
                                         Checked = check;
+                                        ShieldEvent = false;
                                         if(check) {
                                             this.ToolTipText = DisableText;
                                         } else {
