@@ -376,6 +376,7 @@ namespace ValriNia.P700
                         tbx.Tag = dataGridView.CurrentCell.ColumnIndex;
 
                         tbx.KeyPress += new KeyPressEventHandler(FilterTextBoxEditingControl_KeyPress);
+                        tbx.KeyDown += new KeyEventHandler(FilterTextBoxEditingControl_KeyDown);
                         tbx.KeyUp += new KeyEventHandler(FilterTextBoxEditingControl_KeyUp);
 
                         // The input method is turned off so composed text cannot bypass the
@@ -390,6 +391,7 @@ namespace ValriNia.P700
                     tbx.Tag = null;
 
                     tbx.KeyPress -= new KeyPressEventHandler(FilterTextBoxEditingControl_KeyPress);
+                    tbx.KeyDown -= new KeyEventHandler(FilterTextBoxEditingControl_KeyDown);
                     tbx.KeyUp -= new KeyEventHandler(FilterTextBoxEditingControl_KeyUp);
 
                     tbx.ImeMode = ImeMode.NoControl;
@@ -472,9 +474,19 @@ namespace ValriNia.P700
             }
         }
 
+        private void FilterTextBoxEditingControl_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Ctrl+V is pasted, checked, by the KeyUp handler alone. On Windows the KeyPress filter
+            // already stops the box's own paste; under Mono the box pastes before KeyPress.
+            if (e.KeyData == (Keys.V | Keys.Control))
+            {
+                e.SuppressKeyPress = true;
+            }
+        }
+
         private void FilterTextBoxEditingControl_KeyUp(object sender, KeyEventArgs e)
         {
-            if (dataGridView.CurrentCell.ColumnIndex == 3)
+            if (dataGridView.CurrentCell.ColumnIndex == 2)
             {
                 if (e.KeyData == (Keys.V | Keys.Control))
                 {
@@ -540,7 +552,7 @@ namespace ValriNia.P700
                 if (tCell.ColumnIndex == 2)
                 {
                     // This handles Ctrl+V when the cell is selected but not in edit mode.
-                    if (e.KeyData == (Keys.V | Keys.Control))
+                    if (e.KeyData == (Keys.V | Keys.Control) && !tCell.ReadOnly)
                     {
                         string text = Clipboard.GetText();
                         if (text != null && text.Length > 0)
