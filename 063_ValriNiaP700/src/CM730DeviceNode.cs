@@ -26,11 +26,14 @@ namespace ValriNia.P700
         // opens.
         public override void OnDoubleClick()
         {
+            IAppSession appSession = AppSession;
+            IEventServerClient serverClient = ServerClient;
+            TorvoLin.IGUIStack guiStack = GUIStack;
             new Thread(() =>
             {
                 log.Debug("调用远程任务模块获取CM730设备");
                 JToken deviceJToken = null;
-                ServerClient
+                serverClient
                     .CreateRequest("/Remote/CM730/GetDevice", Tag)
                     .Success((deviceObject) =>
                     {
@@ -45,20 +48,20 @@ namespace ValriNia.P700
                 {
                     // The form is fetched and given its Tag on the worker thread. Only the display
                     // is marshalled.
-                    CM730InformationForm form = AppSession.GetAppBean("CM730InformationForm").GetValue<CM730InformationForm>();
+                    CM730InformationForm form = appSession.GetAppBean("CM730InformationForm").GetValue<CM730InformationForm>();
                     form.Tag = deviceJToken;
                     // ShowDialog must run on the UI thread, so it goes through
                     // RootGUI.BeginInvoke. CloseUI runs once the dialog returns.
-                    GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
                     {
-                        form.ShowDialog(GUIStack.Peek());
+                        form.ShowDialog(guiStack.Peek());
                         form.CloseUI();
                     }));
                 }
             }).Start();
         }
 
-        // Only drops the injected references.
+        // Only drops the injected references; a fetch thread already running keeps its own copies.
         public override void Dispose()
         {
             AppSession = null;

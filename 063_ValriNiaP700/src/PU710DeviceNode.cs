@@ -30,6 +30,9 @@ namespace ValriNia.P700
 
         public override void OnDoubleClick()
         {
+            IAppSession appSession = this.AppSession;
+            IEventServerClient serverClient = this.ServerClient;
+            TorvoLin.IGUIStack guiStack = this.GUIStack;
             // The fetch runs on a new thread so the UI thread is not blocked while the remote
             // request is pending.
             new Thread(() =>
@@ -39,7 +42,7 @@ namespace ValriNia.P700
                 JToken deviceJToken = null;
                 // The code reads deviceJToken right after Request() returns, so it relies on
                 // Request() running the Success or Error callback before it returns.
-                ServerClient.CreateRequest("/Remote/PU710/GetDevice", Tag).Success((object deviceObject) =>
+                serverClient.CreateRequest("/Remote/PU710/GetDevice", Tag).Success((object deviceObject) =>
                 {
                     log.Debug("远程任务模块成功获取PU710设备");
 
@@ -54,25 +57,25 @@ namespace ValriNia.P700
                 if (deviceJToken != null)
                 {
                     //初始化设备信息窗体
-                    PU710InformationForm form = this.AppSession.GetAppBean("PU710InformationForm").GetValue<PU710InformationForm>();
+                    PU710InformationForm form = appSession.GetAppBean("PU710InformationForm").GetValue<PU710InformationForm>();
                     form.Tag = deviceJToken;
 
                     //显示设备信息窗体
-                    this.GUIStack.RootGUI.BeginInvoke(new MethodInvoker(
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(
                         () =>
                         {
                             // ShowDialog must run on the UI thread, so it is marshalled through
                             // the root GUI; the form is owned by the window on top of the GUI
                             // stack.
-                            form.ShowDialog(this.GUIStack.Peek());
+                            form.ShowDialog(guiStack.Peek());
                             form.CloseUI();
                         }));
                 }
             }).Start();
         }
 
-        // Only the injected references are cleared; a fetch thread already running can still read
-        // these fields afterwards.
+        // Only the injected references are cleared; a fetch thread already running keeps its own
+        // copies of these references.
         public override void Dispose()
         {
             this.AppSession = null;

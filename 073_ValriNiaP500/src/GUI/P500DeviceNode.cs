@@ -89,8 +89,11 @@ namespace ValriNia.P500.GUI
 					getDeviceParam["DeviceType"] = deviceType;
 					// The detail request runs on a worker thread. The result is checked straight
 					// after Request(), and only a result set by then opens a dialog.
+					IAppSession appSession = AppSession;
+					IEventServerClient serverClient = ServerClient;
+					TorvoLin.IGUIStack guiStack = GUIStack;
 					Thread thread = new Thread(() => {
-						ServerClient.CreateRequest("/Remoter/GetDevice", getDeviceParam).Success((Object deviceObject) =>
+						serverClient.CreateRequest("/Remoter/GetDevice", getDeviceParam).Success((Object deviceObject) =>
 						{
 							log.Debug("远程任务模块成功获取设备");
 							deviceDetailJToken = deviceObject as JToken;
@@ -105,7 +108,7 @@ namespace ValriNia.P500.GUI
 							deviceDetailJToken["IsHost"] = deviceJToken.Value<Boolean>("IsHost");
 							// Forms must be shown on the UI thread, so the dialog is posted to the
 							// root GUI.
-							GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
+							guiStack.RootGUI.BeginInvoke(new MethodInvoker(() => {
 								Application.DoEvents();
 								Form deviceDetailForm = null;
 								// Only CI510 and PU510 have a detail dialog. Other types fetch the
@@ -113,11 +116,11 @@ namespace ValriNia.P500.GUI
 								if(deviceType == "CI510")
 								{
 									//获取弹出窗口的柄
-									deviceDetailForm = AppSession.GetAppBean("CI510DeviceDetailForm").GetValue<CI510DeviceDetailForm>();
+									deviceDetailForm = appSession.GetAppBean("CI510DeviceDetailForm").GetValue<CI510DeviceDetailForm>();
 								}
 								else if(deviceType == "PU510")
 								{
-									deviceDetailForm = AppSession.GetAppBean("DeviceDetailForm").GetValue<DeviceDetailForm>();
+									deviceDetailForm = appSession.GetAppBean("DeviceDetailForm").GetValue<DeviceDetailForm>();
 								}
 								else
 								{
@@ -127,7 +130,7 @@ namespace ValriNia.P500.GUI
 								{
 									deviceDetailForm.Tag = deviceDetailJToken;
 									// Modal over the topmost window on the GUI stack.
-									deviceDetailForm.ShowDialog(GUIStack.Peek());
+									deviceDetailForm.ShowDialog(guiStack.Peek());
 								}
 							}));
 						}
