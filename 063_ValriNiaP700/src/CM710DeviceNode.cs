@@ -32,6 +32,9 @@ namespace ValriNia.P700
 
         public override void OnDoubleClick()
         {
+            IAppSession appSession = AppSession;
+            IEventServerClient serverClient = ServerClient;
+            TorvoLin.IGUIStack guiStack = GUIStack;
             // The fetch runs on a new thread so the UI thread is not blocked while the remote
             // request is pending.
             new Thread(() =>
@@ -41,7 +44,7 @@ namespace ValriNia.P700
                 JToken deviceJToken = null;
                 // The code reads deviceJToken right after Request() returns, so it relies on
                 // Request() running the Success or Error callback before it returns.
-                ServerClient.CreateRequest("/Remote/CM710/GetDevice", Tag).Success((object deviceObject) =>
+                serverClient.CreateRequest("/Remote/CM710/GetDevice", Tag).Success((object deviceObject) =>
                 {
                     log.Debug("远程任务模块成功获取CM710设备");
 
@@ -56,25 +59,25 @@ namespace ValriNia.P700
                 if (deviceJToken != null)
                 {
                     //初始化设备信息窗体
-                    CM710InformationForm form = AppSession.GetAppBean("CM710InformationForm").GetValue<CM710InformationForm>();
+                    CM710InformationForm form = appSession.GetAppBean("CM710InformationForm").GetValue<CM710InformationForm>();
                     form.Tag = deviceJToken;
 
                     //显示设备信息窗体
-                    GUIStack.RootGUI.BeginInvoke(new MethodInvoker(
+                    guiStack.RootGUI.BeginInvoke(new MethodInvoker(
                         () =>
                         {
                             // ShowDialog must run on the UI thread, so it is marshalled through
                             // the root GUI; the form is owned by the window on top of the GUI
                             // stack.
-                            form.ShowDialog(GUIStack.Peek());
+                            form.ShowDialog(guiStack.Peek());
                             form.CloseUI();
                         }));
                 }
             }).Start();
         }
 
-        // Only the injected references are cleared; a fetch thread already running can still read
-        // these fields afterwards.
+        // Only the injected references are cleared; a fetch thread already running keeps its own
+        // copies of them.
         public override void Dispose()
         {
             AppSession = null;
