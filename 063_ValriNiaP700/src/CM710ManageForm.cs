@@ -461,11 +461,14 @@ namespace ValriNia.P700
                 // matches.
                 if (checkSuccess)
                 {
-                    // string.Compare orders the two versions as culture-sensitive text, not as
-                    // numbers. So "1.10" sorts before "1.9" and counts as a downgrade, while "2.0"
-                    // against "10.0" counts as newer. Only a result below zero or equal to zero
-                    // asks the user to confirm.
-                    int result = string.Compare(updateSoftwareVersion, nowSoftwareVersion);
+                    // Versions such as "V1.10" are compared as numbers after a leading "V", so
+                    // "1.10" is newer than "1.9" and "10.0" is newer than "2.0"; other text is
+                    // compared as text. Only a result below zero or equal to zero asks the user to
+                    // confirm.
+                    Version updateVersion, nowVersion;
+                    int result = Version.TryParse(updateSoftwareVersion.TrimStart('V'), out updateVersion) && Version.TryParse(nowSoftwareVersion.TrimStart('V'), out nowVersion)
+                        ? updateVersion.CompareTo(nowVersion)
+                        : string.Compare(updateSoftwareVersion, nowSoftwareVersion);
                     DialogResult ret = DialogResult.Yes;
                     if (result < 0)
                     {

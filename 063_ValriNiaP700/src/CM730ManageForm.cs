@@ -406,10 +406,13 @@ namespace ValriNia.P700
 
                 if (valid)
                 {
-                    // The software versions are compared as plain strings, not parsed as version
-                    // numbers. For example, "1.2" against "1.3" gives a negative result, which
-                    // triggers the downgrade prompt.
-                    int compare = string.Compare(updateSoftwareVersion, nowSoftwareVersion);
+                    // Versions such as "V1.10" are compared as numbers after a leading "V", so
+                    // "1.10" is newer than "1.9"; other text is compared as text. For example, "1.2"
+                    // against "1.3" gives a negative result, which triggers the downgrade prompt.
+                    Version updateVersion, nowVersion;
+                    int compare = Version.TryParse(updateSoftwareVersion.TrimStart('V'), out updateVersion) && Version.TryParse(nowSoftwareVersion.TrimStart('V'), out nowVersion)
+                        ? updateVersion.CompareTo(nowVersion)
+                        : string.Compare(updateSoftwareVersion, nowSoftwareVersion);
 
                     // 提示范围
                     DialogResult msgResult = DialogResult.Yes;

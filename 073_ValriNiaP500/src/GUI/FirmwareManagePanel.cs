@@ -130,10 +130,12 @@ namespace ValriNia.P500.GUI
                 log.Debug("检查完成");
                 return param;
             }
-            // This compares version strings as text, not as numbers. For example, "2.0" against
-            // "10.0" gives a positive result because '2' sorts after '1', so moving from 10.0 to
-            // 2.0 is sent without a prompt.
-            int compareResult = string.Compare(updateSoftwareVersion, softwareVersion);
+            // Versions such as "V1.10" are compared as numbers after a leading "V", so moving from
+            // 10.0 to 2.0 asks first; other text is compared as text.
+            Version updateVersion, nowVersion;
+            int compareResult = Version.TryParse(updateSoftwareVersion.TrimStart('V'), out updateVersion) && Version.TryParse(softwareVersion.TrimStart('V'), out nowVersion)
+                ? updateVersion.CompareTo(nowVersion)
+                : string.Compare(updateSoftwareVersion, softwareVersion);
             DialogResult result = DialogResult.Yes;
             // A lower or equal version needs an explicit Yes, and only a higher version proceeds
             // without asking.
