@@ -172,7 +172,7 @@ namespace ValriNia.P700
         /// </summary>
         private bool CheckIPAddress(string param)
         {
-            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})(\.((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})){3}");
+            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})(\.((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})){3}\z");
             return reg.IsMatch(param);
         }
 
