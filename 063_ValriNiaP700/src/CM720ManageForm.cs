@@ -485,10 +485,14 @@ namespace ValriNia.P700 {
 
                  if (check)
                  {
-                     // This compares the two version strings as text, not as numbers. Below zero
-                     // means the file is older than the running version, zero means the same.
-                     // Either case asks the user to confirm. Above zero goes ahead with no prompt.
-                     int version = String.Compare(updateSoftwareVersion, nowSoftwareVersion);
+                     // Versions such as "V1.10" are compared as numbers after a leading "V", other
+                     // text as text. Below zero means the file is older than the running version,
+                     // zero means the same. Either case asks the user to confirm. Above zero goes
+                     // ahead with no prompt.
+                     Version updateVersion, nowVersion;
+                     int version = Version.TryParse(updateSoftwareVersion.TrimStart('V'), out updateVersion) && Version.TryParse(nowSoftwareVersion.TrimStart('V'), out nowVersion)
+                         ? updateVersion.CompareTo(nowVersion)
+                         : String.Compare(updateSoftwareVersion, nowSoftwareVersion);
 
                      DialogResult result = DialogResult.Yes;
                      if (version < 0)
