@@ -186,7 +186,7 @@ namespace ValriNia.P700
         /// </summary>
         private bool CheckIPAddress(string param)
         {
-            string strr = @"((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})(\.((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})){3}";
+            string strr = @"^((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})(\.((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})){3}\z";
             Regex RE = new Regex(strr);
             return RE.IsMatch(param);
         }
