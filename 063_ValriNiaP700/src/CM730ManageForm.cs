@@ -88,7 +88,7 @@ namespace ValriNia.P700
 		}
 
 		// Only digits, Enter and Backspace get through. Pasted text does not raise KeyPress, so
-		// int.Parse below can still receive other characters.
+		// int.TryParse below can still receive other characters.
 		private void blinkTimeTB_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			// char.IsNumber also accepts non-ASCII numeric characters, such as full-width digits.
@@ -110,7 +110,11 @@ namespace ValriNia.P700
                 {
                     blinkTimeStrTmp = "5";
                 }
-                int blinkTime = int.Parse(blinkTimeStrTmp);
+                int blinkTime;
+                if (!int.TryParse(blinkTimeStrTmp, out blinkTime))
+                {
+                    blinkTime = 5;
+                }
 
                 log.Debug("调用远程任务模块使设备闪烁");
 
