@@ -245,9 +245,8 @@ namespace ValriNia.P700
                         {
                             int channelGroupIndex = channelGroupJToken.Value<int>("PositionName");
                             int position = channelGroupIndex - 1;
-                            // Positions of zero or less are skipped. A position above 15 has no
-                            // guard and would go past the end of Rows.
-                            if (position < 0)
+                            // Positions of zero or less, or past the last row, are skipped.
+                            if (position < 0 || position >= dataGridView.Rows.Count)
                             {
                                 continue;
                             }
@@ -419,7 +418,7 @@ namespace ValriNia.P700
                             {
                                 int channelGroupIndex = channelGroupJToken.Value<int>("PositionName");
                                 channelGroupIndex--;
-                                if (channelGroupIndex < 0)
+                                if (channelGroupIndex < 0 || channelGroupIndex >= dataGridView.Rows.Count)
                                 {
                                     continue;
                                 }
@@ -430,10 +429,19 @@ namespace ValriNia.P700
                         }
                         // Grid cells may only be touched on the UI thread, so Compare is
                         // marshalled with Invoke.
-                        Invoke(new MethodInvoker(() =>
+                        if (!IsDisposed && IsHandleCreated)
                         {
-                            Compare();
-                        }));
+                            try
+                            {
+                                Invoke(new MethodInvoker(() =>
+                                {
+                                    Compare();
+                                }));
+                            }
+                            catch (InvalidOperationException)
+                            {
+                            }
+                        }
                     }
                 }).Start();
             }
