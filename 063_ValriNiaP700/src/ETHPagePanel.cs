@@ -217,9 +217,9 @@ namespace ValriNia.P700
         /// <returns>true/false。</returns>
         private bool CheckIPAddress(string param)
         {
-            // The pattern is not anchored, so it matches when any part of the text looks like a
-            // dotted quad. It checks the syntax only; whether a mask is contiguous is not checked.
-            Regex regex = new Regex(@"((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})(\.((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})){3}");
+            // The pattern is anchored, so it matches only when the whole text is a dotted
+            // quad. It checks the syntax only; whether a mask is contiguous is not checked.
+            Regex regex = new Regex(@"^((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})(\.((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})){3}\z");
             return regex.IsMatch(param);
         }
 
