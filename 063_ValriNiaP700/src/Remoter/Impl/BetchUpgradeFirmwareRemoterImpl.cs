@@ -209,6 +209,10 @@ namespace ValriNia.P700.Remoter.Impl
             var taskInstance = task as ITTInstance;
             if (taskInstance == null)
                 return true;
+            if (taskInstance.ParentWorker == null && taskInstance.SubWorker != null)
+                taskInstance = taskInstance.SubWorker.Task as ITTInstance;
+            if (taskInstance == null)
+                return true;
             var main = taskInstance.MainWorker;
             if (main == null)
                 return true;
