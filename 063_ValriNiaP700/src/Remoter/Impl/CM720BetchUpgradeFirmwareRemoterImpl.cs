@@ -293,6 +293,12 @@ namespace ValriNia.P700.Remoter.Impl
             if (newTask == null)
                 return true;
 
+            // The handler is registered on the parent task, so the cancel frame is sent through
+            // the child task that is currently running.
+            ITTSubWorker subWorker = newTask.SubWorker;
+            if (subWorker != null && subWorker.Task as ITTInstance != null)
+                newTask = subWorker.Task as ITTInstance;
+
             ITTMainWorker mainWorker = newTask.MainWorker;
             if (mainWorker == null)
                 return true;
