@@ -76,7 +76,7 @@ namespace PelmeDor.P500.Dao.Impl
         public int UpdatePort2(string portId, string time, string intvl, string probes, string description)
         {
 
-            // The description argument is never written by this statement.
+            // The description is written only when a description argument is given.
             StringBuilder builder = new StringBuilder("UPDATE eth_ports SET time = ");
 
             if (time != null && time.Length > 0)
@@ -123,6 +123,27 @@ namespace PelmeDor.P500.Dao.Impl
             {
 
                 builder.Append("NULL");
+
+            }
+
+            if (description != null)
+            {
+
+                builder.Append(", description = ");
+                if (description.Length > 0)
+                {
+
+                    builder.Append("'");
+                    builder.Append(SqlText.Escape(description));
+                    builder.Append("'");
+
+                }
+                else
+                {
+
+                    builder.Append("NULL");
+
+                }
 
             }
 
