@@ -76,7 +76,7 @@ namespace PelmeDor.P500.Dao.Impl
 
         }
 
-        // Joins position_resources on p.parent_id = the device id, whereas the list query joins on
+        // Joins position_resources on p.parent_id = the device's parent id, as the list query joins on
         // the parent id.
         public SlaveDeviceViewEntity SelectDevice(string param)
         {
@@ -122,9 +122,8 @@ namespace PelmeDor.P500.Dao.Impl
             builder.Append("LEFT JOIN cpus c ON c.id = d.parent_id ");
             builder.Append("LEFT JOIN modbus_properties s ON s.parent_id = d.id ");
             builder.Append("LEFT JOIN com_ports m ON m.id = d.com_port_id ");
-            builder.Append("LEFT JOIN position_resources p ON p.parent_id = '");
-            builder.Append(SqlText.Escape(param));
-            builder.Append("' AND p.category = 'Slave' AND p.data_id = d.id ");
+            builder.Append("LEFT JOIN position_resources p ON p.parent_id = d.parent_id ");
+            builder.Append("AND p.category = 'Slave' AND p.data_id = d.id ");
             builder.Append("WHERE d.id = '");
             builder.Append(SqlText.Escape(param));
             builder.Append("' AND d.status = 1");
