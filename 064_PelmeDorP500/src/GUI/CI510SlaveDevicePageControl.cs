@@ -163,23 +163,23 @@ namespace PelmeDor.P500.GUI
                             {
                                 errorMessage = LanguageHelper.Translate("${P500.GUI.Slave.TimeoutNULL}");
                             }
-                            else if (String.IsNullOrEmpty(comPortId))
+                            else if (string.CompareOrdinal(protocol, "TRUBUS_TCP") != 0 && String.IsNullOrEmpty(comPortId))
                             {
                                 errorMessage = LanguageHelper.Translate("${MBS.GUI.DataIdNULL}");
                             }
-                            else if (String.IsNullOrEmpty(baudRate))
+                            else if (string.CompareOrdinal(protocol, "TRUBUS_TCP") != 0 && String.IsNullOrEmpty(baudRate))
                             {
                                 errorMessage = LanguageHelper.Translate("${MBS.GUI.BaudRateNULL}");
                             }
-                            else if (String.IsNullOrEmpty(dataBit))
+                            else if (string.CompareOrdinal(protocol, "TRUBUS_TCP") != 0 && String.IsNullOrEmpty(dataBit))
                             {
                                 errorMessage = LanguageHelper.Translate("${MBS.GUI.DataBitNULL}");
                             }
-                            else if (String.IsNullOrEmpty(checkBit))
+                            else if (string.CompareOrdinal(protocol, "TRUBUS_TCP") != 0 && String.IsNullOrEmpty(checkBit))
                             {
                                 errorMessage = LanguageHelper.Translate("${MBS.GUI.CheckBitNULL}");
                             }
-                            else if (String.IsNullOrEmpty(stopBit))
+                            else if (string.CompareOrdinal(protocol, "TRUBUS_TCP") != 0 && String.IsNullOrEmpty(stopBit))
                             {
                                 errorMessage = LanguageHelper.Translate("${MBS.GUI.StopBitNULL}");
                             }
@@ -380,7 +380,7 @@ namespace PelmeDor.P500.GUI
                     })
                     .Request();
                 // Port choice order: the stored COMPortId first, then the port whose Path equals
-                // the device's Path, then the second list entry. With several matching paths, the
+                // the device's Path, then the second list entry (or the only one). With several matching paths, the
                 // last one wins.
                 if (portJArray != null && portJArray.Count > 0)
                 {
@@ -421,7 +421,7 @@ namespace PelmeDor.P500.GUI
                         }
                         else
                         {
-                            this.cbx_COMPort.SelectedIndex = 1;
+                            this.cbx_COMPort.SelectedIndex = portJArray.Count > 1 ? 1 : 0;
                         }
                     }
                 }
