@@ -217,11 +217,13 @@ namespace PelmeDor.P500.GUI
             deleteButton.Text = deleteLabel;
             deleteButton.Click += DeleteButton_Click;
 
-            // Only these three items go on the context menu.
+            // Only these five items go on the context menu.
             ContextMenuStrip.Items.AddRange(new ToolStripItem[]
             {
                 editButton,
                 autoConfigButton,
+                AddIOButton,
+                DeleteIOButton,
                 deleteButton
             });
 
