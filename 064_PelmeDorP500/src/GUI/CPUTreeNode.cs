@@ -176,6 +176,7 @@ namespace PelmeDor.P500.GUI
             this.ContextMenuStrip.Items.AddRange(new ToolStripItem[]{
                 editButton,
                 deleteButton,
+                flushVariableListButton,
             });
 
             int userRole = TApp.GetService<int>("UserRole");
