@@ -303,6 +303,7 @@ namespace PelmeDor.P500.GUI
                 // ShowDialog blocks until the dialog closes, so the grid below is refreshed with
                 // whatever the dialog saved.
                 form.ShowDialog(this.GUIStack.Peek());
+                this.FlushETHNodeList();
                 PageControl.Tag = nodeConfigurationJToken;
                 PageControl.RenderUI();
             }
