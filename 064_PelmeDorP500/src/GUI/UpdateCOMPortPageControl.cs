@@ -323,6 +323,7 @@ namespace PelmeDor.P500.GUI
 
             string   message     = null;
             JToken   tagJToken   = null;
+            int      masterIdIntValue;
             
             //获取值
             string baudrate    = this.baudrateCBB.SelectedItem as string;
@@ -363,11 +364,14 @@ namespace PelmeDor.P500.GUI
             {
                 message = masterIdNULL;
             }
+            else if(!int.TryParse(masterId, out masterIdIntValue))
+            {
+                message = masterIdNULL;
+            }
             else
             {
                 // Parsing and then storing the result as a string normalises the text, for example
-                // "007" becomes "7". int.Parse throws on text that is not a valid int.
-                int masterIdIntValue = int.Parse(masterId);
+                // "007" becomes "7". Text that is not a valid int is reported as a missing master id.
 
                 // The Tag token is changed in place, so the caller sees the edits even before
                 // sending them.

@@ -55,6 +55,17 @@ namespace Program.Tests.P500
             Request(tr, "/ETH/UpdateEnable", new JObject { ["PortId"] = fourG["Id"], ["Enable"] = true });
             Assert.Equal(2, ((JArray)Request(tr, "/ETH/GetPortListByEnable", new JObject { ["ParentId"] = cpuId, ["Enable"] = true })).Count);
             Assert.Equal(3, ((JArray)Request(tr, "/COM/GetPortList", cpuId)).Count);
+
+            // The first COM port's screen, a stray minus sign typed as its master id: the screen says so and stays open.
+            Host.ShowRoot();
+            Form form = AddInHost.Field<IAppSession>(tr, "AppSession").GetAppBean("UpdateCOMPortPageForm").GetValue<Form>();
+            form.Tag = ((JArray)Request(tr, "/COM/GetPortList", cpuId))[0];
+            form.Show();
+            ((ComboBox)form.Controls.Find("brandCBB", true)[0]).SelectedValue = "Modbus";
+            ((ComboBox)form.Controls.Find("deviceTypeCBB", true)[0]).SelectedIndex = 0;
+            form.Controls.Find("masterIdTB", true)[0].Text = "-";
+            Assert.Equal(new[] { "Warning: Enter the master ID." }, Common.SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("okBtn", true)[0]).PerformClick));
+            Assert.False(form.IsDisposed);
         }
 
         [Fact]
