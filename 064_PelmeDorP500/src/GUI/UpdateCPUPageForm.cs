@@ -150,16 +150,17 @@ namespace PelmeDor.P500.GUI
                         .Success(_ =>
                         {
                             log.Debug("数据库模块成功修改控制器设备");
+                            this.Close();
                         })
                         .Error(ex =>
                         {
                             log.Error(ex, "数据库模块未能成功修改控制器设备");
+                            MessageBox.Show(this, "数据库模块未能成功修改控制器设备", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         })
                         .Request();
 
-                    // The form closes right after Request() returns. A failed update is only
-                    // logged, so the user sees the same result for success and failure.
-                    this.Close();
+                    // The form closes only when the update succeeds. A failed update is logged
+                    // and reported to the user, and the dialog stays open.
                 }
                 ShieldEvent = false;
             }
