@@ -256,10 +256,10 @@ namespace PelmeDor.P500.GUI
 						}).Error((ex) =>
 						{
 							log.Error(ex, "业务模块未能成功修改网络端口列表");
+							MessageBox.Show(this, ex.Message, LanguageHelper.Translate(@"${P500.CPU.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 						}).Request();
-						// The form closes after Request() whether the save succeeded or failed;
-						// the Success handler closes it too.
-						this.Close();
+						// Only the Success handler closes the form, so a failed save keeps the edits
+						// on screen.
 					}
 				}
 				ShieldEvent = false;
