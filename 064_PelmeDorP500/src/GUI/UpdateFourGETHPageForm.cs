@@ -90,13 +90,13 @@ namespace PelmeDor.P500.GUI
 								.Success((_) =>
 								{
 									log.Debug("数据库模块成功修改4G网络端口");
+									// Closes only once the save has succeeded.
+									this.Close();
 								}).Error((ex) =>
 								{
 									log.Error(ex, "数据库模块未能成功修改4G网络端口");
+									MessageBox.Show(this, "修改4G网络端口失败");
 								}).Request();
-					// Closes after Request() regardless of the outcome; a failed save is only
-					// logged.
-					this.Close();
 				}
 				ShieldEvent = false;
 			}
