@@ -124,21 +124,20 @@ namespace PelmeDor.P500.GUI
                 if (this.PageControl.Check() is JToken DeviceData)
                 {
                     log.Debug("调用数据库模块修改控制器设备");
-                    // Request is started and the form closes right away; the Success and Error
-                    // callbacks only log, so the caller is never told whether the update
-                    // succeeded.
+                    // The form closes only once the update succeeds; on failure the user is told
+                    // and the form stays open. Closing triggers FormClosing and CloseUI, which
+                    // nulls PageControl and GUIStack before this handler finishes.
                     this.ServerClient.CreateRequest("/Business/Slave/UpdateDevice", DeviceData)
                         .Success(_ =>
                         {
                             log.Debug("数据库模块成功修改控制器设备");
+                            this.Close();
                         })
                         .Error(ex =>
                         {
                             log.Error(ex, "数据库模块未能成功修改控制器设备");
+                            MessageBox.Show(this, "修改CI510从站设备失败", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }).Request();
-                    // Closing triggers FormClosing and CloseUI, which nulls PageControl and
-                    // GUIStack before this handler finishes.
-                    this.Close();
                 }
                 this.ShieldEvent = false;
             }

@@ -110,25 +110,23 @@ namespace PelmeDor.P500.GUI
                 {
                     // 调用数据库模块来修改
                     log.Debug("调用数据库模块修改控制器设备");
-                    // The form closes right after Request() returns, without waiting for or
-                    // checking the result, so a failed update is only logged.
+                    // The form closes only once the update succeeds; on failure the user is told
+                    // and the form stays open.
                     ServerClient.CreateRequest("/Business/Slave/UpdateDevice", data)
                        .Success(_ =>
                        {
                            log.Debug("数据库模块成功修改控制器设备");
+                           // 自动关闭
+                           Close();
                        })
                        .Error(ex =>
                        {
                            log.Error(ex, "数据库模块未能成功修改控制器设备");
+                           MessageBox.Show(this, "修改ModBus从站设备失败", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                        })
                        .Request();
-
-                    // 自动关闭
-                    Close();
                 }
 
-                // After Close() the form is already closed and its page released, so clearing the
-                // flag affects nothing further.
                 ShieldEvent = false;
             }
             log.Debug("事件完成");

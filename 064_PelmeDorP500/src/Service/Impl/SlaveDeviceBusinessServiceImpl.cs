@@ -199,6 +199,7 @@ namespace PelmeDor.P500.Service.Impl
                 //回滚事务
                 SqlSession.Rollback();
                 log.Error(e, "无法修改从站设备");
+                throw;
             }
 
             log.Debug("修改完成");
