@@ -78,6 +78,7 @@ namespace PelmeDor.P500.Observers.Impl
                     {
                         SqlSession.Rollback();
                         log.Error(e);
+                        Cancel = true;
                     }
                 }
             }
