@@ -51,9 +51,11 @@ namespace PelmeDor.P500.Service.Impl
         {
             JToken tk = null;
             var entity = PortDbContext.SelectByPrimaryKey(param);
-            // If no row matches param, entity is null and JObject.FromObject throws instead of
-            // returning null.
-            tk = JObject.FromObject(entity);
+            // If no row matches param, entity is null and null is returned.
+            if (entity != null)
+            {
+                tk = JObject.FromObject(entity);
+            }
             
             return tk;
         }

@@ -106,8 +106,11 @@ namespace PelmeDor.P500.Service.Impl
         {
             JToken tk = null;
             var entity = PortDbContext.SelectByPrimaryKey(param);
-            // Throws when no port has this id, since entity is then null.
-            tk = JObject.FromObject(entity);
+            // Null when no port has this id.
+            if (entity != null)
+            {
+                tk = JObject.FromObject(entity);
+            }
             
             return tk;
         }
