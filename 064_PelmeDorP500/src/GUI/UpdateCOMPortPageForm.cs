@@ -67,8 +67,8 @@ namespace PelmeDor.P500.GUI
         }
 
         /// <summary>
-        /// The form closes once the request has returned, whether it succeeded or failed; failures
-        /// are only logged. When Check returns null, the form stays open for the user to correct
+        /// The form closes once the request has succeeded; a failure is logged and shown, and the
+        /// form stays open. When Check returns null, the form stays open for the user to correct
         /// the input.
         /// </summary>
         private void okBtn_Click(object sender, EventArgs e)
@@ -86,15 +86,14 @@ namespace PelmeDor.P500.GUI
                                     .Success(delegate(object _)
                                     {
                                         log.Debug("业务模块成功修改串行端口");
+                                        this.Close();
                                     })
                                     .Error(delegate(Exception ex)
                                     {
                                         log.Error(ex, "业务模块未能成功修改串行端口");
+                                        MessageBox.Show(this, "修改串行端口失败", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     })
                                     .Request();
-
-
-                    this.Close();
                 }
                 ShieldEvent = false;
             }

@@ -57,8 +57,9 @@ namespace PelmeDor.P500.Service.Impl
             {
                 //回滚事务
                 SqlSession.Rollback();
-                // The exception is logged and not rethrown, so the caller sees no failure.
+                // The exception is logged and rethrown, so the caller sees the failure.
                 log.Error(e, "无法修改串行端口");
+                throw;
             }
 
             log.Debug("修改完成");
