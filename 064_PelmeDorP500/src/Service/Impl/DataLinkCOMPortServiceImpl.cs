@@ -423,17 +423,23 @@ namespace PelmeDor.P500.Service.Impl
             updatePortParam["DeviceType"] = deviceType;
             updatePortParam["MasterId"] = masterId;
             updatePortParam["Description"] = description;
+            bool portUpdated = false;
             ServerClient
                 .CreateRequest("/COM/UpdatePort", updatePortParam)
                 .Success((_) =>
                 {
                     log.Debug("数据库模块成功修改串行端口");
+                    portUpdated = true;
                 })
                 .Error((ex) =>
                 {
                     log.Error(ex, "数据库模块未能成功修改串行端口");
                 })
                 .Request();
+            if (!portUpdated)
+            {
+                throw new NullReferenceException("无法修改串行端口");
+            }
 
             // 修改设备类型
             if (!string.IsNullOrEmpty(brand))
@@ -530,17 +536,23 @@ namespace PelmeDor.P500.Service.Impl
 
             // 删除
             log.Debug("调用数据库模块删除串行端口");
+            bool portDeleted = false;
             ServerClient
                 .CreateRequest("/COM/DeletePort", id)
                 .Success((_) =>
                 {
                     log.Debug("数据库模块成功删除串行端口");
+                    portDeleted = true;
                 })
                 .Error((ex) =>
                 {
                     log.Error(ex, "数据库模块未能成功删除串行端口");
                 })
                 .Request();
+            if (!portDeleted)
+            {
+                throw new NullReferenceException("无法删除串行端口");
+            }
             log.Debug("删除完成");
         }
     }
