@@ -63,9 +63,10 @@ namespace PelmeDor.P500.Service.Impl
             {
                 //回滚事务
                 SqlSession.Rollback();
-                // Failures are logged and not rethrown, so the caller cannot tell a rolled-back
+                // Failures are logged and rethrown, so the caller can tell a rolled-back
                 // add from a successful one.
                 log.Error(e, "无法添加控制器设备");
+                throw;
             }
 
             log.Debug("添加完成");
