@@ -47,6 +47,7 @@ namespace PelmeDor.P500.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法添加CPU IO");
+                throw;
             }
 
             log.Debug("添加完成");
