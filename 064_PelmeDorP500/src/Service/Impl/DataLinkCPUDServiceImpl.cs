@@ -44,9 +44,10 @@ namespace PelmeDor.P500.Service.Impl
             string cpuName = param.Value<string>("CPUName");
             string parentId = param.Value<string>("ParentId");
 
-            // A failed lookup only logs, so nothing is added and no error reaches the caller.
+            // A failed lookup is logged and reported to the caller.
             log.Debug("调用硬件配置模块获取控制器设备");
             JToken deviceJToken = null;
+            Exception lookupError = null;
             ServerClient.CreateRequest("/Hardware/CPU/GetCPU", cpuName)
                 .Success((object deviceObject) =>
                 {
@@ -57,8 +58,13 @@ namespace PelmeDor.P500.Service.Impl
                 .Error((Exception ex) =>
                 {
                     log.Error(ex, "硬件配置模块未能成功获取控制器设备");
+                    lookupError = ex;
                 })
                 .Request();
+            if (lookupError != null || deviceJToken == null)
+            {
+                throw new InvalidOperationException("硬件配置模块未能成功获取控制器设备", lookupError);
+            }
             if (deviceJToken != null)
             {
                 JArray locJArray = deviceJToken["LOCList"] as JArray;
