@@ -58,9 +58,10 @@ namespace PelmeDor.P500.Service.Impl
             {
                 //回滚事务
                 SqlSession.Rollback();
-                // Not rethrown; after a rollback the caller is not told that the list was left
+                // Rethrown so that after a rollback the caller is told that the list was left
                 // unchanged.
                 log.Error(e, "无法修改网络端口列表");
+                throw;
             }
 
             log.Debug("修改完成");
