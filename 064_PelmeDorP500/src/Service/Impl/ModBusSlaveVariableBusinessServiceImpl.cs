@@ -77,7 +77,7 @@ namespace PelmeDor.P500.Service.Impl
 
             //事务
             SqlSession.BeginTransaction();
-            // Errors in the variable update are logged, not rethrown.
+            // Errors in the variable update are logged and rethrown.
             try
             {
                 VariableService.UpdateVariableList(updateVariableListParam);
@@ -90,6 +90,7 @@ namespace PelmeDor.P500.Service.Impl
                 //回滚事务
                 SqlSession.Rollback();
                 log.Error(e, "无法修改变量列表");
+                throw;
             }
 
             log.Debug("修改完成");
