@@ -508,11 +508,13 @@ namespace PelmeDor.P500.GUI
             // The update runs on a separate thread so the form stays responsive while the server
             // works. Close must be marshalled back through Invoke, because the form's controls
             // belong to the UI thread.
+            var serverClient = ServerClient;
+            var guiStack = GUIStack;
             var runnableThread = new Thread(() =>
             {
                 // Success and failure are only logged here. The form closes in either case once
                 // the request returns.
-                ServerClient.CreateRequest("/Actuator/Channel/DI510/UpdateChannelList", updateChannelListParam)
+                serverClient.CreateRequest("/Actuator/Channel/DI510/UpdateChannelList", updateChannelListParam)
                 .Success((_) => // 执行成功的回调
                 {
                     log.Debug("异步任务模块成功修改DI510通道列表");
@@ -522,10 +524,11 @@ namespace PelmeDor.P500.GUI
                     log.Error(ex, "异步任务模块未能成功修改DI510通道列表");
                 })
                 .Request();
-                // 主线程关闭本窗体
-                this.Invoke(new MethodInvoker(() =>
+                // 主线程关闭本窗体, unless it was closed meanwhile (CloseUI has then cleared GUIStack,
+                // and the form has no window left to Invoke on), through the root GUI.
+                guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                 {
-                    Close();
+                    if (Visible) Close();
                 }));
             });
             runnableThread.Start();
