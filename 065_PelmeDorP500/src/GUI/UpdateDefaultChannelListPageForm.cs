@@ -411,9 +411,11 @@ namespace PelmeDor.P500.GUI
                         // The update runs off the UI thread so the request does not freeze the
                         // form; the form only closes after the request has finished, whether it
                         // succeeded or failed.
+                        IEventServerClient serverClient = ServerClient;
+                        IGUIStack guiStack = GUIStack;
                         new Thread(() =>
                         {
-                            ServerClient.CreateRequest("/Actuator/Channel/Default/UpdateChannelList", channelJArray)
+                            serverClient.CreateRequest("/Actuator/Channel/Default/UpdateChannelList", channelJArray)
                                 .Success((_) =>
                                 {
                                     log.Debug("异步任务模块成功修改默认通道列表");
@@ -424,11 +426,11 @@ namespace PelmeDor.P500.GUI
                                 })
                                 .Request();
                             // Close must run on the UI thread, so it goes through the root GUI's
-                            // Invoke; closing triggers CloseUI, which clears GUIStack, so GUIStack
-                            // is used here before the form closes.
-                            GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                            // Invoke; closing triggers CloseUI, which clears GUIStack, so the thread
+                            // uses the references copied before it started.
+                            guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                             {
-                                Close();
+                                if (Visible) Close();
                             }));
                         }).Start();
                     }
