@@ -356,9 +356,18 @@ namespace PelmeDor.P500.Remoter.Abs
                             }
 
                             JArray LOCList = null;
-                            var doc = new XmlDocument();
-                            doc.LoadXml(resultXmlString);
-                            var nodeList = doc.DocumentElement.ChildNodes[0].SelectNodes("LOC");
+                            XmlNodeList nodeList = null;
+                            try
+                            {
+                                var doc = new XmlDocument();
+                                doc.LoadXml(resultXmlString);
+                                nodeList = doc.DocumentElement.ChildNodes[0].SelectNodes("LOC");
+                            }
+                            catch (Exception ex)
+                            {
+                                log.Error(ex, "无法解析扩展模块列表");
+                                goto Stop;
+                            }
 
                             // An empty list still falls through to the transaction, so the old
                             // modules for this parent are deleted and nothing is added.

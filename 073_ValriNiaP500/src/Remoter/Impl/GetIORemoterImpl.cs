@@ -406,12 +406,20 @@ namespace ValriNia.P500.Remoter.Impl
                             {
                                 JArray Modules = null;
 
-                                XmlDocument XmlDoc = new XmlDocument();
-                                XmlDoc.LoadXml(fileString);
                                 // Only the LOC nodes under the first child of the document element
-                                // are read; an empty or differently shaped document leaves the
-                                // result null.
-                                XmlNodeList nodes = XmlDoc.DocumentElement.ChildNodes[0].SelectNodes("LOC");
+                                // are read; an empty, malformed or differently shaped document
+                                // leaves the result null.
+                                XmlNodeList nodes = null;
+                                try
+                                {
+                                    XmlDocument XmlDoc = new XmlDocument();
+                                    XmlDoc.LoadXml(fileString);
+                                    nodes = XmlDoc.DocumentElement.ChildNodes[0].SelectNodes("LOC");
+                                }
+                                catch (Exception ex)
+                                {
+                                    log.Error(ex, "无法解析扩展模块列表");
+                                }
                                 if (nodes != null && nodes.Count >= 1)
                                 {
                                     JArray array = LOCXmlReader.ToView(nodes);
