@@ -91,7 +91,7 @@ namespace PelmeDor.P500.Remoter.Impl
             channel["OrderNumber"] = orderNumber;
 
             // 获取通道变量列表
-            XmlNodeList xmlNodeList = param.ChildNodes;
+            XmlNodeList xmlNodeList = param.SelectNodes("*");
             if (xmlNodeList != null && xmlNodeList.Count > 0)
             {
                 JArray channelVariableList = VariableXmlReader.ToView(xmlNodeList);

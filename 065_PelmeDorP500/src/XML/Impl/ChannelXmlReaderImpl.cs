@@ -97,9 +97,9 @@ namespace PelmeDor.P500.XML.Impl
             else
                 log.Warn("无法获取通道节点的slot属性");
             ret["OrderNumber"] = orderNumber;
-            // All child nodes are passed on as variables, including text or comment nodes, whose
-            // missing attributes are then only logged.
-            var childNodeList = param.ChildNodes;
+            // Only element children are passed on as variables; comments and text nodes have no
+            // attributes.
+            var childNodeList = param.SelectNodes("*");
             if (childNodeList != null && childNodeList.Count > 0)
             {
                 var variableList = VariableXmlReader.ToView(childNodeList);
