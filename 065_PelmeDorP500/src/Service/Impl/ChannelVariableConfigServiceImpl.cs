@@ -40,10 +40,11 @@ namespace PelmeDor.P500.Service.Impl
             {
                 try
                 {
-                    // ConfigXml is assigned before Load, so a file that fails to parse can still
-                    // leave a non-null document behind.
-                    ConfigXml = new XmlDocument();
-                    ConfigXml.Load(xmlFilename);
+                    // ConfigXml is assigned only after Load succeeds, so a file that fails to parse
+                    // leaves it null.
+                    XmlDocument doc = new XmlDocument();
+                    doc.Load(xmlFilename);
+                    ConfigXml = doc;
                 }
                 catch (Exception e)
                 {

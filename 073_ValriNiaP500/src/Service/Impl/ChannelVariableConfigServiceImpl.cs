@@ -50,8 +50,9 @@ namespace ValriNia.P500.Service.Impl
 				try
 				{
 					//加载文件
-					ConfigXml = new XmlDocument();
-					ConfigXml.Load(configFileFullPath);
+					XmlDocument doc = new XmlDocument();
+					doc.Load(configFileFullPath);
+					ConfigXml = doc;
 				}
 				catch(Exception ex)
 				{
