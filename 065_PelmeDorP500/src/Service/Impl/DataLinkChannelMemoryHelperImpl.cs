@@ -92,19 +92,26 @@ namespace PelmeDor.P500.Service.Impl
             }
             //通知内存管理模块获取内存变量的绝对地址
             log.Debug("调用内存管理模块获取内存变量的绝对地址");
-            // Address stays 0 if this request fails, and the next step would then build an address
-            // for 0 and not report an error.
+            // Address stays 0 if this request fails, so the failure is tracked and stops the
+            // reservation before an address object is built.
             int address = 0;//在内存中的绝对地址
+            bool addressFound = false;
             ServerClient.CreateRequest("/TMMM/Variable/GetAbsoluteAddress", mVariableId).
                 Success(delegate (object addressObject)
                 {
                     log.Debug("内存管理模块成功获取内存变量的绝对地址");
                     address = (int)addressObject;
+                    addressFound = true;
                 }).
                 Error(delegate (Exception ex)
                 {
                     log.Error(ex, "内存管理模块未能成功获取内存变量的绝对地址");
                 }).Request();
+            if (!addressFound)
+            {
+                log.Error("无法获取内存变量的绝对地址");
+                goto _end;
+            }
             //调用全局变量管理器服务器通过地址生成地址Json对象
             log.Debug("调用全局变量模块获取全局变量的地址");
             // The absolute address is turned into the address object from which the caller reads
@@ -121,8 +128,7 @@ namespace PelmeDor.P500.Service.Impl
                 }).Request();
         _end:
             log.Debug("添加完成");
-            // Null means a step before the address was built failed; a non-null result may still
-            // rest on a failed address lookup.
+            // Null means a step before or while the address was built failed.
             return addressJToken;
         }
         #endregion
