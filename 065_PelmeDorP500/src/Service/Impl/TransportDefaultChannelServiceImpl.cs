@@ -63,6 +63,8 @@ namespace PelmeDor.P500.Service.Impl
             
             log.Debug("调用数据库模块修改通道");
 
+            Exception updateError = null;
+
             // The whole param object is sent to the database module, not just the two fields read
             // above.
             ServerClient.CreateRequest("/Channel/UpdateChannel", param)
@@ -73,8 +75,14 @@ namespace PelmeDor.P500.Service.Impl
                 .Error((ex) =>
                 {
                     log.Error(ex, "数据库模块未能成功修改通道");
+                    updateError = ex;
                 })
                 .Request();
+
+            if (updateError != null)
+            {
+                throw new InvalidOperationException("数据库模块未能成功修改通道", updateError);
+            }
 
             log.Debug("修改通道的全局变量");
 
@@ -82,8 +90,7 @@ namespace PelmeDor.P500.Service.Impl
             updateOPCParam["DataId"] = channelId;
             updateOPCParam["OPC"] = opc;
             
-            // Runs even if the database update failed, so the global variable and the channel can
-            // disagree.
+            // Runs only after the database update succeeded, so the global variable follows the channel.
             CALVOMEXHelper.UpdateOPC(updateOPCParam);
 
             log.Debug("修改完成");
