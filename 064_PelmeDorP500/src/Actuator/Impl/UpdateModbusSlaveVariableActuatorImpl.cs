@@ -6,6 +6,7 @@ using TorvoLin;
 
 using TorvoLin.Common.TATK;
 using Newtonsoft.Json.Linq;
+using System.Windows.Forms;
 
 namespace PelmeDor.P500.Actuator.Impl {
 
@@ -58,6 +59,7 @@ namespace PelmeDor.P500.Actuator.Impl {
                         })
                         .Error((ex) => {
                             log.Error(ex, "业务模块未能成功修改Modbus从站变量列表");
+                            MessageBox.Show("业务模块未能成功修改Modbus从站变量列表: " + ex.Message);
                         })
                         .Request();
 

@@ -77,9 +77,10 @@ namespace PelmeDor.P700.Actuator.Impl
                 Action<Exception> error = (ex) =>
                 {
                     log.Error(ex, "业务模块未能成功修改Modbus从站变量列表");
+                    MessageBox.Show("业务模块未能成功修改Modbus从站变量列表: " + ex.Message);
                 };
 
-                // Both callbacks only log. Stop is set whether the request succeeds or fails.
+                // The error callback also tells the user. Stop is set whether the request succeeds or fails.
                 ServerClient.CreateRequest("/Business/Slave/ModBus/UpdateVariableList", param).Success(success).Error(error).Request();
 
                 log.Debug("修改完成");
