@@ -33,9 +33,9 @@ namespace PelmeDor.P700.Controller
         }
 
         [AppUri("GetPort")]
-        public JToken GetPort(string param)
+        public JToken GetPort([AppParameter]string param)
         {
-            // This param has no AppParameter attribute, unlike the other actions here.
+            // The port identifier goes to the service as received.
             return PortService.GetPort(param);
         }
 
