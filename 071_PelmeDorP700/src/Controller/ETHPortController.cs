@@ -53,9 +53,9 @@ namespace PelmeDor.P700.Controller
         }
 
         [AppUri("GetPort")]
-        public JToken GetPort(string param)
+        public JToken GetPort([AppParameter]string param)
         {
-            // This param has no AppParameter attribute, unlike the other actions here.
+            // This param has the AppParameter attribute, like the other actions here.
             return PortService.GetPort(param);
         }
 
