@@ -102,11 +102,10 @@ namespace PelmeDor.P700.Dao.Impl
             sb.Append("FROM slave_devices d ");
             sb.Append("LEFT JOIN cpus c ON c.id = d.parent_id ");
             sb.Append("LEFT JOIN modbus_properties s ON s.parent_id = d.id ");
-            // param is the device id here, yet it is also matched as the position's parent_id;
+            // param is the device id here; the position is matched on the device's CPU id as parent_id;
             // PositionId and PositionName are filled only if that row exists.
-            sb.Append("LEFT JOIN position_resources p ON p.parent_id = '");
-            sb.Append((param ?? string.Empty).Replace("'", "''"));
-            sb.Append("' AND p.category = 'Slave' AND p.data_id = d.id ");
+            sb.Append("LEFT JOIN position_resources p ON p.parent_id = d.parent_id ");
+            sb.Append("AND p.category = 'Slave' AND p.data_id = d.id ");
             sb.Append("WHERE d.id = '");
             sb.Append((param ?? string.Empty).Replace("'", "''"));
             sb.Append("' AND d.status = 1");
