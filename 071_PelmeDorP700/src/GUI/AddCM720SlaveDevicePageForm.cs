@@ -167,8 +167,8 @@ namespace PelmeDor.P700.GUI
         }
         
         /// <summary>
-        /// The flag blocks re-entry only while Check runs; it is reset right after the worker
-        /// starts, so a second click can start another add request.
+        /// The flag blocks re-entry while Check runs; it stays set once the worker starts, so a
+        /// second click cannot start another add request.
         /// </summary>
         private void saveBtn_Click(object sender, EventArgs e)
         {
@@ -191,16 +191,23 @@ namespace PelmeDor.P700.GUI
                             log.Error(ex, "异步任务模块未能成功修改CM720从站设备");
                         })
                         .Request();
-                        // The form closes after the request regardless of its outcome, and always
-                        // on the UI thread via Invoke.
-                        this.GUIStack.RootGUI.Invoke(new MethodInvoker(delegate ()
+                        // The form closes after the request regardless of its outcome, on the UI
+                        // thread via Invoke, unless it has already been closed.
+                        TorvoLin.IGUIStack guiStack = this.GUIStack;
+                        if (guiStack != null)
                         {
-                            this.Close();
-                        }));
+                            guiStack.RootGUI.Invoke(new MethodInvoker(delegate ()
+                            {
+                                this.Close();
+                            }));
+                        }
                     })
                     { }.Start();
                 }
-                ShieldEvent = false;
+                else
+                {
+                    ShieldEvent = false;
+                }
             }
         }
 
