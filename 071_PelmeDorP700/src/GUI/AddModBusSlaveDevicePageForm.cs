@@ -168,8 +168,8 @@ namespace PelmeDor.P700.GUI
         {
             if (!ShieldEvent)
             {
-                // Blocks re-entry during validation only; it is cleared again before the
-                // background request finishes.
+                // Blocks re-entry during validation and, once the request is sent, until the
+                // form closes.
                 ShieldEvent = true;
                 // 文本框的输入检查
                 JToken deviceJToken = Check();
@@ -178,26 +178,28 @@ namespace PelmeDor.P700.GUI
                     log.Debug("调用异步任务模块修改从站设备");
                     // The add request runs off the UI thread; the form closes afterwards through
                     // Invoke, whether or not the request succeeded.
+                    IEventServerClient serverClient = ServerClient;
+                    IGUIStack guiStack = GUIStack;
                     Thread tempThread = new Thread(delegate ()
                     {
-                        ServerClient.CreateRequest("/Business/Slave/AddDevice", deviceJToken).Success(_ =>
+                        serverClient.CreateRequest("/Business/Slave/AddDevice", deviceJToken).Success(_ =>
                         {
                             log.Debug("异步任务模块成功修改从站设备");
                         }).Error(ex =>
                         {
                             log.Error(ex, "异步任务模块未能成功修改从站设备");
                         }).Request();
-                        GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                        guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                         {
-                            Close();
+                            if (!IsDisposed) { Close(); }
                         }));
                     });
                     tempThread.Start();
                 }
 
-                // Reset right after the thread starts, so another click before the form closes can
-                // send a second add request.
-                ShieldEvent = false;
+                // Reset only when the check fails; while the add request runs the guard stays set
+                // until the form closes.
+                if (deviceJToken == null) { ShieldEvent = false; }
             }
         }
     }
