@@ -83,11 +83,11 @@ namespace PelmeDor.P700.GUI
                 }).
                 Request();
 
-                // If the list comes back empty, the table with only the current position is never
+                // If the list comes back empty, the table with only the current position is still
                 // bound.
-                if (positionJArray != null && positionJArray.Count > 0)
+                if (positionDT.Rows.Count > 0 || (positionJArray != null && positionJArray.Count > 0))
                 {
-                    foreach (JToken positionJToken in positionJArray)
+                    foreach (JToken positionJToken in positionJArray ?? new JArray())
                     {
                         string positionId_I = positionJToken.Value<string>("Id");
                         string positionName_I = positionJToken.Value<string>("Name");
