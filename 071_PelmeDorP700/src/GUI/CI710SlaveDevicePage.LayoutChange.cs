@@ -154,7 +154,8 @@ namespace PelmeDor.P700.GUI
                     // Setting SelectedValue to a protocol that is not in the list leaves no item
                     // selected, and CheckDevice then reports it as missing.
                     string protocol = deviceJToken.Value<string>("Protocol");
-                    this.protocolCBB.SelectedValue = protocol;
+                    if (protocol != null)
+                        this.protocolCBB.SelectedValue = protocol;
                 }
 
                 this.rateTB.Text = deviceJToken.Value<string>("ScanRate");

@@ -100,12 +100,11 @@ namespace PelmeDor.P700.GUI
                 })
                 .Request();
 
-                // The position list is bound only if the service returned entries. If the request
-                // fails or returns nothing, the combo stays unbound even when the current position
-                // row was built, and CheckDevice then reports a missing position.
-                if (PositionJArray != null && PositionJArray.Count > 0)
+                // The position list is bound if it has any row, either the current position or
+                // entries returned by the service.
+                if (PositionTable.Rows.Count > 0 || (PositionJArray != null && PositionJArray.Count > 0))
                 {
-                    foreach (JToken PositionJToken in PositionJArray)
+                    foreach (JToken PositionJToken in PositionJArray ?? new JArray())
                     {
                         String PosotionId = PositionJToken.Value<String>("Id");
                         String PositionStr = PositionJToken.Value<String>("Name");
@@ -174,7 +173,14 @@ namespace PelmeDor.P700.GUI
                     String KeyValue = DeviceJToken.Value<String>("Protocol");
                     // If the stored protocol is not in the list, the selection is not set to that
                     // value, and CheckDevice later reports a missing protocol.
-                    this.protocolCBB.SelectedValue = KeyValue;
+                    if (KeyValue != null)
+                    {
+                        this.protocolCBB.SelectedValue = KeyValue;
+                    }
+                    else
+                    {
+                        this.protocolCBB.SelectedIndex = -1;
+                    }
                 }
 
                 this.rateTB.Text = DeviceJToken.Value<String>("ScanRate");

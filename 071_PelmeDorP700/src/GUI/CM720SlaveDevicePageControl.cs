@@ -190,7 +190,8 @@ namespace PelmeDor.P700.GUI
                     string curprotocol = deviceJToken.Value<string>("Protocol");
                     // If the stored protocol is not in the list, the selection is not set.
                     // CheckDevice then reports the protocol as missing.
-                    protocolCBB.SelectedValue = curprotocol;
+                    if (curprotocol != null)
+                        protocolCBB.SelectedValue = curprotocol;
                 }
 
                 rateTB.Text = deviceJToken.Value<string>("ScanRate");
