@@ -95,8 +95,8 @@ namespace PelmeDor.P700.GUI
                 positionDataTable.Columns.Add("Value");
 
                 // The device's current position goes in as the first row, ahead of the list from
-                // the server. That list is only displayed when it has entries. If it comes back
-                // empty or fails, the current position is not shown.
+                // the server. The combo is bound whenever the table has rows, so the current
+                // position is still shown if the list comes back empty or fails.
                 if (!string.IsNullOrEmpty(positionName) && !string.IsNullOrEmpty(positionId))
                 {
                     DataRow positionDataRow = positionDataTable.NewRow();
@@ -120,9 +120,9 @@ namespace PelmeDor.P700.GUI
                         log.Error(ex, "配置模块未能成功获取从站设备位置列表");
                     }).Request();
 
-                if (positionJArray != null && positionJArray.Count > 0)
+                if (positionDataTable.Rows.Count > 0 || (positionJArray != null && positionJArray.Count > 0))
                 {
-                    foreach (JToken positionJToken in positionJArray)
+                    foreach (JToken positionJToken in positionJArray ?? new JArray())
                     {
                         string positionId0 = positionJToken.Value<string>("Id");
                         string positionName0 = positionJToken.Value<string>("Name");
