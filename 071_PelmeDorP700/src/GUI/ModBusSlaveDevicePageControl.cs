@@ -94,7 +94,7 @@ namespace PelmeDor.P700.GUI
                 JArray positionJArray = null;
                 // positionJArray is read right after Request(), so this code relies on the
                 // callbacks having run by the time Request() returns. On an error it stays null
-                // and the position list is left unbound.
+                // and only the current position, if any, is bound.
                 ServerClient.CreateRequest("/Slave/Position/GetPositionList", parentId).Success(positionListObject =>
                 {
                     log.Debug("配置模块成功获取从站设备位置列表");
@@ -105,8 +105,8 @@ namespace PelmeDor.P700.GUI
                 }).Request();
 
 
-                // If the service returns no positions, the current position row is never bound and
-                // no name is generated, even when that row exists.
+                // If the service returns no positions, only the current position row (when it
+                // exists) is bound.
                 if (positionJArray != null && positionJArray.Count > 0)
                 {
                     foreach (JToken items in positionJArray)
@@ -118,7 +118,9 @@ namespace PelmeDor.P700.GUI
                         dr["Value"] = devId1;
                         positionTable.Rows.Add(dr);
                     }
-
+                }
+                if (positionTable.Rows.Count > 0)
+                {
                     positionCBB.DisplayMember = "Name";
                     positionCBB.ValueMember = "Value";
                     positionCBB.DataSource = positionTable;
@@ -173,7 +175,8 @@ namespace PelmeDor.P700.GUI
                     protocolCBB.DataSource = protocolTable;
                     string protocolValue = jToken.Value<string>("Protocol");
                     // Preselects the stored protocol by value. For a new device the value is null.
-                    this.protocolCBB.SelectedValue = protocolValue;
+                    if (protocolValue != null)
+                        this.protocolCBB.SelectedValue = protocolValue;
                 }
 
                 //设置其它参数
@@ -211,7 +214,8 @@ namespace PelmeDor.P700.GUI
                     addrTypeCBB.ValueMember = "Value";
                     addrTypeCBB.DataSource = addrTypeTable;
                     string addrTypeValue = jToken.Value<string>("AddrType");
-                    this.addrTypeCBB.SelectedValue = addrTypeValue;
+                    if (addrTypeValue != null)
+                        this.addrTypeCBB.SelectedValue = addrTypeValue;
                 }
             }
 
