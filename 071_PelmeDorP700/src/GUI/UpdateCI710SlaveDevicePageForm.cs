@@ -274,8 +274,8 @@ namespace PelmeDor.P700.GUI
         /// <param name="e">参数</param>
         private void saveBtn_Click(object sender, EventArgs e)
         {
-            // Guards against a second click while Check runs; the flag is cleared as soon as the
-            // thread starts, not when the request ends.
+            // Guards against a second click while Check runs and the request is in flight; the flag
+            // is cleared only when the check fails.
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
@@ -284,10 +284,12 @@ namespace PelmeDor.P700.GUI
                 if (deviceJToken != null)
                 {
                     log.Debug("调用异步任务模块修改从站设备");
+                    IEventServerClient serverClient = ServerClient;
+                    IGUIStack guiStack = GUIStack;
                     //向异步任务模块发送修改从站设备的请求
                     new Thread(() =>
                     {
-                        ServerClient
+                        serverClient
                         .CreateRequest("/Actuator/Slave/CI710/UpdateDevice", deviceJToken)
                         .Success(_ =>
                         {
@@ -298,13 +300,16 @@ namespace PelmeDor.P700.GUI
                         }).Request();
                         // Close must run on the UI thread, so it is marshalled through the root
                         // GUI rather than called from the worker.
-                        GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                        guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                         {
                             Close();
                         }));
                     }).Start();
                 }
-                ShieldEvent = false;
+                else
+                {
+                    ShieldEvent = false;
+                }
             }
         }
         #endregion
