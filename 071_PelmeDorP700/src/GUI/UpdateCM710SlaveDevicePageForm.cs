@@ -195,9 +195,9 @@ namespace PelmeDor.P700.GUI
                 if (DeviceJToken != null)
                 {
                     log.Debug("调用业务模块修改从站设备");
-                    // The update request runs on a worker thread so the UI does not block. Because
-                    // ShieldEvent is reset right after Start, a second click can still send a
-                    // second update before the form closes.
+                    // The update request runs on a worker thread so the UI does not block.
+                    // ShieldEvent stays set until the form closes, so a second click sends no
+                    // second update.
                     new Thread(new ThreadStart(() =>
                     {
                         ServerClient.CreateRequest("/Actuator/Slave/CM710/UpdateDevice", DeviceJToken)
@@ -214,12 +214,18 @@ namespace PelmeDor.P700.GUI
                         // The close is marshalled to the UI thread through the root GUI. It runs
                         // whether the update succeeded or failed, so a failed save only shows in
                         // the log.
-                        this.GUIStack.RootGUI.Invoke(new MethodInvoker(()=> { this.Close(); }));
+                        IGUIStack Stack = this.GUIStack;
+                        if (Stack != null)
+                        {
+                            Stack.RootGUI.Invoke(new MethodInvoker(()=> { if (this.GUIStack != null) this.Close(); }));
+                        }
 
                     })).Start();
                 }
-
-                this.ShieldEvent = false;
+                else
+                {
+                    this.ShieldEvent = false;
+                }
             }
         }
     }
