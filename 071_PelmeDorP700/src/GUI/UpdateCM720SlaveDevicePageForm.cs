@@ -220,8 +220,8 @@ namespace PelmeDor.P700.GUI
         {
             if (!ShieldEvent)
             {
-                // Guards against a second click while Check runs. The flag is cleared as soon as
-                // the thread starts, so a click before the dialog closes can start a second save.
+                // Guards against a second click while Check or the update runs. The flag is
+                // cleared only when the check or the update fails.
                 ShieldEvent = true;
 
                 JToken newSlaveJToken = Check();
@@ -230,13 +230,17 @@ namespace PelmeDor.P700.GUI
                     log.Debug("调用异步任务模块修改CM720从站设备");
 
                     // The save runs off the UI thread so the dialog stays responsive. The form
-                    // closes whether the update succeeds or fails, and a failure only reaches the
-                    // log.
+                    // closes when the update succeeds; a failure is shown and the dialog stays
+                    // open.
+                    IEventServerClient serverClient = ServerClient;
+                    IGUIStack guiStack = GUIStack;
                     Thread checkThread = new Thread(() =>
                     {
-                        ServerClient.CreateRequest("/Actuator/Slave/CM720/UpdateDevice", newSlaveJToken)
+                        bool updated = false;
+                        serverClient.CreateRequest("/Actuator/Slave/CM720/UpdateDevice", newSlaveJToken)
                             .Success((object _) =>
                             {
+                                updated = true;
                                 log.Debug("异步任务模块成功修改CM720从站设备");
                             }).Error((Exception ex) =>
                             {
@@ -245,16 +249,26 @@ namespace PelmeDor.P700.GUI
 
                         // Close must run on the UI thread, so it is marshalled through the root
                         // GUI control.
-                        GUIStack.RootGUI.Invoke(new MethodInvoker(delegate
+                        guiStack.RootGUI.Invoke(new MethodInvoker(delegate
                         {
-                            Close();
+                            if (updated)
+                            {
+                                Close();
+                            }
+                            else
+                            {
+                                ShieldEvent = false;
+                                MessageBox.Show("修改CM720从站设备失败");
+                            }
                         }));
                     });
 
                     checkThread.Start();
                 }
-
-                ShieldEvent = false;
+                else
+                {
+                    ShieldEvent = false;
+                }
             }
         }
 

@@ -67,17 +67,24 @@ namespace PelmeDor.P700.Actuator.Impl
                     log.Debug("业务模块成功修改CM720从站设备");
                 };
 
+                Exception failure = null;
                 Action<Exception> error = (ex) =>
                 {
                     log.Error(ex, "业务模块未能成功修改CM720从站设备");
+                    failure = ex;
                 };
 
-                // Both callbacks only log. The task is marked Stop after this call either way.
+                // The task is marked Stop after this call either way; a failure is then passed on
+                // to the caller, whose dialog stays open and tells the user.
                 ServerClient.CreateRequest("/Business/Slave/CM720/UpdateDevice", param).Success(success).Error(error).Request();
 
                 LoggerGUI.LoggerGUI = null;
 
                 taskInstance.UpdateStatus("Stop");
+                if (failure != null)
+                {
+                    throw new Exception("业务模块未能成功修改CM720从站设备", failure);
+                }
             }
         }
     }
