@@ -218,6 +218,7 @@ namespace PelmeDor.P700.GUI
 
                     // Runs the update off the UI thread so the dialog does not freeze during the
                     // request.
+                    IGUIStack guiStack = this.GUIStack;
                     new Thread(new ThreadStart(() =>
                     {
                         this.ServerClient.CreateRequest(
@@ -237,14 +238,19 @@ namespace PelmeDor.P700.GUI
                         // The form may only be closed on the UI thread, so the close is marshalled
                         // through the root window. It closes whether the update succeeded or
                         // failed; a failure is only logged.
-                        this.GUIStack.RootGUI.Invoke(new MethodInvoker(() => {
-                            this.Close();
+                        guiStack.RootGUI.Invoke(new MethodInvoker(() => {
+                            if (!this.IsDisposed)
+                            {
+                                this.Close();
+                            }
                         }));
 
                     })).Start();
                 }
-
-                this.ShieldEvent = false;
+                else
+                {
+                    this.ShieldEvent = false;
+                }
             }
         }
 
