@@ -71,6 +71,7 @@ namespace PelmeDor.Common.Observers.Impl{
 					}catch(Exception ex){
 						SqlSession.Rollback();
 						log.Error(ex);
+						Cancel = true;
 					}
 				}
 			}

@@ -86,11 +86,12 @@ namespace PelmeDor.P700.Observers.Impl
                     }
                     catch (Exception e)
                     {
-                        // The failure is only logged; Cancel stays false, so the rename in the
-                        // editor goes ahead even though the stored group was not updated.
+                        // The failure is logged and the rename in the editor is cancelled,
+                        // since the stored group was not updated.
                         SqlSession.Rollback();
 
                         log.Error(e);
+                        Cancel = true;
                     }
                 }
             }

@@ -74,7 +74,7 @@ namespace PelmeDor.P700.Observers.Impl
                     newGroupJToken["Name"] = newGroupName;
 
                     // The request error is thrown inside the try so the catch rolls back the
-                    // transaction; the change itself is not cancelled then.
+                    // transaction and cancels the change.
                     SqlSession.BeginTransaction();
                     try
                     {
@@ -90,6 +90,7 @@ namespace PelmeDor.P700.Observers.Impl
                     {
                         SqlSession.Rollback();
                         log.Error(ex);
+                        Cancel = true;
                     }
                 }
             }
