@@ -86,11 +86,12 @@ namespace PelmeDor.P700.Observers.Impl
                     }
                     catch (Exception e)
                     {
-                        // Errors are swallowed after rollback and Cancel is left false, so the
-                        // editor still applies the new name.
+                        // Errors are logged after rollback and Cancel is set, so the
+                        // editor keeps the old name.
                         SqlSession.Rollback();
 
                         log.Error(e);
+                        Cancel = true;
                     }
                 }
             }
