@@ -77,7 +77,7 @@ namespace PelmeDor.P700.Remoter.Impl
             resultJToken["ScanRate"] = scanRate;
             resultJToken["TCPTimeout"] = tcpTimeout;
             resultJToken["AddrType"] = addrType;
-            resultJToken["OrderNumber"] = param["OrderNumbber"];
+            resultJToken["OrderNumber"] = param["OrderNumber"];
             // Count starts from the request and is replaced below when modules are produced.
             resultJToken["Count"] = param["Count"];
             var remoteETHJArray = param["ETHList"] as JArray;
