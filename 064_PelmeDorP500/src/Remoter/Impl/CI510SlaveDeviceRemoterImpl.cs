@@ -521,8 +521,8 @@ namespace PelmeDor.P500.Remoter.Impl
 
                                                 // The device and its settings are saved in one
                                                 // transaction. On any exception everything is rolled
-                                                // back and only logged, and the task still ends with
-                                                // status Stop.
+                                                // back and logged, and the task ends with status
+                                                // Error.
                                                 SqlSession.BeginTransaction();
                                                 try
                                                 {
@@ -535,14 +535,15 @@ namespace PelmeDor.P500.Remoter.Impl
                                                 {
                                                     SqlSession.Rollback();
                                                     log.Error(ex, "错误：无法添加扩展模块列表");
+                                                    taskInstance.UpdateStatus("Error");
+                                                    return;
                                                 }
                                             }
                                         }
                                     }
                                 }
                             }
-                            // Stop is reached after "end" whether or not the device was saved.
-                            // Failures show up only in the log.
+                            // Stop is reached after "end" unless saving the device failed.
                             taskInstance.UpdateStatus("Stop");
                         }
                         else

@@ -367,7 +367,7 @@ namespace PelmeDor.P700.Remoter.Impl
                             LoggerGUI.ShowMessage(OperationText);
 
                             // Each break in this block skips the save but still leaves the task in
-                            // "Stop"; only an XML parse failure ends it in "Error".
+                            // "Stop"; only an XML parse failure or a failed save ends it in "Error".
                             do
                             {
                                 var device_xml_string = FileDataBuffer.GetDataString();
@@ -434,6 +434,13 @@ namespace PelmeDor.P700.Remoter.Impl
                                 {
                                     SqlSession.Rollback();
                                     log.Error(ex, "错误：无法添加CI710从站设备");
+                                    var SaveErrorText = LanguageHelper.Translate("${P700.MessageType.Error}");
+                                    GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate ()
+                                    {
+                                        MessageBox.Show(GUI, ex.Message, SaveErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    }));
+                                    Instance.UpdateStatus("Error");
+                                    return;
                                 }
                                 #endregion
                             } while (false);

@@ -357,8 +357,8 @@ namespace PelmeDor.P700.Remoter.Impl
                                 JToken param2 = new JObject();
                                 param2["ParentId"] = parentId;
                                 // AddDevice runs in one transaction, so a failure leaves no
-                                // partial device behind. The error is only logged, and the task
-                                // still ends with "Stop" rather than "Error".
+                                // partial device behind. The user is shown the error, and the
+                                // task ends with "Error".
                                 SqlSession.BeginTransaction();
                                 try
                                 {
@@ -369,10 +369,17 @@ namespace PelmeDor.P700.Remoter.Impl
                                 {
                                     SqlSession.Rollback();
                                     log.Error(e1, "错误：无法添加CM710从站设备");
+                                    string SaveErrorText = LanguageHelper.Translate("${P700.MessageType.Error}");
+                                    GUIStack.RootGUI.BeginInvoke(new MethodInvoker(delegate
+                                    {
+                                        MessageBox.Show(form, e1.Message, SaveErrorText, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                    }));
+                                    instance.UpdateStatus("Error");
+                                    return;
                                 }
                             } while (false);
                             // Reached after success and after every break above. Only an XML parse
-                            // failure or a nonzero Code ends with "Error".
+                            // failure, a failed save or a nonzero Code ends with "Error".
                             instance.UpdateStatus("Stop");
                         }
                         else
