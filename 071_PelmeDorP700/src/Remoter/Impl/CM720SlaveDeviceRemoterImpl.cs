@@ -420,9 +420,9 @@ namespace PelmeDor.P700.Remoter.Impl
                                         jparam["ParentId"] = strParentId;
 
                                         // The device is written in one transaction, so a failure
-                                        // in AddDevice rolls back any partial rows. The task still
-                                        // ends in "Stop" after a rollback, and the only trace is
-                                        // the log entry.
+                                        // in AddDevice rolls back any partial rows. After a
+                                        // rollback the task is marked "Error" and the user is
+                                        // shown the error.
                                         this.SqlSession.BeginTransaction();
 
                                         try
@@ -434,6 +434,13 @@ namespace PelmeDor.P700.Remoter.Impl
                                         {
                                             this.SqlSession.Rollback();
                                             log.Error(ex, "错误：无法添加CM720从站设备");
+                                            string ErrorMessageText = LanguageHelper.Translate("${P700.MessageType.Error}");
+                                            GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                                            {
+                                                MessageBox.Show(form, ex.Message, ErrorMessageText, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                            }));
+                                            ttinstance.UpdateStatus("Error");
+                                            return;
                                         }
                                     }
                                 }
