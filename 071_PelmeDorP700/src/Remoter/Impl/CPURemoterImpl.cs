@@ -397,8 +397,8 @@ namespace PelmeDor.P700.Remoter.Impl
                                     cpu["Name"] = rcv_cpuName;
                                     cpu["PNName"] = rcv_pnName;
                                     // Adding the controller runs inside one transaction. On
-                                    // failure it is rolled back and only logged; the task still
-                                    // ends in the Stop state.
+                                    // failure it is rolled back, reported, and the task ends in
+                                    // the Error state.
                                     SqlSession.BeginTransaction();
                                     try
                                     {
@@ -409,6 +409,13 @@ namespace PelmeDor.P700.Remoter.Impl
                                     {
                                         SqlSession.Rollback();
                                         log.Error(ex, $"错误：无法添加控制器设备");
+                                        var ErrorMessageText = LanguageHelper.Translate("${P700.MessageType.Error}");
+                                        GUIStack.RootGUI.BeginInvoke(new MethodInvoker(() =>
+                                        {
+                                            MessageBox.Show(form, ex.Message, ErrorMessageText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                        }));
+                                        t.UpdateStatus("Error");
+                                        return;
                                     }
                                 }
                             }
