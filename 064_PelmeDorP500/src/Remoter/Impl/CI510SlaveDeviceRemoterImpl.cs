@@ -349,7 +349,16 @@ namespace PelmeDor.P500.Remoter.Impl
                                 JToken requestParam = new JObject();
 
                                 XmlDocument xmlDocument = new XmlDocument();
-                                xmlDocument.LoadXml(stringLST);
+                                try
+                                {
+                                    xmlDocument.LoadXml(stringLST);
+                                }
+                                catch (Exception ex)
+                                {
+                                    log.Error(ex, "无法解析扩展模块列表");
+                                    taskInstance.UpdateStatus("Error");
+                                    return;
+                                }
 
                                 // These defaults apply when the file has no CPU node or it lacks
                                 // the attributes. A name attribute overrides the type name.

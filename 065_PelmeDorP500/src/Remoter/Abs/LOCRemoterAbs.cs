@@ -401,6 +401,8 @@ namespace PelmeDor.P500.Remoter.Abs
                             {
                                 SqlSession.Rollback();
                                 log.Error(ex, "错误：无法添加扩展模块列表");
+                                taskInstance.UpdateStatus("Error");
+                                return;
                             }
                         Stop:
                             taskInstance.UpdateStatus("Stop");

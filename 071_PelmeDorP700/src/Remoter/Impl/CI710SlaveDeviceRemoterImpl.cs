@@ -367,7 +367,7 @@ namespace PelmeDor.P700.Remoter.Impl
                             LoggerGUI.ShowMessage(OperationText);
 
                             // Each break in this block skips the save but still leaves the task in
-                            // "Stop"; only an XML parse failure or a failed save ends it in "Error".
+                            // "Stop"; only a failed XML parse, read or save ends it in "Error".
                             do
                             {
                                 var device_xml_string = FileDataBuffer.GetDataString();
@@ -399,11 +399,21 @@ namespace PelmeDor.P700.Remoter.Impl
                                 }
                                 var DeviceNode = xml_doc.DocumentElement;
 
-                                var EmbeddedElement = DeviceXmlReader.ToView(DeviceNode);
-                                if (EmbeddedElement == null)
-                                    break;
+                                Newtonsoft.Json.Linq.JToken Component = null;
+                                try
+                                {
+                                    var EmbeddedElement = DeviceXmlReader.ToView(DeviceNode);
+                                    if (EmbeddedElement == null)
+                                        break;
 
-                                var Component = DeviceAdapter.GetDevice(EmbeddedElement);
+                                    Component = DeviceAdapter.GetDevice(EmbeddedElement);
+                                }
+                                catch (Exception ex)
+                                {
+                                    log.Error(ex, "错误：无法解析CI710从站设备配置");
+                                    Instance.UpdateStatus("Error");
+                                    return;
+                                }
                                 if (Component == null)
                                     break;
 

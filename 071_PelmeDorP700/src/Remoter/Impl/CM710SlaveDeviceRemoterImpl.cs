@@ -339,10 +339,20 @@ namespace PelmeDor.P700.Remoter.Impl
                                     return;
                                 }
                                 XmlNode documentNode = xmlDoc.DocumentElement;
-                                JToken devConf = DeviceXmlReader.ToView(documentNode);
-                                if (devConf == null)
-                                    break;
-                                JToken device = DeviceAdapter.GetDevice(devConf);
+                                JToken device = null;
+                                try
+                                {
+                                    JToken devConf = DeviceXmlReader.ToView(documentNode);
+                                    if (devConf == null)
+                                        break;
+                                    device = DeviceAdapter.GetDevice(devConf);
+                                }
+                                catch (Exception e2)
+                                {
+                                    log.Error(e2, "错误：无法解析CM710从站设备配置");
+                                    instance.UpdateStatus("Error");
+                                    return;
+                                }
                                 if (device == null)
                                     break;
                                 // The address the reply came from is kept on the device, so the
@@ -379,7 +389,7 @@ namespace PelmeDor.P700.Remoter.Impl
                                 }
                             } while (false);
                             // Reached after success and after every break above. Only an XML parse
-                            // failure, a failed save or a nonzero Code ends with "Error".
+                            // failure, a failed read or save or a nonzero Code ends with "Error".
                             instance.UpdateStatus("Stop");
                         }
                         else

@@ -403,10 +403,24 @@ namespace PelmeDor.P700.Remoter.Impl
 
                             XmlNode node = xmldoc.DocumentElement;
 
-                            JToken jdevice = DeviceXmlReader.ToView(node);
+                            JToken jdevice = null;
+                            JToken addDevice = null;
+                            try
+                            {
+                                jdevice = DeviceXmlReader.ToView(node);
+                                if (jdevice != null)
+                                {
+                                    addDevice = DeviceAdapter.GetDevice(jdevice);
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                log.Error(ex, "错误：无法解析CM720从站设备配置");
+                                ttinstance.UpdateStatus("Error");
+                                return;
+                            }
                             if (jdevice != null)
                             {
-                                JToken addDevice = DeviceAdapter.GetDevice(jdevice);
                                 if (addDevice != null)
                                 {
                                     // The address is taken from the peer that actually answered,

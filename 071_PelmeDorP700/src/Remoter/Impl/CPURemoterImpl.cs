@@ -381,10 +381,24 @@ namespace PelmeDor.P700.Remoter.Impl
                             }
                             var docNode = doc.DocumentElement;
                             // Reader 读取 Json 
-                            var docJson = CPUXmlReader.ToView(docNode);
+                            JToken docJson = null;
+                            JToken cpu = null;
+                            try
+                            {
+                                docJson = CPUXmlReader.ToView(docNode);
+                                if (docJson != null)
+                                {
+                                    cpu = CPUAdapter.GetCPU(docJson);
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                log.Error(ex, "错误：无法解析控制器设备配置");
+                                t.UpdateStatus("Error");
+                                return;
+                            }
                             if (docJson != null)
                             {
-                                var cpu = CPUAdapter.GetCPU(docJson);
                                 if (cpu != null)
                                 {
                                     // The stored controller takes its address, mask, gateway, name

@@ -850,13 +850,15 @@ namespace PelmeDor.P700.Remoter.Impl
                                 // device json array
                                 JArray deviceArray = null;
 
+                                try
+                                {
                                 // create xml
                                 XmlDocument xmlDoc = new XmlDocument();
                                 // A null XmlResolver stops the device XML from loading external
                                 // entities or DTDs.
                                 xmlDoc.XmlResolver = null;
-                                // Malformed XML throws here, outside the try block, so it is not
-                                // caught by the rollback handler.
+                                // Malformed XML throws here and is caught below, which marks the
+                                // task as failed without touching the stored list.
                                 xmlDoc.LoadXml(dataString);
 
                                 // 获取所有子节点
@@ -901,6 +903,16 @@ namespace PelmeDor.P700.Remoter.Impl
                                         }
                                     }
                                 }
+                                }
+                                catch (Exception exc)
+                                {
+                                    // error logging
+                                    log.Error(exc, "错误：无法解析从站设备列表");
+
+                                    // update
+                                    taskInstance.UpdateStatus("Error");
+                                    goto label;
+                                }
                                 // Clearing, adding and the address update share one transaction,
                                 // so a failure in either service call rolls back all of them.
                                 endDeal:
@@ -940,6 +952,10 @@ namespace PelmeDor.P700.Remoter.Impl
 
                                     // error logging
                                     log.Error(exc, "错误：无法添加从站设备列表");
+
+                                    // update
+                                    taskInstance.UpdateStatus("Error");
+                                    goto label;
                                 }
                             }
 

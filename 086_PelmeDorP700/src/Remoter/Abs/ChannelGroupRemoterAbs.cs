@@ -574,11 +574,12 @@ namespace PelmeDor.P700.Remoter.Abs
                                     SqlSession.Rollback();
 
                                     log.Error(ex, "错误：无法添加扩展模块列表");
+                                    task_inst.UpdateStatus("Error");
+                                    return;
                                 }
                                 #endregion
                             }
-                            // Stop is set even if parsing or saving failed; a failure there shows
-                            // only in the log.
+                            // Stop is set unless parsing or saving failed.
                             task_inst.UpdateStatus("Stop");
                         }
                         else
