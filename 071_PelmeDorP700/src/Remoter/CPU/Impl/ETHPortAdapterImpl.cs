@@ -48,9 +48,10 @@ namespace PelmeDor.P700.Remoter.CPU.Impl {
             ethJToken["PortType"] = hardwareETHJToken["PortType"];
             ethJToken["PortTypeName"] = hardwareETHJToken["PortTypeName"];
             ethJToken["Path"] = hardwareETHJToken["Path"];
-            // IPAddress is the only field taken from the remote configuration.
+            // IPAddress and, when given, Enable are the only fields taken from the remote
+            // configuration.
             ethJToken["IPAddress"] = remoteETHJToken["IPAddress"];
-            ethJToken["Enable"] = hardwareETHJToken["Enable"];
+            ethJToken["Enable"] = remoteETHJToken["Enable"] ?? hardwareETHJToken["Enable"];
             ethJToken["OrderNumber"] = hardwareETHJToken["OrderNumber"];
             return ethJToken;
         }

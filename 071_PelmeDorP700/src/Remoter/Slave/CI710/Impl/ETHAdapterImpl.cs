@@ -42,7 +42,7 @@ namespace PelmeDor.P700.Remoter.Slave.CI710.Impl {
             ethJToken["Name"] = hardwareETHJToken["Name"];
             ethJToken["Path"] = hardwareETHJToken["Path"];
             ethJToken["IPAddress"]= remoteETHJToken["IPAddress"];
-            ethJToken["Enable"]= hardwareETHJToken["Enable"];
+            ethJToken["Enable"]= remoteETHJToken["Enable"] ?? hardwareETHJToken["Enable"];
             ethJToken["OrderNumber"] = hardwareETHJToken["OrderNumber"];
             return ethJToken;
         }

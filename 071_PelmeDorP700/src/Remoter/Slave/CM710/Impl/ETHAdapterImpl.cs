@@ -45,10 +45,10 @@ namespace PelmeDor.P700.Remoter.Slave.CM710.Impl {
 
             ethJToken["Name"] = hardwareETHJToken["Name"];
             ethJToken["Path"] = hardwareETHJToken["Path"];
-            // IPAddress is the only value taken from the remote configuration; everything else
-            // comes from the hardware.
+            // IPAddress and, when the remote configuration gives it, Enable are taken from the
+            // remote configuration; everything else comes from the hardware.
             ethJToken["IPAddress"] = remoteETHJToken["IPAddress"];
-            ethJToken["Enable"] = hardwareETHJToken["Enable"];
+            ethJToken["Enable"] = remoteETHJToken["Enable"] ?? hardwareETHJToken["Enable"];
             ethJToken["OrderNumber"] = hardwareETHJToken["OrderNumber"];
             return ethJToken;
         }

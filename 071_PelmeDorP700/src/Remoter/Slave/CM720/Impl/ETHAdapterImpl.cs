@@ -46,10 +46,10 @@ namespace PelmeDor.P700.Remoter.Slave.CM720.Impl {
 
             ethJToken["Name"] = hardwareETHJToken["Name"];
             ethJToken["Path"] = hardwareETHJToken["Path"];
-            // Only IPAddress comes from the remote side; name, path, enable and slot always follow
-            // the hardware entry.
+            // Only IPAddress and, when given, enable come from the remote side; name, path and
+            // slot always follow the hardware entry.
             ethJToken["IPAddress"] = remoteETHJToken["IPAddress"];
-            ethJToken["Enable"] = hardwareETHJToken["Enable"];
+            ethJToken["Enable"] = remoteETHJToken["Enable"] ?? hardwareETHJToken["Enable"];
             ethJToken["OrderNumber"] = hardwareETHJToken["OrderNumber"];
             return ethJToken;
         }
