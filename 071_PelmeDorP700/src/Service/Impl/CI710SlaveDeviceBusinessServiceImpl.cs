@@ -30,7 +30,7 @@ namespace PelmeDor.P700.Service.Impl
         /// </summary>
         private static Logger log = LogManager.GetCurrentClassLogger();
 
-        // Failures are rolled back and swallowed, so the caller does not see them.
+        // Failures are rolled back and passed on to the caller.
         public void UpdateDevice(JToken param)
         {
             log.Debug("修改设备...");
@@ -44,6 +44,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法修改从站设备");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -82,6 +83,7 @@ namespace PelmeDor.P700.Service.Impl
                 {
                     SqlSession.Rollback();
                     log.Error(e, "错误：无法删除CI710从站设备");
+                    throw;
                 }
             }
             else

@@ -93,10 +93,10 @@ namespace PelmeDor.P700.Service.Impl
                 }
                 catch (Exception ex)
                 {
-                    // Rollback then log; the exception is swallowed and the method still logs
-                    // completion.
+                    // Rollback, log and rethrow to the caller.
                     SqlSession.Rollback();
                     log.Error(ex, "错误：无法删除CM720从站设备");
+                    throw;
                 }
             }
             else
