@@ -161,9 +161,9 @@ namespace PelmeDor.P700.Service.Impl
 
             // 获取老数据模板
             log.Debug("调用数据模块获取CM720的DP配置");
-            // A failed lookup leaves this null, so the update then behaves as if there were no
-            // previous configuration and only adds.
+            // A failed lookup leaves this null and ends the update without any change.
             JToken oldConfigJToken = null;
+            bool lookupFailed = false;
             ServerClient.CreateRequest("/DP/GetConfigByParentId", deviceId)
                 .Success(oldConfigObject =>
                 {
@@ -173,6 +173,7 @@ namespace PelmeDor.P700.Service.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "数据模块未能成功获取CM720的DP配置");
+                    lookupFailed = true;
                 })
                 .Request();
 
@@ -193,8 +194,14 @@ namespace PelmeDor.P700.Service.Impl
                     .Error(ex =>
                     {
                         log.Error(ex, "数据库模块未能成功获取DP配置模板");
+                        lookupFailed = true;
                     })
                     .Request();
+            }
+
+            if (lookupFailed)
+            {
+                return false;
             }
 
             if (oldConfigJToken != null)
