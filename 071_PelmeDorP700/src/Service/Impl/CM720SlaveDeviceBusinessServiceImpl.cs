@@ -41,8 +41,8 @@ namespace PelmeDor.P700.Service.Impl
         public void UpdateDevice(JToken param)
         {
             log.Debug("修改设备...");
-            // The transaction covers only the device service call; a failure is rolled back and
-            // logged, not rethrown, so callers cannot tell success from failure.
+            // The transaction covers only the device service call; a failure is rolled back,
+            // logged and rethrown to the caller.
             SqlSession.BeginTransaction();
             try
             {
@@ -53,6 +53,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改从站设备");
+                throw;
             }
             log.Debug("修改完成");
         }
