@@ -28,7 +28,7 @@ namespace PelmeDor.P700.Service.Impl
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         // All ports are updated in one transaction. The first failure throws out of the loop,
-        // rolls back every port, and is only logged.
+        // rolls back every port, is logged and is rethrown to the caller.
         public void UpdateCOMList(JArray param)
         {
             log.Debug("修改串行端口列表...");
@@ -58,6 +58,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法修改串行端口列表");
+                throw;
             }
             log.Debug("修改完成");
         }

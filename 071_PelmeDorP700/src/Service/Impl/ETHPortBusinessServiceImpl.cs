@@ -28,7 +28,7 @@ namespace PelmeDor.P700.Service.Impl
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         // All ports and any IP change share one transaction. If any request fails, everything is
-        // rolled back and the error is only logged.
+        // rolled back, and the error is logged and rethrown to the caller.
         public void UpdateETHList(JArray param)
         {
             log.Debug("修改网络端口列表...");
@@ -81,6 +81,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "未能成功修改网络端口列表");
+                throw;
             }
             log.Debug("修改完成");
         }
