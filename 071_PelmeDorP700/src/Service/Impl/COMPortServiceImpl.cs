@@ -57,9 +57,12 @@ namespace PelmeDor.P700.Service.Impl
         public JToken GetPort(string param)
         {
             JToken port = null;
-            // A key with no matching row makes FromObject fail, as it cannot take a null entity.
+            // A key with no matching row gives null, as FromObject cannot take a null entity.
             COMPortEntity entity = PortDbContext.SelectByPrimaryKey(param);
-            port = JObject.FromObject(entity);
+            if (entity != null)
+            {
+                port = JObject.FromObject(entity);
+            }
             return port;
         }
 

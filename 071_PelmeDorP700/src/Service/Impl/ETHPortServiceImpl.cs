@@ -93,9 +93,12 @@ namespace PelmeDor.P700.Service.Impl
         public JToken GetPort(string param)
         {
             JToken port = null;
-            // An unknown id makes FromObject throw, because it gets a null entity.
+            // An unknown id gives null, as FromObject cannot take a null entity.
             ETHPortEntity entity = PortDbContext.SelectByPrimaryKey(param);
-            port = JObject.FromObject(entity);
+            if (entity != null)
+            {
+                port = JObject.FromObject(entity);
+            }
             return port;
         }
 
