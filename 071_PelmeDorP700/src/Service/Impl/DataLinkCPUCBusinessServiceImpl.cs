@@ -46,6 +46,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法添加控制器设备");
+                throw;
             }
             log.Debug("添加完成");
         }
