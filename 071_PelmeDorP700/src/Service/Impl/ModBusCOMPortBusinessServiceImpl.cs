@@ -90,6 +90,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法修改串行端口");
+                throw;
             }
             log.Debug("修改完成");
         }
