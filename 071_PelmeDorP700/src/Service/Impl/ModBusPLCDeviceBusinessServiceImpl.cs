@@ -75,6 +75,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法修改MODBUSPLC设备");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -95,6 +96,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(e, "无法删除MODBUBSPLC设备");
+                throw;
             }
             log.Debug("删除完成");
         }

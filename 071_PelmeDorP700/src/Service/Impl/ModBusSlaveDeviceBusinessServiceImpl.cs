@@ -43,7 +43,7 @@ namespace PelmeDor.P700.Service.Impl
         public void UpdateDevice(JToken param)
         {
             log.Debug("修改设备...");
-            // A failed update is rolled back and logged only; no exception reaches the caller.
+            // A failed update is rolled back, logged and rethrown to the caller.
             SqlSession.BeginTransaction();
             try
             {
@@ -54,6 +54,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改从站设备");
+                throw;
             }
             log.Debug("修改完成");
         }
@@ -92,10 +93,10 @@ namespace PelmeDor.P700.Service.Impl
                 }
                 catch (Exception ex)
                 {
-                    // The exception is swallowed after rollback, so the caller sees the same
-                    // outcome as success.
+                    // The exception is rethrown after rollback, so the caller sees the failure.
                     SqlSession.Rollback();
                     log.Error(ex, "错误：无法删除ModBus从站设备");
+                    throw;
                 }
             }
             else
