@@ -256,7 +256,7 @@ namespace PelmeDor.P700.Service.Impl
             // The free pointer is taken from storage area M3 with pointer type PLC. DeleteDevice
             // later finds the same pointer by the device id once AllocPointer has bound it.
             getFreePointerParam["StorageArea"] = "M3";
-            getFreePointerParam["PoitnerType"] = "PLC";
+            getFreePointerParam["PointerType"] = "PLC";
             ServerClient
             .CreateRequest("/TMMM/GetFreePointer", getFreePointerParam)
             .Success((mPointerObject) => {
