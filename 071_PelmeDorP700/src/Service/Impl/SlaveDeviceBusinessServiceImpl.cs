@@ -75,11 +75,10 @@ namespace PelmeDor.P700.Service.Impl
             // adding anything.
             if (deviceJToken != null)
             {
-                JToken packJToken = new JObject();
+                // A copy of the looked-up device gets the parent id, so AddDevice reads
+                // "DeviceType" and the device's fields from the top of this token.
+                JToken packJToken = deviceJToken.DeepClone();
                 packJToken["ParentId"] = parentId;
-                // The looked-up device is wrapped with the parent id so AddDevice reads
-                // "DeviceType" from the top of this token.
-                packJToken["Device"] = deviceJToken;
                 deviceId = AddDevice(packJToken);
             }
             log.Debug("添加完成");
@@ -96,7 +95,7 @@ namespace PelmeDor.P700.Service.Impl
             log.Debug("添加从站设备...");
             string deviceId = null;
             // DeviceType is read from the top level of param; for tokens built by AddDeviceByName
-            // that level holds only ParentId and Device.
+            // that level holds the device's fields and ParentId.
             string parentId = param.Value<string>("ParentId");
             string deviceType = param.Value<string>("DeviceType");
             JToken packJToken = new JObject();
