@@ -46,6 +46,7 @@ namespace PelmeDor.P700.Service.Impl
             {
                 log.Error(e, "控制器设备修改失败");
                 SqlSession.Rollback();
+                throw;
             }
             log.Debug("修改完成");
         }
