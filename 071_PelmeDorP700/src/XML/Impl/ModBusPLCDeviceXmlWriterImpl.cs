@@ -87,43 +87,64 @@ namespace PelmeDor.P700.XML.Impl
             deviceCount.Value = countStr;
             node.Attributes.Append(deviceCount);
 
-            // Missing keys give empty attributes, and on reading back those empty strings replace
-            // the reader's defaults.
+            // Missing or empty keys are not written, so on reading back the reader keeps its
+            // defaults.
             var byte16order = deviceJToken.Value<string>("Byte16Order");
             var byte16a = doc.CreateAttribute("byte16_order");
             byte16a.Value = byte16order;
-            node.Attributes.Append(byte16a);
+            if (!string.IsNullOrEmpty(byte16order))
+            {
+                node.Attributes.Append(byte16a);
+            }
 
             var byte32order = deviceJToken.Value<string>("Byte32Order");
             var byte32o = doc.CreateAttribute("byte32_order");
             byte32o.Value = byte32order;
-            node.Attributes.Append(byte32o);
+            if (!string.IsNullOrEmpty(byte32order))
+            {
+                node.Attributes.Append(byte32o);
+            }
 
 
             var byte64order = deviceJToken.Value<string>("Byte64Order");
             var byte64o = doc.CreateAttribute("byte64_order");
             byte64o.Value = byte64order;
-            node.Attributes.Append(byte64o);
+            if (!string.IsNullOrEmpty(byte64order))
+            {
+                node.Attributes.Append(byte64o);
+            }
 
             var strOrder = deviceJToken.Value<string>("StringOrder");
             var stro = doc.CreateAttribute("str_order");
             stro.Value = strOrder;
-            node.Attributes.Append(stro);
+            if (!string.IsNullOrEmpty(strOrder))
+            {
+                node.Attributes.Append(stro);
+            }
 
             var strEncode = deviceJToken.Value<string>("StringEncode");
             var strc = doc.CreateAttribute("str_codec");
             strc.Value = strEncode;
-            node.Attributes.Append(strc);
+            if (!string.IsNullOrEmpty(strEncode))
+            {
+                node.Attributes.Append(strc);
+            }
 
             var writeSignalCoil = deviceJToken.Value<string>("WriteSingleCoilCode");
             var writeco = doc.CreateAttribute("w_coil_fuc");
             writeco.Value = writeSignalCoil;
-            node.Attributes.Append(writeco);
+            if (!string.IsNullOrEmpty(writeSignalCoil))
+            {
+                node.Attributes.Append(writeco);
+            }
 
             var writeSignalHold = deviceJToken.Value<string>("WriteSingleHoldCode");
             var writeho = doc.CreateAttribute("w_hold_fuc");
             writeho.Value = writeSignalHold;
-            node.Attributes.Append(writeho);
+            if (!string.IsNullOrEmpty(writeSignalHold))
+            {
+                node.Attributes.Append(writeho);
+            }
 
             var groupArray = deviceJToken["GroupList"] as JArray;
 
