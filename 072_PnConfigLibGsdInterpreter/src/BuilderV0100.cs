@@ -334,7 +334,7 @@ namespace PnConfigLib.Gsd.Interpreter
                     stackMainFamily.Push(module.Info.MainFamily);
                     stackProductFamily.Push(module.Info.ProductFamily);
 
-                    foreach (VirtualSubmodule v in dap.VirtualSubmodules)
+                    foreach (VirtualSubmodule v in module.VirtualSubmodules)
                     {
                         this.AfterBuildActionCommonSubmodule(v, hash, stackVendorName, stackMainFamily, stackProductFamily);
                     }
