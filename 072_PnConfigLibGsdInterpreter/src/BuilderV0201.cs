@@ -602,7 +602,7 @@ namespace PnConfigLib.Gsd.Interpreter
 				}
 
 				// Media Redundancy
-				attributeValue = nav.GetAttribute("RT_MediaRedundancySupported", string.Empty);
+				attributeValue = it.Current.GetAttribute("RT_MediaRedundancySupported", string.Empty);
 				hash[InterfaceSubmodule.STRING_RT_MEDIA_REDUNDANCY_SUPPORTED_ITEM] = Help.GetBool(attributeValue, true);
 			}
 			else
