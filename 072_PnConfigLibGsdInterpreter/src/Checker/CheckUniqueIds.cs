@@ -2049,8 +2049,9 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
                         "ID", CollapseWhitespace(xaModuleItemTarget.Value),
                         s_Nsmgr);
 
-                    // A null from GetElementById reaches TryGetValue as a null key, which throws
-                    // ArgumentNullException.
+                    // A target with no matching ModuleItem is skipped.
+                    if (xeModuleItem == null)
+                        continue;
                     if (!modGroupMap.TryGetValue(xeModuleItem, out module))
                     {
                         module = new ModuleT(xeModuleItem);
@@ -2124,6 +2125,8 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
                         "ID", CollapseWhitespace(SubmoduleItemTarget.Value),
                         s_Nsmgr);
 
+                    if (SubmoduleItem == null)
+                        continue;
                     SubmoduleT Submodule;
                     if (!submoduleGroupMap.TryGetValue(SubmoduleItem, out Submodule))
                     {
