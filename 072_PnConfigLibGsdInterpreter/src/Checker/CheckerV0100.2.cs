@@ -712,7 +712,7 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
                         }
                         // The language has not been seen (checked just above), so Hashtable.Add
                         // cannot throw on a duplicate key.
-                        langValues.Add(currentLang, textIdValues);
+                        langValues.Add(currentLang, textIdValues ?? new List<string>());
 
                         textIdValues = null;
                     }
