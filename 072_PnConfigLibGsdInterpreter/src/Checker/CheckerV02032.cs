@@ -1637,10 +1637,10 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
                         // the pascal-style string length must be encoded by a byte and not an int
                         try
                         {
-                            Encoding enc = new ASCIIEncoding();
+                            Encoding enc = Encoding.GetEncoding("us-ascii", EncoderFallback.ExceptionFallback, DecoderFallback.ExceptionFallback);
                             // ASCIIEncoding replaces non-ASCII characters with '?' by default, so
-                            // the > 126 test alone would not catch them. Only a configured
-                            // exception fallback would throw here.
+                            // the > 126 test alone would not catch them. The exception fallback
+                            // configured above makes them throw here.
                             byte[] testbytes = enc.GetBytes(defaultValue);
                             for (int i = 0; i < testbytes.Length; i++)
                                 if (testbytes[i] > 126) error2 = true;
