@@ -271,17 +271,18 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
             foreach (XElement r in deviceAccessPointItemList2)
             {
                 XAttribute attrDeviceAccessSupport = r.Attribute(GsdConst.Attr_DeviceAccessSupported);
-                // An access point with NumberOfDeviceAccessAR but no DeviceAccessSupported throws
-                // here, because the attribute is read with no null test.
-                bool value = XmlConvert.ToBoolean(attrDeviceAccessSupport.Value);
+                // An access point with NumberOfDeviceAccessAR but no DeviceAccessSupported counts
+                // as false and is reported at NumberOfDeviceAccessAR.
+                bool value = attrDeviceAccessSupport != null && XmlConvert.ToBoolean(attrDeviceAccessSupport.Value);
+                XAttribute reportAttr = attrDeviceAccessSupport ?? r.Attribute(GsdConst.Attr_NumberOfDeviceAccessAR);
                 if (!value)
                 {
                     if (Help.CheckSchemaVersion(r, SupportedGsdmlVersion))
                     {
                         string errText = Help.GetMessageString("M_0x00033002_2");
-                        string xpath = Help.GetXPath(attrDeviceAccessSupport);
+                        string xpath = Help.GetXPath(reportAttr);
                         // Error:For DeviceAccessSupported='false' the optional attribute 'NumberOfDeviceAccessAR' should not be set
-                        IXmlLineInfo info = attrDeviceAccessSupport;
+                        IXmlLineInfo info = reportAttr;
                         Store.CreateAndAnnounceReport(GSDI.ReportTypes.GsdrtError, info.LineNumber, info.LinePosition, 
                             errText, xpath, ReportCategories.TypeSpecific, "0x00033002_2");
                     }
@@ -681,11 +682,10 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
                     select x;
                 foreach (XAttribute accuracyDomainAttr in measurmentValueAccuracyDomainAttrList)
                 {
-                    // AccuracyClass is read with no null test, so an AccuracyDomain without a
-                    // sibling AccuracyClass throws here and stops the check.
+                    // An AccuracyDomain without a sibling AccuracyClass skips the class range test.
                     byte accuracyDomainValue = XmlConvert.ToByte(accuracyDomainAttr.Value);
                     XAttribute accuracyClassAttr = accuracyDomainAttr.Parent.Attribute("AccuracyClass");
-                    byte accuracyClassValue = XmlConvert.ToByte(accuracyClassAttr.Value);
+                    byte accuracyClassValue = accuracyClassAttr != null ? XmlConvert.ToByte(accuracyClassAttr.Value) : (byte)0;
                     // GSDML-B-0710-xxx / GSDML-B-0712-xxx / GSDML-B-0711-xxx
                     if (accuracyDomainValue > 4)
                     {
