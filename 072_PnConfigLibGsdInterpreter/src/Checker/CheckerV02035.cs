@@ -261,8 +261,9 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
                         if (!string.IsNullOrEmpty(dataItemReferenceId) && !(currentIndex == -1))
                         {
                             // Only ids listed in this add-value's DataItems are valid references;
-                            // byte.Parse throws if the id does not fit in a byte.
-                            if (!ids.Contains(byte.Parse(dataItemReferenceId, CultureInfo.InvariantCulture)))
+                            // an id that does not fit in a byte counts as invalid.
+                            byte referenceId;
+                            if (!byte.TryParse(dataItemReferenceId, NumberStyles.Integer, CultureInfo.InvariantCulture, out referenceId) || !ids.Contains(referenceId))
                             {
                                 //In case of a wrong reference id no format-expression may follow, as we cannot tell about the data type an usage format wouldn't be consistent.
                                 string msg = string.Format(CultureInfo.InvariantCulture, Help.GetMessageString(@"M_0x00035002_2"), textId, dataItemReferenceId);
