@@ -371,9 +371,8 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
 
                 case GSDI.ReportTypes.GsdrtMinorError:
                     {
-                        // The attribute name contains a space, which is not a valid XML name. The
-                        // writer may reject it.
-                        writer.WriteAttributeString("minor errors", m_RepMinorError.Count.ToString(CultureInfo.InvariantCulture));
+                        // The attribute name must be a valid XML name, so it contains no space.
+                        writer.WriteAttributeString("minorerrors", m_RepMinorError.Count.ToString(CultureInfo.InvariantCulture));
                         if (this.m_RepMinorError != null)
                         {
                             foreach (Report rep in this.m_RepMinorError)
