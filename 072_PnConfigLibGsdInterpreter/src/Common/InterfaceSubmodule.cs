@@ -828,6 +828,7 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             Export.WriteBooleanProperty(ref writer, "IsYellowSafetyMargin", m_IsYellowSafetyMargin);
             Export.WriteUint32Property(ref writer, "YellowSafetyMargin", m_YellowSafetyMargin);
             Export.WriteBooleanProperty(ref writer, "PDEV_CombinedObjectSupported", m_PdevCombinedObjectSupported);
+            Export.WriteBooleanProperty(ref writer, "DFP_RedundantPathLayoutSupported", m_DFPRedundantPathLayoutSupported);
             Export.WriteBooleanProperty(ref writer, "PROFIenergySupported", m_IsProfIenergySupported);
             Export.WriteBooleanProperty(ref writer, "IM5_Supported", m_IsIm5Supported);
             Export.WriteBooleanProperty(ref writer, "UsesStaticARP_CacheEntries", m_UsesStaticArpCacheEntries);
