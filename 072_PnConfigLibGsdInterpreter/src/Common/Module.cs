@@ -110,7 +110,7 @@ namespace PnConfigLib.Gsd.Interpreter.Common
             switch (lType)
                {
                case GSDI.SystemDefinedSubmoduleTypes.GSDAll: return true;
-               case GSDI.SystemDefinedSubmoduleTypes.GSDPort: return true;
+               case GSDI.SystemDefinedSubmoduleTypes.GSDPort: if (item is PortSubmodule) return true; break;
 
                default: if (item is PortSubmodule) return true; break;
                }
