@@ -645,11 +645,14 @@ namespace PnConfigLib.Gsd.Interpreter {
 				if (str.Contains("..")) {
 					var ss = str.Split(new[] { ".." }, StringSplitOptions.None);
 
-					// Only OverflowException is mapped to NumericOverflow.
+					// OverflowException and FormatException are mapped to NumericOverflow.
 					try {
 						vr.From = XmlConvert.ToSingle(ss[0]);
 						vr.To = XmlConvert.ToSingle(ss[1]);
 					} catch (OverflowException) {
+						valueRanges = null;
+						return NormalizeResult.NumericOverflow;
+					} catch (FormatException) {
 						valueRanges = null;
 						return NormalizeResult.NumericOverflow;
 					}
@@ -662,6 +665,9 @@ namespace PnConfigLib.Gsd.Interpreter {
 					try {
 						vr.From = XmlConvert.ToSingle(str);
 					} catch (OverflowException) {
+						valueRanges = null;
+						return NormalizeResult.NumericOverflow;
+					} catch (FormatException) {
 						valueRanges = null;
 						return NormalizeResult.NumericOverflow;
 					}
@@ -717,6 +723,9 @@ namespace PnConfigLib.Gsd.Interpreter {
 					} catch (OverflowException) {
 						valueRanges = null;
 						return NormalizeResult.NumericOverflow;
+					} catch (FormatException) {
+						valueRanges = null;
+						return NormalizeResult.NumericOverflow;
 					}
 
 					if (vr.From > vr.To) {
@@ -727,6 +736,9 @@ namespace PnConfigLib.Gsd.Interpreter {
 					try {
 						vr.From = XmlConvert.ToDouble(str);
 					} catch (OverflowException) {
+						valueRanges = null;
+						return NormalizeResult.NumericOverflow;
+					} catch (FormatException) {
 						valueRanges = null;
 						return NormalizeResult.NumericOverflow;
 					}
