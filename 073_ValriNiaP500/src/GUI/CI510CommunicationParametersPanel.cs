@@ -178,22 +178,22 @@ namespace ValriNia.P500.GUI
 										MessageBox.Show(GUIStack.Peek(), nullDataIdMessage, messageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 									}
 									// 波特率
-									else if (string.IsNullOrEmpty(baudRate))
+									else if (protocol != "TRUBUS_TCP" && string.IsNullOrEmpty(baudRate))
 									{
 										MessageBox.Show(GUIStack.Peek(), nullBaudRateMessage, messageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 									}
 									// 数据位
-									else if (string.IsNullOrEmpty(dataBit))
+									else if (protocol != "TRUBUS_TCP" && string.IsNullOrEmpty(dataBit))
 									{
 										MessageBox.Show(GUIStack.Peek(), nullDataBitMessage, messageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 									}
 									// 校验位
-									else if (string.IsNullOrEmpty(checkBit))
+									else if (protocol != "TRUBUS_TCP" && string.IsNullOrEmpty(checkBit))
 									{
 										MessageBox.Show(GUIStack.Peek(), nullCheckBitMessage, messageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 									}
 									// 停止位
-									else if (string.IsNullOrEmpty(stopBit))
+									else if (protocol != "TRUBUS_TCP" && string.IsNullOrEmpty(stopBit))
 									{
 										MessageBox.Show(GUIStack.Peek(), nullStopBitMessage, messageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 									}
@@ -216,10 +216,10 @@ namespace ValriNia.P500.GUI
 										{
 											slaveJToken["COM0Timeout"] = comTimeoutValue;
 											slaveJToken["COM0DelayTime"] = delayTimeValue;											
-											slaveJToken["COM0Speed"] = baudRate;
-											slaveJToken["COM0DataBit"] = dataBit;
-											slaveJToken["COM0Parity"] = checkBit;
-											slaveJToken["COM0StopBit"] = stopBit;
+											slaveJToken["COM0Speed"] = baudRate ?? com0Speed;
+											slaveJToken["COM0DataBit"] = dataBit ?? com0DataBit;
+											slaveJToken["COM0Parity"] = checkBit ?? com0Parity;
+											slaveJToken["COM0StopBit"] = stopBit ?? com0StopBit;
 											slaveJToken["COM0Enable"] = "1";
 											slaveJToken["COM1Enable"] = "0";
 										}
@@ -227,10 +227,10 @@ namespace ValriNia.P500.GUI
 										{
 											slaveJToken["COM1Timeout"] = comTimeoutValue;
 											slaveJToken["COM1DelayTime"] = delayTimeValue;
-											slaveJToken["COM1Speed"] = baudRate;
-											slaveJToken["COM1DataBit"] = dataBit;
-											slaveJToken["COM1Parity"] = checkBit;
-											slaveJToken["COM1StopBit"] = stopBit;
+											slaveJToken["COM1Speed"] = baudRate ?? com1Speed;
+											slaveJToken["COM1DataBit"] = dataBit ?? com1DataBit;
+											slaveJToken["COM1Parity"] = checkBit ?? com1Parity;
+											slaveJToken["COM1StopBit"] = stopBit ?? com1StopBit;
 											slaveJToken["COM0Enable"] = "0";
 											slaveJToken["COM1Enable"] = "1";
 										}
@@ -630,7 +630,8 @@ namespace ValriNia.P500.GUI
 			ServerClient = null;
 		}
 		// Switching the protocol only enables one group of fields and disables the other. It does
-		// not clear values, so both groups are still validated and saved by Check.
+		// not clear values, so both groups are still saved by Check. The COM lists are only
+		// required when the protocol is not TRUBUS_TCP.
 		private void protocolCBB_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			if (!ShieldEvent)
