@@ -191,19 +191,27 @@ namespace ValriNia.P500.GUI
 				deviceLanguageConfigPanel.Tag = def;
 				deviceDisplayConfigPanel.Tag = def;
 				// The ETH panel receives only the ETHList array, and only when it has at least one
-				// entry. For an empty or missing list, the panel keeps its previous Tag.
+				// entry. For an empty or missing list, the panel's Tag is cleared.
 				var ethArr = def["ETHList"] as JArray;
 				if (ethArr != null && ethArr.Count > 0)
 				{
 					ethConfigGroupPanel.Tag = ethArr;
 				}
+				else
+				{
+					ethConfigGroupPanel.Tag = null;
+				}
 				passwordConfigPanel.Tag = def;
 				// The database panel gets the DataBase sub-object, not the whole device. When that
-				// key is absent, its Tag is left unchanged.
+				// key is absent, its Tag is cleared.
 				var dataBaseJT = def["DataBase"];
 				if (dataBaseJT != null)
 				{
 					databaseConfigPanel.Tag = dataBaseJT;
+				}
+				else
+				{
+					databaseConfigPanel.Tag = null;
 				}
 			} while (false);
 			// Children render even when no device is set, so each must handle its own empty Tag.
