@@ -120,8 +120,8 @@ namespace PelmeDor.Common.GUI
             // 判断是否已经点击过OK
             if (!ShieldEvent)
             {
-                // ShieldEvent blocks re-entry while validation runs; it is reset below as soon as
-                // the worker thread starts, not when the add request finishes.
+                // ShieldEvent blocks re-entry while validation runs and, once the add request has
+                // started, until the request fails.
                 ShieldEvent = true;
                 // 验证协议
                 JToken protocolJToken = PageControl.CheckProtocol();
@@ -136,10 +136,12 @@ namespace PelmeDor.Common.GUI
                         log.Debug("调用异步任务模块添加宏拓MQTT");
                         // The add request runs on a worker thread so the dialog stays responsive;
                         // the thread must not touch controls directly.
+                        var serverClient = ServerClient;
+                        var rootGUI = GUIStack.RootGUI;
                         new Thread(() =>
                         {
                             string mqttId = null;
-                            ServerClient.CreateRequest("/Actuator/MQTT/Sytavik/AddMQTT", mqttJToken).Success(mqttIdObject =>
+                            serverClient.CreateRequest("/Actuator/MQTT/Sytavik/AddMQTT", mqttJToken).Success(mqttIdObject =>
                             {
                                 log.Debug("异步任务模块成功添加宏拓MQTT");
                                 mqttId = mqttIdObject as string;
@@ -155,17 +157,20 @@ namespace PelmeDor.Common.GUI
                             if (mqttId == null || mqttId.Length < 1)
                             {
                                 log.Error("无法添加宏拓MQTT");
+                                ShieldEvent = false;
                             }
                             else
                             {
                                 // 关闭添加页表单
-                                GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                                rootGUI.Invoke(new MethodInvoker(() =>
                                 {
                                     this.Close();
                                 }));
                             }
 
                         }).Start();
+                        log.Debug("事件完成");
+                        return;
 
                     }
                 }

@@ -142,9 +142,11 @@ namespace PelmeDor.Common.GUI
                             variableJToken["ParentId"] = sytavikMQTTDriverVariableGroupId;
                             //异步任务模块异步添加创恒MQTT变量
                             log.Debug("调用异步任务模块添加创恒MQTT变量");
+                            var client = ServerClient;
+                            var rootGUI = GUIStack.RootGUI;
                             new Thread(() =>
                             {
-                                ServerClient.CreateRequest("/Actuator/MQTT/Sytavik/AddVariable", variableJToken)
+                                client.CreateRequest("/Actuator/MQTT/Sytavik/AddVariable", variableJToken)
                                    .Success(variableIdObject =>
                                    {
                                        log.Debug("异步任务模块成功添加创恒MQTT变量");
@@ -156,7 +158,7 @@ namespace PelmeDor.Common.GUI
                                    })
                                    .Request();
 
-                                GUIStack.RootGUI.Invoke((MethodInvoker)delegate ()
+                                rootGUI.Invoke((MethodInvoker)delegate ()
                                 {
                                     Close();
                                 });
