@@ -97,7 +97,12 @@ namespace ValriNia.P700
                 {
                     blinkTimeStr = "5";
                 }
-                int blinkTime = int.Parse(blinkTimeStr);
+                // Pasted text is not filtered: what is not a whole int also falls back to 5.
+                int blinkTime;
+                if (!int.TryParse(blinkTimeStr, out blinkTime))
+                {
+                    blinkTime = 5;
+                }
 
                 log.Debug("调用远程任务模块使设备闪烁");
                 Dictionary<String, Object> blinkParam = new Dictionary<string, object>();
@@ -257,12 +262,19 @@ namespace ValriNia.P700
                         {
                             // This lambda runs on a worker thread, so control updates are
                             // marshalled to the UI thread through Invoke.
-                            this.Invoke(new MethodInvoker(() =>
+                            try
                             {
-                                this.updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
-                                this.updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
-                                this.updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
-                            }));
+                                this.Invoke(new MethodInvoker(() =>
+                                {
+                                    this.updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
+                                    this.updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
+                                    this.updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
+                                }));
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                // Closed while the file was analysed: no handle is left to fill.
+                            }
                         }
                     }));
                     analyzeFileThread.Start();

@@ -331,14 +331,21 @@ namespace ValriNia.P700
                             // This runs on the worker thread, and the text boxes belong to the UI
                             // thread, so the writes are marshalled through Invoke. Invoke blocks
                             // until the UI thread has applied them.
-                            this.Invoke(new MethodInvoker(() =>
+                            try
                             {
-                                updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
-                                updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
-                                // The path shown is the one returned by the analysis, and that is
-                                // the one the upgrade later uses.
-                                updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
-                            }));
+                                this.Invoke(new MethodInvoker(() =>
+                                {
+                                    updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
+                                    updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
+                                    // The path shown is the one returned by the analysis, and that is
+                                    // the one the upgrade later uses.
+                                    updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
+                                }));
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                // Closed while the file was analysed: no handle is left to fill.
+                            }
                         }
                     });
                     thread.Start();

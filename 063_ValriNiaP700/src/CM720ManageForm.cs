@@ -349,14 +349,21 @@ namespace ValriNia.P700 {
                         // worker thread.
                         if (fileInfoJToken != null)
                         {
-                            this.Invoke(new MethodInvoker(() => {
-                                updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
-                                updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
-                                // The path shown, and later used for the upgrade, is the one the
-                                // server returns, which can differ from the path picked in the
-                                // dialog.
-                                updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
-                            }));
+                            try
+                            {
+                                this.Invoke(new MethodInvoker(() => {
+                                    updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
+                                    updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
+                                    // The path shown, and later used for the upgrade, is the one the
+                                    // server returns, which can differ from the path picked in the
+                                    // dialog.
+                                    updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
+                                }));
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                // Closed while the file was analysed: no handle is left to fill.
+                            }
 
                         }
                     }).Start();               

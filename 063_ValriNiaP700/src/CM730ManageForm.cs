@@ -278,15 +278,22 @@ namespace ValriNia.P700
                         {
                             // The text boxes belong to the UI thread, so the update from this
                             // worker thread is marshalled back through Invoke.
-                            this.Invoke(new MethodInvoker(() =>
+                            try
                             {
-                                updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
-                                updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
-                                // FilePath comes from the service's answer, not straight from the
-                                // dialog, and updateBtn_Click uploads whatever path ends up in
-                                // this box.
-                                updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
-                            }));
+                                this.Invoke(new MethodInvoker(() =>
+                                {
+                                    updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
+                                    updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
+                                    // FilePath comes from the service's answer, not straight from the
+                                    // dialog, and updateBtn_Click uploads whatever path ends up in
+                                    // this box.
+                                    updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
+                                }));
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                // Closed while the file was analysed: no handle is left to fill.
+                            }
                         }
                     }).Start();
                 }

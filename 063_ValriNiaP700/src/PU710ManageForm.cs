@@ -261,15 +261,22 @@ namespace ValriNia.P700
                         {
                             // The worker thread does not own the text boxes, so the writes go
                             // through Invoke onto the thread that created the form.
-                            this.Invoke((MethodInvoker)delegate
+                            try
                             {
-                                // 升级硬件版本
-                                this.updateHardwareVersionTB.Text = fileInfoJToken.Value<String>("HardwareVersion");
-                                // 升级软件版本
-                                this.updateSoftwareVersionTB.Text = fileInfoJToken.Value<String>("SoftwareVersion");
-                                // 升级固件路径
-                                this.updateFileTB.Text = fileInfoJToken.Value<String>("FilePath");
-                            });
+                                this.Invoke((MethodInvoker)delegate
+                                {
+                                    // 升级硬件版本
+                                    this.updateHardwareVersionTB.Text = fileInfoJToken.Value<String>("HardwareVersion");
+                                    // 升级软件版本
+                                    this.updateSoftwareVersionTB.Text = fileInfoJToken.Value<String>("SoftwareVersion");
+                                    // 升级固件路径
+                                    this.updateFileTB.Text = fileInfoJToken.Value<String>("FilePath");
+                                });
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                // Closed while the file was analysed: no handle is left to fill.
+                            }
 
                         }
                     }));
