@@ -82,9 +82,13 @@ namespace ValriNia.P700
                 {
                     blinkTimeStr = "5";
                 }
-                // Trim and the digit filter leave only digits here, but text outside the int range
-                // throws from int.Parse on the UI thread.
-                int blinkTime = int.Parse(blinkTimeStr);
+                // Pasted text can bypass the digit filter. Text that is not a number in the int
+                // range also falls back to 5.
+                int blinkTime;
+                if (!int.TryParse(blinkTimeStr, out blinkTime))
+                {
+                    blinkTime = 5;
+                }
                 log.Debug("调用远程任务模块使设备闪烁");
                 // BlinkTime is sent as a number, while every other field in the parameter
                 // dictionaries on this form is a string.

@@ -244,6 +244,18 @@ namespace Program.Tests.P700DeviceManager
                 });
                 Assert.True(key.Handled, name + " takes a letter in its blink time");
             }
+            // A time too long for an int, its digits typed, blinks the device for the default 5 seconds.
+            foreach (var manage in new[] { ("PU710ManageForm", 0), ("CI710ManageForm", 2) })
+            {
+                F.Start.Invoke(() =>
+                {
+                    Form form = F.Session.GetAppBean(manage.Item1).GetValue<Form>();
+                    form.Tag = F.Device700(manage.Item2);
+                    form.Controls.Find("blinkTimeTB", true).Single().Text = "99999999999";
+                    return typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.Controls.Find("blinkBtn", true).Single(), new object[] { EventArgs.Empty });
+                });
+                Assert.NotNull(F.Device.WaitFor("blinking for 5 s"));
+            }
         }
 
         [Fact]
