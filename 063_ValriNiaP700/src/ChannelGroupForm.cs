@@ -429,18 +429,16 @@ namespace ValriNia.P700
                         }
                         // Grid cells may only be touched on the UI thread, so Compare is
                         // marshalled with Invoke.
-                        if (!IsDisposed && IsHandleCreated)
+                        try
                         {
-                            try
+                            Invoke(new MethodInvoker(() =>
                             {
-                                Invoke(new MethodInvoker(() =>
-                                {
-                                    Compare();
-                                }));
-                            }
-                            catch (InvalidOperationException)
-                            {
-                            }
+                                Compare();
+                            }));
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            // Closed meanwhile: disposed, or no handle is left to invoke on.
                         }
                     }
                 }).Start();

@@ -649,10 +649,7 @@ namespace PnConfigLib.Gsd.Interpreter {
 					try {
 						vr.From = XmlConvert.ToSingle(ss[0]);
 						vr.To = XmlConvert.ToSingle(ss[1]);
-					} catch (OverflowException) {
-						valueRanges = null;
-						return NormalizeResult.NumericOverflow;
-					} catch (FormatException) {
+					} catch (Exception e) when (e is OverflowException || e is FormatException) {
 						valueRanges = null;
 						return NormalizeResult.NumericOverflow;
 					}
@@ -664,10 +661,7 @@ namespace PnConfigLib.Gsd.Interpreter {
 				} else {
 					try {
 						vr.From = XmlConvert.ToSingle(str);
-					} catch (OverflowException) {
-						valueRanges = null;
-						return NormalizeResult.NumericOverflow;
-					} catch (FormatException) {
+					} catch (Exception e) when (e is OverflowException || e is FormatException) {
 						valueRanges = null;
 						return NormalizeResult.NumericOverflow;
 					}
@@ -720,10 +714,7 @@ namespace PnConfigLib.Gsd.Interpreter {
 					try {
 						vr.From = XmlConvert.ToDouble(ss[0]);
 						vr.To = XmlConvert.ToDouble(ss[1]);
-					} catch (OverflowException) {
-						valueRanges = null;
-						return NormalizeResult.NumericOverflow;
-					} catch (FormatException) {
+					} catch (Exception e) when (e is OverflowException || e is FormatException) {
 						valueRanges = null;
 						return NormalizeResult.NumericOverflow;
 					}
@@ -735,10 +726,7 @@ namespace PnConfigLib.Gsd.Interpreter {
 				} else {
 					try {
 						vr.From = XmlConvert.ToDouble(str);
-					} catch (OverflowException) {
-						valueRanges = null;
-						return NormalizeResult.NumericOverflow;
-					} catch (FormatException) {
+					} catch (Exception e) when (e is OverflowException || e is FormatException) {
 						valueRanges = null;
 						return NormalizeResult.NumericOverflow;
 					}

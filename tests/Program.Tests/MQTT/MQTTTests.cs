@@ -234,21 +234,8 @@ namespace Program.Tests.MQTT
             form.Tag = new JObject { ["Id"] = AddMQTT("4", "Sytavik1", new JObject { ["DeviceId"] = "plc1" }) };
             form.Show();
             form.Controls.Find("portTB", true)[0].Text = "-";
-            bool warned = false;
-            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(open => open.GetType().Name.Contains("MessageBox")).ToList())
-                    {
-                        warned = true;
-                        box.Close();
-                    }
-                };
-                timer.Start();
-                ((Button)form.Controls.Find("okBtn", true)[0]).PerformClick();
-            }
-            Assert.True(warned && form.Visible);
+            Assert.NotEmpty(Common.SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("okBtn", true)[0]).PerformClick));
+            Assert.True(form.Visible);
             form.Close();
         }
 
