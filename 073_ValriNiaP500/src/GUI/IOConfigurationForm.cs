@@ -315,6 +315,11 @@ namespace ValriNia.P500.GUI
                 // Tag untouched.
                 JToken deviceJToken = (this.Tag as JToken).DeepClone();
                 JArray locListJarray = deviceJToken["LOCList"] as JArray;
+                if (locListJarray == null)
+                {
+                    locListJarray = new JArray();
+                    deviceJToken["LOCList"] = locListJarray;
+                }
                 locListJarray.Clear();
                 for (int i = 0; i < 5; i++)
                 {

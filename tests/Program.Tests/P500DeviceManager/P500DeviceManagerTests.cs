@@ -134,6 +134,8 @@ namespace Program.Tests.P500DeviceManager
                 // Under Mono a chosen entry is kept as the name it shows: an AI530 in the DI510's place, its CH1 at 0-10 V; Save.
                 F.Start.Invoke(() => modules.Rows[0].Cells[1].Value = "AI530(RTD)");
                 F.Start.Invoke(() => channels.Rows[1].Cells[1].Value = "0-10 V");
+                // A device read without a slot list (no LOC in its configuration) is saved as well.
+                F.Start.Invoke(() => ((JObject)page.Tag).Remove("LOCList"));
                 P500Fixture.Click(page, "saveBtn");
                 // The page is used again once the save's task page, over it, is closed.
                 Assert.Equal(1, F.WaitFor(b => b > 0 && F.Start.Invoke(() => page.Enabled) && F.Device.WaitFor("ci510-test (CI510): IO configuration", 100) != null));
