@@ -291,7 +291,14 @@ namespace ValriNia.P700.Remoter.Impl
                     }
                     else
                     {
-                        device = GetDeviceFromXml(replyXML);
+                        try
+                        {
+                            device = GetDeviceFromXml(replyXML);
+                        }
+                        catch (System.Xml.XmlException ex)
+                        {
+                            log.Error(ex, @"设备配置的XML格式无效");
+                        }
                         if (device is null)
                         {
                             log.Error(@"无法将设备配置节点转化为设备配置视图");

@@ -16,7 +16,7 @@ namespace ValriNia.P700.Remoter.Impl
         public ICM730XmlReader DeviceXmlReader;
 
         /// <summary>
-        /// LoadXml throws on malformed text; nothing here catches it.
+        /// LoadXml throws on malformed text; the base's reply handler catches it.
         /// </summary>
         public override JToken GetDeviceFromXml(string xmlText)
         {

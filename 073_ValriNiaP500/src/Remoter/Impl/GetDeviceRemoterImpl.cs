@@ -349,7 +349,15 @@ namespace ValriNia.P500.Remoter.Impl
                                 if (module_list == null || module_list.Length < 1) goto SetResult;
 
                                 XmlDocument doc = new XmlDocument();
-                                doc.LoadXml(module_list);
+                                try
+                                {
+                                    doc.LoadXml(module_list);
+                                }
+                                catch (XmlException exp)
+                                {
+                                    log.Error(exp, "扩展模块列表的XML格式无效");
+                                    goto SetResult;
+                                }
 
                                 XmlNode root = doc.DocumentElement;
                                 if (root == null) goto SetResult;
