@@ -326,6 +326,8 @@ namespace ValriNia.P500.Service.Impl
 					startInfo.RedirectStandardError = true;
 			        OpenVPN.StartInfo = startInfo;
 			        OpenVPN.Start();//开启服务
+			        OpenVPN.BeginOutputReadLine();
+			        OpenVPN.BeginErrorReadLine();
 				}
 			}
 			log.Debug("开启完成");
