@@ -45,10 +45,10 @@ namespace Eclr
         Ptr = 15,
 
         /// <summary>
-        /// ValueType and ClassType share 17 and so cannot be told apart by code.
+        /// ValueType is 17 and ClassType is 18.
         /// </summary>
         ValueType = 17,
-        ClassType = 17,
+        ClassType = 18,
 
         /// <summary>
         /// Object is 28.
