@@ -50,6 +50,7 @@ namespace JalsaRix
 			// them.
 			if (REQ && !lastVal)
 			{
+				lastVal = true;
 				if (BUFFER.pValue == null ||
 					DST.pValue == null)
 				{

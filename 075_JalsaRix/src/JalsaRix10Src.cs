@@ -36,13 +36,12 @@ namespace JalsaRix
 			// DONE and ERROR keep their values until REQ falls.
 			if ((this.REQ && (! this.lastVal)))
 			{
+				this.lastVal = this.REQ;
 				if (((this.BUFFER.pValue == null) || (this.DST.pValue == null)))
 				{
 					this.ERROR = true;
 					this.DONE = false;
 					this.STATUS = 1;
-					// The early return skips the update of lastVal, so while REQ stays true the
-					// next cycle sees another rising edge and tries again.
 					return;
 				}
 				else
@@ -95,8 +94,8 @@ namespace JalsaRix
 					}
 				}
 			}
-			// On a falling edge the outputs are reset. A request that failed and returned early
-			// still reaches this reset, because lastVal is set at the end of that same call.
+			// On a falling edge the outputs are reset, also after a request that failed and
+			// returned early, because lastVal is set as the request starts.
 			if (((! this.REQ) && this.lastVal))
 			{
 				this.DONE = false;
@@ -144,6 +143,7 @@ namespace JalsaRix
 		{
 			if ((this.REQ && (! this.lastVal)))
 			{
+				this.lastVal = this.REQ;
 				// This is the byte width of one value. BUF_CNT must be a multiple of it, and the
 				// bytes are swapped in groups of this size.
 				int WORDLENGTH = 2;
@@ -280,6 +280,7 @@ namespace JalsaRix
 		{
 			if ((this.REQ && (! this.lastVal)))
 			{
+				this.lastVal = this.REQ;
 				if (((this.SRC.pValue == null) || (this.BUFFER.pValue == null)))
 				{
 					this.ERROR = true;
@@ -479,6 +480,7 @@ namespace JalsaRix
 		{
 			if ((this.REQ && (! this.lastVal)))
 			{
+				this.lastVal = this.REQ;
 				int LINTLENGTH = 8;
 				if (((this.BUFFER.pValue == null) || (this.DST.pValue == null)))
 				{
@@ -605,6 +607,7 @@ namespace JalsaRix
 		{
 			if ((this.REQ && (! this.lastVal)))
 			{
+				this.lastVal = this.REQ;
 				int LWORDLENGTH = 8;
 				if (((this.BUFFER.pValue == null) || (this.DST.pValue == null)))
 				{
@@ -731,6 +734,7 @@ namespace JalsaRix
 		{
 			if ((this.REQ && (! this.lastVal)))
 			{
+				this.lastVal = this.REQ;
 				int LREALLENGTH = 8;
 				if (((this.BUFFER.pValue == null) || (this.DST.pValue == null)))
 				{
@@ -857,6 +861,7 @@ namespace JalsaRix
 		{
 			if ((this.REQ && (! this.lastVal)))
 			{
+				this.lastVal = this.REQ;
 				int ULINTLENGTH = 8;
 				if (((this.BUFFER.pValue == null) || (this.DST.pValue == null)))
 				{
@@ -1147,6 +1152,7 @@ namespace JalsaRix
 		{
 			if ((this.REQ && (! this.lastVal)))
 			{
+				this.lastVal = this.REQ;
 				int LINTLENGTH = 8;
 				if (((this.SRC.pValue == null) || (this.BUFFER.pValue == null)))
 				{
