@@ -50,6 +50,7 @@ namespace JalsaRix
 			if (REQ && !lastVal)
 			{
 				int sizeofType = 4;
+				lastVal = REQ;
 
 				if (BUFFER.pValue == null ||
 					DST.pValue == null)
