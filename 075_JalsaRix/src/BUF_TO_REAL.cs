@@ -49,6 +49,7 @@ namespace JalsaRix
 			// Only the rising edge of REQ copies; outputs hold until REQ falls.
 			if (REQ && !lastVal)
 			{
+				lastVal = true;
 				int sizeofType = 4;
 
 				if (BUFFER.pValue == null ||
