@@ -49,6 +49,7 @@ namespace JalsaRix
 		{
 			if (REQ && !lastVal)
 			{
+				lastVal = true;
 				if (BUFFER.pValue == null ||
 					DST.pValue == null)
 				{
@@ -111,14 +112,6 @@ namespace JalsaRix
 					return;
 				}
 
-				bool bswap = false;
-
-				if ((Eclr.Helper.IsLittleEndian() && BUF_FORMAT == true) ||
-					(!Eclr.Helper.IsLittleEndian() && BUF_FORMAT == false))
-				{
-					bswap = true;
-				}
-
                 // A raw buffer copies exactly BUF_CNT bytes from BUF_OFFS, regardless of any zero
                 // bytes inside.
                 if (!Eclr.Pcos.TypeInfo.IsIecString(BUFFER.pRuntimeTypeHandle))
@@ -173,18 +166,6 @@ namespace JalsaRix
 					dstVal[copyCnt] = 0;
 
 					iecDST->currentLength = copyCnt;
-
-					// Only the two header lengths are byte-swapped here; the characters are copied
-					// as they are.
-					if (bswap)
-					{
-						short l = iecDST->currentLength;
-						short m = iecDST->maximumLength;
-
-						// Swaps the two bytes of each length, e.g. 0x0004 becomes 0x0400.
-						iecDST->currentLength = (short)((l >> 8) | (l << 8));
-						iecDST->maximumLength = (short)((m >> 8) | (m << 8));
-					}
 				}
 
 				ERROR = false;

@@ -34,6 +34,7 @@ public Any BUFFER;
 			// DONE, ERROR and STATUS keep their values until REQ falls.
 			if(REQ && (!lastVal))
 			{
+				lastVal=REQ;
 				if(((IntPtr)(SRC.pValue)==IntPtr.Zero) || ((IntPtr)(BUFFER.pValue)==IntPtr.Zero))
 				{
 					ERROR=true;
@@ -151,7 +152,8 @@ public Any BUFFER;
 						}				
 						// The length header of the destination string is byte-swapped in place
 						// before the copy. currentLength is then overwritten with cnt in native
-						// order, so only maximumLength keeps the swapped order.
+						// order, and maximumLength is restored to its native value.
+						short maxLen = iecdest->maximumLength;
 						if(fm)
 						{
 							short x;
@@ -180,6 +182,7 @@ public Any BUFFER;
 						// BUF_CNT. Any zero padding beyond cnt therefore lies outside the string's
 						// current length.
 						iecdest->currentLength = cnt;
+						iecdest->maximumLength = maxLen;
 					}
 					
 					ERROR=false;
@@ -196,9 +199,8 @@ public Any BUFFER;
 					ERROR=false;
 					STATUS=0;
 				}
-				// lastVal must be updated on every call, including early error returns skipped
-				// here. After an error return lastVal keeps its old value, so the next call with
-				// REQ still high is again seen as a rising edge and retries.
+				// lastVal must be updated on every call; an early error return has set it as the
+				// request started.
 				lastVal = REQ;
 		}		
 }
@@ -240,6 +242,7 @@ namespace JalsaRix
 			// checked in the same order.
 			if(REQ && (!lastVal))
 			{
+				lastVal=REQ;
 				int size=4;
 
 				if(((IntPtr)(SRC.pValue)==IntPtr.Zero) || ((IntPtr)(BUFFER.pValue)==IntPtr.Zero))
@@ -362,6 +365,7 @@ namespace JalsaRix
 		{
 			if(REQ && (!lastVal))
 			{
+				lastVal=REQ;
 				int size=4;
 
 				if(((IntPtr)(SRC.pValue)==IntPtr.Zero) || ((IntPtr)(BUFFER.pValue)==IntPtr.Zero))
@@ -478,6 +482,7 @@ namespace JalsaRix
 		{
 			if(REQ && (!lastVal))
 			{
+				lastVal=REQ;
 				int size=2;
 
 				if(((IntPtr)(SRC.pValue)==IntPtr.Zero) || ((IntPtr)(BUFFER.pValue)==IntPtr.Zero))
@@ -595,6 +600,7 @@ namespace JalsaRix
 		{
 			if(REQ && (!lastVal))
 			{			
+				lastVal=REQ;
 				if(((IntPtr)(SRC.pValue)==IntPtr.Zero) || ((IntPtr)(BUFFER.pValue)==IntPtr.Zero))
 				{
 					ERROR=true;
@@ -704,6 +710,7 @@ namespace JalsaRix
 		{
 			if(REQ && (!lastVal))
 			{
+				lastVal=REQ;
 				int size=2;
 
 				if(((IntPtr)(SRC.pValue)==IntPtr.Zero) || ((IntPtr)(BUFFER.pValue)==IntPtr.Zero))
