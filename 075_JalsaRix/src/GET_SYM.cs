@@ -60,9 +60,8 @@ namespace JalsaRix
                             // The name is written directly into the SymbolicName buffer through a
                             // pinned pointer. FieldName is not written here.
                             STATUS = PcosDomain.PddGetSym(VARIABLE.pValue, VARIABLE.pRuntimeTypeHandle,(IecStringHead*)ptr);
-                            // Only OK_WARNING counts as success. Every other status, including any
-                            // plain OK code, sets ERROR.
-                            if (STATUS == (short)SymError.OK_WARNING)
+                            // OK and OK_WARNING count as success. Every other status sets ERROR.
+                            if (STATUS == (short)SymError.OK || STATUS == (short)SymError.OK_WARNING)
                             {
                                 ERROR = false;  // Because of NetProg internal variable names like _BLOCK_T_1_RULE_SEQ_ID_5
                             } 

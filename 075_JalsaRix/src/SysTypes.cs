@@ -18,10 +18,11 @@ namespace JalsaRix
     }
 
     /// <summary>
-    /// Results of PcosDomain.PddGetSym; OK_WARNING is the one GET_SYM takes for success.
+    /// Results of PcosDomain.PddGetSym; OK and OK_WARNING are the ones GET_SYM takes for success.
     /// </summary>
     public enum SymError : short
     {
+        OK = 0,
         OK_WARNING = 1,
         SYM_INPUTOR = 2     /* input parameter is 0 */
     }
