@@ -44,6 +44,7 @@ namespace JalsaRix
 			if (REQ == true && lastVal != true)
 			{
 				UInt16 iTypeLen = (UInt16)2;
+				lastVal = REQ;
 				if (SRC.pValue == null || BUFFER.pValue == null)
 				{
 					ERROR = true;
@@ -61,7 +62,7 @@ namespace JalsaRix
 					return;
 				}
 				// Example: BUF_OFFS 4 with BUF_CNT 6 needs a BUFFER length of at least 10.
-				if (BUFFER.nLength < (UInt32)(BUF_CNT + BUF_OFFS))
+				if (BUF_CNT < 0 || BUF_OFFS < 0 || BUFFER.nLength < (UInt32)(BUF_CNT + BUF_OFFS))
 				{
 					ERROR = true;
 					DONE = false;

@@ -44,6 +44,7 @@ namespace JalsaRix
 			// Transfers an array smaller than 32 bit into buffer axv.
 			if (REQ == true && lastVal != true)
 			{
+				lastVal = REQ;
 				if (SRC.pValue == null || BUFFER.pValue == null)
 				{
 					ERROR = true;
@@ -60,7 +61,7 @@ namespace JalsaRix
 					return;
 				}
 				// Example: BUF_OFFS 2 with BUF_CNT 3 needs a BUFFER length of at least 5.
-				if (BUFFER.nLength < (UInt32)(BUF_CNT + BUF_OFFS))
+				if (BUF_CNT < 0 || BUF_OFFS < 0 || BUFFER.nLength < (UInt32)(BUF_CNT + BUF_OFFS))
 				{
 					ERROR = true;
 					DONE = false;

@@ -34,8 +34,8 @@ namespace Program.Tests.Runtime
         [Fact]
         public void BufferTooShortIsRefusedWithStatus()
         {
-            Assert.Equal("cycle 1: DONE=FALSE ERROR=TRUE STATUS=3 SRC=5 BUFFER=0",
-                Run(0, Library, "INT_TO_BUF", "REQ=TRUE", "BUF_FORMAT=FALSE", "BUF_OFFS=1", "BUF_CNT=2", "SRC=INT#5", "BUFFER=INT#0")[0]);
+            Assert.Equal(new[] { "cycle 1: DONE=FALSE ERROR=TRUE STATUS=3 SRC=5 BUFFER=0", "cycle 2: DONE=FALSE ERROR=FALSE STATUS=0 SRC=5 BUFFER=0" },
+                Run(0, Library, "INT_TO_BUF", "REQ=TRUE,FALSE", "BUF_FORMAT=FALSE", "BUF_OFFS=1", "BUF_CNT=2", "SRC=INT#5", "BUFFER=INT#0", "--cycles", "2"));
         }
 
         [Fact]
