@@ -42,6 +42,7 @@ public ULINT_TO_BUF()
             if(REQ && (!lastVal ))
             {
                 int sizeOfBaseType = sizeof(UInt64);
+                lastVal = REQ;
 
                 if((SRC.pValue==null)||(BUFFER.pValue==null))
                 {
@@ -60,9 +61,8 @@ public ULINT_TO_BUF()
                     STATUS = 11;
                     return;
                 }
-                // A negative count or offset wraps to a large unsigned value here and is rejected
-                // as too long.
-                if(BUFFER.nLength<(uint)(BUF_CNT+BUF_OFFS))
+                // A negative count or offset is rejected here as too long.
+                if((BUF_CNT<0)||(BUF_OFFS<0)||(BUFFER.nLength<(uint)(BUF_CNT+BUF_OFFS)))
                 {
                     ERROR = true;
                     DONE = false;
