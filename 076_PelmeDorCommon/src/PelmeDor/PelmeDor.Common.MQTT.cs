@@ -237,7 +237,7 @@ namespace PelmeDor.Common.Service
         
         string GetFreePointerId(string param);
         
-        void AllocPointer(JToken param);
+        bool AllocPointer(JToken param);
         
         string GetGroupId(string param);
     }

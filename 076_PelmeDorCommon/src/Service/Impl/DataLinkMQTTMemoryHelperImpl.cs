@@ -56,14 +56,19 @@ namespace PelmeDor.Common.Service.Impl
                 allocPointerParam["PointerId"] = pointerId;
                 allocPointerParam["DataId"] = mqttId;
                 // Step 2 binds the pointer to the entry through DataId. The group is looked up by
-                // pointer Id afterwards, so this order must stay. A failed bind is only logged,
-                // and the group lookup still runs.
-                AllocPointer(allocPointerParam);
-
-                // 调用获取MQTT内存分组ID
-                log.Debug("获取MQTT内存分组ID");
-                // May still be null if the group lookup fails after the pointer was bound.
-                result = GetGroupId(pointerId);
+                // pointer Id afterwards, so this order must stay. A failed bind is logged,
+                // and no group Id is returned.
+                if (!AllocPointer(allocPointerParam))
+                {
+                    log.Error("无法分配MQTT内存分组指针");
+                }
+                else
+                {
+                    // 调用获取MQTT内存分组ID
+                    log.Debug("获取MQTT内存分组ID");
+                    // May still be null if the group lookup fails after the pointer was bound.
+                    result = GetGroupId(pointerId);
+                }
             }
 
             // ---------- 分配完成 ----------
@@ -120,17 +125,19 @@ namespace PelmeDor.Common.Service.Impl
         }
       
         // 分配MQTT内存分组指针
-        public void AllocPointer(JToken param)
+        public bool AllocPointer(JToken param)
         {
             log.Debug("分配MQTT内存分组指针...");
 
             // 调用内存管理模块分配MQTT内存分组指针
             log.Debug("调用内存管理模块分配MQTT内存分组指针");
+            bool allocated = false;
             ServerClient
                 .CreateRequest("/TMMM/AllocPointer", param)
                 .Success(_ =>
                 {
                     log.Debug("内存管理模块成功分配MQTT内存分组指针");
+                    allocated = true;
                 })
                 .Error(ex =>
                 {
@@ -140,6 +147,7 @@ namespace PelmeDor.Common.Service.Impl
 
             // ---------- 分配完成 ----------
             log.Debug("分配完成");
+            return allocated;
         }
         
         // 获取MQTT内存分组ID
