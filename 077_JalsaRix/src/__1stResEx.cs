@@ -49,7 +49,7 @@ namespace JalsaRix {
       [AT(LocationPrefix.M1, "DINT", 0x7D4)] [ReadOnly] public static int* PLC_MAX_ERRORS;
       [AT(LocationPrefix.M1, "DINT", 0x7D8)] [ReadOnly] public static int* PLC_ERRORS;
       [AT(LocationPrefix.M1, "INT", 0x7DC)] [ReadOnly] public static short* PLC_TASK_AVAILABLE;
-      [AT(LocationPrefix.M1, "INT", 0x7E0)] [ReadOnly] public static short* PLC_SYSTASK_AVAILABLE;
+      [AT(LocationPrefix.M1, "INT", 0x7DE)] [ReadOnly] public static short* PLC_SYSTASK_AVAILABLE;
       [AT(LocationPrefix.M1, "BOOL", 0x7E2, 0)] [ReadOnly] public static bool* PLCDEBUG_FORCE;
       [AT(LocationPrefix.M1, "BOOL", 0x7E3, 0)] [ReadOnly] public static bool* PLCDEBUG_BPSET;
       [AT(LocationPrefix.M1, "BOOL", 0x7E4, 0)] [ReadOnly] public static bool* PLCDEBUG_POWERFLOW;
@@ -74,7 +74,7 @@ namespace JalsaRix {
          PLC_MAX_ERRORS = (int*)(resArea + 4);
          PLC_ERRORS = (int*)(resArea + 8);
          PLC_TASK_AVAILABLE = (short*)(resArea + 12);
-         PLC_SYSTASK_AVAILABLE = (short*)(resArea + 16);
+         PLC_SYSTASK_AVAILABLE = (short*)(resArea + 14);
          PLCDEBUG_FORCE = (bool*)(resArea + 18);
          PLCDEBUG_BPSET = (bool*)(resArea + 19);
          PLCDEBUG_POWERFLOW = (bool*)(resArea + 20);
