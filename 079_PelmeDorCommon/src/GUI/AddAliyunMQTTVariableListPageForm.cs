@@ -529,8 +529,8 @@ namespace PelmeDor.Common.GUI
             log.Debug("添加MQTT变量的按钮点击事件...");
             if (!ShieldEvent)
             {
-                // The flag is cleared as soon as the worker thread has started, not when the
-                // request finishes. It covers only the checking part that runs on the UI thread.
+                // The flag stays set once the worker thread has started, because the form closes
+                // when the request finishes. It is cleared only when checking stops early.
                 ShieldEvent = true;
 
                 JToken tagJToken = this.Tag as JToken;
@@ -564,13 +564,22 @@ namespace PelmeDor.Common.GUI
 
                     // The worker thread cannot close the form itself, so closing is sent to the UI
                     // thread. The one-second sleep runs on that UI thread before Close.
-                    this.Invoke(new MethodInvoker(() =>
+                    try
                     {
-                        Thread.Sleep(1000);
-                        this.Close();
-                    }));
+                        this.Invoke(new MethodInvoker(() =>
+                        {
+                            Thread.Sleep(1000);
+                            this.Close();
+                        }));
+                    }
+                    catch (InvalidOperationException ex)
+                    {
+                        log.Debug(ex, "窗口已关闭");
+                    }
                 });
                 addVariableListThread.Start();
+                log.Debug("事件完成");
+                return;
 
                 to_end:
                 ShieldEvent = false;
@@ -680,21 +689,28 @@ namespace PelmeDor.Common.GUI
                             // rows are kept, and imported rows are added after them.
                             if (variableJArray != null && variableJArray.Count > 0)
                             {
-                                this.Invoke(new MethodInvoker(() =>
+                                try
                                 {
-                                    // Layout is suspended while many rows are added and resumed
-                                    // once, with a forced layout, at the end.
-                                    dataGridView.SuspendLayout();
-
-                                    foreach (JToken variableJToken in variableJArray)
+                                    this.Invoke(new MethodInvoker(() =>
                                     {
-                                        DataGridViewRow row = new DataGridViewRow();
-                                        RenderRow(row, variableJToken);
-                                        dataGridView.Rows.Add(row);
-                                    }
+                                        // Layout is suspended while many rows are added and resumed
+                                        // once, with a forced layout, at the end.
+                                        dataGridView.SuspendLayout();
 
-                                    dataGridView.ResumeLayout(true);
-                                }));
+                                        foreach (JToken variableJToken in variableJArray)
+                                        {
+                                            DataGridViewRow row = new DataGridViewRow();
+                                            RenderRow(row, variableJToken);
+                                            dataGridView.Rows.Add(row);
+                                        }
+
+                                        dataGridView.ResumeLayout(true);
+                                    }));
+                                }
+                                catch (InvalidOperationException ex)
+                                {
+                                    log.Debug(ex, "窗口已关闭");
+                                }
                             }
                         });
                         importFileThread.Start();
