@@ -102,11 +102,11 @@ namespace PelmeDor.Common.GUI
             this.dataTypeCBB.DataSource = DataTypeDataTable;
             // The first entry is selected by default, so a new variable starts with the first type
             // in each server list.
-            this.dataTypeCBB.SelectedIndex = 0;
+            if (DataTypeDataTable.Rows.Count > 0) this.dataTypeCBB.SelectedIndex = 0;
             this.ioTypeCBB.DisplayMember = "Name";
             this.ioTypeCBB.ValueMember = "Value";
             this.ioTypeCBB.DataSource = IOTypeDataTable;
-            this.ioTypeCBB.SelectedIndex = 0;
+            if (IOTypeDataTable.Rows.Count > 0) this.ioTypeCBB.SelectedIndex = 0;
 
             // 获取多语言文本
             ErrorText = LanguageHelper.Translate("${MQTT.Aliyun.MessageType.Error}");
