@@ -70,6 +70,7 @@ namespace PelmeDor.Common.GUI
                     if(protocolJToken != null)
                     {
                         log.Debug("调用数据库模块修改微软MQTT协议");
+                        bool updated = false;
                         ServerClient.CreateRequest(
                                     "/MQTT/Azure/UpdateProtocol",
                                     protocolJToken
@@ -77,16 +78,19 @@ namespace PelmeDor.Common.GUI
                                     .Success(_ =>
                                     {
                                         log.Debug("数据库模块成功修改微软MQTT协议");
+                                        updated = true;
                                     })
                                     .Error(ex =>
                                     {
                                         log.Error(ex, "数据库模块未能成功修改微软MQTT协议");
                                     })
                                     .Request();
-                        // Closing right after Request assumes the call has finished or that its
-                        // outcome only matters for the log; failures are logged, not shown to the
-                        // user.
-                        Close();
+                        // The form closes only when the update succeeded; on failure it stays
+                        // open so the edits are kept.
+                        if (updated)
+                        {
+                            Close();
+                        }
                     }
                 }
 

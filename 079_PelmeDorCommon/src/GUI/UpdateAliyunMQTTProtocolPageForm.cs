@@ -207,11 +207,13 @@ namespace PelmeDor.Common.GUI
                     {
                         // 通知业务模块修改协议
                         log.Debug($"调用业务模块修改阿里云MQTT协议");
+                        bool updated = false;
                         ServerClient
                             .CreateRequest("/Business/MQTT/Aliyun/UpdateProtocol", content)
                             .Success(_ =>
                             {
                                 log.Debug($"业务模块成功修改阿里云MQTT协议");
+                                updated = true;
                             })
                             .Error(ex =>
                             {
@@ -219,9 +221,12 @@ namespace PelmeDor.Common.GUI
                             })
                             .Request();
 
-                        // The form closes once the update request has been issued, whichever
-                        // callback runs.
-                        Close();
+                        // The form closes only when the update succeeded; on failure it stays
+                        // open so the edits are kept.
+                        if (updated)
+                        {
+                            Close();
+                        }
                     }
                 }
 

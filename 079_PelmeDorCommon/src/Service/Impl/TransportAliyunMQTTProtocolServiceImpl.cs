@@ -46,7 +46,7 @@ namespace PelmeDor.Common.Service.Impl
             // holds the encrypted one.
             JToken parameter = param.DeepClone();
             parameter["DeviceSecret"] = deviceSecret;
-            // A failed update is only logged; the caller gets no error and no result.
+            // A failed update is logged and thrown, so the caller's request fails too.
             ServerClient!.CreateRequest("/MQTT/Aliyun/UpdateProtocol", parameter)
                 .Success((_) =>
                 {
@@ -57,6 +57,7 @@ namespace PelmeDor.Common.Service.Impl
                 {
                     //记录日志
                     log.Error(ex, "数据库模块未能成功修改阿里云MQTT协议");
+                    throw new System.Exception("数据库模块未能成功修改阿里云MQTT协议", ex);
                 })
                 .Request();
 
