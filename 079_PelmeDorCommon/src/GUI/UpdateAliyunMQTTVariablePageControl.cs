@@ -96,11 +96,11 @@ namespace PelmeDor.Common.GUI
             this.dataTypeCBB.DataSource = DataTypeDataTable;
             // This selection is a default only. It is replaced by the variable's own values at the
             // end of RenderUI.
-            this.dataTypeCBB.SelectedIndex = 0;
+            this.dataTypeCBB.SelectedIndex = this.dataTypeCBB.Items.Count > 0 ? 0 : -1;
             this.ioTypeCBB.DisplayMember = "Name";
             this.ioTypeCBB.ValueMember = "Value";
             this.ioTypeCBB.DataSource = IOTypeDataTable;
-            this.ioTypeCBB.SelectedIndex = 0;
+            this.ioTypeCBB.SelectedIndex = this.ioTypeCBB.Items.Count > 0 ? 0 : -1;
 
             // 获取多语言文本
             ErrorText = LanguageHelper.Translate("${MQTT.Aliyun.MessageType.Error}");
