@@ -105,6 +105,9 @@ namespace Program.Tests.MQTT
             JToken back = ((JArray)App.Request("/MQTT/Default/GetVariableList", topicId)).Single();
             Assert.Equal(new[] { "Speed", dataType, "0", "motor" },
                 new[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<string>("IOType"), back.Value<string>("Description") });
+            // A DINT property of the file, as the export writes it, is read back as DINT.
+            JToken dint = ((JArray)App.Request("/Config/MQTT/Aliyun/GetDataTypeList")).First(item => item.Value<string>("Name") == "DINT");
+            Assert.Equal("DINT", ((JToken)App.Request("/Config/MQTT/Aliyun/GetDataTypeByValue", dint["Value"])).Value<string>("Name"));
         }
 
         /// <summary>

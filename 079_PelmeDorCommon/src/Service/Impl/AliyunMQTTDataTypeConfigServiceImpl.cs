@@ -108,6 +108,11 @@ namespace PelmeDor.Common.Service.Impl
                         {
                             name = "INT";
                         }
+                        //-2147483648
+                        else if (min == "-2147483648")
+                        {
+                            name = "DINT";
+                        }
                         //0
                         else if (min == "0")
                         {
