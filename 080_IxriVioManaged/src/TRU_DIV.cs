@@ -83,7 +83,9 @@ namespace IxriVio.Managed
                 int * returnValue = (int*)TRU_DIV.pValue;
 
                 // Integer division truncates toward zero. -7 / 2 = -3.
-                if ((*param2Value) != 0)
+                if ((*param2Value) == -1)
+                    *returnValue = unchecked(-(*param1Value));
+                else if ((*param2Value) != 0)
                     *returnValue = ((*param1Value) / (*param2Value));
 
             } else if (typeidHandle == 9 && typeidHandle2 == 9)
@@ -101,7 +103,9 @@ namespace IxriVio.Managed
                 long * param2Value = (long*)IN2.pValue;
                 long * returnValue = (long*)TRU_DIV.pValue;
 
-                if ((*param2Value) != 0)
+                if ((*param2Value) == -1)
+                    *returnValue = unchecked(-(*param1Value));
+                else if ((*param2Value) != 0)
                     *returnValue = ((*param1Value) / (*param2Value));
 
             } else if (typeidHandle == 11 && typeidHandle2 == 11)
@@ -137,8 +141,8 @@ namespace IxriVio.Managed
         }
 
         /// <summary>
-        /// Same dispatch as __Process. ENO goes false only on a zero divisor. A type mismatch
-        /// leaves ENO true and the output unchanged.
+        /// Same dispatch as __Process. ENO goes false on a zero divisor and on the DINT or LINT
+        /// minimum divided by -1. A type mismatch leaves ENO true and the output unchanged.
         /// </summary>
         public unsafe static bool __Process_ENO(ref Any TRU_DIV, [VAR_INPUT("ANY_NUM", true)] ref Any IN1, [VAR_INPUT("ANY_NUM", true)] ref Any IN2)
         {
@@ -209,7 +213,9 @@ namespace IxriVio.Managed
                 int * param2Value = (int*)IN2.pValue;
                 int * returnValue = (int*)TRU_DIV.pValue;
 
-                if ((*param2Value) != 0)
+                if ((*param2Value) == -1 && (*param1Value) == int.MinValue)
+                    returnvalue = false;
+                else if ((*param2Value) != 0)
                     *returnValue = ((*param1Value) / (*param2Value));
                 else
                     returnvalue = false;
@@ -231,7 +237,9 @@ namespace IxriVio.Managed
                 long * param2Value = (long*)IN2.pValue;
                 long * returnValue = (long*)TRU_DIV.pValue;
 
-                if ((*param2Value) != 0)
+                if ((*param2Value) == -1 && (*param1Value) == long.MinValue)
+                    returnvalue = false;
+                else if ((*param2Value) != 0)
                     *returnValue = ((*param1Value) / (*param2Value));
                 else
                     returnvalue = false;

@@ -83,6 +83,7 @@ namespace Program.Tests.Runtime
             Assert.Equal("cycle 1: TRU_DIV=3", Run(0, "IxriVio.Managed", "TRU_DIV", "IN1=DINT#17", "IN2=DINT#5").Single());
             Assert.Equal("cycle 1: TRU_DIV=0", Run(0, "IxriVio.Managed", "TRU_DIV", "IN1=DINT#17", "IN2=DINT#0").Single());
             Assert.Equal("cycle 1: TRU_DIV=2.5", Run(0, "IxriVio.Managed", "TRU_DIV", "IN1=REAL#5", "IN2=REAL#2").Single());
+            Assert.Equal("cycle 1: TRU_DIV=-2147483648", Run(0, "IxriVio.Managed", "TRU_DIV", "IN1=DINT#-2147483648", "IN2=DINT#-1").Single());
         }
 
         [Fact]
