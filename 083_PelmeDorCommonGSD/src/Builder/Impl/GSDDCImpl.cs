@@ -40,6 +40,8 @@ namespace PelmeDor.Common.GSD.Builder.Impl
       // exclude each other.
       IGSDLock lock1 = this.LockService.Alloc(this.GSDLockName);
       lock1.Mutex.WaitOne();
+      try
+      {
       // Stays true when the folder already exists; it turns false only when creating the folder
       // throws.
       bool rootReady = true;
@@ -81,10 +83,14 @@ namespace PelmeDor.Common.GSD.Builder.Impl
           }
         }
       }
+      }
+      finally
+      {
       // Releases the mutex before returning it to the lock service; Free is called after
       // ReleaseMutex.
       lock1.Mutex.ReleaseMutex();
       this.LockService.Free(lock1);
+      }
       GSDDCImpl.log.Debug("反编译完成");
     }
   }
