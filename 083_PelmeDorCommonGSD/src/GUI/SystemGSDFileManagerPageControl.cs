@@ -60,6 +60,8 @@ namespace PelmeDor.Common.GSD.GUI
             // 建立GUI之后就获取配置模块的GSD根目录路径，并查询该路径下的GSD文件信息（异步）
             new Thread(() =>
             {
+                try
+                {
                 // Keeps the whole GUI shut out from the root-path query until the file list
                 // arrives. This holds only because Request() returns after its callbacks have run,
                 // which the following checks rely on.
@@ -120,13 +122,18 @@ namespace PelmeDor.Common.GSD.GUI
                         }
                     }
                 }
+                }
+                catch (Exception ex)
+                {
+                    log.Error(ex, "Could not show the GSD file list");
+                }
                 ShieldEvent = false;
             }).Start();
 
         }
         /// <summary>
-        /// Releases the child page and drops the injected services. Any handler or worker thread
-        /// that runs after this would hit null references.
+        /// Releases the child page and drops the injected services. A worker thread still running
+        /// after this hits null references or the disposed control, which it logs.
         /// </summary>
         public void CloseUI()
         {
@@ -178,6 +185,8 @@ namespace PelmeDor.Common.GSD.GUI
             log.Debug("调用异步任务模块获取GSD文件列表");
             new Thread(() =>
             {
+                try
+                {
                 JToken resultJToken = null;
                 ServerClient.CreateRequest("/Actuator/GSD/GetFileList", path)
                     .Success(resultObject =>
@@ -209,6 +218,11 @@ namespace PelmeDor.Common.GSD.GUI
                     Tag = resultJToken;
                     RefreshDirectory();
                 }));
+                }
+                catch (Exception ex)
+                {
+                    log.Error(ex, "Could not show the GSD file list");
+                }
 
             }).Start();
         }
@@ -364,6 +378,8 @@ namespace PelmeDor.Common.GSD.GUI
                         log.Debug("调用远程任务模块添加GSD文件列表");
                         new Thread(() =>
                         {
+                            try
+                            {
                             JToken resultJToken = null;
                             ServerClient.CreateRequest("/Actuator/GSD/AddFileList", addFileListParam)
                                 .Success(resultObject =>
@@ -414,6 +430,11 @@ namespace PelmeDor.Common.GSD.GUI
 
 
                             }));
+                            }
+                            catch (Exception ex)
+                            {
+                                log.Error(ex, "Could not show the GSD file list");
+                            }
 
                         }).Start();
                     }
@@ -479,6 +500,8 @@ namespace PelmeDor.Common.GSD.GUI
                         deleteFileListParam["FileList"] = fileNameJArray;
                         new Thread(() =>
                         {
+                            try
+                            {
                             JToken resultJToken = null;
                             ServerClient.CreateRequest("/Actuator/GSD/DeleteFileList", deleteFileListParam)
                                 .Success(resultObject =>
@@ -506,6 +529,11 @@ namespace PelmeDor.Common.GSD.GUI
                                 PageControl.Tag = fileNameIndexJArray;
                                 PageControl.RefreshFileList();
                             }));
+                            }
+                            catch (Exception ex)
+                            {
+                                log.Error(ex, "Could not show the GSD file list");
+                            }
 
                         }).Start();
                     }
