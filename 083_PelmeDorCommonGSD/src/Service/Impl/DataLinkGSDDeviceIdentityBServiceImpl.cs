@@ -31,8 +31,8 @@ namespace PelmeDor.Common.GSD.Service.Impl
 
             JToken identityJToken = null;
 
-            // The identity lookup must come first, because its Id is what the text references and
-            // the delete request are keyed by.
+            // The identity lookup must come first, because its Id is what the text references are
+            // keyed by.
             ServerClient.CreateRequest("/GSD/Device/GetIdentityByParentId", param)
                 .Success((identityObject) =>
                 {
@@ -56,7 +56,7 @@ namespace PelmeDor.Common.GSD.Service.Impl
 
                 log.Debug("调用数据库模块删除GSD设备身份");
 
-                ServerClient.CreateRequest("/GSD/Device/DeleteIdentityByParentId", identityId)
+                ServerClient.CreateRequest("/GSD/Device/DeleteIdentityByParentId", param)
                     .Success((_) =>
                     {
                         log.Debug("数据库模块成功删除GSD设备身份");
