@@ -47,7 +47,8 @@ namespace PelmeDor.Common.GSD.Service.Impl
                     file = FileService.GetFile(path);
                     // The result is tagged with the name as it was requested, not with the full
                     // path.
-                    file["Name"] = param;
+                    if (file != null)
+                        file["Name"] = param;
                 }
             }
             log.Debug("获取完成");
