@@ -328,7 +328,7 @@ namespace PelmeDor.Common.GSD.Service.Impl
                                                 // plus 29 only in years that the second alternative
                                                 // accepts. For example, "20220902" passes and
                                                 // "20220230" fails.
-                                                var dateRegex = new Regex(@"^((\d{3}[1-9]|\d{2}[1-9]\d|\d[1-9]\d{2}|[1-9]\d{3})(((0[13578]|1[02])(0[1-9]|[12]\d|3[01]))|((0[469]|11)(0[1-9]|[12]\d|30))|(02(0[1-9]|[1]\d|2[0-8]))))|(((\d{2})(0[48]|[2468][048]|[13579][26])|((0[48]|[2468][048]|[3579][26])00))0229)$");
+                                                var dateRegex = new Regex(@"^(?:((\d{3}[1-9]|\d{2}[1-9]\d|\d[1-9]\d{2}|[1-9]\d{3})(((0[13578]|1[02])(0[1-9]|[12]\d|3[01]))|((0[469]|11)(0[1-9]|[12]\d|30))|(02(0[1-9]|[1]\d|2[0-8]))))|(((\d{2})(0[48]|[2468][048]|[13579][26])|((0[48]|[2468][048]|[3579][26])00))0229))$");
                                                 if (!dateRegex.IsMatch(date))
                                                 {
                                                     string fileNameValue = LanguageHelper.Translate("${GSD.Checker.FileName.DateError}");
