@@ -46,6 +46,7 @@ namespace Program.Tests.GSD
         [Theory]
         [InlineData(" xsi:schemaLocation=\"http://www.profibus.com/GSDML/2003/11/DeviceProfile ..\\xsd\\GSDML-DeviceProfile-V2.35.xsd\"", "", "names no schema")]
         [InlineData("GSDML-DeviceProfile-V2.35.xsd", "GSDML-DeviceProfile-V9.99.xsd", "[GSDML-DeviceProfile-V9.99.xsd] of file")]
+        [InlineData("</ISO15745Profile>", "", "ISO15745Profile")]
         public void FileNamesAnInstalledSchema(string text, string replacement, string error)
         {
             using (var app = new GSDApp())

@@ -77,9 +77,22 @@ namespace PelmeDor.Common.GSD.Service.Impl
                 String FileName = Path.GetFileName(param);
                 String XSDPath = null;
                 XmlDocument file = new XmlDocument();
-                // Load throws on a malformed or unreadable file, and that exception is not turned
+                // Load throws on a malformed or unreadable file, and that exception is turned
                 // into a report.
-                file.Load(param);
+                try
+                {
+                    file.Load(param);
+                }
+                catch (Exception ex)
+                {
+                    JToken Report = new JObject();
+                    Report["FileName"] = FileName;
+                    Report["Status"] = UninstallText;
+                    Report["Type"] = ErrorText;
+                    Report["Message"] = ex.Message;
+                    AddReport(Report);
+                    return flag;
+                }
                 // The lookup uses the qualified name "xsi:schemaLocation", so it relies on the
                 // document using the xsi prefix.
                 XmlAttribute RootNode = file.DocumentElement.Attributes["xsi:schemaLocation"];
