@@ -57,8 +57,9 @@ namespace PelmeDor.Common.GUI
             if (fileTypeJArray != null && fileTypeJArray.Count > 0)
             {
                 this.SuspendLayout();
-                // Items are cleared before DataSource is set, because WinForms does not allow
-                // Items to be changed while a data source is bound.
+                // Any earlier data source is unbound and Items are cleared before DataSource is set,
+                // because WinForms does not allow Items to be changed while a data source is bound.
+                fileTypeCBB.DataSource = null;
                 fileTypeCBB.Items.Clear();
 
                 DataTable dataTable = new DataTable();
