@@ -61,6 +61,7 @@ namespace PelmeDor.Common.Observers.Impl
                     string dataId = oldVariableJToken.Value<string>("DataId");
                     log.Debug("调用数据库模块获取MODBUS变量");
                     JToken modbusVariableJToken = null;
+                    bool lookupFailed = false;
                     // The request appears to complete before the next line runs, since the
                     // captured result is read right after Request().
                     ServerClient.CreateRequest("/ModBusVariable/GetVariable", dataId)
@@ -71,9 +72,11 @@ namespace PelmeDor.Common.Observers.Impl
                         }).Error(ex =>
                         {
                             log.Error(ex, "数据库模块未能成功获取MODBUS变量");
+                            lookupFailed = true;
                         }).Request();
-                    // If the lookup fails or returns a non-JToken, nothing is updated and the edit
-                    // still goes ahead.
+                    Cancel = lookupFailed;
+                    // If the lookup fails the edit is cancelled; if it returns a non-JToken, nothing
+                    // is updated and the edit still goes ahead.
                     if (modbusVariableJToken != null)
                     {
                         // The cached old token is cloned so that a failed update does not leave it
@@ -90,7 +93,7 @@ namespace PelmeDor.Common.Observers.Impl
                         modbusVariableJToken["Description"] = NewVariable.Comment;
 
                         // Both updates run in one transaction; an Error callback throws, which
-                        // reaches the catch, rolls back and is only logged, so Cancel stays false.
+                        // reaches the catch, rolls back, is logged and sets Cancel.
                         SqlSession.BeginTransaction();
                         try
                         {
@@ -119,6 +122,7 @@ namespace PelmeDor.Common.Observers.Impl
                         {
                             SqlSession.Rollback();
                             log.Error(ex);
+                            Cancel = true;
                         }
                     }
                 }
