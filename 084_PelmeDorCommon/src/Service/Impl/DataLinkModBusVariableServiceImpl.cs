@@ -152,7 +152,13 @@ namespace PelmeDor.Common.Service.Impl
             JToken param2 = new JObject();
             param2["AreaId"] = (JToken)areaId;
             param2["VariableId"] = (JToken)variableId;
-            // A relation is added on every update, and no existing relation is removed here.
+            // Any existing relation of this variable is removed before the new one is added.
+            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/DeleteRelationByVariableId", (object)variableId).Success(
+                    (Action<object>)(_ =>
+                    {
+                        log.Debug("成功删除MODBUS存储区域和变量的关系");
+                    }))
+                .Error((Action<Exception>)(ex => { throw new Exception("无法删除MODBUS存储区域和变量的关系", ex); })).Request();
             this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/AddRelation", (object)param2).Success((Action<object>)(_ =>
                 {
                     log.Debug("成功添加MODBUS存储区域和变量的关系");
@@ -529,14 +535,19 @@ namespace PelmeDor.Common.Service.Impl
                     gVariableJToken = gVariableObject as JToken;
                 })).Error((Action<Exception>)(ex => { throw new Exception("无法获取MODBUS变量的全局变量", ex); })).Request();
             log.Debug("修改MODBUS变量的全局变量");
-            // This assumes that a global variable exists for this data id. The global name and the
+            // The global variable is only updated if one exists for this data id. The global name and the
             // Modbus record's name are rewritten together so that they stay matched.
-            gVariableJToken["Name"] = (JToken)gVariableName;
-            gVariableJToken["Description"] = (JToken)description;
-            this.ServerClient.CreateRequest("/CALVOMEX/UpdateVariable", (object)gVariableJToken).Success((Action<object>)(_ =>
+            if (gVariableJToken != null)
             {
-                log.Debug("成功修改MODBUS变量的全局变量");
-            })).Error((Action<Exception>)(ex => { throw new Exception("无法修改MODBUS变量的全局变量", ex); })).Request();
+                gVariableJToken["Name"] = (JToken)gVariableName;
+                gVariableJToken["Description"] = (JToken)description;
+                this.ServerClient.CreateRequest("/CALVOMEX/UpdateVariable", (object)gVariableJToken).Success((Action<object>)(_ =>
+                {
+                    log.Debug("成功修改MODBUS变量的全局变量");
+                })).Error((Action<Exception>)(ex => { throw new Exception("无法修改MODBUS变量的全局变量", ex); })).Request();
+            }
+            else
+                log.Warn("无法获取MODBUS变量的全局变量");
             log.Debug("调用数据库模块修改MODBUS变量");
             variableJToken["GlobalVariableName"] = (JToken)gVariableName;
             variableJToken["Description"] = (JToken)description;
