@@ -30,7 +30,7 @@ namespace Program.Tests.Common
             App.Request("/Business/MBS/Enable", id);
             Assert.True(((JToken)App.Request("/MBS/GetMBS", id)).Value<bool>("Enable"));
 
-            var variable = new JObject { ["ParentId"] = id, ["Name"] = "Speed", ["DataType"] = "INT", ["IOType"] = "1", ["AddrOffset"] = 4, ["BitOffset"] = 0, ["OPC"] = true, ["Description"] = "motor" };
+            var variable = new JObject { ["ParentId"] = id, ["Name"] = "Speed", ["DataType"] = "INT", ["IOType"] = "1", ["AddrOffset"] = 4, ["BitOffset"] = 0, ["OPC"] = true, ["Description"] = "motor, pump" };
             string variableId = (string)App.Request("/Business/MBS/AddVariable", variable);
             string csv = Path.Combine(App.ResourcePath, "mbs.csv");
             App.Request("/Business/MBS/ExportVariableList", new JObject { ["FileType"] = "MCGSPro", ["FilePath"] = csv, ["ParentId"] = id });
@@ -41,8 +41,8 @@ namespace Program.Tests.Common
             JArray imported = (JArray)App.Request("/Business/MBS/ImportVariableList", new JObject { ["FileType"] = "MCGSPro", ["FilePath"] = csv, ["ParentId"] = id });
             App.Request("/Business/MBS/AddVariableList", new JObject { ["ParentId"] = id, ["VariableList"] = imported });
             JToken back = ((JArray)App.Request("/MBS/GetVariableList", id)).Single();
-            // MCGSPro files carry no OPC column.
-            Assert.Equal(new object[] { "Speed", "INT", 4, false, "motor" },
+            // MCGSPro files carry no OPC column; a description with a comma comes back whole.
+            Assert.Equal(new object[] { "Speed", "INT", 4, false, "motor, pump" },
                 new object[] { back.Value<string>("Name"), back.Value<string>("DataType"), back.Value<int>("AddrOffset"), back.Value<bool>("OPC"), back.Value<string>("Description") });
         }
 

@@ -213,7 +213,7 @@ namespace PelmeDor.Common.Service.Impl
                                     // slots around the fixed "1".
                                     buffer.Append(channelNumber.ToString());
                                     buffer.Append(",");
-                                    buffer.Append(variableName);
+                                    buffer.Append(CsvField(variableName));
                                     buffer.Append(",");
                                     buffer.Append(variableType);
                                     buffer.Append(",");
@@ -227,9 +227,8 @@ namespace PelmeDor.Common.Service.Impl
                                     buffer.Append(",");
                                     buffer.Append(effectiveAddrOffset);
                                     buffer.Append(",,1,,");
-                                    // Fields are not quoted, so a comma in the name or description
-                                    // shifts later columns.
-                                    buffer.Append(description + ",");
+                                    // A name or description with a comma is quoted, as the importer reads it.
+                                    buffer.Append(CsvField(description) + ",");
                                     builder.AppendLine(buffer.ToString());
                                 }
                             }
@@ -255,6 +254,15 @@ namespace PelmeDor.Common.Service.Impl
                 }
             }
             log.Debug("导出完成");
+        }
+
+        internal static string CsvField(string value)
+        {
+            if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+            {
+                return value;
+            }
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }

@@ -128,7 +128,7 @@ namespace PelmeDor.Common.Service.Impl
                         StringBuilder buffer = new StringBuilder();
                         buffer.Append(channelNumber.ToString());
                         buffer.Append(",");
-                        buffer.Append(variableName);
+                        buffer.Append(ExportMCGSProMBSVariableServiceImpl.CsvField(variableName));
                         buffer.Append(",");
                         buffer.Append(registerType);
                         buffer.Append(",");
@@ -140,9 +140,8 @@ namespace PelmeDor.Common.Service.Impl
                         buffer.Append(",");
                         buffer.Append(opc);
                         buffer.Append(",");
-                        // Fields are not quoted; a comma in the name or description shifts the
-                        // columns.
-                        buffer.Append(description + ",");
+                        // A name or description with a comma is quoted.
+                        buffer.Append(ExportMCGSProMBSVariableServiceImpl.CsvField(description) + ",");
                         builder.AppendLine(buffer.ToString());
 
                         // Counts written rows only, so channel numbers stay contiguous.

@@ -5,6 +5,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace PelmeDor.Common.Service.Impl
@@ -63,7 +64,7 @@ namespace PelmeDor.Common.Service.Impl
                             string line = lines[i];
                             if (line != null && line.Length > 0)
                             {
-                                string[] items = line.Split(',');
+                                string[] items = SplitCsvRow(line);
                                 if (items != null && items.Length > 0)
                                 {
                                     int itemCount = items.Length;
@@ -164,6 +165,22 @@ namespace PelmeDor.Common.Service.Impl
             log.Debug("导入完成");
             // Callers get null rather than an empty array when no row was imported.
             return (result != null && result.Count > 0) ? result : null;
+        }
+
+        /// <summary>
+        /// Splits a row on the commas outside quotes; a quoted field loses its quotes and its
+        /// doubled quotes, as the exporters write them.
+        /// </summary>
+        private static string[] SplitCsvRow(string row)
+        {
+            MatchCollection fields = Regex.Matches(row, "(?<=^|,)(?:\"(?<q>(?:[^\"]|\"\")*)\"(?=,|$)|(?<p>[^,]*))");
+            string[] columns = new string[fields.Count];
+            for (int i = 0; i < fields.Count; i++)
+            {
+                Group quoted = fields[i].Groups["q"];
+                columns[i] = quoted.Success ? quoted.Value.Replace("\"\"", "\"") : fields[i].Groups["p"].Value;
+            }
+            return columns;
         }
     }
 }

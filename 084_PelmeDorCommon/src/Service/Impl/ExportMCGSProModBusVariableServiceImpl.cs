@@ -49,6 +49,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "数据库模块未能成功获取ModBus变量列表");
+                    MessageBox.Show("数据库模块未能成功获取ModBus变量列表", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }).Request();
             if (variableJArray != null && variableJArray.Count > 0)
             {
@@ -180,7 +181,7 @@ namespace PelmeDor.Common.Service.Impl
                                 var lineBuilder = new StringBuilder();
                                 lineBuilder.Append(metaKey.ToString());
                                 lineBuilder.Append(",");
-                                lineBuilder.Append(name);
+                                lineBuilder.Append(CsvField(name));
                                 lineBuilder.Append(",");
                                 lineBuilder.Append(mcgsVariableType);
                                 lineBuilder.Append(",");
@@ -197,7 +198,7 @@ namespace PelmeDor.Common.Service.Impl
                                 // Writes an empty address offset, a collection frequency of 1 and
                                 // an empty processing column, keeping the 12-column header layout.
                                 lineBuilder.Append(",1,,");
-                                lineBuilder.Append(description + ",");
+                                lineBuilder.Append(CsvField(description) + ",");
                                 csvBuilder.AppendLine(lineBuilder.ToString());
                             }
                         }
@@ -218,6 +219,15 @@ namespace PelmeDor.Common.Service.Impl
             }
 
             log.Debug("导出完成");
+        }
+
+        internal static string CsvField(string value)
+        {
+            if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+            {
+                return value;
+            }
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }

@@ -49,6 +49,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "数据库模块未能成功获取ModBus变量列表");
+                    MessageBox.Show("数据库模块未能成功获取ModBus变量列表", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }).Request();
             if (variableJArray != null && variableJArray.Count > 0)
             {
@@ -108,7 +109,7 @@ namespace PelmeDor.Common.Service.Impl
                             var lineBuilder = new StringBuilder();
                             lineBuilder.Append(metaKey.ToString());
                             lineBuilder.Append(",");
-                            lineBuilder.Append(name);
+                            lineBuilder.Append(ExportMCGSProModBusVariableServiceImpl.CsvField(name));
                             lineBuilder.Append(",");
                             lineBuilder.Append(registerTypeName);
                             lineBuilder.Append(",");
@@ -120,9 +121,8 @@ namespace PelmeDor.Common.Service.Impl
                             lineBuilder.Append(",");
                             lineBuilder.Append(opc);
                             lineBuilder.Append(",");
-                            // Fields are not quoted or escaped, so a comma in a name or
-                            // description shifts the columns when the file is read back.
-                            lineBuilder.Append(description + ",");
+                            // A name or description with a comma is quoted, as the importers read it.
+                            lineBuilder.Append(ExportMCGSProModBusVariableServiceImpl.CsvField(description) + ",");
                             csvBuilder.AppendLine(lineBuilder.ToString());
                             metaKey++;
                         }

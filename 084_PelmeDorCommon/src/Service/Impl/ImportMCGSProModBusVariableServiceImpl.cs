@@ -8,6 +8,7 @@ using NLog;
 using System;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace PelmeDor.Common.Service.Impl
@@ -63,7 +64,7 @@ namespace PelmeDor.Common.Service.Impl
                             string csvRow = csvRowFields[i];
                             if (csvRow != null && csvRow.Length > 0)
                             {
-                                string[] csvColumns = csvRow.Split(',');
+                                string[] csvColumns = SplitCsvRow(csvRow);
                                 if (csvColumns != null && csvColumns.Length > 0)
                                 {
                                     int csvColumnsLength = csvColumns.Length;
@@ -159,6 +160,22 @@ namespace PelmeDor.Common.Service.Impl
                 return jArray;
             }
             return null;
+        }
+
+        /// <summary>
+        /// Splits a row on the commas outside quotes; a quoted field loses its quotes and its
+        /// doubled quotes, as the exporters write them.
+        /// </summary>
+        internal static string[] SplitCsvRow(string row)
+        {
+            MatchCollection fields = Regex.Matches(row, "(?<=^|,)(?:\"(?<q>(?:[^\"]|\"\")*)\"(?=,|$)|(?<p>[^,]*))");
+            string[] columns = new string[fields.Count];
+            for (int i = 0; i < fields.Count; i++)
+            {
+                Group quoted = fields[i].Groups["q"];
+                columns[i] = quoted.Success ? quoted.Value.Replace("\"\"", "\"") : fields[i].Groups["p"].Value;
+            }
+            return columns;
         }
     }
 }

@@ -64,9 +64,8 @@ namespace PelmeDor.Common.Service.Impl
                             string csvRow = csvRowFields[i];
                             if (csvRow != null && csvRow.Length > 0)
                             {
-                                // A plain split with no quote handling, so a comma inside a field
-                                // breaks the row into extra columns.
-                                string[] csvColumns = csvRow.Split(',');
+                                // A quoted field keeps its commas.
+                                string[] csvColumns = ImportMCGSProModBusVariableServiceImpl.SplitCsvRow(csvRow);
                                 if (csvColumns != null && csvColumns.Length > 0)
                                 {
                                     int csvColumnsLength = csvColumns.Length;
