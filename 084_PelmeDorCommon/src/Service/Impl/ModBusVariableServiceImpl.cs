@@ -68,8 +68,11 @@ namespace PelmeDor.Common.Service.Impl
         {
             JToken variable = null;
             ModBusVariableEntity variableInfo = this.VariableDbContext.SelectByPrimaryKey(param);
-            // Throws for an unknown id, because FromObject cannot take null.
-            variable = JObject.FromObject(variableInfo);
+            // An unknown id returns null, because FromObject cannot take null.
+            if (variableInfo != null)
+            {
+                variable = JObject.FromObject(variableInfo);
+            }
             return variable;
         }
 
