@@ -323,6 +323,8 @@ namespace PelmeDor.P700.GUI
             {
                 ShieldEvent = true;
 
+                try
+                {
                 DataGridViewRow row = dataGridView.Rows[e.RowIndex];
                 JToken rowModelJToken = row.Tag as JToken;
                 if (rowModelJToken != null)
@@ -474,7 +476,7 @@ namespace PelmeDor.P700.GUI
 
                                             if (_upper > _limitUpper)
                                             {
-                                                lowerCell.Value = _lower.ToString();
+                                                lowerCell.Value = Math.Min(Math.Max(_lower, _limitLower), _limitUpper).ToString();
                                                 upperCell.Value = limitUpper;
                                             }
                                             else if (_upper < _limitLower)
@@ -517,6 +519,20 @@ namespace PelmeDor.P700.GUI
                                 }
                             }
                         }
+                    }
+                }
+
+                }
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                {
+                    // A limit that is no whole number in range is emptied, so that it takes back
+                    // the type's limit as an emptied cell does.
+                    log.Error(ex, "通道上下限不是有效整数");
+                    DataGridViewCell limitCell = dataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                    if (!string.IsNullOrEmpty(limitCell.Value as string))
+                    {
+                        ShieldEvent = false;
+                        limitCell.Value = "";
                     }
                 }
 

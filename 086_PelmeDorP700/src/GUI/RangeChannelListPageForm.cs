@@ -325,6 +325,8 @@ namespace PelmeDor.P700.GUI
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
+                try
+                {
                 DataGridViewRow dataGridViewRow = dataGridView.Rows[e.RowIndex];
                 JToken channelJToken = dataGridViewRow.Tag as JToken;
                 if (channelJToken != null)
@@ -482,7 +484,7 @@ namespace PelmeDor.P700.GUI
                                             // of -30 and -20 end as -10 and -10.
                                             if (iupper > ipreuper)
                                             {
-                                                lowerLimitCell.Value = ilower.ToString();
+                                                lowerLimitCell.Value = Math.Min(Math.Max(ilower, iprelower), ipreuper).ToString();
                                                 upperLimitCell.Value = preUperLimit;
                                             }
                                             else if (iupper < iprelower)
@@ -529,8 +531,21 @@ namespace PelmeDor.P700.GUI
                         }
                     }
                 }
-                // The guard is cleared only on this path. Any exception above, such as an
-                // int.Parse failure, leaves it set, and later edits and saves are then ignored.
+                }
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                {
+                    // A limit that is no whole number in range is emptied, so that it takes back
+                    // the type's limit as an emptied cell does.
+                    log.Error(ex, "通道上下限不是有效整数");
+                    DataGridViewCell limitCell = dataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex];
+                    if (!string.IsNullOrEmpty(limitCell.Value as string))
+                    {
+                        ShieldEvent = false;
+                        limitCell.Value = "";
+                    }
+                }
+                // The guard is cleared after the limits are checked, also when a limit is no
+                // valid integer.
                 ShieldEvent = false;
             }
         }

@@ -64,9 +64,9 @@ namespace Program.Tests.P700
 
         /// <summary>
         /// An AI730 added to the local IO from the catalogue, as its node's add dialog adds it; its range page, as its node's
-        /// Channels item opens it: a channel's range picked from its list takes that range's limits, a lower limit typed and
-        /// the upper one emptied (as Mono leaves it, "") takes back the range's upper bound, Save stores them, and the
-        /// compile writes them to truboot.xml.
+        /// Channels item opens it: a channel's range picked from its list takes that range's limits, a lower limit too large for
+        /// a whole number takes back the range's lower bound, a lower limit typed and the upper one emptied (as Mono leaves it,
+        /// "") takes back the range's upper bound, Save stores them, and the compile writes them to truboot.xml.
         /// </summary>
         [Fact]
         public void ARangePickedOnAnAI730sRangePageIsSavedAndCompiledToTruboot()
@@ -89,6 +89,8 @@ namespace Program.Tests.P700
                 ((ComboBox)grid.EditingControl).SelectedIndex = ranges.Rows.IndexOf(ranges.Select().Single(r => (string)r["Value"] == "1"));
                 grid.EndEdit();
                 Assert.Equal(new object[] { "0", "20", "mA" }, new[] { grid.Rows[1].Cells[3].Value, grid.Rows[1].Cells[4].Value, grid.Rows[1].Cells[5].Value });
+                grid.Rows[1].Cells[3].Value = "99999999999";
+                Assert.Equal("0", grid.Rows[1].Cells[3].Value);
                 grid.Rows[1].Cells[3].Value = "5";
                 grid.Rows[1].Cells[4].Value = "";
                 Assert.Equal(new object[] { "5", "20" }, new[] { grid.Rows[1].Cells[3].Value, grid.Rows[1].Cells[4].Value });
