@@ -70,6 +70,7 @@ namespace PelmeDor.Common.Observers.Impl{
 					String dataId = oldVariableJToken.Value<String>("DataId");
 					log.Debug("调用数据库模块获取DP通道");
 					JToken channelJToken = null;
+					bool lookupFailed = false;
 					ServerClient.CreateRequest(
 						"/DP/GetChannel",
 						dataId
@@ -78,9 +79,11 @@ namespace PelmeDor.Common.Observers.Impl{
 						channelJToken = variableObject as JToken;
 					}).Error(delegate(Exception ex){
 						log.Error(ex,"数据库模块未能成功获取DP通道");
+						lookupFailed = true;
 					}).Request();
+					Cancel = lookupFailed;
 					// With no matching channel nothing is updated, and the change still goes
-					// through.
+					// through; a failed lookup cancels it.
 					if(channelJToken != null){
 						// The variable and the channel get the same three fields, so that they
 						// stay in step.
@@ -117,6 +120,7 @@ namespace PelmeDor.Common.Observers.Impl{
 						}catch(Exception ex){
 							SqlSession.Rollback();
 							log.Error(ex);
+							Cancel = true;
 						}
 					}
 				}

@@ -98,16 +98,18 @@ namespace PelmeDor.P500.Observers.Impl {
             updateVariableBody["OPC"] = NewVariable.OPC;
             updateVariableBody["DefaultValue"] = NewVariable.InitialValue;
             updateVariableBody["Description"] = NewVariable.Comment;
-            // A failed update is only logged; Cancel stays false, so the caller still takes the
-            // change as accepted.
+            // A failed update is logged and sets Cancel, so the caller does not take the change.
+            bool updateFailed = false;
             ServerClient.CreateRequest("/Business/Observer/Channel/UpdateVariable", updateVariableBody)
                         .Success(_ => {
                             log.Debug("业务模块成功修改通道变量");
                         })
                         .Error(ex => {
                             log.Error(ex, "业务模块未能成功修改通道变量");
+                            updateFailed = true;
                         })
                         .Request();
+            Cancel |= updateFailed;
         }
     }
 }

@@ -99,9 +99,10 @@ namespace PelmeDor.P700.Observers.Impl
                     //调用扩展模块中的相关方法
                     string dataId = oldVariableJToken.Value<string>("DataId");
                     // The status record is looked up by the old variable's DataId; if it is
-                    // missing or the lookup fails, neither record is updated.
+                    // missing, neither record is updated; if the lookup fails, the edit is cancelled.
                     log.Debug("调用数据库模块获取通道状态变量");
                     JToken channelStatusJToken = null;
+                    bool lookupFailed = false;
                     ServerClient
                         .CreateRequest("/ChannelStatusVariable/GetVariable", dataId)
                         .Success(delegate (object variableObject)
@@ -112,8 +113,10 @@ namespace PelmeDor.P700.Observers.Impl
                         .Error((Exception ex) =>
                         {
                             log.Error(ex, "数据库模块未能成功获取通道状态变量");
+                            lookupFailed = true;
                         })
                         .Request();
+                    Cancel = lookupFailed;
 
                     // Only name, OPC flag and comment are copied; the deep clone keeps the
                     // caller's old token unchanged while the same three fields are set on both
@@ -171,9 +174,10 @@ namespace PelmeDor.P700.Observers.Impl
                         catch (Exception e)
                         {
                             SqlSession.Rollback();
-                            // The error is logged but Cancel stays false, so the caller still
-                            // applies the edit even though the stored records were rolled back.
+                            // The error is logged and Cancel is set, so a rolled-back write stops
+                            // the edit upstream.
                             log.Error(e);
+                            Cancel = true;
                         }
                     }
                 }

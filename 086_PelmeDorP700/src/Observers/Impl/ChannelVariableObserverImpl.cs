@@ -95,7 +95,8 @@ namespace PelmeDor.P700.Observers.Impl
                     log.Debug("调用数据库模块获取通道");
                     JToken channelJToken = null;
                     // The channel is found by the old variable's DataId; if it is not returned, no
-                    // update happens.
+                    // update happens; if the lookup fails, the edit is cancelled.
+                    bool lookupFailed = false;
                     ServerClient
                         .CreateRequest("/Channel/GetChannel", dataId)
                         .Success(delegate (object variableObject)
@@ -106,8 +107,10 @@ namespace PelmeDor.P700.Observers.Impl
                         .Error((Exception ex) =>
                         {
                             log.Error(ex, "数据库模块未能成功获取通道");
+                            lookupFailed = true;
                         })
                         .Request();
+                    Cancel = lookupFailed;
 
 
                     // The deep clone leaves the old token intact; only name, OPC flag and comment
@@ -162,8 +165,8 @@ namespace PelmeDor.P700.Observers.Impl
                         catch (Exception e)
                         {
                             SqlSession.Rollback();
-                            // Cancel is not set here, so a rolled-back write still lets the edit
-                            // proceed upstream.
+                            // Cancel is set here, so a rolled-back write stops the edit upstream.
+                            Cancel = true;
                             log.Error(e);
                         }
                     }
