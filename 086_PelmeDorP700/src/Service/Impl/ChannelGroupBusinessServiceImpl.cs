@@ -57,7 +57,6 @@ namespace PelmeDor.P700.Service.Impl
                 moduleParam["ParentName"] = parentName;
                 moduleParam["ParentDescription"] = parentDescription;
                 moduleParam["Module"] = moduleJToken;
-                SqlSession.BeginTransaction();
                 id = AddModule(moduleParam);
             }
             log.Debug("添加完成");
