@@ -239,14 +239,21 @@ namespace ValriNia.P500.GUI
                                 // Results come back on a worker thread, so the text boxes are
                                 // updated through BeginInvoke on the UI thread. On an error
                                 // nothing is updated and the old values stay.
-                                this.BeginInvoke(new MethodInvoker(() =>
+                                try
                                 {
-                                    updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
-                                    updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
-                                    // The file path is replaced with the one the service returns,
-                                    // not the one picked in the dialog.
-                                    updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
-                                }));
+                                    this.BeginInvoke(new MethodInvoker(() =>
+                                    {
+                                        updateHardwareVersionTB.Text = fileInfoJToken.Value<string>("HardwareVersion");
+                                        updateSoftwareVersionTB.Text = fileInfoJToken.Value<string>("SoftwareVersion");
+                                        // The file path is replaced with the one the service returns,
+                                        // not the one picked in the dialog.
+                                        updateFileTB.Text = fileInfoJToken.Value<string>("FilePath");
+                                    }));
+                                }
+                                catch (InvalidOperationException)
+                                {
+                                    // Closed while the file was analysed: no handle is left to fill.
+                                }
                             }
                         }).Start();
                     }
