@@ -119,10 +119,17 @@ namespace PelmeDor.Common.GUI
 							.Request();
 							// Close must run on the UI thread; it is reached after Request returns
 							// whether it succeeded or failed.
-							Invoke(new MethodInvoker(delegate
+							try
 							{
-								Close();
-							}));
+								Invoke(new MethodInvoker(delegate
+								{
+									Close();
+								}));
+							}
+							catch (InvalidOperationException)
+							{
+								// The user closed the form while the request was running.
+							}
 						}).Start();
 						log.Debug("事件完成");
 						return;

@@ -194,12 +194,19 @@ namespace PelmeDor.Common.GUI
                                 .Request();
 
                             //主界面执行关闭方法
-                            Invoke(new MethodInvoker(() => 
+                            try
                             {
-                                // Close has to run on the UI thread, so it is marshalled through
-                                // Invoke from the worker thread.
-                                Close();
-                            }));
+                                Invoke(new MethodInvoker(() => 
+                                {
+                                    // Close has to run on the UI thread, so it is marshalled through
+                                    // Invoke from the worker thread.
+                                    Close();
+                                }));
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                // The user closed the form while the request was running.
+                            }
                         }).Start();
                         log.Debug("事件完成");
                         return;
