@@ -743,6 +743,10 @@ namespace PelmeDor.P600
                 }
             }
             InstallIndex(contextJToken);
+            if (!File.Exists(installToken["DB"]?.Value<string>("To")))
+            {
+                goto failed;
+            }
             InstallVersion(contextJToken);
             failed:
             log.Debug("安装完成");

@@ -1375,6 +1375,10 @@ namespace ValriNia
             }
 
             InstallIndex(contextJToken);
+            if (!File.Exists(installToken!["DB"]?.Value<string>("To")))
+            {
+                goto EndLabel;
+            }
             InstallVersion(contextJToken);
 
             EndLabel:;

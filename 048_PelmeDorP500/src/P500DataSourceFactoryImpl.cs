@@ -626,6 +626,7 @@ namespace PelmeDor.P500
                 }
 
                 InstallIndex(contextJToken);
+                if (!File.Exists(installToken["DB"]?.Value<string>("To"))) break;
                 InstallVersion(contextJToken);
             } while (false);
 

@@ -702,9 +702,12 @@ namespace PelmeDor.P700
                 }
             }
 
-            // The database goes in before Version.ini, so a failed database copy leaves the old
-            // Version.ini and the next start tries the upgrade again.
+            // The database goes in before Version.ini, and Version.ini only when the database is in
+            // place, so a failed folder or database copy leaves the old Version.ini and the next
+            // start tries the upgrade again.
             InstallIndex(contextJToken);
+            if (!File.Exists(installJToken["DB"]?.Value<string>("To")))
+                goto label_return;
             InstallVersion(contextJToken);
 
             label_return:

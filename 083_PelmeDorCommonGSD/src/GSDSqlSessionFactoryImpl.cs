@@ -826,8 +826,8 @@ namespace PelmeDor.Common.GSD
             log.Debug( "安装完成" );
         }
         /// <summary>
-        /// Creates the project root, then the database and then Version.ini. A failed database copy
-        /// leaves Version.ini unwritten, so the next start reinstalls.
+        /// Creates the project root, then the database and then Version.ini, only when the database
+        /// file is in place, so after a failed folder or database copy the next start reinstalls.
         /// </summary>
         private void Install(JToken contextJToken)
         {
@@ -865,6 +865,12 @@ namespace PelmeDor.Common.GSD
                 }
 
                 InstallIndex( contextJToken );
+
+                string installedDBPath = installJToken[ "DB" ]?.Value<string>( "To" );
+                if( string.IsNullOrEmpty( installedDBPath ) || !System.IO.File.Exists( installedDBPath ) )
+                {
+                    break;
+                }
 
                 InstallVersion( contextJToken );
             } while( false );
