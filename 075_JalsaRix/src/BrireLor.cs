@@ -92,17 +92,6 @@ public Any BUFFER;
 				unsafe
 				{
 					IecStringEx* iecSource =  (IecStringEx*)SRC.pValue;
-					bool fm=false;
-
-					// fm is true when the requested buffer order differs from the host order.
-					// BUF_FORMAT set means the buffer is wanted in the opposite order from a
-					// little-endian host; on a big-endian host a swap happens when BUF_FORMAT is
-					// clear.
-					if(Eclr.Helper.IsLittleEndian() && BUF_FORMAT)
-						fm=true;
-					else if(!Eclr.Helper.IsLittleEndian() && (!BUF_FORMAT))
-						fm=true;
-
 					// cnt is a short, which is why BUF_CNT is limited to 32767 (status 10) before
 					// this point. A larger value would wrap when cast.
 					short cnt =(short)BUF_CNT;
@@ -150,22 +139,7 @@ public Any BUFFER;
 							STATUS=7;
 							return;	
 						}				
-						// The length header of the destination string is byte-swapped in place
-						// before the copy. currentLength is then overwritten with cnt in native
-						// order, and maximumLength is restored to its native value.
-						short maxLen = iecdest->maximumLength;
-						if(fm)
-						{
-							short x;
-							x= iecdest->currentLength;
-							// Swaps the two bytes of a 16-bit value. Example: 0x0050 becomes
-							// 0x5000.
-							iecdest->currentLength= (short)(x>>8 | x<<8);
-															
-							x =iecdest->maximumLength;
-							iecdest->maximumLength= (short)(x>>8 | x<<8);
-						}
-					
+						// The length header of the destination string stays in native order.
 						byte* sourceptr = iecSource->GetIecString();
 						byte* dstptr = iecdest->GetIecString();
 					
@@ -182,7 +156,6 @@ public Any BUFFER;
 						// BUF_CNT. Any zero padding beyond cnt therefore lies outside the string's
 						// current length.
 						iecdest->currentLength = cnt;
-						iecdest->maximumLength = maxLen;
 					}
 					
 					ERROR=false;

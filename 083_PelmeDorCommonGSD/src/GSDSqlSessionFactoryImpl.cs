@@ -866,8 +866,7 @@ namespace PelmeDor.Common.GSD
 
                 InstallIndex( contextJToken );
 
-                string installedDBPath = installJToken[ "DB" ]?.Value<string>( "To" );
-                if( string.IsNullOrEmpty( installedDBPath ) || !System.IO.File.Exists( installedDBPath ) )
+                if( !System.IO.File.Exists( installJToken[ "DB" ]?.Value<string>( "To" ) ) )
                 {
                     break;
                 }

@@ -433,7 +433,7 @@ namespace PelmeDor.Common.GSD.GUI
                             }
                             catch (Exception ex)
                             {
-                                log.Error(ex, "Could not show the GSD file list");
+                                log.Error(ex, "Could not install the GSD files");
                             }
 
                         }).Start();
@@ -532,7 +532,7 @@ namespace PelmeDor.Common.GSD.GUI
                             }
                             catch (Exception ex)
                             {
-                                log.Error(ex, "Could not show the GSD file list");
+                                log.Error(ex, "Could not delete the GSD files");
                             }
 
                         }).Start();
