@@ -43,12 +43,12 @@ namespace Mimevan.Tools.App.Local
         {
             // List<object>.Enumerator is a struct that implements IEnumerator<object>, so this
             // cast boxes it rather than failing.
-            return (IEnumerator<object>)__BeanList.GetEnumerator();
+            return __BeanList.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return (IEnumerator)__BeanList.GetEnumerator();
+            return __BeanList.GetEnumerator();
         }
 
         /// <summary>

@@ -192,7 +192,7 @@ namespace Mimevan.Tools.App.Local
             public AppPoolCacheEnumerator(List<object> param)
             {
                 __BeanList = param;
-                __Enumerator = (IEnumerator<object>)__BeanList.GetEnumerator();
+                __Enumerator = __BeanList.GetEnumerator();
             }
         }
     }

@@ -209,7 +209,7 @@ namespace Mimevan.Tools.Bus.Local
             public AppServiceCacheEnumerator(List<object> param)
             {
                 this.__BeanList = param;
-                this.__Enumerator = (IEnumerator<object>)this.__BeanList.GetEnumerator();
+                this.__Enumerator = this.__BeanList.GetEnumerator();
             }
         }
     }

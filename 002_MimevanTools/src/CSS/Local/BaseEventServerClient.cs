@@ -100,7 +100,7 @@ namespace Mimevan.Tools.CSS.Local
             // Requesters may finish on other threads, so list changes are serialised on lockObj.
             lock (lockObj)
             {
-                ServerClientList.Add(param as IDisposable);
+                ServerClientList.Add(param);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Mimevan.Tools.CSS.Local
             {
                 if (ServerClientList != null)
                 {
-                    ServerClientList.Remove(param as IDisposable);
+                    ServerClientList.Remove(param);
                 }
             }
         }
