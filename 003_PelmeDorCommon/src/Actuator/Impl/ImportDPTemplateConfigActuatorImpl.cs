@@ -34,7 +34,7 @@ namespace PelmeDor.Common.Actuator.Impl
             ITTInstance tti = new TTInstanceImpl();
             ITTUIWorker ttUIW = new TTUIWorkerImpl();
             // The dialog is built lazily by the task framework, not here.
-            ttUIW.OnCreateUI = () => (object)new ImportDPTemplateConfigAyncTaskPage();
+            ttUIW.OnCreateUI = () => new ImportDPTemplateConfigAyncTaskPage();
             tti.AddObject(ttUIW);
             ITTMainWorker ttmain = new TTMainWorkerImpl();
             tti.AddObject(ttmain);
