@@ -53,14 +53,14 @@ namespace PelmeDor.Common.GSD.Project.Actuator.Impl
                     log.Debug("调用业务模块删除GSD文件列表");
                     // The code reads fileJArray right after Request(), so it relies on the
                     // callbacks having finished by the time Request() returns.
-                    ServerClient.CreateRequest("/Business/Project/GSD/DeleteFileList", param).Success((Action<object>)((fileListObject) =>
+                    ServerClient.CreateRequest("/Business/Project/GSD/DeleteFileList", param).Success((fileListObject) =>
                         {
                             log.Debug("业务模块成功删除GSD文件列表");
                             fileJArray = fileListObject as JArray;
-                        })).Error((Action<Exception>)((ex) =>
+                        }).Error((ex) =>
                         {
                             log.Error(ex, "业务模块未能成功删除GSD文件列表");
-                        })).Request();
+                        }).Request();
                     LoggerGUI.LoggerGUI = null;
                     // Stopping the task closes the wait dialog.
                     instance.UpdateStatus("Stop");

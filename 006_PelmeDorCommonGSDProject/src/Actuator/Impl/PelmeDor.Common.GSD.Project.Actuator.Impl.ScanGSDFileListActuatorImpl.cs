@@ -52,14 +52,14 @@ namespace PelmeDor.Common.GSD.Project.Actuator.Impl
                     log.Debug("调用业务模块获取为使用的GSD文件列表");
                     // The result is read right after Request(), so the callbacks are expected to
                     // have finished by then.
-                    ServerClient.CreateRequest("/Business/Project/GSD/GetUnusedFileList", null).Success((Action<object>)((fileListObject) =>
+                    ServerClient.CreateRequest("/Business/Project/GSD/GetUnusedFileList", null).Success((fileListObject) =>
                         {
                             log.Debug("业务模块成功获取为使用的GSD文件列表");
                             fileJArray = fileListObject as JArray;
-                        })).Error((Action<Exception>)((ex) =>
+                        }).Error((ex) =>
                         {
                             log.Error(ex, "业务模块未能成功获取为使用的GSD文件列表");
-                        })).Request();
+                        }).Request();
                     LoggerGUI.LoggerGUI = null;
                     instance.UpdateStatus("Stop");
                 }
