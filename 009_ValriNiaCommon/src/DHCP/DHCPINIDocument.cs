@@ -336,7 +336,7 @@ namespace ValriNia.Common.DHCP
         {
             if (SectionList != null && SectionList.Count > 0) {
                 foreach (IINISection item in SectionList) {
-                    ((ICollection<IININode>)item).Clear();
+                    item.Clear();
                 }
             }
             // The name list is not cleared here, so Contains checks can still pass for removed

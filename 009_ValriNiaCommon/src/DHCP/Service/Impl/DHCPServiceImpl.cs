@@ -189,10 +189,10 @@ namespace ValriNia.Common.DHCP.Service.Impl
                         }
 
                         //3.修改配置内容
-                        ((ICollection<IININode>)listenOnSection).Clear(); //删除旧的设置
+                        listenOnSection.Clear(); //删除旧的设置
                         listenOnSection.Add(ipAddress);
                         //监听的IP地址
-                        ((ICollection<IININode>)rangeSetSection).Clear(); //删除旧的设置
+                        rangeSetSection.Clear(); //删除旧的设置
                         rangeSetSection.Add("DHCPRange", listenOnIpAddress + "-" + startDHCPRangeIpAddress);
                         // These values may be null when WMI did not supply a subnet mask.
                         rangeSetSection.Add("SubnetMask", ipSubnet);
@@ -303,7 +303,7 @@ namespace ValriNia.Common.DHCP.Service.Impl
                             iniDocument.Load(configFilePath);
                             listenOnSection = iniDocument["LISTEN_ON"];
                             if (listenOnSection != null) {
-                                if (((ICollection<IININode>)listenOnSection).Count > 0) {
+                                if (listenOnSection.Count > 0) {
                                     IININode listenOnNode = listenOnSection[0];
                                     if (listenOnNode != null) {
                                         // The LISTEN_ON entry holds a bare address with no value,
