@@ -465,12 +465,12 @@ public class GET_CHAR
         {
             byte * pTmp = IN.GetIecString();
             
-            tmpReturn = (Int16)pTmp[N-1];
+            tmpReturn = pTmp[N-1];
         }
         else 
         {
-                ErrorLog.SetError((UInt16)0x8000, (UInt16)19, (UInt16)Pcos.PcosDomain.GetHandle());
-                Pcos.PcosDomain.Abort((UInt16)9);
+                ErrorLog.SetError(0x8000, 19, Pcos.PcosDomain.GetHandle());
+                Pcos.PcosDomain.Abort(9);
         }
         
         return tmpReturn;
@@ -487,7 +487,7 @@ public class GET_CHAR
         {
             byte * pTmp = IN.GetIecString();
             
-            GET_CHAR = (Int16)pTmp[N-1];
+            GET_CHAR = pTmp[N-1];
             return true;
         }
         else
@@ -541,7 +541,7 @@ public class I_BIT_IN_BYTE
 
         // The shift is done in int and truncated back to a byte, so only bits 0 to 7 of the result
         // matter.
-        if (ENAB) ret = (Byte)((int)IN ^ (1 << BIT_NO));
+        if (ENAB) ret = (Byte)(IN ^ (1 << BIT_NO));
         
         return ret;
     }
@@ -629,8 +629,8 @@ public class PARITY_BYTE
         // The shift is done on uint before narrowing, so no sign bits enter the fold.
         byte foldedByte = (byte)((uint)IN1 >> 4);
         foldedByte = (byte)(foldedByte ^ IN1);
-        foldedByte = (byte)((int)foldedByte >>2 ^ foldedByte);
-        foldedByte = (byte)((int)foldedByte >>1 ^ foldedByte);
+        foldedByte = (byte)(foldedByte >>2 ^ foldedByte);
+        foldedByte = (byte)(foldedByte >>1 ^ foldedByte);
         if ((foldedByte & 1) == 0) tmpReturn = true;
         
         return tmpReturn;
@@ -678,9 +678,9 @@ public class PARITY_WORD
         ushort foldedWord = (ushort)(IN1 >> 8);
         foldedWord = (ushort)(foldedWord ^ IN1);
 
-        foldedWord = (ushort)((int)foldedWord >> 4 ^ foldedWord);
-        foldedWord = (ushort)((int)foldedWord >> 2 ^ foldedWord);
-        foldedWord = (ushort)((int)foldedWord >> 1 ^ foldedWord);
+        foldedWord = (ushort)(foldedWord >> 4 ^ foldedWord);
+        foldedWord = (ushort)(foldedWord >> 2 ^ foldedWord);
+        foldedWord = (ushort)(foldedWord >> 1 ^ foldedWord);
         if ((foldedWord & 1) == 0) tmpReturn = true;
         
         return tmpReturn;
@@ -700,7 +700,7 @@ public class R_BIT_IN_BYTE
 
         // ~ is applied in int, and the cast back to Byte keeps the low 8 bits of the mask, for
         // example 0xFF with BIT_NO 7 gives 0x7F.
-        if (ENAB) ret = (Byte)((int)IN & ~(1 << BIT_NO));
+        if (ENAB) ret = (Byte)(IN & ~(1 << BIT_NO));
         
         return ret;
     }
@@ -782,7 +782,7 @@ public class SET_LSB
     {
         // Replaces the low byte of DATA and keeps the high byte, for example LSB 0xAB with DATA
         // 0x1234 gives 0x12AB.
-        UInt16 dwReturn = ((UInt16)LSB);
+        UInt16 dwReturn = LSB;
         dwReturn = (UInt16)((UInt16)(DATA & 0xFF00) | dwReturn);
 
         return dwReturn;
@@ -800,7 +800,7 @@ public class SET_MSB
     {
         // Replaces the high byte of DATA and keeps the low byte, for example MSB 0xAB with DATA
         // 0x1234 gives 0xAB34.
-        UInt16 dwReturn = (UInt16)(MSB);
+        UInt16 dwReturn = MSB;
         dwReturn = 
             (UInt16)(
                 (UInt16)(dwReturn << 8) 
@@ -830,8 +830,8 @@ public class STRING_TO_BUFFER
 		Int16 returnValue = StringToBuffer(ref STR_IN, ref BUFFER, BUF_LEN, out errorID, out errorQ);
 		if (errorID != 0)
 		{
-			ErrorLog.SetError((UInt16)0x8000, (UInt16)19, (UInt16)Pcos.PcosDomain.GetHandle());
-			Pcos.PcosDomain.Abort((UInt16)9);
+			ErrorLog.SetError(0x8000, 19, Pcos.PcosDomain.GetHandle());
+			Pcos.PcosDomain.Abort(9);
 		}
 
 		return returnValue;
@@ -868,18 +868,18 @@ public class STRING_TO_BUFFER
 		{
 			// The check is against the current length, not the capacity, so with a 5-character
 			// string a BUF_LEN of 6 fails. A BUF_LEN of zero or below copies nothing.
-			if (BUF_LEN > (Int16)STR_IN.currentLength)
+			if (BUF_LEN > STR_IN.currentLength)
 			{
 				errorID = 19; //Internal Script Error
-				errorQ = (UInt16)0x8000;
+				errorQ = 0x8000;
 			}
 			else
 			{
 				byte *pTmp = STR_IN.GetIecString();
 
-				for (Int16 i = (Int16)0; i < BUF_LEN; i++)
+				for (Int16 i = 0; i < BUF_LEN; i++)
 				{
-					(pBuffer)[i] = (byte)(pTmp[i]);
+					(pBuffer)[i] = pTmp[i];
 				}
 			}
 		}//fixed
@@ -899,7 +899,7 @@ public class SWAP
     {
         // The shift is done in int and then narrowed, which drops the upper bits. For example,
         // 0x1234 gives 0x3412.
-        UInt16 word = (UInt16)( (((ushort)IN) >> 8) | (((ushort)IN) << 8));
+        UInt16 word = (UInt16)( (IN >> 8) | (IN << 8));
         return word;
     }
 }
@@ -915,7 +915,7 @@ public class S_BIT_IN_BYTE
     {
         Byte ret = IN; 
 
-        if (ENAB) ret = (Byte)((int)IN | 1 << BIT_NO);
+        if (ENAB) ret = (Byte)(IN | 1 << BIT_NO);
         
         return ret;
     }
