@@ -174,7 +174,7 @@ namespace PelmeDor.P600.GUI
                 form.Tag = Tag;
                 // This blocks until the modal edit form closes, so the browse page and the module
                 // list are refreshed after the update.
-                form.ShowDialog(this.GUIStack.Peek() as IWin32Window);
+                form.ShowDialog(this.GUIStack.Peek());
                 PageControl.RenderUI();
 
                 if (this.Parent != null)

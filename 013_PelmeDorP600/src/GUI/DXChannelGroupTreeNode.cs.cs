@@ -158,7 +158,7 @@ namespace PelmeDor.P600.GUI
                 form.Tag = tagToken;
                 // The dialog owner is whatever is on top of the GUI stack; if that is not an
                 // IWin32Window the dialog has no owner.
-                form.ShowDialog(this.GUIStack.Peek() as IWin32Window);
+                form.ShowDialog(this.GUIStack.Peek());
                 PageControl.RenderUI();
             }
             ShieldEvent = false;
