@@ -31,9 +31,9 @@ namespace PelmeDor.Common.Actuator.Impl {
 			// The UI is created through a factory callback, so the dialog is built only when the
 			// task asks for it.
 			uiWorker.OnCreateUI = () => new ExportMBSVariableAyncTaskPage ();
-			((ITTContainer) taskInstance).AddObject (uiWorker);
+			taskInstance.AddObject (uiWorker);
 			ITTMainWorker mainWorker = new TTMainWorkerImpl ();
-			((ITTContainer) taskInstance).AddObject (mainWorker);
+			taskInstance.AddObject (mainWorker);
 			// The task must be running before its lock is requested, since a stopped instance
 			// yields no lock.
 			taskInstance.Run ();

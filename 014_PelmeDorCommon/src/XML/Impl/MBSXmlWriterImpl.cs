@@ -21,7 +21,7 @@ namespace PelmeDor.Common.XML.Impl
         public XmlNode ToNode(XmlDocument doc,XmlNode parentNode, JToken mbsJToken)
         {
             // 插入节点
-            XmlNode mbsNode = (XmlNode)doc.CreateElement("MB_SLAVE");
+            XmlNode mbsNode = doc.CreateElement("MB_SLAVE");
 
             // id
             string modbusId = mbsJToken.Value<string>("Position");
