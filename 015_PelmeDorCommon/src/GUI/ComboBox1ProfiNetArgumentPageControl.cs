@@ -161,7 +161,7 @@ namespace PelmeDor.Common.GUI
             {
                 // Unlike the typed variant, the message here is shown as is, without the argument
                 // name.
-                MessageBox.Show(GUIStack.Peek() as IWin32Window, ValueNULLText, ErrorText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                MessageBox.Show(GUIStack.Peek(), ValueNULLText, ErrorText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 argumentResult = new JObject();
                 argumentResult["Check"] = false;
                 return argumentResult;

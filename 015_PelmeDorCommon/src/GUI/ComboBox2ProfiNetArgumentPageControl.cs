@@ -173,7 +173,7 @@ namespace PelmeDor.Common.GUI
                 // ValueNULLText is formatted with the argument name as {0}; ValueErrorText below
                 // takes the name as {0} and the typed value as {1}.
                 string messageText = string.Format(ValueNULLText, argumentName);
-                MessageBox.Show(GUIStack.Peek() as IWin32Window, messageText, ErrorText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                MessageBox.Show(GUIStack.Peek(), messageText, ErrorText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 argumentResult = new JObject();
                 argumentResult["Check"] = false;
                 return argumentResult;
@@ -202,7 +202,7 @@ namespace PelmeDor.Common.GUI
                     if (!check)
                     {
                         string messageText = string.Format(ValueErrorText, argumentName, valueString);
-                        MessageBox.Show(GUIStack.Peek() as IWin32Window, messageText, ErrorText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                        MessageBox.Show(GUIStack.Peek(), messageText, ErrorText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                         argumentResult = new JObject();
                         argumentResult["Check"] = false;
                         return argumentResult;

@@ -77,7 +77,7 @@ namespace PelmeDor.Common.GUI
                     {
                         IAppUI? ui = node as IAppUI;
                         if (ui != null)
-                            ((IAppUI)ui).CloseUI();
+                            ui.CloseUI();
                     }
                 }
                 this.Nodes.Clear();
@@ -132,7 +132,7 @@ namespace PelmeDor.Common.GUI
                     {
                         IAppUI? ui = node as IAppUI;
                         if (ui != null)
-                            ((IAppUI)ui).CloseUI();
+                            ui.CloseUI();
                     }
                 }
                 this.Nodes.Clear();

@@ -59,7 +59,7 @@ namespace PelmeDor.Common.GUI
                     {
                         IAppUI? ui = node as IAppUI;
                         if (ui != null)
-                            ((IAppUI)ui).CloseUI();
+                            ui.CloseUI();
                     }
                 }
                 this.Nodes.Clear();

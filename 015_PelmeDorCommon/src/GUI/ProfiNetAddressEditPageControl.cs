@@ -255,8 +255,8 @@ namespace PelmeDor.Common.GUI
             // 
             // startAddressTB
             // 
-            this.startAddressTB.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.startAddressTB.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.startAddressTB.Location = new System.Drawing.Point(3, 6);
             this.startAddressTB.Name = "startAddressTB";
             this.startAddressTB.ReadOnly = true;
@@ -276,8 +276,8 @@ namespace PelmeDor.Common.GUI
             // 
             // endAddressTB
             // 
-            this.endAddressTB.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.endAddressTB.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.endAddressTB.Location = new System.Drawing.Point(3, 6);
             this.endAddressTB.Name = "endAddressTB";
             this.endAddressTB.ReadOnly = true;

@@ -41,7 +41,7 @@ namespace PelmeDor.Common.GUI
                     {
                         appUI = childNode as IAppUI;
                         if (appUI != null)
-                            ((IAppUICloser)appUI).CloseUI();
+                            appUI.CloseUI();
                     }
                 }
                 Nodes.Clear();
@@ -288,7 +288,7 @@ namespace PelmeDor.Common.GUI
                     {
                         IAppUI appUI = childNode as IAppUI;
                         if (appUI != null)
-                            ((IAppUICloser)appUI).CloseUI();
+                            appUI.CloseUI();
                     }
                 }
                 Nodes.Clear();
@@ -418,7 +418,7 @@ namespace PelmeDor.Common.GUI
                 PageControl.RenderUI();
                 PageControl.Dock = DockStyle.Fill;
                 // 然后推到前台去
-                BaseTRExplorer baseExplorer = (BaseTRExplorer)AppSession.GetAppBean("BaseTRExplorer")
+                BaseTRExplorer baseExplorer = AppSession.GetAppBean("BaseTRExplorer")
                     .GetValue<BaseTRExplorer>();
                 baseExplorer.ShowControl(PageControl);
             }

@@ -130,7 +130,7 @@ namespace PelmeDor.Common.GUI
                     IAppUI childAppUI = childTreeNode as IAppUI;
                     if (childAppUI != null)
                     {
-                        ((IAppUICloser)childAppUI).CloseUI();
+                        childAppUI.CloseUI();
                     }
                 }
                 this.Nodes.Clear();
@@ -369,7 +369,7 @@ namespace PelmeDor.Common.GUI
                     IAppUI childAppUI = childTreeNode as IAppUI;
                     if (childAppUI != null)
                     {
-                        ((IAppUICloser)childAppUI).CloseUI();
+                        childAppUI.CloseUI();
                     }
                 }
                 this.Nodes.Clear();

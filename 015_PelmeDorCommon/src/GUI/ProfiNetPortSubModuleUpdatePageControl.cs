@@ -61,7 +61,7 @@ namespace PelmeDor.Common.GUI
             {
                 string errorMsg = LanguageHelper.Translate("${ProfiNet.MessageType.Error}");
                 string positionNULL = LanguageHelper.Translate("${ProfiNet.GUI.Port.Sub.Module.PositionNULL}");
-                MessageBox.Show((IWin32Window)GUIStack.Peek(), positionNULL, errorMsg, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(GUIStack.Peek(), positionNULL, errorMsg, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return resultObject;
             }
 

@@ -280,7 +280,7 @@ namespace PelmeDor.Common.GUI
                     
                     // By the time this runs the node may already have been removed from the tree;
                     // with no parent there is nothing to refresh.
-                    TreeNode parentNode = this.Parent as TreeNode;
+                    TreeNode parentNode = Parent;
                     if (parentNode == null) return;
 
                     if (parentNode is IProfiNetSubModuleHubTreeNode)

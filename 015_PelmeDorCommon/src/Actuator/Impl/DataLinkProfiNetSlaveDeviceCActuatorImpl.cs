@@ -38,10 +38,10 @@ namespace PelmeDor.Common.Actuator.Impl
             var taskInstance = new TTInstanceImpl();
             var taskUIWorker = new TTUIWorkerImpl();
 
-            taskUIWorker.OnCreateUI = (Func<object>)(() =>
+            taskUIWorker.OnCreateUI = () =>
             {
                 return new ProfiNetSlaveDeviceAddTaskPage();
-            });
+            };
             taskInstance.AddObject(taskUIWorker);
 
             var taskMainWorker = new TTMainWorkerImpl();

@@ -34,10 +34,10 @@ namespace PelmeDor.Common.Actuator.Impl
             var taskInstance = new TTInstanceImpl();
             var taskUIWorker = new TTUIWorkerImpl();
 
-            taskUIWorker.OnCreateUI = (Func<object>)(() =>
+            taskUIWorker.OnCreateUI = () =>
             {
                 return new ProfiNetSubModuleAddTaskPage();
-            });
+            };
             taskInstance.AddObject(taskUIWorker);
 
             var taskMainWorker = new TTMainWorkerImpl();

@@ -31,10 +31,10 @@ namespace PelmeDor.Common.Actuator.Impl
             var taskInstance = new TTInstanceImpl();
             var taskUIWorker = new TTUIWorkerImpl();
 
-            taskUIWorker.OnCreateUI = (Func<object>)(() =>
+            taskUIWorker.OnCreateUI = () =>
             {
                 return new ProfiNetSubModuleDeleteTaskPage();
-            });
+            };
             taskInstance.AddObject(taskUIWorker);
 
             var taskMainWorker = new TTMainWorkerImpl();
