@@ -446,7 +446,7 @@ namespace JalsaRix {
 				temp = MX;
 			}
 
-			return (short)temp;
+			return temp;
 		}
 		
 		[return: RETURN("BOOL")]
@@ -454,7 +454,7 @@ namespace JalsaRix {
 		[VAR_INPUT("INT")] short MN,
 		[VAR_INPUT("INT")] short IN,
 		[VAR_INPUT("INT")] short MX) {
-			LIMIT = (short)__Process(MN, IN, MX);
+			LIMIT = __Process(MN, IN, MX);
 			return (MN < MX);
 		}
 	}
@@ -529,7 +529,7 @@ namespace JalsaRix {
 				temp = MX;
 			}
 
-			return (sbyte)temp;
+			return temp;
 		}
 
 		[return: RETURN("BOOL")]
@@ -619,12 +619,12 @@ namespace JalsaRix {
 						// maximumLength plus one byte.
 						st_LIMIT_STRING[ MN.currentLength ] = 0; // set terminating 0
 					} else {
-						errorQ = (ushort)32768;
-						errorID = (ushort)19;
+						errorQ = 32768;
+						errorID = 19;
 					}
 				} else {
-					errorQ = (ushort)32768;
-					errorID = (ushort)18;
+					errorQ = 32768;
+					errorID = 18;
 				}
 			} else {
 				if (IN.currentLength <= LIMIT_STRING.maximumLength) {
@@ -633,12 +633,12 @@ namespace JalsaRix {
 						Helper.Copy( st_LIMIT_STRING, st_IN, (uint)(IN.currentLength) );
 						st_LIMIT_STRING[ IN.currentLength ] = 0; // set terminating 0
 					} else {
-						errorQ = (ushort)32768;
-						errorID = (ushort)19;
+						errorQ = 32768;
+						errorID = 19;
 					}
 				} else {
-					errorQ = (ushort)32768;
-					errorID = (ushort)18;
+					errorQ = 32768;
+					errorID = 18;
 				}
 			}
 			// This runs even after a length error in the first branch. By then the output may
@@ -651,12 +651,12 @@ namespace JalsaRix {
 						Helper.Copy( st_LIMIT_STRING, st_MX, (uint)(MX.currentLength) );
 						st_LIMIT_STRING[ MX.currentLength ] = 0; // set terminating 0
 					} else {
-						errorQ = (ushort)32768;
-						errorID = (ushort)19;
+						errorQ = 32768;
+						errorID = 19;
 					}
 				} else {
-					errorQ = (ushort)32768;
-					errorID = (ushort)18;
+					errorQ = 32768;
+					errorID = 18;
 				}
 			}
 			

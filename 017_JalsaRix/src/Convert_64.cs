@@ -163,10 +163,10 @@ namespace JalsaRix {
     [FUNCTION("REAL", IsInline = true)]
     public static class ULINT_TO_REAL {
         public static float __Process([VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {      
-            return (float)IN;
+            return IN;
         }
         public static bool __Process_ENO(out float OUT, [VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {
-            OUT = (float)IN;
+            OUT = IN;
             // The status is true only up to 2^24 (16777216). Above that, the value may no longer
             // be exact, even though OUT is still set.
             return (IN > 16777216) ? false : true;
@@ -215,10 +215,10 @@ namespace JalsaRix {
     [FUNCTION("LWORD", IsInline = true)]
     public static class ULINT_TO_LWORD {
         public static ulong __Process([VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {      
-            return (ulong)IN;
+            return IN;
         }
         public static bool __Process_ENO(out ulong OUT, [VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {
-            OUT = (ulong)IN;
+            OUT = IN;
             return true;
         }
     }
@@ -231,10 +231,10 @@ namespace JalsaRix {
     [FUNCTION("LREAL", IsInline = true)]
     public static class ULINT_TO_LREAL {
         public static double __Process([VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {      
-            return (double)IN;
+            return IN;
         }
         public static bool __Process_ENO(out double OUT, [VAR_INPUT("ULINT"), NameVisible(false)] ulong IN) {
-            OUT = (double)IN;
+            OUT = IN;
             return true;
         }
     }

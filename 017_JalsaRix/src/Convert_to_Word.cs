@@ -27,10 +27,10 @@ namespace JalsaRix {
     [FUNCTION("WORD", IsInline = true)]
     public static class UINT_TO_WORD {
         public static ushort __Process([VAR_INPUT("UINT"), NameVisible(false)] ushort IN) {      
-            return (ushort)IN;
+            return IN;
         }
         public static bool __Process_ENO(out ushort OUT, [VAR_INPUT("UINT"), NameVisible(false)] ushort IN) {
-            OUT = (ushort)IN;
+            OUT = IN;
             return true;
         }
     }

@@ -76,20 +76,20 @@ namespace JalsaRix
             // done. If either does not fit, error 23 is set.
             if (!FWUtils.CheckAnyIntLimited(ref L, out len)
                 || !FWUtils.CheckAnyIntLimited(ref P, out pos)) {
-                errorQ = (UInt16) 0x8000;
-                errorID = (UInt16) 23;
+                errorQ = 0x8000;
+                errorID = 23;
             } else if ((outLen = (Int16) (IN.currentLength - len)) > DELETE.maximumLength) {
-				errorQ = (UInt16) 0x8000;
-                errorID = (UInt16) 18; // String overflow
+				errorQ = 0x8000;
+                errorID = 18; // String overflow
             } else if (IN.currentLength < len + pos - 1) {
-                errorQ = (UInt16) 0x8000;
-                errorID = (UInt16) 19; // Array boundary exceeded
+                errorQ = 0x8000;
+                errorID = 19; // Array boundary exceeded
             } else if (pos <= 0) {
-                errorQ = (UInt16) 0x8000;
-                errorID = (UInt16) 20; // Illeagal index
+                errorQ = 0x8000;
+                errorID = 20; // Illeagal index
             } else if (len < 0) {
-                errorQ = (UInt16) 0x8000;
-                errorID = (UInt16) 20; // Illeagal index                                
+                errorQ = 0x8000;
+                errorID = 20; // Illeagal index                                
             } else {
                 // copy in to out with the stuff deleted
                 Delete (IN.GetIecString(), delePtr, len, pos, IN.currentLength, outLen);
@@ -101,7 +101,7 @@ namespace JalsaRix
             if (errorID != 0) {
                 // no output string, out of mercy
                 DELETE.currentLength = 0;
-                *delePtr = (byte) 0;
+                *delePtr = 0;
             }
 		}
 
@@ -129,7 +129,7 @@ namespace JalsaRix
             
             // The terminator is written at outStrLen, so the output stays zero-terminated at its
             // new length.
-            pOutStr[outStrLen] = (byte)0;
+            pOutStr[outStrLen] = 0;
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace JalsaRix
             if (!retval) {
                 // no output string, out of mercy
                 DELETE.currentLength = 0;
-                *delePtr = (byte) 0;
+                *delePtr = 0;
             }
 
             return retval;
@@ -204,7 +204,7 @@ namespace JalsaRix
             if (!retval) {
                 // no output string, out of mercy
                 DELETE.currentLength = 0;
-                *delePtr = (byte) 0;
+                *delePtr = 0;
             }
 
             return retval;
@@ -243,7 +243,7 @@ namespace JalsaRix
             if (!retval) {
                 // no output string, out of mercy
                 DELETE.currentLength = 0;
-                *delePtr = (byte) 0;
+                *delePtr = 0;
             }
 
             return retval;

@@ -47,7 +47,7 @@ namespace JalsaRix
                 for (int j = 0; nIN > 0; j += 4)
                 {
                     // Example: 305 becomes 0x305.
-                    OUT = OUT | (ulong)((nIN % 10) << j);
+                    OUT = OUT | (nIN % 10) << j;
                     nIN /= 10;
                 }
             }

@@ -123,7 +123,7 @@ namespace JalsaRix
       /// </summary>
       public static Int32 __Process([VAR_INPUT("DINT", true), NameVisible(false)] Int32 IN1, [VAR_INPUT("DINT", true), NameVisible(false)] Int32 IN2)
       {
-         return (Int32)(IN1 / IN2);
+         return IN1 / IN2;
       }
 
       public static bool __Process_ENO(out Int32 DIV, [VAR_INPUT("DINT", true), NameVisible(false)] Int32 IN1, [VAR_INPUT("DINT", true), NameVisible(false)] Int32 IN2)
@@ -134,7 +134,7 @@ namespace JalsaRix
             return false;
          }
 
-         DIV = (Int32)(IN1 / IN2);
+         DIV = IN1 / IN2;
          return true;
       }
 

@@ -48,7 +48,7 @@ namespace JalsaRix
 
       public static UInt32 __Process([VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("USINT", true), NameVisible(false)] byte IN2)
       {
-         return (UInt32)(IN1 / IN2);
+         return IN1 / IN2;
       }
 
       public static bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("USINT", true), NameVisible(false)] byte IN2)
@@ -59,7 +59,7 @@ namespace JalsaRix
             return false;
          }
 
-         DIV = (UInt32)(IN1 / IN2);
+         DIV = IN1 / IN2;
 
          return true;
       }
@@ -91,7 +91,7 @@ namespace JalsaRix
 
       public static UInt32 __Process([VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("UINT", true), NameVisible(false)] UInt16 IN2)
       {
-         return (UInt32)(IN1 / IN2);
+         return IN1 / IN2;
       }
 
       public static bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("UINT", true), NameVisible(false)] UInt16 IN2)
@@ -134,7 +134,7 @@ namespace JalsaRix
 
       public static UInt32 __Process([VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("UDINT", true), NameVisible(false)] UInt32 IN2)
       {
-         return (UInt32)(IN1 / IN2);
+         return IN1 / IN2;
       }
 
       public static bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("UDINT", true), NameVisible(false)] UInt32 IN2)
@@ -154,7 +154,7 @@ namespace JalsaRix
       {
          // The explicit Int64 widening keeps IN1 non-negative before it meets a signed 64-bit
          // divisor.
-         return (UInt32)((Int64)IN1 / IN2);
+         return (UInt32)(IN1 / IN2);
       }
 
       public static bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("LINT", true), NameVisible(false)] Int64 IN2)
@@ -165,7 +165,7 @@ namespace JalsaRix
             return false;
          }
 
-         DIV = (UInt32)((Int64)IN1 / IN2);
+         DIV = (UInt32)(IN1 / IN2);
 
          if (IN2 < 0)
          {

@@ -45,7 +45,7 @@ namespace JalsaRix
 
       public static UInt32 __Process([VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("USINT", true), NameVisible(false)] byte IN2)
       {
-         return (UInt32)(IN1 / IN2);
+         return IN1 / IN2;
       }
 
       public static bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("USINT", true), NameVisible(false)] byte IN2)
@@ -56,7 +56,7 @@ namespace JalsaRix
             return false;
          }
 
-         DIV = (UInt32)(IN1 / IN2);
+         DIV = IN1 / IN2;
 
          return true;
       }
@@ -86,7 +86,7 @@ namespace JalsaRix
 
       public static UInt32 __Process([VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("UINT", true), NameVisible(false)] UInt16 IN2)
       {
-         return (UInt32)(IN1 / IN2);
+         return IN1 / IN2;
       }
 
       public static bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("UINT", true), NameVisible(false)] UInt16 IN2)
@@ -97,7 +97,7 @@ namespace JalsaRix
             return false;
          }
 
-         DIV = (UInt32)(IN1 / IN2);
+         DIV = IN1 / IN2;
 
          return true;
       }
@@ -127,7 +127,7 @@ namespace JalsaRix
 
       public static UInt32 __Process([VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("UDINT", true), NameVisible(false)] UInt32 IN2)
       {
-         return (UInt32)(IN1 / IN2);
+         return IN1 / IN2;
       }
 
       public static bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("UDINT", true), NameVisible(false)] UInt32 IN2)
@@ -145,7 +145,7 @@ namespace JalsaRix
 
       public static UInt32 __Process([VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("LINT", true), NameVisible(false)] Int64 IN2)
       {
-         return (UInt32)((Int64)IN1 / IN2);
+         return (UInt32)(IN1 / IN2);
       }
 
       /// <summary>
@@ -160,7 +160,7 @@ namespace JalsaRix
             return false;
          }
 
-         DIV = (UInt32)((Int64)IN1 / IN2);
+         DIV = (UInt32)(IN1 / IN2);
 
          if (IN2 < 0)
          {
@@ -174,7 +174,7 @@ namespace JalsaRix
       {
          // A float keeps only 24 bits of precision, so a large IN1 is rounded before the division.
          // The cast of an out-of-range or NaN float to UInt32 is unspecified in C#.
-         return (UInt32)((Single)IN1 / IN2);
+         return (UInt32)(IN1 / IN2);
       }
 
       public static unsafe bool __Process_ENO(out UInt32 DIV, [VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("REAL", true), NameVisible(false)] Single IN2)
@@ -189,10 +189,10 @@ namespace JalsaRix
 
          // The result is computed and stored before IN2 is validated, so OUT holds the cast value
          // even when false is returned.
-         DIV = (UInt32)((Single)IN1 / IN2);
+         DIV = (UInt32)(IN1 / IN2);
 
          // A negative divisor or a quotient beyond the TIME range cannot be represented.
-         if (IN2 < 0 || (Double)((Single)IN1 / IN2) > UInt32.MaxValue)
+         if (IN2 < 0 || (Double)(IN1 / IN2) > UInt32.MaxValue)
          {
             return false;
          }

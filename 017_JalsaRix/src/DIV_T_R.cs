@@ -19,7 +19,7 @@ namespace JalsaRix
         public static UInt32 __Process([VAR_INPUT("TIME"), NameVisible(false)] UInt32 IN1, [VAR_INPUT("REAL", true), NameVisible(false)] Single IN2)
         {
             // The division is done in single precision, then cast back to the unsigned TIME value.
-            return (UInt32)((Single)IN1 / IN2);
+            return (UInt32)(IN1 / IN2);
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace JalsaRix
 				return false;
 				}           
 
-			Single quot = (Single)IN1 / IN2;
+			Single quot = IN1 / IN2;
 			DIV = (UInt32)quot;
 
 			// A quotient beyond the TIME range cannot be represented and is reported as a failure.

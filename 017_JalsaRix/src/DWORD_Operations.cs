@@ -125,12 +125,12 @@ namespace JalsaRix
       // UDINT/Real exception bits.!!!
       public static Single __Process([VAR_INPUT("DWORD"), NameVisible(false)] UInt32 IN)
       {
-         return (Single)IN;
+         return IN;
       }
 
       public static bool __Process_ENO(out Single OUT, [VAR_INPUT("DWORD"), NameVisible(false)] UInt32 IN)
       {
-         OUT = (Single)IN;
+         OUT = IN;
          // The test is strictly greater than, so 2^24 itself is accepted.
          if (IN > 0x01000000)
             return false;

@@ -29,7 +29,7 @@ namespace JalsaRix
                 IN >>= 4;
             }
             if (HELP <= int.MaxValue)
-                OUT = (long)HELP;
+                OUT = HELP;
             return OUT;
         }
 
@@ -60,7 +60,7 @@ namespace JalsaRix
             }
             if (bReturn == true)
             {
-                OUT = (long)HELP;
+                OUT = HELP;
             }
             return bReturn;
         }

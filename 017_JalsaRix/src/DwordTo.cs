@@ -15,7 +15,7 @@ namespace JalsaRix
         }
         public static System.Boolean __Process_ENO(out UInt32 OUT,[Iec61131Lib.NameVisible(false)][Iec61131Lib.VAR_INPUT("DWORD")] UInt32 IN)
         {
-            OUT = (UInt32)(IN);
+            OUT = IN;
             // Every DWORD value fits in UDINT, so ENO is always true.
             return true;
         }
@@ -46,7 +46,7 @@ namespace JalsaRix
         }
         public static System.Boolean __Process_ENO(out UInt64 OUT, [Iec61131Lib.NameVisible(false)][Iec61131Lib.VAR_INPUT("DWORD")] UInt32 IN)
         {
-            OUT = (UInt64)(IN);
+            OUT = IN;
             // Zero-extending 32 bits into 64 cannot lose data, so ENO is always true.
             return true;
         }

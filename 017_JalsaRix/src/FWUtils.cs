@@ -1665,7 +1665,7 @@ namespace JalsaRix
                 // base 16.
                 if (*pStr >= 'a' && *pStr <= 'z')
                 {
-                    tmp = (byte) (*pStr + (byte) 65 - (byte) 97);
+                    tmp = (byte) (*pStr + 65 - 97);
                 }
                 else
                 {
@@ -1676,11 +1676,11 @@ namespace JalsaRix
                 {
                     if (tmp >= '0' && tmp <= '9')
                     {
-                        tmp -= (byte) 48;
+                        tmp -= 48;
                     }
                     else if ((tmp >= 'A') && (tmp <= 'F'))
                     {
-                        tmp -= (byte) 55;
+                        tmp -= 55;
                     }
                     else
                     {
@@ -1791,7 +1791,7 @@ namespace JalsaRix
             {
                 if (*pStr >= 'a' && *pStr <= 'z')
                 {
-                    tmp = (byte) (*pStr + (byte) 65 - (byte) 97);
+                    tmp = (byte) (*pStr + 65 - 97);
                 }
                 else
                 {
@@ -1801,11 +1801,11 @@ namespace JalsaRix
                 {
                     if (tmp >= '0' && tmp <= '9')
                     {
-                        tmp -= (byte) 48;
+                        tmp -= 48;
                     }
                     else if ((tmp >= 'A') && (tmp <= 'F'))
                     {
-                        tmp -= (byte) 55;
+                        tmp -= 55;
                     }
                     else
                     {
@@ -1817,7 +1817,7 @@ namespace JalsaRix
                         ++safety;
                         if ((res < comp_val) || ((res == comp_val) && (tmp <= comp_adj)))
                         {
-                            res = (UInt64) (res * baseNo + tmp);
+                            res = res * baseNo + tmp;
                         }
                         else
                         {
@@ -2012,7 +2012,7 @@ namespace JalsaRix
                     *pInternalFormatStr = 0;
                     // Number of bytes consumed from the user format, from '%' up to and including
                     // the conversion character; "%5lu" gives 4.
-                    userFormatStrLen = (int)(((long)((byte*)pUserFormat)-(long)((byte*)pUserFormatStr))/sizeof(byte));
+                    userFormatStrLen = (int)(((long)pUserFormat-(long)pUserFormatStr)/sizeof(byte));
 
                     if (dataType == IecType.BYTE)
                     {

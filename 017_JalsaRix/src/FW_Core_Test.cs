@@ -330,7 +330,7 @@ namespace JalsaRix {
                 b3 *= 10;
                 IN >>= 4;
             }
-            num = (int)b;
+            num = b;
             result = num;
             return result;
         }
@@ -358,7 +358,7 @@ namespace JalsaRix {
             }
             flag2 = flag;
             if (flag2) {
-                OUT = (int)b;
+                OUT = b;
             }
             return flag;
         }
@@ -509,19 +509,19 @@ namespace JalsaRix {
                 result = false;
             } else {
                 // A terminating zero is placed at index len1+len2, one past the last character.
-                iecString3[(int)(currentLength + currentLength2)] = 0;
+                iecString3[currentLength + currentLength2] = 0;
                 // IN2 is copied first, to offsets starting at len1, and then IN1 is copied to the
                 // front. If CONCAT shares its buffer with IN1, IN1's characters still sit at their
                 // own indices when they are read, because the IN2 copy only writes at or beyond
                 // len1.
                 num2 = (short)(currentLength2 - 1);
                 while (num2 >= 0) {
-                    iecString3[(int)(currentLength + num2)] = iecString2[(int)num2];
+                    iecString3[currentLength + num2] = iecString2[num2];
                     num2 --;
                 }
                 num2 = (short)(currentLength - 1);
                 while (num2 >= 0) {
-                    iecString3[(int)num2] = iecString[(int)num2];
+                    iecString3[num2] = iecString[num2];
                     num2 --;
                 }
                 // The length is updated only after both copies are done.
@@ -641,8 +641,8 @@ namespace JalsaRix {
         /// the low 32 bits either way.
         /// </summary>
         public static bool __Process_ENO(out uint ADD, [System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN1, [System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN2) {
-            ulong num = (ulong)IN1;
-            num += (ulong)IN2;
+            ulong num = IN1;
+            num += IN2;
             ADD = (uint)num;
             ulong lowerRange = 2147483647UL;
             uint upperRange = 2147483648U;
@@ -679,8 +679,8 @@ namespace JalsaRix {
         public static bool __Process_ENO(out byte ADD, [System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN1, [System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN2) {
             // The sum is widened to uint so that the true value can be compared with 255, while
             // ADD keeps the wrapped byte.
-            uint num = (uint)IN1;
-            num += (uint)IN2;
+            uint num = IN1;
+            num += IN2;
             ADD = (byte)num;
             return num <= 255U;
         }
@@ -692,8 +692,8 @@ namespace JalsaRix {
         public static bool __Process_ENO(out sbyte ADD, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN1, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN2) {
             // The sum is computed in int. ENO is false when it leaves -128..127. For example, 100
             // + 100 gives 200, so ADD is -56 and ENO false.
-            int num = (int)IN1;
-            num += (int)IN2;
+            int num = IN1;
+            num += IN2;
             ADD = (sbyte)num;
             return num <= 127 && num >= -128;
         }
@@ -704,8 +704,8 @@ namespace JalsaRix {
 
         public static bool __Process_ENO(out ushort ADD, [System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN1, [System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN2) {
             // Same scheme for UINT: the wide sum is checked against 65535.
-            uint num = (uint)IN1;
-            num += (uint)IN2;
+            uint num = IN1;
+            num += IN2;
             ADD = (ushort)num;
             return num <= 65535U;
         }
@@ -716,8 +716,8 @@ namespace JalsaRix {
 
         public static bool __Process_ENO(out short ADD, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN1, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN2) {
             // Same scheme for INT: the wide sum is checked against -32768..32767.
-            int num = (int)IN1;
-            num += (int)IN2;
+            int num = IN1;
+            num += IN2;
             ADD = (short)num;
             return num <= 32767 && num >= -32768;
         }

@@ -178,7 +178,7 @@ namespace JalsaRix
                             }
                             else
                             {
-                                Insert(sOUT, IN1.GetIecString(), sIN2, (short)pos, IN1.currentLength, IN2.currentLength, len);
+                                Insert(sOUT, IN1.GetIecString(), sIN2, pos, IN1.currentLength, IN2.currentLength, len);
                                 // The length is set only after all bytes and the terminator are
                                 // written.
                                 INSERT.currentLength = len;
@@ -448,9 +448,9 @@ namespace JalsaRix
                 {
                     // One decimal digit per 4-bit nibble, lowest digit first. 1205 becomes 5, 0,
                     // 2, 1 at shifts 0, 4, 8, 12, giving 16#1205.
-                    OUT = ((uint)((OUT 
-                                    | ((loW % 10) << i))));
-                    loW = ((uint)((loW / 10)));
+                    OUT = (OUT 
+                                    | ((loW % 10) << i));
+                    loW = (loW / 10);
                     i = ((sbyte)((i + 4)));
                 }
             }
@@ -477,9 +477,9 @@ namespace JalsaRix
                 // Reihenfolge des Loops beachten
                 while ((loW > 0))
                 {
-                    OUT = ((uint)((OUT 
-                                    | ((loW % 10) << i))));
-                    loW = ((uint)((loW / 10)));
+                    OUT = (OUT 
+                                    | ((loW % 10) << i));
+                    loW = (loW / 10);
                     i = ((sbyte)((i + 4)));
                 }
             }
@@ -502,14 +502,14 @@ namespace JalsaRix
         public static unsafe void __Process(ref System.Iec61131Lib.IecStringEx INT_TO_STRING, [System.Iec61131Lib.VAR_INPUT("INT")] short IN, [System.Iec61131Lib.VAR_INPUT("STRING", true)] ref System.Iec61131Lib.IecStringEx FORMAT)
         {
             short value = IN;
-            FWUtils.ValueToString(ref INT_TO_STRING, FWUtils.IecType.INT, ref FORMAT, ((void*)(&value)));
+            FWUtils.ValueToString(ref INT_TO_STRING, FWUtils.IecType.INT, ref FORMAT, &value);
         }
         
         public static unsafe bool __Process_ENO(ref System.Iec61131Lib.IecStringEx INT_TO_STRING, [System.Iec61131Lib.VAR_INPUT("INT")] short IN, [System.Iec61131Lib.VAR_INPUT("STRING", true)] ref System.Iec61131Lib.IecStringEx FORMAT)
         {
             bool ok;
             short value = IN;
-            FWUtils.ValueToString(out ok, ref INT_TO_STRING, FWUtils.IecType.INT, ref FORMAT, ((void*)(&value)));
+            FWUtils.ValueToString(out ok, ref INT_TO_STRING, FWUtils.IecType.INT, ref FORMAT, &value);
             return ok;
         }
     }

@@ -4,13 +4,13 @@ namespace JalsaRix {
     [FUNCTION("LREAL", IsInline = true)]
     public static class LINT_TO_LREAL {
         public static Double __Process([VAR_INPUT("LINT"), NameVisible(false)]Int64 IN) {
-            return (Double)IN;
+            return IN;
         }
         /// <summary>
         /// Large values are rounded to the nearest double. For example, 2^53+1 becomes 2^53.
         /// </summary>
         public static bool __Process_ENO(out Double OUT, [VAR_INPUT("LINT"), NameVisible(false)]Int64 IN) {
-            OUT = (Double)IN;
+            OUT = IN;
             // Every integer with a magnitude up to 2^53 is exactly representable in a double,
             // because the mantissa has 53 bits.
             const Int64 REAL_VALUE_MAX = 9007199254740992;  //2^53

@@ -4,7 +4,7 @@ namespace JalsaRix {
     [FUNCTION("REAL", IsInline = true)]
     public static class LINT_TO_REAL {
         public static Single __Process([VAR_INPUT("LINT"), NameVisible(false)]Int64 IN) {
-            return (Single)IN;
+            return IN;
         }
         public static bool __Process_ENO(out Single OUT, [VAR_INPUT("LINT"), NameVisible(false)]Double IN) {
             OUT = (Single)IN;

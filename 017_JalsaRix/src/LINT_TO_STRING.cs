@@ -15,7 +15,7 @@ namespace JalsaRix
 		{
 			long myIn = IN;
 
-			FWUtils.ValueToString64(ref LINT_TO_STRING, FWUtils.IecType.LINT, ref FORMAT, (void*)&myIn);
+			FWUtils.ValueToString64(ref LINT_TO_STRING, FWUtils.IecType.LINT, ref FORMAT, &myIn);
 		}
 
 		unsafe public static bool __Process_ENO(ref IecStringEx LINT_TO_STRING,
@@ -26,7 +26,7 @@ namespace JalsaRix
 			bool retVal;
 
 			// ENO reports whether the formatter succeeded.
-			FWUtils.ValueToString64(out retVal, ref LINT_TO_STRING, FWUtils.IecType.LINT, ref FORMAT, (void*)&myIN);
+			FWUtils.ValueToString64(out retVal, ref LINT_TO_STRING, FWUtils.IecType.LINT, ref FORMAT, &myIN);
 			return retVal;
 		}
 	}

@@ -25,8 +25,8 @@ namespace JalsaRix
                               IN + 0.5 : IN - 0.5);
       // The range test is on the unrounded value, so 2147483647.4 passes; NaN fails both
       // comparisons and clears ENO.
-      return ((IN >= (Double)Int32.MinValue) &&
-              (IN <= (Double)Int32.MaxValue));
+      return ((IN >= Int32.MinValue) &&
+              (IN <= Int32.MaxValue));
     }
   }
 }

@@ -23,8 +23,8 @@ namespace JalsaRix
       OUT = (Int16)(IN > (Double)0.0 ?
                               IN + 0.5 : IN - 0.5);
       // The range test is on the unrounded input, so 32767.4 passes and rounds to 32767.
-      return ((IN >= (Double)Int16.MinValue) &&
-              (IN <= (Double)Int16.MaxValue));
+      return ((IN >= Int16.MinValue) &&
+              (IN <= Int16.MaxValue));
     }
   }
 }

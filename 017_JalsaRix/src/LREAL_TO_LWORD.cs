@@ -25,7 +25,7 @@ namespace JalsaRix
                               IN + 0.5 : IN - 0.5);
       // UInt64.MaxValue rounds up to 2^64 as a double, which does not fit, so an input of
       // exactly 2^64 fails this test.
-      return ((IN >= 0.0) && (IN < (Double)UInt64.MaxValue));
+      return ((IN >= 0.0) && (IN < UInt64.MaxValue));
     }
   }
 }

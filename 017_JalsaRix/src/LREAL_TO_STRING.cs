@@ -15,7 +15,7 @@ namespace JalsaRix
 		{
 			double myIn = IN;
 
-			FWUtils.ValueToString64(ref LREAL_TO_STRING, FWUtils.IecType.LREAL, ref FORMAT, (void*)&myIn);
+			FWUtils.ValueToString64(ref LREAL_TO_STRING, FWUtils.IecType.LREAL, ref FORMAT, &myIn);
 		}
 
 		unsafe public static bool __Process_ENO(ref IecStringEx LREAL_TO_STRING,
@@ -26,7 +26,7 @@ namespace JalsaRix
 			bool retVal;
 
 			// ENO comes straight from the formatter's success flag.
-			FWUtils.ValueToString64(out retVal, ref LREAL_TO_STRING, FWUtils.IecType.LREAL, ref FORMAT, (void*)&myIN);
+			FWUtils.ValueToString64(out retVal, ref LREAL_TO_STRING, FWUtils.IecType.LREAL, ref FORMAT, &myIN);
 			return retVal;
 		}
 	}

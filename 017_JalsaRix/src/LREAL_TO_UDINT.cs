@@ -24,7 +24,7 @@ namespace JalsaRix
       OUT = (UInt32)(IN > (Double)0.0 ?
                               IN + 0.5 : IN - 0.5);
       // Negative input and NaN clear ENO; the bound is on the unrounded value.
-      return ((IN >= 0.0) && (IN <= (Double)UInt32.MaxValue));
+      return ((IN >= 0.0) && (IN <= UInt32.MaxValue));
     }
   }
 

@@ -24,7 +24,7 @@ namespace JalsaRix
       OUT = (UInt16)(IN > (Double)0.0 ?
                               IN + 0.5 : IN - 0.5);
       // The bound is on the unrounded input, so 65535.4 passes and 65535.6 fails.
-      return ((IN >= 0.0) && (IN <= (Double)UInt16.MaxValue));
+      return ((IN >= 0.0) && (IN <= UInt16.MaxValue));
     }
   }
 

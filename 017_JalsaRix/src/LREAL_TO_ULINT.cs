@@ -23,7 +23,7 @@ namespace JalsaRix
       OUT = (UInt64)(IN > (Double)0.0 ?
                               IN + 0.5 : IN - 0.5);
       // UInt64.MaxValue as a double is 2^64, which does not fit, so it fails this check.
-      return ((IN >= 0.0) && (IN < (Double)UInt64.MaxValue));
+      return ((IN >= 0.0) && (IN < UInt64.MaxValue));
     }
   }
 }

@@ -23,7 +23,7 @@ namespace JalsaRix
       OUT = (Byte)(IN > (Double)0.0 ?
                               IN + 0.5 : IN - 0.5);
       // Byte.MaxValue is 255; the bound is on the unrounded input.
-      return ((IN >= 0.0) && (IN <= (Double)Byte.MaxValue));
+      return ((IN >= 0.0) && (IN <= byte.MaxValue));
     }
   }
 }

@@ -23,7 +23,7 @@ namespace JalsaRix
       OUT = (UInt16)(IN > (Double)0.0 ?
                               IN + 0.5 : IN - 0.5);
       // Negative input and NaN clear ENO; 65535.4 passes and rounds to 65535.
-      return ((IN >= 0.0) && (IN <= (Double)UInt16.MaxValue));
+      return ((IN >= 0.0) && (IN <= UInt16.MaxValue));
     }
   }
 }

@@ -64,7 +64,7 @@ namespace JalsaRix
                           Byte IN2)
     {
       // Byte operands widen to int before comparing, so there is no wraparound.
-      return (Byte)IN1 < (Byte)IN2;
+      return IN1 < IN2;
     }
 
     public static bool __Process_ENO(
@@ -75,7 +75,7 @@ namespace JalsaRix
                           [NameVisible(false), VAR_INPUT("USINT", true)]
                           Byte IN2)
     {
-      OUT = (Byte)IN1 < (Byte)IN2;
+      OUT = IN1 < IN2;
       return true;
     }
 

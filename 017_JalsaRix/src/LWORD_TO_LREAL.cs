@@ -11,7 +11,7 @@ namespace JalsaRix
       [VAR_INPUT("LWORD"), NameVisible(false)]
       UInt64 IN)
     {
-      return (Double)IN;
+      return IN;
     }
 
     public static bool __Process_ENO(out
@@ -19,7 +19,7 @@ namespace JalsaRix
                               [VAR_INPUT("LWORD"), NameVisible(false)]
                               UInt64 IN)
     {
-      OUT = (Double)IN;
+      OUT = IN;
       // ENO is always true, although values above 2^53 lose low bits when converted to double.
       return true;
     }

@@ -11,7 +11,7 @@ namespace JalsaRix
       [VAR_INPUT("LWORD"), NameVisible(false)] 
       UInt64 IN)
     {
-      return (Single)IN;
+      return IN;
     }
 
     public static bool __Process_ENO(
@@ -20,7 +20,7 @@ namespace JalsaRix
       [NameVisible(false), VAR_INPUT("LWORD")]
       UInt64 IN)
     {
-      OUT = (Single)IN;
+      OUT = IN;
       // 16777216 is 2^24, the top of the range in which a float holds every integer exactly;
       // larger inputs are rounded and clear ENO.
       return (IN <= 16777216);

@@ -15,7 +15,7 @@ namespace JalsaRix
 		{
 			ulong myIn = IN;
 
-			FWUtils.ValueToString64(ref LWORD_TO_STRING, FWUtils.IecType.LWORD, ref FORMAT, (void*)&myIn);
+			FWUtils.ValueToString64(ref LWORD_TO_STRING, FWUtils.IecType.LWORD, ref FORMAT, &myIn);
 		}
 
 		unsafe public static bool __Process_ENO(ref IecStringEx LWORD_TO_STRING,
@@ -26,7 +26,7 @@ namespace JalsaRix
 			bool retVal;
 
 			// Returns the formatter's flag; the output string is written in place.
-			FWUtils.ValueToString64(out retVal, ref LWORD_TO_STRING, FWUtils.IecType.LWORD, ref FORMAT, (void*)&myIN);
+			FWUtils.ValueToString64(out retVal, ref LWORD_TO_STRING, FWUtils.IecType.LWORD, ref FORMAT, &myIN);
 			return retVal;
 		}
 	}

@@ -11,7 +11,7 @@ namespace JalsaRix
       [NameVisible(false), VAR_INPUT("LWORD")]
       UInt64 IN)
     {
-      return (UInt64)IN;
+      return IN;
     }
 
     public static bool __Process_ENO(
@@ -20,7 +20,7 @@ namespace JalsaRix
       [NameVisible(false), VAR_INPUT("LWORD")]
       UInt64 IN)
     {
-      OUT = (UInt64)IN;
+      OUT = IN;
       // LWORD and ULINT have the same width, so ENO is always true.
       return true;
     }

@@ -86,7 +86,7 @@ namespace JalsaRix
                         if (IN1.currentLength >= 0)
                         {
                             MIN_STRING.currentLength = IN1.currentLength;
-                            Eclr.Helper.Copy((void*)str, (void*)iecStr1, (uint)IN1.currentLength);
+                            Eclr.Helper.Copy(str, iecStr1, (uint)IN1.currentLength);
                             // A terminating zero is written after the copied bytes. At the maximum
                             // length this writes at index maximumLength, so the buffer needs one
                             // byte beyond that.
@@ -111,7 +111,7 @@ namespace JalsaRix
                         if (IN2.currentLength >= 0)
                         {
                             MIN_STRING.currentLength = IN2.currentLength;
-                            Eclr.Helper.Copy((void*)str, (void*)iecStr2, (uint)IN2.currentLength);
+                            Eclr.Helper.Copy(str, iecStr2, (uint)IN2.currentLength);
                             str[IN2.currentLength] = 0;
                         }
                         else

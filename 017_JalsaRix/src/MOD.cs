@@ -32,7 +32,7 @@ namespace JalsaRix
         {
             // Widening to int keeps the C# sign rule: the result takes the sign of IN1, so -7 MOD
             // 3 is -1 and 7 MOD -3 is 1.
-            var res = ((int)IN1) % ((int)IN2);
+            var res = IN1 % IN2;
             return (sbyte)res;
         }
         public static bool __Process_ENO(
@@ -55,7 +55,7 @@ namespace JalsaRix
 
             // For SINT, -128 MOD -1 is computed in int as 0, so the narrowing cast cannot
             // overflow.
-            var res = ((int)IN1) % ((int)IN2);
+            var res = IN1 % IN2;
             MOD = (sbyte)res;
             return true;
         }
@@ -71,7 +71,7 @@ namespace JalsaRix
         {
             // The plain overload has no zero check, so IN2 of 0 raises a division exception at run
             // time.
-            var res = ((int)IN1) % ((int)IN2);
+            var res = IN1 % IN2;
             return (byte)res;
         }
         public static bool __Process_ENO(
@@ -90,7 +90,7 @@ namespace JalsaRix
                 return false;
             }
 
-            var res = ((int)IN1) % ((int)IN2);
+            var res = IN1 % IN2;
             MOD = (byte)res;
             return true;
         }
@@ -106,7 +106,7 @@ namespace JalsaRix
         {
             // The int widening lets -32768 MOD -1 give 0 without the overflow an Int16 pair could
             // not represent anyway.
-            var res = ((int)IN1) % ((int)IN2);
+            var res = IN1 % IN2;
             return (short)res;
         }
         public static bool __Process_ENO(
@@ -125,7 +125,7 @@ namespace JalsaRix
                 return false;
             }
 
-            var res = ((int)IN1) % ((int)IN2);
+            var res = IN1 % IN2;
             MOD = (short)res;
             return true;
         }
@@ -139,7 +139,7 @@ namespace JalsaRix
             ushort IN2
             )
         {
-            var res = ((int)IN1) % ((int)IN2);
+            var res = IN1 % IN2;
             return (ushort)res;
         }
         public static bool __Process_ENO(
@@ -158,7 +158,7 @@ namespace JalsaRix
                 return false;
             }
 
-            var res = ((int)IN1) % ((int)IN2);
+            var res = IN1 % IN2;
             MOD = (ushort)res;
             return true;
         }
@@ -176,7 +176,7 @@ namespace JalsaRix
             int IN2
             )
         {
-            var res = ((long)IN1) % ((long)IN2);
+            var res = IN1 % ((long)IN2);
             return (int)res;
         }
         public static bool __Process_ENO(
@@ -196,7 +196,7 @@ namespace JalsaRix
             }
 
             // The zero check runs first so the remainder below only sees a nonzero divisor.
-            var res = ((long)IN1) % ((long)IN2);
+            var res = IN1 % ((long)IN2);
             MOD = (int)res;
             return true;
         }
@@ -212,7 +212,7 @@ namespace JalsaRix
         {
             // Operands go through long so the signed remainder sees the full unsigned range;
             // 4000000000 MOD 7 stays positive.
-            var res = ((long)IN1) % ((long)IN2);
+            var res = IN1 % ((long)IN2);
             return (uint)res;
         }
         public static bool __Process_ENO(
@@ -231,7 +231,7 @@ namespace JalsaRix
                 return false;
             }
 
-            var res = ((long)IN1) % ((long)IN2);
+            var res = IN1 % ((long)IN2);
             MOD = (uint)res;
             return true;
         }
@@ -248,7 +248,7 @@ namespace JalsaRix
             long IN2
             )
         {
-            var res = ((long)IN1) % ((long)IN2);
+            var res = IN1 % IN2;
             return res;
         }
         public static bool __Process_ENO(
@@ -268,7 +268,7 @@ namespace JalsaRix
                 return false;
             }
 
-            var res = ((long)IN1) % ((long)IN2);
+            var res = IN1 % IN2;
             MOD = res;
             return true;
         }

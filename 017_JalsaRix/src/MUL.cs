@@ -102,7 +102,7 @@ namespace JalsaRix
            ushort IN2
            )
         {
-            long val = (long)IN1 * (long)IN2;
+            long val = IN1 * (long)IN2;
             MUL = (ushort)val;
             return val <= UInt16.MaxValue;
         }
@@ -130,7 +130,7 @@ namespace JalsaRix
         {
             // Short products fit in int, but long is used; -32768*-1 is 32768, out of range, so
             // ENO is false.
-            long val = (long)IN1 * (long)IN2;
+            long val = IN1 * (long)IN2;
             MUL = (short)val;
             return val <= Int16.MaxValue && val >= Int16.MinValue;
         }
@@ -157,7 +157,7 @@ namespace JalsaRix
            )
         {
             // The 64-bit product of two uints cannot overflow, so comparing it is exact.
-            ulong val = (ulong)IN1 * (ulong)IN2;
+            ulong val = IN1 * (ulong)IN2;
             MUL = (uint)val;
             ulong max2ndLastUInt32 = 0x7fffffff;
             uint maxLastUInt32 = 0x80000000;
@@ -187,7 +187,7 @@ namespace JalsaRix
             int IN2
             )
         {
-            long val = (long)IN1 * (long)IN2;
+            long val = IN1 * (long)IN2;
             MUL = (int)val;
             // A long holds any int product, so the range check is exact here.
             return val >= Int32.MinValue && val <= Int32.MaxValue;
@@ -217,7 +217,7 @@ namespace JalsaRix
             MUL = IN1 * IN2;
             // The double product only approximates; products near the Int64 limits may round
             // across them, so ENO there is a close bound.
-            double val = (double)IN1 * (double)IN2;
+            double val = IN1 * (double)IN2;
             return val <= Int64.MaxValue && val >= Int64.MinValue;
         }
         // REAL

@@ -35,7 +35,7 @@ namespace JalsaRix
         {
             // IN1 widens to long so a negative SINT yields a signed product before truncation to
             // 32 bits.
-            return (uint)(((long)IN1 * IN2));
+            return (uint)((IN1 * IN2));
         }
         public static bool __Process_ENO(
             out uint MUL,
@@ -70,7 +70,7 @@ namespace JalsaRix
         {
             // The product of uint and byte stays in uint and wraps; ENO computes it in ulong
             // instead.
-            return (uint)(IN1 * IN2);
+            return IN1 * IN2;
         }
         public static bool __Process_ENO(
             out uint MUL,
@@ -83,7 +83,7 @@ namespace JalsaRix
             )
         {
             // Widened to ulong so a product above 0xFFFFFFFF is seen, e.g. 0x80000000 times 2.
-            ulong val = (ulong)IN1 * (ulong)IN2;
+            ulong val = IN1 * (ulong)IN2;
             MUL = (uint)val;
             ulong max2ndLastUInt32 = 0x7fffffff;
             uint maxLastUInt32 = 0x80000000;
@@ -101,7 +101,7 @@ namespace JalsaRix
             short IN2
             )
         {
-            return (uint)(((long)IN1 * IN2));
+            return (uint)((IN1 * IN2));
         }
         public static bool __Process_ENO(
             out uint MUL,
@@ -133,7 +133,7 @@ namespace JalsaRix
         {
             // uint times ushort is computed in uint, so overflow wraps silently in this plain
             // form.
-            return (uint)(IN1 * IN2);
+            return IN1 * IN2;
         }
         public static bool __Process_ENO(
             out uint MUL,
@@ -145,7 +145,7 @@ namespace JalsaRix
             ushort IN2
             )
         {
-            ulong val = (ulong)IN1 * (ulong)IN2;
+            ulong val = IN1 * (ulong)IN2;
             MUL = (uint)val;
             ulong max2ndLastUInt32 = 0x7fffffff;
             uint maxLastUInt32 = 0x80000000;
@@ -163,7 +163,7 @@ namespace JalsaRix
             )
         {
             // Widening to long keeps sign and magnitude; the cast then keeps only the low 32 bits.
-            return (uint)(((long)IN1 * IN2));
+            return (uint)((IN1 * IN2));
         }
         public static bool __Process_ENO(
             out uint MUL,
@@ -194,7 +194,7 @@ namespace JalsaRix
             )
         {
             // Here both factors are uint, so the product wraps modulo 2^32.
-            return (uint)(IN1 * IN2);
+            return IN1 * IN2;
         }
         public static bool __Process_ENO(
             out uint MUL,
@@ -206,7 +206,7 @@ namespace JalsaRix
             uint IN2
             )
         {
-            ulong val = (ulong)IN1 * (ulong)IN2;
+            ulong val = IN1 * (ulong)IN2;
             MUL = (uint)val;
             ulong max2ndLastUInt32 = 0x7fffffff;
             uint maxLastUInt32 = 0x80000000;
@@ -239,7 +239,7 @@ namespace JalsaRix
             MUL = IN1 * IN2;
             // Overflow is judged with a double product, which only approximates near the Int64
             // limits.
-            double val = (double)IN1 * (double)IN2;
+            double val = IN1 * (double)IN2;
             return val <= Int64.MaxValue && val >= Int64.MinValue;
         }
     }

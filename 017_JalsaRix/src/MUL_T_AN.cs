@@ -60,7 +60,7 @@ namespace JalsaRix {
 
             bool ENO = true;
             {
-                MUL = (uint)(IN1 * IN2);
+                MUL = IN1 * IN2;
             }
             return MUL;
         }
@@ -111,7 +111,7 @@ namespace JalsaRix {
 
             bool ENO = true;
             {
-                MUL = (uint)(IN1 * IN2);
+                MUL = IN1 * IN2;
             }
             return MUL;
         }
@@ -160,7 +160,7 @@ namespace JalsaRix {
             bool ENO = true;
             {
                 // uint times uint wraps at 32 bits without any check in this overload.
-                MUL = (uint)(IN1 * IN2);
+                MUL = IN1 * IN2;
             }
             return MUL;
         }
@@ -185,7 +185,7 @@ namespace JalsaRix {
             bool ENO = true;
             {
                 // uint times long is computed in 64 bits and wraps silently at the Int64 limits.
-                MUL = (Int64)(IN1 * IN2);
+                MUL = IN1 * IN2;
             }
             return MUL;
         }
@@ -196,8 +196,8 @@ namespace JalsaRix {
 
             bool ENO = true;
             {
-                Int64 tmp = (Int64)IN1 * IN2;
-                MUL = (Int64)tmp;
+                Int64 tmp = IN1 * IN2;
+                MUL = tmp;
                 // The product is repeated in double, so a result beyond the Int64 range shows up
                 // as too large instead of wrapping. The check does not need exact precision.
                 double dtmp = (double)IN1 * IN2;

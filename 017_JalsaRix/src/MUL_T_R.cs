@@ -58,7 +58,7 @@ namespace JalsaRix
                    && (tmpBinaryForm != FWUtils.BinaryRepresentation.DoubleNegativeInfinity)
                    && (tmpBinaryForm != FWUtils.BinaryRepresentation.DoubleNaN)
                    && ((R_INBinaryForm & FWUtils.BinaryRepresentation.NonSignMask) != FWUtils.BinaryRepresentation.Infinity)
-                   && (R_INBinaryForm != (uint)FWUtils.BinaryRepresentation.NaN)
+                   && (R_INBinaryForm != FWUtils.BinaryRepresentation.NaN)
                    && (tmp >= uint.MinValue)
                    && (tmp <= uint.MaxValue);
         }

@@ -146,7 +146,7 @@ namespace JalsaRix
 
             bool ENO = true;
             {
-                OUT = (int)(-IN1);
+                OUT = -IN1;
             }
             return OUT;
         }
@@ -157,7 +157,7 @@ namespace JalsaRix
 
             bool ENO = true;
             {
-                OUT = (int)(-IN1);
+                OUT = -IN1;
                 ENO = IN1 != -2147483648;
             }
             return ENO;
@@ -194,7 +194,7 @@ namespace JalsaRix
 
             bool ENO = true;
             {
-                OUT = (Int64)(-IN1);
+                OUT = -IN1;
             }
             return OUT;
         }
@@ -206,7 +206,7 @@ namespace JalsaRix
             bool ENO = true;
             {
                 // Negating Int64.MinValue wraps back to Int64.MinValue.
-                OUT = (Int64)(-IN1);
+                OUT = -IN1;
                 ENO = IN1 != -9223372036854775808;
             }
             return ENO;

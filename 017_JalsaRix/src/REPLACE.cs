@@ -160,8 +160,8 @@ namespace JalsaRix
             if (pOutStr != pInStr1)
             {
                 // Copies pos - 1 prefix characters, for example 1 character when pos = 2.
-                Eclr.Helper.Copy((void*)pOutStr, (void*)pInStr1, (uint)(pos - 1));
-                Eclr.Helper.Copy((void*)(pOutStr + pos + len2 - 1), (void*)(pInStr1 + pos + len - 1), (uint)(len1 - pos - len + 1));
+                Eclr.Helper.Copy(pOutStr, pInStr1, (uint)(pos - 1));
+                Eclr.Helper.Copy(pOutStr + pos + len2 - 1, pInStr1 + pos + len - 1, (uint)(len1 - pos - len + 1));
             }
             else
             {
@@ -171,7 +171,7 @@ namespace JalsaRix
 
             // IN2 is copied last, so that the tail has already been moved out of the bytes it
             // overwrites.
-            Eclr.Helper.Copy((void*)(pOutStr + pos - 1), (void*)pInStr2, (uint)len2);
+            Eclr.Helper.Copy(pOutStr + pos - 1, pInStr2, (uint)len2);
             *(pOutStr + outStrLen) = 0x00;
         }
 

@@ -16,7 +16,7 @@ namespace JalsaRix
     { 
       // A negative N yields 0 rather than a rotate the other way.
       if (N<0)
-        return (byte) 0;
+        return 0;
 
       // Bits leaving the top come back in at the bottom. For example 0x81 with N=1 gives 0x03.
       return (byte) ((IN<<N)|(IN>>(8-N)));

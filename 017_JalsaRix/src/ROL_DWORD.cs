@@ -20,7 +20,7 @@ namespace JalsaRix
 
       // Bits leaving the top come back in at the bottom. For example 0x80000001 with N=1 gives
       // 0x00000003.
-      return (uint) ((IN<<N)|(IN>>(32-N)));
+      return ((IN<<N)|(IN>>(32-N)));
     }
   }
 }

@@ -16,7 +16,7 @@ namespace JalsaRix
     {
       // A negative N yields 0 rather than a rotate the other way.
       if (N<0)
-        return (ushort) 0;
+        return 0;
 
       // Bits leaving the top come back in at the bottom. For example 0x8001 with N=1 gives 0x0003.
       return (ushort) ((IN<<N)|(IN>>(16-N)));

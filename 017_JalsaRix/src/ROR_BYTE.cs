@@ -17,7 +17,7 @@ namespace JalsaRix
     { 
       // A negative N yields 0 rather than a rotate the other way.
       if (N<0)
-        return (byte) 0;
+        return 0;
 
       // Bits leaving the bottom come back in at the top. For example 0x81 with N=1 gives 0xC0.
       return (byte) ((IN>>N)|(IN<<(8-N)));

@@ -21,7 +21,7 @@ namespace JalsaRix
 
       // Bits leaving the bottom come back in at the top. For example 0x80000001 with N=1 gives
       // 0xC0000000.
-      return (uint) ((IN>>N)|(IN<<(32-N)));
+      return ((IN>>N)|(IN<<(32-N)));
     }
   }
 }

@@ -18,7 +18,7 @@ namespace JalsaRix {
         /// which casts to float positive infinity.
         /// </summary>
         public static float __Process([NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"SINT", true)] sbyte IN2) {
-            return ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            return ((float)(Math.Pow(((double)(IN1)), IN2)));
         }
         /// <summary>
         /// Integer exponents cannot be infinite or not a number, so here and in the other
@@ -26,10 +26,10 @@ namespace JalsaRix {
         /// gives positive infinity, so it returns false.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"SINT", true)] sbyte IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             // EXPT is assigned before the checks, so it always holds the computed power, even when
             // false is returned.
-            EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            EXPT = ((float)(Math.Pow(((double)(IN1)), IN2)));
             // The out parameter is copied to a local because C# allows taking an address without a
             // fixed statement only for fixed variables. IN1 is a value parameter, so it can be
             // addressed directly.
@@ -46,14 +46,14 @@ namespace JalsaRix {
             return result;
         }
         public static float __Process([NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"USINT", true)] byte IN2) {
-            return ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            return ((float)(Math.Pow(((double)(IN1)), IN2)));
         }
         /// <summary>
         /// Same checks as the SINT form; only the exponent type differs.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"USINT", true)] byte IN2) {
-            bool result = ((bool)(true));
-            EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            bool result = true;
+            EXPT = ((float)(Math.Pow(((double)(IN1)), IN2)));
             float __EXPTValue = EXPT;
             uint __EXPTAsUint = *((uint*)(&__EXPTValue));
             uint __IN1AsUint = *((uint*)(&IN1));
@@ -63,14 +63,14 @@ namespace JalsaRix {
             return result;
         }
         public static float __Process([NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"INT", true)] short IN2) {
-            return ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            return ((float)(Math.Pow(((double)(IN1)), IN2)));
         }
         /// <summary>
         /// Same checks as the SINT form; only the exponent type differs.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"INT", true)] short IN2) {
-            bool result = ((bool)(true));
-            EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            bool result = true;
+            EXPT = ((float)(Math.Pow(((double)(IN1)), IN2)));
             float __EXPTValue = EXPT;
             uint __EXPTAsUint = *((uint*)(&__EXPTValue));
             uint __IN1AsUint = *((uint*)(&IN1));
@@ -80,14 +80,14 @@ namespace JalsaRix {
             return result;
         }
         public static float __Process([NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"UINT", true)] ushort IN2) {
-            return ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            return ((float)(Math.Pow(((double)(IN1)), IN2)));
         }
         /// <summary>
         /// Same checks as the SINT form; only the exponent type differs.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"UINT", true)] ushort IN2) {
-            bool result = ((bool)(true));
-            EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            bool result = true;
+            EXPT = ((float)(Math.Pow(((double)(IN1)), IN2)));
             float __EXPTValue = EXPT;
             uint __EXPTAsUint = *((uint*)(&__EXPTValue));
             uint __IN1AsUint = *((uint*)(&IN1));
@@ -97,14 +97,14 @@ namespace JalsaRix {
             return result;
         }
         public static float __Process([NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"DINT", true)] int IN2) {
-            return ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            return ((float)(Math.Pow(((double)(IN1)), IN2)));
         }
         /// <summary>
         /// Same checks as the SINT form; only the exponent type differs.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"DINT", true)] int IN2) {
-            bool result = ((bool)(true));
-            EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            bool result = true;
+            EXPT = ((float)(Math.Pow(((double)(IN1)), IN2)));
             float __EXPTValue = EXPT;
             uint __EXPTAsUint = *((uint*)(&__EXPTValue));
             uint __IN1AsUint = *((uint*)(&IN1));
@@ -114,14 +114,14 @@ namespace JalsaRix {
             return result;
         }
         public static float __Process([NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"UDINT", true)] uint IN2) {
-            return ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            return ((float)(Math.Pow(((double)(IN1)), IN2)));
         }
         /// <summary>
         /// Same checks as the SINT form; only the exponent type differs.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"UDINT", true)] uint IN2) {
-            bool result = ((bool)(true));
-            EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            bool result = true;
+            EXPT = ((float)(Math.Pow(((double)(IN1)), IN2)));
             float __EXPTValue = EXPT;
             uint __EXPTAsUint = *((uint*)(&__EXPTValue));
             uint __IN1AsUint = *((uint*)(&IN1));
@@ -135,14 +135,14 @@ namespace JalsaRix {
         /// example, the odd exponent 9007199254740993 is used as the even 9007199254740992.
         /// </summary>
         public static float __Process([NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"LINT", true)] long IN2) {
-            return ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            return ((float)(Math.Pow(((double)(IN1)), IN2)));
         }
         /// <summary>
         /// Same checks as the SINT form; the exponent itself is not tested.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"LINT", true)] long IN2) {
-            bool result = ((bool)(true));
-            EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
+            bool result = true;
+            EXPT = ((float)(Math.Pow(((double)(IN1)), IN2)));
             float __EXPTValue = EXPT;
             uint __EXPTAsUint = *((uint*)(&__EXPTValue));
             uint __IN1AsUint = *((uint*)(&IN1));
@@ -159,7 +159,7 @@ namespace JalsaRix {
         /// Math.Pow(2, negative infinity) is 0, a finite result that would pass on its own.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"REAL", true)] float IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
             float __EXPTValue = EXPT;
             uint __EXPTAsUint = *((uint*)(&__EXPTValue));
@@ -178,7 +178,7 @@ namespace JalsaRix {
         /// result is still narrowed to float and tested as a float.
         /// </summary>
         public unsafe static bool __Process_ENO(out float EXPT, [NameVisible(false),VAR_INPUT(@"REAL")] float IN1, [NameVisible(false),VAR_INPUT(@"LREAL", true)] double IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             EXPT = ((float)(Math.Pow(((double)(IN1)), ((double)(IN2)))));
             float __EXPTValue = EXPT;
             uint __EXPTAsUint = *((uint*)(&__EXPTValue));
@@ -197,15 +197,15 @@ namespace JalsaRix {
         /// Overflow beyond about 1.8e308 already yields infinity, for example 1e200 raised to 2.
         /// </summary>
         public static double __Process([NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"SINT", true)] sbyte IN2) {
-            return Math.Pow(IN1, ((double)(IN2)));
+            return Math.Pow(IN1, IN2);
         }
         /// <summary>
         /// Returns false when IN1 or the result matches one of the three double patterns; the
         /// integer exponent is not tested.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"SINT", true)] sbyte IN2) {
-            bool result = ((bool)(true));
-            EXPT = Math.Pow(IN1, ((double)(IN2)));
+            bool result = true;
+            EXPT = Math.Pow(IN1, IN2);
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
             ulong __IN1AsLong = *((ulong*)(&IN1));
@@ -215,14 +215,14 @@ namespace JalsaRix {
             return result;
         }
         public static double __Process([NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"USINT", true)] byte IN2) {
-            return Math.Pow(IN1, ((double)(IN2)));
+            return Math.Pow(IN1, IN2);
         }
         /// <summary>
         /// Same checks as the SINT form for an LREAL base.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"USINT", true)] byte IN2) {
-            bool result = ((bool)(true));
-            EXPT = Math.Pow(IN1, ((double)(IN2)));
+            bool result = true;
+            EXPT = Math.Pow(IN1, IN2);
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
             ulong __IN1AsLong = *((ulong*)(&IN1));
@@ -232,14 +232,14 @@ namespace JalsaRix {
             return result;
         }
         public static double __Process([NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"INT", true)] short IN2) {
-            return Math.Pow(IN1, ((double)(IN2)));
+            return Math.Pow(IN1, IN2);
         }
         /// <summary>
         /// Same checks as the SINT form for an LREAL base.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"INT", true)] short IN2) {
-            bool result = ((bool)(true));
-            EXPT = Math.Pow(IN1, ((double)(IN2)));
+            bool result = true;
+            EXPT = Math.Pow(IN1, IN2);
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
             ulong __IN1AsLong = *((ulong*)(&IN1));
@@ -249,14 +249,14 @@ namespace JalsaRix {
             return result;
         }
         public static double __Process([NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"UINT", true)] ushort IN2) {
-            return Math.Pow(IN1, ((double)(IN2)));
+            return Math.Pow(IN1, IN2);
         }
         /// <summary>
         /// Same checks as the SINT form for an LREAL base.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"UINT", true)] ushort IN2) {
-            bool result = ((bool)(true));
-            EXPT = Math.Pow(IN1, ((double)(IN2)));
+            bool result = true;
+            EXPT = Math.Pow(IN1, IN2);
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
             ulong __IN1AsLong = *((ulong*)(&IN1));
@@ -266,14 +266,14 @@ namespace JalsaRix {
             return result;
         }
         public static double __Process([NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"DINT", true)] int IN2) {
-            return Math.Pow(IN1, ((double)(IN2)));
+            return Math.Pow(IN1, IN2);
         }
         /// <summary>
         /// Same checks as the SINT form for an LREAL base.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"DINT", true)] int IN2) {
-            bool result = ((bool)(true));
-            EXPT = Math.Pow(IN1, ((double)(IN2)));
+            bool result = true;
+            EXPT = Math.Pow(IN1, IN2);
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
             ulong __IN1AsLong = *((ulong*)(&IN1));
@@ -283,14 +283,14 @@ namespace JalsaRix {
             return result;
         }
         public static double __Process([NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"UDINT", true)] uint IN2) {
-            return Math.Pow(IN1, ((double)(IN2)));
+            return Math.Pow(IN1, IN2);
         }
         /// <summary>
         /// Same checks as the SINT form for an LREAL base.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"UDINT", true)] uint IN2) {
-            bool result = ((bool)(true));
-            EXPT = Math.Pow(IN1, ((double)(IN2)));
+            bool result = true;
+            EXPT = Math.Pow(IN1, IN2);
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
             ulong __IN1AsLong = *((ulong*)(&IN1));
@@ -300,15 +300,15 @@ namespace JalsaRix {
             return result;
         }
         public static double __Process([NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"LINT", true)] long IN2) {
-            return Math.Pow(IN1, ((double)(IN2)));
+            return Math.Pow(IN1, IN2);
         }
         /// <summary>
         /// Same checks as the SINT form for an LREAL base; exponents above 2^53 are rounded as in
         /// the REAL-base LINT form.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"LINT", true)] long IN2) {
-            bool result = ((bool)(true));
-            EXPT = Math.Pow(IN1, ((double)(IN2)));
+            bool result = true;
+            EXPT = Math.Pow(IN1, IN2);
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
             ulong __IN1AsLong = *((ulong*)(&IN1));
@@ -325,7 +325,7 @@ namespace JalsaRix {
         /// IN2 uses the 32-bit tests with the sign mask.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"REAL", true)] float IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             EXPT = Math.Pow(IN1, ((double)(IN2)));
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
@@ -344,7 +344,7 @@ namespace JalsaRix {
         /// patterns.
         /// </summary>
         public unsafe static bool __Process_ENO(out double EXPT, [NameVisible(false),VAR_INPUT(@"LREAL")] double IN1, [NameVisible(false),VAR_INPUT(@"LREAL", true)] double IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             EXPT = Math.Pow(IN1, IN2);
             double __EXPTValue = EXPT;
             ulong __EXPTAsLong = *((ulong*)(&__EXPTValue));
@@ -374,7 +374,7 @@ namespace JalsaRix {
             return (IN1?1:0)>=(IN2?1:0);
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"BOOL", true)] bool IN1, [NameVisible(false),VAR_INPUT(@"BOOL", true)] bool IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             // The conditional turns the comparison into true or false, giving the same value as
             // the plain form.
             OUT = (IN1?1:0)>=(IN2?1:0)?1==1:0==1;
@@ -388,7 +388,7 @@ namespace JalsaRix {
         /// forms.
         /// </summary>
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"SINT", true)] sbyte IN1, [NameVisible(false),VAR_INPUT(@"SINT", true)] sbyte IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             OUT = IN1>=IN2;
             return result;
         }
@@ -396,7 +396,7 @@ namespace JalsaRix {
             return IN1>=IN2;
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"USINT", true)] byte IN1, [NameVisible(false),VAR_INPUT(@"USINT", true)] byte IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             OUT = IN1>=IN2;
             return result;
         }
@@ -404,7 +404,7 @@ namespace JalsaRix {
             return IN1>=IN2;
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"INT", true)] short IN1, [NameVisible(false),VAR_INPUT(@"INT", true)] short IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             OUT = IN1>=IN2;
             return result;
         }
@@ -412,7 +412,7 @@ namespace JalsaRix {
             return IN1>=IN2;
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"UINT", true)] ushort IN1, [NameVisible(false),VAR_INPUT(@"UINT", true)] ushort IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             OUT = IN1>=IN2;
             return result;
         }
@@ -420,7 +420,7 @@ namespace JalsaRix {
             return IN1>=IN2;
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"DINT", true)] int IN1, [NameVisible(false),VAR_INPUT(@"DINT", true)] int IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             OUT = IN1>=IN2;
             return result;
         }
@@ -432,7 +432,7 @@ namespace JalsaRix {
             return IN1>=IN2;
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"UDINT", true)] uint IN1, [NameVisible(false),VAR_INPUT(@"UDINT", true)] uint IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             OUT = IN1>=IN2;
             return result;
         }
@@ -440,7 +440,7 @@ namespace JalsaRix {
             return IN1>=IN2;
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"LINT", true)] long IN1, [NameVisible(false),VAR_INPUT(@"LINT", true)] long IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             OUT = IN1>=IN2;
             return result;
         }
@@ -452,7 +452,7 @@ namespace JalsaRix {
             return IN1>=IN2;
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"REAL", true)] float IN1, [NameVisible(false),VAR_INPUT(@"REAL", true)] float IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             // OUT is set before the checks, so it holds the comparison even when false is
             // returned. With an infinity it is the ordinary ordered result; for example, positive
             // infinity >= 5 is true.
@@ -470,7 +470,7 @@ namespace JalsaRix {
             return IN1>=IN2;
         }
         public unsafe static bool __Process_ENO(out bool OUT, [NameVisible(false),VAR_INPUT(@"LREAL", true)] double IN1, [NameVisible(false),VAR_INPUT(@"LREAL", true)] double IN2) {
-            bool result = ((bool)(true));
+            bool result = true;
             // OUT is set before the checks, as in the REAL form.
             OUT = IN1>=IN2;
             ulong __IN1AsLong = *((ulong*)(&IN1));

@@ -20,7 +20,7 @@ namespace JalsaRix
       {
         // The error code is fixed at 18 here rather than taken from errorID, since Sel only ever
         // produces code 18.
-        ErrorLog.SetError((ushort)0x8000, (ushort)18, PcosDomain.GetHandle());
+        ErrorLog.SetError(0x8000, 18, PcosDomain.GetHandle());
         PcosDomain.Abort(9);
       }
     }
@@ -39,7 +39,7 @@ namespace JalsaRix
     static private void Sel(ref IecStringEx SEL_STRING, bool G, ref IecStringEx IN0, ref IecStringEx IN1, out ushort errorID, out ushort errorQ)
     {
       errorID = 0;
-      errorQ = (ushort)0;
+      errorQ = 0;
       if (G) // SEL_STRING:=IN1
       {
         // A string exactly as long as maximumLength is accepted, because the test is <=.
@@ -50,7 +50,7 @@ namespace JalsaRix
         else
         {
           errorID = 18;
-          errorQ = (ushort)0x8000;
+          errorQ = 0x8000;
         }
       }
       else // SEL_STRING:=IN0
@@ -62,7 +62,7 @@ namespace JalsaRix
         else
         {
           errorID = 18;
-          errorQ = (ushort)0x8000;
+          errorQ = 0x8000;
         }
       }
     }

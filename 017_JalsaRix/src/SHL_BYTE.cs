@@ -14,7 +14,7 @@ namespace JalsaRix
         /// </summary>
         public static byte __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] byte IN, [System.Iec61131Lib.VAR_INPUT("INT")] short N)
         {
-            return (byte)0;
+            return 0;
         }
     }
 }

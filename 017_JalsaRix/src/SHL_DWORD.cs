@@ -14,7 +14,7 @@ namespace JalsaRix
         /// </summary>
         public static uint __Process([System.Iec61131Lib.VAR_INPUT("DWORD")] uint IN, [System.Iec61131Lib.VAR_INPUT("INT")] short N)
         {
-            return (uint)0;
+            return 0;
         }
     }
 }

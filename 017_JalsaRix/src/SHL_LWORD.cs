@@ -14,7 +14,7 @@ namespace JalsaRix
         /// </summary>
         public static ulong __Process([System.Iec61131Lib.VAR_INPUT("LWORD")] ulong IN, [System.Iec61131Lib.VAR_INPUT("INT")] short N)
         {
-            return (ulong)0;
+            return 0;
         }
     }
 }

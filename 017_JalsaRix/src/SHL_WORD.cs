@@ -14,7 +14,7 @@ namespace JalsaRix
         /// </summary>
         public static UInt16 __Process([System.Iec61131Lib.VAR_INPUT("WORD")] UInt16 IN, [System.Iec61131Lib.VAR_INPUT("INT")] short N)
         {
-            return (UInt16)0;
+            return 0;
         }
     }
 }

@@ -8,12 +8,12 @@ namespace JalsaRix
     {
         public static int __Process([System.Iec61131Lib.VAR_INPUT("SINT")] [System.Iec61131Lib.NameVisible(false)] sbyte IN)
         {
-            return (int)IN;
+            return IN;
         }
 
         public static bool __Process_ENO(out int OUT, [System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("SINT")] sbyte IN)
         {
-            OUT = (int)IN;
+            OUT = IN;
             // Every SINT fits in a DINT, so this always returns true.
             return true;
         }

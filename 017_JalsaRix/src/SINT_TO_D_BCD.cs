@@ -23,7 +23,7 @@ namespace JalsaRix
 	    int nibble = 0;
 	    while (val != 0)
 	    {
-		    error |= (uint)((val % 10) << nibble);
+		    error |= (val % 10) << nibble;
 		    val /= 10;
 		    nibble += 4;
 	    }
@@ -44,7 +44,7 @@ namespace JalsaRix
 	    int nibble = 0;
 	    while(val != 0)
 	    {
-		    error |= (uint)((val % 10) << nibble);
+		    error |= (val % 10) << nibble;
 		    val /= 10;
 		    nibble += 4;
 	    }

@@ -10,12 +10,12 @@ namespace JalsaRix
     {
         public static System.Int16 __Process([System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("SINT")] System.SByte IN)
         {
-            return (System.Int16)IN;
+            return IN;
         }
 
         public static bool __Process_ENO(out System.Int16 OUT, [System.Iec61131Lib.VAR_INPUT("SINT")] [System.Iec61131Lib.NameVisible(false)] System.SByte IN)
         {
-            OUT = (System.Int16)IN;
+            OUT = IN;
             // The range -128..127 fits in INT, so this always returns true.
             return true;
         }

@@ -10,12 +10,12 @@ namespace JalsaRix
     {
         public static System.Int64 __Process([System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("SINT")] System.SByte IN)
         {
-            return (System.Int64)IN;
+            return IN;
         }
 
         public static bool __Process_ENO(out System.Int64 OUT, [System.Iec61131Lib.VAR_INPUT("SINT")] [System.Iec61131Lib.NameVisible(false)] System.SByte IN)
         {
-            OUT = (System.Int64)IN;
+            OUT = IN;
             // Every SINT fits in a LINT, so this always returns true.
             return true;
         }

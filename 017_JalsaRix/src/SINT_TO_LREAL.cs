@@ -10,12 +10,12 @@ namespace JalsaRix
     {
         public static double __Process([System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("SINT")] System.SByte IN)
         {
-            return (double)IN;
+            return IN;
         }
 
         public static bool __Process_ENO(out double OUT, [System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("SINT")] System.SByte IN)
         {
-            OUT = (double)IN;
+            OUT = IN;
             // The conversion cannot fail, so this always returns true.
             return true;
         }

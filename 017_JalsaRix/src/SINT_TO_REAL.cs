@@ -8,12 +8,12 @@ namespace JalsaRix
     {
         public static float __Process([System.Iec61131Lib.VAR_INPUT("SINT")] [System.Iec61131Lib.NameVisible(false)] sbyte IN)
         {
-            return (float)IN;
+            return IN;
         }
 
         public static bool __Process_ENO(out float OUT, [System.Iec61131Lib.VAR_INPUT("SINT")] [System.Iec61131Lib.NameVisible(false)] sbyte IN)
         {
-            OUT = (float)IN;
+            OUT = IN;
             // The conversion cannot fail, so this always returns true.
             return true;
         }

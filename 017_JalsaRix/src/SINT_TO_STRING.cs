@@ -16,7 +16,7 @@ namespace JalsaRix
     {
       sbyte val = IN;
 	    // The value goes through a local copy because FWUtils.ValueToString takes a pointer to it.
-	    FWUtils.ValueToString(ref SINT_TO_STRING, FWUtils.IecType.SINT, ref FORMAT, (void*) (&val));
+	    FWUtils.ValueToString(ref SINT_TO_STRING, FWUtils.IecType.SINT, ref FORMAT, &val);
 	  }
 
     unsafe static public bool __Process_ENO(ref IecStringEx SINT_TO_STRING,[VAR_INPUT("SINT")]sbyte IN, [VAR_INPUT("STRING", true)]ref IecStringEx FORMAT) 
@@ -24,7 +24,7 @@ namespace JalsaRix
       bool noErr;
       sbyte val = IN;
       // Success and failure are reported only through noErr, which FWUtils.ValueToString sets.
-      FWUtils.ValueToString(out noErr, ref SINT_TO_STRING, FWUtils.IecType.SINT, ref FORMAT, (void*)(&val));
+      FWUtils.ValueToString(out noErr, ref SINT_TO_STRING, FWUtils.IecType.SINT, ref FORMAT, &val);
       return noErr;
 	  }
   }

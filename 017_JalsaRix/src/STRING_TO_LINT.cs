@@ -13,7 +13,7 @@ namespace JalsaRix
         {
             long OUT = 0;
 
-            FWUtils.StringToValue64((void*)&OUT, FWUtils.IecType.LINT, ref IN);
+            FWUtils.StringToValue64(&OUT, FWUtils.IecType.LINT, ref IN);
 
             return OUT;
         }
@@ -25,7 +25,7 @@ namespace JalsaRix
 
             // OUT is assigned only from the parser's flag, so a failed parse always yields 0
             // alongside a false success flag.
-            FWUtils.StringToValue64(out retVal, (void*)&myOUT, FWUtils.IecType.LINT, ref IN);
+            FWUtils.StringToValue64(out retVal, &myOUT, FWUtils.IecType.LINT, ref IN);
 
             if (retVal)
             {

@@ -13,7 +13,7 @@ namespace JalsaRix
         {
             double OUT = 0.0;
 
-            FWUtils.StringToValue64((void*)&OUT, FWUtils.IecType.LREAL, ref IN);
+            FWUtils.StringToValue64(&OUT, FWUtils.IecType.LREAL, ref IN);
 
             return OUT;
         }
@@ -25,7 +25,7 @@ namespace JalsaRix
 
             // The success flag decides between the parsed value and 0.0; both paths assign OUT
             // before returning.
-            FWUtils.StringToValue64(out retVal, (void*)&myOUT, FWUtils.IecType.LREAL, ref IN);
+            FWUtils.StringToValue64(out retVal, &myOUT, FWUtils.IecType.LREAL, ref IN);
             if (retVal)
             {
                 OUT = myOUT;

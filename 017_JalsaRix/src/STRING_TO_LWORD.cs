@@ -13,7 +13,7 @@ namespace JalsaRix
         {
             ulong OUT = 0;
 
-            FWUtils.StringToValue64((void*)&OUT, FWUtils.IecType.LWORD, ref IN);
+            FWUtils.StringToValue64(&OUT, FWUtils.IecType.LWORD, ref IN);
 
             return OUT;
         }
@@ -24,7 +24,7 @@ namespace JalsaRix
             bool retVal;
 
             // On failure OUT is forced to 0 so a partly written value never reaches the caller.
-            FWUtils.StringToValue64(out retVal, (void*)&myOUT, FWUtils.IecType.LWORD, ref IN);
+            FWUtils.StringToValue64(out retVal, &myOUT, FWUtils.IecType.LWORD, ref IN);
 
             if (retVal)
             {

@@ -12,7 +12,7 @@ namespace JalsaRix
         {
             ulong OUT = 0;
 
-            FWUtils.StringToValue64((void*)&OUT, FWUtils.IecType.ULINT, ref IN);
+            FWUtils.StringToValue64(&OUT, FWUtils.IecType.ULINT, ref IN);
 
             return OUT;
         }
@@ -24,7 +24,7 @@ namespace JalsaRix
 
             // This path parses with the ULINT type,
             // so its accepted range matches __Process.
-            FWUtils.StringToValue64(out retVal, (void*)&myOut, FWUtils.IecType.ULINT, ref IN);
+            FWUtils.StringToValue64(out retVal, &myOut, FWUtils.IecType.ULINT, ref IN);
             OUT = retVal ? (ulong)(long)myOut : 0;
 
             return retVal;

@@ -102,7 +102,7 @@ namespace JalsaRix
         public static int __Process([System.Iec61131Lib.VAR_INPUT("DINT", true)] [System.Iec61131Lib.NameVisible(false)] int IN1, [System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("DINT", true)] int IN2)
         {
             // The subtraction is unchecked, so overflow wraps silently.
-            return (int)(IN1 - IN2);
+            return IN1 - IN2;
         }
 
         public static bool __Process_ENO(out int SUB, [System.Iec61131Lib.VAR_INPUT("DINT", true)] [System.Iec61131Lib.NameVisible(false)] int IN1, [System.Iec61131Lib.VAR_INPUT("DINT", true)] [System.Iec61131Lib.NameVisible(false)] int IN2)
@@ -119,14 +119,14 @@ namespace JalsaRix
         /// </summary>
         public static long __Process([System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("LINT", true)] long IN1, [System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("LINT", true)] long IN2)
         {
-            return (long)(IN1 - IN2);
+            return IN1 - IN2;
         }
 
         public static bool __Process_ENO(out long SUB, [System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisible(false)] long IN1, [System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisible(false)] long IN2)
         {
             // There is no wider integer to fall back on, so the overflow check is done on the
             // operands instead.
-            long res = (long)(IN1 - IN2);
+            long res = IN1 - IN2;
             SUB = res;
             // Subtracting a positive IN2 underflows exactly when IN1 < MinValue + IN2, and
             // subtracting a negative IN2 overflows exactly when IN1 > MaxValue + IN2. Neither

@@ -13,7 +13,7 @@ namespace JalsaRix
         public static UInt32 __Process([System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("TIME", true)] UInt32 IN1, [System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("TIME", true)] UInt32 IN2)
         {
             // The difference wraps modulo 2^32 when IN2 is greater than IN1.
-            return (UInt32)(IN1 - IN2);
+            return IN1 - IN2;
         }
 
         public static bool __Process_ENO(out UInt32 SUB, [System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisible(false)] UInt32 IN1, [System.Iec61131Lib.NameVisible(false)] [System.Iec61131Lib.VAR_INPUT("TIME", true)] UInt32 IN2)

@@ -268,7 +268,7 @@ namespace JalsaRix
                 // with NaN is false.
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn <= (float)sbyte.MaxValue && realIn >= (float)sbyte.MinValue))
+                    (realIn <= sbyte.MaxValue && realIn >= sbyte.MinValue))
                 {
                     return true;
                 }
@@ -289,7 +289,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn <= (float)byte.MaxValue && realIn >= (float)byte.MinValue))
+                    (realIn <= byte.MaxValue && realIn >= byte.MinValue))
                 {
                     return true;
                 }
@@ -310,7 +310,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn <= (float)Int16.MaxValue && realIn >= (float)Int16.MinValue))
+                    (realIn <= Int16.MaxValue && realIn >= Int16.MinValue))
                 {
                     return true;
                 }
@@ -329,7 +329,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn <= (float)ushort.MaxValue && (float)realIn >= (float)ushort.MinValue))
+                    (realIn <= ushort.MaxValue && (float)realIn >= ushort.MinValue))
                 {
                     return true;
                 }
@@ -349,7 +349,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn < (float)int.MaxValue && realIn >= (float)int.MinValue))
+                    (realIn < int.MaxValue && realIn >= int.MinValue))
                 {
                     return true;
                 }
@@ -371,7 +371,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn < (float)uint.MaxValue && realIn >= (float)uint.MinValue))
+                    (realIn < uint.MaxValue && realIn >= uint.MinValue))
                 {
                     return true;
                 }
@@ -392,7 +392,7 @@ namespace JalsaRix
             
                 if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn < (float)Int64.MaxValue && realIn >= (float)Int64.MinValue))
+                    (realIn < Int64.MaxValue && realIn >= Int64.MinValue))
                 {
                     return true;
                 }
@@ -414,7 +414,7 @@ namespace JalsaRix
             
                   if ((result & 0x7FFFFFFFu) != 0x7F800000u &&
                     (result != 0xFFC00000u) &&
-                    (realIn < (float)UInt64.MaxValue && realIn >= (float)ulong.MinValue))
+                    (realIn < UInt64.MaxValue && realIn >= ulong.MinValue))
                 {
                     return true;
                 }
@@ -439,7 +439,7 @@ namespace JalsaRix
                 if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) && 
                     (result != 0xFFF8000000000000UL) &&
-                    (realIn <= (double)SByte.MaxValue && (double)realIn >= (double)SByte.MinValue))
+                    (realIn <= SByte.MaxValue && (double)realIn >= SByte.MinValue))
                 {
                     return true;
                 }
@@ -464,7 +464,7 @@ namespace JalsaRix
                 if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) && 
                     (result != 0xFFF8000000000000UL) &&
-                    (realIn <= (double)byte.MaxValue && realIn >= (double)byte.MinValue))
+                    (realIn <= byte.MaxValue && realIn >= byte.MinValue))
                 {
                     return true;
                 }
@@ -488,7 +488,7 @@ namespace JalsaRix
                 if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) && 
                     (result != 0xFFF8000000000000UL) &&
-                    (realIn <= (double)Int16.MaxValue && (double)realIn >= (double)Int16.MinValue))
+                    (realIn <= Int16.MaxValue && (double)realIn >= Int16.MinValue))
                 {
                     return true;
                 }
@@ -512,7 +512,7 @@ namespace JalsaRix
 					if ((result != 0x7FF0000000000000UL) && 
 	                    (result != 0xFFF0000000000000UL) && 
 	                    (result != 0xFFF8000000000000UL) &&
-	                    (realIn <= (double)ushort.MaxValue && (double)realIn >= (double)ushort.MinValue))
+	                    (realIn <= ushort.MaxValue && (double)realIn >= ushort.MinValue))
 	                {
 	                    return true;
 	                }
@@ -535,7 +535,7 @@ namespace JalsaRix
                     if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) &&
                     (result != 0xFFF8000000000000UL) && 
-                    (realIn <= (double)(int.MaxValue) && realIn >= (double)int.MinValue))
+                    (realIn <= int.MaxValue && realIn >= int.MinValue))
 	                {
 	                    return true;
 	                }
@@ -558,7 +558,7 @@ namespace JalsaRix
                 if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) && 
                     (result != 0xFFF8000000000000UL) &&
-                    (realIn <= (double)uint.MaxValue && realIn >= (double)uint.MinValue))
+                    (realIn <= uint.MaxValue && realIn >= uint.MinValue))
                 {
                     return true;
                 }
@@ -580,7 +580,7 @@ namespace JalsaRix
                 if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) && 
                     (result != 0xFFF8000000000000UL) &&
-                    (realIn < (double)Int64.MaxValue && realIn >= (double)Int64.MinValue))
+                    (realIn < Int64.MaxValue && realIn >= Int64.MinValue))
                 {
                     return true;
                 }
@@ -602,7 +602,7 @@ namespace JalsaRix
                 if ((result != 0x7FF0000000000000UL) && 
                     (result != 0xFFF0000000000000UL) &&
                     (result != 0xFFF8000000000000UL) &&
-                    (realIn < (double)UInt64.MaxValue && realIn >= (double)UInt64.MinValue))
+                    (realIn < UInt64.MaxValue && realIn >= UInt64.MinValue))
                 {
                     return true;
                 }

@@ -15,7 +15,7 @@ namespace JalsaRix
 		{
 			ulong myIn = IN;
 
-			FWUtils.ValueToString64(ref ULINT_TO_STRING, FWUtils.IecType.ULINT, ref FORMAT, (void*)&myIn);
+			FWUtils.ValueToString64(ref ULINT_TO_STRING, FWUtils.IecType.ULINT, ref FORMAT, &myIn);
 		}
 
 		unsafe public static bool __Process_ENO(ref IecStringEx ULINT_TO_STRING,
@@ -27,7 +27,7 @@ namespace JalsaRix
 
 			// The formatter's flag is returned as ENO; the string is written in place through the
 			// ref argument.
-			FWUtils.ValueToString64(out retVal, ref ULINT_TO_STRING, FWUtils.IecType.ULINT, ref FORMAT, (void*)&myIN);
+			FWUtils.ValueToString64(out retVal, ref ULINT_TO_STRING, FWUtils.IecType.ULINT, ref FORMAT, &myIN);
 			return retVal;
 		}
 	}

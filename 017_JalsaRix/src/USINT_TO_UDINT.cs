@@ -8,7 +8,7 @@ namespace JalsaRix
         public static uint __Process([VAR_INPUT("USINT"), NameVisible(false)] byte IN)
         {
 #if DEBUG
-            return checked((uint)(IN));
+            return checked(IN);
 #else
             return ((uint)(IN));
 #endif
@@ -16,7 +16,7 @@ namespace JalsaRix
 
         public static bool __Process_ENO(out uint OUT, [VAR_INPUT("USINT"), NameVisible(false)] byte IN)
         {
-            OUT = (uint)IN;
+            OUT = IN;
             return true;
         }
     }

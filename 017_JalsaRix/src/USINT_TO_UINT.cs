@@ -8,7 +8,7 @@ namespace JalsaRix
         public static ushort __Process([VAR_INPUT("USINT"), NameVisible(false)] byte IN)
         {
 #if DEBUG
-            return checked((ushort)(IN));
+            return checked(IN);
 #else
             return ((ushort)(IN));
 #endif
@@ -16,7 +16,7 @@ namespace JalsaRix
 
         public static bool __Process_ENO(out ushort OUT, [VAR_INPUT("USINT"), NameVisible(false)] byte IN)
         {
-            OUT = (ushort)IN;
+            OUT = IN;
             return true;
         }
     }

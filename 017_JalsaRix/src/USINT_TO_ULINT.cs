@@ -8,7 +8,7 @@ namespace JalsaRix
         public static ulong __Process([VAR_INPUT("USINT"), NameVisible(false)] byte IN)
         {
 #if DEBUG
-            return checked((ulong)(IN));
+            return checked(IN);
 #else
             return ((ulong)(IN));
 #endif
@@ -16,7 +16,7 @@ namespace JalsaRix
 
         public static bool __Process_ENO(out ulong OUT, [VAR_INPUT("USINT"), NameVisible(false)] byte IN)
         {
-            OUT = (ulong)IN;
+            OUT = IN;
             return true;
         }
    }

@@ -12,12 +12,12 @@ namespace JalsaRix
 
         public static ushort __Process([VAR_INPUT("USINT"), NameVisible(false)] byte IN)
         {
-            return checked((ushort)(IN));
+            return checked(IN);
         }
 
         public static bool __Process_ENO(out ushort OUT, [VAR_INPUT("USINT")] [NameVisible(false)] byte IN)
         {
-            OUT = (ushort)IN;
+            OUT = IN;
             return true;
         }
     }

@@ -8,7 +8,7 @@ namespace JalsaRix
         public static int __Process([VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
 #if DEBUG
-            return checked((int)(IN));
+            return checked(IN);
 #else
             return ((int)(IN));
 #endif
@@ -16,7 +16,7 @@ namespace JalsaRix
 
         public static bool __Process_ENO(out int OUT, [VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
-            OUT = (int)IN;
+            OUT = IN;
             return true;
         }
     }

@@ -8,7 +8,7 @@ namespace JalsaRix
         public static long __Process([VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
 #if DEBUG
-            return checked((long)(IN));
+            return checked(IN);
 #else
             return ((long)(IN));
 #endif

@@ -12,12 +12,12 @@ namespace JalsaRix
 
         public static double __Process([VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
-            return (double)(IN);
+            return IN;
         }
 
         public static bool __Process_ENO(out double OUT, [VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
-            OUT = (double)IN;
+            OUT = IN;
             return true;
         }
     }

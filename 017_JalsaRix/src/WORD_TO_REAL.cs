@@ -10,7 +10,7 @@ namespace JalsaRix
     {
         public static float __Process([VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
-            return (float)(IN);
+            return IN;
         }
 
         public static bool __Process_ENO(out float OUT, [VAR_INPUT("WORD"), NameVisible(false)] ushort IN)

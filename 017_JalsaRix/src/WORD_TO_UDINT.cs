@@ -8,7 +8,7 @@ namespace JalsaRix
         public static uint __Process([VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
 #if DEBUG
-            return checked((uint)(IN));
+            return checked(IN);
 #else
             return ((uint)(IN));
 #endif

@@ -11,12 +11,12 @@ namespace JalsaRix
     {
         public static ushort __Process([VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
-            return (ushort)IN;
+            return IN;
         }
 
         public static bool __Process_ENO(out ushort OUT, [VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
-            OUT = (ushort)IN;
+            OUT = IN;
             return true;
         }
     }

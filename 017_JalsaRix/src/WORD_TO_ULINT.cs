@@ -8,7 +8,7 @@ namespace JalsaRix
         public static ulong __Process([VAR_INPUT("WORD"), NameVisible(false)] ushort IN)
         {
 #if DEBUG
-            return checked((ulong)(IN));
+            return checked(IN);
 #else
             return ((ulong)(IN));
 #endif

@@ -32,7 +32,7 @@ namespace JalsaRix
                 // Any nibble above 9 is not BCD, and the result is -1 immediately.
                 if (digital <= 9)
                 {
-			    temp += (UInt32)digital * (UInt32)digit;
+			    temp += digital * (UInt32)digit;
                     digit *= 10;
                     IN = (UInt16)(IN >> 4);
                 }
@@ -64,7 +64,7 @@ namespace JalsaRix
 
                 if (digital <= 9)
                 {
-			    temp += (UInt32)digital * (UInt32)digit;
+			    temp += digital * (UInt32)digit;
                     digit *= 10;
                     IN = (UInt16)(IN >> 4);
                 }

@@ -31,7 +31,7 @@ namespace JalsaRix
             }
 
             if (HELP <= int.MaxValue)
-                OUT = (long)HELP;
+                OUT = HELP;
             return OUT;
 
         }
@@ -63,7 +63,7 @@ namespace JalsaRix
 
             if ((HELP <= int.MaxValue) && (bReturn == true))
             {
-                OUT = (long)HELP;
+                OUT = HELP;
             }
             else
             {

@@ -45,24 +45,24 @@ namespace JalsaRix.Utilities
       private static uint Swap(uint value)
       {
             // Reverses all four bytes; for example 0x11223344 becomes 0x44332211.
-            uint retVal = (uint)((0x000000ff & (value >> 24)) |
+            uint retVal = (0x000000ff & (value >> 24)) |
                                  (0x0000ff00 & (value >> 8)) |
                                  (0x00ff0000 & (value << 8)) |
-                                 (0xff000000 & (value << 24)));
+                                 (0xff000000 & (value << 24));
             return retVal;
       }
 
       private static ulong Swap(ulong value)
       {
             // Mirrors byte i to byte 7-i; each mask keeps exactly one byte of the shifted value.
-            ulong retVal = (ulong)((0x00000000000000ff & (value >> 56)) |
+            ulong retVal = (0x00000000000000ff & (value >> 56)) |
                                    (0x000000000000ff00 & (value >> 40)) |
                                    (0x0000000000ff0000 & (value >> 24)) |
                                    (0x00000000ff000000 & (value >> 8)) |
                                    (0x000000ff00000000 & (value << 8)) |
                                    (0x0000ff0000000000 & (value << 24)) |
                                    (0x00ff000000000000 & (value << 40)) |
-                                   (0xff00000000000000 & (value << 56)));
+                                   (0xff00000000000000 & (value << 56));
             return retVal;
         }
 
