@@ -164,7 +164,7 @@ namespace PelmeDor.P600.GUI
                 {
                     foreach (TreeNode childTreeNode in Nodes)
                         if (childTreeNode is IAppUI childTreeNodeAppUI)
-                            ((IAppUICloser)childTreeNodeAppUI).CloseUI();
+                            childTreeNodeAppUI.CloseUI();
                     Nodes.Clear();
                 }
             if (PageControl != null)
@@ -192,7 +192,7 @@ namespace PelmeDor.P600.GUI
                 {
                     foreach (TreeNode childTreeNode in Nodes)
                         if (childTreeNode is IAppUI childTreeNodeAppUI)
-                            ((IAppUICloser)childTreeNodeAppUI).CloseUI();
+                            childTreeNodeAppUI.CloseUI();
                     Nodes.Clear();
                 }
 

@@ -50,11 +50,11 @@ namespace PelmeDor.P600.Observers
                 // only after the callbacks have run; on an error it stays null and the insert goes
                 // ahead.
                 ServerClient.CreateRequest("/CALVOMEX/GetGroupByName", name)
-                    .Success((System.Action<object>)((object groupObject) =>
+                    .Success((object groupObject) =>
                     {
                         log.Debug($"全局变量管理模块成功获取变量分组");
                         groupJToken = groupObject as JToken;
-                    }))
+                    })
                     .Error((ex) =>
                     {
                         log.Error(ex, $"全局变量管理模块未能成功获取变量分组");
@@ -96,11 +96,11 @@ namespace PelmeDor.P600.Observers
                 log.Debug($"调用全局变量管理模块获取变量分组");
                 JToken groupJToken = null;
                 ServerClient.CreateRequest("/CALVOMEX/GetGroupByName", name)
-                    .Success((System.Action<object>)((object groupObject) =>
+                    .Success((object groupObject) =>
                     {
                         log.Debug($"全局变量管理模块成功获取变量分组");
                         groupJToken = groupObject as JToken;
-                    }))
+                    })
                     .Error((ex) =>
                     {
                         log.Error(ex, $"全局变量管理模块未能成功获取变量分组");
@@ -144,11 +144,11 @@ namespace PelmeDor.P600.Observers
                 log.Debug($"调用全局变量管理模块获取变量分组");
                 JToken groupJToken = null;
                 ServerClient.CreateRequest("/CALVOMEX/GetGroupByName", name)
-                    .Success((System.Action<object>)((object groupObject) =>
+                    .Success((object groupObject) =>
                     {
                         log.Debug($"全局变量管理模块成功获取变量分组");
                         groupJToken = groupObject as JToken;
-                    }))
+                    })
                     .Error((ex) =>
                     {
                         log.Error(ex, $"全局变量管理模块未能成功获取变量分组");
@@ -187,13 +187,13 @@ namespace PelmeDor.P600.Observers
                     JToken args = new JObject();
                     args["Name"] = newName;
                     ServerClient.CreateRequest("/CALVOMEX/Repeat/Group/Check", args)
-                        .Success((System.Action<object>)((object repeatObject) =>
+                        .Success((object repeatObject) =>
                         {
                             log.Debug($"全局变量管理模块成功检查变量分组名称是否重复");
                             // The reply is cast straight to bool, so a non-bool result would throw
                             // inside the success callback.
                             repeat = (bool)repeatObject;
-                        }))
+                        })
                         .Error((ex) =>
                         {
                             log.Error(ex, $"全局变量管理模块未能成功检查变量分组名称是否重复");

@@ -46,11 +46,11 @@ namespace PelmeDor.P600.Observers
                 log.Debug($"调用全局变量管理模块获取变量");
                 JToken variableJToken = null;
                 ServerClient.CreateRequest("/CALVOMEX/GetVariableByName", name)
-                    .Success((System.Action<object>)((object variableObject) =>
+                    .Success((object variableObject) =>
                     {
                         log.Debug($"全局变量管理模块成功获取变量");
                         variableJToken = variableObject as JToken;
-                    }))
+                    })
                     .Error((ex) =>
                     {
                         log.Error(ex, $"全局变量管理模块未能成功获取变量");
@@ -90,11 +90,11 @@ namespace PelmeDor.P600.Observers
             log.Debug($"调用全局变量管理模块获取变量");
             JToken variableJToken = null;
             ServerClient.CreateRequest("/CALVOMEX/GetVariableById", id)
-                .Success((System.Action<object>)((object variableObject) =>
+                .Success((object variableObject) =>
                 {
                     log.Debug($"全局变量管理模块成功获取变量");
                     variableJToken = variableObject as JToken;
-                }))
+                })
                 .Error((ex) =>
                 {
                     log.Error(ex, $"全局变量管理模块未能成功获取变量");
@@ -133,11 +133,11 @@ namespace PelmeDor.P600.Observers
             log.Debug($"调用全局变量管理模块获取变量");
             JToken variableJToken = null;
             ServerClient.CreateRequest("/CALVOMEX/GetVariableById", id)
-                .Success((System.Action<object>)((object variableObject) =>
+                .Success((object variableObject) =>
                 {
                     log.Debug($"全局变量管理模块成功获取变量");
                     variableJToken = variableObject as JToken;
-                }))
+                })
                 .Error((ex) =>
                 {
                     log.Error(ex, $"全局变量管理模块未能成功获取变量");
@@ -202,11 +202,11 @@ namespace PelmeDor.P600.Observers
             log.Debug($"调用全局变量管理模块获取变量");
             JToken variableJToken = null;
             ServerClient.CreateRequest("/CALVOMEX/GetVariableById", id)
-                .Success((System.Action<object>)((object variableObject) =>
+                .Success((object variableObject) =>
                 {
                     log.Debug($"全局变量管理模块成功获取变量");
                     variableJToken = variableObject as JToken;
-                }))
+                })
                 .Error((ex) =>
                 {
                     log.Error(ex, $"全局变量管理模块未能成功获取变量");
@@ -227,11 +227,11 @@ namespace PelmeDor.P600.Observers
                 log.Debug($"调用全局变量管理模块获取变量分组");
                 JToken groupJToken = null;
                 ServerClient.CreateRequest("/CALVOMEX/GetGroupByName", newGroupName)
-                    .Success((System.Action<object>)((object groupObject) =>
+                    .Success((object groupObject) =>
                     {
                         log.Debug($"全局变量管理模块成功获取变量分组");
                         groupJToken = groupObject as JToken;
-                    }))
+                    })
                     .Error((ex) =>
                     {
                         log.Error(ex, $"全局变量管理模块未能成功获取变量分组");
