@@ -54,7 +54,7 @@ namespace TorvoLin.Common.TATK
                 }
                 else
                 {
-                    __NameDictionary.Add(name, (IDisposable)res);
+                    __NameDictionary.Add(name, res);
                 }
             }
         }

@@ -35,7 +35,7 @@ namespace TorvoLin.Common.TATK
             }
 
             ITTUIWorker worker = null;
-            ((ITTContainer)ins).TryGetObject<ITTUIWorker>("UIWorker", out worker);
+            ins.TryGetObject<ITTUIWorker>("UIWorker", out worker);
             if (worker != null)
             {
                 taskUI = worker.TaskUI;
@@ -62,7 +62,7 @@ namespace TorvoLin.Common.TATK
             }
 
             ITTUIWorker worker = null;
-            ((ITTContainer)ins).TryGetObject<ITTUIWorker>("UIWorker", out worker);
+            ins.TryGetObject<ITTUIWorker>("UIWorker", out worker);
             if (worker == null)
             {
                 return taskUI;
@@ -110,7 +110,7 @@ namespace TorvoLin.Common.TATK
                 return taskUI;
             }
 
-            ITTUIWorker worker = ((ITTContainer)ins).RemoveObject<ITTUIWorker>("UIWorker");
+            ITTUIWorker worker = ins.RemoveObject<ITTUIWorker>("UIWorker");
             if (worker != null)
             {
                 taskUI = worker.TaskUI;
@@ -198,7 +198,7 @@ namespace TorvoLin.Common.TATK
             }
 
             ITTUIWorker worker = null;
-            ((ITTContainer)taskInstance).TryGetObject<ITTUIWorker>("UIWorker", out worker);
+            taskInstance.TryGetObject<ITTUIWorker>("UIWorker", out worker);
             if (worker == null)
             {
                 return;
@@ -236,7 +236,7 @@ namespace TorvoLin.Common.TATK
             }
 
             ITTUIWorker worker = null;
-            ((ITTContainer)taskInstance).TryGetObject<ITTUIWorker>("UIWorker", out worker);
+            taskInstance.TryGetObject<ITTUIWorker>("UIWorker", out worker);
             if (worker == null)
             {
                 return;
