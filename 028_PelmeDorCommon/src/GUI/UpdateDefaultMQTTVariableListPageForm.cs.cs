@@ -456,7 +456,7 @@ namespace PelmeDor.Common.GUI
                         log.Debug("调用异步任务模块修改MQTT变量列表");
                         // The update request runs off the UI thread. Close is then marshalled back
                         // with Invoke and happens whether the request succeeded or failed.
-                        new Thread((ThreadStart)(() =>
+                        new Thread(() =>
                         {
                             ServerClient.CreateRequest("/Actuator/MQTT/Default/UpdateVariableList", updateVariableParamJArray)
                                         .Success((_) =>
@@ -475,7 +475,7 @@ namespace PelmeDor.Common.GUI
                                 System.Threading.Thread.Sleep(1000);
                                 Close();
                             }));
-                        })).Start();
+                        }).Start();
                     }
                     else
                     {
