@@ -343,7 +343,7 @@ namespace JalsaRix
 			{
 				// Only CYCLE_COUNT gets a start value here; the pointer fields point into
 				// controller memory and are not initialised by this method.
-				CYCLE_COUNT = unchecked((short)1);
+				CYCLE_COUNT = unchecked(1);
 			}		
 			
 			public static void __RInit()
