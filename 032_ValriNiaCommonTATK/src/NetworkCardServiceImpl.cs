@@ -369,7 +369,7 @@ namespace ValriNia.Common.TATK
                 kvs.Add("NetworkCardId", NetworkCardId);
                 kvs.Add("IPAddress", IPAddress);
                 kvs.Add("RemoteIPAddress", RemoteIPAddress);
-                result = (JObject)JObject.FromObject(kvs);                
+                result = JObject.FromObject(kvs);                
             }
                        
             return result;
