@@ -739,7 +739,7 @@ namespace DraviNor
 			// RESET is applied last, so it wins over counting and over SV on this scan.
 			if (RESET)
 			{
-				CV			      = (short)0;
+				CV			      = 0;
 				Q			      = false;
 				cuflag				  =false;
 			}
