@@ -1235,7 +1235,7 @@ namespace Eclr.Pcos
             ErrorLog.SetError((ushort)ErrorCodes.WatchdogErrorQualifier, 
                         (ushort)ErrorCodes.WatchdogErrorIdentifier, 
                         PcosDomain.GetHandle(),
-                        (ushort)257, 
+                        257, 
                         taskName.s.GetIecString(), 
                         (ushort)(taskName.s.currentLength+1));
             // After a watchdog error, the task's period counter is set to zero so it counts as

@@ -42,13 +42,13 @@ namespace System.Iec61131Lib
             {
                 if (bitValue == true)
                 {
-                    data = (byte)(data | ((byte)1 << bitPosition));
+                    data = (byte)(data | (1 << bitPosition));
                 }
                 else
                 {
                     // The complement is taken in int and then truncated, so only the selected bit
                     // is cleared.
-                    data = (byte)(data & ~((byte)1 << bitPosition));
+                    data = (byte)(data & ~(1 << bitPosition));
                 }
             }
         }
@@ -61,12 +61,12 @@ namespace System.Iec61131Lib
             {
                 if (bitValue == true)
                 {
-                    data = (ushort)(data | ((ushort)1 << bitPosition));
+                    data = (ushort)(data | (1 << bitPosition));
                 }
                 else
                 {
                     // The same as the byte case: an out-of-range position is ignored.
-                    data = (ushort)(data & ~((ushort)1 << bitPosition));
+                    data = (ushort)(data & ~(1 << bitPosition));
                 }
             }
         }
@@ -80,11 +80,11 @@ namespace System.Iec61131Lib
             {
                 if (bitValue == true)
                 {
-                    data = data | ((uint)1U << bitPosition);
+                    data = data | (1U << bitPosition);
                 }
                 else
                 {
-                    data = data & ~((uint)1U << bitPosition);
+                    data = data & ~(1U << bitPosition);
                 }
             }
         }
@@ -98,11 +98,11 @@ namespace System.Iec61131Lib
             {
                 if (bitValue == true)
                 {
-                    data = data | ((ulong)1UL << bitPosition);
+                    data = data | (1UL << bitPosition);
                 }
                 else
                 {
-                    data = data & ~((ulong)1UL << bitPosition);
+                    data = data & ~(1UL << bitPosition);
                 }
             }
         }
@@ -115,7 +115,7 @@ namespace System.Iec61131Lib
             // 0x1234 into 0xAB34.
             if (indexBitPosition <= 8)
             {
-                ushort bitsToSet = (ushort)((ushort)0xFF << indexBitPosition);
+                ushort bitsToSet = (ushort)(0xFF << indexBitPosition);
                 data = (ushort)((data & (~bitsToSet)) | (byteValue << indexBitPosition));
             }
         }
@@ -126,7 +126,7 @@ namespace System.Iec61131Lib
             if (indexBitPosition <= 24)
             {
                 uint bitsToSet = (uint)0xFF << indexBitPosition;
-                data = (uint)((data & (~bitsToSet)) | ((uint)byteValue << indexBitPosition));
+                data = (data & (~bitsToSet)) | ((uint)byteValue << indexBitPosition);
             }
         }
         public static void SetByte(byte byteValue, byte bytePosition, ref ulong data)
@@ -136,7 +136,7 @@ namespace System.Iec61131Lib
             if (indexBitPosition <= 56)
             {
                 ulong bitsToSet = (ulong)0xFF << indexBitPosition;
-                data = (ulong)((data & (~bitsToSet)) | ((ulong)byteValue << indexBitPosition));
+                data = (data & (~bitsToSet)) | ((ulong)byteValue << indexBitPosition);
             }
         }
         public static void SetWord(ushort wordValue, byte wordPosition, ref uint data)
@@ -147,7 +147,7 @@ namespace System.Iec61131Lib
             if (indexBitPosition <= 16)
             {
                 uint bitsToSet = (uint)0xFFFF << indexBitPosition;
-                data = (uint)((data & (~bitsToSet)) | ((uint)wordValue << indexBitPosition));
+                data = (data & (~bitsToSet)) | ((uint)wordValue << indexBitPosition);
             }
         }
         public static void SetWord(ushort wordValue, byte wordPosition, ref ulong data)
@@ -158,7 +158,7 @@ namespace System.Iec61131Lib
             if (indexBitPosition <= 48)
             {
                 ulong bitsToSet = (ulong)0xFFFF << indexBitPosition;
-                data = (ulong)((data & (~bitsToSet)) | ((ulong)wordValue << indexBitPosition));
+                data = (data & (~bitsToSet)) | ((ulong)wordValue << indexBitPosition);
             }
         }
         public static void SetDword(uint dwordValue, byte dwordPosition, ref ulong data)
@@ -169,7 +169,7 @@ namespace System.Iec61131Lib
             if (indexBitPosition <= 32)
             {
                 ulong bitsToSet = (ulong)0xFFFFFFFFU << indexBitPosition;
-                data = (ulong)((data & (~bitsToSet)) | ((ulong)dwordValue << indexBitPosition));
+                data = (data & (~bitsToSet)) | ((ulong)dwordValue << indexBitPosition);
             }
         }
         // This function returns the value of the bit specified of variable(input variable)
@@ -180,7 +180,7 @@ namespace System.Iec61131Lib
             // If the bit position is within the scope
             if (bitPosition < 8)
             {
-                byte bitValue = (byte)((data >> bitPosition) & (byte)1);
+                byte bitValue = (byte)((data >> bitPosition) & 1);
                 returnValue = (bitValue > 0);
             }
             // An out-of-range position returns false instead of throwing an error.
@@ -194,7 +194,7 @@ namespace System.Iec61131Lib
             // If the bit position is within the scope
             if (bitPosition < 16)
             {
-                ushort bitValue = (ushort)((data >> bitPosition) & (ushort)1);
+                ushort bitValue = (ushort)((data >> bitPosition) & 1);
                 returnValue = (bitValue > 0);
             }
             return returnValue;
@@ -207,7 +207,7 @@ namespace System.Iec61131Lib
             // If the bit position is within the scope
             if (bitPosition < 32)
             {
-                uint bitValue = ((data >> bitPosition) & (uint)1);
+                uint bitValue = ((data >> bitPosition) & 1);
                 returnValue = (bitValue > 0);
             }
             return returnValue;
@@ -220,7 +220,7 @@ namespace System.Iec61131Lib
             // If the bit position is within the scope
             if (bitPosition < 64)
             {
-                ulong bitValue = ((data >> bitPosition) & (ulong)1);
+                ulong bitValue = ((data >> bitPosition) & 1);
                 returnValue = (bitValue > 0);
             }
             return returnValue;
@@ -233,7 +233,7 @@ namespace System.Iec61131Lib
             byte indexBitPosition = (byte)(bytePosition * 8);
             if (indexBitPosition <= 8)
             {
-                ushort valueToGet = (ushort)((ushort)0xFF << indexBitPosition);
+                ushort valueToGet = (ushort)(0xFF << indexBitPosition);
                 // Example: position 1 of 0x1234 gives 0x12.
                 returnValue = (byte)((data & valueToGet) >> indexBitPosition);
             }
