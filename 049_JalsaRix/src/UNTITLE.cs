@@ -16,7 +16,7 @@ namespace JalsaRix {
 
         public void __Process() {
             // CYCLE_COUNT is Int16, so after 32767 the cast to Int16 wraps it to -32768.
-            ResGlobalVars.CYCLE_COUNT = ((System.Int16)(((System.Int16)((ResGlobalVars.CYCLE_COUNT + ((System.Int16)(1)))))));
+            ResGlobalVars.CYCLE_COUNT = ((System.Int16)((ResGlobalVars.CYCLE_COUNT + 1)));
         }
         #endregion
     }
