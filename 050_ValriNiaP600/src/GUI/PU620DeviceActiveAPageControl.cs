@@ -227,7 +227,7 @@ namespace ValriNia.P600.GUI
                     {
                         // The message box is owned by the top of the GUI stack so it opens over
                         // the current page.
-                        MessageBox.Show((IWin32Window)GUIStack.Peek(), CodeNULLText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(GUIStack.Peek(), CodeNULLText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         // The flag is cleared before this early return, so the user can try again
                         // after the message.
                         ShieldEvent = false;

@@ -391,7 +391,7 @@ namespace ValriNia.P600.IO.INI
         /// 可用于循环访问集合的 <see cref="T:System.Collections.Generic.IEnumerator`1" />。
         /// </returns>
         public IEnumerator<IININode> GetEnumerator()
-            => (IEnumerator<IININode>)this.NodeDic.Values.GetEnumerator();
+            => this.NodeDic.Values.GetEnumerator();
 
         /// <summary>
         /// 返回一个循环访问集合的枚举数。
@@ -401,7 +401,7 @@ namespace ValriNia.P600.IO.INI
         /// 可用于循环访问集合的 <see cref="T:System.Collections.IEnumerator" />。
         /// </returns>
         IEnumerator IEnumerable.GetEnumerator()
-            => (IEnumerator)this.NodeDic.Values.GetEnumerator();
+            => this.NodeDic.Values.GetEnumerator();
 
         /// <summary>
         /// 复制
@@ -419,7 +419,7 @@ namespace ValriNia.P600.IO.INI
                     // nodes with this one. A node that is not ICloneable makes the cast throw
                     // InvalidCastException. A clone that is not an IININode is left out of the
                     // copy.
-                    var newNode = ((ICloneable)node).Clone() as IININode;
+                    var newNode = node.Clone() as IININode;
                     if (newNode != null)
                         newSection.Add(newNode);
                 }

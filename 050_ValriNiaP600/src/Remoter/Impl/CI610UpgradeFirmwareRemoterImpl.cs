@@ -714,8 +714,8 @@ namespace ValriNia.P600.Remoter.Impl
                 goto __out__;
             }
 
-            var prepareProgress = (Double)param * 1.0;
-            var totalProgress = (Double)totalFileSize * 1.0;
+            var prepareProgress = param * 1.0;
+            var totalProgress = totalFileSize * 1.0;
 
             var progress = (float)(prepareProgress / totalProgress);
             TTUIHelper.UpdateProgress(__Instance, progress);

@@ -741,7 +741,7 @@ namespace ValriNia.P600.Remoter.Impl
             FileStream fileStream = null;
             do
             {
-                ITTInstance task = TTSubHelper.GetSubInstance(__ParentTask) as ITTInstance;
+                ITTInstance task = TTSubHelper.GetSubInstance(__ParentTask);
                 if (task == null)
                 {
                     log.Error("无法获取当前正在执行的子任务");
@@ -803,7 +803,7 @@ namespace ValriNia.P600.Remoter.Impl
             IAsyncResult retVal = null;
             do
             {
-                ITTInstance subTask = TTSubHelper.GetSubInstance(__ParentTask) as ITTInstance;
+                ITTInstance subTask = TTSubHelper.GetSubInstance(__ParentTask);
                 if (subTask == null)
                 {
                     log.Error("无法获取正在执行的子任务");
