@@ -169,7 +169,7 @@ namespace TorvoLin.P600.DCP
                     if (aChildOption == DCPNetwork.Name)
                     {
                         __Data = new DCPString._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex, aCount);
+                        __Data.CopyFrom(source, aIndex, aCount);
                     }
                     else if (aChildOption == DCPNetwork.MAC)
                     {
@@ -178,12 +178,12 @@ namespace TorvoLin.P600.DCP
                         if (aCount == DCPBoolean.DCPType.Length)
                         {
                             __Data = new DCPBoolean._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else if (aCount == DCPAddress.DCPType.Length)
                         {
                             __Data = new DCPAddress._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else
                         {
@@ -195,12 +195,12 @@ namespace TorvoLin.P600.DCP
                         if (aCount == DCPBoolean.DCPType.Length)
                         {
                             __Data = new DCPBoolean._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else if (aCount == DCPIP.DCPType.Length)
                         {
                             __Data = new DCPIP._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else
                         {
@@ -211,7 +211,7 @@ namespace TorvoLin.P600.DCP
                     {
                         // DHCP is always read as a boolean, whatever the declared length.
                         __Data = new DCPBoolean._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                        __Data.CopyFrom(source, aIndex);
                     }
                     else
                     {
@@ -223,7 +223,7 @@ namespace TorvoLin.P600.DCP
                     if (aChildOption == DCPDevice.Category)
                     {
                         __Data = new DCPString._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex, aCount);
+                        __Data.CopyFrom(source, aIndex, aCount);
                     }
                     else if (aChildOption == DCPDevice.Name)
                     {
@@ -232,40 +232,40 @@ namespace TorvoLin.P600.DCP
                         if (aCount == DCPBoolean.DCPType.Length)
                         {
                             __Data = new DCPBoolean._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else
                         {
                             __Data = new DCPString._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex, aCount);
+                            __Data.CopyFrom(source, aIndex, aCount);
                         }
                     }
                     else if (aChildOption == DCPDevice.SerialNumber)
                     {
                         __Data = new DCPString._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex, aCount);
+                        __Data.CopyFrom(source, aIndex, aCount);
                     }
                     else if (aChildOption == DCPDevice.Host)
                     {
                         // Fixed-size readers take no count, so the declared length is not checked
                         // against their size.
                         __Data = new DCPHost._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                        __Data.CopyFrom(source, aIndex);
                     }
                     else if (aChildOption == DCPDevice.Position)
                     {
                         __Data = new DCPPosition._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                        __Data.CopyFrom(source, aIndex);
                     }
                     else if (aChildOption == DCPDevice.SoftwareVersion)
                     {
                         __Data = new DCPString._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex, aCount);
+                        __Data.CopyFrom(source, aIndex, aCount);
                     }
                     else if (aChildOption == DCPDevice.HardwareVersion)
                     {
                         __Data = new DCPString._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex, aCount);
+                        __Data.CopyFrom(source, aIndex, aCount);
                     }
                     else
                     {
@@ -281,12 +281,12 @@ namespace TorvoLin.P600.DCP
                         if (aCount == DCPBoolean.DCPType.Length)
                         {
                             __Data = new DCPBoolean._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else if (aCount == DCPBlink.DCPType.Length)
                         {
                             __Data = new DCPBlink._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else
                         {
@@ -301,12 +301,12 @@ namespace TorvoLin.P600.DCP
                         if (aCount == DCPBoolean.DCPType.Length)
                         {
                             __Data = new DCPBoolean._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else if (aCount == DCPTime.DCPType.Length)
                         {
                             __Data = new DCPTime._DCPValue();
-                            ((IDCPCopy)__Data).CopyFrom(source, aIndex);
+                            __Data.CopyFrom(source, aIndex);
                         }
                         else
                         {
@@ -317,7 +317,7 @@ namespace TorvoLin.P600.DCP
                     {
                         // Scan takes the declared length, so its size can vary.
                         __Data = new DCPScan._DCPValue();
-                        ((IDCPCopy)__Data).CopyFrom(source, aIndex, aCount);
+                        __Data.CopyFrom(source, aIndex, aCount);
                     }
                     else
                     {

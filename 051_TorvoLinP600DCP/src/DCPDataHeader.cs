@@ -127,7 +127,7 @@ namespace TorvoLin.P600.DCP
                         }
                         if (__ChildOption != null)
                         {
-                            ((IDCPCopy)__ChildOption).CopyFrom(aBytes, 1);
+                            __ChildOption.CopyFrom(aBytes, 1);
                         }
                     }
                     {
