@@ -127,7 +127,7 @@ namespace PelmeDor
                             Resources r2 = r3.Parent;
                             if (r2 != null)
                             {
-                                Configuration r1 = (Configuration)r2.Parent;
+                                Configuration r1 = r2.Parent;
                                 if (r1 != null)
                                 {
                                     string configuration = r1.Name;
@@ -218,7 +218,7 @@ namespace PelmeDor
                             Resources r1 = r2.Parent;
                             if (r1 != null)
                             {
-                                Configuration r = (Configuration)r1.Parent;
+                                Configuration r = r1.Parent;
                                 if (r != null)
                                 {
                                     string configuration = r.Name;
@@ -323,7 +323,7 @@ namespace PelmeDor
                             Resources r1 = r2.Parent;
                             if (r1 != null)
                             {
-                                Configuration r = (Configuration)r1.Parent;
+                                Configuration r = r1.Parent;
                                 if (r != null)
                                 {
                                     string configuration = r.Name;

@@ -401,7 +401,7 @@ namespace PelmeDor
                     Configurations configurations = hardware.Configurations;
                     if (configurations != null)
                     {
-                        int n1 = (int)configurations.Count;
+                        int n1 = configurations.Count;
                         if (n1 > 0)
                         {
                             // COM collections here are one-based, so Item(1) is the first entry.
@@ -412,7 +412,7 @@ namespace PelmeDor
                             Resources resources = configuration.Resources;
                             if (resources != null)
                             {
-                                int n2 = (int)resources.Count;
+                                int n2 = resources.Count;
                                 if (n2 > 0)
                                 {
                                     SYRITIALib.Resource resource = resources.Item(1);
