@@ -98,7 +98,7 @@ namespace PelmeDor.Common.Builder.Impl
         {
             log.Debug("获取远拓MQTT变量列表...");
 
-            JToken topicResultJToken = (JToken)topicJToken.DeepClone();
+            JToken topicResultJToken = topicJToken.DeepClone();
             
             string id = topicJToken.Value<string>("Id");
             string prefix = topicJToken.Value<string>("Prefix");

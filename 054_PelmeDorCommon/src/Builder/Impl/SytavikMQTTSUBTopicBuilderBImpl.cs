@@ -90,7 +90,7 @@ namespace PelmeDor.Common.Builder.Impl
         public JToken GetTopic(JToken topicJToken,List<string> argumentList)
         {
             log.Debug("获取远拓MQTT订阅主题...");
-            JToken topicResultJToken = (JToken)topicJToken.DeepClone();
+            JToken topicResultJToken = topicJToken.DeepClone();
             string prefix = topicJToken.Value<string>("Prefix");
             if (prefix != null && prefix.Length > 0)
             {

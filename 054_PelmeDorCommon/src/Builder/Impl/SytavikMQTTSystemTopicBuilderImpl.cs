@@ -92,7 +92,7 @@ namespace PelmeDor.Common.Builder.Impl
         {
             log.Debug("获取远拓MQTT系统主题...");
 
-            JToken topicResultJToken = (JToken)topicJToken.DeepClone();
+            JToken topicResultJToken = topicJToken.DeepClone();
 
             string prefix = topicJToken.Value<string>("Prefix");
             if (prefix != null && prefix.Length > 0)
