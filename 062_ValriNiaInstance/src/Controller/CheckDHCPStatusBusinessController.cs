@@ -11,7 +11,7 @@ namespace ValriNia.Instance.Controller
         public bool CheckStatus([Mimevan.Tools.CSS.Local.AppParameter] string param)
         {
             // The cast is redundant, since the service already returns bool.
-            return (bool)DHCPService.CheckStatus(param);
+            return DHCPService.CheckStatus(param);
         }
     }
 }
