@@ -232,7 +232,7 @@ namespace ValriNia.P700 {
                 // The dialog is owned by the form on top of the GUI stack. The chosen path is sent
                 // in the request, and the log file is written there by whatever handles it, not by
                 // this form.
-                DialogResult r = deviceLogSFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as IWin32Window);
+                DialogResult r = deviceLogSFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
                 if(r == DialogResult.OK){
                     string filePath = deviceLogSFD.FileName;
                     if (filePath != null && filePath.Length > 0)
@@ -317,7 +317,7 @@ namespace ValriNia.P700 {
         {
             // Picking a file only fills the version and path boxes from the server's analysis.
             // Nothing is sent to the device until updateBtn_Click is used.
-            DialogResult r = upgradeFirmwareOFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as IWin32Window);
+            DialogResult r = upgradeFirmwareOFD.ShowDialog(TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek());
             if (r == DialogResult.OK)
             {
                 string filePath =upgradeFirmwareOFD.FileName;

@@ -192,7 +192,7 @@ namespace ValriNia.P700 {
                 // handler.
                 ShieldEvent = true;
                 if (e.ColumnIndex == 1) {
-                    DataGridViewRow row = dataGridView.Rows[e.RowIndex] as DataGridViewRow;
+                    DataGridViewRow row = dataGridView.Rows[e.RowIndex];
                     JToken rowJToken = row.Tag as JToken;
                     JToken channelListJToken = this.Tag as JToken;
                     string category = channelListJToken.Value<string>("Category");

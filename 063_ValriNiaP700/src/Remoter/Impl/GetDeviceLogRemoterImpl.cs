@@ -145,7 +145,7 @@ namespace ValriNia.P700.Remoter.Impl
                             var message = LanguageHelper.Translate("${P700.GetDeviceLogTimeout}");
                             // The message box is queued onto the root GUI thread with BeginInvoke,
                             // so this callback does not wait for the user to close it.
-                            GUIStack.RootGUI.BeginInvoke((Delegate)new System.Windows.Forms.MethodInvoker(() =>
+                            GUIStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
                             {
                                 System.Windows.Forms.MessageBox.Show(form, message, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                             }));
@@ -285,7 +285,7 @@ namespace ValriNia.P700.Remoter.Impl
 
                                                                     var ErrorMessageText = LanguageHelper.Translate("${P700.MessageType.Error}");
                                                                     var FileErrorText = LanguageHelper.Translate("${P700.Device.Log.FileError}");
-                                                                    GUIStack.RootGUI.BeginInvoke((Delegate)new System.Windows.Forms.MethodInvoker(() =>
+                                                                    GUIStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
                                                                     {
                                                                         System.Windows.Forms.MessageBox.Show(form, FileErrorText, ErrorMessageText, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                                                                     }));
@@ -304,7 +304,7 @@ namespace ValriNia.P700.Remoter.Impl
                                                                     {
                                                                         var InfoText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.MessageType.Question}");
                                                                         var OpenFileIndexText = TorvoLin.TAppManager.TApp.GetService<TorvoLin.ILanguageHelper>("LanguageHelper").Translate("${P700.Device.Log.OpenFileIndex}");
-                                                                        GUIStack.RootGUI.BeginInvoke((Delegate)new System.Windows.Forms.MethodInvoker(() =>
+                                                                        GUIStack.RootGUI.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
                                                                         {
                                                                             System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(form, OpenFileIndexText, InfoText, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
                                                                             if (result == System.Windows.Forms.DialogResult.Yes)
