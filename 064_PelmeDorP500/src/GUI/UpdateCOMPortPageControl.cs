@@ -393,7 +393,7 @@ namespace PelmeDor.P500.GUI
 
             if(message != null && message.Length > 0)
             {
-                MessageBox.Show(GUIStack.Peek() as IWin32Window,
+                MessageBox.Show(GUIStack.Peek(),
                                 message,
                                 messageBoxTitle,
                                 MessageBoxButtons.OK, 

@@ -618,7 +618,7 @@ namespace PelmeDor.P500.Remoter.Impl
                         // Each frame is placed at the offset the device reports, and only the
                         // first BufSize bytes of Buffer are kept. Next then asks for more data
                         // starting from the buffer's FileSeek.
-                        dataBuffer.AddFrame((long)dataStruct.FileSeek, dataStruct.Buffer.Skip(0).Take(dataStruct.BufSize).ToArray());
+                        dataBuffer.AddFrame(dataStruct.FileSeek, dataStruct.Buffer.Skip(0).Take(dataStruct.BufSize).ToArray());
 
                         Next(task);
                     }
