@@ -112,13 +112,13 @@ namespace ValriNia.Protocol.TUDP2019
         {
             if (App != null)
             {
-                ((IDisposable)App).Dispose();
+                App.Dispose();
                 App = null;
             }
 
             if (AppFactory != null)
             {
-                ((IDisposable)AppFactory).Dispose();
+                AppFactory.Dispose();
                 AppFactory = null;
             }
         }

@@ -43,7 +43,7 @@ namespace ValriNia.Protocol.TUDP2019
             // no-op.
             if (this.EventServerClient != null)
             {
-                ((IDisposable)this.EventServerClient).Dispose();
+                EventServerClient.Dispose();
                 this.EventServerClient = null;
             }
         }
