@@ -68,7 +68,7 @@ namespace PelmeDor.P700.GUI
                         IAppUI appUi = childNode as IAppUI;
                         if (appUi != null)
                         {
-                            ((IAppUICloser)appUi).CloseUI();
+                            appUi.CloseUI();
                         }
                     }
                 }
@@ -166,7 +166,7 @@ namespace PelmeDor.P700.GUI
                         IAppUI appUi = childNode as IAppUI;
                         if (appUi != null)
                         {
-                            ((IAppUICloser)appUi).CloseUI();
+                            appUi.CloseUI();
                         }
                     }
                 }

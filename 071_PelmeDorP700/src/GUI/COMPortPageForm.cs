@@ -38,7 +38,7 @@ namespace PelmeDor.P700.GUI
         /// </summary>
         public void RenderUI()
         {
-            ((DataGridView)this.dataGridView).Rows.Clear();
+            dataGridView.Rows.Clear();
 
             JToken parentToken = this.Tag as JToken;
             if (parentToken != null)
@@ -231,7 +231,7 @@ namespace PelmeDor.P700.GUI
                             }
                         }
 
-                        ((DataGridView)this.dataGridView).Rows.Add(row);
+                        dataGridView.Rows.Add(row);
                     }
                 }
             }
@@ -261,12 +261,12 @@ namespace PelmeDor.P700.GUI
             param = null;
 
             bool ret = true;
-            if (((DataGridView)this.dataGridView).Rows.Count > 0)
+            if (dataGridView.Rows.Count > 0)
             {
                 param = new JArray();
-                foreach (DataGridViewRow row in ((DataGridView)this.dataGridView).Rows)
+                foreach (DataGridViewRow row in dataGridView.Rows)
                 {
-                    JToken port = CheckPort(row as DataGridViewRow);
+                    JToken port = CheckPort(row);
                     if (port != null)
                     {
                         param.Add(port);
@@ -440,7 +440,7 @@ namespace PelmeDor.P700.GUI
             // Rows 0 and 1 always show their plain index + 1.
             if (e.RowIndex > 1)
             {
-                DataGridViewRow row = ((DataGridView)(this.dataGridView)).Rows[e.RowIndex - 1];
+                DataGridViewRow row = this.dataGridView.Rows[e.RowIndex - 1];
                 if (!row.Visible)
                 {
                     // When the previous row is hidden, the header number is recomputed so visible

@@ -104,7 +104,7 @@ namespace PelmeDor.P700.GUI
                         IAppUI appUI = treeNode as IAppUI;
                         if (appUI != null)
                         {
-                            ((IAppUICloser)appUI).CloseUI();
+                            appUI.CloseUI();
                         }
                     }
                 }
@@ -211,7 +211,7 @@ namespace PelmeDor.P700.GUI
                         IAppUI appUI = treeNode as IAppUI;
                         if (appUI != null)
                         {
-                            ((IAppUICloser)appUI).CloseUI();
+                            appUI.CloseUI();
                         }
                     }
                 }

@@ -55,7 +55,7 @@ namespace PelmeDor.P700.Remoter.Impl
 
             var ItemUIWorker = new TTUIWorkerImpl();
             ItemUIWorker.OnCreateUI = delegate () { return new SlaveDeviceRemoteTaskPage(); };
-            ((ITTContainer)TTInstance).AddObject(ItemUIWorker);
+            TTInstance.AddObject(ItemUIWorker);
 
             var ItemCheckWorker = new TTCheckWorkerImpl();
             // Checking is kept off until the data buffer exists, because OnCheckTask needs it to
@@ -63,18 +63,18 @@ namespace PelmeDor.P700.Remoter.Impl
             ItemCheckWorker.Enable = false;
             ItemCheckWorker.OnCheck = OnCheckTask;
             ItemCheckWorker.ErrorMax = 6;
-            ((ITTContainer)TTInstance).AddObject(ItemCheckWorker);
+            TTInstance.AddObject(ItemCheckWorker);
 
             var ItemCancelWorker = new TTCancelWorkerImpl();
             ItemCancelWorker.OnCancel = OnCancel;
-            ((ITTContainer)TTInstance).AddObject(ItemCancelWorker);
+            TTInstance.AddObject(ItemCancelWorker);
 
             var ItemMainWorker = new TTMainWorkerImpl();
-            ((ITTContainer)TTInstance).AddObject(ItemMainWorker);
+            TTInstance.AddObject(ItemMainWorker);
 
             var ItemSingletonWorker = new TTSingletonWorkerImpl();
             ItemSingletonWorker.Singleton = this;
-            ((ITTContainer)TTInstance).AddObject(ItemSingletonWorker);
+            TTInstance.AddObject(ItemSingletonWorker);
 
             TTInstance.Run();
 
@@ -101,7 +101,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 do
                 {
                     ITTResourceWorker ResourceWorker = null;
-                    ((ITTContainer)TTInstance).TryGetObject("ResourceWorker", out ResourceWorker);
+                    TTInstance.TryGetObject("ResourceWorker", out ResourceWorker);
                     if (ResourceWorker == null)
                         break;
 
@@ -169,7 +169,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 return b_Continue;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
+            Instance.TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return b_Continue;
 
@@ -246,7 +246,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 return true;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
+            Instance.TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return true;
 
@@ -286,22 +286,22 @@ namespace PelmeDor.P700.Remoter.Impl
                 return;
 
             ITTMainWorker Worker = null;
-            ((ITTContainer)Instance).TryGetObject("MainWorker", out Worker);
+            Instance.TryGetObject("MainWorker", out Worker);
             if (Worker == null)
                 return;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
+            Instance.TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return;
 
             ITTCheckWorker ItemCheckWorker = null;
-            ((ITTContainer)Instance).TryGetObject("CheckWorker", out ItemCheckWorker);
+            Instance.TryGetObject("CheckWorker", out ItemCheckWorker);
             if (ItemCheckWorker == null)
                 return;
 
             ITTUIWorker ItemUIWorker = null;
-            ((ITTContainer)Instance).TryGetObject("UIWorker", out ItemUIWorker);
+            Instance.TryGetObject("UIWorker", out ItemUIWorker);
             if (ItemUIWorker == null)
                 return;
             var GUI = ItemUIWorker.TaskUI as Form;
@@ -487,7 +487,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 return;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
+            Instance.TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return;
 
@@ -527,7 +527,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 return;
 
             ITTResourceWorker Resource = null;
-            ((ITTContainer)Instance).TryGetObject("ResourceWorker", out Resource);
+            Instance.TryGetObject("ResourceWorker", out Resource);
             if (Resource == null)
                 return;
 

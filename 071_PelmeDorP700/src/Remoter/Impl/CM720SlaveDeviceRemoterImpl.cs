@@ -361,7 +361,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 {
                     // The frame is stored at the offset the device reports. Only the first BufSize
                     // bytes of Buffer are payload.
-                    dataBuffer.AddFrame((long)dataStruct.FileSeek, dataStruct.Buffer.Skip(0).Take(dataStruct.BufSize).ToArray());
+                    dataBuffer.AddFrame(dataStruct.FileSeek, dataStruct.Buffer.Skip(0).Take(dataStruct.BufSize).ToArray());
                     if (dataStruct.Cmd == "end")
                     {
                         // Checking and cancelling are turned off before the XML is parsed and

@@ -178,7 +178,7 @@ namespace PelmeDor.P700.Remoter.Impl
                         }
 
                         // create connector
-                        ITTResourceWorker wResWorker = resWorker as ITTResourceWorker;
+                        ITTResourceWorker wResWorker = resWorker;
                         // The connector is registered as a task resource before Startup. The
                         // check, cancel and send paths all find it again by the name
                         // "NetworkConnector".
