@@ -60,7 +60,7 @@ namespace ValriNia.P500.GUI
                         ethInfoGroupPanel.Size = new Size(ethInfoGroupPanel.Size.Width, 170);
                     }
                 }
-                JToken ethItem = deviceRef["ETHList"] as JToken;
+                JToken ethItem = deviceRef["ETHList"];
                 // Only a non-empty array is passed on; otherwise ethInfoGroupPanel keeps its
                 // previous Tag.
                 if (ethItem is JArray)

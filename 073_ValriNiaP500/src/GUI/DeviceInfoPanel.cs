@@ -73,7 +73,7 @@ namespace ValriNia.P500.GUI
             if(deviceRef != null)
             {
                 plcInfoPanel.Tag = deviceRef;
-                JToken ethItem = deviceRef["ETHList"] as JToken;
+                JToken ethItem = deviceRef["ETHList"];
                 if(ethItem is JArray)
                 {
                     if(((JArray)ethItem).Count > 0)
