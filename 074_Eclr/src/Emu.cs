@@ -313,7 +313,7 @@ namespace Eclr
         /// </summary>
         public static Single cu4f(UInt32 a)
         {
-            return (Single)a;
+            return a;
         }
 
         public static Single ci8f(Int64 a)
@@ -323,7 +323,7 @@ namespace Eclr
 
         public static Single cu8f(UInt64 a)
         {
-            return (Single)a;
+            return a;
         }
 
         // CHECK: Conversion from single to int truncates towards zero
