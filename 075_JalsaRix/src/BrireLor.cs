@@ -121,9 +121,9 @@ public Any BUFFER;
 						// bytes.
 						if(BUF_CNT>cnt)
 							for(int i=cnt;i<BUF_CNT;i++)
-								dstptr[BUF_OFFS+i] = (byte)0;
+								dstptr[BUF_OFFS+i] = 0;
 						else
-							dstptr[BUF_OFFS+BUF_CNT] = (byte)0;
+							dstptr[BUF_OFFS+BUF_CNT] = 0;
 					}
 					else
 					{
@@ -148,9 +148,9 @@ public Any BUFFER;
 					
 						if(BUF_CNT>cnt)
 							for(int i=cnt; i<BUF_CNT;i++)
-								dstptr[BUF_OFFS+ i] = (byte)0;
+								dstptr[BUF_OFFS+ i] = 0;
 						else
-							dstptr[BUF_OFFS+ BUF_CNT] = (byte)0;
+							dstptr[BUF_OFFS+ BUF_CNT] = 0;
 				
 						// The destination length is set to the copied character count, not to
 						// BUF_CNT. Any zero padding beyond cnt therefore lies outside the string's
@@ -823,7 +823,7 @@ namespace JalsaRix
 				 
 				 // The last argument selects the value type for the symbolic write. The call's
 				 // result is returned unchanged as ERR.
-				 ERR = Eclr.Pcos.PcosDomain.PddWrite(IN_STR.s.GetIecString(),(void*)&b,0,2);
+				 ERR = Eclr.Pcos.PcosDomain.PddWrite(IN_STR.s.GetIecString(),&b,0,2);
 			}
 		}
 }
@@ -845,7 +845,7 @@ public class WR_BYTE_BY_SYM
 	{
 	
 	 // Same type code as WR_USINT_BY_SYM, since BYTE and USINT share a one-byte layout.
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,5);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,5);
 	}
 	}
 }
@@ -865,7 +865,7 @@ public class WR_DINT_BY_SYM
 	int IN_VAL)
 	{
 	
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,8);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,8);
 	}
 	}
 }
@@ -886,7 +886,7 @@ public class WR_DWORD_BY_SYM
 	{
 	 // Same type code as WR_UDINT_BY_SYM and WR_TIME_BY_SYM, which also pass a 32-bit unsigned
 	 // value.
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,9);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,9);
 	}
 	}
 }
@@ -905,7 +905,7 @@ public class WR_INT_BY_SYM
 	                                 [VAR_INPUT("INT")]
 	short IN_VAL)
 	{
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,6);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,6);
 	}
 	}
 }
@@ -945,7 +945,7 @@ public class WR_REAL_BY_SYM
 	                                 [VAR_INPUT("REAL")]
 	float IN_VAL)
 	{
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,12);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,12);
 	}
 	}
 }
@@ -964,7 +964,7 @@ public class WR_SINT_BY_SYM
 	                                 [VAR_INPUT("SINT")]
 	sbyte IN_VAL)
 	{
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,4);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,4);
 	}
 	}
 }
@@ -992,7 +992,7 @@ public unsafe class WR_STRING_BY_SYM
 		
 		// Only this writer passes a non-zero size, since a string's length varies, and it uses
 		// type code 0x100.
-		return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)iecdest,size,0x100);
+		return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),iecdest,size,0x100);
 	   }
 	}
 	}
@@ -1012,7 +1012,7 @@ public class WR_TIME_BY_SYM
 	                                 [VAR_INPUT("TIME")]
 	uint IN_VAL)
 	{
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,9);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,9);
 	}
 	}
 }
@@ -1033,7 +1033,7 @@ namespace JalsaRix
 	                                 [VAR_INPUT("UDINT")]
 	uint IN_VAL)
 	{
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,9);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,9);
 	}
 	}
 }
@@ -1055,7 +1055,7 @@ namespace JalsaRix
 	ushort IN_VAL)
 	{
 	   // Same type code as WR_WORD_BY_SYM, both passing a 16-bit unsigned value.
-	   return  Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,7);
+	   return  Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,7);
 	}
 	}
 }
@@ -1074,7 +1074,7 @@ public class WR_USINT_BY_SYM
 	                                 [VAR_INPUT("USINT")]
 	byte IN_VAL)
 	{
-		return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,5);
+		return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,5);
 	}
 	}
 }
@@ -1093,7 +1093,7 @@ public class WR_WORD_BY_SYM
 	                                 [VAR_INPUT("WORD")]
 	ushort IN_VAL)
 	{
-	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),(void*)&IN_VAL,0,7);
+	 return Eclr.Pcos.PcosDomain.PddWrite(IN_STR.GetIecString(),&IN_VAL,0,7);
 	}
 	}
 }

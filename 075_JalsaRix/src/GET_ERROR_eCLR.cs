@@ -57,7 +57,7 @@ namespace JalsaRix
 					// rejected and gives FOUND false.
 					if (ERRORNUMBER > 0)
 					{ // Is input correct
-						uErrorFound = (ushort)ErrorLog.GetError((int)(ERRORNUMBER - 1), ref zLocErrMsg);
+						uErrorFound = (ushort)ErrorLog.GetError(ERRORNUMBER - 1, ref zLocErrMsg);
 					}
 					if (uErrorFound != 0)
 					{
@@ -67,7 +67,7 @@ namespace JalsaRix
 						if ((zLocErrMsg.uErrorNumber & 0x80000000) != 0) {
 							SYSTEMERROR = true;
 						}
-						TIMESTAMP = (uint)zLocErrMsg.uErrorTimeStamp;
+						TIMESTAMP = zLocErrMsg.uErrorTimeStamp;
 						// Bits 29-30 give the level. Example: 0x40000000 gives 2.
 						ERRORLEVEL = (ushort)(((zLocErrMsg.uErrorNumber & 0x60000000) >> 29));
 						// Bits 16-23 give the log level, and bits 0-15 give the code.

@@ -49,7 +49,7 @@ namespace JalsaRix
 					{
 						// CYCLE is in milliseconds. Example: XIN 2 with CYCLE 100 adds 0.2 per
 						// call.
-						XOUT = XOUT + (XIN * ((float)CYCLE / 1000.0F));
+						XOUT = XOUT + (XIN * (CYCLE / 1000.0F));
 					}
 				}
 			}

@@ -43,7 +43,7 @@ namespace JalsaRix
 		{
 			if (REQ == true && lastVal != true)
 			{
-				UInt16 iTypeLen = (UInt16)2;
+				UInt16 iTypeLen = 2;
 				lastVal = REQ;
 				if (SRC.pValue == null || BUFFER.pValue == null)
 				{
@@ -101,13 +101,13 @@ namespace JalsaRix
 				byte* pBuffer = (byte*)BUFFER.pValue;
 				if (bSwap == true)
 				{
-					int iLoopCnt = BUF_CNT / (int)iTypeLen;
-					for (int i = 0; i < (int)iLoopCnt; i++)
+					int iLoopCnt = BUF_CNT / iTypeLen;
+					for (int i = 0; i < iLoopCnt; i++)
 					{
-						for (int j = 0; j < (int)iTypeLen; j++)
+						for (int j = 0; j < iTypeLen; j++)
 						{
 							// jump to last byte of typelen segment
-							int offset = i * (int)iTypeLen;
+							int offset = i * iTypeLen;
 							// Example: source bytes AB CD are stored as CD AB.
 							pBuffer[BUF_OFFS + offset + j] = pSrc[offset + (iTypeLen - 1 - j)];
 						}

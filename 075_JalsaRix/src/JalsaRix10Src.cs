@@ -979,7 +979,7 @@ namespace JalsaRix
 				return TransferError.InvalidDestinationLength;
 			}
 			byte* pDst = ((byte*)(destination.pValue));
-			pDst = (pDst + ((long)(destinationOffset)));
+			pDst = (pDst + destinationOffset);
 			for (uint i = 0; (i < count); i++)
 			{
 				pDst[i] = value;
@@ -1001,13 +1001,13 @@ namespace JalsaRix
 				return TransferError.InvalidDestinationLength;
 			}
 			byte* pSrc = ((byte*)(source.pValue));
-			pSrc = (pSrc + ((long)(sourceOffset)));
+			pSrc = (pSrc + sourceOffset);
 			byte* pDst = ((byte*)(destination.pValue));
-			pDst = (pDst + ((long)(destinationOffset)));
+			pDst = (pDst + destinationOffset);
 			// This runs only after both range checks have passed. Nothing in the code stops the
 			// source and destination ranges from overlapping, even when both descriptors point to
 			// the same variable.
-			Helper.Move(((void*)(pDst)), ((void*)(pSrc)), count);
+			Helper.Move(pDst, pSrc, count);
 			return TransferError.None;
 		}
 	}
@@ -1018,7 +1018,7 @@ namespace JalsaRix
 		{
 			// The TransferError value goes out as UINT, and TransferError.None is the result on
 			// success. The conversion through short keeps the bit pattern of the enum value.
-			short result = ((short)(DataTransferHelper.Transfer(ref SRC, ((long)(SRC_OFF)), ref DST, ((long)(DST_OFF)), CNT)));
+			short result = ((short)(DataTransferHelper.Transfer(ref SRC, SRC_OFF, ref DST, DST_OFF, CNT)));
 			return ((ushort)(result));
 		}
 	}
@@ -1027,7 +1027,7 @@ namespace JalsaRix
 	{
 		public static ushort __Process([VAR_INPUT("ANY", true)] ref Any DST, [VAR_INPUT("UDINT")] uint DST_OFF, [VAR_INPUT("BYTE")] byte VALUE, [VAR_INPUT("UDINT")] uint CNT)
 		{
-			short result = ((short)(DataTransferHelper.Transfer(ref DST, ((long)(DST_OFF)), VALUE, CNT)));
+			short result = ((short)(DataTransferHelper.Transfer(ref DST, DST_OFF, VALUE, CNT)));
 			return ((ushort)(result));
 		}
 	}
@@ -1044,7 +1044,7 @@ namespace JalsaRix
 		{
 			// The fourth argument is a type code. LWORD and ULINT share 11, so a write passes the
 			// same 8 bytes through whichever of the two is used.
-			return PcosDomain.PddWrite(IN_STR.GetIecString(), ((void*)(&IN_VAL)), 0, 10);
+			return PcosDomain.PddWrite(IN_STR.GetIecString(), &IN_VAL, 0, 10);
 		}
 	}
 	[FUNCTION("INT")]
@@ -1052,7 +1052,7 @@ namespace JalsaRix
 	{
 		public static unsafe short __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN_STR, [VAR_INPUT("LWORD")] UInt64 IN_VAL)
 		{
-			return PcosDomain.PddWrite(IN_STR.GetIecString(), ((void*)(&IN_VAL)), 0, 11);
+			return PcosDomain.PddWrite(IN_STR.GetIecString(), &IN_VAL, 0, 11);
 		}
 	}
 	[FUNCTION("INT")]
@@ -1060,7 +1060,7 @@ namespace JalsaRix
 	{
 		public static unsafe short __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN_STR, [VAR_INPUT("LREAL")] Double IN_VAL)
 		{
-			return PcosDomain.PddWrite(IN_STR.GetIecString(), ((void*)(&IN_VAL)), 0, 13);
+			return PcosDomain.PddWrite(IN_STR.GetIecString(), &IN_VAL, 0, 13);
 		}
 	}
 	[FUNCTION("INT")]
@@ -1068,7 +1068,7 @@ namespace JalsaRix
 	{
 		public static unsafe short __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN_STR, [VAR_INPUT("ULINT")] UInt64 IN_VAL)
 		{
-			return PcosDomain.PddWrite(IN_STR.GetIecString(), ((void*)(&IN_VAL)), 0, 11);
+			return PcosDomain.PddWrite(IN_STR.GetIecString(), &IN_VAL, 0, 11);
 		}
 	}
 	[FUNCTION("LINT")]
@@ -1079,7 +1079,7 @@ namespace JalsaRix
 			long nVal = 0;
 			// nVal starts at 0, so a failed read returns 0 while ERR carries the code from
 			// PddRead.
-			ERR = PcosDomain.PddRead(IN.GetIecString(), ((void*)(&nVal)), 0, 10);
+			ERR = PcosDomain.PddRead(IN.GetIecString(), &nVal, 0, 10);
 			return nVal;
 		}
 	}
@@ -1089,7 +1089,7 @@ namespace JalsaRix
 		public static unsafe UInt64 __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN, [VAR_INPUT("INT", true)] ref short ERR)
 		{
 			ulong nVal = 0;
-			ERR = PcosDomain.PddRead(IN.GetIecString(), ((void*)(&nVal)), 0, 11);
+			ERR = PcosDomain.PddRead(IN.GetIecString(), &nVal, 0, 11);
 			return nVal;
 		}
 	}
@@ -1099,7 +1099,7 @@ namespace JalsaRix
 		public static unsafe Double __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN, [VAR_INPUT("INT", true)] ref short ERR)
 		{
 			double nVal = 0;
-			ERR = PcosDomain.PddRead(IN.GetIecString(), ((void*)(&nVal)), 0, 13);
+			ERR = PcosDomain.PddRead(IN.GetIecString(), &nVal, 0, 13);
 			return nVal;
 		}
 	}
@@ -1109,7 +1109,7 @@ namespace JalsaRix
 		public static unsafe UInt64 __Process([VAR_INPUT("STRING", true)] ref IecStringEx IN, [VAR_INPUT("INT", true)] ref short ERR)
 		{
 			ulong nVal = 0;
-			ERR = PcosDomain.PddRead(IN.GetIecString(), ((void*)(&nVal)), 0, 11);
+			ERR = PcosDomain.PddRead(IN.GetIecString(), &nVal, 0, 11);
 			return nVal;
 		}
 	}

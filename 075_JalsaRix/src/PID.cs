@@ -56,12 +56,12 @@ namespace JalsaRix
 				if (AUTO == true)
 				{
 					// Calculate integral
-					I_XOUT = I_XOUT + (ERROR * ((float)CYCLE / 1000.0F));
+					I_XOUT = I_XOUT + (ERROR * (CYCLE / 1000.0F));
 
 					// Calculate derivative
 					// Use 1 + 3 receding backward difference derivative approximation
 					// covering 4 measured values ignoring time dependancy
-					D_XOUT = (((3.0F * (ERROR - D_X3)) + D_X1) - D_X2) / (10.0F * ((float)CYCLE / 1000.0F));
+					D_XOUT = (((3.0F * (ERROR - D_X3)) + D_X1) - D_X2) / (10.0F * (CYCLE / 1000.0F));
 					D_X3 = D_X2;
 					D_X2 = D_X1;
 					D_X1 = ERROR; // Store error till next cycle

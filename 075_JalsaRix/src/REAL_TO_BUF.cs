@@ -43,7 +43,7 @@ namespace JalsaRix
 		{
 			if (REQ == true && lastVal != true)
 			{
-				UInt16 iTypeLen = (UInt16)4;
+				UInt16 iTypeLen = 4;
 				lastVal = REQ;
 				if (SRC.pValue == null || BUFFER.pValue == null)
 				{
@@ -99,13 +99,13 @@ namespace JalsaRix
 				byte* pBuffer = (byte*)BUFFER.pValue;
 				if (bSwap == true)
 				{
-					int iLoopCnt = BUF_CNT / (int)iTypeLen;
-					for (int i = 0; i < (int)iLoopCnt; i++)
+					int iLoopCnt = BUF_CNT / iTypeLen;
+					for (int i = 0; i < iLoopCnt; i++)
 					{
-						for (int j = 0; j < (int)iTypeLen; j++)
+						for (int j = 0; j < iTypeLen; j++)
 						{
 							// jump to last byte of typelen segment
-							int offset = i * (int)iTypeLen;
+							int offset = i * iTypeLen;
 							// Example: source bytes 11 22 33 44 are stored as 44 33 22 11.
 							pBuffer[BUF_OFFS + offset + j] = pSrc[offset + (iTypeLen - 1 - j)];
 						}
