@@ -93,9 +93,9 @@ namespace JalsaRix
 
         public void __RInit()
         {
-            MIN_UINT1 = (ushort)0;
-            UINT2 = (ushort)2;
-            UINT_0 = (ushort)0;
+            MIN_UINT1 = 0;
+            UINT2 = 2;
+            UINT_0 = 0;
         }
     }
 }
