@@ -38,10 +38,10 @@ namespace PelmeDor.Common.Actuator.Impl
             ITTInstance task = new TTInstanceImpl();
             ITTUIWorker task_worker = new TTUIWorkerImpl();
             task_worker.OnCreateUI = delegate () { return new ImportAliyunMQTTTSLVariableAyncTaskPage(); };
-            (task as ITTContainer).AddObject(task_worker);
+            task.AddObject(task_worker);
 
             ITTMainWorker main_worker = new TTMainWorkerImpl();
-            (task as ITTContainer).AddObject(main_worker);
+            task.AddObject(main_worker);
 
             task.Run();
             //---------------------------------------------------------------
