@@ -332,8 +332,8 @@ namespace PelmeDor.P600.GUI
                 {
                     // 启动对话框
                     var e = AppSession.GetAppBean("MBSVariableListBrowsePageForm").GetValue<MBSVariableListBrowsePageForm>();
-                    (e as Control).Tag = mbsJToken;
-                    (e as Form).ShowDialog(this.GUIStack.Peek());
+                    e.Tag = mbsJToken;
+                    e.ShowDialog(this.GUIStack.Peek());
                 }
 
                 ShieldEvent = false;
