@@ -67,7 +67,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                     // The list readers return null for an empty result, hence the null-and-count
                     // check before storing.
                     JArray deviceAccessPointArray = DeviceAccessPointItemXmlReader.ToView(deviceAccessPointItemNodeList, namespaceManager);
-                    if ((object)deviceAccessPointArray != null && deviceAccessPointArray.Count > 0)
+                    if (deviceAccessPointArray != null && deviceAccessPointArray.Count > 0)
                     {
                         view["DeviceAccessPointList"] = deviceAccessPointArray;
                     }
@@ -83,7 +83,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 if (moduleItemNodeList != null && moduleItemNodeList.Count > 0)
                 {
                     JArray moduleArray = ModuleItemXmlReader.ToView(moduleItemNodeList, namespaceManager);
-                    if ((object)moduleArray != null && moduleArray.Count > 0)
+                    if (moduleArray != null && moduleArray.Count > 0)
                     {
                         view["ModuleList"] = moduleArray;
                     }
@@ -99,7 +99,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 // null result is screened out here; an empty view from that reader would still be
                 // stored.
                 JToken submoduleView = SubmoduleListXmlReader.ToView(submoduleListNode, namespaceManager);
-                if ((object)submoduleView != null)
+                if (submoduleView != null)
                 {
                     view["SubmoduleList"] = submoduleView;
                 }
@@ -113,7 +113,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 if (valueItemNodeList != null && valueItemNodeList.Count > 0)
                 {
                     JArray valueArray = ValueItemXmlReader.ToView(valueItemNodeList, namespaceManager);
-                    if ((object)valueArray != null && valueArray.Count > 0)
+                    if (valueArray != null && valueArray.Count > 0)
                     {
                         view["ValueList"] = valueArray;
                     }
@@ -128,7 +128,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 // Channel diagnostics, process alarms and unit diagnostic types also hand the list
                 // node to their reader and keep any non-null view.
                 JToken channelDiagListView = ChannelDiagListXmlReader.ToView(channelDiagListNode, namespaceManager);
-                if ((object)channelDiagListView != null)
+                if (channelDiagListView != null)
                 {
                     view["ChannelDiagList"] = channelDiagListView;
                 }
@@ -140,7 +140,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
             if (channelProcessAlarmListNode != null)
             {
                 JToken channelProcessAlarmListView = ChannelProcessAlarmListXmlReader.ToView(channelProcessAlarmListNode, namespaceManager);
-                if ((object)channelProcessAlarmListView != null)
+                if (channelProcessAlarmListView != null)
                 {
                     view["ChannelProcessAlarmList"] = channelProcessAlarmListView;
                 }
@@ -152,7 +152,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
             if (unitDiagTypeListNode != null)
             {
                 JToken unitDiagTypeListView = UnitDiagTypeListXmlReader.ToView(unitDiagTypeListNode, namespaceManager);
-                if ((object)unitDiagTypeListView != null)
+                if (unitDiagTypeListView != null)
                 {
                     view["UnitDiagTypeList"] = unitDiagTypeListView;
                 }
@@ -167,7 +167,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 if (logBookEntryItemNodeList != null && logBookEntryItemNodeList.Count > 0)
                 {
                     JArray logBookEntryListView = LogBookEntryItemXmlReader.ToView(logBookEntryItemNodeList, namespaceManager);
-                    if ((object)logBookEntryListView != null && logBookEntryListView.Count > 0)
+                    if (logBookEntryListView != null && logBookEntryListView.Count > 0)
                     {
                         view["LogBookEntryList"] = logBookEntryListView;
                     }
@@ -183,7 +183,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 if (graphicItemNodeList != null && graphicItemNodeList.Count > 0)
                 {
                     JArray graphicListView = GraphicItemDefineXmlReader.ToView(graphicItemNodeList, namespaceManager);
-                    if ((object)graphicListView != null && graphicListView.Count > 0)
+                    if (graphicListView != null && graphicListView.Count > 0)
                     {
                         view["GraphicList"] = graphicListView;
                     }
@@ -199,7 +199,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 if (categoryItemNodeList != null && categoryItemNodeList.Count > 0)
                 {
                     JArray categoryListView = CategoryItemXmlReader.ToView(categoryItemNodeList, namespaceManager);
-                    if ((object)categoryListView != null && categoryListView.Count > 0)
+                    if (categoryListView != null && categoryListView.Count > 0)
                     {
                         view["CategoryList"] = categoryListView;
                     }
@@ -232,7 +232,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                     if (languageNodeList != null && languageNodeList.Count > 0)
                     {
                         JArray languageListView = LanguageXmlReader.ToView(languageNodeList, namespaceManager);
-                        if ((object)languageListView != null && languageListView.Count > 0)
+                        if (languageListView != null && languageListView.Count > 0)
                         {
                             foreach (JToken languageView in languageListView)
                             {
@@ -242,7 +242,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                     }
                     // arrayView is never null here, and after the primary entry is added its count
                     // is at least 1, so this always stores it.
-                    if ((object)arrayView != null && arrayView.Count > 0)
+                    if (arrayView != null && arrayView.Count > 0)
                     {
                         view["ExternalTextList"] = arrayView;
                     }

@@ -32,7 +32,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 foreach (XmlNode node in nodeList)
                 {
                     JToken bitView = ToView(node, namespaceManager);
-                    if ((object)bitView != null)
+                    if (bitView != null)
                     {
                         bitListView.Add(bitView);
                     }

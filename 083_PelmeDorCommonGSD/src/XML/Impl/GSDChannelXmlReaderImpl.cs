@@ -39,14 +39,14 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 foreach (XmlNode channelNode in channelNodeList)
                 {
                     JToken channelView = ToView(channelNode, namespaceManager);
-                    if ((object)channelView != null)
+                    if (channelView != null)
                     {
                         channelListView.Add(channelView);
                     }
                 }
             }
             log.Debug("转化完成");
-            if ((object)channelListView != null && channelListView.Count > 0)
+            if (channelListView != null && channelListView.Count > 0)
             {
                 return channelListView;
             }
@@ -87,7 +87,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
             if (dataNode != null)
             {
                 JToken dataView = DataItemXmlReader.ToView(dataNode, namespaceManager);
-                if ((object)dataView != null)
+                if (dataView != null)
                 {
                     view["Data"] = dataView;
                 }
@@ -97,7 +97,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
             if (qualityNode != null)
             {
                 JToken qualityView = QualityXmlReader.ToView(qualityNode, namespaceManager);
-                if ((object)qualityView != null)
+                if (qualityView != null)
                 {
                     view["Quality"] = qualityView;
                 }

@@ -35,7 +35,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 foreach (XmlNode dataItemNode in dataItemNodeList)
                 {
                     JToken dataItemView = ToView(dataItemNode, namespaceManager);
-                    if ((object)dataItemView != null)
+                    if (dataItemView != null)
                     {
                         dataItemListView.Add(dataItemView);
                     }
@@ -147,7 +147,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
                 if (bitItemNodeList != null && bitItemNodeList.Count > 0)
                 {
                     JArray bitItemListView = BitXmlReader.ToView(bitItemNodeList, namespaceManager);
-                    if ((object)bitItemListView != null && bitItemListView.Count > 0)
+                    if (bitItemListView != null && bitItemListView.Count > 0)
                     {
                         view["BitDataItemList"] = bitItemListView;
                     }

@@ -111,7 +111,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
             if (inputNode != null)
             {
                 JToken inputView = InputXmlReader.ToView(inputNode, namespaceManager);
-                if ((object)inputView != null )
+                if (inputView != null )
                 {
                     view["Input"] = inputView;
                 }
@@ -121,7 +121,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
             if (outputNode != null)
             {
                 JToken outputView = OutputXmlReader.ToView(outputNode, namespaceManager);
-                if ((object)outputView != null)
+                if (outputView != null)
                 {
                     view["Output"] = outputView;
                 }

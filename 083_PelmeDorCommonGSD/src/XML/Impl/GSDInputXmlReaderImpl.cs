@@ -45,7 +45,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
             if (dataItemNodeList != null && dataItemNodeList.Count > 0)
             {
                 JArray dataItemListView = DataItemXmlReader.ToView(dataItemNodeList, namespaceManager);
-                if ((object)dataItemListView != null && dataItemListView.Count > 0)
+                if (dataItemListView != null && dataItemListView.Count > 0)
                 {
                     view["DataItemList"] = dataItemListView;
                 }
@@ -55,7 +55,7 @@ namespace PelmeDor.Common.GSD.XML.Impl
             if (channelNodeList != null && channelNodeList.Count > 0)
             {
                 JArray channelListView = ChannelXmlReader.ToView(channelNodeList, namespaceManager);
-                if ((object)channelListView != null && channelListView.Count > 0)
+                if (channelListView != null && channelListView.Count > 0)
                 {
                     view["ChannelList"] = channelListView;
                 }
