@@ -56,11 +56,11 @@ namespace PelmeDor.Common.Service.Impl
             // Every bus request appears to complete before the next line runs, because later steps
             // read values set in earlier callbacks. A failure is rethrown with a message, and
             // earlier steps are not rolled back.
-            this.ServerClient.CreateRequest("/ModBusVariable/AddVariable", (object)param1).Success((Action<object>)(variableIdObject =>
+            this.ServerClient.CreateRequest("/ModBusVariable/AddVariable", param1).Success(variableIdObject =>
             {
                 log.Debug("数据库模块成功添加MODBUS变量");
                 variableId = variableIdObject as string;
-            })).Error((Action<Exception>)(ex => { throw new Exception("数据库模块未能成功添加MODBUS变量", ex); })).Request();
+            }).Error(ex => { throw new Exception("数据库模块未能成功添加MODBUS变量", ex); }).Request();
             // If no area id was supplied, the area is looked up by its name within the parent. A
             // null or empty id both trigger this lookup.
             if (modbusStorageAreaId == null || modbusStorageAreaId.Length < 1)
@@ -69,13 +69,13 @@ namespace PelmeDor.Common.Service.Impl
                 JToken param2 = new JObject();
                 param2["ParentId"] = (JToken)parentId;
                 param2["Name"] = (JToken)modbusStorageArea;
-                this.ServerClient.CreateRequest("/ModBusStorageArea/GetAreaByName", (object)param2)
-                    .Success((Action<object>)(areaObject =>
+                this.ServerClient.CreateRequest("/ModBusStorageArea/GetAreaByName", param2)
+                    .Success(areaObject =>
                     {
                         log.Debug("成功获取MODBUS存储区域");
                         var jtoken = areaObject as JToken;
                         modbusStorageAreaId = jtoken.Value<string>("Id");
-                    })).Error((Action<Exception>)(ex => { throw new Exception("无法获取MODBUS存储区域", ex); })).Request();
+                    }).Error(ex => { throw new Exception("无法获取MODBUS存储区域", ex); }).Request();
             }
 
             log.Debug("添加MODBUS存储区域和变量的关系");
@@ -84,11 +84,11 @@ namespace PelmeDor.Common.Service.Impl
             // It uses either the supplied area id or the one found by name.
             param3["AreaId"] = (JToken)modbusStorageAreaId;
             param3["VariableId"] = (JToken)variableId;
-            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/AddRelation", (object)param3).Success((Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/AddRelation", param3).Success(_ =>
                 {
                     log.Debug("成功添加MODBUS存储区域和变量的关系");
-                }))
-                .Error((Action<Exception>)(ex => { throw new Exception("无法添加MODBUS存储区域和变量的关系", ex); })).Request();
+                })
+                .Error(ex => { throw new Exception("无法添加MODBUS存储区域和变量的关系", ex); }).Request();
             log.Debug("添加完成");
             return variableId;
         }
@@ -109,15 +109,15 @@ namespace PelmeDor.Common.Service.Impl
             log.Debug("调用数据库模块获取需要修改的MODBUS变量");
             // The stored record is fetched first so that fields not listed below, including
             // ParentId, are kept when the whole record is sent back.
-            JToken variableJToken = (JToken)null;
-            this.ServerClient.CreateRequest("/ModBusVariable/GetVariable", (object)variableId).Success((Action<object>)(variableObject =>
+            JToken variableJToken = null;
+            this.ServerClient.CreateRequest("/ModBusVariable/GetVariable", variableId).Success(variableObject =>
             {
                 log.Debug("数据库模块成功获取需要修改的MODBUS变量");
                 variableJToken = variableObject as JToken;
-            })).Error((Action<Exception>)(ex =>
+            }).Error(ex =>
             {
                 throw new Exception("数据库模块未能成功获取需要修改的MODBUS变量", ex);
-            })).Request();
+            }).Request();
             var parentId = variableJToken.Value<string>("ParentId");
             log.Debug("调用数据库模块修改MODBUS变量");
             variableJToken["Name"] = (JToken)name;
@@ -130,40 +130,40 @@ namespace PelmeDor.Common.Service.Impl
                 variableJToken["StorageArea"] = (JToken) storageArea;
             variableJToken["AddrOffset"] = (JToken)addrOffset;
             variableJToken["Description"] = (JToken)description;
-            this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", (object)variableJToken).Success((Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", variableJToken).Success(_ =>
             {
                 log.Debug("数据库模块成功修改MODBUS变量");
-            })).Error((Action<Exception>)(ex => { throw new Exception("数据库模块未能成功修改MODBUS变量", ex); })).Request();
+            }).Error(ex => { throw new Exception("数据库模块未能成功修改MODBUS变量", ex); }).Request();
             log.Debug("获取MODBUS存储区域");
             // The area is looked up again by its name within the variable's parent, using the area
             // name just written.
-            string areaId = (string)null;
+            string areaId = null;
             JToken param1 = new JObject();
             param1["ParentId"] = (JToken)parentId;
             param1["Name"] = (JToken)modbusStorageArea;
-            this.ServerClient.CreateRequest("/ModBusStorageArea/GetAreaByName", (object)param1).Success((Action<object>)(areaObject =>
+            this.ServerClient.CreateRequest("/ModBusStorageArea/GetAreaByName", param1).Success(areaObject =>
                 {
                     log.Debug("成功获取MODBUS存储区域");
                     var jtoken = areaObject as JToken;
                     areaId = jtoken.Value<string>("Id");
-                }))
-                .Error((Action<Exception>)(ex => { throw new Exception("无法获取MODBUS存储区域", ex); })).Request();
+                })
+                .Error(ex => { throw new Exception("无法获取MODBUS存储区域", ex); }).Request();
             log.Debug("添加MODBUS存储区域和变量的关系");
             JToken param2 = new JObject();
             param2["AreaId"] = (JToken)areaId;
             param2["VariableId"] = (JToken)variableId;
             // Any existing relation of this variable is removed before the new one is added.
-            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/DeleteRelationByVariableId", (object)variableId).Success(
-                    (Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/DeleteRelationByVariableId", variableId).Success(
+                    _ =>
                     {
                         log.Debug("成功删除MODBUS存储区域和变量的关系");
-                    }))
-                .Error((Action<Exception>)(ex => { throw new Exception("无法删除MODBUS存储区域和变量的关系", ex); })).Request();
-            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/AddRelation", (object)param2).Success((Action<object>)(_ =>
+                    })
+                .Error(ex => { throw new Exception("无法删除MODBUS存储区域和变量的关系", ex); }).Request();
+            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/AddRelation", param2).Success(_ =>
                 {
                     log.Debug("成功添加MODBUS存储区域和变量的关系");
-                }))
-                .Error((Action<Exception>)(ex => { throw new Exception("无法添加MODBUS存储区域和变量的关系", ex); })).Request();
+                })
+                .Error(ex => { throw new Exception("无法添加MODBUS存储区域和变量的关系", ex); }).Request();
             log.Debug("修改完成");
         }
 
@@ -173,17 +173,17 @@ namespace PelmeDor.Common.Service.Impl
             log.Debug("删除MODBUS存储区域和变量的关系");
             // The area relation is deleted before the variable, and if that deletion fails the
             // variable is kept.
-            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/DeleteRelationByVariableId", (object)param).Success(
-                    (Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/DeleteRelationByVariableId", param).Success(
+                    _ =>
                     {
                         log.Debug("成功删除MODBUS存储区域和变量的关系");
-                    }))
-                .Error((Action<Exception>)(ex => { throw new Exception("无法删除MODBUS存储区域和变量的关系", ex); })).Request();
+                    })
+                .Error(ex => { throw new Exception("无法删除MODBUS存储区域和变量的关系", ex); }).Request();
             log.Debug("调用数据库模块删除MODBUS变量");
-            this.ServerClient.CreateRequest("/ModBusVariable/DeleteVariable", (object)param).Success((Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/ModBusVariable/DeleteVariable", param).Success(_ =>
             {
                 log.Debug("数据库模块成功删除MODBUS变量");
-            })).Error((Action<Exception>)(ex => { throw new Exception("数据库模块未能成功删除MODBUS变量", ex); })).Request();
+            }).Error(ex => { throw new Exception("数据库模块未能成功删除MODBUS变量", ex); }).Request();
             log.Debug("删除完成");
         }
 
@@ -193,11 +193,11 @@ namespace PelmeDor.Common.Service.Impl
             log.Debug("删除MODBUS变量的全局变量");
             // Only the global variable linked to this data id is removed. The Modbus variable and
             // its relations stay in place.
-            this.ServerClient.CreateRequest("/CALVOMEX/DeleteVariableByDataId", (object)param).Success((Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/CALVOMEX/DeleteVariableByDataId", param).Success(_ =>
                 {
                     log.Debug("成功删除MODBUS变量的全局变量");
-                }))
-                .Error((Action<Exception>)(ex => { throw new Exception("无法删除MODBUS变量的全局变量", ex); })).Request();
+                })
+                .Error(ex => { throw new Exception("无法删除MODBUS变量的全局变量", ex); }).Request();
             log.Debug("清理完成");
         }
 
@@ -262,14 +262,14 @@ namespace PelmeDor.Common.Service.Impl
             else
             {
                 log.Debug("获取MODBUS变量的数据类型");
-                this.ServerClient.CreateRequest("/TRSM/GetDataTypeByName", (object)dataType).Success(
-                        (Action<object>)(dataTypeObject =>
+                this.ServerClient.CreateRequest("/TRSM/GetDataTypeByName", dataType).Success(
+                        dataTypeObject =>
                         {
                             log.Debug("成功获取MODBUS变量的数据类型");
                             var jtoken = dataTypeObject as JToken;
                             dataTypeSize = jtoken.Value<ulong>("Size");
-                        }))
-                    .Error((Action<Exception>)(ex => { throw new Exception("无法获取MODBUS变量的数据类型", ex); })).Request();
+                        })
+                    .Error(ex => { throw new Exception("无法获取MODBUS变量的数据类型", ex); }).Request();
                 variableEndIndex = variableStartIndex + dataTypeSize;
             }
             var modbusVariableGroupJToken = groupJToken;
@@ -321,7 +321,7 @@ namespace PelmeDor.Common.Service.Impl
             string groupMBlockId = null;
             if (needAddGroup)
             {
-                modbusVariableGroupJToken = (JToken) new JObject();
+                modbusVariableGroupJToken = new JObject();
                 var jToken = modbusVariableGroupJToken;
                 jToken["ParentId"] = (JToken)modbusStorageAreaId;
                 // The new group stores the variable's raw AddrOffset, but its EndOffset is the
@@ -330,16 +330,16 @@ namespace PelmeDor.Common.Service.Impl
                 jToken["AddrOffset"] = (JToken)variableAddrOffset;
                 jToken["EndOffset"] = (JToken)variableEndIndex;
                 log.Debug("调用数据库模块添加MODBUS变量分组");
-                this.ServerClient.CreateRequest("/ModBusVariableGroup/AddGroup", (object)modbusVariableGroupJToken).Success(
-                        (Action<object>)(groupIdObject =>
+                this.ServerClient.CreateRequest("/ModBusVariableGroup/AddGroup", modbusVariableGroupJToken).Success(
+                        groupIdObject =>
                         {
                             log.Debug("数据库模块成功添加MODBUS变量分组");
                             groupId = groupIdObject as string;
-                        }))
-                    .Error((Action<Exception>)(ex =>
+                        })
+                    .Error(ex =>
                     {
                         throw new Exception("数据库模块未能成功添加MODBUS变量分组", ex);
-                    })).Request();
+                    }).Request();
                 // The Id is written back so that the returned group can be reused by the caller.
                 // It is set to null if the bus returned something that is not a string.
                 modbusVariableGroupJToken["Id"] = (JToken)groupId;
@@ -355,15 +355,15 @@ namespace PelmeDor.Common.Service.Impl
                     mBlockGroupJToken["MinSize"] = (JToken)8UL;
                     mBlockGroupJToken["Description"] = (JToken)"MODBUS变量分组";
                     var param1 = mBlockGroupJToken;
-                    this.ServerClient.CreateRequest("/TMMM/AppendGroup", (object)param1).Success((Action<object>)(mBlockIdObject =>
+                    this.ServerClient.CreateRequest("/TMMM/AppendGroup", param1).Success(mBlockIdObject =>
                         {
                             log.Debug("成功添加MODBUS变量分组的内存分组");
                             groupMBlockId = mBlockIdObject as string;
-                        }))
-                        .Error((Action<Exception>)(ex =>
+                        })
+                        .Error(ex =>
                         {
                             throw new Exception("无法添加MODBUS变量分组的内存分组", ex);
-                        })).Request();
+                        }).Request();
                     modbusVariableGroupJToken["MBlockId"] = (JToken)groupMBlockId;
                     // The new group's bounds are only updated here, inside the storage-area
                     // branch. When the storage area is off, they stay as computed earlier, and the
@@ -392,14 +392,14 @@ namespace PelmeDor.Common.Service.Impl
             JToken param2 = new JObject();
             param2["groupId"] = (JToken)groupId;
             param2["variableId"] = (JToken)variableId;
-            this.ServerClient.CreateRequest("/ModBusVariableGroupRelation/AddRelation", (object)param2).Success((Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/ModBusVariableGroupRelation/AddRelation", param2).Success(_ =>
                 {
                     log.Debug("数据模块成功添加MODBUS变量分组和变量的关系");
-                }))
-                .Error((Action<Exception>)(ex =>
+                })
+                .Error(ex =>
                 {
                     throw new Exception("数据模块未能成功添加MODBUS变量分组和变量的关系", ex);
-                })).Request();
+                }).Request();
              // When the storage area is off, the global variable is added in storage area None, with
              // AddrOffset and BitOffset left at 0.
              ulong addrOffset = 0UL;
@@ -411,7 +411,7 @@ namespace PelmeDor.Common.Service.Impl
                 // has to be set before this point in both branches. For example, a variable at bit
                 // 96 in a group starting at bit 80 gets StartIndex 16.
                 ulong variableStartIndex1 = variableStartIndex - groupStartIndex;
-                string mVariableId = (string)null;
+                string mVariableId = null;
                 JToken param1 = new JObject();
                 param1["ParentId"] = (JToken)groupMBlockId;
                 param1["DataId"] = (JToken)variableId;
@@ -421,34 +421,34 @@ namespace PelmeDor.Common.Service.Impl
                 param1["Size"] = (JToken)dataTypeSize;
                 param1["Description"] = (JToken)"MODBUS变量";
                 JToken jToken = param1;
-                this.ServerClient.CreateRequest("/TMMM/InsertVariable", (object)jToken).Success((Action<object>)(mVariableIdObject =>
+                this.ServerClient.CreateRequest("/TMMM/InsertVariable", jToken).Success(mVariableIdObject =>
                         {
                             log.Debug("成功添加MODBUS变量的内存变量");
                             mVariableId = mVariableIdObject as string;
-                        }))
-                    .Error((Action<Exception>)(ex => { throw new Exception("无法添加MODBUS变量的内存变量", ex); })).Request();
+                        })
+                    .Error(ex => { throw new Exception("无法添加MODBUS变量的内存变量", ex); }).Request();
                 log.Debug("获取MODBUS变量的内存变量的绝对地址");
                 ulong address = 0UL;
-                this.ServerClient.CreateRequest("/TMMM/Variable/GetAbsoluteAddress", (object)mVariableId).Success(
-                        (Action<object>)(addressObject =>
+                this.ServerClient.CreateRequest("/TMMM/Variable/GetAbsoluteAddress", mVariableId).Success(
+                        addressObject =>
                         {
                             log.Debug("成功获取通道的内存变量的绝对地址");
                             address = Convert.ToUInt64(addressObject);
-                        }))
-                    .Error((Action<Exception>)(ex => { throw new Exception("无法获取通道的内存变量的绝对地址", ex); }))
+                        })
+                    .Error(ex => { throw new Exception("无法获取通道的内存变量的绝对地址", ex); })
                     .Request();
                 log.Debug("获取MODBUS变量的全局变量的地址");
                 // The absolute memory address is turned into the global variable's address. This
                 // requires the memory variable from InsertVariable to exist first.
-                this.ServerClient.CreateRequest("/CALVOMEX/GenerateAddress", (object)address).Success(
-                        (Action<object>)(gVariableAddressObject =>
+                this.ServerClient.CreateRequest("/CALVOMEX/GenerateAddress", address).Success(
+                        gVariableAddressObject =>
                         {
                             log.Debug("成功获取通道全局变量的地址");
                             var jtoken = gVariableAddressObject as JToken;
                             addrOffset = jtoken.Value<ulong>("AddrOffset");
                             bitOffset = jtoken.Value<ulong>("BitOffset");
-                        }))
-                    .Error((Action<Exception>)(ex => { throw new Exception("无法获取通道全局变量的地址", ex); })).Request();
+                        })
+                    .Error(ex => { throw new Exception("无法获取通道全局变量的地址", ex); }).Request();
             }
 
             log.Debug("添加MODBUS变量的全局变量");
@@ -464,10 +464,10 @@ namespace PelmeDor.Common.Service.Impl
             param3["BitOffset"] = (JToken)bitOffset;
             param3["OPC"] = (JToken)opc;
             param3["Description"] = (JToken)description;
-            this.ServerClient.CreateRequest("/CALVOMEX/AddVariable", (object)param3).Success((Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/CALVOMEX/AddVariable", param3).Success(_ =>
             {
                 log.Debug("成功添加MODBUS变量的全局变量");
-            })).Error((Action<Exception>)(ex => { throw new Exception("无法添加MODBUS变量的全局变量", ex); })).Request();
+            }).Error(ex => { throw new Exception("无法添加MODBUS变量的全局变量", ex); }).Request();
             // The returned group carries the new end so that the caller can pass it back in as
             // groupJToken for the next variable. Its EndOffset is always overwritten, even when
             // the new value is lower.
@@ -475,10 +475,10 @@ namespace PelmeDor.Common.Service.Impl
             log.Debug("调用数据库模块修改MODBUS变量");
             variableJToken["GlobalVariableName"] = (JToken)gVariableName;
             variableJToken["Description"] = (JToken)description;
-            this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", (object)variableJToken).Success((Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", variableJToken).Success(_ =>
             {
                 log.Debug("数据库模块成功修改MODBUS变量");
-            })).Error((Action<Exception>)(ex => { throw new Exception("数据库模块未能成功修改MODBUS变量", ex); })).Request();
+            }).Error(ex => { throw new Exception("数据库模块未能成功修改MODBUS变量", ex); }).Request();
             log.Debug("分配完成");
             return modbusVariableGroupJToken;
         }
@@ -488,13 +488,13 @@ namespace PelmeDor.Common.Service.Impl
             log.Debug("刷新MODBUS变量列表...");
             var parentId = param.Value<string>("ParentId");
             log.Debug("调用数据库模块获取MODBUS变量列表");
-            JArray variableJArray = (JArray)null;
-            this.ServerClient.CreateRequest("/ModBusVariable/GetVariableList", (object)parentId).Success((Action<object>)(variableListObject =>
+            JArray variableJArray = null;
+            this.ServerClient.CreateRequest("/ModBusVariable/GetVariableList", parentId).Success(variableListObject =>
                 {
                     log.Debug("数据库模块成功获取MODBUS变量列表");
                     variableJArray = variableListObject as JArray;
-                }))
-                .Error((Action<Exception>)(ex => { throw new Exception("数据库模块未能成功获取MODBUS变量列表", ex); })).Request();
+                })
+                .Error(ex => { throw new Exception("数据库模块未能成功获取MODBUS变量列表", ex); }).Request();
             // A missing or empty list only logs a warning. Each listed variable is refreshed in
             // turn, and one failure stops the rest.
             if (variableJArray != null && variableJArray.Count > 0)
@@ -527,13 +527,13 @@ namespace PelmeDor.Common.Service.Impl
             // Variable", whatever the user had written.
             description = parentDescription + " Variable";
             log.Debug("获取MODBUS变量的全局变量");
-            JToken gVariableJToken = (JToken)null;
-            this.ServerClient.CreateRequest("/CALVOMEX/GetVariableByDataId", (object)variableId).Success(
-                (Action<object>)(gVariableObject =>
+            JToken gVariableJToken = null;
+            this.ServerClient.CreateRequest("/CALVOMEX/GetVariableByDataId", variableId).Success(
+                gVariableObject =>
                 {
                     log.Debug("成功获取MODBUS变量的全局变量");
                     gVariableJToken = gVariableObject as JToken;
-                })).Error((Action<Exception>)(ex => { throw new Exception("无法获取MODBUS变量的全局变量", ex); })).Request();
+                }).Error(ex => { throw new Exception("无法获取MODBUS变量的全局变量", ex); }).Request();
             log.Debug("修改MODBUS变量的全局变量");
             // The global variable is only updated if one exists for this data id. The global name and the
             // Modbus record's name are rewritten together so that they stay matched.
@@ -541,20 +541,20 @@ namespace PelmeDor.Common.Service.Impl
             {
                 gVariableJToken["Name"] = (JToken)gVariableName;
                 gVariableJToken["Description"] = (JToken)description;
-                this.ServerClient.CreateRequest("/CALVOMEX/UpdateVariable", (object)gVariableJToken).Success((Action<object>)(_ =>
+                this.ServerClient.CreateRequest("/CALVOMEX/UpdateVariable", gVariableJToken).Success(_ =>
                 {
                     log.Debug("成功修改MODBUS变量的全局变量");
-                })).Error((Action<Exception>)(ex => { throw new Exception("无法修改MODBUS变量的全局变量", ex); })).Request();
+                }).Error(ex => { throw new Exception("无法修改MODBUS变量的全局变量", ex); }).Request();
             }
             else
                 log.Warn("无法获取MODBUS变量的全局变量");
             log.Debug("调用数据库模块修改MODBUS变量");
             variableJToken["GlobalVariableName"] = (JToken)gVariableName;
             variableJToken["Description"] = (JToken)description;
-            this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", (object)variableJToken).Success((Action<object>)(_ =>
+            this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", variableJToken).Success(_ =>
             {
                 log.Debug("数据库模块成功修改MODBUS变量");
-            })).Error((Action<Exception>)(ex => { throw new Exception("数据库未能成功模块修改MODBUS变量"); })).Request();
+            }).Error(ex => { throw new Exception("数据库未能成功模块修改MODBUS变量"); }).Request();
             log.Debug("刷新完成");
         }
 
@@ -571,13 +571,13 @@ namespace PelmeDor.Common.Service.Impl
             JToken jToken2 = null;
             // 1. 根据父项Id，查询父项的全局变量分组名称
             log.Debug("获取父项的全局变量分组");
-            this.ServerClient.CreateRequest("/CALVOMEX/GetGroupByDataId", (object)parentId).Success(
-                (Action<object>)(gGroupObject =>
+            this.ServerClient.CreateRequest("/CALVOMEX/GetGroupByDataId", parentId).Success(
+                gGroupObject =>
                 {
                     log.Debug("成功获取父项的全局变量分组");
                     var jtoken = gGroupObject as JToken;
                     gGroupName = jtoken.Value<string>("Name");
-                })).Error((Action<Exception>)(ex => { throw new Exception("无法获取父项的全局变量分组", ex); })).Request();
+                }).Error(ex => { throw new Exception("无法获取父项的全局变量分组", ex); }).Request();
 
             if (!string.IsNullOrEmpty(gGroupName))
             {
@@ -607,8 +607,8 @@ namespace PelmeDor.Common.Service.Impl
                             // 拼接的
                             var globalVariableName = s2 + "_" + variableName;
                             log.Debug("根据变量名称获取MULTIPROG内部全局表中的变量");
-                            this.ServerClient.CreateRequest("/Global2/GetVariableByName", (object)globalVariableName).Success(
-                                    (Action<object>)(variableObject =>
+                            this.ServerClient.CreateRequest("/Global2/GetVariableByName", globalVariableName).Success(
+                                    variableObject =>
                                     {
                                         log.Debug("成功获取MULTIPROG内部全局表中的变量");
                                         var variableJToken = variableObject as JToken;
@@ -625,18 +625,18 @@ namespace PelmeDor.Common.Service.Impl
                                                 JToken jToken3 = new JObject();
                                                 jToken3["OriginalName"] = (JToken)variableName;
                                                 jToken3["SameName"] = (JToken)globalVariableName;
-                                                sameVariableJArray.Add((JToken)jToken3);                                                
+                                                sameVariableJArray.Add(jToken3);                                                
                                             }
                                         }
-                                    }))
-                                .Error((Action<Exception>)(ex => { throw new Exception("无法获取MULTIPROG内部全局表中的变量", ex); }))
+                                    })
+                                .Error(ex => { throw new Exception("无法获取MULTIPROG内部全局表中的变量", ex); })
                                 .Request();
                         }
                     }
 
-                    jToken2 = (JToken) new JObject();
+                    jToken2 = new JObject();
                     jToken2["HasVariable"] = (JToken) hasVariable;
-                    jToken2["SameVariableList"] = (JToken) sameVariableJArray;
+                    jToken2["SameVariableList"] = sameVariableJArray;
                 }
             }
 
