@@ -289,7 +289,7 @@ namespace Host
             if (IsHandleCreated && !__ShowPending)
             {
                 __ShowPending = true;
-                BeginInvoke((Action)(() => { __ShowPending = false; ShowProject(); }));
+                BeginInvoke(() => { __ShowPending = false; ShowProject(); });
             }
         }
 

@@ -92,7 +92,7 @@ namespace Runtime
                 Stopwatch clock = Stopwatch.StartNew();
                 for (int cycle = 1; cycle <= cycles; cycle++)
                 {
-                    long wait = (long)(cycle - 1) * cycleTime - clock.ElapsedMilliseconds;
+                    long wait = (cycle - 1) * cycleTime - clock.ElapsedMilliseconds;
                     if (wait > 0) Thread.Sleep((int)wait);
                     Services.SetTicks((uint)((cycle - 1) * cycleTime));
                     foreach (Instance block in program)

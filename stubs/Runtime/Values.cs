@@ -67,7 +67,7 @@ namespace Runtime
             if (radix > 0)
             {
                 ulong v = Convert.ToUInt64(text.Substring(radix + 1), int.Parse(text.Substring(0, radix), CultureInfo.InvariantCulture));
-                return Convert.ChangeType(unchecked(Type.GetTypeCode(type) == TypeCode.Int64 ? (object)(long)v : v), type, CultureInfo.InvariantCulture);
+                return Convert.ChangeType(unchecked(Type.GetTypeCode(type) == TypeCode.Int64 ? (long)v : v), type, CultureInfo.InvariantCulture);
             }
             return Convert.ChangeType(decimal.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture), type, CultureInfo.InvariantCulture);
         }
