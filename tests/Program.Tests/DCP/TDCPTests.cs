@@ -110,7 +110,7 @@ namespace Program.Tests.DCP
             var block = frame.Data.Data;
             if (block.Header.Option != option || block.Header.ChildOption as DCPValue != child) { return null; }
             var value = block.Data as DCPBoolean._DCPValue;
-            return value == null ? (bool?)null : value.DCPValue;
+            return value == null ? null : value.DCPValue;
         }
 
         static DCPDataBlock._DCPValue IPBlock(string ip, string mask, string gateway)

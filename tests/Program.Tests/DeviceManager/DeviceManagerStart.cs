@@ -43,7 +43,7 @@ namespace Program.Tests.DeviceManager
                 // The main window that the GUI thread made and opened: asking the app for it here would make it on this thread.
                 MainWindowForm main = null;
                 try { main = Application.OpenForms.OfType<MainWindowForm>().FirstOrDefault(); } catch (InvalidOperationException) { }
-                if (main != null && main.IsHandleCreated && (bool)main.Invoke((Func<bool>)(() => main.Visible))) { App = TorvoLin.TAppManager.TApp as ITApp; Main = main; }
+                if (main != null && main.IsHandleCreated && (bool)main.Invoke(() => main.Visible)) { App = TorvoLin.TAppManager.TApp as ITApp; Main = main; }
             }
             if (Main == null) { throw new InvalidOperationException("the device manager did not show its main window"); }
         }

@@ -174,7 +174,7 @@ namespace Program.Tests.P500
             for (int i = 0; i < 500 && row.DataGridView != null; i++)
                 Thread.Sleep(10);
             // The save's RenderUI runs on the root window's thread: the grid is used once it has ended.
-            ((Control)TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI).Invoke((MethodInvoker)(() => { }));
+            TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.Invoke((MethodInvoker)(() => { }));
             // A click into the grid after the save.
             grid.CurrentCell = grid.Rows[0].Cells[0];
             // Its register list opened and left by a click elsewhere, without a pick: the row keeps its code and data type.
