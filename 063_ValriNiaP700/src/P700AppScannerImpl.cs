@@ -35,9 +35,7 @@ namespace ValriNia.P700
             ScanAssembly(this_assembly, reptile);
 
             //ApplicationFactory
-            BaseApplicationFactory factory = new BaseApplicationFactory(reptile);
-
-            return factory;
+            return new BaseApplicationFactory(reptile);
         }
 
     }

@@ -40,8 +40,7 @@ namespace ValriNia.P700
         // name "TDDC".
         public ITDDC GenerateTDDC(JToken param)
         {
-            ITDDC device_create = AppSession.GetAppBean("TDDC").GetValue<ITDDC>();
-            return device_create;
+            return AppSession.GetAppBean("TDDC").GetValue<ITDDC>();
         }
 
         public void Dispose()

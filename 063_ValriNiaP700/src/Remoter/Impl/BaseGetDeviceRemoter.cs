@@ -84,8 +84,7 @@ namespace ValriNia.P700.Remoter.Impl
             are.Close();
             are = null;
 
-            var device = main.TaskResult as JToken;
-            return device;
+            return main.TaskResult as JToken;
         }
 
         /// <summary>

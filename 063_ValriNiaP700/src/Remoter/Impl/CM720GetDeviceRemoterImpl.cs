@@ -23,8 +23,7 @@ namespace ValriNia.P700.Remoter.Impl
             var xmlDocument = new XmlDocument();
             xmlDocument.LoadXml(xmlText);
             var xmlNode = xmlDocument.DocumentElement;
-            var device = DeviceXmlReader.ToView(xmlNode);
-            return device is not null ? device : null;
+            return DeviceXmlReader.ToView(xmlNode);
         }
     }
 }
