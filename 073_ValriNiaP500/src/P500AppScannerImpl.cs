@@ -25,8 +25,7 @@ namespace ValriNia.P500
             ScanAssembly(assembly, appFactoryReptile);
 
 
-            IApplicationFactory applicationFactory = new BaseApplicationFactory(appFactoryReptile);
-            return applicationFactory;
+            return new BaseApplicationFactory(appFactoryReptile);
         }
         #endregion
     }

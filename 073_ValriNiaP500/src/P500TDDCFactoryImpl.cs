@@ -34,8 +34,7 @@ namespace ValriNia.P500
         // param is ignored. The session supplies whatever bean is registered as "TDDC".
         public ITDDC GenerateTDDC(global::Newtonsoft.Json.Linq.JToken param)
         {
-             ITDDC app = AppSession.GetAppBean("TDDC").GetValue<ITDDC>();
-            return app;
+            return AppSession.GetAppBean("TDDC").GetValue<ITDDC>();
         }
         #endregion
 

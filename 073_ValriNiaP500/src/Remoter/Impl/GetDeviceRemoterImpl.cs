@@ -124,8 +124,7 @@ namespace ValriNia.P500.Remoter.Impl
             are = null;
 
 
-            var result = tm.TaskResult as JToken;
-            return result;
+            return tm.TaskResult as JToken;
         }
 
 

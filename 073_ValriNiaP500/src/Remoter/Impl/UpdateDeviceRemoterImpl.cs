@@ -55,8 +55,7 @@ namespace ValriNia.P500.Remoter.Impl
             ITTUIWorker ttUIWorker = new TTUIWorkerImpl();
             ttUIWorker.Enable = true;
             ttUIWorker.OnCreateUI = () => {
-                var ui = new UpdateDeviceRemoteTaskRage();
-                return ui;
+                return new UpdateDeviceRemoteTaskRage();
             };
             ttInstance.UIWorker = ttUIWorker;
 
