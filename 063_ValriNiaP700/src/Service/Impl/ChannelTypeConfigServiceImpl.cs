@@ -36,14 +36,14 @@ namespace ValriNia.P700.Service.Impl
                 // the XPath, and a non-numeric IOType throws FormatException.
                 int ioTypeValue = Convert.ToInt32(ioType);
                 // 输入
-                if (ioTypeValue == 1)
+                if (ioTypeValue == ChannelIOTypeEnum.InputType)
                 {
-                    ioType = "INPUT";
+                    ioType = ChannelIOTypeEnum.InputTypeName;
                 }
                 // 输出
-                else if (ioTypeValue == 2)
+                else if (ioTypeValue == ChannelIOTypeEnum.OutputType)
                 {
-                    ioType = "OUTPUT";
+                    ioType = ChannelIOTypeEnum.OutputTypeName;
                 }
 
                 result = new JArray();
@@ -196,14 +196,14 @@ namespace ValriNia.P700.Service.Impl
             string ctv = param.Value<string>("ChannelType");
             int ioTypeValue = Convert.ToInt32(ioType);
             // 输入
-            if (ioTypeValue == 1)
+            if (ioTypeValue == ChannelIOTypeEnum.InputType)
             {
-                ioType = "INPUT";
+                ioType = ChannelIOTypeEnum.InputTypeName;
             }
             // 输出
-            else if (ioTypeValue == 2)
+            else if (ioTypeValue == ChannelIOTypeEnum.OutputType)
             {
-                ioType = "OUTPUT";
+                ioType = ChannelIOTypeEnum.OutputTypeName;
             }
 
             JToken result = null;
