@@ -237,15 +237,15 @@ namespace ValriNia.P500.GUI
                     // to "1", outputs to "2", HP to "3"; any other category sends a null IOType.
                     if (category == "AI" || category == "DI")
                     {
-                        ioType = "1";
+                        ioType = ChannelIOTypeEnum.Input;
                     }
                     else if (category == "AO" || category == "DO")
                     {
-                        ioType = "2";
+                        ioType = ChannelIOTypeEnum.Output;
                     }
                     else if (category == "HP")
                     {
-                        ioType = "3";
+                        ioType = ChannelIOTypeEnum.ALL;
                     }
                     string moduleType = jToken.Value<string>("ModuleType");
                     JArray jArray = jToken["ChannelList"] as JArray;
@@ -266,18 +266,18 @@ namespace ValriNia.P500.GUI
                             string displaychannelTypeModuleType = ioType;
                             // 获取模块显示的IOType
                             // 如果类型是三通阀的话，进行优化
-                            if (ioType == "3")
+                            if (ioType == ChannelIOTypeEnum.ALL)
                             {
                                 // A module of category HP mixes directions, so its first channel
                                 // is looked up as output and its second as input; any further
                                 // channel keeps IOType "3".
                                 if (positionValue == "CH0")
                                 {
-                                    displaychannelTypeModuleType = "2";
+                                    displaychannelTypeModuleType = ChannelIOTypeEnum.Output;
                                 }
                                 else if (positionValue == "CH1")
                                 {
-                                    displaychannelTypeModuleType = "1";
+                                    displaychannelTypeModuleType = ChannelIOTypeEnum.Input;
                                 }
                             }
                             string displayChannelTypeDescription = null;
@@ -586,11 +586,11 @@ namespace ValriNia.P500.GUI
                     string ioType = null;
                     if (category == "AI" || category == "DI")
                     {
-                        ioType = "1";
+                        ioType = ChannelIOTypeEnum.Input;
                     }
                     else if (category == "AO" || category == "DO")
                     {
-                        ioType = "2";
+                        ioType = ChannelIOTypeEnum.Output;
                     }
                     else if (category == "HP")
                     {
@@ -601,11 +601,11 @@ namespace ValriNia.P500.GUI
                         // instead, so both depend on channels being listed in order from CH0.
                         if (e.RowIndex == 0)
                         {
-                            ioType = "2";
+                            ioType = ChannelIOTypeEnum.Output;
                         }
                         else if (e.RowIndex == 1)
                         {
-                            ioType = "1";
+                            ioType = ChannelIOTypeEnum.Input;
                         }
 
                     }
