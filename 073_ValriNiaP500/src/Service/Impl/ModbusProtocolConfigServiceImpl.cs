@@ -70,13 +70,13 @@ namespace ValriNia.P500.Service.Impl
             // order in the list.
             JToken tcp = new JObject();
             tcp["Name"] = "TRUBUS TCP";
-            tcp["Value"] = "TRUBUS_TCP";
+            tcp["Value"] = ModbusProtocolEnum.TRUBUSTCP;
             tcp["OrderNumber"] = 0;
             this.ProtocolList.Add(tcp);
 
             JToken rtu = new JObject();
             rtu["Name"] = "TRUBUS RTU";
-            rtu["Value"] = "TRUBUS_RTU";
+            rtu["Value"] = ModbusProtocolEnum.TRUBUSRTU;
             rtu["OrderNumber"] = 1;
             this.ProtocolList.Add(rtu);
 
