@@ -160,9 +160,9 @@ namespace ValriNia.P700 {
         #region Assistant
 
         private bool CheckIPAddress(string param) {
-            System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex(@"^((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})(\.((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})){3}\z");
+            System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(@"^((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})(\.((2(5[0-5]|[0-4]\d))|[0-1]?\d{1,2})){3}\z");
 
-            return reg1.IsMatch(param);
+            return regex.IsMatch(param);
         }
         #endregion
 

@@ -200,8 +200,8 @@ namespace ValriNia.P700
             if (!ShieldEvent)
             {
                 Form frm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
-                ISytavikEditingForm da = frm as ISytavikEditingForm;
-                if (da != null) da.OnChanged();
+                ISytavikEditingForm editingForm = frm as ISytavikEditingForm;
+                if (editingForm != null) editingForm.OnChanged();
             }
         }
 
@@ -210,8 +210,8 @@ namespace ValriNia.P700
             if (!ShieldEvent)
             {
                 Form frm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
-                ISytavikEditingForm da = frm as ISytavikEditingForm;
-                if (da != null) da.OnChanged();
+                ISytavikEditingForm editingForm = frm as ISytavikEditingForm;
+                if (editingForm != null) editingForm.OnChanged();
             }
         }
 
@@ -220,8 +220,8 @@ namespace ValriNia.P700
             if (!ShieldEvent)
             {
                 Form frm = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").Peek() as Form;
-                ISytavikEditingForm da = frm as ISytavikEditingForm;
-                if (da != null) da.OnChanged();
+                ISytavikEditingForm editingForm = frm as ISytavikEditingForm;
+                if (editingForm != null) editingForm.OnChanged();
             }
         }
 

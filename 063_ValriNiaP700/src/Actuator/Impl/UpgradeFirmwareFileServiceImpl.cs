@@ -197,9 +197,9 @@ namespace ValriNia.P700.Actuator.Impl
                 // accumulate.
                 Directory.Delete(filedir, true);
             }
-            catch (Exception ex000)
+            catch (Exception ex)
             {
-                log.Error(ex000, "缓存文件删除失败");
+                log.Error(ex, "缓存文件删除失败");
             }
 
             return result;

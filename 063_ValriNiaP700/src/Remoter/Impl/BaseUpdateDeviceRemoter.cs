@@ -308,8 +308,8 @@ namespace ValriNia.P700.Remoter.Impl
 					string title = LanguageHelper.Translate("${P700.MessageType.Error}");
 					string message = LanguageHelper.Translate("${P700.UpdateDeviceConfigurationError}");
 
-                    JToken json1 = JToken.Parse(json) as JObject;
-				    if (json1 == null)
+                    JToken reply = JToken.Parse(json) as JObject;
+				    if (reply == null)
 				        return;
 
 					string taskNetworkCardId = mainWorker.GetResource("NetworkCardId") as string;
@@ -317,9 +317,9 @@ namespace ValriNia.P700.Remoter.Impl
 					string taskMethod = mainWorker.GetResource("RequestMethod") as string;
 
 					string networkCardId = clientData.Value<string>("NetworkCardId");
-					string id = json1.Value<string>("id");
-                    string method = json1.Value<string>("method");
-                    int code = json1.Value<int>("code");
+					string id = reply.Value<string>("id");
+                    string method = reply.Value<string>("method");
+                    int code = reply.Value<int>("code");
 
 					if (networkCardId != taskNetworkCardId)
 						return;
@@ -332,7 +332,7 @@ namespace ValriNia.P700.Remoter.Impl
 					{
                         // The unit echoes the seek of the frame it accepted; only a match with the
                         // current frame moves the upload on.
-                        long seek = json1.Value<long>("file_seek");
+                        long seek = reply.Value<long>("file_seek");
                         if (seek == buffer.Frame.FileSeek)
                         {
                             if (buffer.HasNextFrame())

@@ -488,9 +488,9 @@ namespace ValriNia.P700.Remoter.Impl
                                 // file size. For example, an echo of 4096 for a 10240-byte file
                                 // gives 0.4. Progress only reaches 1 when the last frame is
                                 // confirmed.
-                                double p = (fileSeek * 1.0) / (dataBuffer.FileSize * 1.0);
-                                float p1 = (float)p;
-                                page.OnProgress(p1);
+                                double percent = (fileSeek * 1.0) / (dataBuffer.FileSize * 1.0);
+                                float progress = (float)percent;
+                                page.OnProgress(progress);
 
                                 dataBuffer.GetNextFrame();
                                 Send(task);

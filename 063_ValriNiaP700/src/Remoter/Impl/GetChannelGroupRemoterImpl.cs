@@ -681,9 +681,9 @@ namespace ValriNia.P700.Remoter.Impl
 
             json["time"] = timestamp;
 
-            byte[] data3 = RemoteTaskConstClass.ToByteArray(json);
+            byte[] data = RemoteTaskConstClass.ToByteArray(json);
 
-            networkConnector.Send(data3);
+            networkConnector.Send(data);
 
             #endregion 下发任务
         }
@@ -751,9 +751,9 @@ namespace ValriNia.P700.Remoter.Impl
 
             json["time"] = timestamp;
 
-            byte[] data3 = RemoteTaskConstClass.ToByteArray(json);
+            byte[] data = RemoteTaskConstClass.ToByteArray(json);
 
-            networkConnector.Send(data3);
+            networkConnector.Send(data);
 
             #endregion 下发任务
         }

@@ -279,9 +279,9 @@ namespace ValriNia.P700.Remoter.Impl
                                                                 {
                                                                     File.WriteAllBytes(localFilePath, bytes);
                                                                 }
-                                                                catch (Exception ex0)
+                                                                catch (Exception ex)
                                                                 {
-                                                                    log.Error(ex0, "日志文件写入失败");
+                                                                    log.Error(ex, "日志文件写入失败");
 
                                                                     var ErrorMessageText = LanguageHelper.Translate("${P700.MessageType.Error}");
                                                                     var FileErrorText = LanguageHelper.Translate("${P700.Device.Log.FileError}");

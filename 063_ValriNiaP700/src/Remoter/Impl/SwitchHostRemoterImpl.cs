@@ -129,8 +129,8 @@ namespace ValriNia.P700.Remoter.Impl
 					if (String.IsNullOrEmpty(json))
 						return;
 
-				    JToken json1 = (JObject) JToken.Parse(json);
-				    if (json1 == null)
+				    JToken reply = (JObject) JToken.Parse(json);
+				    if (reply == null)
 				        return;
 
 					string taskNetworkCardId = mainWorker.GetResource("NetworkCardId") as string;
@@ -138,9 +138,9 @@ namespace ValriNia.P700.Remoter.Impl
 					string taskMethod = mainWorker.GetResource("RequestMethod") as string;
 
 					string networkCardId = clientData.Value<string>("NetworkCardId");
-				    string method = json1.Value<string>("method");
-					string id = json1.Value<string>("id");
-				    int code = json1.Value<int>("code");
+				    string method = reply.Value<string>("method");
+					string id = reply.Value<string>("id");
+				    int code = reply.Value<int>("code");
 
 					// Replies from another network card, method or request id are ignored; they
 					// may belong to a different task sharing the connector.
