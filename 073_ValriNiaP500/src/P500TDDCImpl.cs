@@ -63,9 +63,9 @@ namespace ValriNia.P500
                         string tddId = Guid.NewGuid().ToString();
                         // A deep copy keeps later edits to the caller's token out of the stored
                         // list, and lets "Id" be added without touching param.
-                        JToken tddParam2 = param.DeepClone();
-                        tddParam2["Id"] = tddId;
-                        childChildDeviceList.Add(tddId, tddParam2);
+                        JToken tddParam = param.DeepClone();
+                        tddParam["Id"] = tddId;
+                        childChildDeviceList.Add(tddId, tddParam);
                         retTddId = tddId;
                     }
                     else
