@@ -97,12 +97,10 @@ namespace ValriNia.P700.Remoter.Impl
             if (task is not ITTInstance _task)
                 return success;
 
-            var main = _task.MainWorker;
-            if (main is not ITTMainWorker _main)
+            if (_task.MainWorker is not ITTMainWorker _main)
                 return success;
 
-            var dataBuffer = _main.GetResource(@"DataBuffer") as IFileReceiveBuffer;
-            if (dataBuffer is not IFileReceiveBuffer _dataBuffer)
+            if (_main.GetResource(@"DataBuffer") is not IFileReceiveBuffer _dataBuffer)
                 return success;
 
             // Without a send time the delay can't be measured, so the check is treated as passing.
@@ -146,16 +144,13 @@ namespace ValriNia.P700.Remoter.Impl
             if (task is not ITTInstance _task)
                 return;
 
-            var main = _task.MainWorker;
-            if (main is not ITTMainWorker _main)
+            if (_task.MainWorker is not ITTMainWorker _main)
                 return;
 
-            var ui = _task.UIWorker;
-            if (ui is not ITTUIWorker _ui)
+            if (_task.UIWorker is not ITTUIWorker _ui)
                 return;
 
-            var form = _ui.TaskUI as Form;
-            if (form is not Form _form)
+            if (_ui.TaskUI is not Form _form)
                 return;
 
             var title = LanguageHelper.Translate(@"${P700.MessageType.Error}");
@@ -175,12 +170,10 @@ namespace ValriNia.P700.Remoter.Impl
             if (task is not ITTInstance _task)
                 return true;
 
-            var main = _task.MainWorker;
-            if (main is not ITTMainWorker _main)
+            if (_task.MainWorker is not ITTMainWorker _main)
                 return true;
 
-            var conn = _main.GetResource(@"NetworkConnector") as INetworkConnector;
-            if (conn is not INetworkConnector _conn)
+            if (_main.GetResource(@"NetworkConnector") is not INetworkConnector _conn)
                 return true;
 
             var requestId = _main.GetResource(@"RequestId") as string;
@@ -206,8 +199,7 @@ namespace ValriNia.P700.Remoter.Impl
             if (task is not ITTInstance _task)
                 return;
 
-            var main = _task.MainWorker;
-            if (main is not ITTMainWorker _main)
+            if (_task.MainWorker is not ITTMainWorker _main)
                 return;
 
             var dataBuffer = _main.GetResource(@"DataBuffer") as IFileReceiveBuffer;
@@ -218,8 +210,7 @@ namespace ValriNia.P700.Remoter.Impl
             if (check is not ITTCheckWorker _check)
                 return;
 
-            var ui = _task.UIWorker;
-            if (ui is not ITTUIWorker _ui)
+            if (_task.UIWorker is not ITTUIWorker _ui)
                 return;
 
             var _t = _ui.TaskUI as ITTUI;
@@ -345,16 +336,13 @@ namespace ValriNia.P700.Remoter.Impl
             if (task is not ITTInstance _task)
                 return;
 
-            var main = _task.MainWorker;
-            if (main is not ITTMainWorker _main)
+            if (_task.MainWorker is not ITTMainWorker _main)
                 return;
 
-            var dataBuffer = _main.GetResource(@"DataBuffer") as IFileReceiveBuffer;
-            if (dataBuffer is not IFileReceiveBuffer _dataBuffer)
+            if (_main.GetResource(@"DataBuffer") is not IFileReceiveBuffer _dataBuffer)
                 return;
 
-            var conn = _main.GetResource(@"NetworkConnector") as INetworkConnector;
-            if (conn is not INetworkConnector _conn)
+            if (_main.GetResource(@"NetworkConnector") is not INetworkConnector _conn)
                 return;
 
             var requestId = _main.GetResource(@"RequestId") as string;
@@ -380,16 +368,13 @@ namespace ValriNia.P700.Remoter.Impl
             if (task is not ITTInstance _task)
                 return;
 
-            var main = _task.MainWorker;
-            if (main is not ITTMainWorker _main)
+            if (_task.MainWorker is not ITTMainWorker _main)
                 return;
 
-            var dataBuffer = _main.GetResource(@"DataBuffer") as IFileReceiveBuffer;
-            if (dataBuffer is not IFileReceiveBuffer _dataBuffer)
+            if (_main.GetResource(@"DataBuffer") is not IFileReceiveBuffer _dataBuffer)
                 return;
 
-            var conn = _main.GetResource(@"NetworkConnector") as INetworkConnector;
-            if (conn is not INetworkConnector _conn)
+            if (_main.GetResource(@"NetworkConnector") is not INetworkConnector _conn)
                 return;
 
             var requestId = _main.GetResource(@"RequestId") as string;

@@ -81,16 +81,13 @@ namespace ValriNia.P700.Remoter.Impl
             if (task is not ITTInstance _task)
                 return;
 
-            var main = _task.MainWorker;
-            if (main is not ITTMainWorker _main)
+            if (_task.MainWorker is not ITTMainWorker _main)
                 return;
 
-            var ui = _task.UIWorker;
-            if (ui is not ITTUIWorker _ui)
+            if (_task.UIWorker is not ITTUIWorker _ui)
                 return;
 
-            var form = _ui.TaskUI as Form;
-            if (form is not Form _form)
+            if (_ui.TaskUI is not Form _form)
                 return;
 
             var taskLock = _main.TaskLock;
