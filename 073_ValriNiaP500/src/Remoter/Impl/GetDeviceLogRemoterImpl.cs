@@ -118,12 +118,12 @@ namespace ValriNia.P500.Remoter.Impl
             if (buffer.SendTime != null)
             {
                 DateTime now = DateTime.Now;
-                TimeSpan s = now - buffer.SendTime.Value;
+                TimeSpan delay = now - buffer.SendTime.Value;
                 // This fixed 12 second limit matches the check interval set in GetDeviceLog, so a
                 // request is counted as late after roughly one check period.
                 TimeSpan max = new TimeSpan(0, 0, 12);
 
-                if (s >= max)
+                if (delay >= max)
                 {
                     // Returning false reports a failed check to the check worker, whose ErrorMax
                     // of 6 is separate from the buffer's own ErrorCount below.
@@ -473,10 +473,10 @@ namespace ValriNia.P500.Remoter.Impl
                             // Progress is FileSeek divided by FileSize, both taken as doubles, so
                             // 512 of 2048 bytes shows 0.25; with a FileSize of zero the division
                             // yields infinity or NaN rather than throwing.
-                            double e = (dataStruct.FileSeek * 1.0) / (dataStruct.FileSize * 1.0);
-                            float f = (float)e;
+                            double progress = (dataStruct.FileSeek * 1.0) / (dataStruct.FileSize * 1.0);
+                            float uiProgress = (float)progress;
 
-                            tui.OnProgress(f);
+                            tui.OnProgress(uiProgress);
 
                             // Each accepted frame immediately asks for the next one, so the
                             // transfer is driven by replies rather than by a timer.

@@ -515,8 +515,8 @@ namespace ValriNia.P500.Remoter.Impl
                             // 8192 shows 0.25. A FileSize of zero gives infinity or NaN here
                             // rather than an exception.
                             double progress = (Data.FileSeek * 1.0) / (Data.FileSize * 1.0);
-                            float progress2 = (float)progress;
-                            TaskUI.OnProgress(progress2);
+                            float uiProgress = (float)progress;
+                            TaskUI.OnProgress(uiProgress);
 
                             // Every accepted chunk immediately triggers the next "continue"
                             // request, so the transfer is driven by replies rather than by a loop;

@@ -480,8 +480,8 @@ namespace ValriNia.P500.Remoter.Impl
                                         // Progress is the acknowledged offset over the file size,
                                         // e.g. offset 512000 of 1024000 bytes shows 0.5.
                                         double progress = (fileSeek * 1.0) / (fileSendBuffer.FileSize * 1.0);
-                                        float communications = (float)progress;
-                                        ttimplUI.OnProgress(communications);
+                                        float uiProgress = (float)progress;
+                                        ttimplUI.OnProgress(uiProgress);
 
                                         fileSendBuffer.GetNextFrame();
                                         this.Send(taskInstance);
