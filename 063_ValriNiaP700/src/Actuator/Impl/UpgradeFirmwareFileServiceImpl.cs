@@ -273,16 +273,16 @@ namespace ValriNia.P700.Actuator.Impl
                     string aline = line.Trim();
                     if (aline.Length > 0)
                     {
-                        char aChar0 = aline[0];
-                        if (aChar0 != '#' && aChar0 != ';')
+                        char firstChar = aline[0];
+                        if (firstChar != '#' && firstChar != ';')
                         {
                             string tline = aline;
 
                             // 将#及其后面存在的数值删除
                             if (aline.Contains("#"))
                             {
-                                int index000 = aline.IndexOf("#");
-                                tline = aline.Substring(0, index000).Trim();
+                                int commentIndex = aline.IndexOf("#");
+                                tline = aline.Substring(0, commentIndex).Trim();
                             }
 
                             if (null != tline && tline.Length > 0)
