@@ -24,97 +24,81 @@ namespace JalsaRix {
             }
             // Each branch reads and writes through a pointer of one width and signedness. The code
             // pair decides that width, so both sides must really hold values of that size.
-            isEnum = (num == 4 && num2 == 4);
-            if (isEnum) {
+            if (num == 4 && num2 == 4) {
                 sbyte* sp_ABS = (sbyte*)ABS.pValue;
                 sbyte* sp_IN1 = (sbyte*)IN1.pValue;
                 // Signed branches negate only negative inputs. For the type's minimum value the
                 // negation wraps back to the same minimum, and that result is stored as it is.
-                isEnum = (*sp_IN1 < 0);
-                if (isEnum) {
+                if (*sp_IN1 < 0) {
                     *sp_ABS = (sbyte)(-1 * *sp_IN1);
                 } else {
                     *sp_ABS = *sp_IN1;
                 }
             } else {
-                isEnum = (num == 5 && num2 == 5);
-                if (isEnum) {
+                if (num == 5 && num2 == 5) {
                     // Unsigned branches copy the value unchanged, because it can never be
                     // negative.
                     byte* bp_ABS = (byte*)ABS.pValue;
                     byte* bp_IN1 = (byte*)IN1.pValue;
                     *bp_ABS = *bp_IN1;
                 } else {
-                    isEnum = (num == 6 && num2 == 6);
-                    if (isEnum) {
+                    if (num == 6 && num2 == 6) {
                         short* wp_ABS = (short*)ABS.pValue;
                         short* wp_IN1 = (short*)IN1.pValue;
-                        isEnum = (*wp_IN1 < 0);
-                        if (isEnum) {
+                        if (*wp_IN1 < 0) {
                             *wp_ABS = (short)(-1 * *wp_IN1);
                         } else {
                             *wp_ABS = *wp_IN1;
                         }
                     } else {
-                        isEnum = (num == 7 && num2 == 7);
-                        if (isEnum) {
+                        if (num == 7 && num2 == 7) {
                             ushort* uip_ABS = (ushort*)ABS.pValue;
                             ushort* uip_IN1 = (ushort*)IN1.pValue;
                             *uip_ABS = *uip_IN1;
                         } else {
-                            isEnum = (num == 8 && num2 == 8);
-                            if (isEnum) {
+                            if (num == 8 && num2 == 8) {
                                 int* dip_ABS = (int*)ABS.pValue;
                                 int* dip_IN1 = (int*)IN1.pValue;
-                                isEnum = (*dip_IN1 < 0);
-                                if (isEnum) {
+                                if (*dip_IN1 < 0) {
                                     *dip_ABS = -1 * *dip_IN1;
                                 } else {
                                     *dip_ABS = *dip_IN1;
                                 }
                             } else {
-                                isEnum = (num == 9 && num2 == 9);
-                                if (isEnum) {
+                                if (num == 9 && num2 == 9) {
                                     uint* ud_ABS = (uint*)ABS.pValue;
                                     uint* ud_IN1 = (uint*)IN1.pValue;
                                     *ud_ABS = *ud_IN1;
                                 } else {
-                                    isEnum = (num == 10 && num2 == 10);
-                                    if (isEnum) {
+                                    if (num == 10 && num2 == 10) {
                                         long* ip_ABS = (long*)ABS.pValue;
                                         long* ip_IN1 = (long*)IN1.pValue;
-                                        isEnum = (*ip_IN1 < 0L);
-                                        if (isEnum) {
+                                        if (*ip_IN1 < 0L) {
                                             *ip_ABS = -1L * *ip_IN1;
                                         } else {
                                             *ip_ABS = *ip_IN1;
                                         }
                                     } else {
-                                        isEnum = (num == 11 && num2 == 11);
-                                        if (isEnum) {
+                                        if (num == 11 && num2 == 11) {
                                             ulong* lud_ABS = (ulong*)ABS.pValue;
                                             ulong* lud_IN1 = (ulong*)IN1.pValue;
                                             *lud_ABS = *lud_IN1;
                                         } else {
-                                            isEnum = (num == 12 && num2 == 12);
-                                            if (isEnum) {
+                                            if (num == 12 && num2 == 12) {
                                                 float* fp_ABS = (float*)ABS.pValue;
                                                 float* fp_IN1 = (float*)IN1.pValue;
                                                 // NaN fails the "< 0" test and is copied through
                                                 // unchanged.
-                                                isEnum = (*fp_IN1 < 0f);
-                                                if (isEnum) {
+                                                if (*fp_IN1 < 0f) {
                                                     *fp_ABS = (float)(-1f * *fp_IN1);
                                                 } else {
                                                     *fp_ABS = *fp_IN1;
                                                 }
                                             } else {
-                                                isEnum = (num == 13 && num2 == 13);
-                                                if (isEnum) {
+                                                if (num == 13 && num2 == 13) {
                                                     double* lfp_ABS = (double*)ABS.pValue;
                                                     double* lfp_IN1 = (double*)IN1.pValue;
-                                                    isEnum = (*lfp_IN1 < 0.0);
-                                                    if (isEnum) {
+                                                    if (*lfp_IN1 < 0.0) {
                                                         *lfp_ABS = (double)(-1.0 * *lfp_IN1);
                                                     } else {
                                                         *lfp_ABS = *lfp_IN1;
@@ -229,16 +213,13 @@ namespace JalsaRix {
             uint num2 = 0u;
             uint num3 = 0u;
             uint num4 = 1u;
-            bool flag;
             int result;
             // The loop stops as soon as the remaining bits are zero, so leading zero nibbles cost
             // nothing.
             while (IN != 0u) {
                 num3 = (IN & 15u);
-                flag = num3 > 9u;
-                if (flag) {
-                    result = num;
-                    return result;
+                if (num3 > 9u) {
+                    return num;
                 }
                 num2 += num3 * num4;
                 // The weight grows by ten per nibble. With at most eight nibbles it reaches 10^8,
@@ -247,8 +228,7 @@ namespace JalsaRix {
                 IN >>= 4;
             }
             // Sums above int.MaxValue map to the same -1 used for an invalid digit.
-            flag = (num2 > 2147483647u);
-            if (flag) {
+            if (num2 > 2147483647u) {
                 result = num;
             } else {
                 num = (int)num2;
@@ -267,11 +247,9 @@ namespace JalsaRix {
             uint num2 = 0u;
             uint num3 = 1u;
             bool flag = true;
-            bool flag2;
             while (IN != 0u) {
                 num2 = (IN & 15u);
-                flag2 = num2 > 9u;
-                if (flag2) {
+                if (num2 > 9u) {
                     flag = false;
                     break;
                 }
@@ -280,12 +258,10 @@ namespace JalsaRix {
                 IN >>= 4;
             }
             // An invalid digit and an out-of-range sum both end as ENO false.
-            flag2 = (num > 2147483647u || !flag);
-            if (flag2) {
+            if (num > 2147483647u || !flag) {
                 flag = false;
             }
-            flag2 = flag;
-            if (flag2) {
+            if (flag) {
                 OUT = (int)num;
             }
             return flag;
@@ -317,22 +293,17 @@ namespace JalsaRix {
             byte b = 0;
             byte b2 = 0;
             byte b3 = 1;
-            bool flag;
-            int result;
             while (IN != 0) {
                 b2 = (byte)(IN & 15);
-                flag = b2 > 9;
-                if (flag) {
-                    result = num;
-                    return result;
+                if (b2 > 9) {
+                    return num;
                 }
                 b = (byte)(b + b2 * b3);
                 b3 *= 10;
                 IN >>= 4;
             }
             num = b;
-            result = num;
-            return result;
+            return num;
         }
 
         /// <summary>
@@ -344,11 +315,9 @@ namespace JalsaRix {
             byte b2 = 0;
             byte b3 = 1;
             bool flag = true;
-            bool flag2;
             while (IN != 0) {
                 b2 = (byte)(IN & 15);
-                flag2 = b2 > 9;
-                if (flag2) {
+                if (b2 > 9) {
                     flag = false;
                     break;
                 }
@@ -356,8 +325,7 @@ namespace JalsaRix {
                 b3 *= 10;
                 IN >>= 4;
             }
-            flag2 = flag;
-            if (flag2) {
+            if (flag) {
                 OUT = b;
             }
             return flag;
@@ -374,22 +342,17 @@ namespace JalsaRix {
             byte b = 0;
             byte b2 = 0;
             byte b3 = 1;
-            bool flag;
-            short result;
             while (IN != 0) {
                 b2 = (byte)(IN & 15);
-                flag = b2 > 9;
-                if (flag) {
-                    result = num;
-                    return result;
+                if (b2 > 9) {
+                    return num;
                 }
                 b = (byte)(b + b2 * b3);
                 b3 *= 10;
                 IN >>= 4;
             }
             num = b;
-            result = num;
-            return result;
+            return num;
         }
 
         public static bool __Process_ENO(out short OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
@@ -398,11 +361,9 @@ namespace JalsaRix {
             byte b2 = 0;
             byte b3 = 1;
             bool flag = true;
-            bool flag2;
             while (IN != 0) {
                 b2 = (byte)(IN & 15);
-                flag2 = b2 > 9;
-                if (flag2) {
+                if (b2 > 9) {
                     flag = false;
                     break;
                 }
@@ -410,8 +371,7 @@ namespace JalsaRix {
                 b3 *= 10;
                 IN >>= 4;
             }
-            flag2 = flag;
-            if (flag2) {
+            if (flag) {
                 OUT = b;
             }
             return flag;
@@ -428,22 +388,17 @@ namespace JalsaRix {
             byte b2 = 0;
             byte b3 = 0;
             byte b4 = 1;
-            bool flag;
-            sbyte result;
             while (IN != 0) {
                 b3 = (byte)(IN & 15);
-                flag = b3 > 9;
-                if (flag) {
-                    result = b;
-                    return result;
+                if (b3 > 9) {
+                    return b;
                 }
                 b2 = (byte)(b2 + b3 * b4);
                 b4 *= 10;
                 IN >>= 4;
             }
             b = (sbyte)b2;
-            result = b;
-            return result;
+            return b;
         }
 
         public static bool __Process_ENO(out sbyte OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
@@ -452,11 +407,9 @@ namespace JalsaRix {
             byte b2 = 0;
             byte b3 = 1;
             bool flag = true;
-            bool flag2;
             while (IN != 0) {
                 b2 = (byte)(IN & 15);
-                flag2 = b2 > 9;
-                if (flag2) {
+                if (b2 > 9) {
                     flag = false;
                     break;
                 }
@@ -464,8 +417,7 @@ namespace JalsaRix {
                 b3 *= 10;
                 IN >>= 4;
             }
-            flag2 = flag;
-            if (flag2) {
+            if (flag) {
                 OUT = (sbyte)b;
             }
             return flag;
@@ -478,8 +430,7 @@ namespace JalsaRix {
         /// and aborts the domain instead of returning. The ENO variant below only reports false.
         /// </summary>
         public static void __Process(ref System.Iec61131Lib.IecStringEx CONCAT, [System.Iec61131Lib.VAR_INPUT("STRING", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.IecStringEx IN1, [System.Iec61131Lib.VAR_INPUT("STRING", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.IecStringEx IN2) {
-            bool flag = Concat(ref CONCAT, ref IN1, ref IN2);
-            if (!flag) {
+            if (!Concat(ref CONCAT, ref IN1, ref IN2)) {
                 global::Eclr.ErrorLog.SetError(32768, 18, global::Eclr.Pcos.PcosDomain.GetHandle());
                 global::Eclr.Pcos.PcosDomain.Abort(9);
             }
@@ -501,11 +452,10 @@ namespace JalsaRix {
             short currentLength = IN1.currentLength;
             short currentLength2 = IN2.currentLength;
             short num2;
+            bool result;
             // The lengths are added as int, so two short lengths cannot overflow before the
             // comparison.
-            bool flag = CONCAT.maximumLength < currentLength + currentLength2;
-            bool result;
-            if (flag) {
+            if (CONCAT.maximumLength < currentLength + currentLength2) {
                 result = false;
             } else {
                 // A terminating zero is placed at index len1+len2, one past the last character.
@@ -541,22 +491,17 @@ namespace JalsaRix {
             byte b = 0;
             byte b2 = 0;
             byte b3 = 1;
-            bool flag;
-            long result;
             while (IN != 0) {
                 b2 = (byte)(IN & 15);
-                flag = b2 > 9;
-                if (flag) {
-                    result = num;
-                    return result;
+                if (b2 > 9) {
+                    return num;
                 }
                 b = (byte)(b + b2 * b3);
                 b3 *= 10;
                 IN >>= 4;
             }
             num = b;
-            result = num;
-            return result;
+            return num;
         }
 
         /// <summary>
@@ -568,11 +513,9 @@ namespace JalsaRix {
             byte b2 = 0;
             byte b3 = 1;
             bool flag = true;
-            bool flag2;
             while (IN != 0) {
                 b2 = (byte)(IN & 15);
-                flag2 = b2 > 9;
-                if (flag2) {
+                if (b2 > 9) {
                     flag = false;
                     break;
                 }
@@ -580,8 +523,7 @@ namespace JalsaRix {
                 b3 *= 10;
                 IN >>= 4;
             }
-            flag2 = flag;
-            if (flag2) {
+            if (flag) {
                 OUT = b;
             }
             return flag;
@@ -730,12 +672,11 @@ namespace JalsaRix {
             // ADD wraps modulo 2^32 and is assigned before the check, as in the other ENO
             // variants.
             ADD = IN1 + IN2;
+            bool result;
             // The test never computes the overflowing sum itself. For example, with IN2 = 10, any
             // IN1 above 4294967285 fails. The two clauses are symmetric, so either one alone
             // decides.
-            bool flag = IN1 > 4294967295U - IN2 || IN2 > 4294967295U - IN1;
-            bool result;
-            if (flag) {
+            if (IN1 > 4294967295U - IN2 || IN2 > 4294967295U - IN1) {
                 result = false;
             } else {
                 result = true;
@@ -752,17 +693,15 @@ namespace JalsaRix {
             // the limits minus the other operand. A subtraction is done only when its sign makes
             // it safe to do.
             ADD = IN1 + IN2;
+            bool result;
             // Positive overflow is possible only when one operand is positive and the other is
             // above MaxValue minus it.
-            bool flag = IN2 > 0 && IN1 > 2147483647 - IN2 || (IN1 > 0 && IN2 > 2147483647 - IN1);
-            bool result;
-            if (flag) {
+            if (IN2 > 0 && IN1 > 2147483647 - IN2 || (IN1 > 0 && IN2 > 2147483647 - IN1)) {
                 result = false;
             } else {
                 // Negative overflow is the mirror case. For example, IN2 = -1 with IN1 =
                 // int.MinValue fails, because MinValue - (-1) = -2147483647.
-                flag = (IN2 < 0 && IN1 < -2147483648 - IN2 || (IN1 < 0 && IN2 < -2147483648 - IN1));
-                if (flag) {
+                if (IN2 < 0 && IN1 < -2147483648 - IN2 || (IN1 < 0 && IN2 < -2147483648 - IN1)) {
                     result = false;
                 } else {
                     result = true;
@@ -778,13 +717,11 @@ namespace JalsaRix {
         public static bool __Process_ENO(out long ADD, [System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] long IN1, [System.Iec61131Lib.VAR_INPUT("LINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] long IN2) {
             // LINT uses the same limit-minus-operand tests, here against the 64-bit bounds.
             ADD = IN1 + IN2;
-            bool flag = IN2 > 0L && IN1 > 9223372036854775807L - IN2 || (IN1 > 0L && IN2 > 9223372036854775807L - IN1);
             bool result;
-            if (flag) {
+            if (IN2 > 0L && IN1 > 9223372036854775807L - IN2 || (IN1 > 0L && IN2 > 9223372036854775807L - IN1)) {
                 result = false;
             } else {
-                flag = (IN2 < 0L && IN1 < -9223372036854775808L - IN2 || (IN1 < 0L && IN2 < -9223372036854775808L - IN1));
-                if (flag) {
+                if (IN2 < 0L && IN1 < -9223372036854775808L - IN2 || (IN1 < 0L && IN2 < -9223372036854775808L - IN1)) {
                     result = false;
                 } else {
                     result = true;
