@@ -7,24 +7,24 @@ namespace JalsaRix {
         /// input carry the same code; for any other pair, nothing is written to ABS.
         /// </summary>
         public static unsafe void __Process(ref System.Iec61131Lib.Any ABS, [System.Iec61131Lib.VAR_INPUT("ANY_NUM", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.Any IN1) {
-            ushort num, num2;
+            ushort resultType, inputType;
             // For an enum, its underlying type's code is used, so an enum-typed operand is handled
             // like its base integer type.
             bool isEnum = Eclr.Helper.IsEnum(ABS.pRuntimeTypeHandle);
             if (isEnum) {
-                num = Eclr.Helper.GetEnumUnderlyingType(ABS.pRuntimeTypeHandle);
+                resultType = Eclr.Helper.GetEnumUnderlyingType(ABS.pRuntimeTypeHandle);
             } else {
-                num = Eclr.Helper.GetType(ABS.pRuntimeTypeHandle);
+                resultType = Eclr.Helper.GetType(ABS.pRuntimeTypeHandle);
             }
             isEnum = Eclr.Helper.IsEnum(IN1.pRuntimeTypeHandle);
             if (isEnum) {
-                num2 = Eclr.Helper.GetEnumUnderlyingType(IN1.pRuntimeTypeHandle);
+                inputType = Eclr.Helper.GetEnumUnderlyingType(IN1.pRuntimeTypeHandle);
             } else {
-                num2 = Eclr.Helper.GetType(IN1.pRuntimeTypeHandle);
+                inputType = Eclr.Helper.GetType(IN1.pRuntimeTypeHandle);
             }
             // Each branch reads and writes through a pointer of one width and signedness. The code
             // pair decides that width, so both sides must really hold values of that size.
-            if (num == 4 && num2 == 4) {
+            if (resultType == 4 && inputType == 4) {
                 sbyte* sp_ABS = (sbyte*)ABS.pValue;
                 sbyte* sp_IN1 = (sbyte*)IN1.pValue;
                 // Signed branches negate only negative inputs. For the type's minimum value the
@@ -35,14 +35,14 @@ namespace JalsaRix {
                     *sp_ABS = *sp_IN1;
                 }
             } else {
-                if (num == 5 && num2 == 5) {
+                if (resultType == 5 && inputType == 5) {
                     // Unsigned branches copy the value unchanged, because it can never be
                     // negative.
                     byte* bp_ABS = (byte*)ABS.pValue;
                     byte* bp_IN1 = (byte*)IN1.pValue;
                     *bp_ABS = *bp_IN1;
                 } else {
-                    if (num == 6 && num2 == 6) {
+                    if (resultType == 6 && inputType == 6) {
                         short* wp_ABS = (short*)ABS.pValue;
                         short* wp_IN1 = (short*)IN1.pValue;
                         if (*wp_IN1 < 0) {
@@ -51,12 +51,12 @@ namespace JalsaRix {
                             *wp_ABS = *wp_IN1;
                         }
                     } else {
-                        if (num == 7 && num2 == 7) {
+                        if (resultType == 7 && inputType == 7) {
                             ushort* uip_ABS = (ushort*)ABS.pValue;
                             ushort* uip_IN1 = (ushort*)IN1.pValue;
                             *uip_ABS = *uip_IN1;
                         } else {
-                            if (num == 8 && num2 == 8) {
+                            if (resultType == 8 && inputType == 8) {
                                 int* dip_ABS = (int*)ABS.pValue;
                                 int* dip_IN1 = (int*)IN1.pValue;
                                 if (*dip_IN1 < 0) {
@@ -65,12 +65,12 @@ namespace JalsaRix {
                                     *dip_ABS = *dip_IN1;
                                 }
                             } else {
-                                if (num == 9 && num2 == 9) {
+                                if (resultType == 9 && inputType == 9) {
                                     uint* ud_ABS = (uint*)ABS.pValue;
                                     uint* ud_IN1 = (uint*)IN1.pValue;
                                     *ud_ABS = *ud_IN1;
                                 } else {
-                                    if (num == 10 && num2 == 10) {
+                                    if (resultType == 10 && inputType == 10) {
                                         long* ip_ABS = (long*)ABS.pValue;
                                         long* ip_IN1 = (long*)IN1.pValue;
                                         if (*ip_IN1 < 0L) {
@@ -79,12 +79,12 @@ namespace JalsaRix {
                                             *ip_ABS = *ip_IN1;
                                         }
                                     } else {
-                                        if (num == 11 && num2 == 11) {
+                                        if (resultType == 11 && inputType == 11) {
                                             ulong* lud_ABS = (ulong*)ABS.pValue;
                                             ulong* lud_IN1 = (ulong*)IN1.pValue;
                                             *lud_ABS = *lud_IN1;
                                         } else {
-                                            if (num == 12 && num2 == 12) {
+                                            if (resultType == 12 && inputType == 12) {
                                                 float* fp_ABS = (float*)ABS.pValue;
                                                 float* fp_IN1 = (float*)IN1.pValue;
                                                 // NaN fails the "< 0" test and is copied through
@@ -95,7 +95,7 @@ namespace JalsaRix {
                                                     *fp_ABS = *fp_IN1;
                                                 }
                                             } else {
-                                                if (num == 13 && num2 == 13) {
+                                                if (resultType == 13 && inputType == 13) {
                                                     double* lfp_ABS = (double*)ABS.pValue;
                                                     double* lfp_IN1 = (double*)IN1.pValue;
                                                     if (*lfp_IN1 < 0.0) {
@@ -197,8 +197,8 @@ namespace JalsaRix {
             }
             // Same idea for LREAL: the 64-bit pattern of the input is compared with three fixed
             // values, and any match makes ENO false.
-            ulong num = (ulong)(*(long*)(&IN1));
-            return num != 9218868437227405312UL && num != 18442240474082181120UL && num != 18444492273895866368UL;
+            ulong bits = (ulong)(*(long*)(&IN1));
+            return bits != 9218868437227405312UL && bits != 18442240474082181120UL && bits != 18444492273895866368UL;
         }
     }
     [System.Iec61131Lib.FUNCTION("DINT")]
@@ -209,30 +209,30 @@ namespace JalsaRix {
         /// result is -1. Input 0 skips the loop and gives 0.
         /// </summary>
         public static int __Process([System.Iec61131Lib.VAR_INPUT("DWORD")] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN) {
-            int num = -1;
-            uint num2 = 0u;
-            uint num3 = 0u;
-            uint num4 = 1u;
+            int value = -1;
+            uint sum = 0u;
+            uint digit = 0u;
+            uint weight = 1u;
             int result;
             // The loop stops as soon as the remaining bits are zero, so leading zero nibbles cost
             // nothing.
             while (IN != 0u) {
-                num3 = (IN & 15u);
-                if (num3 > 9u) {
-                    return num;
+                digit = (IN & 15u);
+                if (digit > 9u) {
+                    return value;
                 }
-                num2 += num3 * num4;
+                sum += digit * weight;
                 // The weight grows by ten per nibble. With at most eight nibbles it reaches 10^8,
                 // and the sum stays at most 99999999.
-                num4 *= 10u;
+                weight *= 10u;
                 IN >>= 4;
             }
             // Sums above int.MaxValue map to the same -1 used for an invalid digit.
-            if (num2 > 2147483647u) {
-                result = num;
+            if (sum > 2147483647u) {
+                result = value;
             } else {
-                num = (int)num2;
-                result = num;
+                value = (int)sum;
+                result = value;
             }
             return result;
         }
@@ -243,28 +243,28 @@ namespace JalsaRix {
         /// </summary>
         public static bool __Process_ENO(out int OUT, [System.Iec61131Lib.VAR_INPUT("DWORD")] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN) {
             OUT = -1;
-            uint num = 0u;
-            uint num2 = 0u;
-            uint num3 = 1u;
-            bool flag = true;
+            uint sum = 0u;
+            uint digit = 0u;
+            uint weight = 1u;
+            bool valid = true;
             while (IN != 0u) {
-                num2 = (IN & 15u);
-                if (num2 > 9u) {
-                    flag = false;
+                digit = (IN & 15u);
+                if (digit > 9u) {
+                    valid = false;
                     break;
                 }
-                num += num2 * num3;
-                num3 *= 10u;
+                sum += digit * weight;
+                weight *= 10u;
                 IN >>= 4;
             }
             // An invalid digit and an out-of-range sum both end as ENO false.
-            if (num > 2147483647u || !flag) {
-                flag = false;
+            if (sum > 2147483647u || !valid) {
+                valid = false;
             }
-            if (flag) {
-                OUT = (int)num;
+            if (valid) {
+                OUT = (int)sum;
             }
-            return flag;
+            return valid;
         }
     }
     [System.Iec61131Lib.FUNCTION("STRING")]
@@ -289,21 +289,21 @@ namespace JalsaRix {
         /// = 99.
         /// </summary>
         public static int __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
-            int num = -1;
-            byte b = 0;
-            byte b2 = 0;
-            byte b3 = 1;
+            int value = -1;
+            byte sum = 0;
+            byte digit = 0;
+            byte weight = 1;
             while (IN != 0) {
-                b2 = (byte)(IN & 15);
-                if (b2 > 9) {
-                    return num;
+                digit = (byte)(IN & 15);
+                if (digit > 9) {
+                    return value;
                 }
-                b = (byte)(b + b2 * b3);
-                b3 *= 10;
+                sum = (byte)(sum + digit * weight);
+                weight *= 10;
                 IN >>= 4;
             }
-            num = b;
-            return num;
+            value = sum;
+            return value;
         }
 
         /// <summary>
@@ -311,24 +311,24 @@ namespace JalsaRix {
         /// </summary>
         public static bool __Process_ENO(out int OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
             OUT = -1;
-            byte b = 0;
-            byte b2 = 0;
-            byte b3 = 1;
-            bool flag = true;
+            byte sum = 0;
+            byte digit = 0;
+            byte weight = 1;
+            bool valid = true;
             while (IN != 0) {
-                b2 = (byte)(IN & 15);
-                if (b2 > 9) {
-                    flag = false;
+                digit = (byte)(IN & 15);
+                if (digit > 9) {
+                    valid = false;
                     break;
                 }
-                b = (byte)(b + b2 * b3);
-                b3 *= 10;
+                sum = (byte)(sum + digit * weight);
+                weight *= 10;
                 IN >>= 4;
             }
-            if (flag) {
-                OUT = b;
+            if (valid) {
+                OUT = sum;
             }
-            return flag;
+            return valid;
         }
     }
     [System.Iec61131Lib.FUNCTION("INT")]
@@ -338,43 +338,43 @@ namespace JalsaRix {
         /// invalid digit.
         /// </summary>
         public static short __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
-            short num = -1;
-            byte b = 0;
-            byte b2 = 0;
-            byte b3 = 1;
+            short value = -1;
+            byte sum = 0;
+            byte digit = 0;
+            byte weight = 1;
             while (IN != 0) {
-                b2 = (byte)(IN & 15);
-                if (b2 > 9) {
-                    return num;
+                digit = (byte)(IN & 15);
+                if (digit > 9) {
+                    return value;
                 }
-                b = (byte)(b + b2 * b3);
-                b3 *= 10;
+                sum = (byte)(sum + digit * weight);
+                weight *= 10;
                 IN >>= 4;
             }
-            num = b;
-            return num;
+            value = sum;
+            return value;
         }
 
         public static bool __Process_ENO(out short OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
             OUT = -1;
-            byte b = 0;
-            byte b2 = 0;
-            byte b3 = 1;
-            bool flag = true;
+            byte sum = 0;
+            byte digit = 0;
+            byte weight = 1;
+            bool valid = true;
             while (IN != 0) {
-                b2 = (byte)(IN & 15);
-                if (b2 > 9) {
-                    flag = false;
+                digit = (byte)(IN & 15);
+                if (digit > 9) {
+                    valid = false;
                     break;
                 }
-                b = (byte)(b + b2 * b3);
-                b3 *= 10;
+                sum = (byte)(sum + digit * weight);
+                weight *= 10;
                 IN >>= 4;
             }
-            if (flag) {
-                OUT = b;
+            if (valid) {
+                OUT = sum;
             }
-            return flag;
+            return valid;
         }
     }
     [System.Iec61131Lib.FUNCTION("SINT")]
@@ -384,43 +384,43 @@ namespace JalsaRix {
         /// keeps it unchanged.
         /// </summary>
         public static sbyte __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
-            sbyte b = -1;
-            byte b2 = 0;
-            byte b3 = 0;
-            byte b4 = 1;
+            sbyte value = -1;
+            byte sum = 0;
+            byte digit = 0;
+            byte weight = 1;
             while (IN != 0) {
-                b3 = (byte)(IN & 15);
-                if (b3 > 9) {
-                    return b;
+                digit = (byte)(IN & 15);
+                if (digit > 9) {
+                    return value;
                 }
-                b2 = (byte)(b2 + b3 * b4);
-                b4 *= 10;
+                sum = (byte)(sum + digit * weight);
+                weight *= 10;
                 IN >>= 4;
             }
-            b = (sbyte)b2;
-            return b;
+            value = (sbyte)sum;
+            return value;
         }
 
         public static bool __Process_ENO(out sbyte OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
             OUT = -1;
-            byte b = 0;
-            byte b2 = 0;
-            byte b3 = 1;
-            bool flag = true;
+            byte sum = 0;
+            byte digit = 0;
+            byte weight = 1;
+            bool valid = true;
             while (IN != 0) {
-                b2 = (byte)(IN & 15);
-                if (b2 > 9) {
-                    flag = false;
+                digit = (byte)(IN & 15);
+                if (digit > 9) {
+                    valid = false;
                     break;
                 }
-                b = (byte)(b + b2 * b3);
-                b3 *= 10;
+                sum = (byte)(sum + digit * weight);
+                weight *= 10;
                 IN >>= 4;
             }
-            if (flag) {
-                OUT = (sbyte)b;
+            if (valid) {
+                OUT = (sbyte)sum;
             }
-            return flag;
+            return valid;
         }
     }
     [System.Iec61131Lib.FUNCTION("STRING")]
@@ -446,36 +446,36 @@ namespace JalsaRix {
         /// their copy loop.
         /// </summary>
         private static unsafe bool Concat(ref System.Iec61131Lib.IecStringEx CONCAT, ref System.Iec61131Lib.IecStringEx IN1, ref System.Iec61131Lib.IecStringEx IN2) {
-            byte* iecString = IN1.GetIecString();
-            byte* iecString2 = IN2.GetIecString();
-            byte* iecString3 = CONCAT.GetIecString();
-            short currentLength = IN1.currentLength;
-            short currentLength2 = IN2.currentLength;
-            short num2;
+            byte* source1 = IN1.GetIecString();
+            byte* source2 = IN2.GetIecString();
+            byte* target = CONCAT.GetIecString();
+            short len1 = IN1.currentLength;
+            short len2 = IN2.currentLength;
+            short index;
             bool result;
             // The lengths are added as int, so two short lengths cannot overflow before the
             // comparison.
-            if (CONCAT.maximumLength < currentLength + currentLength2) {
+            if (CONCAT.maximumLength < len1 + len2) {
                 result = false;
             } else {
                 // A terminating zero is placed at index len1+len2, one past the last character.
-                iecString3[currentLength + currentLength2] = 0;
+                target[len1 + len2] = 0;
                 // IN2 is copied first, to offsets starting at len1, and then IN1 is copied to the
                 // front. If CONCAT shares its buffer with IN1, IN1's characters still sit at their
                 // own indices when they are read, because the IN2 copy only writes at or beyond
                 // len1.
-                num2 = (short)(currentLength2 - 1);
-                while (num2 >= 0) {
-                    iecString3[currentLength + num2] = iecString2[num2];
-                    num2 --;
+                index = (short)(len2 - 1);
+                while (index >= 0) {
+                    target[len1 + index] = source2[index];
+                    index --;
                 }
-                num2 = (short)(currentLength - 1);
-                while (num2 >= 0) {
-                    iecString3[num2] = iecString[num2];
-                    num2 --;
+                index = (short)(len1 - 1);
+                while (index >= 0) {
+                    target[index] = source1[index];
+                    index --;
                 }
                 // The length is updated only after both copies are done.
-                CONCAT.currentLength = (short)(currentLength + currentLength2);
+                CONCAT.currentLength = (short)(len1 + len2);
                 result = true;
             }
             return result;
@@ -487,21 +487,21 @@ namespace JalsaRix {
         /// Byte BCD into LINT: the result is 0..99, or -1 for a nibble above 9.
         /// </summary>
         public static long __Process([System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
-            long num = -1L;
-            byte b = 0;
-            byte b2 = 0;
-            byte b3 = 1;
+            long value = -1L;
+            byte sum = 0;
+            byte digit = 0;
+            byte weight = 1;
             while (IN != 0) {
-                b2 = (byte)(IN & 15);
-                if (b2 > 9) {
-                    return num;
+                digit = (byte)(IN & 15);
+                if (digit > 9) {
+                    return value;
                 }
-                b = (byte)(b + b2 * b3);
-                b3 *= 10;
+                sum = (byte)(sum + digit * weight);
+                weight *= 10;
                 IN >>= 4;
             }
-            num = b;
-            return num;
+            value = sum;
+            return value;
         }
 
         /// <summary>
@@ -509,24 +509,24 @@ namespace JalsaRix {
         /// </summary>
         public static bool __Process_ENO(out long OUT, [System.Iec61131Lib.VAR_INPUT("BYTE")] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN) {
             OUT = -1L;
-            byte b = 0;
-            byte b2 = 0;
-            byte b3 = 1;
-            bool flag = true;
+            byte sum = 0;
+            byte digit = 0;
+            byte weight = 1;
+            bool valid = true;
             while (IN != 0) {
-                b2 = (byte)(IN & 15);
-                if (b2 > 9) {
-                    flag = false;
+                digit = (byte)(IN & 15);
+                if (digit > 9) {
+                    valid = false;
                     break;
                 }
-                b = (byte)(b + b2 * b3);
-                b3 *= 10;
+                sum = (byte)(sum + digit * weight);
+                weight *= 10;
                 IN >>= 4;
             }
-            if (flag) {
-                OUT = b;
+            if (valid) {
+                OUT = sum;
             }
-            return flag;
+            return valid;
         }
     }
     [System.Iec61131Lib.FUNCTION("ANY_REAL", IsInline = true)]
@@ -565,8 +565,8 @@ namespace JalsaRix {
         /// </summary>
         public static unsafe bool __Process_ENO(out double ACOS, [System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN1) {
             ACOS = System.Math.Acos(IN1);
-            ulong num = (ulong)(*(long*)(&IN1));
-            return num != 9218868437227405312UL && num != 18442240474082181120UL && num != 18444492273895866368UL && IN1 <= 1.0 && IN1 >= -1.0;
+            ulong bits = (ulong)(*(long*)(&IN1));
+            return bits != 9218868437227405312UL && bits != 18442240474082181120UL && bits != 18444492273895866368UL && IN1 <= 1.0 && IN1 >= -1.0;
         }
     }
     [System.Obsolete("Please use ADD_TIME instead.")] [System.Iec61131Lib.FUNCTION("TIME", IsInline = true)]
@@ -583,16 +583,16 @@ namespace JalsaRix {
         /// the low 32 bits either way.
         /// </summary>
         public static bool __Process_ENO(out uint ADD, [System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN1, [System.Iec61131Lib.VAR_INPUT("TIME", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN2) {
-            ulong num = IN1;
-            num += IN2;
-            ADD = (uint)num;
+            ulong sum = IN1;
+            sum += IN2;
+            ADD = (uint)sum;
             ulong lowerRange = 2147483647UL;
             uint upperRange = 2147483648U;
             // The bound is 2147483647 + 2147483648 = 4294967295, which is uint.MaxValue. So ENO is
             // false only when the true sum needs a 33rd bit. For example, 4294967295 + 1 gives ADD
             // 0 and ENO false.
-            ulong num2 = lowerRange + upperRange;
-            return num >= 0UL && num <= num2;
+            ulong limit = lowerRange + upperRange;
+            return sum >= 0UL && sum <= limit;
         }
     }
     [System.Iec61131Lib.ExtensibleAttribute(true)] [System.Iec61131Lib.FUNCTION("ANY_BIT", IsInline = true)]
@@ -621,10 +621,10 @@ namespace JalsaRix {
         public static bool __Process_ENO(out byte ADD, [System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN1, [System.Iec61131Lib.VAR_INPUT("USINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] byte IN2) {
             // The sum is widened to uint so that the true value can be compared with 255, while
             // ADD keeps the wrapped byte.
-            uint num = IN1;
-            num += IN2;
-            ADD = (byte)num;
-            return num <= 255U;
+            uint sum = IN1;
+            sum += IN2;
+            ADD = (byte)sum;
+            return sum <= 255U;
         }
 
         public static sbyte __Process([System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN1, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN2) {
@@ -634,10 +634,10 @@ namespace JalsaRix {
         public static bool __Process_ENO(out sbyte ADD, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN1, [System.Iec61131Lib.VAR_INPUT("SINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] sbyte IN2) {
             // The sum is computed in int. ENO is false when it leaves -128..127. For example, 100
             // + 100 gives 200, so ADD is -56 and ENO false.
-            int num = IN1;
-            num += IN2;
-            ADD = (sbyte)num;
-            return num <= 127 && num >= -128;
+            int sum = IN1;
+            sum += IN2;
+            ADD = (sbyte)sum;
+            return sum <= 127 && sum >= -128;
         }
 
         public static ushort __Process([System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN1, [System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN2) {
@@ -646,10 +646,10 @@ namespace JalsaRix {
 
         public static bool __Process_ENO(out ushort ADD, [System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN1, [System.Iec61131Lib.VAR_INPUT("UINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ushort IN2) {
             // Same scheme for UINT: the wide sum is checked against 65535.
-            uint num = IN1;
-            num += IN2;
-            ADD = (ushort)num;
-            return num <= 65535U;
+            uint sum = IN1;
+            sum += IN2;
+            ADD = (ushort)sum;
+            return sum <= 65535U;
         }
 
         public static short __Process([System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN1, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN2) {
@@ -658,10 +658,10 @@ namespace JalsaRix {
 
         public static bool __Process_ENO(out short ADD, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN1, [System.Iec61131Lib.VAR_INPUT("INT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] short IN2) {
             // Same scheme for INT: the wide sum is checked against -32768..32767.
-            int num = IN1;
-            num += IN2;
-            ADD = (short)num;
-            return num <= 32767 && num >= -32768;
+            int sum = IN1;
+            sum += IN2;
+            ADD = (short)sum;
+            return sum <= 32767 && sum >= -32768;
         }
 
         public static uint __Process([System.Iec61131Lib.VAR_INPUT("UDINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN1, [System.Iec61131Lib.VAR_INPUT("UDINT", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] uint IN2) {
@@ -739,12 +739,12 @@ namespace JalsaRix {
             // three bit patterns matches the fixed values. Sums that round, or lose precision,
             // still pass.
             ADD = (float)(IN1 + IN2);
-            float value = ADD;
+            float sum = ADD;
             // The sum is copied to a local so that its bits can be read through its address.
-            uint value2 = *(uint*)(&value);
-            uint value3 = *(uint*)(&IN1);
-            uint value4 = *(uint*)(&IN2);
-            return (value2 & 0x7FFFFFFF) != 0x7F800000 && value2 != 0xff800000 && (value3 & 0x7FFFFFFF) != 0x7F800000 && value3 != 0xff800000 && (value4 & 0x7FFFFFFF) != 0x7F800000 && value4 != 0xff800000;
+            uint sumBits = *(uint*)(&sum);
+            uint in1Bits = *(uint*)(&IN1);
+            uint in2Bits = *(uint*)(&IN2);
+            return (sumBits & 0x7FFFFFFF) != 0x7F800000 && sumBits != 0xff800000 && (in1Bits & 0x7FFFFFFF) != 0x7F800000 && in1Bits != 0xff800000 && (in2Bits & 0x7FFFFFFF) != 0x7F800000 && in2Bits != 0xff800000;
         }
 
         public static double __Process([System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN1, [System.Iec61131Lib.VAR_INPUT("LREAL", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] double IN2) {
@@ -755,11 +755,11 @@ namespace JalsaRix {
             // LREAL version: the result and both operands are each compared with the same three
             // fixed 64-bit patterns used by ABS and ACOS.
             ADD = (double)(IN1 + IN2);
-            double num = ADD;
-            ulong num2 = (ulong)(*(long*)(&num));
-            ulong num3 = (ulong)(*(long*)(&IN1));
-            ulong num4 = (ulong)(*(long*)(&IN2));
-            return num2 != 9218868437227405312UL && num2 != 18442240474082181120UL && num2 != 18444492273895866368UL && num3 != 9218868437227405312UL && num3 != 18442240474082181120UL && num3 != 18444492273895866368UL && num4 != 9218868437227405312UL && num4 != 18442240474082181120UL && num4 != 18444492273895866368UL;
+            double sum = ADD;
+            ulong sumBits = (ulong)(*(long*)(&sum));
+            ulong in1Bits = (ulong)(*(long*)(&IN1));
+            ulong in2Bits = (ulong)(*(long*)(&IN2));
+            return sumBits != 9218868437227405312UL && sumBits != 18442240474082181120UL && sumBits != 18444492273895866368UL && in1Bits != 9218868437227405312UL && in1Bits != 18442240474082181120UL && in1Bits != 18444492273895866368UL && in2Bits != 9218868437227405312UL && in2Bits != 18442240474082181120UL && in2Bits != 18444492273895866368UL;
         }
     }
 }
