@@ -205,15 +205,15 @@ namespace JalsaRix
             OUT = IN1 == IN2;
             // The bits are reinterpreted, not converted, so the checks below compare exact IEEE
             // 754 single patterns.
-            UInt32 num1 = *(UInt32*)&IN1;
-            UInt32 num2 = *(UInt32*)&IN2;
+            UInt32 in1Bits = *(UInt32*)&IN1;
+            UInt32 in2Bits = *(UInt32*)&IN2;
             // Masking off the sign bit lets one test catch both +infinity (0x7F800000) and
             // -infinity (0xFF800000). Only the single NaN pattern 0xFFC00000 is rejected. A NaN
             // with any other bit pattern leaves ENO true.
-            return ((num1 & 0x7FFFFFFFu) != 0x7F800000 &&
-                    num1 != 0xFFC00000 &&
-                    (num2 & 0x7FFFFFFF) != 0x7F800000 &&
-                    num2 != 0xFFC00000);
+            return ((in1Bits & 0x7FFFFFFFu) != 0x7F800000 &&
+                    in1Bits != 0xFFC00000 &&
+                    (in2Bits & 0x7FFFFFFF) != 0x7F800000 &&
+                    in2Bits != 0xFFC00000);
         }
 
         public static System.Boolean __Process(
@@ -236,17 +236,17 @@ namespace JalsaRix
             // OUT is always set, whatever ENO returns.
             OUT = IN1 == IN2;
             // The bits are reinterpreted so that exact 64-bit IEEE 754 patterns can be compared.
-            UInt64 num1 = *(UInt64*) &IN1;
-            UInt64 num2 = *(UInt64*) &IN2;
+            UInt64 in1Bits = *(UInt64*) &IN1;
+            UInt64 in2Bits = *(UInt64*) &IN2;
             // ENO is false when either input is +infinity (0x7FF0000000000000), -infinity
             // (0xFFF0000000000000) or exactly 0xFFF8000000000000. NaNs with other patterns are not
             // rejected.
-            return (num1 != 0x7FF0000000000000 &&
-                    num1 != 0xFFF8000000000000 &&
-                    num1 != 0xFFF0000000000000 &&
-                    num2 != 0x7FF0000000000000 &&
-                    num2 != 0xFFF8000000000000 &&
-                    num2 != 0xFFF0000000000000);
+            return (in1Bits != 0x7FF0000000000000 &&
+                    in1Bits != 0xFFF8000000000000 &&
+                    in1Bits != 0xFFF0000000000000 &&
+                    in2Bits != 0x7FF0000000000000 &&
+                    in2Bits != 0xFFF8000000000000 &&
+                    in2Bits != 0xFFF0000000000000);
         }
     }
 }

@@ -32,16 +32,16 @@ namespace JalsaRix
         {
             // EXP is always written, even when ENO is false.
             EXP = (Single) Math.Exp((Double) IN1);
-            Single num1 = EXP;
-            UInt32 num2 = *(UInt32*) &IN1;
-            UInt32 num3 = *(UInt32*) &num1;
+            Single result = EXP;
+            UInt32 inputBits = *(UInt32*) &IN1;
+            UInt32 resultBits = *(UInt32*) &result;
             // Both result and input are checked. An input of -infinity yields a finite 0, yet ENO
             // is still false because of the input test. Overflow to +infinity, e.g. from an input
             // of 89, also makes ENO false.
-            return (num3 & 0x7FFFFFFF) != 0x7F800000 &&
-                   num3 != 0xFFC00000 &&
-                   (num2 & 0x7FFFFFFF) != 0x7F800000 &&
-                   num2 != 0xFFC00000;
+            return (resultBits & 0x7FFFFFFF) != 0x7F800000 &&
+                   resultBits != 0xFFC00000 &&
+                   (inputBits & 0x7FFFFFFF) != 0x7F800000 &&
+                   inputBits != 0xFFC00000;
         }
 
         public static Double __Process(
@@ -59,18 +59,18 @@ namespace JalsaRix
             Double IN1)
         {
             EXP = Math.Exp(IN1);
-            Double num1 = EXP;
-            UInt64 num2 = *(UInt64*) &IN1;
-            UInt64 num3 = *(UInt64*) &num1;
+            Double result = EXP;
+            UInt64 inputBits = *(UInt64*) &IN1;
+            UInt64 resultBits = *(UInt64*) &result;
             // The result is rejected when it is ±infinity or exactly 0xFFF8000000000000. The input
             // is rejected on the same patterns, e.g. exp(710) overflows to +infinity and gives ENO
             // false.
-            return (num3 != 0x7FF0000000000000 &&
-                    num3 != 0xFFF8000000000000 &&
-                    num3 != 0xFFF0000000000000 &&
-                    num2 != 0x7FF0000000000000 &&
-                    num2 != 0xFFF8000000000000 &&
-                    num2 != 0xFFF0000000000000);
+            return (resultBits != 0x7FF0000000000000 &&
+                    resultBits != 0xFFF8000000000000 &&
+                    resultBits != 0xFFF0000000000000 &&
+                    inputBits != 0x7FF0000000000000 &&
+                    inputBits != 0xFFF8000000000000 &&
+                    inputBits != 0xFFF0000000000000);
         }
     }
 }
