@@ -775,19 +775,19 @@ namespace JalsaRix
                 tmpType = Eclr.Helper.GetType(IN.pRuntimeTypeHandle);
             }
             
-            if (tmpType == 4)    // SByte
+            if (tmpType == (ushort)Eclr.Type.SINT)
             {
                 OUT = *(sbyte*)IN.pValue;
             } 
-            else if (tmpType == 5)    // Byte
+            else if (tmpType == (ushort)Eclr.Type.USINT)
             {
                 OUT = *(byte*)IN.pValue;
             } 
-            else if (tmpType == 6)    // Int16
+            else if (tmpType == (ushort)Eclr.Type.INT)
             {
                 OUT = *(Int16*)IN.pValue;
             } 
-            else if (tmpType == 7)    // UInt16
+            else if (tmpType == (ushort)Eclr.Type.UINT)
             {
                 // Values above the Int16 range are clamped to 32767.
                 if (*(UInt16*) IN.pValue > 32767)
@@ -799,7 +799,7 @@ namespace JalsaRix
                     OUT = (Int16)(*(UInt16*) IN.pValue);
                 }
             }
-            else if (tmpType == 8)    // Int32
+            else if (tmpType == (ushort)Eclr.Type.DINT)
             {
                 if (*(Int32*) IN.pValue > 32767)
                 {
@@ -816,7 +816,7 @@ namespace JalsaRix
                     OUT = (Int16)(*(Int32*) IN.pValue);
                 }
             }
-            else if (tmpType == 9)    // UInt32
+            else if (tmpType == (ushort)Eclr.Type.UDINT)
             {
                 if (*(UInt32*) IN.pValue > 32767)
                 {
@@ -827,7 +827,7 @@ namespace JalsaRix
                     OUT = (Int16)(*(UInt32*) IN.pValue);
                 }
             }
-            else if (tmpType == 10)    // Int64
+            else if (tmpType == (ushort)Eclr.Type.LINT)
             {
                 if (*(Int64*) IN.pValue > 32767)
                 {
@@ -842,7 +842,7 @@ namespace JalsaRix
                     OUT = (Int16)(*(Int64*) IN.pValue);
                 }
             }
-            else if (tmpType == 11)    // UInt64
+            else if (tmpType == (ushort)Eclr.Type.ULINT)
             {
                 if (*(UInt64*) IN.pValue > 32767)
                 {

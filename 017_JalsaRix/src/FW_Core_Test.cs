@@ -24,7 +24,7 @@ namespace JalsaRix {
             }
             // Each branch reads and writes through a pointer of one width and signedness. The code
             // pair decides that width, so both sides must really hold values of that size.
-            if (resultType == 4 && inputType == 4) {
+            if (resultType == (ushort)Eclr.Type.SINT && inputType == (ushort)Eclr.Type.SINT) {
                 sbyte* sp_ABS = (sbyte*)ABS.pValue;
                 sbyte* sp_IN1 = (sbyte*)IN1.pValue;
                 // Signed branches negate only negative inputs. For the type's minimum value the
@@ -35,14 +35,14 @@ namespace JalsaRix {
                     *sp_ABS = *sp_IN1;
                 }
             } else {
-                if (resultType == 5 && inputType == 5) {
+                if (resultType == (ushort)Eclr.Type.USINT && inputType == (ushort)Eclr.Type.USINT) {
                     // Unsigned branches copy the value unchanged, because it can never be
                     // negative.
                     byte* bp_ABS = (byte*)ABS.pValue;
                     byte* bp_IN1 = (byte*)IN1.pValue;
                     *bp_ABS = *bp_IN1;
                 } else {
-                    if (resultType == 6 && inputType == 6) {
+                    if (resultType == (ushort)Eclr.Type.INT && inputType == (ushort)Eclr.Type.INT) {
                         short* wp_ABS = (short*)ABS.pValue;
                         short* wp_IN1 = (short*)IN1.pValue;
                         if (*wp_IN1 < 0) {
@@ -51,12 +51,12 @@ namespace JalsaRix {
                             *wp_ABS = *wp_IN1;
                         }
                     } else {
-                        if (resultType == 7 && inputType == 7) {
+                        if (resultType == (ushort)Eclr.Type.UINT && inputType == (ushort)Eclr.Type.UINT) {
                             ushort* uip_ABS = (ushort*)ABS.pValue;
                             ushort* uip_IN1 = (ushort*)IN1.pValue;
                             *uip_ABS = *uip_IN1;
                         } else {
-                            if (resultType == 8 && inputType == 8) {
+                            if (resultType == (ushort)Eclr.Type.DINT && inputType == (ushort)Eclr.Type.DINT) {
                                 int* dip_ABS = (int*)ABS.pValue;
                                 int* dip_IN1 = (int*)IN1.pValue;
                                 if (*dip_IN1 < 0) {
@@ -65,12 +65,12 @@ namespace JalsaRix {
                                     *dip_ABS = *dip_IN1;
                                 }
                             } else {
-                                if (resultType == 9 && inputType == 9) {
+                                if (resultType == (ushort)Eclr.Type.UDINT && inputType == (ushort)Eclr.Type.UDINT) {
                                     uint* ud_ABS = (uint*)ABS.pValue;
                                     uint* ud_IN1 = (uint*)IN1.pValue;
                                     *ud_ABS = *ud_IN1;
                                 } else {
-                                    if (resultType == 10 && inputType == 10) {
+                                    if (resultType == (ushort)Eclr.Type.LINT && inputType == (ushort)Eclr.Type.LINT) {
                                         long* ip_ABS = (long*)ABS.pValue;
                                         long* ip_IN1 = (long*)IN1.pValue;
                                         if (*ip_IN1 < 0L) {
@@ -79,12 +79,12 @@ namespace JalsaRix {
                                             *ip_ABS = *ip_IN1;
                                         }
                                     } else {
-                                        if (resultType == 11 && inputType == 11) {
+                                        if (resultType == (ushort)Eclr.Type.ULINT && inputType == (ushort)Eclr.Type.ULINT) {
                                             ulong* lud_ABS = (ulong*)ABS.pValue;
                                             ulong* lud_IN1 = (ulong*)IN1.pValue;
                                             *lud_ABS = *lud_IN1;
                                         } else {
-                                            if (resultType == 12 && inputType == 12) {
+                                            if (resultType == (ushort)Eclr.Type.REAL && inputType == (ushort)Eclr.Type.REAL) {
                                                 float* fp_ABS = (float*)ABS.pValue;
                                                 float* fp_IN1 = (float*)IN1.pValue;
                                                 // NaN fails the "< 0" test and is copied through
@@ -95,7 +95,7 @@ namespace JalsaRix {
                                                     *fp_ABS = *fp_IN1;
                                                 }
                                             } else {
-                                                if (resultType == 13 && inputType == 13) {
+                                                if (resultType == (ushort)Eclr.Type.LREAL && inputType == (ushort)Eclr.Type.LREAL) {
                                                     double* lfp_ABS = (double*)ABS.pValue;
                                                     double* lfp_IN1 = (double*)IN1.pValue;
                                                     if (*lfp_IN1 < 0.0) {

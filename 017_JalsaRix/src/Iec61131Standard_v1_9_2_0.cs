@@ -632,21 +632,21 @@ namespace JalsaRix
             bool ok = true;
             // The type codes checked below are the runtime codes for SINT through ULINT. Any other
             // code means IN2 is not an integer, and gives error 23.
-            if ((type == 4))
+            if ((type == (ushort)Eclr.Type.SINT))
             {
                 // SINT
                 len = *(((sbyte*)(IN2.pValue)));
             }
             else
             {
-                if ((type == 5))
+                if ((type == (ushort)Eclr.Type.USINT))
                 {
                     // USINT
                     len = *(((byte*)(IN2.pValue)));
                 }
                 else
                 {
-                    if ((type == 6))
+                    if ((type == (ushort)Eclr.Type.INT))
                     {
                         // INT
                         len = *(((short*)(IN2.pValue)));
@@ -654,7 +654,7 @@ namespace JalsaRix
                     else
                     {
                         // Changed: conversion of UINT value to INT type
-                        if ((type == 7))
+                        if ((type == (ushort)Eclr.Type.UINT))
                         {
                             // Values too large for INT are clamped to 32767 instead of wrapping. A
                             // large count then fails the length checks below, rather than becoming
@@ -672,7 +672,7 @@ namespace JalsaRix
                         else
                         {
                             // Changed: conversion of DINT value to INT type
-                            if ((type == 8))
+                            if ((type == (ushort)Eclr.Type.DINT))
                             {
                                 if ((*(((int*)(IN2.pValue))) > 32767))
                                 {
@@ -694,7 +694,7 @@ namespace JalsaRix
                             }
                             else
                             {
-                                if ((type == 9))
+                                if ((type == (ushort)Eclr.Type.UDINT))
                                 {
                                     // Changed: conversion of UDINT value to INT type
                                     if ((*(((uint*)(IN2.pValue))) > 32767))
@@ -710,7 +710,7 @@ namespace JalsaRix
                                 else
                                 {
                                     // Changed: conversion of LINT value to INT type
-                                    if ((type == 10))
+                                    if ((type == (ushort)Eclr.Type.LINT))
                                     {
                                         if ((*(((long*)(IN2.pValue))) > 32767L))
                                         {
@@ -732,7 +732,7 @@ namespace JalsaRix
                                     }
                                     else
                                     {
-                                        if ((type == 11))
+                                        if ((type == (ushort)Eclr.Type.ULINT))
                                         {
                                             // Changed: conversion of ULINT value to INT type
                                             if ((*(((ulong*)(IN2.pValue))) > 32767L))

@@ -27,14 +27,14 @@ namespace JalsaRix
 
 			// For booleans the larger value is TRUE whenever either input is TRUE, so OR gives the
 			// maximum.
-			if (typeHandle == 2) // BOOL
+			if (typeHandle == (ushort)Eclr.Type.BOOL)
 			{
 				bool* pIN1 = (bool*)IN1.pValue;
 				bool* pIN2 = (bool*)IN2.pValue;
 				bool* pMAX = (bool*)MAX.pValue;
 				*pMAX = *pIN1 | *pIN2;
 			}
-			else if (typeHandle == 4) // SINT
+			else if (typeHandle == (ushort)Eclr.Type.SINT)
 			{
 				sbyte* pIN1 = (sbyte*)IN1.pValue;
 				sbyte* pIN2 = (sbyte*)IN2.pValue;
@@ -49,7 +49,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 5) // USINT
+			else if (typeHandle == (ushort)Eclr.Type.USINT)
 			{
 				byte* pIN1 = (byte*)IN1.pValue;
 				byte* pIN2 = (byte*)IN2.pValue;
@@ -63,7 +63,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 6) // INT
+			else if (typeHandle == (ushort)Eclr.Type.INT)
 			{
 				short* pIN1 = (short*)IN1.pValue;
 				short* pIN2 = (short*)IN2.pValue;
@@ -77,7 +77,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 7) // UINT
+			else if (typeHandle == (ushort)Eclr.Type.UINT)
 			{
 				ushort* pIN1 = (ushort*)IN1.pValue;
 				ushort* pIN2 = (ushort*)IN2.pValue;
@@ -91,7 +91,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 8) // DINT
+			else if (typeHandle == (ushort)Eclr.Type.DINT)
 			{
 				int* pIN1 = (int*)IN1.pValue;
 				int* pIN2 = (int*)IN2.pValue;
@@ -105,7 +105,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 9) // UDINT
+			else if (typeHandle == (ushort)Eclr.Type.UDINT)
 			{
 				uint* pIN1 = (uint*)IN1.pValue;
 				uint* pIN2 = (uint*)IN2.pValue;
@@ -119,7 +119,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 10) // LINT
+			else if (typeHandle == (ushort)Eclr.Type.LINT)
 			{
 				long* pIN1 = (long*)IN1.pValue;
 				long* pIN2 = (long*)IN2.pValue;
@@ -133,7 +133,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 11) // ULINT
+			else if (typeHandle == (ushort)Eclr.Type.ULINT)
 			{
 				ulong* pIN1 = (ulong*)IN1.pValue;
 				ulong* pIN2 = (ulong*)IN2.pValue;
@@ -147,7 +147,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 12) // REAL
+			else if (typeHandle == (ushort)Eclr.Type.REAL)
 			{
 				float* pIN1 = (float*)IN1.pValue;
 				float* pIN2 = (float*)IN2.pValue;
@@ -162,7 +162,7 @@ namespace JalsaRix
 					*pMAX = *pIN1;
 				}
 			}
-			else if (typeHandle == 13) // LREAL
+			else if (typeHandle == (ushort)Eclr.Type.LREAL)
 			{
 				double* pIN1 = (double*)IN1.pValue;
 				double* pIN2 = (double*)IN2.pValue;

@@ -30,7 +30,7 @@ namespace JalsaRix
 
             // Type ids with no branch here leave MIN untouched; the output keeps whatever value it
             // held before.
-            if (typeId == 2) // BOOL
+            if (typeId == (ushort)Eclr.Type.BOOL)
             {
                 // IN1, IN2 and MIN are reinterpreted at the width chosen by typeId. A caller
                 // passing values of different widths would get bytes read past the smaller value.
@@ -39,7 +39,7 @@ namespace JalsaRix
                 bool* pMIN = (bool*)MIN.pValue;
                 *pMIN = (*pIN1) ? *pIN2 : false;
             }
-            else if (typeId == 4) // SINT
+            else if (typeId == (ushort)Eclr.Type.SINT)
             {
                 sbyte* pIN1 = (sbyte*)IN1.pValue;
                 sbyte* pIN2 = (sbyte*)IN2.pValue;
@@ -55,7 +55,7 @@ namespace JalsaRix
                     *pMIN = *pIN2;
                 }
             }
-            else if (typeId == 5) // USINT
+            else if (typeId == (ushort)Eclr.Type.USINT)
             {
                 byte* pIN1 = (byte*)IN1.pValue;
                 byte* pIN2 = (byte*)IN2.pValue;
@@ -69,7 +69,7 @@ namespace JalsaRix
                     *pMIN = *pIN2;
                 }
             }
-            else if (typeId == 6) // INT
+            else if (typeId == (ushort)Eclr.Type.INT)
             {
                 short* pIN1 = (short*)IN1.pValue;
                 short* pIN2 = (short*)IN2.pValue;
@@ -83,7 +83,7 @@ namespace JalsaRix
                     *pMIN = *pIN2;
                 }
             }
-            else if (typeId == 7) // UINT
+            else if (typeId == (ushort)Eclr.Type.UINT)
             {
                 ushort* pIN1 = (ushort*)IN1.pValue;
                 ushort* pIN2 = (ushort*)IN2.pValue;
@@ -97,7 +97,7 @@ namespace JalsaRix
                     *pMIN = *pIN2;
                 }
             }
-            else if (typeId == 8) // DINT
+            else if (typeId == (ushort)Eclr.Type.DINT)
             {
                 int* pIN1 = (int*)IN1.pValue;
                 int* pIN2 = (int*)IN2.pValue;
@@ -111,7 +111,7 @@ namespace JalsaRix
                     *pMIN = *pIN2;
                 }
             }
-            else if (typeId == 9) // UDINT
+            else if (typeId == (ushort)Eclr.Type.UDINT)
             {
                 uint* pIN1 = (uint*)IN1.pValue;
                 uint* pIN2 = (uint*)IN2.pValue;
@@ -125,7 +125,7 @@ namespace JalsaRix
                     *pMIN = *pIN2;
                 }
             }
-            else if (typeId == 10) // LINT
+            else if (typeId == (ushort)Eclr.Type.LINT)
             {
                 long* pIN1 = (long*)IN1.pValue;
                 long* pIN2 = (long*)IN2.pValue;
@@ -139,7 +139,7 @@ namespace JalsaRix
                     *pMIN = *pIN2;
                 }
             }
-            else if (typeId == 11) // ULINT
+            else if (typeId == (ushort)Eclr.Type.ULINT)
             {
                 ulong* pIN1 = (ulong*)IN1.pValue;
                 ulong* pIN2 = (ulong*)IN2.pValue;
@@ -153,7 +153,7 @@ namespace JalsaRix
                     *pMIN = *pIN2;
                 }
             }
-            else if (typeId == 12) // REAL
+            else if (typeId == (ushort)Eclr.Type.REAL)
             {
                 // REAL and LREAL test IN2 < IN1, unlike the integer branches. With a NaN on either
                 // side the comparison is false and IN1 is returned, which matches the ENO
@@ -170,7 +170,7 @@ namespace JalsaRix
                     *pMIN = *pIN1;
                 }
             }
-            else if (typeId == 13) // LREAL
+            else if (typeId == (ushort)Eclr.Type.LREAL)
             {
                 double* pIN1 = (double*)IN1.pValue;
                 double* pIN2 = (double*)IN2.pValue;
