@@ -38,7 +38,7 @@ namespace IxriVio.Managed
             // The type ids are matched to the pointer casts below: 4 sbyte, 5 byte, 6 short, 7
             // ushort, 8 int, 9 uint, 10 long, 11 ulong, 12 float, 13 double. The output is written
             // with the same width, so the result slot must have that type too.
-            if (typeidHandle == 4 && typeidHandle2 == 4)
+            if (typeidHandle == (ushort)TypeCode.SByte && typeidHandle2 == (ushort)TypeCode.SByte)
             {
                 sbyte * param1Value = (sbyte*)IN1.pValue;
                 sbyte * param2Value = (sbyte*)IN2.pValue;
@@ -49,7 +49,7 @@ namespace IxriVio.Managed
                 if ((*param2Value) != 0)
                     *returnValue = (sbyte)(((*param1Value)) / ((*param2Value)));
 
-            } else if (typeidHandle == 5 && typeidHandle2 == 5)
+            } else if (typeidHandle == (ushort)TypeCode.Byte && typeidHandle2 == (ushort)TypeCode.Byte)
             {
                 byte * param1Value = (byte*)IN1.pValue;
                 byte * param2Value = (byte*)IN2.pValue;
@@ -58,7 +58,7 @@ namespace IxriVio.Managed
                 if ((*param2Value) != 0)
                     *returnValue = (byte)(((*param1Value)) / ((*param2Value)));
 
-            } else if (typeidHandle == 6 && typeidHandle2 == 6)
+            } else if (typeidHandle == (ushort)TypeCode.Int16 && typeidHandle2 == (ushort)TypeCode.Int16)
             {
                 short * param1Value = (short*)IN1.pValue;
                 short * param2Value = (short*)IN2.pValue;
@@ -67,7 +67,7 @@ namespace IxriVio.Managed
                 if ((*param2Value) != 0)
                     *returnValue = (short)(((*param1Value)) / ((*param2Value)));
 
-            } else if (typeidHandle == 7 && typeidHandle2 == 7)
+            } else if (typeidHandle == (ushort)TypeCode.UInt16 && typeidHandle2 == (ushort)TypeCode.UInt16)
             {
                 ushort * param1Value = (ushort*)IN1.pValue;
                 ushort * param2Value = (ushort*)IN2.pValue;
@@ -76,7 +76,7 @@ namespace IxriVio.Managed
                 if ((*param2Value) != 0)
                     *returnValue = (ushort)(((*param1Value)) / ((*param2Value)));
 
-            } else if (typeidHandle == 8 && typeidHandle2 == 8)
+            } else if (typeidHandle == (ushort)TypeCode.Int32 && typeidHandle2 == (ushort)TypeCode.Int32)
             {
                 int * param1Value = (int*)IN1.pValue;
                 int * param2Value = (int*)IN2.pValue;
@@ -88,7 +88,7 @@ namespace IxriVio.Managed
                 else if ((*param2Value) != 0)
                     *returnValue = ((*param1Value) / (*param2Value));
 
-            } else if (typeidHandle == 9 && typeidHandle2 == 9)
+            } else if (typeidHandle == (ushort)TypeCode.UInt32 && typeidHandle2 == (ushort)TypeCode.UInt32)
             {
                 uint * param1Value = (uint*)IN1.pValue;
                 uint * param2Value = (uint*)IN2.pValue;
@@ -97,7 +97,7 @@ namespace IxriVio.Managed
                 if ((*param2Value) != 0)
                     *returnValue = ((*param1Value) / (*param2Value));
 
-            } else if (typeidHandle == 10 && typeidHandle2 == 10)
+            } else if (typeidHandle == (ushort)TypeCode.Int64 && typeidHandle2 == (ushort)TypeCode.Int64)
             {
                 long * param1Value = (long*)IN1.pValue;
                 long * param2Value = (long*)IN2.pValue;
@@ -108,7 +108,7 @@ namespace IxriVio.Managed
                 else if ((*param2Value) != 0)
                     *returnValue = ((*param1Value) / (*param2Value));
 
-            } else if (typeidHandle == 11 && typeidHandle2 == 11)
+            } else if (typeidHandle == (ushort)TypeCode.UInt64 && typeidHandle2 == (ushort)TypeCode.UInt64)
             {
                 ulong * param1Value = (ulong*)IN1.pValue;
                 ulong * param2Value = (ulong*)IN2.pValue;
@@ -117,7 +117,7 @@ namespace IxriVio.Managed
                 if ((*param2Value) != 0)
                     *returnValue = ((*param1Value) / (*param2Value));
                 
-            } else if (typeidHandle == 12 && typeidHandle2 == 12)
+            } else if (typeidHandle == (ushort)TypeCode.Single && typeidHandle2 == (ushort)TypeCode.Single)
             {
                 float * param1Value = (float*)IN1.pValue;
                 float * param2Value = (float*)IN2.pValue;
@@ -128,7 +128,7 @@ namespace IxriVio.Managed
                 if ((*param2Value) != 0)
                     *returnValue = (float)(((*param1Value)) / ((*param2Value)));
 
-            } else if (typeidHandle == 13 && typeidHandle2 == 13)
+            } else if (typeidHandle == (ushort)TypeCode.Double && typeidHandle2 == (ushort)TypeCode.Double)
             {
                 double * param1Value = (double*)IN1.pValue;
                 double * param2Value = (double*)IN2.pValue;
@@ -161,7 +161,7 @@ namespace IxriVio.Managed
                 typeidHandle2 = Helper.GetType(IN2.pRuntimeTypeHandle);
             }
 
-            if (typeidHandle == 4 && typeidHandle2 == 4)
+            if (typeidHandle == (ushort)TypeCode.SByte && typeidHandle2 == (ushort)TypeCode.SByte)
             {
                 sbyte * param1Value = (sbyte*)IN1.pValue;
                 sbyte * param2Value = (sbyte*)IN2.pValue;
@@ -174,7 +174,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
 
-            } else if (typeidHandle == 5 && typeidHandle2 == 5)
+            } else if (typeidHandle == (ushort)TypeCode.Byte && typeidHandle2 == (ushort)TypeCode.Byte)
             {
                 byte * param1Value = (byte*)IN1.pValue;
                 byte * param2Value = (byte*)IN2.pValue;
@@ -185,7 +185,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
 
-            } else if (typeidHandle == 6 && typeidHandle2 == 6)
+            } else if (typeidHandle == (ushort)TypeCode.Int16 && typeidHandle2 == (ushort)TypeCode.Int16)
             {
                 short * param1Value = (short*)IN1.pValue;
                 short * param2Value = (short*)IN2.pValue;
@@ -196,7 +196,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
 
-            } else if (typeidHandle == 7 && typeidHandle2 == 7)
+            } else if (typeidHandle == (ushort)TypeCode.UInt16 && typeidHandle2 == (ushort)TypeCode.UInt16)
             {
                 ushort * param1Value = (ushort*)IN1.pValue;
                 ushort * param2Value = (ushort*)IN2.pValue;
@@ -207,7 +207,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
 
-            } else if (typeidHandle == 8 && typeidHandle2 == 8)
+            } else if (typeidHandle == (ushort)TypeCode.Int32 && typeidHandle2 == (ushort)TypeCode.Int32)
             {
                 int * param1Value = (int*)IN1.pValue;
                 int * param2Value = (int*)IN2.pValue;
@@ -220,7 +220,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
 
-            } else if (typeidHandle == 9 && typeidHandle2 == 9)
+            } else if (typeidHandle == (ushort)TypeCode.UInt32 && typeidHandle2 == (ushort)TypeCode.UInt32)
             {
                 uint * param1Value = (uint*)IN1.pValue;
                 uint * param2Value = (uint*)IN2.pValue;
@@ -231,7 +231,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
 
-            } else if (typeidHandle == 10 && typeidHandle2 == 10)
+            } else if (typeidHandle == (ushort)TypeCode.Int64 && typeidHandle2 == (ushort)TypeCode.Int64)
             {
                 long * param1Value = (long*)IN1.pValue;
                 long * param2Value = (long*)IN2.pValue;
@@ -244,7 +244,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
 
-            } else if (typeidHandle == 11 && typeidHandle2 == 11)
+            } else if (typeidHandle == (ushort)TypeCode.UInt64 && typeidHandle2 == (ushort)TypeCode.UInt64)
             {
                 ulong * param1Value = (ulong*)IN1.pValue;
                 ulong * param2Value = (ulong*)IN2.pValue;
@@ -255,7 +255,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
                 
-            } else if (typeidHandle == 12 && typeidHandle2 == 12)
+            } else if (typeidHandle == (ushort)TypeCode.Single && typeidHandle2 == (ushort)TypeCode.Single)
             {
                 float * param1Value = (float*)IN1.pValue;
                 float * param2Value = (float*)IN2.pValue;
@@ -266,7 +266,7 @@ namespace IxriVio.Managed
                 else
                     returnvalue = false;
 
-            } else if (typeidHandle == 13 && typeidHandle2 == 13)
+            } else if (typeidHandle == (ushort)TypeCode.Double && typeidHandle2 == (ushort)TypeCode.Double)
             {
                 double * param1Value = (double*)IN1.pValue;
                 double * param2Value = (double*)IN2.pValue;
