@@ -470,7 +470,7 @@ public class GET_CHAR
         else 
         {
                 ErrorLog.SetError(0x8000, 19, Pcos.PcosDomain.GetHandle());
-                Pcos.PcosDomain.Abort(9);
+                Pcos.PcosDomain.Abort((ushort)Pcos.SystemEvents.ExcString);
         }
         
         return tmpReturn;
@@ -831,7 +831,7 @@ public class STRING_TO_BUFFER
 		if (errorID != 0)
 		{
 			ErrorLog.SetError(0x8000, 19, Pcos.PcosDomain.GetHandle());
-			Pcos.PcosDomain.Abort(9);
+			Pcos.PcosDomain.Abort((ushort)Pcos.SystemEvents.ExcString);
 		}
 
 		return returnValue;
