@@ -565,7 +565,7 @@ namespace JalsaRix {
 				// report the error for this domain
 				Eclr.ErrorLog.SetError( errorQ, errorID, Eclr.Pcos.PcosDomain.GetHandle() );
 				// and abort the execution of this resource with abort reason 9
-				Eclr.Pcos.PcosDomain.Abort(9);
+				Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
 			}
 		}
 		

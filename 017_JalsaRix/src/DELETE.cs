@@ -31,7 +31,7 @@ namespace JalsaRix
                 // Log first, then abort, so the error is recorded before PcosDomain.Abort stops
                 // the task.
                 ErrorLog.SetError(errorQ, errorID, PcosDomain.GetHandle());
-                PcosDomain.Abort(9);
+                PcosDomain.Abort((ushort)SystemEvents.ExcString);
             }
         }
 

@@ -262,7 +262,7 @@ namespace JalsaRix
             if (errorID != 0)
             {
                 Eclr.ErrorLog.SetError(errorQ, errorID, Eclr.Pcos.PcosDomain.GetHandle());
-                Eclr.Pcos.PcosDomain.Abort(9);
+                Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
             }
           } // ValueToString     
 
@@ -481,7 +481,7 @@ namespace JalsaRix
             if (errorID != 0)
             {
                 Eclr.ErrorLog.SetError(errorQ, errorID, Eclr.Pcos.PcosDomain.GetHandle());
-                Eclr.Pcos.PcosDomain.Abort(9);
+                Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
             }
         } // ValueToString64
 
@@ -1160,7 +1160,7 @@ namespace JalsaRix
             {
                 //exception
                 Eclr.ErrorLog.SetError(0x8000, 24, Eclr.Pcos.PcosDomain.GetHandle());
-                Eclr.Pcos.PcosDomain.Abort(9);
+                Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
                 //exception
             }
         } // StringToValue
@@ -1203,7 +1203,7 @@ namespace JalsaRix
             {
                 //exception
                 Eclr.ErrorLog.SetError(0x8000, 24, Eclr.Pcos.PcosDomain.GetHandle());
-                Eclr.Pcos.PcosDomain.Abort(9);
+                Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
                 //exception
             }
         } // StringToValue64

@@ -88,7 +88,7 @@ namespace JalsaRix
             if ((errorID != 0))
             {
                 Eclr.ErrorLog.SetError(errorQ, errorID, Eclr.Pcos.PcosDomain.GetHandle());
-                Eclr.Pcos.PcosDomain.Abort(9);
+                Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
             }
         }
         
@@ -602,7 +602,7 @@ namespace JalsaRix
             if ((errorID != 0))
             {
                 Eclr.ErrorLog.SetError(errorQ, errorID, Eclr.Pcos.PcosDomain.GetHandle());
-                Eclr.Pcos.PcosDomain.Abort(9);
+                Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
             }
         }
         

@@ -20,7 +20,7 @@ namespace JalsaRix
 			if (ErrorId != 0)
 			{
 				ErrorLog.SetError(ErrorQ, ErrorId, PcosDomain.GetHandle());
-				PcosDomain.Abort(9);
+				PcosDomain.Abort((ushort)SystemEvents.ExcString);
 			}
 		}
 

@@ -36,7 +36,7 @@ namespace JalsaRix
             if (Q != 0)
             {
                 ErrorLog.SetError(ID, Q, PcosDomain.GetHandle());
-                PcosDomain.Abort(9);
+                PcosDomain.Abort((ushort)SystemEvents.ExcString);
             }
 
         }

@@ -24,7 +24,7 @@ namespace JalsaRix
         ErrorLog.SetError(errorQ,errorID,PcosDomain.GetHandle());
         // Any nonzero errorID logs the error for this domain and aborts it, so the non-ENO call
         // never returns a partial string to the caller.
-        PcosDomain.Abort(9);
+        PcosDomain.Abort((ushort)SystemEvents.ExcString);
       }
 	}
     unsafe static public bool __Process_ENO(ref IecStringEx RIGHT, [VAR_INPUT("STRING", true)]ref IecStringEx IN1, ref Any IN2) 

@@ -21,7 +21,7 @@ namespace JalsaRix
         // The error code is fixed at 18 here rather than taken from errorID, since Sel only ever
         // produces code 18.
         ErrorLog.SetError(0x8000, 18, PcosDomain.GetHandle());
-        PcosDomain.Abort(9);
+        PcosDomain.Abort((ushort)SystemEvents.ExcString);
       }
     }
 
