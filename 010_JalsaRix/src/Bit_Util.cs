@@ -469,7 +469,7 @@ public class GET_CHAR
         }
         else 
         {
-                ErrorLog.SetError(0x8000, 19, Pcos.PcosDomain.GetHandle());
+                ErrorLog.SetError((ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortQualifier, (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortIdentifier, Pcos.PcosDomain.GetHandle());
                 Pcos.PcosDomain.Abort((ushort)Pcos.SystemEvents.ExcString);
         }
         
@@ -830,7 +830,7 @@ public class STRING_TO_BUFFER
 		Int16 returnValue = StringToBuffer(ref STR_IN, ref BUFFER, BUF_LEN, out errorID, out errorQ);
 		if (errorID != 0)
 		{
-			ErrorLog.SetError(0x8000, 19, Pcos.PcosDomain.GetHandle());
+			ErrorLog.SetError((ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortQualifier, (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortIdentifier, Pcos.PcosDomain.GetHandle());
 			Pcos.PcosDomain.Abort((ushort)Pcos.SystemEvents.ExcString);
 		}
 
@@ -870,8 +870,8 @@ public class STRING_TO_BUFFER
 			// string a BUF_LEN of 6 fails. A BUF_LEN of zero or below copies nothing.
 			if (BUF_LEN > STR_IN.currentLength)
 			{
-				errorID = 19; //Internal Script Error
-				errorQ = 0x8000;
+				errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortIdentifier; //Internal Script Error
+				errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortQualifier;
 			}
 			else
 			{
