@@ -619,12 +619,12 @@ namespace JalsaRix {
 						// maximumLength plus one byte.
 						st_LIMIT_STRING[ MN.currentLength ] = 0; // set terminating 0
 					} else {
-						errorQ = 32768;
-						errorID = 19;
+						errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortQualifier;
+						errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortIdentifier;
 					}
 				} else {
-					errorQ = 32768;
-					errorID = 18;
+					errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortQualifier;
+					errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortIdentifier;
 				}
 			} else {
 				if (IN.currentLength <= LIMIT_STRING.maximumLength) {
@@ -633,12 +633,12 @@ namespace JalsaRix {
 						Helper.Copy( st_LIMIT_STRING, st_IN, (uint)(IN.currentLength) );
 						st_LIMIT_STRING[ IN.currentLength ] = 0; // set terminating 0
 					} else {
-						errorQ = 32768;
-						errorID = 19;
+						errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortQualifier;
+						errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortIdentifier;
 					}
 				} else {
-					errorQ = 32768;
-					errorID = 18;
+					errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortQualifier;
+					errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortIdentifier;
 				}
 			}
 			// This runs even after a length error in the first branch. By then the output may
@@ -651,12 +651,12 @@ namespace JalsaRix {
 						Helper.Copy( st_LIMIT_STRING, st_MX, (uint)(MX.currentLength) );
 						st_LIMIT_STRING[ MX.currentLength ] = 0; // set terminating 0
 					} else {
-						errorQ = 32768;
-						errorID = 19;
+						errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortQualifier;
+						errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortIdentifier;
 					}
 				} else {
-					errorQ = 32768;
-					errorID = 18;
+					errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortQualifier;
+					errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortIdentifier;
 				}
 			}
 			

@@ -76,20 +76,20 @@ namespace JalsaRix
             // done. If either does not fit, error 23 is set.
             if (!FWUtils.CheckAnyIntLimited(ref L, out len)
                 || !FWUtils.CheckAnyIntLimited(ref P, out pos)) {
-                errorQ = 0x8000;
-                errorID = 23;
+                errorQ = (ushort)ErrorCodes.StrErrInvDTypeQualifier;
+                errorID = (ushort)ErrorCodes.StrErrInvDTypeIdentifier;
             } else if ((outLen = (Int16) (IN.currentLength - len)) > DELETE.maximumLength) {
-				errorQ = 0x8000;
-                errorID = 18; // String overflow
+				errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
+                errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier; // String overflow
             } else if (IN.currentLength < len + pos - 1) {
-                errorQ = 0x8000;
-                errorID = 19; // Array boundary exceeded
+                errorQ = (ushort)ErrorCodes.StrErrInputTooShortQualifier;
+                errorID = (ushort)ErrorCodes.StrErrInputTooShortIdentifier; // Array boundary exceeded
             } else if (pos <= 0) {
-                errorQ = 0x8000;
-                errorID = 20; // Illeagal index
+                errorQ = (ushort)ErrorCodes.StrErrInvParQualifier;
+                errorID = (ushort)ErrorCodes.StrErrInvParIdentifier; // Illeagal index
             } else if (len < 0) {
-                errorQ = 0x8000;
-                errorID = 20; // Illeagal index                                
+                errorQ = (ushort)ErrorCodes.StrErrInvParQualifier;
+                errorID = (ushort)ErrorCodes.StrErrInvParIdentifier; // Illeagal index                                
             } else {
                 // copy in to out with the stuff deleted
                 Delete (IN.GetIecString(), delePtr, len, pos, IN.currentLength, outLen);

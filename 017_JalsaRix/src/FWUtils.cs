@@ -311,8 +311,8 @@ namespace JalsaRix
             if (pSTR == pFORMAT)
             {
                 // Error, identical parameter STRING can only be used as "output" parameter!
-                errorQ = 0x8000;
-                errorID = 21;   // identical parameters error
+                errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrIdenticalQualifier;
+                errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrIdenticalIdentifier;   // identical parameters error
             }
             else
             {
@@ -347,8 +347,8 @@ namespace JalsaRix
                     }
                     else
                     {
-                        errorQ = 0x8000;
-                        errorID = 23;   // unsupported data type
+                        errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvDTypeQualifier;
+                        errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvDTypeIdentifier;   // unsupported data type
                         return;
                     }
                 }
@@ -363,8 +363,8 @@ namespace JalsaRix
                             int resCode = CreateFormatString(dataType, pTmp, out formatLen, pDefaultFormat);
                             if (resCode < 0)
                             {
-                                errorQ = 0x8000;
-                                errorID = 24;   // illegal format string
+                                errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrFormatStrQualifier;
+                                errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrFormatStrIdentifier;   // illegal format string
                                 return;
                             }
                             if (resCode > 0)
@@ -456,8 +456,8 @@ namespace JalsaRix
                 if (STRING.currentLength == 0 && !truncated)
                 {
                     // Error, output parameter length too short!
-                    errorQ = 0x8000;
-                    errorID = 25;   // parameter error / out of range
+                    errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvValQualifier;
+                    errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvValIdentifier;   // parameter error / out of range
                 }
             }
         } // ValueToString
@@ -530,8 +530,8 @@ namespace JalsaRix
             if (pSTR == pFORMAT)
             {
                 // Error, identical parameter STRING can only be used as "output" parameter!
-                errorQ = 0x8000;
-                errorID = 21;   // identical parameters error
+                errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrIdenticalQualifier;
+                errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrIdenticalIdentifier;   // identical parameters error
             }
             else
             {
@@ -556,8 +556,8 @@ namespace JalsaRix
                     }
                     else
                     {
-                        errorQ = 0x8000;
-                        errorID = 23;   // unsupported data type
+                        errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvDTypeQualifier;
+                        errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvDTypeIdentifier;   // unsupported data type
                         return;
                     }
                 }
@@ -573,8 +573,8 @@ namespace JalsaRix
                             int resCode = CreateFormatString(dataType, pTmp, out formatLen, pDefaultFormat);
                             if (resCode < 0)
                             {
-                                errorQ = 0x8000;
-                                errorID = 24;   // illegal format string
+                                errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrFormatStrQualifier;
+                                errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrFormatStrIdentifier;   // illegal format string
                                 return;
                             }
                             if (resCode > 0)
@@ -631,8 +631,8 @@ namespace JalsaRix
                 if (STRING.currentLength == 0 && !truncated)
                 {
                     // Error, output parameter length too short!
-                    errorQ = 0x8000;
-                    errorID = 25;   // parameter error / out of range
+                    errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvValQualifier;
+                    errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvValIdentifier;   // parameter error / out of range
                 }
             }
         } // ValueToString64
@@ -1159,7 +1159,7 @@ namespace JalsaRix
             if (errorID != 0)
             {
                 //exception
-                Eclr.ErrorLog.SetError(0x8000, 24, Eclr.Pcos.PcosDomain.GetHandle());
+                Eclr.ErrorLog.SetError((ushort)Eclr.Pcos.ErrorCodes.StrErrFormatStrQualifier, (ushort)Eclr.Pcos.ErrorCodes.StrErrFormatStrIdentifier, Eclr.Pcos.PcosDomain.GetHandle());
                 Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
                 //exception
             }
@@ -1202,7 +1202,7 @@ namespace JalsaRix
             if (errorID != 0)
             {
                 //exception
-                Eclr.ErrorLog.SetError(0x8000, 24, Eclr.Pcos.PcosDomain.GetHandle());
+                Eclr.ErrorLog.SetError((ushort)Eclr.Pcos.ErrorCodes.StrErrFormatStrQualifier, (ushort)Eclr.Pcos.ErrorCodes.StrErrFormatStrIdentifier, Eclr.Pcos.PcosDomain.GetHandle());
                 Eclr.Pcos.PcosDomain.Abort((ushort)Eclr.Pcos.SystemEvents.ExcString);
                 //exception
             }

@@ -431,7 +431,7 @@ namespace JalsaRix {
         /// </summary>
         public static void __Process(ref System.Iec61131Lib.IecStringEx CONCAT, [System.Iec61131Lib.VAR_INPUT("STRING", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.IecStringEx IN1, [System.Iec61131Lib.VAR_INPUT("STRING", true)] [System.Iec61131Lib.NameVisibleAttribute(false)] ref System.Iec61131Lib.IecStringEx IN2) {
             if (!Concat(ref CONCAT, ref IN1, ref IN2)) {
-                global::Eclr.ErrorLog.SetError(32768, 18, global::Eclr.Pcos.PcosDomain.GetHandle());
+                global::Eclr.ErrorLog.SetError((ushort)global::Eclr.Pcos.ErrorCodes.StrErrOutputTooShortQualifier, (ushort)global::Eclr.Pcos.ErrorCodes.StrErrOutputTooShortIdentifier, global::Eclr.Pcos.PcosDomain.GetHandle());
                 global::Eclr.Pcos.PcosDomain.Abort((ushort)global::Eclr.Pcos.SystemEvents.ExcString);
             }
         }

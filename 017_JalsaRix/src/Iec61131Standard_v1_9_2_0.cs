@@ -128,8 +128,8 @@ namespace JalsaRix
             if ((ok == false))
             {
                 // ErrorID 023: Wrong data type on "P" input
-                errorQ = 32768;
-                errorID = 23;
+                errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvDTypeQualifier;
+                errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvDTypeIdentifier;
             }
             else
             {
@@ -139,8 +139,8 @@ namespace JalsaRix
                 if ((ok == false))
                 {
                     // ErrorID 018: Invalid length for string IN
-                    errorQ = 32768;
-                    errorID = 18;
+                    errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortQualifier;
+                    errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortIdentifier;
                 }
                 else
                 {
@@ -151,8 +151,8 @@ namespace JalsaRix
                     if ((ok == false))
                     {
                         // ErrorID 021:  Identical variables at inputs "INSERT" and "IN2"
-                        errorQ = 32768;
-                        errorID = 21;
+                        errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrIdenticalQualifier;
+                        errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrIdenticalIdentifier;
                     }
                     else
                     {
@@ -162,8 +162,8 @@ namespace JalsaRix
                         if ((ok == false))
                         {
                             // ErrorID 019: Position is past end of string "IN"
-                            errorQ = 32768;
-                            errorID = 19;
+                            errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortQualifier;
+                            errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortIdentifier;
                         }
                         else
                         {
@@ -173,8 +173,8 @@ namespace JalsaRix
                             if ((ok == false))
                             {
                                 // ErrorID 020:  Position is zero or negative
-                                errorQ = 32768;
-                                errorID = 20;
+                                errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvParQualifier;
+                                errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvParIdentifier;
                             }
                             else
                             {
@@ -747,8 +747,8 @@ namespace JalsaRix
                                         }
                                         else
                                         {
-                                            errorQ = 32768;
-                                            errorID = 23;
+                                            errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvDTypeQualifier;
+                                            errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvDTypeIdentifier;
                                         }
                                     }
                                 }
@@ -765,8 +765,8 @@ namespace JalsaRix
                 ok = (len <= LEFT.maximumLength);
                 if ((ok == false))
                 {
-                    errorQ = 32768;
-                    errorID = 18;
+                    errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortQualifier;
+                    errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortIdentifier;
                 }
                 else
                 {
@@ -775,8 +775,8 @@ namespace JalsaRix
                     if ((ok == false))
                     {
                         // ErrorID 019 (Number of characters is past end of string "IN1")
-                        errorQ = 32768;
-                        errorID = 19;
+                        errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortQualifier;
+                        errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInputTooShortIdentifier;
                     }
                     else
                     {
@@ -786,8 +786,8 @@ namespace JalsaRix
                         {
                             // ErrorID 020 Number of characters is an invalid negative value
                             // needed, because if type ist a signed integral and n1 <= LEFT.maximumLength     the ok is true
-                            errorQ = 32768;
-                            errorID = 20;
+                            errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvParQualifier;
+                            errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvParIdentifier;
                         }
                         else
                         {

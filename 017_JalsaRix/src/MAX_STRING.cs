@@ -53,8 +53,8 @@ namespace JalsaRix
 				// copied in that case.
 				if (IN1.currentLength > MAX_STRING.maximumLength)
 				{
-					errorQ = 0x8000;
-					errorID = 18;
+					errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
+					errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
 				}
 				else
 				{
@@ -62,8 +62,8 @@ namespace JalsaRix
 					// count.
 					if (IN1.currentLength < 0)
 					{
-						errorQ = 0x8000;
-						errorID = 19;
+						errorQ = (ushort)ErrorCodes.StrErrInputTooShortQualifier;
+						errorID = (ushort)ErrorCodes.StrErrInputTooShortIdentifier;
 					}
 					else
 					{
@@ -80,15 +80,15 @@ namespace JalsaRix
 			{
 				if (IN2.currentLength > MAX_STRING.maximumLength)
 				{
-					errorQ = 0x8000;
-					errorID = 18;
+					errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
+					errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
 				}
 				else
 				{
 					if (IN2.currentLength < 0)
 					{
-						errorQ = 0x8000;
-						errorID = 19;
+						errorQ = (ushort)ErrorCodes.StrErrInputTooShortQualifier;
+						errorID = (ushort)ErrorCodes.StrErrInputTooShortIdentifier;
 					}
 					else
 					{

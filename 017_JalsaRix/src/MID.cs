@@ -48,16 +48,16 @@ namespace JalsaRix
 			if (!FWUtils.CheckAnyIntLimited(ref L, out length)
 				 || !FWUtils.CheckAnyIntLimited(ref P, out posValue))
 			{
-				errorQ = 0x8000;
-				errorID = 23;
+				errorQ = (ushort)ErrorCodes.StrErrInvDTypeQualifier;
+				errorID = (ushort)ErrorCodes.StrErrInvDTypeIdentifier;
 			}
 			else
 			{
 				// Error 18 means the requested length exceeds the capacity of MID.
 				if (length > MID.maximumLength)
 				{
-					errorQ = 0x8000;
-					errorID = 18;
+					errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
+					errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
 				}
 				else
 				{
@@ -65,23 +65,23 @@ namespace JalsaRix
 					// example, IN "ABCDEF" with P=2 and L=3 gives 4 ≤ 6 and yields "BCD".
 					if (posValue + length - 1 > IN.currentLength)
 					{
-						errorQ = 0x8000;
-						errorID = 19;
+						errorQ = (ushort)ErrorCodes.StrErrInputTooShortQualifier;
+						errorID = (ushort)ErrorCodes.StrErrInputTooShortIdentifier;
 					}
 					else
 					{
 						// Positions are 1-based, so zero or a negative position gives error 20.
 						if (posValue <= 0)
 						{
-							errorQ = 0x8000;
-							errorID = 20;
+							errorQ = (ushort)ErrorCodes.StrErrInvParQualifier;
+							errorID = (ushort)ErrorCodes.StrErrInvParIdentifier;
 						}
 						else
 						{
 							if (length < 0)
 							{
-								errorQ = 0x8000;
-								errorID = 20;
+								errorQ = (ushort)ErrorCodes.StrErrInvParQualifier;
+								errorID = (ushort)ErrorCodes.StrErrInvParIdentifier;
 							}
 							else
 							{

@@ -94,14 +94,14 @@ namespace JalsaRix
                         }
                         else
                         {
-                            errorQ = 32768;
-                            errorID = 19;
+                            errorQ = (ushort)ErrorCodes.StrErrInputTooShortQualifier;
+                            errorID = (ushort)ErrorCodes.StrErrInputTooShortIdentifier;
                         }
                     }
                     else
                     {
-                        errorQ = 32768;
-                        errorID = 18;
+                        errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
+                        errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
                     }
                 }
                 else
@@ -116,14 +116,14 @@ namespace JalsaRix
                         }
                         else
                         {
-                            errorQ = 32768;
-                            errorID = 19;
+                            errorQ = (ushort)ErrorCodes.StrErrInputTooShortQualifier;
+                            errorID = (ushort)ErrorCodes.StrErrInputTooShortIdentifier;
                         }
                     }
                     else
                     {
-                        errorQ = 32768;
-                        errorID = 18;
+                        errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
+                        errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
                     }
                 }
 

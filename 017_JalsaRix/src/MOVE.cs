@@ -41,13 +41,13 @@ namespace JalsaRix
             // is copied.
             if (source_length > DEST.maximumLength)
             {
-                errorQ = 0x8000;
-                errorID = 18;
+                errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortQualifier;
+                errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrOutputTooShortIdentifier;
             }
             else if (source_length < 0)
             {
-                errorQ = 0x8000;
-                errorID = 20;
+                errorQ = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvParQualifier;
+                errorID = (ushort)Eclr.Pcos.ErrorCodes.StrErrInvParIdentifier;
             }
             else
             {

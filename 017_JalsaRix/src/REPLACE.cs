@@ -90,8 +90,8 @@ namespace JalsaRix
             bool noError = (FWUtils.CheckAnyIntLimited(ref L, out L1) && FWUtils.CheckAnyIntLimited(ref P, out P1));
             if (!noError)
             {
-                errorQ = 32768;
-                errorID = 23;
+                errorQ = (ushort)ErrorCodes.StrErrInvDTypeQualifier;
+                errorID = (ushort)ErrorCodes.StrErrInvDTypeIdentifier;
             }
             else
             {
@@ -110,28 +110,28 @@ namespace JalsaRix
                     // aliasing, 19 range, 20 position or length.
                     if ((strLen) > REPLACE.maximumLength)
                     {
-                        errorQ = 32768;
-                        errorID = 18;
+                        errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
+                        errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
                     }
                     else if ((char*)str == (char*)iecStr2)
                     {
-                        errorQ = 32768;
-                        errorID = 21;
+                        errorQ = (ushort)ErrorCodes.StrErrIdenticalQualifier;
+                        errorID = (ushort)ErrorCodes.StrErrIdenticalIdentifier;
                     }
                     else if ((IN1.currentLength) < (L1 + P1 - 1))
                     {
-                        errorQ = 32768;
-                        errorID = 19;
+                        errorQ = (ushort)ErrorCodes.StrErrInputTooShortQualifier;
+                        errorID = (ushort)ErrorCodes.StrErrInputTooShortIdentifier;
                     }
                     else if ((P1 <= 0))
                     {
-                        errorQ = 32768;
-                        errorID = 20;
+                        errorQ = (ushort)ErrorCodes.StrErrInvParQualifier;
+                        errorID = (ushort)ErrorCodes.StrErrInvParIdentifier;
                     }
                     else if ((L1 < 0))
                     {
-                        errorQ = 32768;
-                        errorID = 20;
+                        errorQ = (ushort)ErrorCodes.StrErrInvParQualifier;
+                        errorID = (ushort)ErrorCodes.StrErrInvParIdentifier;
                     }
                 }
                 else

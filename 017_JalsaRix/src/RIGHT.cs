@@ -47,15 +47,15 @@ namespace JalsaRix
       // does not fit the limited range, then 18, 19 and 20.
       if(!FWUtils.CheckAnyIntLimited(ref IN2, out VARlen))
       {
-        errorQ = 0x8000;
-        errorID = 23;
+        errorQ = (ushort)ErrorCodes.StrErrInvDTypeQualifier;
+        errorID = (ushort)ErrorCodes.StrErrInvDTypeIdentifier;
       }
       else
       {
         if(VARlen>RIGHT.maximumLength)
         {
-          errorQ = 0x8000;
-          errorID = 18;
+          errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
+          errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
         }
         else
         {
@@ -63,15 +63,15 @@ namespace JalsaRix
           // IN1 "ABC" with IN2 5 gives code 19 and an empty result.
           if (VARlen > IN1.currentLength)
           {
-            errorQ = 0x8000;
-            errorID = 19;
+            errorQ = (ushort)ErrorCodes.StrErrInputTooShortQualifier;
+            errorID = (ushort)ErrorCodes.StrErrInputTooShortIdentifier;
           }
           else
           {
             if (VARlen < 0)
             {
-              errorQ = 0x8000;
-              errorID = 20;
+              errorQ = (ushort)ErrorCodes.StrErrInvParQualifier;
+              errorID = (ushort)ErrorCodes.StrErrInvParIdentifier;
             }
             else
             {

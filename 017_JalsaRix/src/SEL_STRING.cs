@@ -20,7 +20,7 @@ namespace JalsaRix
       {
         // The error code is fixed at 18 here rather than taken from errorID, since Sel only ever
         // produces code 18.
-        ErrorLog.SetError(0x8000, 18, PcosDomain.GetHandle());
+        ErrorLog.SetError((ushort)ErrorCodes.StrErrOutputTooShortQualifier, (ushort)ErrorCodes.StrErrOutputTooShortIdentifier, PcosDomain.GetHandle());
         PcosDomain.Abort((ushort)SystemEvents.ExcString);
       }
     }
@@ -49,8 +49,8 @@ namespace JalsaRix
         }
         else
         {
-          errorID = 18;
-          errorQ = 0x8000;
+          errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
+          errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
         }
       }
       else // SEL_STRING:=IN0
@@ -61,8 +61,8 @@ namespace JalsaRix
         }
         else
         {
-          errorID = 18;
-          errorQ = 0x8000;
+          errorID = (ushort)ErrorCodes.StrErrOutputTooShortIdentifier;
+          errorQ = (ushort)ErrorCodes.StrErrOutputTooShortQualifier;
         }
       }
     }
