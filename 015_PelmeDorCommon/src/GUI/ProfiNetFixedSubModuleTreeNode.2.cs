@@ -61,10 +61,9 @@ namespace PelmeDor.Common.GUI
 				string text2 = jToken.Value<string>("GSDName");
 				string text3 = jToken.Value<string>("PositionName") ?? string.Empty;
 				string obj = text3;
-				int num = text3.Length;
 				// Pads one-character positions to two digits. For example, position "3" gives
 				// "GSDName_03(fixed text)".
-				if (num < 2)
+				if (text3.Length < 2)
 				{
 					obj = text3.PadLeft(2, '0');
 				}
@@ -105,8 +104,7 @@ namespace PelmeDor.Common.GUI
 						base.Nodes.Add(profiNetVariableGroupTreeNode);
 					}
 				}
-				bool flag = false;
-				ShieldEvent = flag;
+				ShieldEvent = false;
 			}
 		}
 
@@ -167,8 +165,7 @@ namespace PelmeDor.Common.GUI
 				PageControl.Dock = DockStyle.Fill;
 				baseTRExplorer.ShowControl(PageControl);
 			}
-			bool flag = false;
-			ShieldEvent = flag;
+			ShieldEvent = false;
 		}
 
 		public override void OnDoubleClick()
@@ -187,8 +184,7 @@ namespace PelmeDor.Common.GUI
 			ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
 			value.Tag = jToken;
 			value.ShowDialog(GUIStack.Peek());
-			bool flag = false;
-			ShieldEvent = flag;
+			ShieldEvent = false;
 		}
 
 		public ProfiNetFixedSubModuleTreeNode()
@@ -220,8 +216,7 @@ namespace PelmeDor.Common.GUI
 					ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
 					value.Tag = jToken;
 					value.ShowDialog(GUIStack.Peek());
-					bool flag = false;
-					ShieldEvent = flag;
+					ShieldEvent = false;
 				}
 			}
 		}

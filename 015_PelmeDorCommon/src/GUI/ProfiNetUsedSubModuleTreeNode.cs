@@ -64,10 +64,9 @@ namespace PelmeDor.Common.GUI
 			string text = jToken.Value<string>("GSDName");
 			string text2 = jToken.Value<string>("PositionName") ?? string.Empty;
 			string obj = text2;
-			int num = text2.Length;
 			// Pads one-character positions to two digits, so "3" becomes "03" and the label reads
 			// "GSDName_03". Longer values are used unchanged.
-			if (num < 2)
+			if (text2.Length < 2)
 			{
 				obj = text2.PadLeft(2, '0');
 			}
@@ -127,8 +126,7 @@ namespace PelmeDor.Common.GUI
 					}
 				}
 			}
-			bool flag = false;
-			ShieldEvent = flag;
+			ShieldEvent = false;
 		}
 
 		/// <summary>
@@ -188,8 +186,7 @@ namespace PelmeDor.Common.GUI
 				PageControl.Dock = DockStyle.Fill;
 				baseTRExplorer.ShowControl(PageControl);
 			}
-			bool flag = false;
-			ShieldEvent = flag;
+			ShieldEvent = false;
 		}
 
 		/// <summary>
@@ -211,8 +208,7 @@ namespace PelmeDor.Common.GUI
 			ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
 			value.Tag = jToken;
 			value.ShowDialog(GUIStack.Peek());
-			bool flag = false;
-			ShieldEvent = flag;
+			ShieldEvent = false;
 		}
 
 		public ProfiNetUsedSubModuleTreeNode()
@@ -270,8 +266,7 @@ namespace PelmeDor.Common.GUI
 				string text2 = moduleJToken1.Value<string>("GSDName");
 				string text3 = moduleJToken1.Value<string>("PositionName") ?? string.Empty;
 				string obj = text3;
-				int num = text3.Length;
-				if (num < 2)
+				if (text3.Length < 2)
 				{
 					obj = text3.PadLeft(2, '0');
 				}
@@ -280,8 +275,7 @@ namespace PelmeDor.Common.GUI
 				stringBuilder.Append(obj);
 				base.Text = stringBuilder.ToString();
 			}
-			bool flag2 = false;
-			ShieldEvent = flag2;
+			ShieldEvent = false;
 		}
 
 		private void EditButton_Click(object sender, EventArgs e)
@@ -304,8 +298,7 @@ namespace PelmeDor.Common.GUI
 					ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
 					value.Tag = jToken;
 					value.ShowDialog(GUIStack.Peek());
-					bool flag = false;
-					ShieldEvent = flag;
+					ShieldEvent = false;
 				}
 			}
 		}
@@ -364,8 +357,7 @@ namespace PelmeDor.Common.GUI
 			}).Start();
 			// Cleared as soon as the thread starts, not when the delete finishes. A second click
 			// can therefore start another delete.
-			bool flag = false;
-			ShieldEvent = flag;
+			ShieldEvent = false;
 		}
 	}
 }
