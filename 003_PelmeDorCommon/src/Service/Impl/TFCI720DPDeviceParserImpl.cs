@@ -464,8 +464,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 array[i] = param[i];
             }
-            int num = array[0] | (array[1] << 8) | (array[2] << 16) | (array[3] << 24);
-            return num;
+            return array[0] | (array[1] << 8) | (array[2] << 16) | (array[3] << 24);
         }
         private string GetStringFromByteArray(byte[] param)
         {
