@@ -50,7 +50,7 @@ namespace PelmeDor.Common.GUI
 		public void RenderUI()
 		{
 			ShieldEvent = true;
-			string text = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Fixed}");
+			string fixedLabel = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Fixed}");
 			JToken jToken = base.Tag as JToken;
 			if (jToken == null)
 			{
@@ -58,32 +58,32 @@ namespace PelmeDor.Common.GUI
 			}
 			else
 			{
-				string text2 = jToken.Value<string>("GSDName");
-				string text3 = jToken.Value<string>("PositionName") ?? string.Empty;
-				string obj = text3;
+				string gsdName = jToken.Value<string>("GSDName");
+				string positionName = jToken.Value<string>("PositionName") ?? string.Empty;
+				string paddedPosition = positionName;
 				// Pads one-character positions to two digits. For example, position "3" gives
 				// "GSDName_03(fixed text)".
-				if (text3.Length < 2)
+				if (positionName.Length < 2)
 				{
-					obj = text3.PadLeft(2, '0');
+					paddedPosition = positionName.PadLeft(2, '0');
 				}
-				StringBuilder stringBuilder = new StringBuilder(text2);
+				StringBuilder stringBuilder = new StringBuilder(gsdName);
 				stringBuilder.Append("_");
-				stringBuilder.Append(obj);
+				stringBuilder.Append(paddedPosition);
 				stringBuilder.Append("(");
-				stringBuilder.Append(text);
+				stringBuilder.Append(fixedLabel);
 				stringBuilder.Append(")");
 				base.Text = stringBuilder.ToString();
 				base.ContextMenuStrip = new ContextMenuStrip();
-				string text4 = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Argument}");
+				string argumentLabel = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Argument}");
 				ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
-				toolStripMenuItem.Text = text4;
+				toolStripMenuItem.Text = argumentLabel;
 				toolStripMenuItem.Click += ArgButton_Click;
 				base.ContextMenuStrip.Items.Add(toolStripMenuItem);
-				string text5 = jToken.Value<string>("Id");
+				string subModuleId = jToken.Value<string>("Id");
 				log.Debug("调用业务模块获取PROFINET变量分组");
 				JArray groupJArray = null;
-				ServerClient.CreateRequest("/Business/ProfiNet/Variable/GetGroupList", text5).Success(delegate(object groupListObject)
+				ServerClient.CreateRequest("/Business/ProfiNet/Variable/GetGroupList", subModuleId).Success(delegate(object groupListObject)
 				{
 					log.Debug("业务模块成功获取PROFINET变量分组");
 					groupJArray = (groupListObject as JArray);
@@ -181,9 +181,9 @@ namespace PelmeDor.Common.GUI
 				ShieldEvent = false;
 				return;
 			}
-			ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
-			value.Tag = jToken;
-			value.ShowDialog(GUIStack.Peek());
+			ProfiNetArgumentGroupEditPageForm argumentForm = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
+			argumentForm.Tag = jToken;
+			argumentForm.ShowDialog(GUIStack.Peek());
 			ShieldEvent = false;
 		}
 
@@ -213,9 +213,9 @@ namespace PelmeDor.Common.GUI
 				}
 				else
 				{
-					ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
-					value.Tag = jToken;
-					value.ShowDialog(GUIStack.Peek());
+					ProfiNetArgumentGroupEditPageForm argumentForm = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
+					argumentForm.Tag = jToken;
+					argumentForm.ShowDialog(GUIStack.Peek());
 					ShieldEvent = false;
 				}
 			}

@@ -61,47 +61,47 @@ namespace PelmeDor.Common.GUI
 				return;
 			}
 			// A missing PositionName is treated as empty, so rendering completes and ShieldEvent is cleared.
-			string text = jToken.Value<string>("GSDName");
-			string text2 = jToken.Value<string>("PositionName") ?? string.Empty;
-			string obj = text2;
+			string gsdName = jToken.Value<string>("GSDName");
+			string positionName = jToken.Value<string>("PositionName") ?? string.Empty;
+			string paddedPosition = positionName;
 			// Pads one-character positions to two digits, so "3" becomes "03" and the label reads
 			// "GSDName_03". Longer values are used unchanged.
-			if (text2.Length < 2)
+			if (positionName.Length < 2)
 			{
-				obj = text2.PadLeft(2, '0');
+				paddedPosition = positionName.PadLeft(2, '0');
 			}
-			StringBuilder stringBuilder = new StringBuilder(text);
+			StringBuilder stringBuilder = new StringBuilder(gsdName);
 			stringBuilder.Append("_");
-			stringBuilder.Append(obj);
+			stringBuilder.Append(paddedPosition);
 			base.Text = stringBuilder.ToString();
-			string text3 = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Edit}");
-			string text4 = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Argument}");
-			string text5 = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Delete}");
+			string editLabel = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Edit}");
+			string argumentLabel = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Argument}");
+			string deleteLabel = LanguageHelper.Translate("${ProfiNet.GUI.Sub.Module.Button.Delete}");
 			// Replaces any earlier menu, so rendering the node again does not add duplicate items.
 			base.ContextMenuStrip = new ContextMenuStrip();
-			ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
-			toolStripMenuItem.Text = text3;
-			toolStripMenuItem.Click += EditButton_Click;
-			ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem();
-			toolStripMenuItem2.Text = text4;
-			toolStripMenuItem2.Click += ArgButton_Click;
-			ToolStripMenuItem toolStripMenuItem3 = new ToolStripMenuItem();
-			toolStripMenuItem3.Text = text5;
-			toolStripMenuItem3.Click += DeleteButton_Click;
+			ToolStripMenuItem editItem = new ToolStripMenuItem();
+			editItem.Text = editLabel;
+			editItem.Click += EditButton_Click;
+			ToolStripMenuItem argumentItem = new ToolStripMenuItem();
+			argumentItem.Text = argumentLabel;
+			argumentItem.Click += ArgButton_Click;
+			ToolStripMenuItem deleteItem = new ToolStripMenuItem();
+			deleteItem.Text = deleteLabel;
+			deleteItem.Click += DeleteButton_Click;
 			base.ContextMenuStrip.Items.AddRange(new ToolStripItem[3]
 			{
-				toolStripMenuItem,
-				toolStripMenuItem2,
-				toolStripMenuItem3
+				editItem,
+				argumentItem,
+				deleteItem
 			});
 			// Variable groups are loaded only for role 1. Other roles get the menu but no child
 			// nodes.
 			if (UserRole == 1)
 			{
-				string text6 = jToken.Value<string>("Id");
+				string subModuleId = jToken.Value<string>("Id");
 				log.Debug("调用业务模块获取PROFINET变量分组");
 				JArray groupJArray = null;
-				ServerClient.CreateRequest("/Business/ProfiNet/Variable/GetGroupList", text6).Success(delegate(object groupListObject)
+				ServerClient.CreateRequest("/Business/ProfiNet/Variable/GetGroupList", subModuleId).Success(delegate(object groupListObject)
 				{
 					log.Debug("业务模块成功获取PROFINET变量分组");
 					groupJArray = (groupListObject as JArray);
@@ -205,9 +205,9 @@ namespace PelmeDor.Common.GUI
 				ShieldEvent = false;
 				return;
 			}
-			ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
-			value.Tag = jToken;
-			value.ShowDialog(GUIStack.Peek());
+			ProfiNetArgumentGroupEditPageForm argumentForm = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
+			argumentForm.Tag = jToken;
+			argumentForm.ShowDialog(GUIStack.Peek());
 			ShieldEvent = false;
 		}
 
@@ -239,14 +239,14 @@ namespace PelmeDor.Common.GUI
 				ShieldEvent = false;
 				return;
 			}
-			string text = jToken.Value<string>("Id");
-			ProfiNetSubModuleUpdatePageForm value = AppSession.GetAppBean("ProfiNetSubModuleUpdatePageForm").GetValue<ProfiNetSubModuleUpdatePageForm>();
-			value.Tag = jToken;
+			string subModuleId = jToken.Value<string>("Id");
+			ProfiNetSubModuleUpdatePageForm updateForm = AppSession.GetAppBean("ProfiNetSubModuleUpdatePageForm").GetValue<ProfiNetSubModuleUpdatePageForm>();
+			updateForm.Tag = jToken;
 			// ShowDialog blocks until the form closes, so the reload sees whatever the form saved.
-			value.ShowDialog(GUIStack.Peek());
+			updateForm.ShowDialog(GUIStack.Peek());
 			log.Debug("调用业务模块获取PROFINET子模块");
 			JToken moduleJToken1 = null;
-			ServerClient.CreateRequest("/Business/ProfiNet/Sub/GetModule", text).Success(delegate(object moduleObject1)
+			ServerClient.CreateRequest("/Business/ProfiNet/Sub/GetModule", subModuleId).Success(delegate(object moduleObject1)
 			{
 				log.Debug("业务模块成功获取PROFINET子模块");
 				moduleJToken1 = (moduleObject1 as JToken);
@@ -263,16 +263,16 @@ namespace PelmeDor.Common.GUI
 			{
 				base.Tag = null;
 				base.Tag = moduleJToken1;
-				string text2 = moduleJToken1.Value<string>("GSDName");
-				string text3 = moduleJToken1.Value<string>("PositionName") ?? string.Empty;
-				string obj = text3;
-				if (text3.Length < 2)
+				string gsdName = moduleJToken1.Value<string>("GSDName");
+				string positionName = moduleJToken1.Value<string>("PositionName") ?? string.Empty;
+				string paddedPosition = positionName;
+				if (positionName.Length < 2)
 				{
-					obj = text3.PadLeft(2, '0');
+					paddedPosition = positionName.PadLeft(2, '0');
 				}
-				StringBuilder stringBuilder = new StringBuilder(text2);
+				StringBuilder stringBuilder = new StringBuilder(gsdName);
 				stringBuilder.Append("_");
-				stringBuilder.Append(obj);
+				stringBuilder.Append(paddedPosition);
 				base.Text = stringBuilder.ToString();
 			}
 			ShieldEvent = false;
@@ -295,9 +295,9 @@ namespace PelmeDor.Common.GUI
 				}
 				else
 				{
-					ProfiNetArgumentGroupEditPageForm value = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
-					value.Tag = jToken;
-					value.ShowDialog(GUIStack.Peek());
+					ProfiNetArgumentGroupEditPageForm argumentForm = AppSession.GetAppBean("ProfiNetArgumentGroupEditPageForm").GetValue<ProfiNetArgumentGroupEditPageForm>();
+					argumentForm.Tag = jToken;
+					argumentForm.ShowDialog(GUIStack.Peek());
 					ShieldEvent = false;
 				}
 			}
