@@ -190,11 +190,11 @@ namespace PelmeDor.Common.GUI
                 string IOString = null;
                 // Only "1" (read-only) and "2" (write-only) are shown; any other value, null
                 // included, is logged and that variable gets no row.
-                if (IOType == "1")
+                if (IOType == ProfiNetVariableIOTypeEnum.Input)
                 {
                     IOString = ReadOnlyText;
                 }
-                else if (IOType == "2")
+                else if (IOType == ProfiNetVariableIOTypeEnum.Output)
                 {
                     IOString = WriteOnlyText;
                 }

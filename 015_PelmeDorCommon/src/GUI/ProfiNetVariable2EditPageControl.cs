@@ -231,11 +231,11 @@ namespace PelmeDor.Common.GUI
 
                 // 转换，将IO类型转化为文字
                 string var_realIO_text = null;
-                if (var_IOType == "1")
+                if (var_IOType == ProfiNetVariableIOTypeEnum.Input)
                 {
                     var_realIO_text = this.ReadOnlyText;
                 }
-                else if (var_IOType == "2")
+                else if (var_IOType == ProfiNetVariableIOTypeEnum.Output)
                 {
                     var_realIO_text = this.WriteOnlyText;
                 }

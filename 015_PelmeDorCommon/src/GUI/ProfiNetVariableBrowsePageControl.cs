@@ -139,8 +139,8 @@ namespace PelmeDor.Common.GUI
                 string ioTypeText = null;
                 // "1" is shown as read-only and "2" as write-only. Unlike the group list, any
                 // other value drops the row entirely after being logged.
-                if (ioType == "1") { ioTypeText = this.ReadOnlyText; }
-                else if (ioType == "2") { ioTypeText = this.WriteOnlyText; }
+                if (ioType == ProfiNetVariableIOTypeEnum.Input) { ioTypeText = this.ReadOnlyText; }
+                else if (ioType == ProfiNetVariableIOTypeEnum.Output) { ioTypeText = this.WriteOnlyText; }
                 else { log.Error("无法识别的PROFINET读写类型: {0}", ioType); continue; }
 
                 DataGridViewRow row = new DataGridViewRow();

@@ -108,12 +108,12 @@ namespace PelmeDor.Common.GUI
                 String ioTypeText = null;
                 // Only the strings "1" and "2" are mapped; any other value, including a missing
                 // IOType, drops the whole row after logging it.
-                if (ioType == "1")
+                if (ioType == ProfiNetVariableIOTypeEnum.Input)
                 {
                     // 只读
                     ioTypeText = ReadOnlyText;
                 }
-                else if (ioType == "2")
+                else if (ioType == ProfiNetVariableIOTypeEnum.Output)
                 {
                     // 只写
                     ioTypeText = WriteOnlyText;

@@ -70,7 +70,7 @@ namespace PelmeDor.Common.GUI
             
             // ReadOnly is only ever set, never reset. A control instance shared by several groups
             // stays locked after it has shown the other type.
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 ioTypeTB.Text = InputText;
                 addrInTB.Text = addrIn;
@@ -78,7 +78,7 @@ namespace PelmeDor.Common.GUI
                 goto Out;
             }
 
-            if (ioType == "2")
+            if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 ioTypeTB.Text = OutputText;
                 addrInTB.ReadOnly = true;
@@ -121,7 +121,7 @@ namespace PelmeDor.Common.GUI
                 = tmpJToken.Value<string>("IOType");
 
             string addr = null;
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 // Trim lets " 12 " parse as 12, while blank input counts as empty.
                 addr = addrInTB.Text.Trim();
@@ -131,7 +131,7 @@ namespace PelmeDor.Common.GUI
                     goto Out;
                 }
             }
-            else if (ioType == "2")
+            else if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 addr = addrOutTB.Text.Trim();
                 if (string.IsNullOrEmpty(addr))

@@ -72,12 +72,12 @@ namespace PelmeDor.Common.GUI
 
                         switch (ioType)
                         {
-                            case "1": // 输入
+                            case ProfiNetVariableIOTypeEnum.Input: // 输入
                                 {
                                     InputPageControl.Tag = subitem;
                                     break;
                                 }
-                            case "2": // 输出
+                            case ProfiNetVariableIOTypeEnum.Output: // 输出
                                 {
                                     OutputPageControl.Tag = subitem;
                                     break;

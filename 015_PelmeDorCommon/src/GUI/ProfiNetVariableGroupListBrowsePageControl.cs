@@ -134,8 +134,8 @@ namespace PelmeDor.Common.GUI
                 string ioTypeText=ioType;
                 // The server sends "1" for input and "2" for output. Any other value is logged and
                 // shown as its raw text, and the row is still added.
-                if (ioType == "1") { ioTypeText = this.InputText; }
-                else if (ioType == "2") { ioTypeText = this.OutputText; }
+                if (ioType == ProfiNetVariableIOTypeEnum.Input) { ioTypeText = this.InputText; }
+                else if (ioType == ProfiNetVariableIOTypeEnum.Output) { ioTypeText = this.OutputText; }
                 else { log.Error("无法识别的PROFINET变量分组读写类型: {0}", ioType); }
                 DataGridViewTextBoxCell ioTypeCell = new DataGridViewTextBoxCell();
                 ioTypeCell.Value = ioTypeText;

@@ -126,7 +126,7 @@ namespace PelmeDor.Common.Builder.Impl
             int addrOut = 0;
             int addrIn = 0;
             string ioType = param.Value<string>("IOType");
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 log.Debug("获取PROFINET变量分组的输入地址");
                 JToken inMemoryParam = new JObject();
@@ -134,7 +134,7 @@ namespace PelmeDor.Common.Builder.Impl
                 inMemoryParam["StorageArea"] = "I";
                 addrIn = MemoryBuilder.GetAddress(inMemoryParam);
             }
-            else if (ioType == "2")
+            else if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 log.Debug("获取PROFINET变量分组的输出地址");
                 JToken outMemoryParam = new JObject();

@@ -72,11 +72,11 @@ namespace PelmeDor.Common.Service.Impl
             // "Unknown", and that word affects only the description text. The raw ioType is what
             // gets stored.
             string IOTypeString = null;
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 IOTypeString = "Input";
             }
-            else if (ioType == "2")
+            else if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 IOTypeString = "Output";
             }

@@ -110,12 +110,12 @@ namespace PelmeDor.Common.Service.Impl
 
             String storageArea = null;
             Int32 startIndex = 0;
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 storageArea = "I";
                 startIndex = addrIn * 8;
             }
-            else if (ioType == "2")
+            else if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 storageArea = "Q";
                 startIndex = addrOut * 8;
@@ -238,7 +238,7 @@ namespace PelmeDor.Common.Service.Impl
             if (presetJToken != null)
             {
                 String presetId = presetJToken.Value<String>("Id");
-                if (ioType == "1")
+                if (ioType == ProfiNetVariableIOTypeEnum.Input)
                 {
                     Int32 lengthCount = presetJToken.Value<Int32>("InputLengthCount");
                     // Read-modify-write of the stored total. Two adds running at the same time on
@@ -250,7 +250,7 @@ namespace PelmeDor.Common.Service.Impl
                     updateCountJToken["Count"] = lengthCount;
                     TransportPresetService.UpdateInputLengthCount(updateCountJToken);
                 }
-                else if (ioType == "2")
+                else if (ioType == ProfiNetVariableIOTypeEnum.Output)
                 {
                     Int32 lengthCount = presetJToken.Value<Int32>("OutputLengthCount");
                     lengthCount += size;

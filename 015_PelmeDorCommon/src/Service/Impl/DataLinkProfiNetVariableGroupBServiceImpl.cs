@@ -69,11 +69,11 @@ namespace PelmeDor.Common.Service.Impl
             String groupId = param.Value<String>("Id");
             String ioType = param.Value<String>("IOType");
             String storageArea = null;
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 storageArea = "I";
             }
-            else if (ioType == "2")
+            else if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 storageArea = "Q";
             }

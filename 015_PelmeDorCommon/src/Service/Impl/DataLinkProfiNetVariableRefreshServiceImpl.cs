@@ -109,13 +109,13 @@ namespace PelmeDor.Common.Service.Impl
             string ioPrefix = null;
             string ioName = null;
             // 输入变量
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 ioPrefix = "I";
                 ioName = "Input";
             }
             // 输出变量
-            else if (ioType == "2")
+            else if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 ioPrefix = "Q";
                 ioName = "Output";

@@ -35,7 +35,7 @@ namespace PelmeDor.Common.Service.Impl
             var resolved = false;
             // IOType "1" maps to input area "I" and fills only AddrIn. IOType "2" maps to output
             // area "Q" and fills only AddrOut. The other one stays 0.
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 //获取PROFINET变量分组的内存分组
                 log.Debug("获取PROFINET变量分组的内存分组");
@@ -57,7 +57,7 @@ namespace PelmeDor.Common.Service.Impl
                     resolved = true;
                 }
             }
-            else if (ioType == "2")
+            else if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 //获取PROFINET变量分组的内存分组
                 log.Debug("获取PROFINET变量分组的内存分组");

@@ -78,7 +78,7 @@ namespace PelmeDor.Common.Service.Impl
                     String dataInputId = inputJToken.Value<String>("Id");
                     int inputLength = inputJToken.Value<int>("Length");
                     inputJToken["TabName"] = "XI";
-                    inputJToken["IOType"] = "1";
+                    inputJToken["IOType"] = ProfiNetVariableIOTypeEnum.Input;
                     inputJToken["Size"] = inputLength;
                     inputJToken["OrderNumber"] = orderNumber;
                     orderNumber++;
@@ -125,7 +125,7 @@ namespace PelmeDor.Common.Service.Impl
                     String dataOutputId = outputJToken.Value<String>("Id");
                     int outputLength = outputJToken.Value<int>("Length");
                     outputJToken["TabName"] = "XO";
-                    outputJToken["IOType"] = "2";
+                    outputJToken["IOType"] = ProfiNetVariableIOTypeEnum.Output;
                     outputJToken["Size"] = outputLength;
                     outputJToken["OrderNumber"] = orderNumber;
                     orderNumber++;

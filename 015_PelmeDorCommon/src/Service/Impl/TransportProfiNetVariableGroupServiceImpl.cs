@@ -54,11 +54,11 @@ namespace PelmeDor.Common.Service.Impl
             {
                 var ioType = groupJToken.Value<string>("IOType");
                 var storageArea = default(string);
-                if (ioType == "1")
+                if (ioType == ProfiNetVariableIOTypeEnum.Input)
                 {
                     storageArea = "I";
                 }
-                else if (ioType == "2")
+                else if (ioType == ProfiNetVariableIOTypeEnum.Output)
                 {
                     storageArea = "Q";
                 }

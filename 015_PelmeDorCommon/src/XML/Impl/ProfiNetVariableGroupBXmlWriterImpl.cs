@@ -88,14 +88,14 @@ namespace PelmeDor.Common.XML.Impl
 
             // The string comparison is exact, so an IOType of " 1" or "01" gives no node and
             // ToNode returns null.
-            if (ioType == "1")
+            if (ioType == ProfiNetVariableIOTypeEnum.Input)
             {
                 tabName = "InputAddresses";
                 // Only the address that matches the direction is written, e.g. IOType "2" with
                 // AddrIn 0 and AddrOut 64 gives OutputAddresses StartAddress="64".
                 startAddress = addrIn;
             }
-            else if (ioType == "2")
+            else if (ioType == ProfiNetVariableIOTypeEnum.Output)
             {
                 tabName = "OutputAddresses";
                 startAddress = addrOut;
