@@ -123,11 +123,11 @@ namespace PelmeDor.Common.GUI
             // IOType "1" shows the read-only label and "2" the write-only label. Any other value
             // is shown as it stands, and a missing one leaves the cell empty.
             String ioType = ctoken.Value<String>("IOType");
-            if (ioType == "1")
+            if (ioType == DPChannelIOTypeEnum.InputTypeStr)
             {
               colCell3.Value = readOnly;
             }
-            else if (ioType == "2")
+            else if (ioType == DPChannelIOTypeEnum.OutputTypeStr)
             {
               colCell3.Value = writeOnly;
             }

@@ -100,10 +100,10 @@ namespace PelmeDor.Common.Builder.Impl
                             // is input and "2" is output. Any other type keeps both raw offsets.
                             switch (ioType)
                             {
-                                case "1":
+                                case DPChannelIOTypeEnum.InputTypeStr:
                                     inputAddress = addrIn + inputAddress;
                                     break;
-                                case "2":
+                                case DPChannelIOTypeEnum.OutputTypeStr:
                                     outputAddress = addrOut + outputAddress;
                                     break;
                                 default:

@@ -634,7 +634,7 @@ namespace PelmeDor.Common.Service.Impl
                     {
                         // 128
                         // 标识下标对象已索引，切换到索引输出。
-                        identifierJToken["IOType"] = "2";
+                        identifierJToken["IOType"] = DPChannelIOTypeEnum.OutputTypeStr;
 
                         List<int> identifierList = new List<int>();
 
@@ -642,7 +642,7 @@ namespace PelmeDor.Common.Service.Impl
 
                         JToken inOutIdentifierJToken = new JObject();
 
-                        inOutIdentifierJToken["IOType"] = "2";
+                        inOutIdentifierJToken["IOType"] = DPChannelIOTypeEnum.OutputTypeStr;
 
                         // 下一个字节
                         i = i + 1;
@@ -666,11 +666,11 @@ namespace PelmeDor.Common.Service.Impl
                         {
                             dataType = "INT";
 
-                            inOutIdentifierJToken["SignalType"] = "1";
+                            inOutIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
                         }
                         else
                         {
-                            inOutIdentifierJToken["SignalType"] = "2";
+                            inOutIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
 
                             if (isCON)
                             {
@@ -711,7 +711,7 @@ namespace PelmeDor.Common.Service.Impl
                     {
                         // 64
                         // 标识下标对象已索引，切换到索引输入。
-                        identifierJToken["IOType"] = "1";
+                        identifierJToken["IOType"] = DPChannelIOTypeEnum.InputTypeStr;
 
                         List<int> identifierList = new List<int>();
 
@@ -719,7 +719,7 @@ namespace PelmeDor.Common.Service.Impl
 
                         JToken inOutIdentifierJToken = new JObject();
 
-                        inOutIdentifierJToken["IOType"] = "1";
+                        inOutIdentifierJToken["IOType"] = DPChannelIOTypeEnum.InputTypeStr;
 
                         // 下一个字节
                         i = i + 1;
@@ -739,12 +739,12 @@ namespace PelmeDor.Common.Service.Impl
 
                         if ((nextByte & 0b_0100_0000) == 0b_0100_0000)
                         {
-                            inOutIdentifierJToken["SignalType"] = "1";
+                            inOutIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
                             dataType = "INT";
                         }
                         else
                         {
-                            inOutIdentifierJToken["SignalType"] = "2";
+                            inOutIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
                             if (isCON)
                             {
                                 dataType = "BYTE";
@@ -779,7 +779,7 @@ namespace PelmeDor.Common.Service.Impl
                     {
                         // 192
                         // 标识下标对象已索引，切换到索引输出和输入。 指示输入和输出输出值。
-                        identifierJToken["IOType"] = "3";
+                        identifierJToken["IOType"] = DPChannelIOTypeEnum.InputAndOutputTypeStr;
 
                         List<int> identifierList = new List<int>();
                         identifierList.Add(aByte);
@@ -787,7 +787,7 @@ namespace PelmeDor.Common.Service.Impl
                         // 输出
 
                         JToken inOutIdentifierJToken = new JObject();
-                        inOutIdentifierJToken["IOType"] = "2";
+                        inOutIdentifierJToken["IOType"] = DPChannelIOTypeEnum.OutputTypeStr;
 
 
                         // 下一个字节
@@ -811,12 +811,12 @@ namespace PelmeDor.Common.Service.Impl
 
                         if ((nextByte & 0b_0100_0000) == 0b_0100_0000)
                         {
-                            inOutIdentifierJToken["SignalType"] = "1";
+                            inOutIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
                             dataType = "INT";
                         }
                         else
                         {
-                            inOutIdentifierJToken["SignalType"] = "2";
+                            inOutIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
                             if (isCON)
                             {
                                 dataType = "BYTE";
@@ -846,7 +846,7 @@ namespace PelmeDor.Common.Service.Impl
                         // 输入
 
                         JToken jToken2 = new JObject();
-                        jToken2["IOType"] = "1";
+                        jToken2["IOType"] = DPChannelIOTypeEnum.InputTypeStr;
 
                         // 下一个字节
                         i = i + 1;
@@ -868,12 +868,12 @@ namespace PelmeDor.Common.Service.Impl
 
                         if ((nextByte2 & 0b_0100_0000) == 0b_0100_0000)
                         {
-                            jToken2["SignalType"] = "1";
+                            jToken2["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
                             dataType2 = "INT";
                         }
                         else
                         {
-                            jToken2["SignalType"] = "2";
+                            jToken2["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
                             if (isCON2)
                             {
                                 dataType2 = "BYTE";
@@ -918,14 +918,14 @@ namespace PelmeDor.Common.Service.Impl
                         {
                             // 48
                             // 标识下标对象已索引，切换到索引输出和输入。 指示输入和输出输出值。
-                            identifierJToken["IOType"] = "3";
+                            identifierJToken["IOType"] = DPChannelIOTypeEnum.InputAndOutputTypeStr;
 
 
                             List<int> inIdentifierList = new List<int>();
                             inIdentifierList.Add(aByte);
 
                             JToken inIdentifierJToken = new JObject();
-                            inIdentifierJToken["IOType"] = "2";
+                            inIdentifierJToken["IOType"] = DPChannelIOTypeEnum.OutputTypeStr;
 
                             byte outByte = (byte)(aByte & 0b_1110_1111);
                             inIdentifierList.Add(outByte);
@@ -945,12 +945,12 @@ namespace PelmeDor.Common.Service.Impl
 
                             if ((outByte & 0b_0100_0000) == 0b_0100_0000)
                             {
-                                inIdentifierJToken["SignalType"] = "1";
+                                inIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
                                 dataType = "INT";
                             }
                             else
                             {
-                                inIdentifierJToken["SignalType"] = "2";
+                                inIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
                                 if (isCON)
                                 {
                                     dataType = "BYTE";
@@ -981,7 +981,7 @@ namespace PelmeDor.Common.Service.Impl
 
 
                             JToken outIdentifierJToken = new JObject();
-                            outIdentifierJToken["IOType"] = "1";
+                            outIdentifierJToken["IOType"] = DPChannelIOTypeEnum.InputTypeStr;
 
                             byte inByte = (byte)(aByte & 0b_1101_1111);
                             inIdentifierList.Add(inByte);
@@ -999,12 +999,12 @@ namespace PelmeDor.Common.Service.Impl
 
                             if ((inByte & 0b_0100_0000) == 0b_0100_0000)
                             {
-                                outIdentifierJToken["SignalType"] = "1";
+                                outIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
                                 dataType2 = "INT";
                             }
                             else
                             {
-                                outIdentifierJToken["SignalType"] = "2";
+                                outIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
                                 if (isCON2)
                                 {
                                     dataType2 = "BYTE";
@@ -1050,11 +1050,11 @@ namespace PelmeDor.Common.Service.Impl
                             // added, and later gets an "_UNKNOWN" pack.
                             if ((aByte & 0b_0001_0000) == 0b_0001_0000)
                             {
-                                inOutType = "1";
+                                inOutType = DPChannelIOTypeEnum.InputTypeStr;
                             }
                             else if ((aByte & 0b_0010_0000) == 0b_0010_0000)
                             {
-                                inOutType = "2";
+                                inOutType = DPChannelIOTypeEnum.OutputTypeStr;
                             }
                             else
                             {
@@ -1076,12 +1076,12 @@ namespace PelmeDor.Common.Service.Impl
 
                             if ((aByte & 0b_0100_0000) == 0b_0100_0000)
                             {
-                                subIdentifierJToken["SignalType"] = "1";
+                                subIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
                                 dataType = "INT";
                             }
                             else
                             {
-                                subIdentifierJToken["SignalType"] = "2";
+                                subIdentifierJToken["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
                                 if (isCON)
                                 {
                                     dataType = "BYTE";
@@ -1109,14 +1109,14 @@ namespace PelmeDor.Common.Service.Impl
                             var subIdentifierJArray = new JArray();
                             subIdentifierJArray.Add(subIdentifierJToken);
 
-                            if (inOutType == "2")
+                            if (inOutType == DPChannelIOTypeEnum.OutputTypeStr)
                             {
-                                identifierJToken["IOType"] = "2";
+                                identifierJToken["IOType"] = DPChannelIOTypeEnum.OutputTypeStr;
                                 identifierJToken["OutputIdentifierList"] = subIdentifierJArray;
                             }
-                            else if (inOutType == "1")
+                            else if (inOutType == DPChannelIOTypeEnum.InputTypeStr)
                             {
-                                identifierJToken["IOType"] = "1";
+                                identifierJToken["IOType"] = DPChannelIOTypeEnum.InputTypeStr;
                                 identifierJToken["InputIdentifierList"] = subIdentifierJArray;
                             }
                             else
@@ -1202,7 +1202,7 @@ namespace PelmeDor.Common.Service.Impl
 
                     String moduleTypeName = null;
 
-                    if (inOutType == "2")
+                    if (inOutType == DPChannelIOTypeEnum.OutputTypeStr)
                     {
                         moduleTypeName = deviceType + "_OUT";
 
@@ -1213,7 +1213,7 @@ namespace PelmeDor.Common.Service.Impl
 
                         outputIdentifierJArray = identifierJToken["OutputIdentifierList"] as JArray;
                     }
-                    else if (inOutType == "1")
+                    else if (inOutType == DPChannelIOTypeEnum.InputTypeStr)
                     {
                         moduleTypeName = deviceType + "_IN";
                         // Likewise, the number of input packs must not exceed the number of
@@ -1223,7 +1223,7 @@ namespace PelmeDor.Common.Service.Impl
 
                         inputIdentifierJArray = identifierJToken["InputIdentifierList"] as JArray;
                     }
-                    else if (inOutType == "3")
+                    else if (inOutType == DPChannelIOTypeEnum.InputAndOutputTypeStr)
                     {
                         // A combined pack consumes one output address and one input address, and
                         // gets one module list for each direction.
@@ -1307,11 +1307,11 @@ namespace PelmeDor.Common.Service.Impl
                 int channelCount = identifierJToken.Value<int>("ChannelCount");
 
                 String moduleTypeName = null;
-                if (inOutType == "2")
+                if (inOutType == DPChannelIOTypeEnum.OutputTypeStr)
                 {
                     moduleTypeName = deviceType + "_OUT";
                 }
-                else if (inOutType == "1")
+                else if (inOutType == DPChannelIOTypeEnum.InputTypeStr)
                 {
                     moduleTypeName = deviceType + "_IN";
                 }
@@ -1327,7 +1327,7 @@ namespace PelmeDor.Common.Service.Impl
                 // SignalType "1" is analog and "2" is discrete, while IOType "1" is input and "2"
                 // is output. Exactly one of the four counts receives the channel count, and any
                 // other combination leaves Category null and all counts at 0.
-                if (signalType == "1" && inOutType == "1")
+                if (signalType == DPChannelSignalTypeEnum.AnalogSignalStr && inOutType == DPChannelIOTypeEnum.InputTypeStr)
                 {
                     // AI Analog input 模拟输入
                     category = "AI";
@@ -1336,7 +1336,7 @@ namespace PelmeDor.Common.Service.Impl
 
                     outputAddress = 0;
                 }
-                else if (signalType == "1" && inOutType == "2")
+                else if (signalType == DPChannelSignalTypeEnum.AnalogSignalStr && inOutType == DPChannelIOTypeEnum.OutputTypeStr)
                 {
                     // AO Analog output 模拟输出
                     category = "AO";
@@ -1345,7 +1345,7 @@ namespace PelmeDor.Common.Service.Impl
 
                     inputAddress = 0;
                 }
-                else if (signalType == "2" && inOutType == "1")
+                else if (signalType == DPChannelSignalTypeEnum.DigitalSignalStr && inOutType == DPChannelIOTypeEnum.InputTypeStr)
                 {
                     // DI Discrete input 数字输入
                     category = "DI";
@@ -1354,7 +1354,7 @@ namespace PelmeDor.Common.Service.Impl
 
                     outputAddress = 0;
                 }
-                else if (signalType == "2" && inOutType == "2")
+                else if (signalType == DPChannelSignalTypeEnum.DigitalSignalStr && inOutType == DPChannelIOTypeEnum.OutputTypeStr)
                 {
                     // DO Discrete output 数字输出
                     category = "DO";
@@ -1430,11 +1430,11 @@ namespace PelmeDor.Common.Service.Impl
 
                 int builvalue = 0;
 
-                if (ioType == "2")
+                if (ioType == DPChannelIOTypeEnum.OutputTypeStr)
                 {
                     builvalue = outAddress;
                 }
-                else if (ioType == "1")
+                else if (ioType == DPChannelIOTypeEnum.InputTypeStr)
                 {
                     builvalue = inAddress;
                 }

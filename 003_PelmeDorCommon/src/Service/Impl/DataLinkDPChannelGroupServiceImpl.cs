@@ -130,13 +130,13 @@ namespace PelmeDor.Common.Service.Impl
             // "G__3".
             string storageArea = "M3";
             string parentMBlockId = null;
-            if (ioType == "1")//输入
+            if (ioType == DPChannelIOTypeEnum.InputTypeStr)//输入
             {
                 ioText = "IN";
                 storageArea = "I";
                 parentMBlockId = parentIMBlockId;
             }
-            else if (ioType == "2")//输出
+            else if (ioType == DPChannelIOTypeEnum.OutputTypeStr)//输出
             {
                 ioText = "OUT";
                 storageArea = "Q";
@@ -404,11 +404,11 @@ namespace PelmeDor.Common.Service.Impl
             string ioText = null;
             // Same IO text and naming rules as AddGroup; both must stay in step, or refreshed
             // names will differ from names set at creation.
-            if (ioType == "1")//输入
+            if (ioType == DPChannelIOTypeEnum.InputTypeStr)//输入
             {
                 ioText = "IN";
             }
-            else if (ioType == "2")//输出
+            else if (ioType == DPChannelIOTypeEnum.OutputTypeStr)//输出
             {
                 ioText = "OUT";
             }

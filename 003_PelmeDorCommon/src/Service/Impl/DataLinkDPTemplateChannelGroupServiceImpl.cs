@@ -74,11 +74,11 @@ namespace PelmeDor.Common.Service.Impl
 
             // Any IOType other than "1" or "2" leaves ioTypeStr null, so the variable name gets an
             // empty segment, for example "G__3".
-            if (ioType == "1")
+            if (ioType == DPChannelIOTypeEnum.InputTypeStr)
             {
                 ioTypeStr = "IN";
             }
-            else if(ioType == "2")
+            else if(ioType == DPChannelIOTypeEnum.OutputTypeStr)
             {
                 ioTypeStr = "OUT";
             }

@@ -293,19 +293,19 @@ namespace PelmeDor.Common.Service.Impl
                     // Input and output addresses are used up in identifier order. IOType "3" uses
                     // one of each, so the address lists must hold one entry per module of each
                     // direction.
-                    if (ioType == "2")
+                    if (ioType == DPChannelIOTypeEnum.OutputTypeStr)
                     {
                         outputAddress = outputAddressList[outputFlag];
                         outputFlag++;
                         outputIdentifierJArray = identifierJToken["OutputIdentifierList"] as JArray;
                     }
-                    else if (ioType == "1")
+                    else if (ioType == DPChannelIOTypeEnum.InputTypeStr)
                     {
                         inputAddress = inputAddressList[inputFlag];
                         inputFlag++;
                         inputIdentifierJArray = identifierJToken["InputIdentifierList"] as JArray;
                     }
-                    else if (ioType == "3")
+                    else if (ioType == DPChannelIOTypeEnum.InputAndOutputTypeStr)
                     {
                         outputAddress = outputAddressList[outputFlag];
                         outputFlag++;
@@ -379,7 +379,7 @@ namespace PelmeDor.Common.Service.Impl
                 int diCount = 0;
                 int aoCount = 0;
                 int aiCount = 0;
-                if (signalType == "1" && ioType == "1")
+                if (signalType == DPChannelSignalTypeEnum.AnalogSignalStr && ioType == DPChannelIOTypeEnum.InputTypeStr)
                 {
                     category = "AI";
                     aiCount = channelCount;
@@ -387,19 +387,19 @@ namespace PelmeDor.Common.Service.Impl
                     // consumers see only the address for its own direction.
                     outputAddress = 0;
                 }
-                else if (signalType == "1" && ioType == "2")
+                else if (signalType == DPChannelSignalTypeEnum.AnalogSignalStr && ioType == DPChannelIOTypeEnum.OutputTypeStr)
                 {
                     category = "AO";
                     aoCount = channelCount;
                     inputAddress = 0;
                 }
-                else if (signalType == "2" && ioType == "1")
+                else if (signalType == DPChannelSignalTypeEnum.DigitalSignalStr && ioType == DPChannelIOTypeEnum.InputTypeStr)
                 {
                     category = "DI";
                     diCount = channelCount;
                     outputAddress = 0;
                 }
-                else if (signalType == "2" && ioType == "2")
+                else if (signalType == DPChannelSignalTypeEnum.DigitalSignalStr && ioType == DPChannelIOTypeEnum.OutputTypeStr)
                 {
                     category = "DO";
                     doCount = channelCount;
@@ -538,11 +538,11 @@ namespace PelmeDor.Common.Service.Impl
                 int address = 0;
                 // IOType "3" or any other value falls back to address 0, so its channels start at
                 // bit 0.
-                if (ioType == "2")
+                if (ioType == DPChannelIOTypeEnum.OutputTypeStr)
                 {
                     address = outputAddress;
                 }
-                else if (ioType == "1")
+                else if (ioType == DPChannelIOTypeEnum.InputTypeStr)
                 {
                     address = inputAddress;
                 }
