@@ -487,13 +487,13 @@ namespace PelmeDor.Common.Service.Impl
                 byte[] result = new byte[length];
 
                 int i = 0;
-                int a = startIndex;
-                int b = startIndex + length;
-                while (a < source.Length && a < b && i < length)
+                int sourceIndex = startIndex;
+                int endIndex = startIndex + length;
+                while (sourceIndex < source.Length && sourceIndex < endIndex && i < length)
                 {
-                    result[i] = source[a];
+                    result[i] = source[sourceIndex];
                     i++;
-                    a++;
+                    sourceIndex++;
                 }
 
                 return result;
@@ -845,8 +845,8 @@ namespace PelmeDor.Common.Service.Impl
 
                         // 输入
 
-                        JToken jToken2 = new JObject();
-                        jToken2["IOType"] = DPChannelIOTypeEnum.InputTypeStr;
+                        JToken inOutIdentifierJToken2 = new JObject();
+                        inOutIdentifierJToken2["IOType"] = DPChannelIOTypeEnum.InputTypeStr;
 
                         // 下一个字节
                         i = i + 1;
@@ -862,18 +862,18 @@ namespace PelmeDor.Common.Service.Impl
                         {
                             isCON2 = true;
 
-                            jToken2["IsCON"] = isCON2;
+                            inOutIdentifierJToken2["IsCON"] = isCON2;
                         }
                         String dataType2 = null;
 
                         if ((nextByte2 & 0b_0100_0000) == 0b_0100_0000)
                         {
-                            jToken2["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
+                            inOutIdentifierJToken2["SignalType"] = DPChannelSignalTypeEnum.AnalogSignalStr;
                             dataType2 = "INT";
                         }
                         else
                         {
-                            jToken2["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
+                            inOutIdentifierJToken2["SignalType"] = DPChannelSignalTypeEnum.DigitalSignalStr;
                             if (isCON2)
                             {
                                 dataType2 = "BYTE";
@@ -883,7 +883,7 @@ namespace PelmeDor.Common.Service.Impl
                                 dataType2 = "BOOL";
                             }
                         }
-                        jToken2["DataType"] = dataType2;
+                        inOutIdentifierJToken2["DataType"] = dataType2;
 
                         int channelCount2 = nextByte2 & 0b_0011_1111;
                         channelCount2++;
@@ -891,13 +891,13 @@ namespace PelmeDor.Common.Service.Impl
                         {
                             channelCount2 = channelCount2 * 8;
                         }
-                        jToken2["ChannelCount"] = channelCount2;
+                        inOutIdentifierJToken2["ChannelCount"] = channelCount2;
 
-                        JArray jArray3 = JArray.FromObject(identifierList2);
-                        jToken2["ModuleTypeList"] = jArray3;
+                        JArray identifierJArray2 = JArray.FromObject(identifierList2);
+                        inOutIdentifierJToken2["ModuleTypeList"] = identifierJArray2;
 
                         var inOutIdentifierJArray2 = new JArray();
-                        inOutIdentifierJArray2.Add(jToken2);
+                        inOutIdentifierJArray2.Add(inOutIdentifierJToken2);
                         identifierJToken["InputIdentifierList"] = inOutIdentifierJArray2;
 
                         JArray jArray33 = JArray.FromObject(identifierList);
