@@ -900,8 +900,7 @@ namespace PelmeDor.Common.Service.Impl
                         inOutIdentifierJArray2.Add(inOutIdentifierJToken2);
                         identifierJToken["InputIdentifierList"] = inOutIdentifierJArray2;
 
-                        JArray jArray33 = JArray.FromObject(identifierList);
-                        identifierJToken["ModuleTypeList"] = jArray33;
+                        identifierJToken["ModuleTypeList"] = JArray.FromObject(identifierList);
 
                         identifierJArray.Add(identifierJToken);
                     }
