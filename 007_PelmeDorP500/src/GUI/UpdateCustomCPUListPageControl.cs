@@ -359,8 +359,7 @@ namespace PelmeDor.P500.GUI
                 // list unchanged.
                 if (selectedIndex > 0)
                 {
-                    Object obj = leftIOLB.Items[selectedIndex];
-                    String module = obj as String;
+                    String module = leftIOLB.Items[selectedIndex] as String;
                     if (module != null && module.Length > 0)
                     {
                         String selectedModule = module;
@@ -397,8 +396,7 @@ namespace PelmeDor.P500.GUI
                 // Skips when nothing is selected (-1) or the item is already last.
                 if (selectedIndex >= 0 && selectedIndex < leftIOLB.Items.Count - 1)
                 {
-                    Object obj = leftIOLB.Items[selectedIndex];
-                    String module = obj as String;
+                    String module = leftIOLB.Items[selectedIndex] as String;
                     if (module != null && module.Length > 0)
                     {
                         String selectedModule = module;
@@ -442,8 +440,7 @@ namespace PelmeDor.P500.GUI
                     {
                         if (!selectedIndices.Contains(i))
                         {
-                            Object obj = leftIOLB.Items[i];
-                            String module = obj as String;
+                            String module = leftIOLB.Items[i] as String;
                             if (module != null && module.Length > 0)
                             {
                                 String addedModule = module;

@@ -334,8 +334,7 @@ namespace PelmeDor.P500.GUI
                 // Index 0 cannot move up, and -1 (no selection) is skipped.
                 if (selectedIndex > 0)
                 {
-                    object item = leftIOLB.Items[selectedIndex];
-                    string moduleName = item as string;
+                    string moduleName = leftIOLB.Items[selectedIndex] as string;
                     if (moduleName != null && moduleName.Length > 0)
                     {
                         string m = moduleName;
