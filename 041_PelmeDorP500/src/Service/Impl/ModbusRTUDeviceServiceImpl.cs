@@ -130,9 +130,7 @@ namespace PelmeDor.P500.Service.Impl
         /// <returns>ModbusRTU设备数量</returns>
         public int GetDeviceCount(string param)
         {
-            int count = 0;
-            count = DeviceDbContext.CountByWhere("parent_id = '" + EscapeSqlValue(param) + "'");
-            return count;
+            return DeviceDbContext.CountByWhere("parent_id = '" + EscapeSqlValue(param) + "'");
         }
 
         /// <summary>
