@@ -189,8 +189,7 @@ namespace PelmeDor
                                             // The factory type needs a public parameterless
                                             // constructor and must implement ITRFactory; otherwise
                                             // it is logged and skipped.
-                                            object obj = Activator.CreateInstance(TRType);
-                                            TRFactory = obj as ITRFactory;
+                                            TRFactory = Activator.CreateInstance(TRType) as ITRFactory;
                                         }
                                         catch (Exception ex)
                                         {
