@@ -517,8 +517,7 @@ namespace PelmeDor.P700.GUI
                     builder.Append("(");
                     builder.Append(address);
                     builder.Append(")");
-                    String text = builder.ToString();
-                    deviceItem.Text = text;
+                    deviceItem.Text = builder.ToString();
                     deviceItem.Click += NetworkDeviceButton_Click;
                     DeviceHubButton.DropDownItems.Add(deviceItem);
                 }
