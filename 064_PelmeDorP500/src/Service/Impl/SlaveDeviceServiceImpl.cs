@@ -52,12 +52,9 @@ namespace PelmeDor.P500.Service.Impl
 
         public JToken GetDevice(string param)
         {
-            JToken tk = null;
             var entity = DeviceDbContext.SelectByPrimaryKey(param);
             // Throws when no device has this id, since entity is then null.
-            tk = JObject.FromObject(entity);
-
-            return tk;
+            return JObject.FromObject(entity);
         }
     }
 }
