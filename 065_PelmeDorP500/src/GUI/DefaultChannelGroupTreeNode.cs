@@ -45,8 +45,7 @@ namespace PelmeDor.P500.GUI {
                 StringBuilder newText = new StringBuilder(moduleType);
                 newText.Append("_");
                 newText.Append(orderNumber);
-                string text = newText.ToString();
-                this.Text = text;
+                this.Text = newText.ToString();
             }
         }
 
