@@ -62,8 +62,7 @@ namespace PelmeDor.P700.Remoter.Impl
             TorvoLin.Common.TATK.ITTUIWorker uiw = new TorvoLin.Common.TATK.TTUIWorkerImpl();
             uiw.OnCreateUI = () =>
             {
-                var ui = new CPURemoteTaskPage();
-                return ui;
+                return new CPURemoteTaskPage();
             };
             task.AddObject(uiw);
             TorvoLin.Common.TATK.ITTCheckWorker cteck = new TorvoLin.Common.TATK.TTCheckWorkerImpl();

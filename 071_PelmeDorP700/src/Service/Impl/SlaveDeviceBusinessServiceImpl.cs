@@ -214,8 +214,7 @@ namespace PelmeDor.P700.Service.Impl
         {
             log.Debug("获取从站设备...");
             // Read only, so no transaction is opened.
-            JToken result = SlaveService.GetDevice(param);
-            return result;
+            return SlaveService.GetDevice(param);
         }
 
     }
