@@ -3,6 +3,7 @@ using Mimevan.Tools.CSS.Local;
 using Mimevan.Tools.UI.Local;
 using Newtonsoft.Json.Linq;
 using NLog;
+using PelmeDor.Common;
 using System;
 using System.Windows.Forms;
 using TorvoLin;
@@ -69,7 +70,7 @@ namespace PelmeDor.P500.GUI
                 string DeviceType = args.Value<string>("DeviceType");
                 // The device count from the last FlushDeviceList keeps a full group's add item
                 // disabled.
-                AddDeviceButton.Enabled = !string.IsNullOrEmpty(Brand) && !string.IsNullOrEmpty(DeviceType) && lastDeviceCount < 32;
+                AddDeviceButton.Enabled = !string.IsNullOrEmpty(Brand) && !string.IsNullOrEmpty(DeviceType) && lastDeviceCount < PLCConstantClass.MAX_DEVICE;
             }
         }
 
@@ -182,7 +183,7 @@ namespace PelmeDor.P500.GUI
                         lastDeviceCount = count1;
                         // A group allows at most 32 controllers: with 31 devices adding is still
                         // allowed, and at 32 or more it is blocked.
-                        if (count1 >= 32)
+                        if (count1 >= PLCConstantClass.MAX_DEVICE)
                         {
                             AddDeviceButton.Enabled = false;
                         }
