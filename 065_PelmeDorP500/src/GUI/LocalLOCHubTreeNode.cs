@@ -117,7 +117,7 @@ namespace PelmeDor.P500.GUI
 
                     // At five or more controllers the Add item is disabled. The dropdown was
                     // already cleared above, so it stays empty.
-                    if (Nodes.Count >= 5)
+                    if (Nodes.Count >= ChannelConstantClass.MAX_LOC)
                     {
                         AddLOCButton.Enabled = false;
                         return;
