@@ -179,11 +179,11 @@ namespace PelmeDor.P500.GUI
                                 Nodes.Add(p500MitsubishiPLCDeviceTreeNode);
                             }
                         }
-                        var count1 = deviceJArray.Count;
-                        lastDeviceCount = count1;
+                        var deviceCount = deviceJArray.Count;
+                        lastDeviceCount = deviceCount;
                         // A group allows at most 32 controllers: with 31 devices adding is still
                         // allowed, and at 32 or more it is blocked.
-                        if (count1 >= PLCConstantClass.MAX_DEVICE)
+                        if (deviceCount >= PLCConstantClass.MAX_DEVICE)
                         {
                             AddDeviceButton.Enabled = false;
                         }
