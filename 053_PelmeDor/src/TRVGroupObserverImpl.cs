@@ -412,19 +412,19 @@ namespace PelmeDor
         {
             ISyritiaVariableGroupObserver iovg = null;
 
-            ITP res1 = ProjectManager.Project;
-            JToken res2 = new JObject()
+            ITP project = ProjectManager.Project;
+            JToken trParam = new JObject()
             {
                 ["Configuration"] = configuration,
                 ["Resource"] = resource
             };
-            ITRAgent res3 = res1.GetTR(res2);
-            if (res3 != null)
+            ITRAgent agent = project.GetTR(trParam);
+            if (agent != null)
             {
-                ITCD res4 = res3.GetDevice();
-                if (res4 != null)
+                ITCD device = agent.GetDevice();
+                if (device != null)
                 {
-                    iovg = res4.VariableGroupObserver;
+                    iovg = device.VariableGroupObserver;
                 }
             }
 

@@ -401,8 +401,8 @@ namespace PelmeDor
                     Configurations configurations = hardware.Configurations;
                     if (configurations != null)
                     {
-                        int n1 = configurations.Count;
-                        if (n1 > 0)
+                        int configurationCount = configurations.Count;
+                        if (configurationCount > 0)
                         {
                             // COM collections here are one-based, so Item(1) is the first entry.
                             // The Count checks above keep the call from running on an empty
@@ -412,8 +412,8 @@ namespace PelmeDor
                             Resources resources = configuration.Resources;
                             if (resources != null)
                             {
-                                int n2 = resources.Count;
-                                if (n2 > 0)
+                                int resourceCount = resources.Count;
+                                if (resourceCount > 0)
                                 {
                                     SYRITIALib.Resource resource = resources.Item(1);
 
