@@ -73,10 +73,10 @@ namespace PelmeDor.P700.Remoter.Impl
 
             // Only one scan runs at a time: the previous scan task is shut down before the lists
             // are reset.
-            ITTInstance tInstance0 = this.Task as ITTInstance;
-            if(tInstance0 != null)
+            ITTInstance previousTask = this.Task as ITTInstance;
+            if(previousTask != null)
             {
-                tInstance0.Shutdown();
+                previousTask.Shutdown();
             }
 
             // The lists are cleared under lockObj because the getters and the receive callback
