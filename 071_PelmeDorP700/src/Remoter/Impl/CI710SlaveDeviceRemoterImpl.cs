@@ -399,14 +399,14 @@ namespace PelmeDor.P700.Remoter.Impl
                                 }
                                 var DeviceNode = xml_doc.DocumentElement;
 
-                                Newtonsoft.Json.Linq.JToken Component = null;
+                                Newtonsoft.Json.Linq.JToken device = null;
                                 try
                                 {
-                                    var EmbeddedElement = DeviceXmlReader.ToView(DeviceNode);
-                                    if (EmbeddedElement == null)
+                                    var deviceView = DeviceXmlReader.ToView(DeviceNode);
+                                    if (deviceView == null)
                                         break;
 
-                                    Component = DeviceAdapter.GetDevice(EmbeddedElement);
+                                    device = DeviceAdapter.GetDevice(deviceView);
                                 }
                                 catch (Exception ex)
                                 {
@@ -414,14 +414,14 @@ namespace PelmeDor.P700.Remoter.Impl
                                     Instance.UpdateStatus("Error");
                                     return;
                                 }
-                                if (Component == null)
+                                if (device == null)
                                     break;
 
                                 // The IP address is taken from the sender of the reply, not from
                                 // the device XML.
-                                Component["IPAddress"] = SrcIPAddress;
+                                device["IPAddress"] = SrcIPAddress;
 
-                                var PositionName = Component.Value<string>("PositionName");
+                                var PositionName = device.Value<string>("PositionName");
                                 // JudgeLocation gets the GUI as owner, so it may show a message
                                 // itself; on false the device is not saved.
                                 var b_Result = DeviceRemoterUtils.JudgeLocation(RestParentId, PositionName, GUI);
@@ -436,7 +436,7 @@ namespace PelmeDor.P700.Remoter.Impl
                                 SqlSession.BeginTransaction();
                                 try
                                 {
-                                    DeviceService.AddDevice(Model, Component);
+                                    DeviceService.AddDevice(Model, device);
 
                                     SqlSession.Commit();
                                 }

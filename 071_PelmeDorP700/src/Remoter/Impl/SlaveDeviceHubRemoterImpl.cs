@@ -891,14 +891,14 @@ namespace PelmeDor.P700.Remoter.Impl
                                         // check
                                         if (deviceJToken != null)
                                         {
-                                            // get event
-                                            JToken event2 = DeviceAdapter.GetDevice(deviceJToken);
+                                            // get device
+                                            JToken device = DeviceAdapter.GetDevice(deviceJToken);
 
                                             // check
-                                            if (event2 != null)
+                                            if (device != null)
                                             {
                                                 // add
-                                                deviceArray.Add(event2);
+                                                deviceArray.Add(device);
                                             }
                                         }
                                     }
