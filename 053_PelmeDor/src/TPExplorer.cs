@@ -68,11 +68,11 @@ namespace PelmeDor
 
                 // A selection passed in through Tag wins over the current one. With no Tag, the
                 // first item of each list is used.
-                JToken l = this.Tag as JToken;
-                if (l != null)
+                JToken selection = this.Tag as JToken;
+                if (selection != null)
                 {
-                    selectedConfiguration = l.Value<String>("Configuration");
-                    selectedResource = l.Value<String>("Resource");
+                    selectedConfiguration = selection.Value<String>("Configuration");
+                    selectedResource = selection.Value<String>("Resource");
                 }
 
                 //3 以agent为基础添加configuration

@@ -84,10 +84,10 @@ namespace PelmeDor
 
             // Tag carries the pair to preselect; RenderUI reads it once and then clears it, so it
             // must be set before each render that should keep the new resource in view.
-            JToken l = new JObject();
-            l["Configuration"] = Configuration;
-            l["Resource"] = Resource;
-            TPExplorer.Tag = l;
+            JToken selection = new JObject();
+            selection["Configuration"] = Configuration;
+            selection["Resource"] = Resource;
+            TPExplorer.Tag = selection;
             TPExplorer.RenderUI();
 
             log.Debug("添加完成");
