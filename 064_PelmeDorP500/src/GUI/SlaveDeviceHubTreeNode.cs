@@ -131,7 +131,7 @@ namespace PelmeDor.P500.GUI
                         string DeviceType = device.Value<string>("DeviceType");
                         // Only "3" and "6" are recognised; any other value is logged and skipped
                         // rather than failing the whole list.
-                        if (DeviceType == "3")
+                        if (DeviceType == SlaveDeviceTypeEnum.CI510)
                         {
                             /// 创建CI510从站节点
                             CI510SlaveDeviceTreeNode ci510SlaveDeviceTreeNode = AppSession.GetAppBean("CI510SlaveDeviceTreeNode").GetValue<CI510SlaveDeviceTreeNode>();
@@ -144,7 +144,7 @@ namespace PelmeDor.P500.GUI
                             // 添加到设备列表
                             Nodes.Add(ci510SlaveDeviceTreeNode);
                         }
-                        else if (DeviceType == "6")
+                        else if (DeviceType == SlaveDeviceTypeEnum.ModBus)
                         {
                             /// 创建ModBus从站节点
                             ModBusSlaveDeviceTreeNode modBusSlaveDeviceTreeNode = AppSession.GetAppBean("ModBusSlaveDeviceTreeNode").GetValue<ModBusSlaveDeviceTreeNode>();
@@ -413,7 +413,7 @@ namespace PelmeDor.P500.GUI
                         string DeviceType = slaveJToken.Value<string>("DeviceType");
                         // Uses the same type codes as RenderUI; a template of another type opens
                         // no form but still triggers the refresh below.
-                        if (DeviceType == "3")
+                        if (DeviceType == SlaveDeviceTypeEnum.CI510)
                         {
                             // 再创建修改的界面
                             AddCI510SlaveDevicePageForm AddCI510SlaveDevicePageForm = AppSession.GetAppBean("AddCI510SlaveDevicePageForm").GetValue<AddCI510SlaveDevicePageForm>();
@@ -424,7 +424,7 @@ namespace PelmeDor.P500.GUI
                             // closes.
                             AddCI510SlaveDevicePageForm.ShowDialog(GUIStack.RootGUI);
                         }
-                        else if (DeviceType == "6")
+                        else if (DeviceType == SlaveDeviceTypeEnum.ModBus)
                         {
                             // 再创建修改的界面
                             AddModBusSlaveDevicePageForm AddModBusSlaveDevicePageForm = AppSession.GetAppBean("AddModBusSlaveDevicePageForm").GetValue<AddModBusSlaveDevicePageForm>();

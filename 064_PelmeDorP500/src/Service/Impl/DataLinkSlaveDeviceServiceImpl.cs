@@ -59,11 +59,11 @@ namespace PelmeDor.P500.Service.Impl
             // 获取父ID
             string parentId = param.Value<string>("ParentId");
             string deviceType = slaveJToken.Value<string>("DeviceType");
-            if (deviceType == "3")
+            if (deviceType == SlaveDeviceTypeEnum.CI510)
             {
                 deviceId = CI510Service.AddDevice(param, slaveJToken);
             }
-            else if (deviceType == "6")
+            else if (deviceType == SlaveDeviceTypeEnum.ModBus)
             {
                 deviceId = ModBusService.AddDevice(param, slaveJToken);
             }
@@ -89,12 +89,12 @@ namespace PelmeDor.P500.Service.Impl
             foreach (JToken slaveJToken in slaveJArray)
             {
                 string deviceType = slaveJToken.Value<string>("DeviceType");
-                if (deviceType == "3")
+                if (deviceType == SlaveDeviceTypeEnum.CI510)
                 {
                     //P500S从站设备
                     CI510Service.AddDevice(param, slaveJToken);
                 }
-                else if(deviceType == "6")
+                else if(deviceType == SlaveDeviceTypeEnum.ModBus)
                 {
                     //ModBus从站设备
                     ModBusService.AddDevice(param, slaveJToken);
@@ -132,12 +132,12 @@ namespace PelmeDor.P500.Service.Impl
             // If the server returns something other than a JToken, slaveJToken is null and this
             // line throws.
             string deviceType = slaveJToken.Value<string>("DeviceType");
-            if (deviceType == "3")
+            if (deviceType == SlaveDeviceTypeEnum.CI510)
             {
                 //P500S从站设备
                 CI510Service.DeleteDevice(slaveJToken);
             }
-            else if (deviceType == "6")
+            else if (deviceType == SlaveDeviceTypeEnum.ModBus)
             {
                 //ModBus从站设备
                 ModBusService.DeleteDevice(slaveJToken);
@@ -189,12 +189,12 @@ namespace PelmeDor.P500.Service.Impl
                 foreach (JToken jToken in deviceJArray)
                 {
                     string deviceType = jToken.Value<string>("DeviceType");
-                    if (deviceType == "3")
+                    if (deviceType == SlaveDeviceTypeEnum.CI510)
                     {
                         //P500S从站设备
                         CI510Service.DeleteDevice(jToken);
                     }
-                    else if (deviceType == "6")
+                    else if (deviceType == SlaveDeviceTypeEnum.ModBus)
                     {
                         //ModBus从站设备
                         ModBusService.DeleteDevice(jToken);

@@ -127,11 +127,11 @@ namespace PelmeDor.P500.Service.Impl
             try
             {
                 //调用具体从站设备模块添加从站设备 
-                if (deviceType == "3")
+                if (deviceType == SlaveDeviceTypeEnum.CI510)
                 {
                     id = CI510Service.AddDevice(addDeviceParam, param);
                 }
-                else if (deviceType == "6")
+                else if (deviceType == SlaveDeviceTypeEnum.ModBus)
                 {
                     id = ModBusService.AddDevice(addDeviceParam, param);
                 }
@@ -176,11 +176,11 @@ namespace PelmeDor.P500.Service.Impl
             {
                 //调用具体从站设备模块修改从站设备 
                 string deviceType = param.Value<string>("DeviceType");
-                if (deviceType == "3")
+                if (deviceType == SlaveDeviceTypeEnum.CI510)
                 {
                     CI510Service.UpdateDevice(param);
                 }
-                else if (deviceType == "6")
+                else if (deviceType == SlaveDeviceTypeEnum.ModBus)
                 {
                     ModBusService.UpdateDevice(param);
                 }

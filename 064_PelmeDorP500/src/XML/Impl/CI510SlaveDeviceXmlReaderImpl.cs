@@ -40,7 +40,7 @@ namespace PelmeDor.P500.XML.Impl
             JToken Device = new JObject();
 
             //CI510从站设备类型
-            string DeviceType = "3";
+            string DeviceType = SlaveDeviceTypeEnum.CI510;
             XmlAttribute typeAttribute = param.Attributes["type"];
             if (typeAttribute != null)
             {

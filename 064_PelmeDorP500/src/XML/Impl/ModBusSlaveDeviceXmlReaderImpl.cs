@@ -36,7 +36,7 @@ namespace PelmeDor.P500.XML.Impl
             /**
              设备属性:设备类型
              */
-            string type = "6";
+            string type = SlaveDeviceTypeEnum.ModBus;
             XmlAttribute typeAttri = param.Attributes["type"];
             if (typeAttri != null)
             {

@@ -57,11 +57,11 @@ namespace PelmeDor.P500.XML.Impl
 
             // Only types "3" and "6" are read; any other type yields null and is dropped by the
             // list overload.
-            if (type == "3")//CI510
+            if (type == SlaveDeviceTypeEnum.CI510)//CI510
             {
                 JSlaveDevice = CI510XmlReader.ToView(deviceNode);
             }
-            else if (type == "6")//MBS
+            else if (type == SlaveDeviceTypeEnum.ModBus)//MBS
             {
                 JSlaveDevice = ModBusXmlReader.ToView(deviceNode);
             }

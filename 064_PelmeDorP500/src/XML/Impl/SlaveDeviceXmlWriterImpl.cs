@@ -57,11 +57,11 @@ namespace PelmeDor.P500.XML.Impl
             
 
             // Types other than "3" and "6" produce no node and are skipped by the list overload.
-            if (type == "3")//CI510从站设备
+            if (type == SlaveDeviceTypeEnum.CI510)//CI510从站设备
             {
                 deviceNode = CI510XmlWriter.ToNode(doc,parentNode,deviceJToken);
             }
-            else if (type == "6")//MODBUS从站设备
+            else if (type == SlaveDeviceTypeEnum.ModBus)//MODBUS从站设备
             {
                 deviceNode = ModBusXmlWriter.ToNode(doc, parentNode, deviceJToken);
             }
