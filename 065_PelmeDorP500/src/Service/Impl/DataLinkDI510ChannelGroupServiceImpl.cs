@@ -122,7 +122,7 @@ namespace PelmeDor.P500.Service.Impl {
                 addDIChannelParam["GGroupName"] = groupName;  // 全局通道分组名称
                 addDIChannelParam["StorageArea"] = "I";  // 存储区(I打头-输入)
                 addDIChannelParam["SignalType"] = "1";  // 信号类型(1-DI)
-                addDIChannelParam["IOType"] = "1";
+                addDIChannelParam["IOType"] = ChannelIOTypeEnum.Input;
                 this.ChannelService.AddChannelList(addDIChannelParam, (JArray)channelList);
             }
             log.Debug("添加完成");

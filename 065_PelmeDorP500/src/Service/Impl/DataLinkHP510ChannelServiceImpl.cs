@@ -87,7 +87,7 @@ namespace PelmeDor.P500.Service.Impl
                 QAddChannelListParam["GGroupName"] = GGroupName;
                 QAddChannelListParam["StorageArea"] = "Q";
                 QAddChannelListParam["SignalType"] = SignalType;
-                QAddChannelListParam["IOType"] = "2";
+                QAddChannelListParam["IOType"] = ChannelIOTypeEnum.Output;
                 ChannelService.AddChannelList(QAddChannelListParam, QChannelJArray);
             }
             if (IChannelJArray.Count > 0)
@@ -101,7 +101,7 @@ namespace PelmeDor.P500.Service.Impl
                 IAddChannelListParam["GGroupName"] = GGroupName;
                 IAddChannelListParam["StorageArea"] = "I";
                 IAddChannelListParam["SignalType"] = SignalType;
-                IAddChannelListParam["IOType"] = "1";
+                IAddChannelListParam["IOType"] = ChannelIOTypeEnum.Input;
                 ChannelService.AddChannelList(IAddChannelListParam, IChannelJArray);
             }
         _end:
