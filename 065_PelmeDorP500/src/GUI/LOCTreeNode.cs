@@ -63,7 +63,7 @@ namespace PelmeDor.P500.GUI
                             string moduleType = moduleObject.Value<string>("ModuleType");
                             // ModuleType "0" gets the DI510 node. Any other value, including a
                             // missing one (null), gets the default group node.
-                            if (moduleType == "0")
+                            if (moduleType == ChannelGroupModuleTypeEnum.DI510)
                             {
                                 // Each group node is created through the session and receives its
                                 // own group JSON before RenderUI, because the child reads its data

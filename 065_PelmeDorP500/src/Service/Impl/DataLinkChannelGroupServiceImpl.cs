@@ -54,7 +54,7 @@ namespace PelmeDor.P500.Service.Impl
             string category = groupJToken.Value<string>("Category");
             // ModuleType is checked before Category, so a group with ModuleType "0" and Category
             // "HP" is handled as DI510.
-            if (moduleType == "0")
+            if (moduleType == ChannelGroupModuleTypeEnum.DI510)
             {
                 groupId = DI510GroupService.AddGroup(addGroupParam, groupJToken);
             }
@@ -119,7 +119,7 @@ namespace PelmeDor.P500.Service.Impl
             // handler that added it.
             string moduleType = param.Value<string>("ModuleType");
             string category = param.Value<string>("Category");
-            if (moduleType == "0")
+            if (moduleType == ChannelGroupModuleTypeEnum.DI510)
             {
                 DI510GroupService.DeleteGroup(param);
             }
