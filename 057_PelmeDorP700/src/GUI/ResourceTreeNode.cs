@@ -205,7 +205,7 @@ namespace PelmeDor.P700.GUI
 
             // UserRole is an injected field, so in the constructor it still holds its default of 0
             // unless injection happens earlier, which makes this test true.
-            if (UserRole < 4)
+            if (UserRole < UserRoleEnum.Official)
             {
                 HardwareVersionSelectButton = new ToolStripMenuItem();
                 HardwareVersionSelectButton.Text = Text5;
