@@ -294,7 +294,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 }
 
                 // 设备 IP 地址
-                if (UserRole < 2)
+                if (UserRole < UserRoleEnum.Tester)
                 {
                     // The CPU's configured address is only a candidate when UserRole is below 2.
                     // Higher roles rely on port and TRSM addresses alone.
