@@ -51,7 +51,7 @@ namespace PelmeDor.P700.Remoter.Impl
                 {
                     // ===== 从数据库中查询可能的IP地址 =====
 
-                    if (UserRole < 2)
+                    if (UserRole < TorvoLin.UserRoleEnum.Tester)
                     {
                         // 用户角色为工作人员以下的，使用控制器设备IP地址
                         string deviceIpAddress = deviceJToken.Value<string>("IPAddress");
