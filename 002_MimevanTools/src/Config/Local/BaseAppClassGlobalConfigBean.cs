@@ -51,8 +51,7 @@ namespace Mimevan.Tools.Config.Local
             {
                 // A direct cast, so a bean of an unrelated type throws InvalidCastException rather
                 // than returning default(T).
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
@@ -76,8 +75,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValue();
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
@@ -101,8 +99,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValue();
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }

@@ -68,8 +68,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValue();
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
@@ -119,8 +118,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValueFromCache();
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
@@ -176,8 +174,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValueFromScope(param);
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }

@@ -46,8 +46,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValue();
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
@@ -71,8 +70,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValueFromCache();
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
@@ -98,8 +96,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValueFromScope(param);
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }

@@ -45,8 +45,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValue();
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
@@ -70,8 +69,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValueFromCache();
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
@@ -97,8 +95,7 @@ namespace Mimevan.Tools.Config.Local
             object value = GetValueFromScope(param);
             if (value != null)
             {
-                T value_2 = (T)value;
-                return value_2;
+                return (T)value;
             }
             return default(T);
         }
