@@ -22,8 +22,7 @@ namespace TorvoLin.Common.TATK
             // A new Random each call is seeded from the clock, so calls made close together can
             // return the same id; values are non-negative, below int.MaxValue.
             var random = new Random();
-            var result = random.Next().ToString();
-            return result;
+            return random.Next().ToString();
         }
 
         /// <summary>
@@ -37,8 +36,7 @@ namespace TorvoLin.Common.TATK
             // Unix milliseconds (UTC), rounded half away from zero; for dates after 2001 this is
             // 13 digits, e.g. 1700000000000.
             long unixTime = (long)Math.Round((currentTime - time1970).TotalMilliseconds, MidpointRounding.AwayFromZero);
-            string result = unixTime.ToString();
-            return result;
+            return unixTime.ToString();
         }
 
         /// <summary>
@@ -55,8 +53,7 @@ namespace TorvoLin.Common.TATK
             var dataString = (char)firstData;
             if (dataString == '{')
             {
-                var obj = Encoding.UTF8.GetString(data);
-                json = obj;
+                json = Encoding.UTF8.GetString(data);
                 return true;
             }
             else
@@ -87,8 +84,7 @@ namespace TorvoLin.Common.TATK
                     // input leaves the rest of the buffer zero-filled.
                     Marshal.Copy(new byte[datsize], 0, allocPtr, datsize);
                     Marshal.Copy(data, 0, allocPtr, Math.Min(data.Length, datsize));
-                    var obj = Marshal.PtrToStructure(allocPtr, type);
-                    result = obj;
+                    result = Marshal.PtrToStructure(allocPtr, type);
                     resultBool = true;
                 }
                 finally
