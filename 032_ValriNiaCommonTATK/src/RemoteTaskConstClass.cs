@@ -53,8 +53,7 @@ namespace ValriNia.Common.TATK
             DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             DateTime nowTime = DateTime.UtcNow;
             long timestap = (long)Math.Round((nowTime - startTime).TotalMilliseconds, MidpointRounding.AwayFromZero);
-            string result = timestap.ToString();
-            return result;
+            return timestap.ToString();
         }
 
         /// <summary>
@@ -71,8 +70,7 @@ namespace ValriNia.Common.TATK
             char c = (char)b;
             if (c == '{')
             {
-                string result = Encoding.UTF8.GetString(data);
-                json = result;
+                json = Encoding.UTF8.GetString(data);
                 return true;
             }
             else
@@ -103,8 +101,7 @@ namespace ValriNia.Common.TATK
                     // unmanaged block is left zero-filled.
                     Marshal.Copy(new byte[objSize], 0, pStruct, objSize);
                     Marshal.Copy(data, 0, pStruct, Math.Min(data.Length, objSize));
-                    object temp = Marshal.PtrToStructure(pStruct, type);
-                    result = temp;
+                    result = Marshal.PtrToStructure(pStruct, type);
                     isSuccess = true;
                 }
                 finally
