@@ -24,9 +24,7 @@ namespace ValriNia.Protocol.TUDP2019 {
                 string jsonDataString = null;
                 // The JSON text is taken out of the reply bytes by the shared helper. A false
                 // result makes this return null.
-                bool flag = RemoteTaskConstClass.TryGetJson(param, out jsonDataString);
-
-                if (flag) {
+                if (RemoteTaskConstClass.TryGetJson(param, out jsonDataString)) {
                     if(jsonDataString != null && jsonDataString.Length > 0) {
                         log.Debug($"[DeviceData: {jsonDataString}]");
 
