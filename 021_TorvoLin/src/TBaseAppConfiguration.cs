@@ -60,7 +60,7 @@ namespace TorvoLin {
             get {
                 // Zero means unset, so a role of 0 can never be kept: it always reads back as 4.
                 if (this.__UserRole == 0) {
-                    this.__UserRole = 4;
+                    this.__UserRole = UserRoleEnum.Official;
                 }
                 return this.__UserRole;
             }
