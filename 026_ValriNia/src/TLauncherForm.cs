@@ -42,7 +42,7 @@ namespace ValriNia
             ITAppConfiguration configuration = app.GetService<ITAppConfiguration>("AppConfiguration");
             
             // 配置用户角色
-            configuration.UserRole = 4;
+            configuration.UserRole = UserRoleEnum.Official;
 
             // 配置当前是否是管理元
             WindowsIdentity currentUser = WindowsIdentity.GetCurrent();
