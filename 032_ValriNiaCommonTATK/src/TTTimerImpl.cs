@@ -200,7 +200,7 @@ namespace ValriNia.Common.TATK
                             //判断任务是否已经退出
                             int curStatus = mainWorker.Status;
                             bool isOK = true;
-                            if (curStatus == 3)
+                            if (curStatus == TaskStatusEnum.Stop)
                             {
                                 //任务退出了，不需要再做检查
                                 isOK = false;
