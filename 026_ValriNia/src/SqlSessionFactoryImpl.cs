@@ -582,8 +582,8 @@ namespace ValriNia
 
             JToken? dbInstallToken = installToken!["DB"];
             {
-                bool isNullOrEmptyBackUpToken=dbInstallToken==null;
-                if (isNullOrEmptyBackUpToken)
+                bool isNullOrEmptyDBInstallToken=dbInstallToken==null;
+                if (isNullOrEmptyDBInstallToken)
                 {
                     goto EndLabel;
                 }
@@ -1225,8 +1225,8 @@ namespace ValriNia
 
             JToken? dbInstallToken = installToken!["DB"];
             {
-                bool isNullOrEmptyInstallToken = dbInstallToken == null;
-                if (isNullOrEmptyInstallToken)
+                bool isNullOrEmptyDBInstallToken = dbInstallToken == null;
+                if (isNullOrEmptyDBInstallToken)
                 {
                     goto EndLabel;
                 }
