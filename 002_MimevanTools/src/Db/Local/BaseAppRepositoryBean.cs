@@ -160,7 +160,6 @@ namespace Mimevan.Tools.Db.Local
             object result = GetValueFromScope(param);
             if (result != null)
             {
-                T ret = (T)result;
                 return (T)result;
             }
             return default(T);

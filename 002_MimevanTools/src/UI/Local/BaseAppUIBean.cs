@@ -90,7 +90,6 @@ namespace Mimevan.Tools.UI.Local
             object result = GetValueFromScope(param);
             if (result != null)
             {
-                T ret = (T)result;
                 return (T)result;
             }
             return default(T);
