@@ -113,8 +113,7 @@ namespace Mimevan.Tools.App.Local
             {
                 // A direct cast, so a stored object of another type throws InvalidCastException
                 // instead of yielding default(T).
-                T returnResult = (T)result;
-                return returnResult;
+                return (T)result;
             }
             else
             {
@@ -179,8 +178,7 @@ namespace Mimevan.Tools.App.Local
             object result = GetValueFromCache();
             if (result != null)
             {
-                T returnResult = (T)result;
-                return returnResult;
+                return (T)result;
             }
             else
             {
@@ -249,8 +247,7 @@ namespace Mimevan.Tools.App.Local
             object result = GetValueFromScope(param);
             if (result != null)
             {
-                T returnResult = (T)result;
-                return returnResult;
+                return (T)result;
             }
             else
             {

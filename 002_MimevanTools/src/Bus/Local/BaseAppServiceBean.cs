@@ -96,8 +96,7 @@ namespace Mimevan.Tools.Bus.Local
             // InvalidCastException on the cast.
             if (o != null)
             {
-                T result = (T)o;
-                return result;
+                return (T)o;
             }
             return default(T);
         }
@@ -146,8 +145,7 @@ namespace Mimevan.Tools.Bus.Local
             object o = GetValueFromCache();
             if (o != null)
             {
-                T result = (T)o;
-                return result;
+                return (T)o;
             }
             return default(T);
         }
@@ -200,8 +198,7 @@ namespace Mimevan.Tools.Bus.Local
             object o = GetValueFromScope(param);
             if (o != null)
             {
-                T result = (T)o;
-                return result;
+                return (T)o;
             }
             return default(T);
         }

@@ -57,8 +57,7 @@ namespace Mimevan.Tools.CSS.Local
             var value = this.GetValue();
             if (value != null)
             {
-                T bean = (T)value;
-                return bean;
+                return (T)value;
             }
             else
             {
@@ -112,8 +111,7 @@ namespace Mimevan.Tools.CSS.Local
             var value = this.GetValueFromCache();
             if (value != null)
             {
-                T bean = (T)value;
-                return bean;
+                return (T)value;
             }
             else
             {
@@ -174,8 +172,7 @@ namespace Mimevan.Tools.CSS.Local
             var value = this.GetValueFromScope(param);
             if (value != null)
             {
-                T bean = (T)value;
-                return bean;
+                return (T)value;
             }
             else
             {

@@ -46,8 +46,7 @@ namespace Mimevan.Tools.CSS.Local {
             if (tmpData != null) {
                 // A non-null value of the wrong type throws InvalidCastException; no conversion is
                 // attempted.
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }
@@ -71,8 +70,7 @@ namespace Mimevan.Tools.CSS.Local {
         public T GetValueFromCache<T>() {
             Object tmpData = GetValueFromCache();
             if (tmpData != null) {
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }
@@ -96,8 +94,7 @@ namespace Mimevan.Tools.CSS.Local {
         public T GetValueFromScope<T>(string param) {
             Object tmpData = GetValueFromScope(param);
             if (tmpData != null) {
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }

@@ -44,8 +44,7 @@ namespace Mimevan.Tools.CSS.Local {
             // A null value maps to default(T), while a value of a different type throws
             // InvalidCastException on the cast.
             if (tmpData != null) {
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }
@@ -69,8 +68,7 @@ namespace Mimevan.Tools.CSS.Local {
         public T GetValueFromCache<T>() {
             Object tmpData = GetValueFromCache();
             if (tmpData != null) {
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }
@@ -96,8 +94,7 @@ namespace Mimevan.Tools.CSS.Local {
         public T GetValueFromScope<T>(string param) {
             Object tmpData = GetValueFromScope(param);
             if (tmpData != null) {
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }

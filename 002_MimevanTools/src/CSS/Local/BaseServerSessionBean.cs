@@ -54,8 +54,7 @@ namespace Mimevan.Tools.CSS.Local {
         public T GetValue<T>() {
             Object tmpData = GetValue();
             if (tmpData != null) {
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }
@@ -90,8 +89,7 @@ namespace Mimevan.Tools.CSS.Local {
         public T GetValueFromCache<T>() {
             Object tmpData = GetValueFromCache();
             if (tmpData != null) {
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }
@@ -132,8 +130,7 @@ namespace Mimevan.Tools.CSS.Local {
         public T GetValueFromScope<T>(string param) {
             Object tmpData = GetValueFromScope(param);
             if (tmpData != null) {
-                T tmpRes = (T) tmpData;
-                return tmpRes;
+                return (T) tmpData;
             } else {
                 return default(T);
             }
@@ -200,8 +197,7 @@ namespace Mimevan.Tools.CSS.Local {
         /// </summary>
         /// <returns>Session 对象</returns>
         private object Create() {
-            BaseServerSession tmpSession = new BaseServerSession(__AppParent);
-            return tmpSession;
+            return new BaseServerSession(__AppParent);
         }
 
         /// <summary>
@@ -209,8 +205,7 @@ namespace Mimevan.Tools.CSS.Local {
         /// </summary>
         /// <returns>Session 对象</returns>
         private object CreateFromCache() {
-            BaseServerCacheSession tmpSession = new BaseServerCacheSession(__AppParent);
-            return tmpSession;
+            return new BaseServerCacheSession(__AppParent);
         }
 
         /// <summary>
@@ -219,8 +214,7 @@ namespace Mimevan.Tools.CSS.Local {
         /// <param name="scopeId">范围ID</param>
         /// <returns>Session 对象</returns>
         private object CreateFromScope(string scopeId) {
-            BaseServerScopeSession tmpSession = new BaseServerScopeSession(__AppParent, scopeId);
-            return tmpSession;
+            return new BaseServerScopeSession(__AppParent, scopeId);
         }
 
     }

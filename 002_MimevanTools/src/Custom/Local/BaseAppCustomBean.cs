@@ -33,8 +33,7 @@ namespace Mimevan.Tools.Custom.Local
             {
                 // The cast throws InvalidCastException if the stored object is not a T; a null
                 // value returns default(T) instead.
-                T bean = (T)BeanObject;
-                return bean;
+                return (T)BeanObject;
             }
             else
             {
@@ -63,8 +62,7 @@ namespace Mimevan.Tools.Custom.Local
             object obj = GetValue();
             if (obj != null)
             {
-                T bean = (T)obj;
-                return bean;
+                return (T)obj;
             }
             else
             {
@@ -94,8 +92,7 @@ namespace Mimevan.Tools.Custom.Local
             object obj = GetValue();
             if (obj != null)
             {
-                T bean = (T)obj;
-                return bean;
+                return (T)obj;
             }
             else
             {

@@ -76,8 +76,7 @@ namespace Mimevan.Tools.Db.Local
             object result = GetValue();
             if (result != null)
             {
-                T ret = (T)result;
-                return ret;
+                return (T)result;
             }
             return default(T);
         }
@@ -114,8 +113,7 @@ namespace Mimevan.Tools.Db.Local
             object result = GetValueFromCache();
             if (result != null)
             {
-                T ret = (T)result;
-                return ret;
+                return (T)result;
             }
             return default(T);
         }

@@ -49,8 +49,7 @@ namespace Mimevan.Tools.UI.Local
             if (bean != null)
             {
                 // A direct cast, so asking for an incompatible T throws InvalidCastException.
-                T returnObj = (T)bean;
-                return returnObj;
+                return (T)bean;
             }
             return default;
         }
@@ -65,8 +64,7 @@ namespace Mimevan.Tools.UI.Local
             Object bean = GetValue();
             if (bean != null)
             {
-                T returnObj = (T)bean;
-                return returnObj;
+                return (T)bean;
             }
             return default;
         }
@@ -85,8 +83,7 @@ namespace Mimevan.Tools.UI.Local
             Object bean = GetValue();
             if (bean != null)
             {
-                T returnObj = (T)bean;
-                return returnObj;
+                return (T)bean;
             }
             return default;
         }

@@ -79,8 +79,7 @@ namespace Mimevan.Tools.UI.Local
             object result = GetValue();
             if (result != null)
             {
-                T ret = (T)result;
-                return ret;
+                return (T)result;
             }
             return default(T);
         }
@@ -121,8 +120,7 @@ namespace Mimevan.Tools.UI.Local
             object result = GetValueFromCache();
             if (result != null)
             {
-                T ret = (T)result;
-                return ret;
+                return (T)result;
             }
             return default(T);
         }

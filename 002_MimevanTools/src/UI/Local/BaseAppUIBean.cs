@@ -50,8 +50,7 @@ namespace Mimevan.Tools.UI.Local
             object result = GetValue();
             if (result != null)
             {
-                T ret = (T)result;
-                return ret;
+                return (T)result;
             }
             return default(T);
         }
@@ -70,8 +69,7 @@ namespace Mimevan.Tools.UI.Local
             object result = GetValueFromCache();
             if (result != null)
             {
-                T ret = (T)result;
-                return ret;
+                return (T)result;
             }
             return default(T);
         }
