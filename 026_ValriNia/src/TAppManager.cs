@@ -40,8 +40,7 @@ namespace ValriNia
             // different sessions rather than one shared instance.
             IApplication app = __AppFactory.GenerateApplication();
             IAppSession AppSession = app.AppSession;
-            ITApp result = AppSession.GetAppBean("TApp").GetValue<ITApp>();
-            return result;
+            return AppSession.GetAppBean("TApp").GetValue<ITApp>();
         }
     }
 }
