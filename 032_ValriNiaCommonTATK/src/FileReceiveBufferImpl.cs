@@ -262,8 +262,7 @@ namespace ValriNia.Common.TATK
             {
                 // The whole received byte stream is decoded as UTF-8 in one go, so multi-byte
                 // characters split across frame boundaries still decode correctly.
-                string result = Encoding.UTF8.GetString(param, 0, param.Length);
-                return result;
+                return Encoding.UTF8.GetString(param, 0, param.Length);
             }
             return null;
         }
