@@ -265,21 +265,21 @@ namespace TorvoLin.Common.TATK
             // Each channel is drawn from a narrow light range, the upper bound exclusive: red 204
             // to 247, green 215 to 249, blue 240 to 249. The outer colour adds 5, so its top is
             // 254 and stays inside the 255 limit.
-            int max_a = 248;
-            int max_b = 204;
-            int max_c = 250;
-            int max_d = 215;
-            int max_e = 250;
-            int max_f = 240;
+            int max_R = 248;
+            int min_R = 204;
+            int max_G = 250;
+            int min_G = 215;
+            int max_B = 250;
+            int min_B = 240;
 
             // Seeded from the current millisecond, so forms made within the same millisecond get
             // the same colours.
             Random rd = new Random(DateTime.Now.Millisecond);
-            int color_R = rd.Next(max_b, max_a);
+            int color_R = rd.Next(min_R, max_R);
             int color_R1 = color_R + 5;
-            int color_G = rd.Next(max_d, max_c);
+            int color_G = rd.Next(min_G, max_G);
             int color_G1 = color_G + 5;
-            int color_B = rd.Next(max_f, max_e);
+            int color_B = rd.Next(min_B, max_B);
             int color_B1 = color_B + 5;
 
             InnerBackColor = Color.FromArgb(color_R, color_G, color_B);
