@@ -122,7 +122,7 @@ namespace ValriNia.P700.Remoter.Impl
                     }
 
                     //任务结束
-                    mainWorker.Status = 3;
+                    mainWorker.Status = TaskStatusEnum.Stop;
                 }
             }
             else
@@ -139,7 +139,7 @@ namespace ValriNia.P700.Remoter.Impl
                 }
 
                 //任务结束
-                mainWorker.Status = 3;
+                mainWorker.Status = TaskStatusEnum.Stop;
             }
 
             #endregion
@@ -184,7 +184,7 @@ namespace ValriNia.P700.Remoter.Impl
                 if (taskMainWorker != null)
                 {
                     //任务结束
-                    taskMainWorker.Status = 3;
+                    taskMainWorker.Status = TaskStatusEnum.Stop;
                 }
                 return;
             }
@@ -499,7 +499,7 @@ namespace ValriNia.P700.Remoter.Impl
                             {
                                 page.OnProgress(1);
                                 //任务结束
-                                mainWorker.Status = 3;
+                                mainWorker.Status = TaskStatusEnum.Stop;
                             }
                         }
                         else
@@ -507,7 +507,7 @@ namespace ValriNia.P700.Remoter.Impl
                             log.Warn("文件传输异常，文件位置无法对应：[" + fileSeek + "," + dataBuffer.Frame.FileSeek + "]");
                             page.OnError();
                             //任务结束
-                            mainWorker.Status = 3;
+                            mainWorker.Status = TaskStatusEnum.Stop;
                             return;
                         }
                     }
@@ -516,7 +516,7 @@ namespace ValriNia.P700.Remoter.Impl
                         log.Error("文件传输错误，错误码：" + code);
                         page.OnError();
                         //任务结束
-                        mainWorker.Status = 3;
+                        mainWorker.Status = TaskStatusEnum.Stop;
                         return;
                     }
 
