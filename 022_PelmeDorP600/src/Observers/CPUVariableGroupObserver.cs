@@ -64,9 +64,9 @@ namespace PelmeDor.P600.Observers
                 // one a duplicate, so the insert is refused with an error box.
                 if (groupJToken != null)
                 {
-                    string text = LanguageHelper.Translate("${P600.Observer.CPU.Variable.Group.NameRepeat}");
-                    string text2 = LanguageHelper.Translate("${P600.MessageType.Error}");
-                    MessageBox.Show(GUIStack.Peek(), text, text2, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    string message = LanguageHelper.Translate("${P600.Observer.CPU.Variable.Group.NameRepeat}");
+                    string caption = LanguageHelper.Translate("${P600.MessageType.Error}");
+                    MessageBox.Show(GUIStack.Peek(), message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Cancel = true;
                 }
             }
@@ -110,9 +110,9 @@ namespace PelmeDor.P600.Observers
                 // deleted from the CPU view.
                 if (groupJToken != null)
                 {
-                    string text = LanguageHelper.Translate("${P600.Observer.CPU.Variable.Group.DeleteError}");
-                    string text2 = LanguageHelper.Translate("${P600.MessageType.Error}");
-                    MessageBox.Show(GUIStack.Peek(), text, text2, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    string message = LanguageHelper.Translate("${P600.Observer.CPU.Variable.Group.DeleteError}");
+                    string caption = LanguageHelper.Translate("${P600.MessageType.Error}");
+                    MessageBox.Show(GUIStack.Peek(), message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Cancel = true;
                 }
             }
@@ -202,9 +202,9 @@ namespace PelmeDor.P600.Observers
                     // If the check request fails, repeat stays false and the rename is allowed.
                     if (repeat)
                     {
-                        string text = LanguageHelper.Translate("${P600.Observer.CPU.Variable.Group.NameRepeat}");
-                        string text2 = LanguageHelper.Translate("${P600.MessageType.Warning}");
-                        MessageBox.Show(GUIStack.Peek(), text, text2, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        string message = LanguageHelper.Translate("${P600.Observer.CPU.Variable.Group.NameRepeat}");
+                        string caption = LanguageHelper.Translate("${P600.MessageType.Warning}");
+                        MessageBox.Show(GUIStack.Peek(), message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         Cancel = true;
                     }
                 }

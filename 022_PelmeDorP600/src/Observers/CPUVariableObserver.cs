@@ -59,9 +59,9 @@ namespace PelmeDor.P600.Observers
                 // Any variable of the same name in the global variable manager blocks the insert.
                 if (variableJToken != null)
                 {
-                    string text = LanguageHelper.Translate("${P600.Observer.CPU.Variable.NameRepeat}");
-                    string text2 = LanguageHelper.Translate("${P600.MessageType.Error}");
-                    MessageBox.Show(GUIStack.Peek(), text, text2, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    string message = LanguageHelper.Translate("${P600.Observer.CPU.Variable.NameRepeat}");
+                    string caption = LanguageHelper.Translate("${P600.MessageType.Error}");
+                    MessageBox.Show(GUIStack.Peek(), message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Cancel = true;
                 }
             }
@@ -104,9 +104,9 @@ namespace PelmeDor.P600.Observers
             // request leaves it null and allows the delete.
             if (variableJToken != null)
             {
-                string text = LanguageHelper.Translate("${P600.Observer.CPU.Variable.DeleteError}");
-                string text2 = LanguageHelper.Translate("${P600.MessageType.Error}");
-                MessageBox.Show(GUIStack.Peek(), text, text2, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                string message = LanguageHelper.Translate("${P600.Observer.CPU.Variable.DeleteError}");
+                string caption = LanguageHelper.Translate("${P600.MessageType.Error}");
+                MessageBox.Show(GUIStack.Peek(), message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Cancel = true;
             }
         }
@@ -215,9 +215,9 @@ namespace PelmeDor.P600.Observers
             // A managed variable may not be moved out of its group at all.
             if (variableJToken != null)
             {
-                string text = LanguageHelper.Translate("${P600.Observer.CPU.Variable.MoveError}");
-                string text2 = LanguageHelper.Translate("${P600.MessageType.Error}");
-                MessageBox.Show(GUIStack.Peek(), text, text2, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                string message = LanguageHelper.Translate("${P600.Observer.CPU.Variable.MoveError}");
+                string caption = LanguageHelper.Translate("${P600.MessageType.Error}");
+                MessageBox.Show(GUIStack.Peek(), message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Cancel = true;
             }
             else
@@ -240,9 +240,9 @@ namespace PelmeDor.P600.Observers
                 if (groupJToken != null)
                 {
                     string message = LanguageHelper.Translate("${P600.Observer.CPU.Variable.MoveIntoError}");
-                    string text = LanguageHelper.Translate("${P600.MessageType.Error}");
+                    string caption = LanguageHelper.Translate("${P600.MessageType.Error}");
                     // Unlike the other dialogs this one has no owner window from GUIStack.
-                    MessageBox.Show(message, text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     Cancel = true;
                 }
             }
