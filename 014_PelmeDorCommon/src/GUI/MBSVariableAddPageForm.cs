@@ -114,10 +114,10 @@ namespace PelmeDor.Common.GUI
                     int limitVariableCount = 1000 - variableCount;
                     if (limitVariableCount < 1)
                     {
-                        string text = this.LanguageHelper.Translate("${MBS.MessageType.Error}");
-                        string text2 = this.LanguageHelper.Translate("${MBS.GUI.Variable.CountError}");
-                        string text3 = string.Format(text2, 1000);
-                        MessageBox.Show(this, text3, text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        string caption = this.LanguageHelper.Translate("${MBS.MessageType.Error}");
+                        string messageFormat = this.LanguageHelper.Translate("${MBS.GUI.Variable.CountError}");
+                        string message = string.Format(messageFormat, 1000);
+                        MessageBox.Show(this, message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         break;
                     }
 
