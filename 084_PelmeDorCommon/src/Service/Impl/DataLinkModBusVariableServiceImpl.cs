@@ -38,21 +38,21 @@ namespace PelmeDor.Common.Service.Impl
             var description = variableJToken.Value<string>("Description");
             log.Debug("调用数据库模块添加MODBUS变量");
             JToken jToken = new JObject();
-            jToken["ParentId"] = (JToken)parentId;
-            jToken["Name"] = (JToken)name;
-            jToken["GlobalVariableName"] = (JToken)globalVariableName;
-            jToken["DataType"] = (JToken)dataType;
-            jToken["IOType"] = (JToken)ioType;
-            jToken["OPC"] = (JToken)opc;
-            jToken["ModBusStorageArea"] = (JToken)modbusStorageArea;
+            jToken["ParentId"] = parentId;
+            jToken["Name"] = name;
+            jToken["GlobalVariableName"] = globalVariableName;
+            jToken["DataType"] = dataType;
+            jToken["IOType"] = ioType;
+            jToken["OPC"] = opc;
+            jToken["ModBusStorageArea"] = modbusStorageArea;
             JToken param1 = jToken;
             // StorageArea is only sent when the storage area feature is on. In all other cases the
             // field is left out of the request.
             if (this.UseStorageArea)
-                param1["StorageArea"] = (JToken)storageArea;
-            param1["AddrOffset"] = (JToken)addrOffset;
-            param1["OrderNumber"] = (JToken)orderNumber;
-            param1["Description"] = (JToken)description;
+                param1["StorageArea"] = storageArea;
+            param1["AddrOffset"] = addrOffset;
+            param1["OrderNumber"] = orderNumber;
+            param1["Description"] = description;
             // Every bus request appears to complete before the next line runs, because later steps
             // read values set in earlier callbacks. A failure is rethrown with a message, and
             // earlier steps are not rolled back.
@@ -67,8 +67,8 @@ namespace PelmeDor.Common.Service.Impl
             {
                 log.Debug("获取MODBUS存储区域");
                 JToken param2 = new JObject();
-                param2["ParentId"] = (JToken)parentId;
-                param2["Name"] = (JToken)modbusStorageArea;
+                param2["ParentId"] = parentId;
+                param2["Name"] = modbusStorageArea;
                 this.ServerClient.CreateRequest("/ModBusStorageArea/GetAreaByName", param2)
                     .Success(areaObject =>
                     {
@@ -82,8 +82,8 @@ namespace PelmeDor.Common.Service.Impl
             JToken param3 = new JObject();
             // The relation needs the variable id from AddVariable, so it must run after that call.
             // It uses either the supplied area id or the one found by name.
-            param3["AreaId"] = (JToken)modbusStorageAreaId;
-            param3["VariableId"] = (JToken)variableId;
+            param3["AreaId"] = modbusStorageAreaId;
+            param3["VariableId"] = variableId;
             this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/AddRelation", param3).Success(_ =>
                 {
                     log.Debug("成功添加MODBUS存储区域和变量的关系");
@@ -120,16 +120,16 @@ namespace PelmeDor.Common.Service.Impl
             }).Request();
             var parentId = variableJToken.Value<string>("ParentId");
             log.Debug("调用数据库模块修改MODBUS变量");
-            variableJToken["Name"] = (JToken)name;
-            variableJToken["GlobalVariableName"] = (JToken)globalVariableName;
-            variableJToken["DataType"] = (JToken)dataType;
-            variableJToken["IOType"] = (JToken)ioType;
-            variableJToken["OPC"] = (JToken)opc;
-            variableJToken["ModBusStorageArea"] = (JToken)modbusStorageArea;
+            variableJToken["Name"] = name;
+            variableJToken["GlobalVariableName"] = globalVariableName;
+            variableJToken["DataType"] = dataType;
+            variableJToken["IOType"] = ioType;
+            variableJToken["OPC"] = opc;
+            variableJToken["ModBusStorageArea"] = modbusStorageArea;
             if (this.UseStorageArea)
-                variableJToken["StorageArea"] = (JToken) storageArea;
-            variableJToken["AddrOffset"] = (JToken)addrOffset;
-            variableJToken["Description"] = (JToken)description;
+                variableJToken["StorageArea"] = storageArea;
+            variableJToken["AddrOffset"] = addrOffset;
+            variableJToken["Description"] = description;
             this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", variableJToken).Success(_ =>
             {
                 log.Debug("数据库模块成功修改MODBUS变量");
@@ -139,8 +139,8 @@ namespace PelmeDor.Common.Service.Impl
             // name just written.
             string areaId = null;
             JToken param1 = new JObject();
-            param1["ParentId"] = (JToken)parentId;
-            param1["Name"] = (JToken)modbusStorageArea;
+            param1["ParentId"] = parentId;
+            param1["Name"] = modbusStorageArea;
             this.ServerClient.CreateRequest("/ModBusStorageArea/GetAreaByName", param1).Success(areaObject =>
                 {
                     log.Debug("成功获取MODBUS存储区域");
@@ -150,8 +150,8 @@ namespace PelmeDor.Common.Service.Impl
                 .Error(ex => { throw new Exception("无法获取MODBUS存储区域", ex); }).Request();
             log.Debug("添加MODBUS存储区域和变量的关系");
             JToken param2 = new JObject();
-            param2["AreaId"] = (JToken)areaId;
-            param2["VariableId"] = (JToken)variableId;
+            param2["AreaId"] = areaId;
+            param2["VariableId"] = variableId;
             // Any existing relation of this variable is removed before the new one is added.
             this.ServerClient.CreateRequest("/ModBusStorageAreaRelation/DeleteRelationByVariableId", variableId).Success(
                     _ =>
@@ -323,12 +323,12 @@ namespace PelmeDor.Common.Service.Impl
             {
                 modbusVariableGroupJToken = new JObject();
                 var jToken = modbusVariableGroupJToken;
-                jToken["ParentId"] = (JToken)modbusStorageAreaId;
+                jToken["ParentId"] = modbusStorageAreaId;
                 // The new group stores the variable's raw AddrOffset, but its EndOffset is the
                 // scaled bit end index. This is the same mixed pair that is read back from
                 // existing groups above.
-                jToken["AddrOffset"] = (JToken)variableAddrOffset;
-                jToken["EndOffset"] = (JToken)variableEndIndex;
+                jToken["AddrOffset"] = variableAddrOffset;
+                jToken["EndOffset"] = variableEndIndex;
                 log.Debug("调用数据库模块添加MODBUS变量分组");
                 this.ServerClient.CreateRequest("/ModBusVariableGroup/AddGroup", modbusVariableGroupJToken).Success(
                         groupIdObject =>
@@ -342,18 +342,18 @@ namespace PelmeDor.Common.Service.Impl
                     }).Request();
                 // The Id is written back so that the returned group can be reused by the caller.
                 // It is set to null if the bus returned something that is not a string.
-                modbusVariableGroupJToken["Id"] = (JToken)groupId;
+                modbusVariableGroupJToken["Id"] = groupId;
                 if (this.UseStorageArea)
                 {
                     log.Debug("添加MODBUS变量分组的内存分组");
                     JToken mBlockGroupJToken = new JObject();
-                    mBlockGroupJToken["ParentId"] = (JToken)modbusStorageAreaMBlockId;
-                    mBlockGroupJToken["DataId"] = (JToken)groupId;
-                    mBlockGroupJToken["StorageArea"] = (JToken)storageArea;
-                    mBlockGroupJToken["Category"] = (JToken)"ModBus";
-                    mBlockGroupJToken["Size"] = (JToken)8UL;
-                    mBlockGroupJToken["MinSize"] = (JToken)8UL;
-                    mBlockGroupJToken["Description"] = (JToken)"MODBUS变量分组";
+                    mBlockGroupJToken["ParentId"] = modbusStorageAreaMBlockId;
+                    mBlockGroupJToken["DataId"] = groupId;
+                    mBlockGroupJToken["StorageArea"] = storageArea;
+                    mBlockGroupJToken["Category"] = "ModBus";
+                    mBlockGroupJToken["Size"] = 8UL;
+                    mBlockGroupJToken["MinSize"] = 8UL;
+                    mBlockGroupJToken["Description"] = "MODBUS变量分组";
                     var param1 = mBlockGroupJToken;
                     this.ServerClient.CreateRequest("/TMMM/AppendGroup", param1).Success(mBlockIdObject =>
                         {
@@ -364,7 +364,7 @@ namespace PelmeDor.Common.Service.Impl
                         {
                             throw new Exception("无法添加MODBUS变量分组的内存分组", ex);
                         }).Request();
-                    modbusVariableGroupJToken["MBlockId"] = (JToken)groupMBlockId;
+                    modbusVariableGroupJToken["MBlockId"] = groupMBlockId;
                     // The new group's bounds are only updated here, inside the storage-area
                     // branch. When the storage area is off, they stay as computed earlier, and the
                     // later relative index is not used.
@@ -390,8 +390,8 @@ namespace PelmeDor.Common.Service.Impl
 
             log.Debug("调用数据模块添加MODBUS变量分组和变量的关系");
             JToken param2 = new JObject();
-            param2["groupId"] = (JToken)groupId;
-            param2["variableId"] = (JToken)variableId;
+            param2["groupId"] = groupId;
+            param2["variableId"] = variableId;
             this.ServerClient.CreateRequest("/ModBusVariableGroupRelation/AddRelation", param2).Success(_ =>
                 {
                     log.Debug("数据模块成功添加MODBUS变量分组和变量的关系");
@@ -413,13 +413,13 @@ namespace PelmeDor.Common.Service.Impl
                 ulong variableStartIndex1 = variableStartIndex - groupStartIndex;
                 string mVariableId = null;
                 JToken param1 = new JObject();
-                param1["ParentId"] = (JToken)groupMBlockId;
-                param1["DataId"] = (JToken)variableId;
-                param1["StorageArea"] = (JToken)storageArea;
-                param1["Category"] = (JToken)"ModBus";
-                param1["StartIndex"] = (JToken)variableStartIndex1;
-                param1["Size"] = (JToken)dataTypeSize;
-                param1["Description"] = (JToken)"MODBUS变量";
+                param1["ParentId"] = groupMBlockId;
+                param1["DataId"] = variableId;
+                param1["StorageArea"] = storageArea;
+                param1["Category"] = "ModBus";
+                param1["StartIndex"] = variableStartIndex1;
+                param1["Size"] = dataTypeSize;
+                param1["Description"] = "MODBUS变量";
                 JToken jToken = param1;
                 this.ServerClient.CreateRequest("/TMMM/InsertVariable", jToken).Success(mVariableIdObject =>
                         {
@@ -453,17 +453,17 @@ namespace PelmeDor.Common.Service.Impl
 
             log.Debug("添加MODBUS变量的全局变量");
             JToken param3 = new JObject();
-            param3["GroupId"] = (JToken)modbusGGroupId;
-            param3["GroupName"] = (JToken)modbusGGroupName;
-            param3["DataId"] = (JToken)variableId;
-            param3["Category"] = (JToken)"ModBus";
-            param3["Name"] = (JToken)gVariableName;
-            param3["DataType"] = (JToken)dataType;
-            param3["StorageArea"] = (JToken)(this.UseStorageArea ? storageArea : "None");
-            param3["AddrOffset"] = (JToken)addrOffset;
-            param3["BitOffset"] = (JToken)bitOffset;
-            param3["OPC"] = (JToken)opc;
-            param3["Description"] = (JToken)description;
+            param3["GroupId"] = modbusGGroupId;
+            param3["GroupName"] = modbusGGroupName;
+            param3["DataId"] = variableId;
+            param3["Category"] = "ModBus";
+            param3["Name"] = gVariableName;
+            param3["DataType"] = dataType;
+            param3["StorageArea"] = this.UseStorageArea ? storageArea : "None";
+            param3["AddrOffset"] = addrOffset;
+            param3["BitOffset"] = bitOffset;
+            param3["OPC"] = opc;
+            param3["Description"] = description;
             this.ServerClient.CreateRequest("/CALVOMEX/AddVariable", param3).Success(_ =>
             {
                 log.Debug("成功添加MODBUS变量的全局变量");
@@ -471,10 +471,10 @@ namespace PelmeDor.Common.Service.Impl
             // The returned group carries the new end so that the caller can pass it back in as
             // groupJToken for the next variable. Its EndOffset is always overwritten, even when
             // the new value is lower.
-            modbusVariableGroupJToken["EndOffset"] = (JToken)variableEndIndex;
+            modbusVariableGroupJToken["EndOffset"] = variableEndIndex;
             log.Debug("调用数据库模块修改MODBUS变量");
-            variableJToken["GlobalVariableName"] = (JToken)gVariableName;
-            variableJToken["Description"] = (JToken)description;
+            variableJToken["GlobalVariableName"] = gVariableName;
+            variableJToken["Description"] = description;
             this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", variableJToken).Success(_ =>
             {
                 log.Debug("数据库模块成功修改MODBUS变量");
@@ -539,8 +539,8 @@ namespace PelmeDor.Common.Service.Impl
             // Modbus record's name are rewritten together so that they stay matched.
             if (gVariableJToken != null)
             {
-                gVariableJToken["Name"] = (JToken)gVariableName;
-                gVariableJToken["Description"] = (JToken)description;
+                gVariableJToken["Name"] = gVariableName;
+                gVariableJToken["Description"] = description;
                 this.ServerClient.CreateRequest("/CALVOMEX/UpdateVariable", gVariableJToken).Success(_ =>
                 {
                     log.Debug("成功修改MODBUS变量的全局变量");
@@ -549,8 +549,8 @@ namespace PelmeDor.Common.Service.Impl
             else
                 log.Warn("无法获取MODBUS变量的全局变量");
             log.Debug("调用数据库模块修改MODBUS变量");
-            variableJToken["GlobalVariableName"] = (JToken)gVariableName;
-            variableJToken["Description"] = (JToken)description;
+            variableJToken["GlobalVariableName"] = gVariableName;
+            variableJToken["Description"] = description;
             this.ServerClient.CreateRequest("/ModBusVariable/UpdateVariable", variableJToken).Success(_ =>
             {
                 log.Debug("数据库模块成功修改MODBUS变量");
@@ -623,8 +623,8 @@ namespace PelmeDor.Common.Service.Impl
                                                 log.Debug("MULTIPROG内部全局表中已存在与新增的Modbus变量同名的变量");
                                                 hasVariable = true;
                                                 JToken jToken3 = new JObject();
-                                                jToken3["OriginalName"] = (JToken)variableName;
-                                                jToken3["SameName"] = (JToken)globalVariableName;
+                                                jToken3["OriginalName"] = variableName;
+                                                jToken3["SameName"] = globalVariableName;
                                                 sameVariableJArray.Add(jToken3);                                                
                                             }
                                         }
@@ -635,7 +635,7 @@ namespace PelmeDor.Common.Service.Impl
                     }
 
                     jToken2 = new JObject();
-                    jToken2["HasVariable"] = (JToken) hasVariable;
+                    jToken2["HasVariable"] = hasVariable;
                     jToken2["SameVariableList"] = sameVariableJArray;
                 }
             }
