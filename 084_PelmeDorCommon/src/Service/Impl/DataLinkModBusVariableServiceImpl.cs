@@ -568,7 +568,7 @@ namespace PelmeDor.Common.Service.Impl
             
             var parentId = param.Value<string>("ParentId");
             var gGroupName = "";
-            JToken jToken2 = null;
+            JToken analyseResult = null;
             // 1. 根据父项Id，查询父项的全局变量分组名称
             log.Debug("获取父项的全局变量分组");
             this.ServerClient.CreateRequest("/CALVOMEX/GetGroupByDataId", parentId).Success(
@@ -581,19 +581,19 @@ namespace PelmeDor.Common.Service.Impl
 
             if (!string.IsNullOrEmpty(gGroupName))
             {
-                string s2 = "";
+                string groupPrefix = "";
                 // Only the part before the first underscore is used as the prefix. For example,
                 // group "ABC_1" gives "ABC".
                 if (gGroupName.Contains('_'))
                 {
-                    s2 = gGroupName.Substring(0, gGroupName.IndexOf('_'));
+                    groupPrefix = gGroupName.Substring(0, gGroupName.IndexOf('_'));
                 }
                 else
                 {
-                    s2 = gGroupName;
+                    groupPrefix = gGroupName;
                 }
 
-                if (!string.IsNullOrEmpty(s2))
+                if (!string.IsNullOrEmpty(groupPrefix))
                 {
                     var sameVariableJArray = new JArray();
                     var variableList = param.Value<JArray>("VariableList");
@@ -605,7 +605,7 @@ namespace PelmeDor.Common.Service.Impl
                         {
                             var variableName = ite.Value<string>("Name");
                             // 拼接的
-                            var globalVariableName = s2 + "_" + variableName;
+                            var globalVariableName = groupPrefix + "_" + variableName;
                             log.Debug("根据变量名称获取MULTIPROG内部全局表中的变量");
                             this.ServerClient.CreateRequest("/Global2/GetVariableByName", globalVariableName).Success(
                                     variableObject =>
@@ -622,10 +622,10 @@ namespace PelmeDor.Common.Service.Impl
                                             {
                                                 log.Debug("MULTIPROG内部全局表中已存在与新增的Modbus变量同名的变量");
                                                 hasVariable = true;
-                                                JToken jToken3 = new JObject();
-                                                jToken3["OriginalName"] = variableName;
-                                                jToken3["SameName"] = globalVariableName;
-                                                sameVariableJArray.Add(jToken3);                                                
+                                                JToken sameVariableJToken = new JObject();
+                                                sameVariableJToken["OriginalName"] = variableName;
+                                                sameVariableJToken["SameName"] = globalVariableName;
+                                                sameVariableJArray.Add(sameVariableJToken);                                                
                                             }
                                         }
                                     })
@@ -634,13 +634,13 @@ namespace PelmeDor.Common.Service.Impl
                         }
                     }
 
-                    jToken2 = new JObject();
-                    jToken2["HasVariable"] = hasVariable;
-                    jToken2["SameVariableList"] = sameVariableJArray;
+                    analyseResult = new JObject();
+                    analyseResult["HasVariable"] = hasVariable;
+                    analyseResult["SameVariableList"] = sameVariableJArray;
                 }
             }
 
-            return jToken2;
+            return analyseResult;
         }
     }
 }
