@@ -44,11 +44,11 @@ namespace PelmeDor.P600.Service.Impl
             string cpuDir = Path.Combine(deviceDir, "CPU");
             if (Directory.Exists(cpuDir))
             {
-                string[] array0 = Directory.GetFiles(cpuDir, "*.xml");
-                if (array0 != null && array0.Length > 0)
+                string[] cpuFiles = Directory.GetFiles(cpuDir, "*.xml");
+                if (cpuFiles != null && cpuFiles.Length > 0)
                 {
                     List<string> cpuList = new List<string>();
-                    foreach (string file in array0)
+                    foreach (string file in cpuFiles)
                     {
                         String fileName = Path.GetFileNameWithoutExtension(file);
                         if (fileName != null && fileName.Length > 0)

@@ -93,13 +93,13 @@ namespace PelmeDor.P600.Service.Impl
             String rootDir = AppDomain.CurrentDomain.BaseDirectory;
             String projectDir = Path.Combine(rootDir, "Hardware");
             String deviceDir = Path.Combine(projectDir, "P600");
-            String[] array0 = Directory.GetDirectories(deviceDir);
-            if ( array0 != null && array0.Length > 0)
+            String[] versionDirs = Directory.GetDirectories(deviceDir);
+            if ( versionDirs != null && versionDirs.Length > 0)
             {
                 VersionList = new List<String>();
-                for (int i = 0; i < array0.Length; i++)
+                for (int i = 0; i < versionDirs.Length; i++)
                 {
-                    String path = array0[i];
+                    String path = versionDirs[i];
                     DirectoryInfo info = new DirectoryInfo(path);
                     String name = info.Name;
                     if (name != null && name.Length > 0)
@@ -115,11 +115,11 @@ namespace PelmeDor.P600.Service.Impl
                     {
                         String v1 = version1.Replace("V", "");
                         String v2 = version2.Replace("V", "");
-                        int v11 = int.Parse(v1);
-                        int v21 = int.Parse(v2);
+                        int number1 = int.Parse(v1);
+                        int number2 = int.Parse(v2);
                         // The subtraction is safe for small version numbers but could overflow for
                         // values near int limits.
-                        result = v11 - v21;
+                        result = number1 - number2;
                     }
                     catch (Exception ex)
                     {
