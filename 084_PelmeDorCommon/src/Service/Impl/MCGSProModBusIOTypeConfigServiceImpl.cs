@@ -93,21 +93,21 @@ namespace PelmeDor.Common.Service.Impl
         private void InitIOTypeList()
         {
             IOTypeList = new List<JToken>();
-            JToken jToken = new JObject();
-            jToken["Name"] = "只读";
-            jToken["Value"] = "0";
-            jToken["OrderNumber"] = 0;
-            IOTypeList.Add(jToken);
-            JToken jToken1 = new JObject();
-            jToken1["Name"] = "只写";
-            jToken1["Value"] = "1";
-            jToken1["OrderNumber"] = 1;
-            IOTypeList.Add(jToken1);
-            JToken jToken2 = new JObject();
-            jToken2["Name"] = "读写";
-            jToken2["Value"] = "2";
-            jToken2["OrderNumber"] = 2;
-            IOTypeList.Add(jToken2);
+            JToken readOnlyType = new JObject();
+            readOnlyType["Name"] = "只读";
+            readOnlyType["Value"] = "0";
+            readOnlyType["OrderNumber"] = 0;
+            IOTypeList.Add(readOnlyType);
+            JToken writeOnlyType = new JObject();
+            writeOnlyType["Name"] = "只写";
+            writeOnlyType["Value"] = "1";
+            writeOnlyType["OrderNumber"] = 1;
+            IOTypeList.Add(writeOnlyType);
+            JToken readWriteType = new JObject();
+            readWriteType["Name"] = "读写";
+            readWriteType["Value"] = "2";
+            readWriteType["OrderNumber"] = 2;
+            IOTypeList.Add(readWriteType);
         }
     }
 }

@@ -54,18 +54,18 @@ namespace PelmeDor.Common.Service.Impl
             // The same two JObject instances are added to both lists. This is only harmless
             // because GetFileTypeList returns deep copies; editing an entry in place would change
             // both lists.
-            JToken jToken = new JObject();
-            jToken["Name"] = "MCGSPro";
-            jToken["Value"] = "MCGSPro";
-            JToken jToken1 = new JObject();
-            jToken1["Name"] = "Modbus";
-            jToken1["Value"] = "Modbus";
+            JToken mcgsProType = new JObject();
+            mcgsProType["Name"] = "MCGSPro";
+            mcgsProType["Value"] = "MCGSPro";
+            JToken modbusType = new JObject();
+            modbusType["Name"] = "Modbus";
+            modbusType["Value"] = "Modbus";
             ImportFileTypeList = new List<JToken>();
-            ImportFileTypeList.Add(jToken);
-            ImportFileTypeList.Add(jToken1);
+            ImportFileTypeList.Add(mcgsProType);
+            ImportFileTypeList.Add(modbusType);
             ExportFileTypeList = new List<JToken>();
-            ExportFileTypeList.Add(jToken);
-            ExportFileTypeList.Add(jToken1);
+            ExportFileTypeList.Add(mcgsProType);
+            ExportFileTypeList.Add(modbusType);
         }
     }
 }
