@@ -25,8 +25,7 @@ namespace PelmeDor.Common.Service.Impl
             JArray jArray = new JArray();
             foreach (JToken jToken in IOTypeList)
             {
-                JToken jToken1 = jToken.DeepClone();
-                jArray.Add(jToken1);
+                jArray.Add(jToken.DeepClone());
             }
             log.Debug("获取完成");
             if(jArray.Count > 0)

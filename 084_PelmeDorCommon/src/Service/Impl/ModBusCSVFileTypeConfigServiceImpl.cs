@@ -28,16 +28,14 @@ namespace PelmeDor.Common.Service.Impl
             {
                 foreach (JToken jToken in ExportFileTypeList)
                 {
-                    JToken jToken1 = jToken.DeepClone();
-                    jArray.Add(jToken1);
+                    jArray.Add(jToken.DeepClone());
                 }
             }
             if (param == "Import")
             {
                 foreach (JToken jToken in ImportFileTypeList)
                 {
-                    JToken jToken1 = jToken.DeepClone();
-                    jArray.Add(jToken1);
+                    jArray.Add(jToken.DeepClone());
                 }
             }
             log.Debug("获取完成");
