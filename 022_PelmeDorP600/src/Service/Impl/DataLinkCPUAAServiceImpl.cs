@@ -144,75 +144,75 @@ namespace PelmeDor.P600.Service.Impl
 			} else {
 				#region 让内存管理器申请内存分组列表
 				// 构建参数
-				JToken jToken1 = new JObject();
+				JToken memoryParam = new JObject();
 				// Memory groups are keyed by DataId while the other children use ParentId; both
 				// carry the same device id.
-				jToken1["DataId"] = deviceId;
-				MemoryHelper.AddGroupList(jToken1);
+				memoryParam["DataId"] = deviceId;
+				MemoryHelper.AddGroupList(memoryParam);
 				#endregion
 				
 				#region 让内存管理器申请位置列表
 				// 构建参数
-				JToken jToken2 = new JObject();
-				jToken2["ParentId"] = deviceId;
-				PositionHelper.AddPositionList(jToken2);
+				JToken positionParam = new JObject();
+				positionParam["ParentId"] = deviceId;
+				PositionHelper.AddPositionList(positionParam);
 				#endregion
 				
 				#region 添加系统变量组列表
-				JToken jToken3 = new JObject();
-				jToken3["ParentId"] = deviceId;
+				JToken systemGroupParam = new JObject();
+				systemGroupParam["ParentId"] = deviceId;
 				// The system variable group is always added, even when no list data came with the
 				// parameter.
-				SystemVariableGroupService.AddGroup(jToken3, null);
+				SystemVariableGroupService.AddGroup(systemGroupParam, null);
 				#endregion
 				
 				#region 添加以太网端口列表
 				// Ports are added only for a non-empty list; an empty or missing list leaves the
 				// device with no ports of that kind.
 				if (ethList != null && ethList.Count > 0) {
-					JToken jToken4 = new JObject();
-					jToken4["ParentId"] = deviceId;
-					ETHService.AddPortList(jToken4, ethList);
+					JToken ethParam = new JObject();
+					ethParam["ParentId"] = deviceId;
+					ETHService.AddPortList(ethParam, ethList);
 				}
 				#endregion
 				
 				#region 添加串口列表
 				if (comList != null && comList.Count > 0) {
-					JToken jToken5 = new JObject();
-					jToken5["ParentId"] = deviceId;
-					COMService.AddPortList(jToken5, comList);
+					JToken comParam = new JObject();
+					comParam["ParentId"] = deviceId;
+					COMService.AddPortList(comParam, comList);
 				}
 				#endregion
 				
 				#region 添加MBS设置
-				JToken jToken6 = new JObject();
-				jToken6["ParentId"] = deviceId;
+				JToken mbsParam = new JObject();
+				mbsParam["ParentId"] = deviceId;
 				// MBS is added even when the "MBS" token is null; handling of a null token is left
 				// to MBSService.
-				MBSService.AddMBS(jToken6, mbsJToken);
+				MBSService.AddMBS(mbsParam, mbsJToken);
 				#endregion
 				
 				#region 添加ProfiNet网络信息
 				// 构建参数
-				JToken jToken7 = new JObject();
+				JToken profiNetParam = new JObject();
 				// Unlike the other children, the ProfiNet request carries no device id, only the
 				// network settings.
-				jToken7["DeviceType"] = deviceType;
-				jToken7["PNName"] = pnName;
-				jToken7["IPAddress"] = ipAddress;
-				jToken7["SubNetMask"] = subNetMask;
-				jToken7["Gateway"] = gateway;
-				ProfiNetCPUService.AddCPU(jToken7, profiNetCPUJToken);
+				profiNetParam["DeviceType"] = deviceType;
+				profiNetParam["PNName"] = pnName;
+				profiNetParam["IPAddress"] = ipAddress;
+				profiNetParam["SubNetMask"] = subNetMask;
+				profiNetParam["Gateway"] = gateway;
+				ProfiNetCPUService.AddCPU(profiNetParam, profiNetCPUJToken);
 				#endregion
 				
 				#region 添加本地远程控制器
 				// The remote-hub controller is added only when a "LOC" token was supplied.
 				if (locJToken != null) {
 					// 构建参数
-					JToken jToken8 = new JObject();
-					jToken8 = new JObject();
-					jToken8["ParentId"] = deviceId;
-					LOCService.AddLOC(jToken8, locJToken);
+					JToken locParam = new JObject();
+					locParam = new JObject();
+					locParam["ParentId"] = deviceId;
+					LOCService.AddLOC(locParam, locJToken);
 				}
 				#endregion
 				
