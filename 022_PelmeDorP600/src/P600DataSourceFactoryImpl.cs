@@ -72,12 +72,12 @@ namespace PelmeDor.P600
                     GetBackUpTarget(contextJToken);
                     BackUp(contextJToken);
                     Install(contextJToken);
-                    JToken jToken = contextJToken["Install"];
-                    if (jToken == null)
+                    JToken installToken = contextJToken["Install"];
+                    if (installToken == null)
                     {
                         goto failed;
                     }
-                    JToken DBToken = jToken["DB"];
+                    JToken DBToken = installToken["DB"];
                     if (DBToken == null)
                     {
                         goto failed;
@@ -88,12 +88,12 @@ namespace PelmeDor.P600
                 }
                 else
                 {
-                    JToken jToken = contextJToken["Project"];
-                    if (jToken == null)
+                    JToken projectToken = contextJToken["Project"];
+                    if (projectToken == null)
                     {
                         goto failed;
                     }
-                    string ProjectPath = jToken.Value<string>("Path");
+                    string ProjectPath = projectToken.Value<string>("Path");
                     if (string.IsNullOrEmpty(ProjectPath))
                     {
                         goto failed;
@@ -166,13 +166,13 @@ namespace PelmeDor.P600
             // This step is reached on both success and failure, so the Project entry is always
             // written, with Value set to null when nothing was read.
             nextStep:
-            JToken jToken = new JObject();
-            jToken["Path"] = ProjectPath;
+            JToken projectToken = new JObject();
+            projectToken["Path"] = ProjectPath;
             JToken VersionToken = new JObject();
             VersionToken["Value"] = ProjectVersion;
             VersionToken["Path"] = VersionFilePath;
-            jToken["Version"] = VersionToken;
-            contextJToken["Project"] = jToken;
+            projectToken["Version"] = VersionToken;
+            contextJToken["Project"] = projectToken;
             log.Debug("获取完成");
             return ProjectVersion;
         }
@@ -208,13 +208,13 @@ namespace PelmeDor.P600
                 }
             }
             nextStep:
-            JToken jToken = new JObject();
-            jToken["Path"] = FixProjectPath;
+            JToken templateToken = new JObject();
+            templateToken["Path"] = FixProjectPath;
             JToken VersionToken = new JObject();
             VersionToken["Value"] = TemplateVersion;
             VersionToken["Path"] = VersionFilePath;
-            jToken["Version"] = VersionToken;
-            contextJToken["Template"] = jToken;
+            templateToken["Version"] = VersionToken;
+            contextJToken["Template"] = templateToken;
             log.Debug("获取完成");
             return TemplateVersion;
         }
@@ -227,27 +227,27 @@ namespace PelmeDor.P600
         private void GetInstallTarget(JToken contextJToken)
         {
             log.Debug("获取安装目标...");
-            JToken jToken = contextJToken["Project"];
-            if (jToken == null)
+            JToken projectToken = contextJToken["Project"];
+            if (projectToken == null)
             {
                 goto failed;
             }
-            string projectPath = jToken.Value<string>("Path");
+            string projectPath = projectToken.Value<string>("Path");
             if (string.IsNullOrEmpty(projectPath))
             {
                 goto failed;
             }
-            JToken jToken1 = contextJToken["Template"];
-            if (jToken1 == null)
+            JToken templateToken = contextJToken["Template"];
+            if (templateToken == null)
             {
                 goto failed;
             }
-            string templatePath = jToken1.Value<string>("Path");
+            string templatePath = templateToken.Value<string>("Path");
             if (string.IsNullOrEmpty(templatePath))
             {
                 goto failed;
             }
-            JToken VersionToken = jToken1["Version"];
+            JToken VersionToken = templateToken["Version"];
             if (VersionToken == null)
             {
                 goto failed;
@@ -419,12 +419,12 @@ namespace PelmeDor.P600
             {
                 goto failed;
             }
-            JToken jToken1 = contextJToken["Project"];
-            if (jToken1 == null)
+            JToken projectToken = contextJToken["Project"];
+            if (projectToken == null)
             {
                 goto failed;
             }
-            string projectPath = jToken1.Value<string>("Path");
+            string projectPath = projectToken.Value<string>("Path");
             if (string.IsNullOrEmpty(projectPath))
             {
                 goto failed;
