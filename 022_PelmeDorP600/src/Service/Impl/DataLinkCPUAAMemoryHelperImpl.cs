@@ -56,20 +56,20 @@ namespace PelmeDor.P600.Service.Impl
 			log.Debug("调用内存管理模块添加控制器设备的内存分组");
 			
 			// 构建内存管理器的参数
-			JToken jToken1 = new JObject();
-			jToken1["DataId"] = dataId;
-			jToken1["StorageArea"] = storageArea;
+			JToken groupParam = new JObject();
+			groupParam["DataId"] = dataId;
+			groupParam["StorageArea"] = storageArea;
 			// Category is set equal to StorageArea, so groups are later looked up by the same
 			// value.
-			jToken1["Category"] = storageArea;
+			groupParam["Category"] = storageArea;
 			// Size and MinSize are equal, so the group is fixed at 90112 units and cannot shrink
 			// below its initial size.
-			jToken1["Size"] = 90112;
-			jToken1["MinSize"] = 90112;
-			jToken1["Description"] = "控制器设备内存分组";
+			groupParam["Size"] = 90112;
+			groupParam["MinSize"] = 90112;
+			groupParam["Description"] = "控制器设备内存分组";
 			
 			// 发起请求
-			ServerClient.CreateRequest("/TMMM/CreateGroup", jToken1)
+			ServerClient.CreateRequest("/TMMM/CreateGroup", groupParam)
 				.Success(groupIdObject => {
 					log.Debug("内存管理模块成功添加控制器设备的内存分组");
 					
@@ -88,12 +88,12 @@ namespace PelmeDor.P600.Service.Impl
 				log.Error("无法添加控制器设备的内存分组");
 			} else {
 				#region 将请求转发到本地远程Hub
-				JToken jToken2 = new JObject();
+				JToken hubParam = new JObject();
 				// The hub group hangs off the block id, not the device id.
-				jToken2["ParentId"] = blockId;
-				jToken2["DataId"] = dataId;
-				jToken2["StorageArea"] = storageArea;
-				LOCHubMemoryHelper.AddGroup(jToken2);
+				hubParam["ParentId"] = blockId;
+				hubParam["DataId"] = dataId;
+				hubParam["StorageArea"] = storageArea;
+				LOCHubMemoryHelper.AddGroup(hubParam);
 				#endregion
 			}
 

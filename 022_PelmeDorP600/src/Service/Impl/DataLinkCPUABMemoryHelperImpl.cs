@@ -35,23 +35,23 @@ namespace PelmeDor.P600.Service.Impl
 			
 			#region 添加输入内存
 			// 构建参数
-			JToken jToken1 = new JObject();
+			JToken inputParam = new JObject();
 			// An absent DataId is passed on as null; no check is made here.
-			jToken1["DataId"] = dataId;
-			jToken1["StorageArea"] = "I";
+			inputParam["DataId"] = dataId;
+			inputParam["StorageArea"] = "I";
 			
 			// 添加内存分组
-			MemoryHelper.AddGroup(jToken1);
+			MemoryHelper.AddGroup(inputParam);
 			#endregion
 			
 			#region 添加输出内存
 			// 构建参数
-			JToken jToken2 = new JObject();
-			jToken2["DataId"] = dataId;
-			jToken2["StorageArea"] = "Q";
+			JToken outputParam = new JObject();
+			outputParam["DataId"] = dataId;
+			outputParam["StorageArea"] = "Q";
 			
 			// 添加内存分组
-			MemoryHelper.AddGroup(jToken2);
+			MemoryHelper.AddGroup(outputParam);
 			#endregion
 			
 			log.Debug("添加完成");

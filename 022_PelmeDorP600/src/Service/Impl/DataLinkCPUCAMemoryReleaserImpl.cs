@@ -42,12 +42,12 @@ namespace PelmeDor.P600.Service.Impl
 			log.Debug("调用内存管理模块获取控制器设备的内存分组");
 			
 			// 构建参数
-			JToken jToken1 = param.DeepClone();
+			JToken groupKeyParam = param.DeepClone();
 			// Category mirrors StorageArea, matching how groups were created.
-			jToken1["Category"] = storageArea;
+			groupKeyParam["Category"] = storageArea;
 			
 			// 发起请求
-			ServerClient.CreateRequest("/TMMM/GetGroupByKey", jToken1)
+			ServerClient.CreateRequest("/TMMM/GetGroupByKey", groupKeyParam)
 				.Success(blockObject => {
 					log.Debug("内存管理模块成功获取控制器设备的内存分组");
 					
