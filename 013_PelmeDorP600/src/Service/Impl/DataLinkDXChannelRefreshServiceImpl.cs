@@ -66,16 +66,12 @@ namespace PelmeDor.P600.Service.Impl
             // Slots 0 to 7 are treated as input channels and 8 to 15 as output channels, in the
             // order the database returns them.
             for (int i = 0; i < 8; i++) {
-                JToken jToken1 = channelJArray[i];
                 // Deep clones detach each channel from the fetched array before it is passed on.
-                JToken jToken2 = jToken1.DeepClone();
-                iChannelJArray.Add(jToken2);
+                iChannelJArray.Add(channelJArray[i].DeepClone());
             }
             JArray qChannelJArray = new JArray();
             for (int i = 8; i < 16; i++) {
-                JToken jToken1 = channelJArray[i];
-                JToken jToken2 = jToken1.DeepClone();
-                qChannelJArray.Add(jToken2);
+                qChannelJArray.Add(channelJArray[i].DeepClone());
             }
             // 分组更新输入通道
             for (int i = 0; i < 8; i++) {
