@@ -108,15 +108,15 @@ namespace PelmeDor.Common.GUI
                         })
                         .Request();
 
-                    // The limit of 1000 variables per station is fixed here and also fed into the
+                    // The MAX_VARIABLE_COUNT limit of 1000 variables per station is also fed into the
                     // error message. If the count request fails, variableCount stays 0, so the
                     // check passes as if the station were empty.
-                    int limitVariableCount = 1000 - variableCount;
+                    int limitVariableCount = MBSConstClass.MAX_VARIABLE_COUNT - variableCount;
                     if (limitVariableCount < 1)
                     {
                         string caption = this.LanguageHelper.Translate("${MBS.MessageType.Error}");
                         string messageFormat = this.LanguageHelper.Translate("${MBS.GUI.Variable.CountError}");
-                        string message = string.Format(messageFormat, 1000);
+                        string message = string.Format(messageFormat, MBSConstClass.MAX_VARIABLE_COUNT);
                         MessageBox.Show(this, message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         break;
                     }

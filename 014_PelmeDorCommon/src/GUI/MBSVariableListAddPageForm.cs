@@ -478,13 +478,13 @@ namespace PelmeDor.Common.GUI
             // A project holds at most 1000 variables. For example, with 990 existing the limit is
             // 10, so 11 grid rows are refused. Only 1000 is shown in the message, not the
             // remaining room.
-            int variableLimit = 1000 - countInt;
+            int variableLimit = MBSConstClass.MAX_VARIABLE_COUNT - countInt;
             if (variableCountInt > variableLimit)
             {
                 // 获取多语言结果
                 string typeString = this.LanguageHelper.Translate("${MBS.MessageType.Error}");
                 string messageString1 = this.LanguageHelper.Translate("${MBS.GUI.Variable.CountError}");
-                string messageString = string.Format(messageString1, 1000);
+                string messageString = string.Format(messageString1, MBSConstClass.MAX_VARIABLE_COUNT);
                 MessageBox.Show(this,
                 messageString,
                 typeString,

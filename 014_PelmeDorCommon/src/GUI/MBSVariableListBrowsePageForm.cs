@@ -150,7 +150,7 @@ namespace PelmeDor.Common.GUI
                         // The page allows at most 1000 variables. At that count both add buttons
                         // are disabled, and they are enabled again only when a delete or batch
                         // delete leaves fewer than 1000 rows.
-                        if (this.dataGridView.Rows.Count >= 1000)
+                        if (this.dataGridView.Rows.Count >= MBSConstClass.MAX_VARIABLE_COUNT)
                         {
                             this.addBtn.Enabled = false;
                             this.batchAddBtn.Enabled = false;
@@ -324,7 +324,7 @@ namespace PelmeDor.Common.GUI
                                     {
                                         // This count is read after the grid has removed the
                                         // deleted row, so 1000 rows minus one re-enables adding.
-                                        if (this.dataGridView.Rows.Count < 1000)
+                                        if (this.dataGridView.Rows.Count < MBSConstClass.MAX_VARIABLE_COUNT)
                                         {
                                             this.addBtn.Enabled = true;
                                             this.batchAddBtn.Enabled = true;
@@ -461,7 +461,7 @@ namespace PelmeDor.Common.GUI
                                     this.dataGridView.ResumeLayout(true);
                                     // This re-enables the add buttons once the grid drops below
                                     // the 1000-row limit.
-                                    if (this.dataGridView.Rows.Count < 1000)
+                                    if (this.dataGridView.Rows.Count < MBSConstClass.MAX_VARIABLE_COUNT)
                                     {
                                         this.addBtn.Enabled = true;
                                         this.batchAddBtn.Enabled = true;
@@ -594,7 +594,7 @@ namespace PelmeDor.Common.GUI
                             this.dataGridView.FirstDisplayedScrollingRowIndex = this.dataGridView.Rows.Count - 1;
                             // Adding a row can reach the 1000-row limit, so the add buttons are
                             // checked again here.
-                            if (this.dataGridView.Rows.Count >= 1000)
+                            if (this.dataGridView.Rows.Count >= MBSConstClass.MAX_VARIABLE_COUNT)
                             {
                                 this.addBtn.Enabled = false;
                                 this.batchAddBtn.Enabled = false;
@@ -1036,7 +1036,7 @@ namespace PelmeDor.Common.GUI
                         this.dataGridView.ResumeLayout(true);
                         // A batch can go past 1000 rows, because the limit is checked only after
                         // adding. The buttons are then disabled.
-                        if (this.dataGridView.Rows.Count >= 1000)
+                        if (this.dataGridView.Rows.Count >= MBSConstClass.MAX_VARIABLE_COUNT)
                         {
                             this.addBtn.Enabled = false;
                             this.batchAddBtn.Enabled = false;
