@@ -36,11 +36,10 @@ namespace PelmeDor.P600.Observers.Impl
         {
             
 
-            // Despite its name, this holds the new group name; an empty name skips both the check
-            // and the notification.
-            string oldGroupName = NewVariableGroup.Name;
+            // An empty new group name skips both the check and the notification.
+            string newGroupName = NewVariableGroup.Name;
 
-            if (string.IsNullOrEmpty(oldGroupName))
+            if (string.IsNullOrEmpty(newGroupName))
             {
                 return;
             }
@@ -51,7 +50,7 @@ namespace PelmeDor.P600.Observers.Impl
 
             bool repeat = false;
             JToken repeatCheckJtoken = new JObject();
-            repeatCheckJtoken["Name"] = oldGroupName;
+            repeatCheckJtoken["Name"] = newGroupName;
             repeatCheckJtoken["DataId"] = oldGroupId;
             // The repeat flag is read right after Request(), so this relies on the callback having
             // already run; if the check fails, repeat stays false and the change goes ahead.
@@ -80,7 +79,7 @@ namespace PelmeDor.P600.Observers.Impl
             JToken updateModuleJToken = new JObject();
             // The group's DataId is sent as ModuleId.
             updateModuleJToken["ModuleId"] = oldGroupId;
-            updateModuleJToken["Name"] = oldGroupName;
+            updateModuleJToken["Name"] = newGroupName;
 
             
             ServerClient.CreateRequest("/Business/Observer/Channel/Group/UpdateModule", updateModuleJToken)
