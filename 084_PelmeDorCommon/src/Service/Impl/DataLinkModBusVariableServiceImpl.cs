@@ -420,8 +420,7 @@ namespace PelmeDor.Common.Service.Impl
                 param1["StartIndex"] = variableStartIndex1;
                 param1["Size"] = dataTypeSize;
                 param1["Description"] = "MODBUS变量";
-                JToken jToken = param1;
-                this.ServerClient.CreateRequest("/TMMM/InsertVariable", jToken).Success(mVariableIdObject =>
+                this.ServerClient.CreateRequest("/TMMM/InsertVariable", param1).Success(mVariableIdObject =>
                         {
                             log.Debug("成功添加MODBUS变量的内存变量");
                             mVariableId = mVariableIdObject as string;
