@@ -410,14 +410,14 @@ namespace PelmeDor.Common.Service.Impl
                 // The memory variable's start index is relative to its group, so the group start
                 // has to be set before this point in both branches. For example, a variable at bit
                 // 96 in a group starting at bit 80 gets StartIndex 16.
-                ulong variableStartIndex1 = variableStartIndex - groupStartIndex;
+                ulong relativeStartIndex = variableStartIndex - groupStartIndex;
                 string mVariableId = null;
                 JToken param1 = new JObject();
                 param1["ParentId"] = groupMBlockId;
                 param1["DataId"] = variableId;
                 param1["StorageArea"] = storageArea;
                 param1["Category"] = "ModBus";
-                param1["StartIndex"] = variableStartIndex1;
+                param1["StartIndex"] = relativeStartIndex;
                 param1["Size"] = dataTypeSize;
                 param1["Description"] = "MODBUS变量";
                 this.ServerClient.CreateRequest("/TMMM/InsertVariable", param1).Success(mVariableIdObject =>
