@@ -112,7 +112,7 @@ namespace PelmeDor.P600.GUI
                 string IOTypeNameValue = IOType;
                 // Only the exact string "1" shows as read-only; every other value, null included,
                 // shows the write-only text.
-                if (IOType == "1")
+                if (IOType == ChannelIOTypeEnum.InputTypeStr)
                 {
                     IOTypeNameValue = ReadOnlyText;
                 }

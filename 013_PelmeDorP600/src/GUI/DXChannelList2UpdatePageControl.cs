@@ -94,7 +94,7 @@ namespace PelmeDor.P600.GUI
                         var iOType = iOTypeValue;
                         // Only "1" maps to read-only. Any other value, including a missing IOType,
                         // is shown as write-only.
-                        if (iOTypeValue == "1")
+                        if (iOTypeValue == ChannelIOTypeEnum.InputTypeStr)
                             iOType = readOnlyIOType;
                         else
                             iOType = writeOnlyIOType;
