@@ -37,15 +37,14 @@ namespace PelmeDor.Common.Service.Impl
             var orderNumber = variableJToken.Value<int>("OrderNumber");
             var description = variableJToken.Value<string>("Description");
             log.Debug("调用数据库模块添加MODBUS变量");
-            JToken jToken = new JObject();
-            jToken["ParentId"] = parentId;
-            jToken["Name"] = name;
-            jToken["GlobalVariableName"] = globalVariableName;
-            jToken["DataType"] = dataType;
-            jToken["IOType"] = ioType;
-            jToken["OPC"] = opc;
-            jToken["ModBusStorageArea"] = modbusStorageArea;
-            JToken param1 = jToken;
+            JToken param1 = new JObject();
+            param1["ParentId"] = parentId;
+            param1["Name"] = name;
+            param1["GlobalVariableName"] = globalVariableName;
+            param1["DataType"] = dataType;
+            param1["IOType"] = ioType;
+            param1["OPC"] = opc;
+            param1["ModBusStorageArea"] = modbusStorageArea;
             // StorageArea is only sent when the storage area feature is on. In all other cases the
             // field is left out of the request.
             if (this.UseStorageArea)
@@ -322,13 +321,12 @@ namespace PelmeDor.Common.Service.Impl
             if (needAddGroup)
             {
                 modbusVariableGroupJToken = new JObject();
-                var jToken = modbusVariableGroupJToken;
-                jToken["ParentId"] = modbusStorageAreaId;
+                modbusVariableGroupJToken["ParentId"] = modbusStorageAreaId;
                 // The new group stores the variable's raw AddrOffset, but its EndOffset is the
                 // scaled bit end index. This is the same mixed pair that is read back from
                 // existing groups above.
-                jToken["AddrOffset"] = variableAddrOffset;
-                jToken["EndOffset"] = variableEndIndex;
+                modbusVariableGroupJToken["AddrOffset"] = variableAddrOffset;
+                modbusVariableGroupJToken["EndOffset"] = variableEndIndex;
                 log.Debug("调用数据库模块添加MODBUS变量分组");
                 this.ServerClient.CreateRequest("/ModBusVariableGroup/AddGroup", modbusVariableGroupJToken).Success(
                         groupIdObject =>
@@ -354,8 +352,7 @@ namespace PelmeDor.Common.Service.Impl
                     mBlockGroupJToken["Size"] = 8UL;
                     mBlockGroupJToken["MinSize"] = 8UL;
                     mBlockGroupJToken["Description"] = "MODBUS变量分组";
-                    var param1 = mBlockGroupJToken;
-                    this.ServerClient.CreateRequest("/TMMM/AppendGroup", param1).Success(mBlockIdObject =>
+                    this.ServerClient.CreateRequest("/TMMM/AppendGroup", mBlockGroupJToken).Success(mBlockIdObject =>
                         {
                             log.Debug("成功添加MODBUS变量分组的内存分组");
                             groupMBlockId = mBlockIdObject as string;
