@@ -124,23 +124,23 @@ namespace PelmeDor.Common.GUI
                     // Types "0" to "4" each map to their own tree node bean; any other type adds
                     // no child.
                     MQTTTreeNode mqttTreeNode = null;
-                    if (mqttType == "0")
+                    if (mqttType == MQTTTypeEnum.OneNet)
                     {
                         mqttTreeNode = AppSession.GetAppBean("OneNetMQTTTreeNode").GetValue<MQTTTreeNode>();
                     }
-                    else if (mqttType == "1")
+                    else if (mqttType == MQTTTypeEnum.Aliyun)
                     {
                         mqttTreeNode = AppSession.GetAppBean("AliyunMQTTTreeNode").GetValue<MQTTTreeNode>();
                     }
-                    else if (mqttType == "2")
+                    else if (mqttType == MQTTTypeEnum.Azure)
                     {
                         mqttTreeNode = AppSession.GetAppBean("AzureMQTTTreeNode").GetValue<MQTTTreeNode>();
                     }
-                    else if (mqttType == "3")
+                    else if (mqttType == MQTTTypeEnum.Zallanex)
                     {
                         mqttTreeNode = AppSession.GetAppBean("ZallanexMQTTTreeNode").GetValue<MQTTTreeNode>();
                     }
-                    else if (mqttType == "4")
+                    else if (mqttType == MQTTTypeEnum.Sytavik)
                     {
                         mqttTreeNode = AppSession.GetAppBean("SytavikMQTTTreeNode").GetValue<MQTTTreeNode>();
                     }
@@ -242,23 +242,23 @@ namespace PelmeDor.Common.GUI
 
                         string mqttType = mqttJToken.Value<String>("MQTTType");
                         Form form = null;
-                        if (mqttType == "0")
+                        if (mqttType == MQTTTypeEnum.OneNet)
                         {
                             form = AppSession.GetAppBean("AddOneNetMQTTPageForm").GetValue<AddOneNetMQTTPageForm>();
                         }
-                        else if (mqttType == "1")
+                        else if (mqttType == MQTTTypeEnum.Aliyun)
                         {
                             form = AppSession.GetAppBean("AddAliyunMQTTPageForm").GetValue<AddAliyunMQTTPageForm>();
                         }
-                        else if (mqttType == "2")
+                        else if (mqttType == MQTTTypeEnum.Azure)
                         {
                             form = AppSession.GetAppBean("AddAzureMQTTPageForm").GetValue<AddAzureMQTTPageForm>();
                         }
-                        else if (mqttType == "3")
+                        else if (mqttType == MQTTTypeEnum.Zallanex)
                         {
                             form = AppSession.GetAppBean("AddZallanexMQTTPageForm").GetValue<AddZallanexMQTTPageForm>();
                         }
-                        else if (mqttType == "4")
+                        else if (mqttType == MQTTTypeEnum.Sytavik)
                         {
                             form = AppSession.GetAppBean("AddSytavikMQTTPageForm").GetValue<AddSytavikMQTTPageForm>();
                         }

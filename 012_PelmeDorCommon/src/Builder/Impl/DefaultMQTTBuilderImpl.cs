@@ -43,19 +43,19 @@ namespace PelmeDor.Common.Builder.Impl
             string mqttType = param.Value<string>("MQTTType");
             JToken mqttProtocol = null;
             // Unknown types get no protocol; topics are still looked up, without arguments.
-            if (mqttType == "0")
+            if (mqttType == MQTTTypeEnum.OneNet)
             {
                 mqttProtocol = OneNetMQTTProtocolBuilder.GetProtocolByParentId(id);
             }
-            else if (mqttType == "1")
+            else if (mqttType == MQTTTypeEnum.Aliyun)
             {
                 mqttProtocol = AliyunMQTTProtocolBuilder.GetProtocolByParentId(id);
             }
-            else if (mqttType == "2")
+            else if (mqttType == MQTTTypeEnum.Azure)
             {
                 mqttProtocol = AzureMQTTProtocolBuilder.GetProtocolByParentId(id);
             }
-            else if (mqttType == "3")
+            else if (mqttType == MQTTTypeEnum.Zallanex)
             {
                 mqttProtocol = ZallanexMQTTProtocolBuilder.GetProtocolByParentId(id);
             }

@@ -43,7 +43,7 @@ namespace PelmeDor.Common.Builder.Impl
             {
                 string mqttType = mqttJToken.Value<string>("MQTTType");
                 //如果是自有云MQTT
-                if (mqttType == "4")
+                if (mqttType == MQTTTypeEnum.Sytavik)
                 {
                     binder = SytavikMQTTBuilder.GetMQTT(mqttJToken);
                 }

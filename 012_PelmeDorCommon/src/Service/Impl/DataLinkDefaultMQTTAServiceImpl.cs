@@ -74,19 +74,19 @@ namespace PelmeDor.Common.Service.Impl
             // gives "Azure".
             if (mqttName == null || mqttName.Length < 1)
             {
-                if (mqttType == "0")
+                if (mqttType == MQTTTypeEnum.OneNet)
                 {
                     mqttName = "OneNet";
                 }
-                else if (mqttType == "1")
+                else if (mqttType == MQTTTypeEnum.Aliyun)
                 {
                     mqttName = "AliYun";
                 }
-                else if (mqttType == "2")
+                else if (mqttType == MQTTTypeEnum.Azure)
                 {
                     mqttName = "Azure";
                 }
-                else if (mqttType == "3")
+                else if (mqttType == MQTTTypeEnum.Zallanex)
                 {
                     mqttName = "Zallanex";
                 }
@@ -142,19 +142,19 @@ namespace PelmeDor.Common.Service.Impl
                 // Protocol and topic rows use the new MQTT id as their parent, not the outer
                 // ParentId.
                 opJToken["ParentId"] = mqttId;
-                if (mqttType == "0")
+                if (mqttType == MQTTTypeEnum.OneNet)
                 {
                     OneNetMQTTService.AddProtocol(opJToken, protocolJToken);
                 }
-                else if (mqttType == "1")
+                else if (mqttType == MQTTTypeEnum.Aliyun)
                 {
                     AliyunMQTTService.AddProtocol(opJToken, protocolJToken);
                 }
-                else if (mqttType == "2")
+                else if (mqttType == MQTTTypeEnum.Azure)
                 {
                     AzureMQTTService.AddProtocol(opJToken, protocolJToken);
                 }
-                else if (mqttType == "3")
+                else if (mqttType == MQTTTypeEnum.Zallanex)
                 {
                     ZallanexMQTTService.AddProtocol(opJToken, protocolJToken);
                 }

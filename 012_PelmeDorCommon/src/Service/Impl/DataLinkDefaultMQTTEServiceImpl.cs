@@ -47,22 +47,22 @@ namespace PelmeDor.Common.Service.Impl
             // the record.
             string mqttType = param.Value<string>("MQTTType");
             //删除协议
-            if (mqttType == "0")
+            if (mqttType == MQTTTypeEnum.OneNet)
             {
                 //删除连接服务
                 OneNetMQTTService.DeleteProtocolByParentId(id);
             }
-            else if (mqttType == "1")
+            else if (mqttType == MQTTTypeEnum.Aliyun)
             {
                 //删除连接服务
                 AliyunMQTTService.DeleteProtocolByParentId(id);
             }
-            else if (mqttType == "2")
+            else if (mqttType == MQTTTypeEnum.Azure)
             {
                 //删除连接服务
                 AzureMQTTService.DeleteProtocolByParentId(id);
             }
-            else if (mqttType == "3")
+            else if (mqttType == MQTTTypeEnum.Zallanex)
             {
                 //删除连接服务
                 ZallanexMQTTService.DeleteProtocolByParentId(id);

@@ -52,7 +52,7 @@ namespace PelmeDor.Common.Service.Impl
 
                 // Type "4" is the own-cloud link with its own service; every other type, including
                 // unknown ones, goes to the default service.
-                if (mqttType == "4")
+                if (mqttType == MQTTTypeEnum.Sytavik)
                 {
                     return SytavikMQTTService.AddMQTT(addMQTTParam, mqttJToken, tempJToken);
                 }

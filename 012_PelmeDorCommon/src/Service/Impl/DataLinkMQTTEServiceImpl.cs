@@ -30,7 +30,7 @@ namespace PelmeDor.Common.Service.Impl
             if (jToken != null)
             {
                 String mqttType = jToken.Value<String>("MQTTType");
-                if(mqttType == "4")
+                if(mqttType == MQTTTypeEnum.Sytavik)
                 {
                     SytavikMQTTService.DeleteMQTT(jToken);
                 }

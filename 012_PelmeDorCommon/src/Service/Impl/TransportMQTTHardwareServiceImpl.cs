@@ -70,7 +70,7 @@ namespace PelmeDor.Common.Service.Impl
                             {
                                 string mqttType = mqttTypeAttr.Value;
                                 //如果是自有云MQTT
-                                if (mqttType == "4")
+                                if (mqttType == MQTTTypeEnum.Sytavik)
                                 {
                                     // Type "4" files use the own-cloud reader; all others use the
                                     // default reader.
@@ -146,7 +146,7 @@ namespace PelmeDor.Common.Service.Impl
                                     if (param == mqttType)
                                     {
                                         //如果是自有云MQTT
-                                        if (mqttType == "4")
+                                        if (mqttType == MQTTTypeEnum.Sytavik)
                                         {
                                             mqttJToken = SytavikXmlReader.ToView(mqttNode);
                                         }

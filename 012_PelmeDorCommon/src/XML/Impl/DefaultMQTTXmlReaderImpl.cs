@@ -51,7 +51,7 @@ namespace PelmeDor.Common.XML.Impl
 
             // A missing type attribute falls back to "0", so such a node is read with the OneNet
             // protocol reader.
-            String mqttType = "0";
+            String mqttType = MQTTTypeEnum.OneNet;
             XmlAttribute att2 = param.Attributes["type"];
             if (att2 != null)
             {
@@ -65,19 +65,19 @@ namespace PelmeDor.Common.XML.Impl
             jToken["MQTTType"] = mqttType;
 
             Newtonsoft.Json.Linq.JToken protocolJToken = null;
-            if (mqttType == "0")
+            if (mqttType == MQTTTypeEnum.OneNet)
             {
                 protocolJToken = OneNetProtocolXmlReader.ToView(param);
             }
-            else if (mqttType == "1")
+            else if (mqttType == MQTTTypeEnum.Aliyun)
             {
                 protocolJToken = AliyunProtocolXmlReader.ToView(param);
             }
-            else if (mqttType == "2")
+            else if (mqttType == MQTTTypeEnum.Azure)
             {
                 protocolJToken = AzureProtocolXmlReader.ToView(param);
             }
-            else if (mqttType == "3")
+            else if (mqttType == MQTTTypeEnum.Zallanex)
             {
                 protocolJToken = ZallanexProtocolXmlReader.ToView(param);
             }

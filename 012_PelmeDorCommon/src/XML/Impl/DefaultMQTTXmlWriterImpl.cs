@@ -55,19 +55,19 @@ namespace PelmeDor.Common.XML.Impl
             if (protocolJToken != null)
             {
                 XmlNode protocolNode = null;
-                if (mqttType == "0")
+                if (mqttType == MQTTTypeEnum.OneNet)
                 {
                     protocolNode = OneNetProtocolXmlWriter.ToNode(doc, mqttNode, protocolJToken);
                 }
-                else if (mqttType == "1")
+                else if (mqttType == MQTTTypeEnum.Aliyun)
                 {
                     protocolNode = AliyunProtocolXmlWriter.ToNode(doc, mqttNode, protocolJToken);
                 }
-                else if (mqttType == "2")
+                else if (mqttType == MQTTTypeEnum.Azure)
                 {
                     protocolNode = AzureProtocolXmlWriter.ToNode(doc, mqttNode, protocolJToken);
                 }
-                else if (mqttType == "3")
+                else if (mqttType == MQTTTypeEnum.Zallanex)
                 {
                     protocolNode = ZallanexProtocolXmlWriter.ToNode(doc, mqttNode, protocolJToken);
                 }

@@ -36,7 +36,7 @@ namespace PelmeDor.Common.XML.Impl
                 log.Error("无法获取MQTT视图的type属性");
             }
 
-            if (mqttType == "4")
+            if (mqttType == MQTTTypeEnum.Sytavik)
             {
                 jToken = SytavikMQTTXmlReader.ToView(param);
             }

@@ -26,7 +26,7 @@ namespace PelmeDor.Common.XML.Impl
             log.Debug("将MQTT视图转化为MQTT节点...");
             XmlNode xmlNode = null;
             String mqttType = mqttJToken.Value<String>("MQTTType");
-            if (mqttType == "4")
+            if (mqttType == MQTTTypeEnum.Sytavik)
             {
                 xmlNode = SytavikMQTTXmlWriter.ToNode(doc, parentNode, mqttJToken);
             }
