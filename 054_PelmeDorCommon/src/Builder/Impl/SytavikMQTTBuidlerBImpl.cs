@@ -77,7 +77,7 @@ namespace PelmeDor.Common.Builder.Impl
                     string mqttType = mqttJArray.Value<string>("MQTTType");
                     // The type is compared as a string, so a numeric 4 in the stored record would
                     // only match if Value<string> converts it.
-                    if (mqttType == "4")
+                    if (mqttType == MQTTTypeEnum.Sytavik)
                     {
                         // Cloned so the stored record fetched from the database module is not
                         // modified.

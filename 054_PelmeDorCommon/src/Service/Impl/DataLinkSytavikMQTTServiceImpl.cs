@@ -63,7 +63,7 @@ namespace PelmeDor.Common.Service.Impl
                 log.Debug("调用硬件配置模块获取MQTT模板");
                 // The type is fixed at "4" whatever mqttType the caller passed. If the fetch
                 // fails, tempJToken stays null and every child is added without a template.
-                ServerClient.CreateRequest("/Hardware/MQTT/GetMQTTByType", "4")
+                ServerClient.CreateRequest("/Hardware/MQTT/GetMQTTByType", MQTTTypeEnum.Sytavik)
                     .Success((mqttTemplateObject) =>
                     {
                         log.Debug("硬件配置模块成功获取MQTT模板");

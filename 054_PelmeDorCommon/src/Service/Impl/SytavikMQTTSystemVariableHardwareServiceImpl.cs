@@ -22,7 +22,7 @@ namespace PelmeDor.Common.Service.Impl
         {
             log.Debug("调用硬件配置模块获取MQTT模板");
             JToken templateJToken = null;
-            ServerClient.CreateRequest("/Hardware/MQTT/GetMQTTByType", "4")
+            ServerClient.CreateRequest("/Hardware/MQTT/GetMQTTByType", MQTTTypeEnum.Sytavik)
                 .Success(templateObject => templateJToken = templateObject as JToken)
                 .Error(ex => log.Error(ex, "硬件配置模块未能成功获取MQTT模板"))
                 .Request();

@@ -51,7 +51,7 @@ namespace PelmeDor.Common.XML.Impl
             jMqttToken["Enable"] = enable;
 
             //协议代码
-            jMqttToken["MQTTType"] = "4";
+            jMqttToken["MQTTType"] = MQTTTypeEnum.Sytavik;
 
             //协议
             XmlNode protocolNode = param.SelectSingleNode("ARG");

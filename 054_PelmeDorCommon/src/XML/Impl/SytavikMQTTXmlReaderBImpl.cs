@@ -28,7 +28,7 @@ namespace PelmeDor.Common.XML.Impl
             log.Debug("将瑞景MQTT节点转化为瑞景MQTT视图...");
             var jToken = new JObject();
             // MQTTType is always fixed to "4" for this reader, whatever the XML holds.
-            jToken["MQTTType"] = "4";
+            jToken["MQTTType"] = MQTTTypeEnum.Sytavik;
             #region 协议
             // The protocol reader receives the MQTT node itself, not a child, so it reads its
             // values from that node.

@@ -58,7 +58,7 @@ namespace PelmeDor.Common.XML.Impl
             mqttEnableAtt.Value = (enableJToken != null && enableJToken.Type == JTokenType.Boolean && !(bool)enableJToken) ? "0" : "1";
             mqttNode.Attributes.Append(mqttEnableAtt);
             XmlAttribute mqttTypeAtt = doc.CreateAttribute("type");
-            mqttTypeAtt.Value = "4";
+            mqttTypeAtt.Value = MQTTTypeEnum.Sytavik;
             mqttNode.Attributes.Append(mqttTypeAtt);
 
             // 协议
