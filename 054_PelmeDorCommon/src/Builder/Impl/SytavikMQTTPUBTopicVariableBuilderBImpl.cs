@@ -28,8 +28,8 @@ namespace PelmeDor.Common.Builder.Impl
 
             log.Debug("调用数据库模块获取远拓MQTT变量列表");
             List<string> ioTypeList = new List<string>();
-            ioTypeList.Add("0");
-            ioTypeList.Add("2");
+            ioTypeList.Add(SytavikMQTTIOTypeEnum.ReadOnly);
+            ioTypeList.Add(SytavikMQTTIOTypeEnum.ReadAndWrite);
             JArray ioTypeJArray = JArray.FromObject(ioTypeList);
 
             JToken tokenParam = new JObject();

@@ -97,8 +97,8 @@ namespace PelmeDor.Common.Builder.Impl
                     log.Debug("调用数据库模块获取远拓MQTT变量列表");
                     JArray variableJArray = null;
                     List<string> ioTypeList = new List<string>();
-                    ioTypeList.Add("1");
-                    ioTypeList.Add("2");
+                    ioTypeList.Add(SytavikMQTTIOTypeEnum.WriteOnly);
+                    ioTypeList.Add(SytavikMQTTIOTypeEnum.ReadAndWrite);
                     JArray ioTypeJArray = JArray.FromObject(ioTypeList);
 
                     JToken tokenParam = new JObject();

@@ -89,21 +89,21 @@ namespace PelmeDor.Common.Service.Impl
             readOnlyConfig["Name"] = readOnly;
             // "Value" and "TMValue" are stored as strings; lookups compare with string equality,
             // so "0" matches but 0 does not.
-            readOnlyConfig["Value"] = "0";
+            readOnlyConfig["Value"] = SytavikMQTTIOTypeEnum.ReadOnly;
             readOnlyConfig["TMValue"] = "r";
             readOnlyConfig["OrderNumber"] = 0;
             IOTypeList.Add(readOnlyConfig);
 
             JToken writeOnlyConfig = new JObject();
             writeOnlyConfig["Name"] = writeOnly;
-            writeOnlyConfig["Value"] = "1";
+            writeOnlyConfig["Value"] = SytavikMQTTIOTypeEnum.WriteOnly;
             writeOnlyConfig["TMValue"] = "w";
             writeOnlyConfig["OrderNumber"] = 1;
             IOTypeList.Add(writeOnlyConfig);
 
             JToken readAndWriteConfig = new JObject();
             readAndWriteConfig["Name"] = readAndWrite;
-            readAndWriteConfig["Value"] = "2";
+            readAndWriteConfig["Value"] = SytavikMQTTIOTypeEnum.ReadAndWrite;
             readAndWriteConfig["TMValue"] = "rw";
             readAndWriteConfig["OrderNumber"] = 2;
             IOTypeList.Add(readAndWriteConfig);
