@@ -110,13 +110,13 @@ namespace PelmeDor.Common.GUI
                     // The limit of 1000 is per parent device. If the count request fails, count
                     // stays 0 and the whole limit of 1000 is applied. Example: 990 existing
                     // variables leave room for 10 rows.
-                    int maxCount = 1000 - count;
+                    int maxCount = MQTTConstantClass.MAX_VARIABLE - count;
                     int rowCount = this.dataGridView.Rows.Count;
                     // rowCount includes the uncommitted new row when the grid allows adding rows,
                     // so that row takes one slot of the limit even though the loop skips it.
                     if (rowCount > maxCount)
                     {
-                        errorMessage = string.Format(CountErrorText, 1000);
+                        errorMessage = string.Format(CountErrorText, MQTTConstantClass.MAX_VARIABLE);
                     }
                     else
                     {

@@ -60,7 +60,7 @@ namespace PelmeDor.Common.GUI
                    })
                    .Request();
 
-                if (count > 1000)
+                if (count > MQTTConstantClass.MAX_VARIABLE)
                 {
                     okBtn.Enabled = false;
                 }
@@ -124,9 +124,9 @@ namespace PelmeDor.Common.GUI
                        })
                        .Request();
 
-                    if (count > 1000)
+                    if (count > MQTTConstantClass.MAX_VARIABLE)
                     {
-                        string errorMessage = string.Format(resCountError, 1000);
+                        string errorMessage = string.Format(resCountError, MQTTConstantClass.MAX_VARIABLE);
                         MessageBox.Show(
                              this,
                              errorMessage,

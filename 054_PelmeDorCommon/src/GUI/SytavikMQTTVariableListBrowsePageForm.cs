@@ -283,7 +283,7 @@ namespace PelmeDor.Common.GUI
                                     // The 1000-row cap is checked the same way in every handler:
                                     // adding disables both add buttons at 1000 or more rows, and
                                     // deleting enables them again below 1000.
-                                    if (!this.IsDisposed && this.dataGridView.Rows.Count < 1000)
+                                    if (!this.IsDisposed && this.dataGridView.Rows.Count < MQTTConstantClass.MAX_VARIABLE)
                                     {
                                         this.addBtn.Enabled = true;
                                         this.batchAddBtn.Enabled = true;
@@ -411,7 +411,7 @@ namespace PelmeDor.Common.GUI
 
                                     this.dataGridView.ResumeLayout(true);
 
-                                    if (this.dataGridView.Rows.Count < 1000)
+                                    if (this.dataGridView.Rows.Count < MQTTConstantClass.MAX_VARIABLE)
                                     {
                                         this.addBtn.Enabled = true;
                                         this.batchAddBtn.Enabled = true;
@@ -578,7 +578,7 @@ namespace PelmeDor.Common.GUI
 
                             // Once the grid holds 1000 or more rows, both add buttons are disabled
                             // until a delete brings the count back under 1000.
-                            if (this.dataGridView.Rows.Count >= 1000)
+                            if (this.dataGridView.Rows.Count >= MQTTConstantClass.MAX_VARIABLE)
                             {
                                 this.addBtn.Enabled = false;
                                 this.batchAddBtn.Enabled = false;
@@ -1033,7 +1033,7 @@ namespace PelmeDor.Common.GUI
 
                         // A batch can push the grid past 1000 rows, because the cap is only
                         // checked after all rows have been added.
-                        if (this.dataGridView.Rows.Count >= 1000)
+                        if (this.dataGridView.Rows.Count >= MQTTConstantClass.MAX_VARIABLE)
                         {
                             this.addBtn.Enabled = false;
                             this.batchAddBtn.Enabled = false;

@@ -320,7 +320,7 @@ namespace PelmeDor.Common.Service.Impl
                   })
                   .Request();
             log.Debug("获取完成");
-            return 1000 - count;
+            return MQTTConstantClass.MAX_VARIABLE - count;
         }
     }
 }
