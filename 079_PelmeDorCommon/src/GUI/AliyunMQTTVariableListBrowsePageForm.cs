@@ -387,7 +387,7 @@ namespace PelmeDor.Common.GUI
                     // e.g. 1000 rows minus one deleted gives 999 and re-enables them.
                     this.Invoke(new MethodInvoker((() =>
                     {
-                        if (dataGridView.Rows.Count < 1000)
+                        if (dataGridView.Rows.Count < MQTTConstantClass.MAX_VARIABLE)
                         {
                             batchAddBtn.Enabled = true;
                         }
@@ -476,7 +476,7 @@ namespace PelmeDor.Common.GUI
                         dataGridView.Rows.Remove(row);
                     }
                     dataGridView.ResumeLayout(true);
-                    if (dataGridView.Rows.Count < 1000)
+                    if (dataGridView.Rows.Count < MQTTConstantClass.MAX_VARIABLE)
                     {
                         batchAddBtn.Enabled = true;
                     }
@@ -672,7 +672,7 @@ namespace PelmeDor.Common.GUI
             dataGridView.ResumeLayout(true);
             // The count is checked once after the whole batch, so one batch can take the grid past
             // 1000 rows. Only later additions are blocked.
-            if (dataGridView.Rows.Count >= 1000)
+            if (dataGridView.Rows.Count >= MQTTConstantClass.MAX_VARIABLE)
             {
                 batchAddBtn.Enabled = false;
             }
