@@ -170,7 +170,7 @@ namespace PelmeDor.Common.GUI
             {
                 // Tags the token so the double-click handler can send the row to the publish
                 // editor; this value only exists on the client side.
-                topicJToken["TopicType"] = "Producer";
+                topicJToken["TopicType"] = MQTTTopicTypeEnum.Producer;
 
                 string qos = topicJToken.Value<string>("QoS");
                 string orderNumber = topicJToken.Value<string>("OrderNumber");
@@ -236,7 +236,7 @@ namespace PelmeDor.Common.GUI
             foreach (JToken topicJToken in subTopicJArray)
             {
                 // Routes double-clicks on this row to the subscribe editor.
-                topicJToken["TopicType"] = "Subscriber";
+                topicJToken["TopicType"] = MQTTTopicTypeEnum.Subscriber;
 
                 string qos = topicJToken.Value<string>("QoS");
                 string orderNumber = topicJToken.Value<string>("OrderNumber");
@@ -362,10 +362,10 @@ namespace PelmeDor.Common.GUI
                         var topicType = topicJToken.Value<string>("TopicType");
                         switch (topicType)
                         {
-                            case "Producer":
+                            case MQTTTopicTypeEnum.Producer:
                                 EditPUBTopic(row, topicJToken);
                                 break;
-                            case "Subscriber":
+                            case MQTTTopicTypeEnum.Subscriber:
                                 EditSUBTopic(row, topicJToken);
                                 break;
                         }
