@@ -284,7 +284,7 @@ namespace PelmeDor.Common.GUI
             #endregion
 
             // 最大数量
-            const int MAX_COUNT = 1000;
+            const int MAX_COUNT = MQTTConstantClass.MAX_VARIABLE;
             // 当前剩余数量
             int dif = MAX_COUNT - count;
 

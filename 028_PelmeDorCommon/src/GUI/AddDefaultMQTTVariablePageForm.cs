@@ -64,7 +64,7 @@ namespace PelmeDor.Common.GUI
                     .Request();
                 // Only a count strictly above 1000 disables OK; exactly 1000 still allows adding,
                 // and a failed count request leaves count at 0, so OK stays enabled.
-                if(count > 1000) { this.okBtn.Enabled = false; }
+                if(count > MQTTConstantClass.MAX_VARIABLE) { this.okBtn.Enabled = false; }
             }
             this.ShieldEvent = false;
             // Push runs even when Tag is not a JToken, keeping it paired with the Pop in CloseUI.
@@ -144,11 +144,11 @@ namespace PelmeDor.Common.GUI
                         })
                         .Request();
                     //如果数量大于1000，则给出提示信息
-                    if (count > 1000)
+                    if (count > MQTTConstantClass.MAX_VARIABLE)
                     {
                         // The limit is passed as the format argument, so the translated text must
                         // contain {0}.
-                        string messageText = string.Format(countErrorText, 1000);
+                        string messageText = string.Format(countErrorText, MQTTConstantClass.MAX_VARIABLE);
                         MessageBox.Show(this, messageText, errortText, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     else

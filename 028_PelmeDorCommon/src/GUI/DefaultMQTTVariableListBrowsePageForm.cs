@@ -389,7 +389,7 @@ namespace PelmeDor.Common.GUI
                     // e.g. 1000 rows minus one deleted gives 999 and re-enables them.
                     this.Invoke(new MethodInvoker((() =>
                     {
-                        if (dataGridView.Rows.Count < 1000)
+                        if (dataGridView.Rows.Count < MQTTConstantClass.MAX_VARIABLE)
                         {
                             addBtn.Enabled = true;
                             batchAddBtn.Enabled = true;
@@ -479,7 +479,7 @@ namespace PelmeDor.Common.GUI
                         dataGridView.Rows.Remove(row);
                     }
                     dataGridView.ResumeLayout(true);
-                    if (dataGridView.Rows.Count < 1000)
+                    if (dataGridView.Rows.Count < MQTTConstantClass.MAX_VARIABLE)
                     {
                         addBtn.Enabled = true;
                         batchAddBtn.Enabled = true;
@@ -619,7 +619,7 @@ namespace PelmeDor.Common.GUI
             dataGridView.FirstDisplayedScrollingRowIndex = dataGridView.Rows.Count - 1;
             // The 1000-row limit: reaching it disables both add buttons until a delete brings the
             // count back below it.
-            if (dataGridView.Rows.Count >= 1000)
+            if (dataGridView.Rows.Count >= MQTTConstantClass.MAX_VARIABLE)
             {
                 addBtn.Enabled = false;
                 batchAddBtn.Enabled = false;
@@ -788,7 +788,7 @@ namespace PelmeDor.Common.GUI
             dataGridView.ResumeLayout(true);
             // The count is checked once after the whole batch, so one batch can take the grid past
             // 1000 rows. Only later additions are blocked.
-            if (dataGridView.Rows.Count >= 1000)
+            if (dataGridView.Rows.Count >= MQTTConstantClass.MAX_VARIABLE)
             {
                 addBtn.Enabled = false;
                 batchAddBtn.Enabled = false;

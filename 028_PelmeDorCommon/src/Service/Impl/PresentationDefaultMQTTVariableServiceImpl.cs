@@ -68,7 +68,7 @@ namespace PelmeDor.Common.Service.Impl
 
             // Example: 250 stored variables give 1000 - 250 = 750. The result is not clamped, so a
             // count above 1000 gives a negative number.
-            return 1000 - count;
+            return MQTTConstantClass.MAX_VARIABLE - count;
         }
         #endregion
 
