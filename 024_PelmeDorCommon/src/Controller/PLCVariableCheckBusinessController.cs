@@ -57,7 +57,7 @@ namespace PelmeDor.Common.Controller
                 foreach (JToken variable in area.OrderBy(v => v.Value<int>("AddrOffset")).ThenBy(v => v.Value<int>("BitOffset")))
                 {
                     int offset = variable.Value<int>("AddrOffset");
-                    if (count == 0 || count > 128 || (GroupsByAddress(area.Key) ? offset != start : offset - end > 2))
+                    if (count == 0 || count > PLCConstantClass.MAX_VARIABLE || (GroupsByAddress(area.Key) ? offset != start : offset - end > 2))
                     {
                         groups++;
                         start = offset;

@@ -159,9 +159,9 @@ namespace PelmeDor.Common.GUI {
 						log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 					})
 					.Request();
-				// A group holds at most 100 variables. At 100 or more, both single and batch add
+				// A device holds at most MAX_GROUP (100) variable groups. At 100 or more, both single and batch add
 				// are disabled. For example, 99 keeps them enabled and 100 disables them.
-				if (count >= 100) {
+				if (count >= PLCConstantClass.MAX_GROUP) {
 					addBtn.Enabled = false;
 					batchAddBtn.Enabled = false;
 				} else {
@@ -315,7 +315,7 @@ namespace PelmeDor.Common.GUI {
 										log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 									})
 									.Request();
-								if (count >= 100) {
+								if (count >= PLCConstantClass.MAX_GROUP) {
 									addBtn.Enabled = false;
 									batchAddBtn.Enabled = false;
 								} else {
@@ -389,7 +389,7 @@ namespace PelmeDor.Common.GUI {
 													log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 												})
 												.Request();
-											if (count >= 100) {
+											if (count >= PLCConstantClass.MAX_GROUP) {
 												addBtn.Enabled = false;
 												batchAddBtn.Enabled = false;
 											} else {
@@ -521,7 +521,7 @@ namespace PelmeDor.Common.GUI {
 									log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 								})
 								.Request();
-							if (count >= 100) {
+							if (count >= PLCConstantClass.MAX_GROUP) {
 								addBtn.Enabled = false;
 								batchAddBtn.Enabled = false;
 							} else {
@@ -649,7 +649,7 @@ namespace PelmeDor.Common.GUI {
 								log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 							})
 							.Request();
-						if (count >= 100) {
+						if (count >= PLCConstantClass.MAX_GROUP) {
 							addBtn.Enabled = false;
 							batchAddBtn.Enabled = false;
 						} else {
@@ -768,7 +768,7 @@ namespace PelmeDor.Common.GUI {
 								log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 							})
 							.Request();
-						if (count >= 100) {
+						if (count >= PLCConstantClass.MAX_GROUP) {
 							addBtn.Enabled = false;
 							batchAddBtn.Enabled = false;
 						} else {
@@ -886,7 +886,7 @@ namespace PelmeDor.Common.GUI {
 													log.Error(ex,"数据库模块未能成功获取三菱PLC变量分组的数量");
 												})
 												.Request();
-											if (count >= 100) {
+											if (count >= PLCConstantClass.MAX_GROUP) {
 												addBtn.Enabled = false;
 												batchAddBtn.Enabled = false;
 											} else {

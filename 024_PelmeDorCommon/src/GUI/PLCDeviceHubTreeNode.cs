@@ -78,7 +78,7 @@ namespace PelmeDor.Common.GUI
                 // The add item needs both a brand and a device type, because AddDeviceButton_Click
                 // copies both into the new device. This check runs again every time the menu is
                 // shown.
-                AddDeviceButton.Enabled = (null != brandString && brandString.Length > 0 && null != deviceType && deviceType.Length > 0) && lastDeviceCount < 32;
+                AddDeviceButton.Enabled = (null != brandString && brandString.Length > 0 && null != deviceType && deviceType.Length > 0) && lastDeviceCount < PLCConstantClass.MAX_DEVICE;
             }
         }
 
@@ -154,7 +154,7 @@ namespace PelmeDor.Common.GUI
                         lastDeviceCount = deviceCount;
                         // Caps a location at 32 devices. With 31 the add item stays enabled, and
                         // with 32 or more it is disabled.
-                        if (deviceCount >= 32)
+                        if (deviceCount >= PLCConstantClass.MAX_DEVICE)
                         {
                             AddDeviceButton.Enabled = false;
                         }

@@ -235,7 +235,7 @@ namespace PelmeDor.Common.GUI
                     .Request();
 
                 // 1.4 根据数量大小判断中是否能添加
-                if (count >= 100)
+                if (count >= PLCConstantClass.MAX_GROUP)
                 {
                     addBtn.Enabled = false;
                     batchAddBtn.Enabled = false;
@@ -487,7 +487,7 @@ namespace PelmeDor.Common.GUI
                                     .Request();
 
                                 // 1.4 根据数量大小判断中是否能添加
-                                if (count >= 100)
+                                if (count >= PLCConstantClass.MAX_GROUP)
                                 {
                                     addBtn.Enabled = false;
                                     batchAddBtn.Enabled = false;
@@ -598,7 +598,7 @@ namespace PelmeDor.Common.GUI
                                                 .Request();
 
                                             // 1.4 根据数量大小判断中是否能添加
-                                            if (count >= 100)
+                                            if (count >= PLCConstantClass.MAX_GROUP)
                                             {
                                                 addBtn.Enabled = false;
                                                 batchAddBtn.Enabled = false;
@@ -805,7 +805,7 @@ namespace PelmeDor.Common.GUI
 
 
                             // 1.4 根据数量大小判断中是否能添加
-                            if (count >= 100)
+                            if (count >= PLCConstantClass.MAX_GROUP)
                             {
                                 addBtn.Enabled = false;
                                 batchAddBtn.Enabled = false;
@@ -1008,7 +1008,7 @@ namespace PelmeDor.Common.GUI
 
 
                         // 1.6 根据数量大小判断中是否能添加
-                        if (count >= 100)
+                        if (count >= PLCConstantClass.MAX_GROUP)
                         {
                             addBtn.Enabled = false;
                             batchAddBtn.Enabled = false;
@@ -1201,7 +1201,7 @@ namespace PelmeDor.Common.GUI
                             .Request();
 
                         // 1.4 根据数量大小判断中是否能添加
-                        if (count >= 100)
+                        if (count >= PLCConstantClass.MAX_GROUP)
                         {
                             addBtn.Enabled = false;
                             batchAddBtn.Enabled = false;
@@ -1393,7 +1393,7 @@ namespace PelmeDor.Common.GUI
                                                 .Request();
 
                                             // 1.4 根据数量大小判断中是否能添加
-                                            if (count >= 100)
+                                            if (count >= PLCConstantClass.MAX_GROUP)
                                             {
                                                 addBtn.Enabled = false;
                                                 batchAddBtn.Enabled = false;

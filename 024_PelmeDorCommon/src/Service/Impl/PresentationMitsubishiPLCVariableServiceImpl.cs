@@ -77,7 +77,7 @@ namespace PelmeDor.Common.Service.Impl
 
                 // The group is full only when VarCount is above 128. A group at exactly 128 still
                 // takes one more variable.
-                if (varCount > 128)
+                if (varCount > PLCConstantClass.MAX_VARIABLE)
                 {
                     JToken groupParam = new JObject();
                     groupParam["ParentId"] = parentId;

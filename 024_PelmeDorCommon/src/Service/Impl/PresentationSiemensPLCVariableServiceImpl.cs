@@ -64,7 +64,7 @@ namespace PelmeDor.Common.Service.Impl
                 int varCount = varGroupJToken.Value<int>("VarCount");
                 // A group holding more than 128 variables is closed and a new one opened; the test
                 // is strictly greater, so a group at exactly 128 still receives this variable.
-                if (varCount > 128)
+                if (varCount > PLCConstantClass.MAX_VARIABLE)
                 {
                     JToken newGroupJToken = new JObject();
                     newGroupJToken["ParentId"] = parentId;
