@@ -118,7 +118,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                 // change the caller's token.
                                 JToken blockParam = param.DeepClone();
                                 // BlockType=Group
-                                blockParam["BlockType"] = "Group";
+                                blockParam["BlockType"] = MemoryBlockTypeEnum.Group;
                                 // The new block's ID reaches blockId only through this success
                                 // callback. If the call fails, blockId stays null.
                                 ServerClient.CreateRequest("/Memory/Block/Action/Append", blockParam)
@@ -354,7 +354,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                     {
                         log.Error("无法获取内存块[{0}]的内存块类型", param);
                     }
-                    else if (blockType == "Variable")
+                    else if (blockType == MemoryBlockTypeEnum.Variable)
                     {
                         log.Error("内存变量[{0}]无法释放内存", param);
                     }

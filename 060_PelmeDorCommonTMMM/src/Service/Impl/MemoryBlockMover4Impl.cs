@@ -284,7 +284,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                                     string freeId = null;
                                                     JToken p1 = new JObject();
                                                     p1["ParentId"] = parentId;
-                                                    p1["BlockType"] = "Group";
+                                                    p1["BlockType"] = MemoryBlockTypeEnum.Group;
                                                     // The appended free block is exactly as large as the
                                                     // move offset, so the block ends up at startIndex
                                                     // after the shift.

@@ -238,7 +238,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                 log.Debug("调用内存管理模块追加空闲内存块");
                 JToken request = new JObject();
                 request["ParentId"] = parentId;
-                request["BlockType"] = "Group";
+                request["BlockType"] = MemoryBlockTypeEnum.Group;
                 request["Size"] = block.Size;
                 // The request runs synchronously through Request(), so freeId is already set, or
                 // still null, when the next check reads it.
@@ -264,7 +264,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                 log.Debug("调用内存管理模块追加空闲内存块");
                 string appendId = null;
                 request["ParentId"] = parentId;
-                request["BlockType"] = "Group";
+                request["BlockType"] = MemoryBlockTypeEnum.Group;
                 request["Size"] = appendSize;
                 ServerClient.CreateRequest("/Memory/Block/Action/Append", request)
                 .Success(appendIdObject =>

@@ -97,7 +97,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
             }
             string blockType = block.BlockType;
             // Only groups are moved; the strategies are asked only after this type check.
-            if (blockType != "Group")
+            if (blockType != MemoryBlockTypeEnum.Group)
             {
                 log.Error("非内存分组[{0}]无法移动", blockId);
                 goto End;
@@ -171,7 +171,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                 goto End;
             }
             string blockType = block.BlockType;
-            if (blockType != "Group")
+            if (blockType != MemoryBlockTypeEnum.Group)
             {
                 log.Error("非内存分组[{0}]无法移动", blockId);
                 goto End;

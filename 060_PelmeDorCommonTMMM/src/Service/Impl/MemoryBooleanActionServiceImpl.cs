@@ -79,7 +79,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                     {
                         log.Error("无法获取父内存块[{0}]的内存块类型", param);
                     }
-                    else if ("Group".Equals(parentType))
+                    else if (MemoryBlockTypeEnum.Group.Equals(parentType))
                     {
                         // 父项为内存分组
                         // 是否可以继续追加
@@ -181,7 +181,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                             dataStorageArea.NextId = null;
                             dataStorageArea.FirstId = null;
                             dataStorageArea.LastId = null;
-                            dataStorageArea.BlockType = "Variable";
+                            dataStorageArea.BlockType = MemoryBlockTypeEnum.Variable;
                             dataStorageArea.StorageArea = parent.StorageArea;
                             dataStorageArea.Category = parent.Category;
                             dataStorageArea.StartIndex = 0;
@@ -297,7 +297,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                         // 因为参数是可变的，因此不能直接引用参数
                         JToken newMemoryBlockParam = param.DeepClone();
                         newMemoryBlockParam["ParentId"] = dataId;
-                        newMemoryBlockParam["BlockType"] = "Variable";
+                        newMemoryBlockParam["BlockType"] = MemoryBlockTypeEnum.Variable;
                         // Each boolean variable takes exactly one of the area's 8 slots.
                         newMemoryBlockParam["Size"] = 1;
                         ServerClient.CreateRequest("/Memory/Block/Action/Append", newMemoryBlockParam)
@@ -356,7 +356,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                     {
                         log.Error("无法获取内存块[{0}]的内存块类型", param);
                     }
-                    else if (!"Variable".Equals(blockType))
+                    else if (!MemoryBlockTypeEnum.Variable.Equals(blockType))
                     {
                         log.Error("内存块[{0}]不是内存变量", param);
                     }
@@ -382,7 +382,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                 {
                                     log.Error("无法获取父内存块[{0}]的内存块类型", parentId);
                                 }
-                                else if (!"Variable".Equals(parentType))
+                                else if (!MemoryBlockTypeEnum.Variable.Equals(parentType))
                                 {
                                     log.Error("父内存块[{0}]不是内存变量", parentId);
                                 }

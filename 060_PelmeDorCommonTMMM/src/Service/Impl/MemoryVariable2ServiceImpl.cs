@@ -60,7 +60,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                             // collected are still returned.
                             break;
                         }
-                        else if(!blockType.Equals("Variable"))
+                        else if(!blockType.Equals(MemoryBlockTypeEnum.Variable))
                         {
                             log.Error("内存块[{0}]不是内存变量", blockId);
                             // Skips a child that is not a variable; later variables under a mixed
@@ -161,7 +161,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                     {
                         log.Error("无法获取内存块[{0}]的内存块类型", blockId);
                     }
-                    else if(!blockType.Equals("Variable"))
+                    else if(!blockType.Equals(MemoryBlockTypeEnum.Variable))
                     {
                         log.Error("内存块[{0}]不是内存变量", blockId);
                     }
@@ -186,7 +186,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                 {
                                     log.Error("无法获取父内存块[{0}]的内存块类型", parentId);
                                 }
-                                else if(parentBlockType.Equals("Variable"))
+                                else if(parentBlockType.Equals(MemoryBlockTypeEnum.Variable))
                                 {
                                     string dataId = parentEntity.DataId;
                                     // A parent with its own data id is not a container, so the
