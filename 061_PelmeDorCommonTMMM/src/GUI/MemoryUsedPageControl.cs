@@ -253,11 +253,11 @@ namespace PelmeDor.Common.TMMM.GUI
                double halfSize = size * 1.0 / 2;
                double halfIndex = endIndex - halfSize;
                double halfHeight = halfIndex * scale;
-               if (blockType == "Group")
+               if (blockType == MemoryBlockTypeEnum.Group)
                {
                   g.DrawString("Free", this.Font, font, new PointF(50, (float)halfHeight));
                }
-               else if (blockType == "Variable")
+               else if (blockType == MemoryBlockTypeEnum.Variable)
                {
                   g.DrawString("BoolArea", this.Font, font, new PointF(50, (float)halfHeight));
                }

@@ -38,7 +38,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
             // The parameters are cloned so that setting BlockType does not change the caller's
             // token.
             JToken eventParam = param.DeepClone();
-            eventParam["BlockType"] = "Group";
+            eventParam["BlockType"] = MemoryBlockTypeEnum.Group;
             ServerClient.CreateRequest("/Memory/Block/Action/Create", eventParam)
                 .Success(groupIdObject =>
                 {
@@ -64,7 +64,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
             string groupId = null;
             log.Debug("调用内存管理模块追加内存块");
             JToken eventParam = param.DeepClone();
-            eventParam["BlockType"] = "Group";
+            eventParam["BlockType"] = MemoryBlockTypeEnum.Group;
             ServerClient.CreateRequest("/Memory/Block/Action/Append", eventParam)
                 .Success(groupIdObject =>
                 {

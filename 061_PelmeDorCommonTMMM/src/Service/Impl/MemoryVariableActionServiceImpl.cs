@@ -39,7 +39,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl {
             JToken blockJToken = param.DeepClone();
             // Marking the block as "Variable" is what the event handlers later check before
             // treating a moved block as a variable.
-            blockJToken["BlockType"] = "Variable";
+            blockJToken["BlockType"] = MemoryBlockTypeEnum.Variable;
             ServerClient.CreateRequest("/Memory/Block/Action/Append", blockJToken)
                 .Success((variableIdObject) => {
                     log.Debug("内存管理模块成功追加内存块");
@@ -69,7 +69,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl {
             // Cloned for the same reason as in AppendVariable: the caller's token is left without
             // BlockType.
             JToken blockJToken = param.DeepClone();
-            blockJToken["BlockType"] = "Variable";
+            blockJToken["BlockType"] = MemoryBlockTypeEnum.Variable;
             ServerClient.CreateRequest("/Memory/Block/Action/Insert", blockJToken)
                 .Success((variableIdObject) => {
                     log.Debug("内存管理模块成功插入内存块");

@@ -64,7 +64,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl {
                 log.Debug("无法获取内存块[{0}]的内存块类型", param);
                 log.Debug("事件完成");
                 return;
-            } else if (blockType != "Variable") {
+            } else if (blockType != MemoryBlockTypeEnum.Variable) {
                 log.Debug("内存块[{0}]不是内存变量", param);
                 log.Debug("事件完成");
                 return;
