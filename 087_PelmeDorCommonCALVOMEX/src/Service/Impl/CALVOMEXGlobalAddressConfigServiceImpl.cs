@@ -66,7 +66,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
 
             string storageArea = param.Value<string>("StorageArea");
             if (string.IsNullOrEmpty(storageArea)) return address;
-            if (storageArea == "None") return address;
+            if (storageArea == CALVOMEXStorageAreaEnum.None) return address;
 
             // 声明地址及位偏移量
             int addrOffset = 0, bitOffset = 0;
@@ -92,21 +92,21 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
             StringBuilder stringBuilder = new StringBuilder("%");
 
             // 首选拼接存储区类型
-            if (storageArea == "M3")
+            if (storageArea == CALVOMEXStorageAreaEnum.M3)
             {
                 if (IsSimulation) return address;
                 stringBuilder.Append("M");
             }
-            else if (storageArea == "M2")
+            else if (storageArea == CALVOMEXStorageAreaEnum.M2)
             {
                 if (IsSimulation) return address;
                 stringBuilder.Append("M");
             }
-            else if (storageArea == "I")
+            else if (storageArea == CALVOMEXStorageAreaEnum.I)
             {
                 stringBuilder.Append("I");
             }
-            else if (storageArea == "Q")
+            else if (storageArea == CALVOMEXStorageAreaEnum.Q)
             {
                 stringBuilder.Append("Q");
             }
@@ -155,13 +155,13 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
             }
 
             // 拼接路径信息
-            if (storageArea == "M3")
+            if (storageArea == CALVOMEXStorageAreaEnum.M3)
             {
                 // M3 and M2 both use the letter M and differ only by this "3." or "2." part. For
                 // example, with prefix "X", area M3 and byte 4 the result is "%MX3.4".
                 stringBuilder.Append("3.");
             }
-            else if (storageArea == "M2")
+            else if (storageArea == CALVOMEXStorageAreaEnum.M2)
             {
                 stringBuilder.Append("2.");
             }
