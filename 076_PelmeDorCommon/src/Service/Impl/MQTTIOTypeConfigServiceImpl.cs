@@ -33,18 +33,18 @@ namespace PelmeDor.Common.Service.Impl
         /// </summary>
         public JToken GetIOTypeByValue(string param)
         {
-            JToken param1 = null;
+            JToken result = null;
             foreach (var iotype in IOTypeList)
             {
                 var value = iotype.Value<string>("Value");
                 if (value == param)
                 {
-                    param1 = iotype.DeepClone();
+                    result = iotype.DeepClone();
                     break;
                 }
             }
 
-            return param1;
+            return result;
         }
 
         public MQTTIOTypeConfigServiceImpl()

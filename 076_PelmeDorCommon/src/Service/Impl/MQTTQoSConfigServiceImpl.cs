@@ -31,18 +31,18 @@ namespace PelmeDor.Common.Service.Impl
         /// </summary>
         public JToken GetQoSByValue(string param)
         {
-            JToken param1 = null;
+            JToken result = null;
             foreach (var qos in QoSList)
             {
                 var value = qos.Value<string>("Value");
                 if (value == param)
                 {
-                    param1 = qos.DeepClone();
+                    result = qos.DeepClone();
                     break;
                 }
             }
 
-            return param1;
+            return result;
         }
 
         public MQTTQoSConfigServiceImpl()

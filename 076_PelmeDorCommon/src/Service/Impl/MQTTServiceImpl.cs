@@ -62,32 +62,32 @@ namespace PelmeDor.Common.Service.Impl
         /// <param name="param">MQTT ID</param>
         public JToken GetMQTT(string param)
         {
-            JToken param1 = null;
+            JToken result = null;
             var mqttEntity = MQTTDbContext.SelectByPrimaryKey(param);
             if (null != mqttEntity)
             {
                 // Null when no record has that ID.
-                param1 = JObject.FromObject(mqttEntity);
+                result = JObject.FromObject(mqttEntity);
             }
 
 
-            return param1;
+            return result;
         }
 
         public JToken GetMQTTByParentId(string param)
         {
-            JToken param1 = null;
+            JToken result = null;
             // The ID is placed in a quoted SQL literal with single quotes doubled, so "a'b"
             // becomes 'a''b'; null matches an empty parent_id. Only one record is returned even if
             // several share the parent.
             var mqttEntity = MQTTDbContext.SelectOneByWhere("parent_id = '" + (param ?? string.Empty).Replace("'", "''") + "'");
             if (null != mqttEntity)
             {
-                param1 = JObject.FromObject(mqttEntity);
+                result = JObject.FromObject(mqttEntity);
             }
 
 
-            return param1;
+            return result;
         }
     }
 }
