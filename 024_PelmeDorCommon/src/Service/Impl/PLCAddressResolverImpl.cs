@@ -78,12 +78,12 @@ namespace PelmeDor.Common.Service.Impl
             }
 
             // Parts may be empty strings, e.g. "X" alone yields an empty AddrOffset and BitOffset.
-            JToken param1 = new JObject();
-            param1["AddressPrefix"] = AddressPrefix.ToString();
-            param1["AddrOffset"] = AddrOffset.ToString();
-            param1["BitOffset"] = BitOffset.ToString();
+            JToken result = new JObject();
+            result["AddressPrefix"] = AddressPrefix.ToString();
+            result["AddrOffset"] = AddrOffset.ToString();
+            result["BitOffset"] = BitOffset.ToString();
             log.Debug("检查完成");
-            return param1;
+            return result;
         }
 
         /// <summary>
@@ -100,13 +100,13 @@ namespace PelmeDor.Common.Service.Impl
             string AddrOffset = param.Value<string>("AddrOffset");
             string BitOffset = param.Value<string>("BitOffset");
 
-            StringBuilder sizePrefix = new StringBuilder();
-            sizePrefix.Append(AddressPrefix);
+            StringBuilder addressPrefixBuilder = new StringBuilder();
+            addressPrefixBuilder.Append(AddressPrefix);
             if (SizePrefix != null && SizePrefix.Length > 0)
             {
-                sizePrefix.Append(SizePrefix);
+                addressPrefixBuilder.Append(SizePrefix);
             }
-            string addressPrefix = sizePrefix.ToString();
+            string addressPrefix = addressPrefixBuilder.ToString();
 
             StringBuilder PLCAddress = new StringBuilder();
 
@@ -119,13 +119,13 @@ namespace PelmeDor.Common.Service.Impl
                 PLCAddress.Append(BitOffset.ToString());
             }
             // Works on a copy, so the caller's token keeps its original fields.
-            JToken param1 = param.DeepClone();
-            param1["PLCAddress"] = PLCAddress.ToString();
+            JToken result = param.DeepClone();
+            result["PLCAddress"] = PLCAddress.ToString();
             // Replaces the stored AddressPrefix with the combined area and size prefix.
-            param1["AddressPrefix"] = addressPrefix;
+            result["AddressPrefix"] = addressPrefix;
 
             log.Debug("获取完成");
-            return param1;
+            return result;
         }
     }
 }
