@@ -492,16 +492,16 @@ namespace PelmeDor.Common.GUI {
 							dataGridViewTextBoxCell6.Value = description;
 							row.Cells.Insert(5, dataGridViewTextBoxCell6);
 							dataGridView.Rows.Add(row);
-							DataGridViewSelectedRowCollection rowList3 = dataGridView.SelectedRows;
-							if (rowList3 != null && rowList3.Count > 0) {
+							DataGridViewSelectedRowCollection rowList = dataGridView.SelectedRows;
+							if (rowList != null && rowList.Count > 0) {
 								// The selected rows are copied first, because clearing Selected
 								// changes SelectedRows while it is being enumerated.
-								List<DataGridViewRow> rowList4 = new List<DataGridViewRow>();
-								foreach (DataGridViewRow row2 in rowList3) {
-									rowList4.Add(row2);
+								List<DataGridViewRow> rowList2 = new List<DataGridViewRow>();
+								foreach (DataGridViewRow selectedRow in rowList) {
+									rowList2.Add(selectedRow);
 								}
-								foreach (DataGridViewRow row2 in rowList4) {
-									row2.Selected = false;
+								foreach (DataGridViewRow selectedRow in rowList2) {
+									selectedRow.Selected = false;
 								}
 							}
 							row.Selected = true;
@@ -562,11 +562,11 @@ namespace PelmeDor.Common.GUI {
 						}
 						string yes = LanguageHelper!.Translate("${PLC.GUI.Variable.Yes}");
 						string no = LanguageHelper!.Translate("${PLC.GUI.Variable.No}");
-						foreach (string id3 in variableIdList) {
+						foreach (string variableId in variableIdList) {
                             log.Debug("调用数据库模块获取三菱PLC变量");
 							JToken? variableJToken = null;
 							ServerClient!
-								.CreateRequest("/PLC/GetVariable", id3)
+								.CreateRequest("/PLC/GetVariable", variableId)
 								.Success<object?>(variableObject => {
 									log.Debug("数据库模块成功获取三菱PLC变量");
 									variableJToken = variableObject as JToken;
@@ -636,11 +636,11 @@ namespace PelmeDor.Common.GUI {
 							dataGridView.FirstDisplayedScrollingRowIndex = dataGridView.Rows.Count - 1;
 						}
 						dataGridView.ResumeLayout(true);
-						string parentId3 = parent.Value<string>("Id")!;
+						string parentId = parent.Value<string>("Id")!;
 						log.Debug("调用数据库模块获取三菱PLC变量分组的数量");
 						int count = 0;
 						ServerClient!
-							.CreateRequest("/PLC/GetGroupCount", parentId3)
+							.CreateRequest("/PLC/GetGroupCount", parentId)
 							.Success<object?>(countObject => {
 								log.Debug("数据库模块成功获取三菱PLC变量分组的数量");
 								count = (int)countObject!;
