@@ -282,14 +282,14 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                                     // request fails or returns a non-string, it stays
                                                     // null and the down-shift is skipped.
                                                     string freeId = null;
-                                                    JToken p1 = new JObject();
-                                                    p1["ParentId"] = parentId;
-                                                    p1["BlockType"] = MemoryBlockTypeEnum.Group;
+                                                    JToken appendParam = new JObject();
+                                                    appendParam["ParentId"] = parentId;
+                                                    appendParam["BlockType"] = MemoryBlockTypeEnum.Group;
                                                     // The appended free block is exactly as large as the
                                                     // move offset, so the block ends up at startIndex
                                                     // after the shift.
-                                                    p1["Size"] = indexOffset;
-                                                    ServerClient.CreateRequest("/Memory/Block/Action/Append", p1)
+                                                    appendParam["Size"] = indexOffset;
+                                                    ServerClient.CreateRequest("/Memory/Block/Action/Append", appendParam)
                                                         .Success((freeIdObject) =>
                                                         {
                                                             log.Debug("内存管理模块成功追加空闲内存块");

@@ -371,11 +371,11 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                                 // The cut asks for a piece starting at the target
                                                 // address with the moved block's size. The service
                                                 // is expected to return the new block's ID.
-                                                JToken p1 = new JObject();
-                                                p1["BlockId"] = freeBlock.Id;
-                                                p1["StartIndex"] = startIndex;
-                                                p1["Size"] = block.Size;
-                                                ServerClient.CreateRequest("/Memory/Block/Calculation2/CutOut", p1)
+                                                JToken cutoutParam = new JObject();
+                                                cutoutParam["BlockId"] = freeBlock.Id;
+                                                cutoutParam["StartIndex"] = startIndex;
+                                                cutoutParam["Size"] = block.Size;
+                                                ServerClient.CreateRequest("/Memory/Block/Calculation2/CutOut", cutoutParam)
                                                     .Success((cutoutIdObject) =>
                                                     {
                                                         log.Debug("内存管理模块成功切出内存块");
@@ -404,10 +404,10 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                                                 // The exchange gets both IDs, so the occupied block
                                                 // takes the free block's place and the free block
                                                 // takes the old range.
-                                                JToken p2 = new JObject();
-                                                p2["BlockId"] = id;
-                                                p2["FreeId"] = freeId;
-                                                ServerClient.CreateRequest("/Memory/Block/Calculation2/Exchange", p2)
+                                                JToken exchangeParam = new JObject();
+                                                exchangeParam["BlockId"] = id;
+                                                exchangeParam["FreeId"] = freeId;
+                                                ServerClient.CreateRequest("/Memory/Block/Calculation2/Exchange", exchangeParam)
                                                     .Success((_) =>
                                                     {
                                                         log.Debug("内存管理模块成功交换内存块");
