@@ -40,8 +40,7 @@ namespace PelmeDor.Common.Actuator.Impl
             // framework rather than here.
             taskUIWorker.OnCreateUI = () =>
             {
-                AddSytavikMQTTAyncTaskPage addCtrlpntValPage = new AddSytavikMQTTAyncTaskPage();
-                return addCtrlpntValPage;
+                return new AddSytavikMQTTAyncTaskPage();
             };
             task.AddObject(taskUIWorker);
 

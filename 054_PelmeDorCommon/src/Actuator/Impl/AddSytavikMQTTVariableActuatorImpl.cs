@@ -39,8 +39,7 @@ namespace PelmeDor.Common.Actuator.Impl
             // The page is built lazily by the task framework through this callback.
             taskUIWorker.OnCreateUI = () =>
             {
-                AddSytavikMQTTVariableAyncTaskPage addCtrlpntValPage = new AddSytavikMQTTVariableAyncTaskPage();
-                return addCtrlpntValPage;
+                return new AddSytavikMQTTVariableAyncTaskPage();
             };
             task.AddObject(taskUIWorker);
 
