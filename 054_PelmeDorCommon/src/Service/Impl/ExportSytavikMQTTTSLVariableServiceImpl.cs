@@ -164,7 +164,7 @@ namespace PelmeDor.Common.Service.Impl
                     {
                         foreach (JToken systemVariableJToken in systemVariableJArray)
                         {
-                            string variableId = systemVariableJToken.Value<string>("Name");
+                            string variableName = systemVariableJToken.Value<string>("Name");
                             string dataType = systemVariableJToken.Value<string>("DataType");
 
                             // System variables are always exported as read-only, whatever is
@@ -177,11 +177,11 @@ namespace PelmeDor.Common.Service.Impl
 
                             // Unlike ordinary variables, no check for a trailing slash is made, so
                             // a prefix ending in "/" yields a double slash.
-                            string systemVariableTopic = topic + "/" + variableId;
+                            string systemVariableTopic = topic + "/" + variableName;
 
                             JToken systemDataSubJToken = new JObject();
 
-                            systemDataSubJToken["name"] = variableId;
+                            systemDataSubJToken["name"] = variableName;
                             systemDataSubJToken["dataType"] = dataType;
                             systemDataSubJToken["accessMode"] = accessMode;
                             systemDataSubJToken["qos"] = qos;
@@ -254,7 +254,7 @@ namespace PelmeDor.Common.Service.Impl
                     {
                         foreach (JToken pubVariableJToken in pubVariableJArray)
                         {
-                            string variableId = pubVariableJToken.Value<string>("Name");
+                            string variableName = pubVariableJToken.Value<string>("Name");
                             string dataType = pubVariableJToken.Value<string>("DataType");
                             string ioType = pubVariableJToken.Value<string>("IOType");
                             string qos = pubVariableJToken.Value<string>("QoS");
@@ -266,11 +266,11 @@ namespace PelmeDor.Common.Service.Impl
                             // "a/b".
                             if (topic.EndsWith("/"))
                             {
-                                normVariableTopic = topic + variableId;
+                                normVariableTopic = topic + variableName;
                             }
                             else
                             {
-                                normVariableTopic = topic + "/" + variableId;
+                                normVariableTopic = topic + "/" + variableName;
 
                             }
 
@@ -303,7 +303,7 @@ namespace PelmeDor.Common.Service.Impl
 
                             JToken normDataSubJToken = new JObject();
 
-                            normDataSubJToken["name"] = variableId;
+                            normDataSubJToken["name"] = variableName;
                             normDataSubJToken["dataType"] = dataType;
                             normDataSubJToken["accessMode"] = accessMode;
                             normDataSubJToken["qos"] = qos;
