@@ -123,7 +123,7 @@ namespace PelmeDor.Common.Builder.Impl
             }
             else
             {
-                string registerName = mBlockJToken.Value<string>("Id");
+                string mBlockId = mBlockJToken.Value<string>("Id");
                 int mBlockStartIndex = mBlockJToken.Value<int>("StartIndex");
                 int mqttTopicAddress = 0;
                 int mqttTopicByteCount = 0;
@@ -155,7 +155,7 @@ namespace PelmeDor.Common.Builder.Impl
                     // If this call fails, usedSize stays 0 and the topic's byte count is computed
                     // from 0 rather than the topic being dropped.
                     ServerClient
-                        .CreateRequest("/TMMM/Group/GetUsedSize", registerName)
+                        .CreateRequest("/TMMM/Group/GetUsedSize", mBlockId)
                         .Success(delegate (object usedSizeObject)
                         {
                             log.Debug("全局变量管理模块成功获取默认MQTT发布主题的内存分组的已使用容量");
@@ -205,7 +205,7 @@ namespace PelmeDor.Common.Builder.Impl
                         mqttTopicJToken["ByteCount"] = mqttTopicByteCount;
                         // The register name, which is the group's Id, identifies the group whose
                         // variables are listed.
-                        JArray variableJArray = VariableBuilder.GetVariableList(registerName);
+                        JArray variableJArray = VariableBuilder.GetVariableList(mBlockId);
                         // Count is always set; VariableList is present only when at least one
                         // variable exists.
                         if (variableJArray == null)
