@@ -40,7 +40,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
     public bool IsMovable(JToken param)
     {
       log.Debug("检查内存块是否可以上交换...");
-      bool flag = false;
+      bool isMovable = false;
 
       if (param == null)
       {
@@ -118,7 +118,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                   {
                     // The result only says a covering free block exists now; nothing is reserved,
                     // so a later move may still find none.
-                    flag = true;
+                    isMovable = true;
                   }
                 }
               }
@@ -128,7 +128,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
       }
 
       log.Debug("检查完成");
-      return flag;
+      return isMovable;
     }
 
     /// <summary>
@@ -139,7 +139,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
     public bool TryMove(JToken param)
     {
       log.Debug("尝试上交换内存块...");
-      bool flag = false;
+      bool isMoved = false;
 
       if (param == null)
       {
@@ -206,10 +206,10 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                   }
                   else
                   {
-                    // The flag is true only when the move reports that the swap succeeded.
+                    // isMoved is true only when the move reports that the swap succeeded.
                     // MoveCore repeats all the checks and the query with the same parameters rather
                     // than reusing the block found here.
-                    flag = MoveCore(param);
+                    isMoved = MoveCore(param);
                   }
                 }
               }
@@ -219,7 +219,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
       }
 
       log.Debug("尝试上交换完成");
-      return flag;
+      return isMoved;
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
     public bool IsMovable(JToken param)
     {
       log.Debug("检查内存块是否可以下移...");
-      bool flag = false;
+      bool isMovable = false;
 
       if (param == null)
       {
@@ -110,7 +110,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                   }
                   else
                   {
-                    flag = true;
+                    isMovable = true;
                   }
                 }
               }
@@ -120,7 +120,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
       }
 
       log.Debug("检查完成");
-      return flag;
+      return isMovable;
     }
 
     /// <summary>
@@ -131,7 +131,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
     public bool TryMove(JToken param)
     {
       log.Debug("尝试下移内存块...");
-      bool flag = false;
+      bool isMoved = false;
 
       if (param == null)
       {
@@ -202,8 +202,8 @@ namespace PelmeDor.Common.TMMM.Service.Impl
                     }
                     else
                     {
-                      // The flag is true only when the checks passed and the block actually moved.
-                      flag = MoveDown(param);
+                      // isMoved is true only when the checks passed and the block actually moved.
+                      isMoved = MoveDown(param);
                     }
                   }
                 }
@@ -214,7 +214,7 @@ namespace PelmeDor.Common.TMMM.Service.Impl
       }
 
       log.Debug("尝试下移完成");
-      return flag;
+      return isMoved;
     }
 
     /// <summary>
