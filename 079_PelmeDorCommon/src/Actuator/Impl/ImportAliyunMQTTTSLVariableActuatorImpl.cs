@@ -46,16 +46,16 @@ namespace PelmeDor.Common.Actuator.Impl
             task.Run();
             //---------------------------------------------------------------
 
-            object obj = TTLockHelper.GetTaskLock(task);
+            object taskLock = TTLockHelper.GetTaskLock(task);
             // Without a lock the request is never sent, so the started task is shut down before
             // returning.
-            if (obj == null)
+            if (taskLock == null)
             {
                 task.Shutdown();
                 return null;
             }
 
-            lock (obj)
+            lock (taskLock)
             {
                 // Log output goes to the task window only while the request runs, and the proxy is
                 // cleared afterwards.
