@@ -109,10 +109,10 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
             }
 
             // 获取全局分组名称
-            string name2 = param.Value<string>("Name");
+            string newName = param.Value<string>("Name");
             // A blank new name is refused before anything is fetched, so a group can never be
             // renamed to empty.
-            if (string.IsNullOrEmpty(name2))
+            if (string.IsNullOrEmpty(newName))
             {
                 // 日志
                 log.Error("全局分组的名称不允许为空");
@@ -166,7 +166,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
             }
 
             // 判断名称是否发生变化
-            if (name != name2)
+            if (name != newName)
             {
                 // 日志
                 log.Debug("调用全局变量管理模块修改全局分组");
@@ -176,7 +176,7 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                 // The old name identifies the group in the management module, which has no data
                 // ID.
                 groupJToken2["OldGroupName"] = name;
-                groupJToken2["NewGroupName"] = name2;
+                groupJToken2["NewGroupName"] = newName;
                 ServerClient.CreateRequest("/Global2/UpdateGroup", groupJToken2)
                     .Success(responseObject =>
                     {
@@ -194,12 +194,12 @@ namespace PelmeDor.Common.CALVOMEX.Service.Impl
                 log.Debug("调用数据库模块修改全局变量的分组名称");
 
                 // 调用数据库模块修改全局变量的分组名称
-                JToken variableJToken10 = new JObject();
+                JToken variableJToken = new JObject();
                 // Variables refer to the group by its data ID, so every variable in the group gets
                 // the new name in one call.
-                variableJToken10["GroupId"] = dataId;
-                variableJToken10["GroupName"] = name2;
-                ServerClient.CreateRequest("/Global/Variable/UpdateGroupName", variableJToken10)
+                variableJToken["GroupId"] = dataId;
+                variableJToken["GroupName"] = newName;
+                ServerClient.CreateRequest("/Global/Variable/UpdateGroupName", variableJToken)
                     .Success(responseObject =>
                     {
                         // 日志
