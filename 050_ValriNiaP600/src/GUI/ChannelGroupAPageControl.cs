@@ -290,16 +290,16 @@ namespace ValriNia.P600.GUI
                                 switch (category)
                                 {
                                     case "AI":
-                                        ioType = "1";
+                                        ioType = ChannelIOTypeEnum.Input;
                                         break;
                                     case "DI":
-                                        ioType = "1";
+                                        ioType = ChannelIOTypeEnum.Input;
                                         break;
                                     case "AO":
-                                        ioType = "2";
+                                        ioType = ChannelIOTypeEnum.Output;
                                         break;
                                     case "DO":
-                                        ioType = "2";
+                                        ioType = ChannelIOTypeEnum.Output;
                                         break;
                                     default:
                                         ioType = null;
@@ -855,16 +855,16 @@ namespace ValriNia.P600.GUI
                                 switch (category)
                                 {
                                     case "AI":
-                                        ioType = "1";
+                                        ioType = ChannelIOTypeEnum.Input;
                                         break;
                                     case "DI":
-                                        ioType = "1";
+                                        ioType = ChannelIOTypeEnum.Input;
                                         break;
                                     case "AO":
-                                        ioType = "2";
+                                        ioType = ChannelIOTypeEnum.Output;
                                         break;
                                     case "DO":
-                                        ioType = "2";
+                                        ioType = ChannelIOTypeEnum.Output;
                                         break;
                                     default:
                                         ioType = null;
@@ -1011,16 +1011,16 @@ namespace ValriNia.P600.GUI
                                                     switch (category)
                                                     {
                                                         case "AI":
-                                                            ioType = "1";
+                                                            ioType = ChannelIOTypeEnum.Input;
                                                             break;
                                                         case "DI":
-                                                            ioType = "1";
+                                                            ioType = ChannelIOTypeEnum.Input;
                                                             break;
                                                         case "AO":
-                                                            ioType = "2";
+                                                            ioType = ChannelIOTypeEnum.Output;
                                                             break;
                                                         case "DO":
-                                                            ioType = "2";
+                                                            ioType = ChannelIOTypeEnum.Output;
                                                             break;
                                                         default:
                                                             ioType = null;

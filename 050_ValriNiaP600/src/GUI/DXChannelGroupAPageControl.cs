@@ -360,7 +360,7 @@ namespace ValriNia.P600.GUI
                 // becomes CHQ1, because the analog numbering restarts at 8.
                 if (orderNumber > 7)
                 {
-                    ioType = "2";
+                    ioType = ChannelIOTypeEnum.Output;
                     if (string.IsNullOrEmpty(channelName))
                     {
                         // 补充生成通道号
@@ -369,7 +369,7 @@ namespace ValriNia.P600.GUI
                 }
                 else
                 {
-                    ioType = "1";
+                    ioType = ChannelIOTypeEnum.Input;
                     if (string.IsNullOrEmpty(channelName))
                     {
                         // 补充生成通道号
@@ -696,11 +696,11 @@ namespace ValriNia.P600.GUI
                                 int orderNumber = channelJToken.Value<int>("OrderNumber");
                                 if (orderNumber > 7)
                                 {
-                                    ioType = "2";
+                                    ioType = ChannelIOTypeEnum.Output;
                                 }
                                 else
                                 {
-                                    ioType = "1";
+                                    ioType = ChannelIOTypeEnum.Input;
                                 }
 
 
