@@ -31,8 +31,7 @@ namespace ValriNia.P600
         {
             // Ignores param and always returns the TDDC bean from the session, so whether callers
             // share one container depends on how that bean is scoped.
-            ITDDC self = this.AppSession.GetAppBean("TDDC").GetValue<ITDDC>();
-            return self;
+            return this.AppSession.GetAppBean("TDDC").GetValue<ITDDC>();
         }
 
         public void Dispose()

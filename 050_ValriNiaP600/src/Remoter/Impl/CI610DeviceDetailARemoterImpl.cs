@@ -47,8 +47,7 @@ namespace ValriNia.P600.Remoter.Impl
                 ITTUIWorker ttUIWorker = new TTUIWorkerImpl();
                 Func<object> onCreateUI = () =>
                 {
-                    var retObj = new ETHATaskPage();
-                    return retObj;
+                    return new ETHATaskPage();
                 };
                 ttUIWorker.OnCreateUI = onCreateUI;
                 ttInstance.AddObject(ttUIWorker);

@@ -335,8 +335,7 @@ namespace ValriNia.P600.Remoter.Impl
             {
                 return;
             }
-            bool flag = flagValue.DCPValue;
-            if (flag == false)
+            if (flagValue.DCPValue == false)
             {
                 log.Error("远程设备报告时间同步失败: {Remote: MACAddress: [{0}]}", smac);
                 return;
