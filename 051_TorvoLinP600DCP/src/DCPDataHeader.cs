@@ -159,8 +159,7 @@ namespace TorvoLin.P600.DCP
             public IDCPValue CreateValue()
             {
                 // A new header has every part null, which serialises to four zero bytes.
-                _DCPValue aValue = new _DCPValue();
-                return aValue;
+                return new _DCPValue();
             }
             public _DCPType()
             {

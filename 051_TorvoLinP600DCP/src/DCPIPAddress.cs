@@ -35,11 +35,9 @@ namespace TorvoLin.P600.DCP
                 }
                 set
                 {
-                    var bytes = value;
                     // The length of the input decides the address family: 4 bytes give IPv4 and 16
                     // give IPv6. Other lengths throw.
-                    var a = new IPAddress(bytes);
-                    __Address = a;
+                    __Address = new IPAddress(value);
                 }
             }
 

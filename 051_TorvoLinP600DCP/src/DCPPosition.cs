@@ -51,8 +51,7 @@ namespace TorvoLin.P600.DCP
                 if (bytes == null) { return; }
                 if (bytes.Length == 0) { return; }
                 // The stored position is turned into text.
-                var p0 = __Position;
-                param = p0.ToString();
+                param = __Position.ToString();
             }
 
             public void SetValue(string param)
