@@ -130,12 +130,12 @@ namespace ValriNia.P600.Remoter
         {
             bool result = true;
 
-            string tl1 = TATKConfiguration.LanguageHelper.Translate("${P600.MessageType.Question}");
-            string tl2 = TATKConfiguration.LanguageHelper.Translate("${P600.FBU.Cancel}");
+            string title = TATKConfiguration.LanguageHelper.Translate("${P600.MessageType.Question}");
+            string text = TATKConfiguration.LanguageHelper.Translate("${P600.FBU.Cancel}");
             var q = MessageBox.Show(
                         this,
-                        tl2,
-                        tl1,
+                        text,
+                        title,
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Question);
             if (q == DialogResult.Yes)
@@ -156,9 +156,9 @@ namespace ValriNia.P600.Remoter
         /// </summary>
         public bool OnSucceed(object param)
         {
-            string tl1 = TATKConfiguration.LanguageHelper.Translate("${P600.MessageType.Info}");
-            string tl2 = TATKConfiguration.LanguageHelper.Translate("${P600.FBU.Completed}");
-            MessageBox.Show(this, tl2, tl1, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            string title = TATKConfiguration.LanguageHelper.Translate("${P600.MessageType.Info}");
+            string text = TATKConfiguration.LanguageHelper.Translate("${P600.FBU.Completed}");
+            MessageBox.Show(this, text, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
 
             this.__Task = null;
 

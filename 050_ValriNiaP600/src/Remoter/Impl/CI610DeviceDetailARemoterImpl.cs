@@ -259,15 +259,15 @@ namespace ValriNia.P600.Remoter.Impl
                 string originalName = null;
                 if (snmpData.TypeCode == SnmpType.OctetString)
                 {
-                    var sss = snmpData as OctetString;
-                    if (sss == null)
+                    var octetString = snmpData as OctetString;
+                    if (octetString == null)
                     {
                         break;
                     }
 
                     // Octet strings are decoded as UTF-8. Any other SNMP type falls back to its
                     // library ToString form.
-                    originalName = sss.ToString(Encoding.UTF8);
+                    originalName = octetString.ToString(Encoding.UTF8);
                 }
                 else
                 {
@@ -321,13 +321,13 @@ namespace ValriNia.P600.Remoter.Impl
                 string originalName = null;
                 if (snmpData.TypeCode == SnmpType.OctetString)
                 {
-                    var sss = snmpData as OctetString;
-                    if (sss == null)
+                    var octetString = snmpData as OctetString;
+                    if (octetString == null)
                     {
                         break;
                     }
 
-                    originalName = sss.ToString(Encoding.UTF8);
+                    originalName = octetString.ToString(Encoding.UTF8);
                 }
                 else
                 {
@@ -362,13 +362,13 @@ namespace ValriNia.P600.Remoter.Impl
                 string originalName = null;
                 if (snmpData.TypeCode == SnmpType.OctetString)
                 {
-                    var sss = snmpData as OctetString;
-                    if (sss == null)
+                    var octetString = snmpData as OctetString;
+                    if (octetString == null)
                     {
                         break;
                     }
 
-                    originalName = sss.ToString(Encoding.UTF8);
+                    originalName = octetString.ToString(Encoding.UTF8);
                 }
                 else
                 {
@@ -403,13 +403,13 @@ namespace ValriNia.P600.Remoter.Impl
                 string originalName = null;
                 if (snmpData.TypeCode == SnmpType.OctetString)
                 {
-                    var sss = snmpData as OctetString;
-                    if (sss == null)
+                    var octetString = snmpData as OctetString;
+                    if (octetString == null)
                     {
                         break;
                     }
 
-                    originalName = sss.ToString(Encoding.UTF8);
+                    originalName = octetString.ToString(Encoding.UTF8);
                 }
                 else
                 {
@@ -444,13 +444,13 @@ namespace ValriNia.P600.Remoter.Impl
                 string originalName = null;
                 if (snmpData.TypeCode == SnmpType.OctetString)
                 {
-                    var sss = snmpData as OctetString;
-                    if (sss == null)
+                    var octetString = snmpData as OctetString;
+                    if (octetString == null)
                     {
                         break;
                     }
 
-                    originalName = sss.ToString(Encoding.UTF8);
+                    originalName = octetString.ToString(Encoding.UTF8);
                 }
                 else
                 {
@@ -485,13 +485,13 @@ namespace ValriNia.P600.Remoter.Impl
                 string originalName = null;
                 if (snmpData.TypeCode == SnmpType.OctetString)
                 {
-                    var sss = snmpData as OctetString;
-                    if (sss == null)
+                    var octetString = snmpData as OctetString;
+                    if (octetString == null)
                     {
                         break;
                     }
 
-                    originalName = sss.ToString(Encoding.UTF8);
+                    originalName = octetString.ToString(Encoding.UTF8);
                 }
                 else
                 {
@@ -531,13 +531,13 @@ namespace ValriNia.P600.Remoter.Impl
                 long dateTimeTicks = 0;
                 if (snmpData.TypeCode == SnmpType.Integer32)
                 {
-                    var sss = snmpData as Integer32;
-                    if (sss == null)
+                    var integer32 = snmpData as Integer32;
+                    if (integer32 == null)
                     {
                         break;
                     }
 
-                    var originalName = sss.ToInt32();
+                    var originalName = integer32.ToInt32();
                     var d = Convert.ToDouble(originalName);
 
                     var utcTime = new DateTime(1970, 1, 1, 00, 00, 00, DateTimeKind.Utc);
@@ -547,13 +547,13 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 else if (snmpData.TypeCode == SnmpType.TimeTicks)
                 {
-                    var sss = snmpData as TimeTicks;
-                    if (sss == null)
+                    var timeTicks = snmpData as TimeTicks;
+                    if (timeTicks == null)
                     {
                         break;
                     }
 
-                    var originalName = sss.ToUInt32();
+                    var originalName = timeTicks.ToUInt32();
                     var d = Convert.ToDouble(originalName);
 
                     var utcTime = new DateTime(1970, 1, 1, 00, 00, 00, DateTimeKind.Utc);
@@ -601,13 +601,13 @@ namespace ValriNia.P600.Remoter.Impl
                 long dateTimeBinary = 0;
                 if (snmpData.TypeCode == SnmpType.Integer32)
                 {
-                    var sss = snmpData as Integer32;
-                    if (sss == null)
+                    var integer32 = snmpData as Integer32;
+                    if (integer32 == null)
                     {
                         break;
                     }
 
-                    var originalName = sss.ToInt32();
+                    var originalName = integer32.ToInt32();
                     var d = Convert.ToDouble(originalName);
 
                     var utcTime = new DateTime(1970, 1, 1, 00, 00, 00, DateTimeKind.Utc);
@@ -617,13 +617,13 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 else if (snmpData.TypeCode == SnmpType.TimeTicks)
                 {
-                    var sss = snmpData as TimeTicks;
-                    if (sss == null)
+                    var timeTicks = snmpData as TimeTicks;
+                    if (timeTicks == null)
                     {
                         break;
                     }
 
-                    var originalName = sss.ToUInt32();
+                    var originalName = timeTicks.ToUInt32();
                     var d = Convert.ToDouble(originalName);
 
                     var utcTime = new DateTime(1970, 1, 1, 00, 00, 00, DateTimeKind.Utc);
@@ -668,23 +668,23 @@ namespace ValriNia.P600.Remoter.Impl
                 string originalName = null;
                 if (snmpData.TypeCode == SnmpType.Integer32)
                 {
-                    var sss = snmpData as Integer32;
-                    if (sss == null)
+                    var integer32 = snmpData as Integer32;
+                    if (integer32 == null)
                     {
                         break;
                     }
 
-                    originalName = sss.ToInt32().ToString();
+                    originalName = integer32.ToInt32().ToString();
                 }
                 else if (snmpData.TypeCode == SnmpType.OctetString)
                 {
-                    var sss = snmpData as OctetString;
-                    if (sss == null)
+                    var octetString = snmpData as OctetString;
+                    if (octetString == null)
                     {
                         break;
                     }
 
-                    originalName = sss.ToString(Encoding.UTF8);
+                    originalName = octetString.ToString(Encoding.UTF8);
                 }
                 else
                 {
