@@ -565,8 +565,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // Any type other than Integer32 or TimeTicks is logged and returns false,
                     // which voids the whole detail result.
-                    var iii = string.Format("无法识别的SNMP响应数据类型: {0:x2}", (int)snmpData.TypeCode);
-                    log.Error(iii);
+                    log.Error(string.Format("无法识别的SNMP响应数据类型: {0:x2}", (int)snmpData.TypeCode));
                     break;
                 }
 
@@ -633,8 +632,7 @@ namespace ValriNia.P600.Remoter.Impl
                 }
                 else
                 {
-                    var iii = string.Format("无法识别的SNMP响应数据类型: {0:x2}", (int)snmpData.TypeCode);
-                    log.Error(iii);
+                    log.Error(string.Format("无法识别的SNMP响应数据类型: {0:x2}", (int)snmpData.TypeCode));
                     break;
                 }
 
