@@ -56,11 +56,11 @@ namespace TorvoLin.P600.DCP
 
             public void SetValue(string param)
             {
-                var p0 = 0;
+                var position = 0;
                 // Text that is not an integer, or is null, leaves the stored position unchanged.
-                try { p0 = Int32.Parse(param); }
+                try { position = Int32.Parse(param); }
                 catch { return; }
-                __Position = p0;
+                __Position = position;
             }
 
             public _DCPValue()

@@ -303,13 +303,13 @@ namespace TorvoLin.P600.DCP
                 if (source == null) { return i; }
                 var bLength = source.Length;
                 if (bLength < index) { return i; }
-                var n0 = new byte[4];
+                var lengthBytes = new byte[4];
                 // The bytes are swapped into a little-endian int. For example, 00 10 gives length
                 // 16.
-                n0[1] = source[z];
+                lengthBytes[1] = source[z];
                 var w = z + 1;
-                n0[0] = source[w];
-                var length = System.BitConverter.ToInt32(n0, 0);
+                lengthBytes[0] = source[w];
+                var length = System.BitConverter.ToInt32(lengthBytes, 0);
                 if (length < 1) { return i; }
                 var section = length;
                 var r = index + section;
