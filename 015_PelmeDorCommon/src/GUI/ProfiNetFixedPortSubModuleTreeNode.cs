@@ -67,7 +67,7 @@ namespace PelmeDor.Common.GUI
                 nameStringBuilder.Append("_");
                 nameStringBuilder.Append(positionName);
 
-                if (UserRole == 1)
+                if (UserRole == UserRoleEnum.Developer)
                 {
                     nameStringBuilder.Append("(");
                     nameStringBuilder.Append(fixedTitle);

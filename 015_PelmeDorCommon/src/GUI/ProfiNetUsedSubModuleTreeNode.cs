@@ -96,7 +96,7 @@ namespace PelmeDor.Common.GUI
 			});
 			// Variable groups are loaded only for role 1. Other roles get the menu but no child
 			// nodes.
-			if (UserRole == 1)
+			if (UserRole == UserRoleEnum.Developer)
 			{
 				string subModuleId = jToken.Value<string>("Id");
 				log.Debug("调用业务模块获取PROFINET变量分组");

@@ -73,7 +73,7 @@ namespace PelmeDor.Common.GUI
             text.Append(positionName);
             // Only UserRole 1 sees the translated virtual marker in parentheses, for example
             // "Name_Port1(Virtual)". Other roles get the bare name and position.
-            if (this.UserRole == 1)
+            if (this.UserRole == UserRoleEnum.Developer)
             {
                 text.Append("(");
                 text.Append(virtualText);
