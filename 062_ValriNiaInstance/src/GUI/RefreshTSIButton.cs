@@ -50,7 +50,7 @@ namespace ValriNia.Instance.GUI {
 
             // Only the value 1 hides the button. Any other role, including the default 0, leaves
             // it visible.
-            if(UserRole == 1) {
+            if(UserRole == TorvoLin.UserRoleEnum.Developer) {
                 Visible = false;
             }
         }
