@@ -6,7 +6,7 @@ namespace TorvoLin.P600.DCP
         /// <summary>
         /// Holds the single shared option value for frame type 0x5448; built once on first read.
         /// </summary>
-        private static _DCPOption __Option5548;
+        private static _DCPOption __Option5448;
 
 
         #region 属性
@@ -34,15 +34,15 @@ namespace TorvoLin.P600.DCP
         {
             get
             {
-                if (__Option5548 == null)
+                if (__Option5448 == null)
                 {
-                    __Option5548 = new _DCPOption();
+                    __Option5448 = new _DCPOption();
                     // Big-endian order on the wire: 0x54 then 0x48, matching the capture filter
                     // "ether proto 0x5448".
-                    __Option5548.Bytes = new byte[] { 0x54, 0x48 };
+                    __Option5448.Bytes = new byte[] { 0x54, 0x48 };
                 }
 
-                return __Option5548;
+                return __Option5448;
             }
 
         }
