@@ -14,7 +14,7 @@ namespace PelmeDor.Common.Service.Impl
     /// Holds the Modbus register data types as JSON entries keyed by Name and Value; the list is
     /// built once in the constructor and never changed afterwards.
     /// </summary>
-    [AppService(Name = "MCGSProModBusDataTypeConfigService" + "", Type = typeof(IMCGSProModBusDataTypeConfigService))]
+    [AppService(Name = "MCGSProModBusDataTypeConfigService", Type = typeof(IMCGSProModBusDataTypeConfigService))]
     public class MCGSProModBusDataTypeConfigServiceImpl : IMCGSProModBusDataTypeConfigService
     {
         private static NLog.ILogger log = NLog.LogManager.GetCurrentClassLogger();

@@ -10,7 +10,7 @@ namespace PelmeDor.Common.Service.Impl
     /// Holds the read/write modes. Value is the numeric code kept as a string, and Name is the
     /// display label.
     /// </summary>
-    [AppService(Name = "MCGSProModBusIOTypeConfigService" + "", Type = typeof(IMCGSProModBusIOTypeConfigService))]
+    [AppService(Name = "MCGSProModBusIOTypeConfigService", Type = typeof(IMCGSProModBusIOTypeConfigService))]
     public class MCGSProModBusIOTypeConfigServiceImpl : IMCGSProModBusIOTypeConfigService
     {
         private static ILogger log = NLog.LogManager.GetCurrentClassLogger();

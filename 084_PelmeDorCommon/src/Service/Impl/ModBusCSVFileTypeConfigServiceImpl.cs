@@ -9,7 +9,7 @@ namespace PelmeDor.Common.Service.Impl
     /// <summary>
     /// Lists the file formats offered for importing and exporting variable tables.
     /// </summary>
-    [AppService(Name = "ModBusCSVFileTypeConfigService" + "", Type = typeof(IModBusCSVFileTypeConfigService))]
+    [AppService(Name = "ModBusCSVFileTypeConfigService", Type = typeof(IModBusCSVFileTypeConfigService))]
     public class ModBusCSVFileTypeConfigServiceImpl : IModBusCSVFileTypeConfigService
     {
         private static ILogger log = NLog.LogManager.GetCurrentClassLogger();

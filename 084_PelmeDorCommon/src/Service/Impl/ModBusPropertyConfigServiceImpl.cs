@@ -10,7 +10,7 @@ namespace PelmeDor.Common.Service.Impl
     /// Each entry is a property group: Name is a translated label, and Value is an array of
     /// options, each with Name, Code and Value.
     /// </summary>
-    [AppService(Name = "ModBusPropertyConfigService" + "", Type = typeof(IModBusPropertyConfigService))]
+    [AppService(Name = "ModBusPropertyConfigService", Type = typeof(IModBusPropertyConfigService))]
     public class ModBusPropertyConfigServiceImpl : IModBusPropertyConfigService
     {
         /// <summary>
