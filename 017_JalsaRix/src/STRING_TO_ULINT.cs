@@ -25,7 +25,7 @@ namespace JalsaRix
             // This path parses with the ULINT type,
             // so its accepted range matches __Process.
             FWUtils.StringToValue64(out retVal, &myOut, FWUtils.IecType.ULINT, ref IN);
-            OUT = retVal ? (ulong)(long)myOut : 0;
+            OUT = retVal ? myOut : 0;
 
             return retVal;
         }
