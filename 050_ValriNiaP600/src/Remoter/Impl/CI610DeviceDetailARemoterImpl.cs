@@ -103,7 +103,7 @@ namespace ValriNia.P600.Remoter.Impl
                             // max-repetitions of 9, one per known leaf. WithinSubtree stops the
                             // walk at the end of the root OID, so entries outside it are never
                             // collected.
-                            rt = Messenger.BulkWalk(VersionCode.V2, ipEndPoint, new OctetString("sytavik"), null,
+                            rt = Messenger.BulkWalk(VersionCode.V2, ipEndPoint, new OctetString(SNMPSettings.Community), null,
                                 requestMethod,
                                 variableList, 3000, 9, WalkMode.WithinSubtree, null, null);
                         }

@@ -265,7 +265,7 @@ namespace ValriNia.P600.Remoter.Impl
                     // A single SNMPv2 GET on port 161 with a 3-second timeout; the OID value must
                     // be an OctetString holding the remote log folder path in UTF-8.
                     variableList = Messenger.Get(VersionCode.V2, new IPEndPoint(remoteIP, 161),
-                            new OctetString("<snmp-community>"),
+                            new OctetString(SNMPSettings.Community),
                             new List<Variable>
                             {
                                 new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.6.2"))

@@ -63,7 +63,7 @@ namespace ValriNia.P600.Remoter.Impl
                     variables = Messenger.Get(VersionCode.V2, //指定SNMP版本号: 0->V1, 1->V2c, 3->V3
 
                             new IPEndPoint(remoteIPAddress, 161),
-                            new OctetString("sytavik"),
+                            new OctetString(SNMPSettings.Community),
                             new List<Variable> { new Variable(objectIdentifier) },
                             3000);
                 }

@@ -48,7 +48,7 @@ namespace ValriNia.P600.Remoter.Impl
             {
                 // SNMPv2c get on UDP port 161 with a 3000 ms timeout; failures are logged and
                 // reported as Error true.
-                response_variable_list = Messenger.Get(VersionCode.V2, new IPEndPoint(device_ip_address, 161), new OctetString("sytavik"), request_variable_list, 3000);
+                response_variable_list = Messenger.Get(VersionCode.V2, new IPEndPoint(device_ip_address, 161), new OctetString(SNMPSettings.Community), request_variable_list, 3000);
             }
             catch (Exception ex)
             {

@@ -73,7 +73,7 @@ namespace ValriNia.P600.Remoter.Impl
             try
             {
                 // Timeouts and transport errors throw, and are turned into Error = true.
-                resVariables = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString("snmp-community"), reqVariables, 3000);
+                resVariables = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString(SNMPSettings.Community), reqVariables, 3000);
             }
             catch (Exception ex)
             {

@@ -63,7 +63,7 @@ namespace ValriNia.P600.Remoter.Impl
             IList<Variable> resVariables = null;
             try
             {
-                resVariables = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString("snmp-community"), reqVariables, 3000);
+                resVariables = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString(SNMPSettings.Community), reqVariables, 3000);
             }
             catch (Exception ex)
             {

@@ -85,7 +85,7 @@ namespace ValriNia.P600.Remoter.Impl
                 responseVariableList = Lextm.SharpSnmpLib.Messaging.Messenger.Set(
                     Lextm.SharpSnmpLib.VersionCode.V1,                              //SNMP版本号
                     new IPEndPoint(ipAddress, 161),                                 //远程设备EndPoint(IP和端口)
-                    new Lextm.SharpSnmpLib.OctetString("sytavik"),                  //共同体
+                    new Lextm.SharpSnmpLib.OctetString(SNMPSettings.Community),                  //共同体
                     requestVariableList,                                            //设置请求变量列表
                     1 * 1000);                                                       //超时1秒
             }

@@ -124,7 +124,7 @@ namespace ValriNia.P600.Remoter.Impl
                 responseVariableList = Lextm.SharpSnmpLib.Messaging.Messenger.Set(
                     Lextm.SharpSnmpLib.VersionCode.V1,                              //SNMP版本号
                     new IPEndPoint(ipAddress, 161),                                 //远程设备EndPoint(IP和端口)
-                    new Lextm.SharpSnmpLib.OctetString("sytavik"),                  //共同体
+                    new Lextm.SharpSnmpLib.OctetString(SNMPSettings.Community),                  //共同体
                     new List<Lextm.SharpSnmpLib.Variable>                           //设置请求变量列表  
                     {
                         //修改网关

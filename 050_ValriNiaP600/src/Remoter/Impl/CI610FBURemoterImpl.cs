@@ -867,7 +867,7 @@ namespace ValriNia.P600.Remoter.Impl
                 // path as a string to the device's object.
                 VersionCode _VersionCode = VersionCode.V2;
                 IPEndPoint _IPEndPoint = new IPEndPoint(_IPAddress, 161);
-                OctetString community = new OctetString("<snmp-community>");
+                OctetString community = new OctetString(SNMPSettings.Community);
                 ObjectIdentifier _ObjectIdentifier = new ObjectIdentifier("1.3.6.1.4.1.99619.3.6.3");
                 OctetString _OctetString = new OctetString(RemoteFilePath);
                 var Variables = new List<Variable>();

@@ -75,7 +75,7 @@ namespace ValriNia.P600.Remoter.Impl
                         // Sends a single GET to port 161 with a 3000 ms timeout. The reply must
                         // carry exactly requestMethod as its OID.
                         variables = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161),
-                            new OctetString("sytavik"), new List<Variable> { new Variable(reqOid, null) }, 3000);
+                            new OctetString(SNMPSettings.Community), new List<Variable> { new Variable(reqOid, null) }, 3000);
                     }
                     //发生异常
                     catch (System.Exception ex)

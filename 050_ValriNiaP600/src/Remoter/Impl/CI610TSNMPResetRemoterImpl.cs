@@ -80,7 +80,7 @@ namespace ValriNia.P600.Remoter.Impl
                         {
                             result = Messenger.Set(VersionCode.V2,
                                 new IPEndPoint(ipAddr, 161),
-                                new OctetString("sytavik"),
+                                new OctetString(SNMPSettings.Community),
                                 new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.6.5"), new Integer32(1)) },
                                 3000);
                         }

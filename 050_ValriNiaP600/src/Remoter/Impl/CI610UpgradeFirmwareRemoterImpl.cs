@@ -605,7 +605,7 @@ namespace ValriNia.P600.Remoter.Impl
                     // 161 is the standard SNMP agent port. The three-second timeout below bounds
                     // how long this completion callback can block.
                     var ipEndPoint = new IPEndPoint(ip, 161);
-                    var community = new OctetString("<SNMP_COMMUNITY>");
+                    var community = new OctetString(SNMPSettings.Community);
                     // This is the enterprise OID the device reads to locate the uploaded update
                     // file. The value must be the absolute remote path that GetRemoteFilePath
                     // built.

@@ -528,7 +528,7 @@ namespace ValriNia.P600.Remoter.Impl {
                 // variable is expected back; any other count counts as a failure.
                 rVs = Messenger.Get(VersionCode.V2,
                         new IPEndPoint(iPAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.1.9")) },
                         3000);
             }
@@ -638,7 +638,7 @@ namespace ValriNia.P600.Remoter.Impl {
             {
                 rVs = Messenger.Get(VersionCode.V2,
                         new IPEndPoint(iPAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.3.1.2")) },
                         3000);
             }
@@ -740,7 +740,7 @@ namespace ValriNia.P600.Remoter.Impl {
             {
                 rVs = Messenger.Get(VersionCode.V2,
                         new IPEndPoint(iPAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.3.1.3")) },
                         3000);
             }
@@ -845,7 +845,7 @@ namespace ValriNia.P600.Remoter.Impl {
             {
                 rVs = Messenger.Get(VersionCode.V2,
                         new IPEndPoint(iPAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.3.1.4")) },
                         3000);
             }
@@ -944,7 +944,7 @@ namespace ValriNia.P600.Remoter.Impl {
             {
                 rVs = Messenger.Get(VersionCode.V2,
                         new IPEndPoint(iPAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.3.1.5")) },
                         3000);
             }
@@ -1349,7 +1349,7 @@ namespace ValriNia.P600.Remoter.Impl {
             {
                 rVs = Messenger.Get(VersionCode.V2,
                         new IPEndPoint(iPAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.7.1")) },
                         3000);
             }

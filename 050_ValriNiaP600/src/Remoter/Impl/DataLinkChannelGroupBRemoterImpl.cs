@@ -257,7 +257,7 @@ namespace ValriNia.P600.Remoter.Impl
                 // exactly one variable holding the path.
                 result = Messenger.Get(VersionCode.V1,
                     new IPEndPoint(hostAddress, 161),
-                    new OctetString("<snmp-community>"),
+                    new OctetString(SNMPSettings.Community),
                     new List<Variable>() { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.7.1")) },
                     3000);
             }
@@ -365,7 +365,7 @@ namespace ValriNia.P600.Remoter.Impl
                 // OnUploadCompleted write with "stop" and "restart".
                 result = Messenger.Get(VersionCode.V1,
                     new IPEndPoint(hostAddress, 161),
-                    new OctetString("<snmp-community>"),
+                    new OctetString(SNMPSettings.Community),
                     new List<Variable>() { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.7.2")) },
                     3000);
             }
@@ -484,7 +484,7 @@ namespace ValriNia.P600.Remoter.Impl
                     // echo "stop" back.
                     result = Messenger.Set(VersionCode.V1,
                         new IPEndPoint(hostAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable>() { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.7.2"), new OctetString("stop")) },
                         3000);
                 }
@@ -558,7 +558,7 @@ namespace ValriNia.P600.Remoter.Impl
             {
                 Messenger.Set(VersionCode.V1,
                     new IPEndPoint(IPAddress.Parse(ipAddress), 161),
-                    new OctetString("<snmp-community>"),
+                    new OctetString(SNMPSettings.Community),
                     new List<Variable>() { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.7.2"), new OctetString("restart")) },
                     3000);
             }
@@ -973,7 +973,7 @@ namespace ValriNia.P600.Remoter.Impl
                     // with the uploaded file.
                     result = Messenger.Set(VersionCode.V1,
                         new IPEndPoint(hostAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable>() { new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.3.7.2"), new OctetString("restart")) },
                         3000);
                 }

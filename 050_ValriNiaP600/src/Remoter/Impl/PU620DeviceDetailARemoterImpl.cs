@@ -118,7 +118,7 @@ namespace ValriNia.P600.Remoter.Impl
                         // SNMP请求端口
                         int REQUEST_PORT = 161;
                         // SNMPV2的团体字符串
-                        OctetString communityString = new OctetString("COMMUNITY_PLACEHOLDER");
+                        OctetString communityString = new OctetString(SNMPSettings.Community);
                         // 访问目标设备的终端信息
                         IPEndPoint target = new IPEndPoint(ipAddress, REQUEST_PORT);
                         // 查询超时时间, unit: ms

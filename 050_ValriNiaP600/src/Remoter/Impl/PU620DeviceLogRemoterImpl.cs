@@ -218,7 +218,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // This is an SNMPv2 GET on port 161 with a 3000 ms timeout. The reply must be
                     // an OctetString, which is decoded as UTF-8 to give the remote log folder.
-                    retVars = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddr, 161), new OctetString("<snmp-community>"), new List<Variable>()
+                    retVars = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddr, 161), new OctetString(SNMPSettings.Community), new List<Variable>()
                 {
                     new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.2.6.2")),
                 }, 3000);

@@ -105,7 +105,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     result = Messenger.Set(VersionCode.V1,
                         new IPEndPoint(hostAddress, 161),
-                        new OctetString("<snmp-community>"),
+                        new OctetString(SNMPSettings.Community),
                         request,
                         3000);
                 }

@@ -61,7 +61,7 @@ namespace ValriNia.P600.Remoter.Impl
                     // failure is caught and reported as Error true.
                     variableList = Messenger.Get(VersionCode.V2,
                                 new IPEndPoint(ipAddress, 161),
-                                new OctetString("<snmp-community>"),
+                                new OctetString(SNMPSettings.Community),
                                 new List<Variable> { new Variable(requestMethodID) },
                                 3000);
                 }

@@ -66,7 +66,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // This is an SNMPv1 GET to the standard agent port 161, with a 3000 ms
                     // timeout. A timeout or a network failure throws and is caught below.
-                    responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddress, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                    responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddress, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
                 }
                 catch (Exception err1)
                 {

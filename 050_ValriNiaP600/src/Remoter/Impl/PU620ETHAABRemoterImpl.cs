@@ -62,7 +62,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // This is an SNMPv1 GET on port 161 with a 3000 ms timeout. Exceptions from a
                     // timeout or a send failure are caught.
-                    responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddr, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                    responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddr, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
                 }
                 catch(Exception err1)
                 {

@@ -60,7 +60,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // This is an SNMPv1 GET on port 161 with a 3000 ms timeout. Exceptions from a
                     // timeout or a socket error are logged and end the call.
-                    responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddress, 161), new OctetString("sytavik"), new List<Variable>() { new Variable(requestMethod) }, 3000);
+                    responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddress, 161), new OctetString(SNMPSettings.Community), new List<Variable>() { new Variable(requestMethod) }, 3000);
                 }
                 catch (Exception err1)
                 {

@@ -61,7 +61,7 @@ namespace ValriNia.P600.Remoter.Impl {
 			try {
 				// SNMP v1 set on port 161 with a one-second timeout; a timeout or transport error
 				// lands in the catch and returns false.
-				resultList = Messenger.Set(VersionCode.V1, new IPEndPoint(iPAddress, 161), new OctetString("sytavik"), new List<Variable> {
+				resultList = Messenger.Set(VersionCode.V1, new IPEndPoint(iPAddress, 161), new OctetString(SNMPSettings.Community), new List<Variable> {
 				new Variable(variableName, new OctetString(macAddress_str, Encoding.UTF8))
 				}, 1000);
 			} catch (Exception ex) {

@@ -53,7 +53,7 @@ namespace ValriNia.P600.Remoter.Impl {
             try {
                 // A three-second timeout is used here, longer than the one second used by the
                 // single-value services.
-                resultList = Messenger.Set(VersionCode.V1, new IPEndPoint(iPAddress, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                resultList = Messenger.Set(VersionCode.V1, new IPEndPoint(iPAddress, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
             } catch (Exception e) {
                 log.Error(e, "网络端口修改失败");
                 goto end;

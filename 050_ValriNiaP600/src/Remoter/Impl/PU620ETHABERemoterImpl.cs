@@ -78,7 +78,7 @@ namespace ValriNia.P600.Remoter.Impl {
 			ObjectIdentifier variableName = new ObjectIdentifier(method_requst_str);
 			IList<Variable> resultList = null;
 			try {
-				resultList = Messenger.Set(VersionCode.V1, new IPEndPoint(iPAddress, 161), new OctetString("sytavik"), new List<Variable> {
+				resultList = Messenger.Set(VersionCode.V1, new IPEndPoint(iPAddress, 161), new OctetString(SNMPSettings.Community), new List<Variable> {
 				new Variable(variableName, iSnmpData)
 				}, 1000);
 			} catch (Exception ex) {

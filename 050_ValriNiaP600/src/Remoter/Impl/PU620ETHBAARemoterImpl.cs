@@ -72,7 +72,7 @@ namespace ValriNia.P600.Remoter.Impl
 
                 // SNMPv2 Get on port 161 with a 3000 ms timeout; a timeout or transport error
                 // throws and is caught below.
-                responseVariableList = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                responseVariableList = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
             }
             catch (Exception e)
             {

@@ -72,7 +72,7 @@ namespace ValriNia.P600.Remoter.Impl
             try
             {
 
-                responseVariableList = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                responseVariableList = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
             }
             catch (Exception e)
             {

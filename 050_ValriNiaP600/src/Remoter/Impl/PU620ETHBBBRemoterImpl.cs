@@ -80,7 +80,7 @@ namespace ValriNia.P600.Remoter.Impl
                 try
                 {
                     // This SET uses a 3000 ms timeout; the single-field setters use 1000 ms.
-                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
                 }
                 catch (Exception ex)
                 {

@@ -123,7 +123,7 @@ namespace ValriNia.P600.Remoter.Impl
                 try
                 {
                     // This SET carries a single variable and uses a 1000 ms timeout.
-                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString("sytavik"), new List<Variable>{new Variable(responseMethodOidObj , requestData2)}, 1000);
+                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString(SNMPSettings.Community), new List<Variable>{new Variable(responseMethodOidObj , requestData2)}, 1000);
                 }
                 catch (Exception ex)
                 {

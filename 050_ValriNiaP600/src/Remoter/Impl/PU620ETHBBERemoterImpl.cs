@@ -108,7 +108,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // Sent to port 161 with a 1000 ms timeout; a timeout or transport error is
                     // caught, logged and returns false.
-                    responseResult = Messenger.Set(VersionCode.V2, new IPEndPoint(address, 161), new OctetString("sytavik"), new List<Variable>() { new Variable(key, data) }, 1000);
+                    responseResult = Messenger.Set(VersionCode.V2, new IPEndPoint(address, 161), new OctetString(SNMPSettings.Community), new List<Variable>() { new Variable(key, data) }, 1000);
                 }
                 catch (Exception ex)
                 {

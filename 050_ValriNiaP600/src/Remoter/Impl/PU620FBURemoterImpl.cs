@@ -949,7 +949,7 @@ namespace ValriNia.P600.Remoter.Impl
                 // After the upload, the remote file path is written to the device with an SNMP v2c
                 // set on UDP port 161, with a 3000 ms timeout.
                 IPEndPoint objIPEP = new IPEndPoint(objIPAddress, 161);
-                OctetString objCommunity = new OctetString("<SNMP_COMMUNITY>");
+                OctetString objCommunity = new OctetString(SNMPSettings.Community);
                 ObjectIdentifier objOI = new ObjectIdentifier("1.3.6.1.4.1.99619.2.6.3");
                 OctetString objValue = new OctetString(strRemoteFilePath);
                 List<Variable> lstVars = new List<Variable>();

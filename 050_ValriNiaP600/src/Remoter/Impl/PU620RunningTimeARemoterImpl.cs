@@ -64,7 +64,7 @@ namespace ValriNia.P600.Remoter.Impl
                     // an exception.
                     resps = Messenger.Get(VersionCode.V2,
                     new IPEndPoint(address, 161),
-                    new OctetString("sytavik"), new List<Variable>
+                    new OctetString(SNMPSettings.Community), new List<Variable>
                     {
                         new Variable(oidObj),
                     },

@@ -57,7 +57,7 @@ namespace ValriNia.P600.Remoter.Impl
                     //GET请求
                     responseData = Messenger.Get(VersionCode.V2,
                         new IPEndPoint(ipAddress, 161),
-                        new OctetString("sytavik"),
+                        new OctetString(SNMPSettings.Community),
                         new List<Variable> { new Variable(requestMethod, null) },
                         3 * 1000);
                 }

@@ -79,7 +79,7 @@ namespace ValriNia.P600.Remoter.Impl
                         // timeout. The reply is only accepted if its OID equals requestMethod
                         // exactly.
                         variables = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161),
-                            new OctetString("sytavik"), new List<Variable> { new Variable(reqOid, null) }, 3000);
+                            new OctetString(SNMPSettings.Community), new List<Variable> { new Variable(reqOid, null) }, 3000);
                     }
                     //发生异常
                     catch (System.Exception ex)

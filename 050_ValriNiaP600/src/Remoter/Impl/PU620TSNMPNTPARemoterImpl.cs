@@ -75,7 +75,7 @@ namespace ValriNia.P600.Remoter.Impl
                             {
                                 responseVariableList = Messenger.Set(VersionCode.V2,
                                     new IPEndPoint(ipAddress, 161),
-                                    new OctetString("sytavik"),
+                                    new OctetString(SNMPSettings.Community),
                                     requestVariableList,
                                     3000);
                                 // Cleared only when Set returns without throwing, so a timeout

@@ -711,7 +711,7 @@ namespace ValriNia.P600.Remoter.Impl
                         VersionCode version = VersionCode.V2;
                         // UDP port 161 is the standard SNMP agent port.
                         IPEndPoint ep = new IPEndPoint(host, 161);
-                        OctetString community = new OctetString("<community>");
+                        OctetString community = new OctetString(SNMPSettings.Community);
                         ObjectIdentifier oid = new ObjectIdentifier("1.3.6.1.4.1.99619.2.6.3");
                         OctetString valueString = new OctetString(destPath);
                         List<Variable> variables = new List<Variable>();

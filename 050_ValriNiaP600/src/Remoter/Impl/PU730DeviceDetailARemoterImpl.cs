@@ -102,7 +102,7 @@ namespace ValriNia.P600.Remoter.Impl
                         retValue = Messenger.BulkWalk(
                             VersionCode.V2,
                             new IPEndPoint(iPAddress, 161),
-                            new OctetString("sytavik"),
+                            new OctetString(SNMPSettings.Community),
                             null,
                             objectIdentifier,
                             varList,

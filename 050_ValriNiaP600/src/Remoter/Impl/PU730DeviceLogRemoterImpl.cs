@@ -222,7 +222,7 @@ namespace ValriNia.P600.Remoter.Impl
                     // timeout; any failure, a missing value or a non OctetString type leaves the
                     // result null.
                     variables = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161),
-                        new OctetString("<snmp-community>"), new List<Variable>
+                        new OctetString(SNMPSettings.Community), new List<Variable>
                         {
                             new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.4.6.2"))
                         }, 3000);

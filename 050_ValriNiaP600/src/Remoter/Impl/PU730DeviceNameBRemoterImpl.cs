@@ -103,7 +103,7 @@ namespace ValriNia.P600.Remoter.Impl
                         // SNMP v2c set on port 161 with a 3000 ms timeout.
                         responseList = Messenger.Set(VersionCode.V2,
                                     new IPEndPoint(ipAddress, 161),
-                                    new OctetString("<snmp-community>"),
+                                    new OctetString(SNMPSettings.Community),
                                     variableList,
                                     3000);
                     }

@@ -42,7 +42,7 @@ namespace ValriNia.P600.Remoter.Impl {
             try {
                 // SNMP v2c GET to UDP port 161 with a 3000 ms timeout. A timeout or error response
                 // throws and ends up in the catch below.
-                aResponseVariableList = Messenger.Get(VersionCode.V2, new IPEndPoint(anIPAddress, 161), new OctetString("SNMP_COMMUNITY_PLACEHOLDER"), aRequestVariableList, 3000);
+                aResponseVariableList = Messenger.Get(VersionCode.V2, new IPEndPoint(anIPAddress, 161), new OctetString(SNMPSettings.Community), aRequestVariableList, 3000);
             } catch (Exception e) {
                 log.Error(e, "MAC地址获取失败");
                 goto FINISH;

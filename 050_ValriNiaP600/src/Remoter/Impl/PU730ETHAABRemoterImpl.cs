@@ -40,7 +40,7 @@ namespace ValriNia.P600.Remoter.Impl
                 variableOut = null;
                 // SNMP v2c Get on UDP port 161 with a 3000 ms timeout; any exception, including a
                 // timeout, leaves Error true.
-                try { variableOut = Messenger.Get(VersionCode.V2, new IPEndPoint(ipaddr, 161), new OctetString("SNMP_COMMUNITY"), variableIn, 3000); }
+                try { variableOut = Messenger.Get(VersionCode.V2, new IPEndPoint(ipaddr, 161), new OctetString(SNMPSettings.Community), variableIn, 3000); }
                 catch (Exception e) { log.Error(e, "网络端口获取失败"); goto FINISH; }
                 // Error is cleared once the device answers, so a reply that fails to unpack still
                 // yields Error false with null values.

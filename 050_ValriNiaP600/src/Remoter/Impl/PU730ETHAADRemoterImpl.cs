@@ -38,7 +38,7 @@ namespace ValriNia.P600.Remoter.Impl
                 IList<Variable> variableOut = null;
                 // SNMP v2c Get on UDP port 161 with a 3000 ms timeout; any exception returns Error
                 // true.
-                try { variableOut = Messenger.Get(VersionCode.V2, new IPEndPoint(ipaddr, 161), new OctetString("SNMP_COMMUNITY"), variableIn, 3000); }
+                try { variableOut = Messenger.Get(VersionCode.V2, new IPEndPoint(ipaddr, 161), new OctetString(SNMPSettings.Community), variableIn, 3000); }
                 catch (Exception e) { log.Error(e, "子网掩码获取失败"); goto FINISH; }
                 if (variableOut == null)
                     log.Error("子网掩码获取失败1");

@@ -83,7 +83,7 @@ namespace ValriNia.P600.Remoter.Impl
                         // SNMP V1 / V2C
                         responseVariableList = Messenger.Set(VersionCode.V2
                             , new System.Net.IPEndPoint(ipAddr, 161)
-                            , new OctetString("SNMP_COMMUNITY_PLACEHOLDER") // 共通COMMUNITY编号
+                            , new OctetString(SNMPSettings.Community) // 共通COMMUNITY编号
                             , requestVariableList
                             // 超时
                             , 3000);

@@ -110,7 +110,7 @@ namespace ValriNia.P600.Remoter.Impl
                         // SNMP V2C
                         responseVariableList = Messenger.Set(VersionCode.V2
                             , new System.Net.IPEndPoint(ipAddr, 161)
-                            , new OctetString("SNMP_COMMUNITY_PLACEHOLDER")
+                            , new OctetString(SNMPSettings.Community)
                             , new List<Variable>() {
                                 new Variable(oidMethodOfRequest, d)
                             }

@@ -50,7 +50,7 @@ namespace ValriNia.P600.Remoter.Impl
             IList<Variable> responseVariableList = null;
             try
             {
-                responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddress, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                responseVariableList = Messenger.Get(VersionCode.V1, new IPEndPoint(ipaddress, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
             }
             catch (Exception e)
             {

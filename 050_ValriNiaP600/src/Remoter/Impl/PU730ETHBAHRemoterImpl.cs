@@ -71,7 +71,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // This is an SNMP v2c Get to UDP port 161 with a 3000 ms timeout. A timeout or
                     // an error reply raises an exception and lands in the catch below.
-                    responseVariableList = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                    responseVariableList = Messenger.Get(VersionCode.V2, new IPEndPoint(ipAddress, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
                 }
                 catch (Exception ex)
                 {

@@ -87,7 +87,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // The MAC is sent as UTF-8 text, not as six raw bytes. The timeout is 1000 ms,
                     // shorter than the 3000 ms used by the reads.
-                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress0, 161), new OctetString("sytavik"), new List<Variable> { new Variable(identifier, new OctetString(mac, Encoding.UTF8)) }, 1000);
+                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress0, 161), new OctetString(SNMPSettings.Community), new List<Variable> { new Variable(identifier, new OctetString(mac, Encoding.UTF8)) }, 1000);
                 }
                 catch (Exception ex)
                 {

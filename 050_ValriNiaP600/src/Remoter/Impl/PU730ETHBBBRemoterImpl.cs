@@ -79,7 +79,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // This Set has a 3000 ms timeout. A timeout or an error reply raises an
                     // exception and returns false.
-                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress0, 161), new OctetString("sytavik"), requestVariableList, 3000);
+                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress0, 161), new OctetString(SNMPSettings.Community), requestVariableList, 3000);
                 }
                 catch (Exception ex)
                 {

@@ -122,7 +122,7 @@ namespace ValriNia.P600.Remoter.Impl
                 {
                     // This Set has a 1000 ms timeout. A timeout or an error reply raises an
                     // exception and returns false.
-                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress0, 161), new OctetString("sytavik"), new List<Variable> { new Variable(identifier, responseData) }, 1000);
+                    responseVariableList = Messenger.Set(VersionCode.V2, new IPEndPoint(ipAddress0, 161), new OctetString(SNMPSettings.Community), new List<Variable> { new Variable(identifier, responseData) }, 1000);
                 }
                 catch (Exception ex)
                 {

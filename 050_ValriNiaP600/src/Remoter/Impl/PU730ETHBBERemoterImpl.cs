@@ -119,7 +119,7 @@ namespace ValriNia.P600.Remoter.Impl
             {
                 // SNMPv1 set to UDP port 161 with a 1000 ms timeout; a timeout or transport error
                 // surfaces as an exception and is logged as a failure.
-                variables = Messenger.Set(VersionCode.V1, new IPEndPoint(requestIp, 161), new OctetString("sytavik"), new List<Variable> { new Variable(oid, requestData) }, 1000);
+                variables = Messenger.Set(VersionCode.V1, new IPEndPoint(requestIp, 161), new OctetString(SNMPSettings.Community), new List<Variable> { new Variable(oid, requestData) }, 1000);
             }
             catch (Exception e)
             {

@@ -900,7 +900,7 @@ namespace ValriNia.P600.Remoter.Impl
                                         // most 3000 ms. A timeout throws and is logged, leaving
                                         // Sent false.
                                         IPEndPoint Address = new IPEndPoint(IPAddress, 161);
-                                        Lextm.SharpSnmpLib.OctetString Communite = new Lextm.SharpSnmpLib.OctetString("SNMP_COMMUNITY_PLACEHOLDER");
+                                        Lextm.SharpSnmpLib.OctetString Communite = new Lextm.SharpSnmpLib.OctetString(SNMPSettings.Community);
                                         Lextm.SharpSnmpLib.ObjectIdentifier OID = new Lextm.SharpSnmpLib.ObjectIdentifier("1.3.6.1.4.1.99619.4.6.3");
                                         Lextm.SharpSnmpLib.OctetString FirmwareUpdateFilePath = new Lextm.SharpSnmpLib.OctetString(FilePath);
                                         var Variables = new List<Lextm.SharpSnmpLib.Variable>();

@@ -84,7 +84,7 @@ namespace ValriNia.P600.Remoter.Impl
                         // failure throws and is caught below.
                         responseVariableList = Messenger.Set(VersionCode.V1,
                                                                                     new IPEndPoint(ipAddress, 161),
-                                                                                    new OctetString("sytavik"),
+                                                                                    new OctetString(SNMPSettings.Community),
                                                                                     requestVariableList,
                                                                                     3000);
                     }

@@ -84,7 +84,7 @@ namespace ValriNia.P600.Remoter.Impl
                                 // responseVariableList stays null and the result is Error.
                                 responseVariableList = Messenger.Set(VersionCode.V2,
                                     new IPEndPoint(ipAddress, 161),
-                                    new OctetString("sytavik"),
+                                    new OctetString(SNMPSettings.Community),
                                     new List<Variable>
                                     {
                                         new Variable(new ObjectIdentifier("1.3.6.1.4.1.99619.4.6.4"), new Integer32(1))

@@ -980,7 +980,7 @@ namespace ValriNia.P600.Remoter.Impl
 
                                 // 社区名称
 
-                                OctetString community = new OctetString("<snmp-community>");
+                                OctetString community = new OctetString(SNMPSettings.Community);
 
                                 // 对象标识符
                                 //1.3.6.1.4.1.99619.4.6.3
