@@ -131,6 +131,20 @@ namespace Program.Tests.P600
         }
 
         /// <summary>
+        /// A module (the CPU's DX610, and an AI610) moved to a position that can't be found keeps the one it holds.
+        /// </summary>
+        [Fact]
+        public void AModuleMovedToAPositionThatIsNotFoundKeepsItsOwn()
+        {
+            string locId = Host.Request<JToken>("/LOC/GetLOCByParentId", Host.Request<string>("/Business/CPU/AddDeviceByName", "PU620")).Value<string>("Id");
+            Host.Request("/Business/Channel/AddGroupByName", new JObject { ["ParentId"] = locId, ["Name"] = "AI610", ["PositionName"] = "1" });
+            JArray groups = Host.Request<JArray>("/View/Channel/GetGroupList", locId);
+            foreach (JToken group in groups)
+                Host.Request("/Business/Channel/UpdateGroup", new JObject { ["GroupId"] = group["Id"], ["PositionId"] = "none", ["PositionName"] = "" });
+            Assert.Equal(groups.Select(g => g.Value<string>("PositionId")), Host.Request<JArray>("/View/Channel/GetGroupList", locId).Select(g => g.Value<string>("PositionId")));
+        }
+
+        /// <summary>
         /// The CPU's Serial ports page: a first edit on the fresh page, its list left without a pick, keeps the data bits.
         /// </summary>
         [Fact]

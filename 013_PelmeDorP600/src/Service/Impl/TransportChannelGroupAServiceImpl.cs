@@ -123,12 +123,6 @@ namespace PelmeDor.P600.Service.Impl
                     // description are also left as they are, even if other fields in param differ.
                     if (oldPositionId != positionId)
                     {
-                        // 释放该通道分组的位置
-                        log.Debug("释放通道分组的旧的位置");
-                        // The old position is freed before the new one is looked up. If that
-                        // lookup fails, the group ends up with no position, and no rename is done.
-                        GroupCPositionHelper.FreePosition(oldPositionId);
-
                         // 获取将要使用的位置
                         log.Debug("获取通道分组的将要使用的位置");
                         JToken newPositionJToken = GroupBPositionHelper.GetPosition(positionId);
@@ -143,6 +137,10 @@ namespace PelmeDor.P600.Service.Impl
                             {
                                 positionName = newPositionJToken.Value<string>("Name");
                             }
+
+                            // 释放该通道分组的位置
+                            log.Debug("释放通道分组的旧的位置");
+                            GroupCPositionHelper.FreePosition(oldPositionId);
 
                             // 分配该通道分组的位置
                             log.Debug("分配通道分组的位置");

@@ -135,12 +135,6 @@ namespace PelmeDor.P600.Service.Impl
 				goto Done;
 			}
 
-			//释放通道分组的旧的位置
-			log.Debug("释放通道分组的旧的位置");
-
-			//释放通道分组的位置
-			GroupCPositionHelper.FreePosition(oldPositionId);
-
 			//获取将要使用的分组所占位置
 			log.Debug("获取通道分组的将要使用的位置");
 			JToken nextPositionJToken = GroupBPositionHelper.GetPosition(positionId);
@@ -150,6 +144,12 @@ namespace PelmeDor.P600.Service.Impl
 				log.Error("无法获取通道分组的将要使用的位置");
 				goto Done;
 			}
+
+			//释放通道分组的旧的位置
+			log.Debug("释放通道分组的旧的位置");
+
+			//释放通道分组的位置
+			GroupCPositionHelper.FreePosition(oldPositionId);
 
 			//如果通道的位置名称存在，则按指定的名称修改
 			if (String.IsNullOrEmpty(positionName))
