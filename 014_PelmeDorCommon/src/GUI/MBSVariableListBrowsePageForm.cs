@@ -1123,7 +1123,10 @@ namespace PelmeDor.Common.GUI
                     // Exactly five rows are required, one per setting. Any other count ends the
                     // handler without saving.
                     if (rowCollection == null || rowCollection.Count != 5)
+                    {
+                        this.ShieldEvent = false;
                         return;
+                    }
 
                     string infoText = this.LanguageHelper.Translate("${MBS.MessageType.Info}");
                     string errorText = this.LanguageHelper.Translate("${MBS.MessageType.Error}");

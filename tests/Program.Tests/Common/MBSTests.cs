@@ -71,6 +71,29 @@ namespace Program.Tests.Common
         }
 
         /// <summary>
+        /// With a property row deleted (the grid's Delete key takes a selected row), Save saves nothing, and the page's
+        /// other buttons still answer after it.
+        /// </summary>
+        [Fact]
+        public void ThePageStillAnswersAfterSavingPropertiesWithARowDeleted()
+        {
+            string id = AddMBS();
+            App.Request("/Business/MBS/AddVariable", new JObject { ["ParentId"] = id, ["Name"] = "Speed", ["DataType"] = "INT", ["IOType"] = "1", ["AddrOffset"] = 4, ["BitOffset"] = 0 });
+            App.ShowRoot();
+            var form = App.Bean<MBSVariableListBrowsePageForm>("MBSVariableListBrowsePageForm");
+            form.Tag = App.Request("/MBS/GetMBS", id);
+            form.Show();
+            var tabs = (TabControl)form.Controls.Find("tabControl", true).Single();
+            tabs.SelectedIndex = 1;
+            ((DataGridView)form.Controls.Find("dataGridViewProperty", true).Single()).Rows.RemoveAt(4);
+            Assert.Empty(SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("btnPropSave", true).Single()).PerformClick));
+            tabs.SelectedIndex = 0;
+            ((DataGridView)form.Controls.Find("dataGridView", true).Single()).Rows[0].Selected = true;
+            // Delete asks before it deletes the selected variable.
+            Assert.Single(SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("deleteBtn", true).Single()).PerformClick));
+        }
+
+        /// <summary>
         /// The batch add and batch edit pages store a variable's IO type by the value of the item picked in its list
         /// (Mono's combo cell keeps the name it shows).
         /// </summary>
