@@ -28,7 +28,7 @@ namespace PelmeDor.P600.Entity
 
         public string DataType { get; set; }
 
-        public int ChannelType { get; set; }
+        public string ChannelType { get; set; }
 
         public bool OPC { get; set; }
 

@@ -131,6 +131,19 @@ namespace Program.Tests.P600
         }
 
         /// <summary>
+        /// A channel's type is text in the project (its column and the channel pages'): a type that is no number is listed as it is.
+        /// </summary>
+        [Fact]
+        public void AChannelTypeThatIsNoNumberIsListedAsItIs()
+        {
+            JToken loc = Host.Request<JToken>("/LOC/GetLOCByParentId", Host.Request<string>("/Business/CPU/AddDeviceByName", "PU620"));
+            string groupId = Host.Request<string>("/Business/Channel/AddGroupByName", new JObject { ["ParentId"] = loc["Id"], ["Name"] = "AI610", ["PositionName"] = "1" });
+            string channelId = Host.Request<JArray>("/View/Channel/GetChannelList", groupId)[0].Value<string>("Id");
+            Host.Request("/Business/Channel/UpdateChannelList", new JArray { new JObject { ["ChannelId"] = channelId, ["ChannelType"] = "Demo", ["OPC"] = false } });
+            Assert.Equal("Demo", Host.Request<JArray>("/View/Channel/GetChannelList", groupId)[0].Value<string>("ChannelType"));
+        }
+
+        /// <summary>
         /// A module (the CPU's DX610, and an AI610) moved to a position that can't be found keeps the one it holds.
         /// </summary>
         [Fact]
