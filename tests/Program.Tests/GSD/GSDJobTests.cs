@@ -92,5 +92,23 @@ namespace Program.Tests.GSD
                 Assert.Null(app.Request<JToken>("/Project/GSD/GetDeviceByGSDId", new JObject { ["ParentId"] = fileId, ["GSDId"] = "DAP1" }));
             }
         }
+
+        [Fact]
+        public void DeletedFileTakesItsInterfaceNameReferenceAlong()
+        {
+            using (var app = new GSDApp())
+            {
+                const string portIO = "GSDML-V2.35-Sytavik-PortIO-20240102.xml";
+                AddFileList(app, portIO);
+                string fileId = app.Request<string>("/Business/Project/GSD/AddFileByName", portIO);
+                JToken device = app.Request<JToken>("/Project/GSD/GetDeviceByGSDId", new JObject { ["ParentId"] = fileId, ["GSDId"] = "DAP2" });
+                string interfaceId = (string)app.Request<JArray>("/Project/GSD/Interface/Sub/GetModuleList", (string)device["Id"]).Single()["Id"];
+                JToken name = new JObject { ["ParentId"] = interfaceId, ["Category"] = "Name" };
+                Assert.Equal("T_IF", (string)app.Request<JToken>("/Project/GSD/Text/GetReferenceByCategory", name)["TextId"]);
+
+                app.Request<JToken>("/Business/Project/GSD/DeleteFileList", new JArray(fileId));
+                Assert.Null(app.Request<JToken>("/Project/GSD/Text/GetReferenceByCategory", name));
+            }
+        }
     }
 }

@@ -59,6 +59,7 @@ namespace PelmeDor.Common.GSD.Project.Service.Impl
             logger.Debug("删除项目的GSD接口子模块...");
             var moduleId = param.Value<string>("Id");
             ApplicationRelationsService.DeleteRelationsByParentId(moduleId);
+            TextReferenceService.DeleteReferenceByParentId(moduleId);
             logger.Debug("调用数据库模块删除项目的GSD接口子模块");
             ServerClient.CreateRequest("/Project/GSD/Interface/Sub/DeleteModule", moduleId)
                 .Success(_ =>
