@@ -158,6 +158,20 @@ namespace Program.Tests.P600
         }
 
         /// <summary>
+        /// The CPU's DX610 moved to another slot: its input and output channels are renamed after the group's new name.
+        /// </summary>
+        [Fact]
+        public void ADXModuleMovedToAnotherSlotRenamesItsChannels()
+        {
+            string locId = Host.Request<JToken>("/LOC/GetLOCByParentId", Host.Request<string>("/Business/CPU/AddDeviceByName", "PU620")).Value<string>("Id");
+            JToken dx = Host.Request<JArray>("/View/Channel/GetGroupList", locId).Single();
+            JToken slot = Host.Request<JArray>("/Config/Channel/Group/GetPositionList", locId).First(p => p.Value<string>("Id") != dx.Value<string>("PositionId"));
+            Host.Request("/Business/Channel/UpdateGroup", new JObject { ["GroupId"] = dx["Id"], ["PositionId"] = slot["Id"], ["PositionName"] = "" });
+            string name = Host.Request<JArray>("/View/Channel/GetGroupList", locId).Single().Value<string>("Name");
+            Assert.All(Host.Request<JArray>("/View/Channel/GetChannelList", dx.Value<string>("Id")), c => Assert.StartsWith(name + "_CH", c.Value<string>("Name")));
+        }
+
+        /// <summary>
         /// The CPU's Serial ports page: a first edit on the fresh page, its list left without a pick, keeps the data bits.
         /// </summary>
         [Fact]

@@ -65,7 +65,7 @@ namespace PelmeDor.P600.Service.Impl
             updateChannelJToken["Name"] = finalName;
             updateChannelJToken["Description"] = finalDescription;
             // A database failure is only logged; the global variable update below still runs.
-            ServerClient.CreateRequest("/Refersh/Channel/UpdateChannel", updateChannelJToken)
+            ServerClient.CreateRequest("/Refresh/Channel/UpdateChannel", updateChannelJToken)
                 .Success(_ => {
                     log.Debug("数据库模块成功修改通道");
                 })
