@@ -151,6 +151,28 @@ namespace Program.Tests.ProfiNet
         }
 
         /// <summary>
+        /// A submodule moved to another subslot, as its update page sends it, keeps its name and description
+        /// from its module, with the new subslot.
+        /// </summary>
+        [Fact]
+        public void MoveSubModule()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                string moduleId = AddModule(app, AddDevice(app, AddCPU(app), "io-1", file: PortIO, dap: "DAP2"), "M_MOD");
+                JToken hub = app.Request<JToken>("/ProfiNet/Sub/Module/GetHubByParentId", moduleId);
+                JToken subModule = System.Linq.Enumerable.Single(app.Request<JToken>("/Business/Project/GSD/Sub/GetModuleListByReference", (string)hub["TGSDId"])["SubModuleList"], m => (string)m["GSDId"] == "S_DI4");
+                JArray slots = app.Request<JArray>("/Config/ProfiNet/Sub/Module/GetFreePositionList", new JObject { ["ParentId"] = hub["Id"], ["GSDId"] = subModule["GSDId"] });
+                string subModuleId = app.Request<string>("/Business/ProfiNet/Sub/AddModule", new JObject { ["ParentId"] = hub["Id"], ["TGSDId"] = subModule["Id"],
+                    ["PositionId"] = slots[0]["Id"], ["PositionName"] = slots[0]["Name"] });
+                app.Request<object>("/Business/ProfiNet/Sub/UpdateModule", new JObject { ["ModuleId"] = subModuleId, ["PositionId"] = slots[1]["Id"], ["PositionName"] = slots[1]["Name"] });
+                JToken moved = app.Request<JToken>("/ProfiNet/Sub/GetModule", subModuleId);
+                Assert.Equal("PN01_M01_SM02", (string)moved["Name"]);
+                Assert.Equal("ProfiNet Slave Device(1) Module(1) Sub Module(2)", (string)moved["Description"]);
+            }
+        }
+
+        /// <summary>
         /// A decimal parameter typed with a point on the argument page keeps its value where the user's decimal separator
         /// is a comma.
         /// </summary>

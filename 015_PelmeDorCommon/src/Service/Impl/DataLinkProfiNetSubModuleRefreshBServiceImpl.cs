@@ -86,8 +86,8 @@ namespace PelmeDor.Common.Service.Impl
 
             JToken updateModuleParam = new JObject();
             updateModuleParam["ParentId"] = parentId;
-            updateModuleParam["ParentName"] = slaveDeviceName;
-            updateModuleParam["ParentDescription"] = slaveDeviceDescription;
+            updateModuleParam["Name"] = slaveDeviceName;
+            updateModuleParam["Description"] = slaveDeviceDescription;
 
             ModuleService.UpdateModule(updateModuleParam, moduleJToken);
             log.Debug("修改完成");
