@@ -183,10 +183,11 @@ namespace PelmeDor.Common.GUI
                 }
                 else
                 {
-                    Invoke((MethodInvoker)(() => { MessageBox.Show(this, AddrDisabledText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error); }));
+                    Invoke((MethodInvoker)(() => { ShieldEvent = false; MessageBox.Show(this, AddrDisabledText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error); }));
                 }
             }
 )).Start();
+            goto Out;
 
             Out1:
 

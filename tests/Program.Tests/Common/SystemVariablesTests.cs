@@ -158,7 +158,7 @@ namespace Program.Tests.Common
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name.Contains("MessageBox")).ToList())
                     {
                         string text = (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                         shown.Add(form.Text + ": " + text);

@@ -173,6 +173,37 @@ namespace Program.Tests.ProfiNet
         }
 
         /// <summary>
+        /// OK clicked twice on a variable group's edit screen, the second click while the first one's update runs: the
+        /// update runs once, and the screen closes with no error shown.
+        /// </summary>
+        [Fact]
+        public void EditVariableGroupClickedTwice()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                app.ShowRoot();
+                string moduleId = AddModule(app, AddDevice(app, AddCPU(app), "io-1", file: PortIO, dap: "DAP2"), "M_AI2");
+                string hubId = (string)app.Request<JToken>("/ProfiNet/Sub/Module/GetHubByParentId", moduleId)["Id"];
+                string subModuleId = (string)app.Request<JArray>("/Business/ProfiNet/Sub/GetModuleList", hubId)[0]["Id"];
+                var form = app.Bean<System.Windows.Forms.Form>("ProfiNetVariableGroupEditPageForm");
+                form.Tag = app.Request<JArray>("/Business/ProfiNet/Variable/GetGroupList", subModuleId)[0];
+                form.Show();
+                var ok = (System.Windows.Forms.Button)form.Controls.Find("okBtn", true)[0];
+                Assert.Empty(Common.SystemVariablesTests.AnswerMessageBoxes(() =>
+                {
+                    ok.PerformClick();
+                    ok.PerformClick();
+                    for (int i = 0; i < 500 && form.Visible; i++)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        System.Threading.Thread.Sleep(10);
+                    }
+                }));
+                Assert.False(form.Visible);
+            }
+        }
+
+        /// <summary>
         /// A decimal parameter typed with a point on the argument page keeps its value where the user's decimal separator
         /// is a comma.
         /// </summary>
