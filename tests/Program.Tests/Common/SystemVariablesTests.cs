@@ -158,7 +158,11 @@ namespace Program.Tests.Common
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name.Contains("MessageBox")).ToList())
+                    // A form that another thread opens meanwhile changes the list: the next tick looks again.
+                    List<Form> boxes;
+                    try { boxes = System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name.Contains("MessageBox")).ToList(); }
+                    catch (InvalidOperationException) { return; }
+                    foreach (Form form in boxes)
                     {
                         string text = (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                         shown.Add(form.Text + ": " + text);
