@@ -21,9 +21,9 @@ namespace JalsaRix
       UInt64 IN)
     {
       OUT = (Int64)IN;
-      // ENO stays true even when bit 63 is set; that input reads back negative, e.g.
+      // Values above 9223372036854775807 clear ENO; OUT still gets the bits, e.g.
       // 0x8000000000000000 gives Int64.MinValue.
-      return true;
+      return (IN <= 9223372036854775807);
     }
   }
 }

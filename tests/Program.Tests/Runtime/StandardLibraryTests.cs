@@ -84,6 +84,7 @@ namespace Program.Tests.Runtime
             Assert.False(JalsaRix.MUL.__Process_ENO(out ushort product, 50000, 50000));
             Assert.False(JalsaRix.TRUNC.__Process_ENO(out int truncated, 2147483648f));
             Assert.False(JalsaRix.REAL_TO_ULINT.__Process_ENO(out ulong rounded, -3f));
+            Assert.False(JalsaRix.LWORD_TO_LINT.__Process_ENO(out long signed, 0x8000000000000000));
         }
     }
 }
