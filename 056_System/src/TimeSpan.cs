@@ -548,7 +548,8 @@ namespace System {
         public String ToString(String format, IFormatProvider formatProvider) {    
             DateTimeFormatInfo dtfi = DateTimeFormatInfo.GetInstance(formatProvider);
             // Single-letter date/time format names are swapped for the culture's patterns before
-            // formatting. Any other string, including null, is passed on unchanged.
+            // formatting, but for the interval's own general formats "g" and "G". Any other string,
+            // including null, is passed on unchanged.
             switch (format)
             {
                 case "M":
@@ -568,10 +569,7 @@ namespace System {
                     format = dtfi.m_strFullDateTimePattern_s;
                     break;
                 case "G":
-                    format = dtfi.m_strGeneralLongTimePattern;
-                    break;
                 case "g":
-                    format = dtfi.m_strGeneralShortTimePattern;
                     break;
                 case "R":
                 case "r":
