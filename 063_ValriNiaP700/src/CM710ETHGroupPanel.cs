@@ -18,9 +18,9 @@ namespace ValriNia.P700 {
                 ethJToken["Name"] = "ETH" + i.ToString();
                 // Keys are spelled as the page panels read them; renaming here breaks the lookup
                 // on those pages.
-                ethJToken["IPAddres"] = "192.168.0." + i.ToString();
+                ethJToken["IPAddress"] = "192.168.0." + i.ToString();
                 ethJToken["SubnetMask"] = "255.255.255.255";
-                ethJToken["Gategory"] = "192.168.0.1";
+                ethJToken["Gateway"] = "192.168.0.1";
                 ethJToken["MACAddress"] = "255.255.255.255";
                 ethJArray.Add(ethJToken);
             }

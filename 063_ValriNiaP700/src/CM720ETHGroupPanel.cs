@@ -29,9 +29,9 @@ namespace ValriNia.P700
             {
                 JToken ethJToken = new JObject();
                 ethJToken["Name"] = "ETH" +i ;
-                ethJToken["IPAddres"] = "192.168.0." + i;
+                ethJToken["IPAddress"] = "192.168.0." + i;
                 ethJToken["SubnetMask"] = "255.255.255.255";
-                ethJToken["Gategory"] = "192.168.0.1";
+                ethJToken["Gateway"] = "192.168.0.1";
                 ethJToken["MACAddress"] = "255.255.255.255";
                 ja.Add(ethJToken);
             }

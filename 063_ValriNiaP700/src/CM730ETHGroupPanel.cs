@@ -15,9 +15,9 @@ namespace ValriNia.P700
             {
                 JToken jToken = new JObject();
                 jToken["Name"] = "ETH"+i;
-                jToken["IPAddres"] = "192.168.0." + i;
+                jToken["IPAddress"] = "192.168.0." + i;
                 jToken["SubnetMask"] = "255.255.255.255";
-                jToken["Gategory"] = "192.168.0.1";
+                jToken["Gateway"] = "192.168.0.1";
                 jToken["MACAddress"] = "255.255.255.255";
                 jArray.Add(jToken);
             }

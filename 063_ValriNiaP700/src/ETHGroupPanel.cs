@@ -15,9 +15,9 @@ namespace ValriNia.P700
             {
                 JToken jToken = new JObject();
                 jToken["Name"] = "ETH" + index.ToString();
-                jToken["IPAddres"] = "192.168.0." + index.ToString();
+                jToken["IPAddress"] = "192.168.0." + index.ToString();
                 jToken["SubnetMask"] = "255.255.255.255";
-                jToken["Gategory"] = "192.168.0.1";
+                jToken["Gateway"] = "192.168.0.1";
                 jToken["MACAddress"] = "255.255.255.255";
                 jarray.Add(jToken);
             }
