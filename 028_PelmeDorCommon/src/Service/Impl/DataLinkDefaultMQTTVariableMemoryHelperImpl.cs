@@ -75,10 +75,12 @@ namespace PelmeDor.Common.Service.Impl
                     }
                     else
                     {
-                        // GetAbsoluteAddress returns 0 on failure, and 0 is still passed on to
-                        // GenerateAddress here.
+                        // GetAbsoluteAddress returns -1 on failure; no address is generated then.
                         int addr = GetAbsoluteAddress(blockId);
-                        addressJToken = GetAddress(addr);
+                        if (addr >= 0)
+                        {
+                            addressJToken = GetAddress(addr);
+                        }
                     }
                 }
             }
@@ -133,9 +135,9 @@ namespace PelmeDor.Common.Service.Impl
         /// <returns></returns>
         public int GetAbsoluteAddress(string param)
         {
-            // Returns 0 on failure, so a failure cannot be told apart from an address of 0.
+            // Returns -1 on failure, as 0 is the address of the area's first variable.
             log.Debug("获取默认MQTT变量的内存变量的绝对地址...");
-            int addr = 0;
+            int addr = -1;
             log.Debug("调用内存管理模块获取变量的绝对地址");
             ServerClient.
                 CreateRequest("/TMMM/Variable/GetAbsoluteAddress", param).
