@@ -95,11 +95,12 @@ namespace ValriNia
             {
                 if (delay <= 0)
                 {
-                    // Invoke is synchronous and runs under lockObj, which Exec also takes on the
-                    // UI thread; RootGUI must be set before this runs.
-                    lock (lockObj)
+                    // Invoke is synchronous; the task takes lockObj on the UI thread, as Exec
+                    // does, so this thread holds no lock while it waits for the UI thread. RootGUI
+                    // must be set before this runs.
+                    RootGUI.Invoke(new MethodInvoker(delegate ()
                     {
-                        RootGUI.Invoke(new MethodInvoker(delegate ()
+                        lock (lockObj)
                         {
                             try
                             {
@@ -110,8 +111,8 @@ namespace ValriNia
                                 Debug.WriteLine($"错误：延时任务执行错误：{ex.Message}");
                                 Debug.WriteLine(ex.StackTrace);
                             }
-                        }));
-                    }
+                        }
+                    }));
                 }
                 else
                 {
@@ -121,9 +122,9 @@ namespace ValriNia
                     System.Threading.Timer tmr = new System.Threading.Timer(delegate (Object stateInfo)
                     {
                         AutoResetEvent autoEvent2 = (AutoResetEvent)stateInfo;
-                        lock (lockObj)
+                        RootGUI.Invoke(new MethodInvoker(delegate ()
                         {
-                            RootGUI.Invoke(new MethodInvoker(delegate ()
+                            lock (lockObj)
                             {
                                 try
                                 {
@@ -134,8 +135,8 @@ namespace ValriNia
                                     Debug.WriteLine($"错误：延时任务执行错误：{ex.Message}");
                                     Debug.WriteLine(ex.StackTrace);
                                 }
-                            }));
-                        }
+                            }
+                        }));
                         autoEvent2.Set();
                     }, autoEvent, delay, System.Threading.Timeout.Infinite);
                     autoEvent.WaitOne();

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using ValriNia;
 using Xunit;
@@ -25,6 +26,29 @@ namespace Program.Tests.DeviceManager
             }
             finally { start.Close(); }
             Assert.Null(TorvoLin.TAppManager.TApp);
+        }
+
+        /// <summary>
+        /// A delayed task runs on the GUI thread and may queue a GUI task there.
+        /// </summary>
+        [Fact]
+        public void ADelayedTaskCanQueueAGuiTask()
+        {
+            var stack = new GUIStackImpl();
+            var queued = new ManualResetEvent(false);
+            var gui = new Thread(() =>
+            {
+                var root = new Form();
+                IntPtr handle = root.Handle;
+                stack.RootGUI = root;
+                stack.AddDelayTask(() => { stack.AddTask(() => true); queued.Set(); }, 0);
+                Application.Run();
+            });
+            gui.IsBackground = true;
+            gui.Start();
+            bool done = queued.WaitOne(5000);
+            stack.RootGUI.BeginInvoke((MethodInvoker)(() => Application.ExitThread()));
+            Assert.True(done);
         }
     }
 }
