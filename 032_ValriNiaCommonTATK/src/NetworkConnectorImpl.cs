@@ -412,6 +412,9 @@ namespace ValriNia.Common.TATK
                     this.__ReceiveThread = new Thread(UDPServerHeader);
                     this.__ReceiveThread.IsBackground = true;
                     this.__ReceiveThread.Name = "网卡" + this.NetworkCardId + "UDP接收服务器线程";
+                    // Set before the thread starts, so a Shutdown that comes before the thread
+                    // runs still waits for it; StopServerThread only waits when this flag is true.
+                    this.__ThreadRunning = true;
                     this.__ReceiveThread.Start();
                 }
             }
@@ -510,7 +513,6 @@ namespace ValriNia.Common.TATK
         /// </summary>
         private void UDPServerHeader()
         {
-            this.__ThreadRunning = true;
             // The loop polls Available without sleeping, so it keeps one core busy while waiting
             // for data. A datagram larger than zero bytes is read only once it is already queued,
             // so Receive does not block here.

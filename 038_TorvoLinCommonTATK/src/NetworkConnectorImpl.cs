@@ -140,6 +140,10 @@ namespace TorvoLin.Common.TATK
 								__ReceiveThread = new Thread(UDPServerHeader);
 								__ReceiveThread.IsBackground = true;
 								__ReceiveThread.Name = "网卡"+NetworkCardId+"UDP接收服务器线程";
+								// Set before the thread starts, so a Shutdown that comes before the
+								// thread runs still waits for it; StopServerThread only waits when
+								// this flag is true.
+								__ThreadRunning = true;
 								__ReceiveThread.Start();
 							}
 						}
@@ -251,9 +255,6 @@ namespace TorvoLin.Common.TATK
 
 		private void UDPServerHeader()
 		{
-			// Set by the thread itself; StopServerThread only waits when this flag is true.
-			__ThreadRunning = true;
-
 			while(__ThreadRunning)
 			{
 				//判断是否有数据到来

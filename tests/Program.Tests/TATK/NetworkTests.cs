@@ -118,6 +118,26 @@ namespace Program.Tests.TATK
             }
         }
 
+        /// <summary>
+        /// A scan cut short by the next one shuts its connector down right after the start: the receive thread must be
+        /// stopped before the socket is closed, else it reads the closed socket and its exception ends the process.
+        /// The same for the device manager's own connector (ValriNia.Common.TATK).
+        /// </summary>
+        [Fact]
+        public void ConnectorShutDownRightAfterItsStartStopsItsReceiveThreadFirst()
+        {
+            var connector = new NetworkConnectorImpl();
+            connector.NetworkCardId = VethFixture.Card;
+            connector.RemoteIPAddressString = "255.255.255.255";
+            connector.Startup();
+            connector.Shutdown();
+            var deviceManagerConnector = new ValriNia.Common.TATK.NetworkConnectorImpl();
+            deviceManagerConnector.LocalReceiverIPEndPoint = new IPEndPoint(IPAddress.Loopback, 0);
+            deviceManagerConnector.Startup();
+            deviceManagerConnector.Shutdown();
+            Thread.Sleep(300);
+        }
+
         [Fact]
         public void PortsTakenOnAllAddressesAreNotHandedOut()
         {
