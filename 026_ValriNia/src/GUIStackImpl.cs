@@ -171,7 +171,8 @@ namespace ValriNia
             lock (lockObj)
             {
                 List<string> removedKeyList = new List<string>();
-                foreach (string taskKey in TaskList.Keys)
+                // The keys are copied, so a task may queue another task (it runs on the next Exec).
+                foreach (string taskKey in new List<string>(TaskList.Keys))
                 {
                     Func<bool> task = TaskList[taskKey];
                     // A task that throws counts as done and is removed, so it is never retried.

@@ -50,5 +50,19 @@ namespace Program.Tests.DeviceManager
             stack.RootGUI.BeginInvoke((MethodInvoker)(() => Application.ExitThread()));
             Assert.True(done);
         }
+
+        /// <summary>
+        /// A GUI task may queue another GUI task, which runs on the next pass.
+        /// </summary>
+        [Fact]
+        public void AGuiTaskCanQueueAnotherGuiTask()
+        {
+            var stack = new GUIStackImpl();
+            int runs = 0;
+            stack.AddTask(() => { stack.AddTask(() => ++runs > 0); return true; });
+            stack.Exec();
+            stack.Exec();
+            Assert.Equal(1, runs);
+        }
     }
 }
