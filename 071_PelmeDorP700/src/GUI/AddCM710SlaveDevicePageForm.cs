@@ -233,11 +233,15 @@ namespace PelmeDor.P700.GUI
                         }).Request();
 
                         // Close is marshalled to the UI thread because this lambda runs on a
-                        // worker thread.
-                        GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
+                        // worker thread, unless the form has already been closed.
+                        IGUIStack guiStack = GUIStack;
+                        if (guiStack != null)
                         {
-                            Close();
-                        }));
+                            guiStack.RootGUI.Invoke(new MethodInvoker(() =>
+                            {
+                                Close();
+                            }));
+                        }
                     }).Start();
                 }
                 ShieldEvent = false;

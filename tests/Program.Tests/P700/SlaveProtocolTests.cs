@@ -1,5 +1,8 @@
 using System.IO;
+using System.Threading;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
+using PelmeDor.P700.GUI;
 using Xunit;
 
 namespace Program.Tests.P700
@@ -23,6 +26,38 @@ namespace Program.Tests.P700
                 bool errors = false;
                 host.TR.GetDevice().CompileObserver.OnCompile(host.Project, SYRITIALib.SyritiaCompileType.syritiaCtMake, ref errors);
                 Assert.Contains("name=\"CM710\" interface=\"MODBUS_TCP\"", File.ReadAllText(Path.Combine(host.ResourcePath, "truboot.xml")));
+            }
+        }
+
+        /// <summary>
+        /// A CM710's Add form, as the slave hub opens it, closed while its save still runs: the device is added, and the
+        /// save's end leaves the closed form alone.
+        /// </summary>
+        [Fact]
+        public void ACM710AddFormClosedWhileItsSaveRunsAddsTheDevice()
+        {
+            using (var host = new AddInHost("P700"))
+            {
+                host.ShowRoot();
+                host.Request("/Hardware/SelectVersion", "V1");
+                host.Request("/Business/CPU/AddCPUByName", "PU710");
+                string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+                var cm710 = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", "CM710");
+                cm710["ParentId"] = cpuId;
+                cm710["Redundance"] = false;
+                cm710["ETHList"][0]["IPAddress"] = "10.9.0.23";
+                var form = host.Bean<AddCM710SlaveDevicePageForm>("AddCM710SlaveDevicePageForm");
+                form.Tag = cm710;
+                // On the GUI thread, as the program shows its pages; the close comes while the save's request runs.
+                TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI.Invoke((MethodInvoker)(() =>
+                {
+                    form.Show();
+                    ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
+                    Thread.Sleep(50);
+                    form.Close();
+                }));
+                Thread.Sleep(3000);
+                Assert.Single(host.Request<JArray>("/SlaveDeviceView/GetDeviceList", cpuId), d => d.Value<string>("DeviceTypeName") == "CM710");
             }
         }
     }
