@@ -106,6 +106,25 @@ namespace Program.Tests.P700
             }
         }
 
+        /// <summary>
+        /// An AI710 added to the local IO from the catalogue, as its node's add dialog adds it: a channel's fault flag variable
+        /// is a global variable of the resource too, the one that a rename of its channel looks up.
+        /// </summary>
+        [Fact]
+        public void AnAI710ChannelsFaultFlagIsAGlobalVariable()
+        {
+            using (var host = new AddInHost("P700"))
+            {
+                JToken loc = LocalIO(host);
+                Add(host, loc, "AI710");
+                JToken module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single();
+                string channelId = host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"))[0].Value<string>("Id");
+                JToken flag = host.Request<JToken>("/ChannelStatusVariable/GetVariableByParentId", channelId);
+                Assert.NotNull(host.Request<JToken>("/CALVOMEX/GetVariableByDataId", flag.Value<string>("Id")));
+                Assert.NotNull(host.Resource.Variables.Item(flag.Value<string>("Name")));
+            }
+        }
+
         /// <summary>A P700 resource's PU710 (catalogue V1), as its tree adds it; returns its local IO.</summary>
         static JToken LocalIO(AddInHost host)
         {

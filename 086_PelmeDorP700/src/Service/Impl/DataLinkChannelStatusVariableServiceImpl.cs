@@ -161,14 +161,38 @@ namespace PelmeDor.P700.Service.Impl
                 {
                     log.Debug("全局变量模块成功获取全局变量的地址");
                     JToken gVariableAddress = gVariableAddressObject as JToken;
-                    // addrOffset and bitOffset are read but never used or returned; only
-                    // variableId leaves the method.
                     addrOffset = gVariableAddress.Value<int>("AddrOffset");
                     bitOffset = gVariableAddress.Value<int>("BitOffset");
                 })
                 .Error(ex =>
                 {
                     throw new Exception("无法生成变量的全局变量的地址", ex);
+                })
+                .Request();
+
+            // 调用全局变量模块添加全局变量
+            log.Debug("调用全局变量模块添加通道故障标志变量的全局变量");
+            // FlushVariable later finds this global variable by DataId = variableId.
+            JToken param3 = new JObject();
+            param3["DataId"] = variableId;
+            param3["GroupId"] = ggroupId;
+            param3["GroupName"] = ggroupName;
+            param3["Name"] = name;
+            param3["DataType"] = dataType;
+            param3["StorageArea"] = storageArea;
+            param3["AddrOffset"] = addrOffset;
+            param3["BitOffset"] = bitOffset;
+            param3["OPC"] = opc;
+            param3["Category"] = "ChannelStatus";
+            param3["Description"] = description;
+            ServerClient.CreateRequest("/CALVOMEX/AddVariable", param3)
+                .Success(_ =>
+                {
+                    log.Debug("全局变量模块成功添加通道故障标志变量的全局变量");
+                })
+                .Error(ex =>
+                {
+                    throw new Exception("全局变量模块未能成功添加通道故障标志变量的全局变量", ex);
                 })
                 .Request();
 
