@@ -59,8 +59,8 @@ namespace PelmeDor.P700.Service.Impl
                         throw new Exception("无法获取控制器设备的串行端口列表", ex);
                     })
                     .Request();
-                // An empty or missing port list leaves comPortObject null. AddCOMList then calls
-                // ToObject on it, so a controller without ports fails at step 7.
+                // An empty or missing port list gives an empty map, so each serial entry is then
+                // added without a controller port, like one whose PortType the controller lacks.
                 if (comPortJArray != null && comPortJArray.Count > 0)
                 {
                     foreach (JToken com in comPortJArray)
@@ -74,8 +74,8 @@ namespace PelmeDor.P700.Service.Impl
                             comConfigDict.Add(portType, comId);
                         }
                     }
-                    comPortObject = JObject.FromObject(comConfigDict);
                 }
+                comPortObject = JObject.FromObject(comConfigDict);
             }
             
             // 2.获取最终从站位置

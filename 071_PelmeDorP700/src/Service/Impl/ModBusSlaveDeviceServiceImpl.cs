@@ -102,8 +102,8 @@ namespace PelmeDor.P700.Service.Impl
                         throw new Exception("无法获取控制器设备的串行端口列表", ex);
                     }).Request();
 
-                // If the controller reports no ports, comListJToken stays null and the map is
-                // never built.
+                // If the controller reports no ports, the map stays empty and each serial setting
+                // is added with no DataId.
                 if (comPortJArray != null && comPortJArray.Count > 0)
                 {
                     foreach (JToken comPortJToken in comPortJArray)
@@ -117,8 +117,8 @@ namespace PelmeDor.P700.Service.Impl
                             dic.Add(portType, comPortId);
                         }
                     }
-                    comListJToken = JObject.FromObject(dic);
                 }
+                comListJToken = JObject.FromObject(dic);
             }
 
             // A known PositionId skips both the lookup and the allocation of a free position. The
