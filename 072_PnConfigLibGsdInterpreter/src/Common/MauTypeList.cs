@@ -106,8 +106,9 @@ namespace PnConfigLib.Gsd.Interpreter.Common
         ///</returns>
         internal override bool SerializeMembers(SerializeOptions option, ref XmlTextWriter writer)
         {
-            // Only ExtensionSupported is written; the MAU type items are not included in the XML.
             Export.WriteBooleanProperty(ref writer, "ExtensionSupported", m_ExtensionSupported);
+            // The element name matches the key read in Fill; a null list is passed on unchanged.
+            Export.WriteSimpleObjectListProperty(option, ref writer, "MAUTypeItems", m_MauTypeItems != null ? new ArrayList(m_MauTypeItems) : null);
             return true;
         }
     }
