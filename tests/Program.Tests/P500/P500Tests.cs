@@ -247,6 +247,36 @@ namespace Program.Tests.P500
             Assert.Equal(((JArray)Request(tr, "/LOC/GetLOCList", hubId)).Count, ((JArray)Request(imported, "/LOC/GetLOCList", importedHub)).Count);
         }
 
+        /// <summary>
+        /// A CI510's LOC with an argument, imported from truboot.xml, keeps it for the next compile.
+        /// </summary>
+        [Fact]
+        public void ACI510sLOCArgumentIsKeptOnImport()
+        {
+            ITRInstance tr = Open("Resource3");
+            string cpuId = AddCPU(tr);
+            var device = (JToken)Request(tr, "/Hardware/Slave/GetDeviceByName", "CI510");
+            var position = ((JArray)Request(tr, "/Slave/Position/GetPositionList", cpuId))[0];
+            device["ParentId"] = cpuId;
+            device["IPAddress"] = "127.0.0.2";
+            device["PositionId"] = position["Id"];
+            device["PositionName"] = position["Name"];
+            string hubId = ((JToken)Request(tr, "/LOC/GetHubByParentId", (string)Request(tr, "/Business/Slave/AddDevice", device))).Value<string>("Id");
+            Request(tr, "/Business/LOC/AddLOCByName", new JObject { ["ParentId"] = hubId, ["Name"] = "LOC510" });
+            bool errors = false;
+            tr.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(Path.Combine("Hardware.Configuration1.Resource3", "truboot.xml"));
+            System.Xml.XmlNode loc = doc.SelectSingleNode("//SLAVE/LOC");
+            loc.PrependChild(doc.CreateElement("ARG")).InnerXml = "<BUS rate=\"100\" />";
+
+            Directory.CreateDirectory("Hardware.Configuration1.Resource4");
+            doc.Save(Path.Combine("Hardware.Configuration1.Resource4", "truboot.xml"));
+            ITRInstance imported = Open("Resource4");
+            imported.GetDevice().CompileObserver.OnCompile(Host.Project, SyritiaCompileType.syritiaCtMake, ref errors);
+            Assert.Contains("<BUS rate=\"100\" />", File.ReadAllText(Path.Combine("Hardware.Configuration1.Resource4", "truboot.xml")));
+        }
+
         [Fact]
         public void ARenamedResourceKeepsItsCPU()
         {

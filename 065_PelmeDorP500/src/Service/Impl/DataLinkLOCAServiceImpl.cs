@@ -185,9 +185,8 @@ namespace PelmeDor.P500.Service.Impl
             locJToken1["LOCTypeName"] = locTypeName;
             locJToken1["Protocol"] = protocol;
             locJToken1["Argument"] = argument;
-            // Argument is kept only when the hub name is exactly "A00"; for every other hub it is
-            // stored as null.
-            if (hubName != "A00") { locJToken1["Argument"] = null; }
+            // An empty argument is stored as null.
+            if (string.IsNullOrEmpty(argument)) { locJToken1["Argument"] = null; }
             locJToken1["IsExtend"] = isExtend;
             locJToken1["DOCount"] = doCount;
             locJToken1["DICount"] = diCount;
