@@ -203,6 +203,25 @@ namespace Program.Tests.P500
         }
 
         /// <summary>
+        /// A Modbus RTU device's variables keep the descriptions typed for them when the device is edited.
+        /// </summary>
+        [Fact]
+        public void AModbusRTUDevicesVariablesKeepTheirDescriptionsWhenItIsEdited()
+        {
+            ITRInstance tr = Open("Resource3");
+            string portId = ((JArray)Request(tr, "/COM/GetPortList", AddCPU(tr)))[0].Value<string>("Id");
+            string deviceId = (string)Request(tr, "/Business/P500PLC/AddDevice", new JObject { ["ParentId"] = portId, ["Brand"] = "Modbus",
+                ["DeviceType"] = "Modbus", ["Name"] = "Meter1", ["SlaveId"] = "3", ["Timeout"] = "500", ["Description"] = "energy meter" });
+            Request(tr, "/Business/P500PLC/ModbusRTU/UpdateVariableList", new JObject { ["ParentId"] = deviceId, ["ParentName"] = "Meter1",
+                ["ParentDescription"] = "energy meter", ["VariableList"] = Variables("Power") });
+
+            Request(tr, "/Business/P500PLC/UpdateDevice", new JObject { ["Brand"] = "Modbus", ["DeviceId"] = deviceId, ["Name"] = "Meter2",
+                ["SlaveId"] = "3", ["Timeout"] = "500", ["Changed"] = false, ["Description"] = "meter" });
+
+            Assert.Equal("power", ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).Single().Value<string>("Description"));
+        }
+
+        /// <summary>
         /// A Modbus RTU device added on the CPU's first COM port, and its screen (064's, opened by 041's device node) shown.
         /// </summary>
         private (ITRInstance, string, Form) ModbusRTUScreen()

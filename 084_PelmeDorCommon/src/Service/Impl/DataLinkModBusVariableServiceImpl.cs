@@ -519,9 +519,10 @@ namespace PelmeDor.Common.Service.Impl
             var name = variableJToken.Value<string>("Name");
             var description = variableJToken.Value<string>("Description");
             var gVariableName = parentName + "_" + name;
-            // The stored description is always replaced by the parent description plus "
-            // Variable", whatever the user had written.
-            description = parentDescription + " Variable";
+            // As in AllocVariable, only an empty description or one ending in "Variable" is replaced
+            // by the parent description plus " Variable"; one the user wrote is kept.
+            if (description == null || description.Length < 1 || description.EndsWith("Variable"))
+                description = parentDescription + " Variable";
             log.Debug("获取MODBUS变量的全局变量");
             JToken gVariableJToken = null;
             this.ServerClient.CreateRequest("/CALVOMEX/GetVariableByDataId", variableId).Success(
