@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net.NetworkInformation;
+using System.Threading;
 using System.Windows.Forms;
 using ValriNia.Instance.GUI;
 using Xunit;
@@ -75,6 +77,23 @@ namespace Program.Tests.DeviceManager
                 DateTime set = DateTime.Parse(line.Substring(line.IndexOf("clock set to ") + 13));
                 Assert.InRange((DateTime.Now - set).TotalSeconds, -5, 60);
             }
+        }
+
+        /// <summary>The time synchronisation's task ends after its 5 s and closes the sockets it opened on the card.</summary>
+        [Fact]
+        public void TimeSyncClosesItsSocketsWhenItsTaskEnds()
+        {
+            F.Start.Device("press-1");
+            Func<int[]> ports = () => IPGlobalProperties.GetIPGlobalProperties().GetActiveUdpListeners()
+                .Where(listener => listener.Address.ToString() == F.Devices.Subnet + ".254").Select(listener => listener.Port).ToArray();
+            int[] before = ports();
+            while (F.Devices.Lines.TryTake(out string earlier)) { }
+            F.Start.Invoke(() => { F.Start.Toolbar.Items.OfType<TNTPButton>().Single().PerformClick(); return 0; });
+            Assert.NotNull(F.Devices.WaitFor("clock set to "));
+            int[] opened = ports().Except(before).ToArray();
+            Assert.NotEmpty(opened);
+            for (int i = 0; i < 100 && ports().Intersect(opened).Any(); i++) { Thread.Sleep(100); }
+            Assert.Empty(ports().Intersect(opened));
         }
     }
 }

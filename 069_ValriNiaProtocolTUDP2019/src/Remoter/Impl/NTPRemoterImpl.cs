@@ -79,12 +79,17 @@ namespace ValriNia.Protocol.TUDP2019.Remoter.Impl
 
             networkConnector.NetworkCardId = param;
 
+            networkConnector.Task = task;
+
             //通知广播地址
             networkConnector.RemoteIPAddressString = "255.255.255.255";
 
             // The handler is set before Startup so replies that arrive right after the send are
             // not missed.
             networkConnector.OnDataReceived = OnDataReceived;
+
+            // Held by the task, so its socket and receive thread are closed when the task ends.
+            task.GetObject<ITTResourceWorker>("ResourceWorker").AddResource<INetworkConnector>("NetworkConnector", networkConnector);
 
 
             var networkRequestId = RemoteTaskConstClass.GenerateRequestId();
