@@ -87,8 +87,8 @@ namespace System.Threading
                 throw new ArgumentException();
             }
 
-            // Blocks until the operation has completed, whether it succeeded or threw.
-            asyncResult.AsyncWaitHandle.WaitOne();
+            // Blocks until the operation has completed, and rethrows the exception it recorded.
+            this.asyncResult.EndInvoke();
         }
 
         /// <summary>
