@@ -1,4 +1,3 @@
-#define DEBUG
 using System;
 using System.Collections.Generic;
 using System.Xml;
@@ -513,8 +512,7 @@ namespace PnConfigLib.Gsd.Interpreter.Checker
             }
             catch (Exception ex)
             {
-                // DEBUG is defined at the top of this file, so this assert fires in every build
-                // before the exception is wrapped and rethrown.
+                // The assert fires in debug builds only; the exception is then wrapped and rethrown.
                 Debug.Assert(false);
                 // Every failure, including an exception thrown inside a check and returned by
                 // Invoke as TargetInvocationException, reaches the caller as CheckerException. No
