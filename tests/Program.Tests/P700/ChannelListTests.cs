@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 using PelmeDor.P700.GUI;
+using PelmeDor.P700.Service;
 using Xunit;
 
 namespace Program.Tests.P700
@@ -122,6 +123,27 @@ namespace Program.Tests.P700
                 JToken flag = host.Request<JToken>("/ChannelStatusVariable/GetVariableByParentId", channelId);
                 Assert.NotNull(host.Request<JToken>("/CALVOMEX/GetVariableByDataId", flag.Value<string>("Id")));
                 Assert.NotNull(host.Resource.Variables.Item(flag.Value<string>("Name")));
+            }
+        }
+
+        /// <summary>
+        /// A DI710 added to the local IO from the catalogue: a channel's name, OPC and description changed through the channel
+        /// service's UpdateChannel2 are its global variable's too, in the add-in and in the host.
+        /// </summary>
+        [Fact]
+        public void AChannelsNameOPCAndDescriptionChangedAreItsGlobalVariables()
+        {
+            using (var host = new AddInHost("P700"))
+            {
+                JToken loc = LocalIO(host);
+                Add(host, loc, "DI710");
+                JToken module = host.Request<JArray>("/ChannelGroupView/GetGroupList", loc.Value<string>("Id")).Single();
+                string channelId = host.Request<JArray>("/ChannelView/GetChannelList", module.Value<string>("Id"))[0].Value<string>("Id");
+                host.Bean<IDataLinkChannelService>("DataLinkChannelService").UpdateChannel2(
+                    new JObject { ["ChannelId"] = channelId, ["Name"] = "Door_Open", ["OPC"] = true, ["Description"] = "Door open" });
+                JToken variable = host.Request<JToken>("/CALVOMEX/GetVariableByDataId", channelId);
+                Assert.Equal(new[] { "Door_Open", "True", "Door open" }, new[] { "Name", "OPC", "Description" }.Select(k => variable.Value<string>(k)));
+                Assert.NotNull(host.Resource.Variables.Item("Door_Open"));
             }
         }
 

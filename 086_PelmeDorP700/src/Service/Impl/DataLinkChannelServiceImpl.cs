@@ -607,8 +607,8 @@ namespace PelmeDor.P700.Service.Impl
             log.Debug("修改完成");
         }
 
-        // Changes the name, OPC and description on the channel record only. The global variable is
-        // not touched in this method.
+        // Changes the name, OPC and description on the channel record and on its global variable,
+        // which keeps them in step.
         public void UpdateChannel2(JToken param)
         {
             log.Debug("修改通道2...");
@@ -656,6 +656,48 @@ namespace PelmeDor.P700.Service.Impl
                     delegate (Exception ex)
                     {
                         throw new Exception("数据库模块未能成功修改通道");
+                    }
+                )
+                .Request();
+
+            log.Debug("获取通道的全局变量");
+
+            JToken gVariableJToken = null;
+
+            ServerClient.CreateRequest("/CALVOMEX/GetVariableByDataId", channelId)
+                .Success(
+                    delegate (object gVariableObject)
+                    {
+                        log.Debug("成功获取通道的全局变量");
+
+                        gVariableJToken = gVariableObject as JToken;
+                    }
+                )
+                .Error(
+                    delegate (Exception ex)
+                    {
+                        throw new Exception("无法获取通道的全局变量", ex);
+                    }
+                )
+                .Request();
+
+            log.Debug("修改通道的全局变量");
+
+            gVariableJToken["Name"] = name;
+            gVariableJToken["OPC"] = opc;
+            gVariableJToken["Description"] = description;
+
+            ServerClient.CreateRequest("/CALVOMEX/UpdateVariable", gVariableJToken)
+                .Success(
+                    delegate (object _)
+                    {
+                        log.Debug("成功修改通道的全局变量");
+                    }
+                )
+                .Error(
+                    delegate (Exception ex)
+                    {
+                        throw new Exception("未能成功修改通道的全局变量", ex);
                     }
                 )
                 .Request();
