@@ -37,6 +37,10 @@ namespace Program.Tests.Common
             Assert.Equal(new object[] { "Level", checkedAddress.Value<string>("PLCAddress") }, new object[] { stored.Value<string>("Name"), stored.Value<string>("PLCAddress") });
 
             Assert.Null(App.Request("/Config/PLC/" + brand + "/CheckPLCAddress", badAddress));
+
+            // A variable that the store refuses (it has no address) fails the add rather than giving no id.
+            variable.Remove("PLCAddress");
+            Assert.Throws<System.InvalidOperationException>(() => App.Request("/Business/PLC/" + brand + "/AddVariable", variable));
         }
 
         /// <summary>

@@ -76,6 +76,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法添加三菱PLC变量");
+                throw;
             }
             log.Debug("添加完成");
             return variableId;

@@ -65,6 +65,7 @@ namespace PelmeDor.Common.Service.Impl {
             catch (Exception e) {
                 SqlSession.Rollback();
                 log.Error(e, "无法添加西门子PLC变量");
+                throw;
             }
             log.Debug("添加完成");
             return res;
