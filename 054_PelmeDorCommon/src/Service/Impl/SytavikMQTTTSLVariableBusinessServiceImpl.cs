@@ -22,8 +22,9 @@ namespace PelmeDor.Common.Service.Impl
         private static Logger log = LogManager.GetCurrentClassLogger();
 
         /// <summary>
-        /// If any topic's group is missing, a NullReferenceException is thrown before the
-        /// transaction starts. Failures in the write itself are rolled back, logged and rethrown.
+        /// If a topic list can't be read or any topic's group is missing, a NullReferenceException
+        /// is thrown before the transaction starts. Failures in the write itself are rolled back,
+        /// logged and rethrown.
         /// </summary>
         public void UpdateVariableList(JToken param)
         {
@@ -36,19 +37,25 @@ namespace PelmeDor.Common.Service.Impl
 
             log.Debug("调用数据库模块获取创恒MQTT系统主题列表");
             JArray systemTopicJArray1 = null;
+            bool systemTopicListRead = false;
             ServerClient.CreateRequest("/MQTT/Sytavik/System/GetTopicList", parentId)
                   .Success(systemTopicListObject =>
                   {
                       log.Debug("数据库模块成功获取创恒MQTT系统主题列表");
                       systemTopicJArray1 = systemTopicListObject as JArray;
+                      systemTopicListRead = true;
                   })
                   .Error(ex =>
                   {
                       log.Error(ex, "数据库模块未能成功获取创恒MQTT系统主题列表");
                   })
                   .Request();
-            // A failed or empty topic list leaves systemTopicJArray null, so SystemTopicList is
-            // left out of the query.
+            if (!systemTopicListRead)
+            {
+                throw new NullReferenceException("无法获取创恒MQTT系统主题列表");
+            }
+            // An empty topic list leaves systemTopicJArray null, so SystemTopicList is left out of
+            // the query.
             if (systemTopicJArray1 != null && systemTopicJArray1.Count > 0)
             {
                 systemTopicJArray = new JArray();
@@ -82,17 +89,23 @@ namespace PelmeDor.Common.Service.Impl
             }
             log.Debug("调用数据库模块获取创恒MQTT发布主题列表");
             JArray pubTopicJArray1 = null;
+            bool pubTopicListRead = false;
             ServerClient.CreateRequest("/MQTT/Sytavik/PUB/GetTopicList", parentId)
                   .Success(pubTopicListObject =>
                   {
                       log.Debug("数据库模块成功获取创恒MQTT发布主题列表");
                       pubTopicJArray1 = pubTopicListObject as JArray;
+                      pubTopicListRead = true;
                   })
                   .Error(ex =>
                   {
                       log.Error(ex, "数据库模块未能成功获取创恒MQTT发布主题列表");
                   })
                   .Request();
+            if (!pubTopicListRead)
+            {
+                throw new NullReferenceException("无法获取创恒MQTT发布主题列表");
+            }
             if (pubTopicJArray1 != null && pubTopicJArray1.Count > 0)
             {
                 pubTopicJArray = new JArray();
