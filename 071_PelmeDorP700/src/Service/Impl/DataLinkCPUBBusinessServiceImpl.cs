@@ -16,15 +16,35 @@ namespace PelmeDor.P700.Service.Impl
     public class DataLinkCPUBBusinessServiceImpl : IDataLinkCPUBBusinessService
     {
 
+        [AppResource("TransactionSqlSession")]
+        public ITransactionSqlSession SqlSession;
+
         [AppResource("DataLinkCPUBService")]
         public IDataLinkCPUBService CPUService;
 
         /// <summary>
-        /// Passes the delete straight on with no transaction and no error handling of its own.
+        /// 日志变量
+        /// </summary>
+        private static Logger log = LogManager.GetCurrentClassLogger();
+
+        /// <summary>
+        /// Runs the delete in one transaction: a failed step rolls back the steps before it and
+        /// the error goes on to the caller.
         /// </summary>
         public void DeleteCPU(String param)
         {
-            CPUService.DeleteCPU(param);
+            SqlSession.BeginTransaction();
+            try
+            {
+                CPUService.DeleteCPU(param);
+                SqlSession.Commit();
+            }
+            catch (Exception e)
+            {
+                SqlSession.Rollback();
+                log.Error(e, "无法删除控制器设备");
+                throw;
+            }
         }
 
     }

@@ -65,8 +65,7 @@ namespace PelmeDor.P700.Service.Impl
             DPChannelGroupService.DeleteGroupList(param);
             DPConfigService.DeleteConfig(param);
             log.Debug("调用数据库模块删除控制器设备");
-            // No transaction wraps these steps; a throw here leaves the cleanups above already
-            // applied.
+            // A throw here rolls back the cleanups above with the business service's transaction.
             ServerClient.CreateRequest("/CPU/DeleteCPU", param)
                 .Success(paramObject =>
                 {
