@@ -162,13 +162,13 @@ namespace Program.Tests.P700DeviceManager
             Assert.Contains("started at " + F.Device.Addresses[0], File.ReadAllText(path));
         }
 
-        private static string MakeFirmware(string name, int size)
+        private static string MakeFirmware(string name, int size, string config = "[Info]\nHARDWARE_VERSION={1.0,1.1}\nFIRMWARE_VERSION=\"2.4.0\"\n")
         {
             string path = Path.Combine(Path.GetTempPath(), name + ".tar.gz");
             string dir = Path.Combine(Path.GetTempPath(), name);
             Directory.CreateDirectory(dir);
             File.WriteAllBytes(Path.Combine(dir, "app.bin"), Enumerable.Range(0, size).Select(i => (byte)(i * 7919 >> 3)).ToArray());
-            File.WriteAllText(Path.Combine(dir, "config"), "[Info]\nHARDWARE_VERSION={1.0,1.1}\nFIRMWARE_VERSION=\"2.4.0\"\n");
+            File.WriteAllText(Path.Combine(dir, "config"), config);
             using (var tar = TarArchive.CreateOutputTarArchive(new GZipOutputStream(File.Create(path))))
             {
                 tar.RootPath = Path.GetTempPath().TrimEnd('/');
@@ -189,6 +189,16 @@ namespace Program.Tests.P700DeviceManager
             F.Request("/Remote/UpgradeFirmware", param);
             Assert.Equal(1, F.WaitFor(b => b > 0 && File.ReadAllBytes(path).SequenceEqual(F.Received("firmware.tar.gz") ?? new byte[0])));
             Assert.Equal("2.4.0", (string)F.Request("/Remote/PU710/GetDevice", F.Device700())["SoftwareVersion"]);
+        }
+
+        [Fact]
+        public void AnArchiveWhoseConfigLacksItsFirmwareVersionIsRefusedAndItsWaitingDialogCloses()
+        {
+            string path = MakeFirmware("p700-fw-unversioned", 100, "[Info]\nHARDWARE_VERSION={1.0}\n");
+            Assert.ThrowsAny<Exception>(() => F.Request("/UpgradeFirmwareFile/GetFileInfo", path));
+            Func<bool> shown = () => F.Start.Invoke(() => Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.GetType().Name == "UpgradeFirmwareFileTaskRunPage"));
+            F.WaitFor(b => !shown());
+            Assert.False(shown(), "the waiting dialog stays open");
         }
 
         [Fact]

@@ -63,12 +63,15 @@ namespace ValriNia.P700.Actuator.Impl
 
             JToken param1 = new JObject();
             param1["FilePath"] = param;
-            var result = GetFileInfoInner(param1);
-            // Reached only if GetFileInfoInner returns; an exception thrown past it leaves the
-            // status unchanged.
-            mainWorker.Status = TaskStatusEnum.Stop;
-
-            return result;
+            try
+            {
+                return GetFileInfoInner(param1);
+            }
+            finally
+            {
+                // Also when GetFileInfoInner throws: the dialog closes and the error goes on to the caller.
+                mainWorker.Status = TaskStatusEnum.Stop;
+            }
         }
 
         /// <summary>
