@@ -228,7 +228,7 @@ namespace Program.Tests.P500DeviceManager
             Assert.Contains("started at " + F.Device.Addresses[0], File.ReadAllText(path));
         }
 
-        private static string MakeFirmware(string name, bool withConfig)
+        private static string MakeFirmware(string name, bool withConfig, string config = "[Info]\nHARDWARE_VERSION={1.0}\nFIRMWARE_VERSION=\"V1.1.0\"\n")
         {
             string path = Path.Combine(Path.GetTempPath(), name + ".tar.gz");
             using (var tar = TarArchive.CreateOutputTarArchive(new GZipOutputStream(File.Create(path))))
@@ -236,7 +236,7 @@ namespace Program.Tests.P500DeviceManager
                 string dir = Path.Combine(Path.GetTempPath(), name);
                 Directory.CreateDirectory(dir);
                 File.WriteAllBytes(Path.Combine(dir, "rootfs.bin"), Enumerable.Range(0, 3000).Select(i => (byte)i).ToArray());
-                if (withConfig) File.WriteAllText(Path.Combine(dir, "config"), "[Info]\nHARDWARE_VERSION={1.0}\nFIRMWARE_VERSION=\"V1.1.0\"\n");
+                if (withConfig) File.WriteAllText(Path.Combine(dir, "config"), config);
                 tar.RootPath = Path.GetTempPath().TrimEnd('/');
                 foreach (string f in Directory.GetFiles(dir)) tar.WriteEntry(TarEntry.CreateEntryFromFile(f), false);
                 Directory.Delete(dir, true);
@@ -300,6 +300,16 @@ namespace Program.Tests.P500DeviceManager
         public void AnArchiveWithoutItsConfigGivesNoFirmwareInfo()
         {
             Assert.Null(F.Request("/UpgradeFirmwareFile/GetFileInfo", MakeFirmware("pu510-broken", false)));
+        }
+
+        [Fact]
+        public void AnArchiveWhoseConfigLacksItsFirmwareVersionIsRefusedAndItsWaitingDialogCloses()
+        {
+            string path = MakeFirmware("pu510-unversioned", true, "[Info]\nHARDWARE_VERSION={1.0}\n");
+            Assert.ThrowsAny<Exception>(() => F.Request("/UpgradeFirmwareFile/GetFileInfo", path));
+            Func<bool> shown = () => F.Start.Invoke(() => Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.GetType().Name == "UpgradeFirmwareFileTaskRunPage"));
+            F.WaitFor(b => !shown());
+            Assert.False(shown(), "the waiting dialog stays open");
         }
     }
 }

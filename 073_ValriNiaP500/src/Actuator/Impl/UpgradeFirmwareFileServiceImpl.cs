@@ -51,13 +51,16 @@ namespace ValriNia.P500.Actuator.Impl
 
             JToken p = new JObject();
             p["FilePath"] = param;
-            JToken info = this.GetFileInfoInner(p);
-
-            // The main worker is marked completed only after analysis returns, so the dialog
-            // covers the whole extraction.
-            mainWorker.Status = TaskStatusEnum.Stop;
-
-            return info;
+            try
+            {
+                return this.GetFileInfoInner(p);
+            }
+            finally
+            {
+                // The main worker is marked completed once analysis returns or throws, so the dialog
+                // covers the whole extraction and closes before the error goes on to the caller.
+                mainWorker.Status = TaskStatusEnum.Stop;
+            }
         }
 
         /// <summary>
