@@ -218,13 +218,17 @@ namespace ValriNia.P500.GUI
 							// is lost while the task's modal page disables the form.
 							var form = (Form)GUIStack.Peek();
 							form.DialogResult = DialogResult.Cancel;
+							// 取消着色: only once the request has ended, so a second OK sends nothing
+							ShieldEvent = false;
 						}));
 					});
 					th.Start();
 				}
-
-				// 取消着色
-				ShieldEvent = false;
+				else
+				{
+					// 取消着色
+					ShieldEvent = false;
+				}
 			}
 
 			log.Debug("事件完成");

@@ -190,8 +190,9 @@ namespace ValriNia.P500.GUI
         {
             log.Debug("保存设备配置事件...");
 
-            // ShieldEvent stops this handler from running again while it is still running. It is
-            // cleared once the worker thread has started, so it does not cover the request itself.
+            // ShieldEvent stops this handler from running again while it is still running. Once the
+            // worker thread has started, it is cleared only when its request has ended, so a second
+            // OK sends nothing.
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
@@ -226,12 +227,15 @@ namespace ValriNia.P500.GUI
                         {
                             var formTop = (Form)GUIStack.Peek();
                             formTop.DialogResult = DialogResult.Cancel;
+                            ShieldEvent = false;
                         }));
                     })
                     { }.Start();
                 }
-
-                ShieldEvent = false;
+                else
+                {
+                    ShieldEvent = false;
+                }
             }
 
 

@@ -99,11 +99,30 @@ namespace Program.Tests.P500DeviceManager
                 tree.SelectedNode = tree.Nodes.Find("displayConfigNode", true).Single();
                 form.Controls.Find("timeTB", true).Single().Text = "45";
             }));
-            P500Fixture.Click(form, "okBtn");
+            // OK twice quickly: the second click, while the first one's save runs, sends nothing.
+            form.Invoke((MethodInvoker)(() => { P500Fixture.Click(form, "okBtn"); P500Fixture.Click(form, "okBtn"); }));
             // The success message is shown, and the form, under the task's page while it ran, closes.
             Assert.Equal(1, F.WaitFor(b => b > 0 && !form.Visible && F.Device.WaitFor("pu510-test (PU510): configuration stored", 100) != null));
             Assert.False(form.Visible, "the detail form stays open");
+            Assert.Null(F.Device.WaitFor("pu510-test (PU510): configuration stored", 3000));
             Assert.Equal("45", (string)F.Request("/Remoter/GetDevice", F.Device500())["DisplayTime"]);
+        }
+
+        [Fact]
+        public void OKClickedTwiceOnACI510sDetailFormSendsItsConfigurationOnceAndClosesTheForm()
+        {
+            ((P500DeviceNode)F.Start.Node(F.Start.Device("ci510-b"))).OnDoubleClick();
+            CI510DeviceDetailForm form = F.Shown<CI510DeviceDetailForm>();
+            form.Invoke((MethodInvoker)(() =>
+            {
+                var tree = (TreeView)form.Controls.Find("treeView", true).Single();
+                tree.SelectedNode = tree.Nodes.Find("displayConfigNode", true).Single();
+                form.Controls.Find("timeTB", true).Single().Text = "50";
+                P500Fixture.Click(form, "okBtn");
+                P500Fixture.Click(form, "okBtn");
+            }));
+            Assert.Equal(1, F.WaitFor(b => b > 0 && !form.Visible && F.Device.WaitFor("ci510-b (CI510): configuration stored", 100) != null));
+            Assert.Null(F.Device.WaitFor("ci510-b (CI510): configuration stored", 3000));
         }
 
         [Fact]
