@@ -175,15 +175,22 @@ namespace PelmeDor.Common.GUI
 
                 // Any failure, including a transport error, shows the address-disabled message,
                 // because result keeps its default of false.
-                if (result == true)
+                try
                 {
-                    // Close must run on the UI thread, so it goes through Invoke; this also raises
-                    // FormClosing and CloseUI.
-                    Invoke((MethodInvoker)(() => { Close(); }));
+                    if (result == true)
+                    {
+                        // Close must run on the UI thread, so it goes through Invoke; this also raises
+                        // FormClosing and CloseUI.
+                        Invoke((MethodInvoker)(() => { Close(); }));
+                    }
+                    else
+                    {
+                        Invoke((MethodInvoker)(() => { ShieldEvent = false; MessageBox.Show(this, AddrDisabledText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error); }));
+                    }
                 }
-                else
+                catch (InvalidOperationException)
                 {
-                    Invoke((MethodInvoker)(() => { ShieldEvent = false; MessageBox.Show(this, AddrDisabledText, ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error); }));
+                    // The form was closed while the update ran; nothing is left to close or tell.
                 }
             }
 )).Start();

@@ -204,6 +204,35 @@ namespace Program.Tests.ProfiNet
         }
 
         /// <summary>
+        /// A variable group's edit screen closed while its update runs: the update's end leaves the closed screen alone,
+        /// and the add-in keeps running.
+        /// </summary>
+        [Fact]
+        public void EditVariableGroupClosedWhileItsUpdateRuns()
+        {
+            using (var app = new ProfiNetApp())
+            {
+                app.ShowRoot();
+                string moduleId = AddModule(app, AddDevice(app, AddCPU(app), "io-1", file: PortIO, dap: "DAP2"), "M_AI2");
+                string hubId = (string)app.Request<JToken>("/ProfiNet/Sub/Module/GetHubByParentId", moduleId)["Id"];
+                string subModuleId = (string)app.Request<JArray>("/Business/ProfiNet/Sub/GetModuleList", hubId)[0]["Id"];
+                var form = app.Bean<System.Windows.Forms.Form>("ProfiNetVariableGroupEditPageForm");
+                form.Tag = app.Request<JArray>("/Business/ProfiNet/Variable/GetGroupList", subModuleId)[0];
+                form.Show();
+                ((System.Windows.Forms.Button)form.Controls.Find("okBtn", true)[0]).PerformClick();
+                System.Threading.Thread.Sleep(50);
+                form.Close();
+                for (int i = 0; i < 300; i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+                Assert.True(form.IsDisposed);
+                Assert.NotEmpty(app.Request<JArray>("/Business/ProfiNet/Variable/GetGroupList", subModuleId));
+            }
+        }
+
+        /// <summary>
         /// A decimal parameter typed with a point on the argument page keeps its value where the user's decimal separator
         /// is a comma.
         /// </summary>
