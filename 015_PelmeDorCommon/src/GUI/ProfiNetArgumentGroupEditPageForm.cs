@@ -609,20 +609,26 @@ namespace PelmeDor.Common.GUI
             }
 
             log.Debug("调用业务模块修改PROFINET参数列表");
-            // The request outcome is only logged; the dialog closes after Request returns whether
-            // the update succeeded or failed.
+            // The dialog closes only when the update succeeded; a failure is logged and shown to
+            // the user, and the dialog stays open with the edits.
+            Boolean updated = false;
             this.ServerClient.CreateRequest("/Business/ProfiNet/UpdateArgumentList", parameterJArray)
                 .Success((Object _) =>
                 {
+                    updated = true;
                     log.Debug("业务模块成功修改PROFINET参数列表");
                 })
                 .Error((Exception ex) =>
                 {
                     log.Error(ex, "业务模块未能成功修改PROFINET参数列表");
+                    MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 })
                 .Request();
 
-            this.Close();
+            if (updated)
+            {
+                this.Close();
+            }
             this.ShieldEvent = false;
         }
 

@@ -31,8 +31,8 @@ namespace PelmeDor.Common.Service.Impl
             {
                 goto done;
             };
-            // Each parameter is sent separately; a failed one is logged and the rest are still
-            // sent, so a partial update is possible.
+            // Each parameter is sent separately; a failed one ends the update with its error, so
+            // the ones before it stay updated.
             foreach (JToken argJToken in param)
             {
                 //修改PROFINET参数
@@ -61,6 +61,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Error((System.Exception ex) =>
                 {
                     log.Error(ex, "数据库模块未能成功修改PROFINET参数");
+                    throw new System.InvalidOperationException("数据库模块未能成功修改PROFINET参数", ex);
                 })
                 .Request();
 
