@@ -40,6 +40,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "位置资源管理模块未能成功分配PROFINET端口子模块位置");
+                    throw new InvalidOperationException("位置资源管理模块未能成功分配PROFINET端口子模块位置", ex);
                 })
                 .Request(); // 发送请求
             log.Debug("分配完成");

@@ -50,14 +50,14 @@ namespace PelmeDor.Common.Service.Impl
                 goto End;
             }
 
-            // The old position is freed before the new one is allocated. The module is then
-            // refreshed by DataId.
-            PositionBHelper.FreePosition(oldPositionId);
-
+            // The old position is freed only once the new one is allocated, so a failed
+            // allocation leaves the submodule where it was. The module is then refreshed by DataId.
             JToken allocParam = new JObject();
             allocParam["PositionId"] = positionId;
             allocParam["DataId"] = dataId;
             PositionCHelper.AllocPosition(allocParam);
+
+            PositionBHelper.FreePosition(oldPositionId);
 
             ModuleService.UpdateModule(dataId);
 
