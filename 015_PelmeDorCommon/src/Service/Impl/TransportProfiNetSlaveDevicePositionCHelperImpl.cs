@@ -38,7 +38,6 @@ namespace PelmeDor.Common.Service.Impl
             JToken positionParam = new JObject();
             positionParam["ResourceId"] = positionId;
             positionParam["DataId"] = dataId;
-            // Errors are only logged; the caller gets no signal that allocation failed.
             ServerClient.CreateRequest("/Position/AllocResource", positionParam)
                 .Success(_ =>
                 {
@@ -47,6 +46,7 @@ namespace PelmeDor.Common.Service.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "位置资源管理模块未能成功分配PROFINET从站设备的位置");
+                    throw new InvalidOperationException("位置资源管理模块未能成功分配PROFINET从站设备的位置", ex);
                 })
                 .Request();
 

@@ -148,15 +148,14 @@ namespace PelmeDor.Common.Service.Impl
                     }
                     else
                     {
-                        // The old position is freed before the new one is allocated; because
-                        // failures are only logged, a failed allocation leaves the device with no
-                        // position.
-                        this.PositionBHelper.FreePosition(oldPositionId);
-
+                        // The old position is freed only once the new one is allocated, so a
+                        // failed allocation leaves the device where it was.
                         JToken positionParam1 = new JObject();
                         positionParam1["PositionId"] = positionId;
                         positionParam1["DataId"] = deviceId;
                         this.PositionCHelper.AllocPosition(positionParam1);
+
+                        this.PositionBHelper.FreePosition(oldPositionId);
 
                         // The hubs and module list are renamed only when the position moved, since
                         // name and description derive from the position name.
