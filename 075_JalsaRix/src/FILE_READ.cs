@@ -43,9 +43,9 @@ namespace JalsaRix
                 Error = false;
                 ErrorID = 0;
                 bExecute1 = Execute;
-                file = null;
                 if (Execute)
                 {
+                    file = null;
                     if (Handle > 0)
                     {
                         file = File.GetFileAtSlot(Handle);

@@ -39,9 +39,9 @@ namespace JalsaRix
                 Error = false;
                 ErrorID = 0;
                 bExecute1 = Execute;
-                file = null;
                 if (Execute)
                 {
+                    file = null;
                     file = File.GetFileAtSlot(Handle);
                     // An unreserved slot has no open file, so it is reported as an illegal handle
                     // without calling the service.

@@ -43,9 +43,9 @@ namespace JalsaRix
                 Error = false;
                 ErrorID = 0;
                 bExecute1 = Execute;
-                file = null;
                 if (Execute)
                 {
+                    file = null;
                     file = File.GetFileAtSlot(Handle);
                     if ((file != null) && file.IsReserved)
                     {
