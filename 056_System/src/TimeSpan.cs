@@ -239,12 +239,16 @@ namespace System {
         internal static long CalculateTicks(int days, int hours, int minutes, int seconds, int milliseconds) {
             // Days can be converted to ticks directly, but we need to also check for overflow.
                           
-            int totalSeconds = hours * 3600 + minutes * 60 + seconds;
+            long totalSeconds = hours * 3600L + minutes * 60L + seconds;
     
-            // totalSeconds * 1000L widens to long before milliseconds are added. Example for (1,
-            // 2, 3, 4, 5): totalSeconds = 7384, ticks = 73,840,050,000. Adding one day gives
-            // 937,840,050,000.
-            long ticks = (totalSeconds * 1000L + milliseconds) * TicksPerMillisecond;                 
+            // The sums are taken in long and bounded, as in TimeToTicks, so that no product wraps.
+            // Example for (1, 2, 3, 4, 5): totalSeconds = 7384, ticks = 73,840,050,000. Adding one
+            // day gives 937,840,050,000.
+            long totalMilliSeconds = totalSeconds * 1000L + milliseconds;
+            if (totalMilliSeconds > maxMilliSeconds || totalMilliSeconds < minMilliSeconds
+                || days > maxSeconds / 86400 || days < minSeconds / 86400)
+                throw new ArgumentOutOfRangeException();
+            long ticks = totalMilliSeconds * TicksPerMillisecond;                 
             
             bool check = false;
             // Adding a positive day count can only wrap upward. Overflow shows as a sum smaller
