@@ -1331,14 +1331,17 @@ namespace PelmeDor.P500.GUI
                     }
 
                     // The analysis and update requests run on a worker thread. Only RenderUI is
-                    // marshalled back to the UI thread.
+                    // marshalled back to the UI thread. The client and helper are read here, as
+                    // closing the form lets go of them.
+                    IEventServerClient serverClient = ServerClient;
+                    ILanguageHelper languageHelper = LanguageHelper;
                     Thread thread = new Thread(() =>
                     {
                         #region 分析添加的ModBus变量
 
                         JToken _analysisResultJToken = null;
                         log.Debug("调用业务模块分析将要添加的ModBus变量");
-                        ServerClient.CreateRequest("/Actuator/ModBus/AnalyseAddVariable", updateVariableParam)
+                        serverClient.CreateRequest("/Actuator/ModBus/AnalyseAddVariable", updateVariableParam)
                             .Success((analysisResultObject) =>
                             {
                                 log.Debug("业务模块成功分析将要添加的ModBus变量");
@@ -1357,8 +1360,8 @@ namespace PelmeDor.P500.GUI
                             // only when SameVariableList has entries.
                             if (hasVariable)
                             {
-                                string warning = this.LanguageHelper.Translate("${P500.MessageType.Warning}");
-                                string tips = this.LanguageHelper.Translate("${P500.GUI.ModBus.AnalyseAddModBusVariableListWarning}");
+                                string warning = languageHelper.Translate("${P500.MessageType.Warning}");
+                                string tips = languageHelper.Translate("${P500.GUI.ModBus.AnalyseAddModBusVariableListWarning}");
 
                                 Dictionary<string, string> sameNameDict = new Dictionary<string, string>();
                                 JArray sameJArray = _analysisResultJToken.Value<JArray>("SameVariableList");
@@ -1403,7 +1406,7 @@ namespace PelmeDor.P500.GUI
                             {
                                 log.Debug("调用业务模块修改变量列表");
                                 // 041 opens this form for a COM port's Modbus RTU device too (Brand "Modbus"): unless a subclass names its own route, its variables go through that device's actuator.
-                                ServerClient.CreateRequest(UpdateVariableListUri ?? (jToken.Value<string>("Brand") == "Modbus" ? "/Actuator/P500PLC/ModbusRTU/UpdateVariableList" : "/Actuator/Slave/Modbus/UpdateVariableList"), updateVariableParam)
+                                serverClient.CreateRequest(UpdateVariableListUri ?? (jToken.Value<string>("Brand") == "Modbus" ? "/Actuator/P500PLC/ModbusRTU/UpdateVariableList" : "/Actuator/Slave/Modbus/UpdateVariableList"), updateVariableParam)
                                     .Success((_) =>
                                     {
                                         log.Debug("业务模块成功修改变量列表");
@@ -1415,10 +1418,13 @@ namespace PelmeDor.P500.GUI
                                     .Request();
 
                                 // The grid is reloaded from the server whether or not the update
-                                // succeeded.
+                                // succeeded, unless the form has been closed meanwhile.
                                 this.GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
                                 {
-                                    this.RenderUI();
+                                    if (ServerClient != null)
+                                    {
+                                        this.RenderUI();
+                                    }
                                 }));
                             }
                         }
@@ -1680,10 +1686,12 @@ namespace PelmeDor.P500.GUI
                                 importVariableListParam["FileType"] = fileType;
                                 importVariableListParam["FilePath"] = filePath;
                                 // The import request and the lookups run off the UI thread. Only
-                                // the grid changes are marshalled back with Invoke.
+                                // the grid changes are marshalled back with Invoke. The client is
+                                // read here, as closing the form lets go of it.
+                                IEventServerClient serverClient = ServerClient;
                                 Thread thread = new Thread(() =>
                                 {
-                                    ServerClient.CreateRequest("/Actuator/ModBus/ImportVariableList", importVariableListParam)
+                                    serverClient.CreateRequest("/Actuator/ModBus/ImportVariableList", importVariableListParam)
                                         .Success((variableListObject) =>
                                         {
                                             log.Debug("异步任务模块成功导入ModBus变量列表");
@@ -1702,7 +1710,7 @@ namespace PelmeDor.P500.GUI
                                     // 查询寄存器类型列表
                                     log.Debug("调用配置模块获取寄存器类型列表");
                                     JArray registerJArray = null;
-                                    ServerClient.CreateRequest("/FunctionCodeNew/GetRegisterList", null)
+                                    serverClient.CreateRequest("/FunctionCodeNew/GetRegisterList", null)
                                         .Success((registerListObject) =>
                                         {
                                             log.Debug("配置模块成功获取寄存器类型列表");
@@ -1874,7 +1882,7 @@ namespace PelmeDor.P500.GUI
                                                         // The data type list is fetched with the derived
                                                         // storage area, not a looked-up function code. So
                                                         // the choices offered depend on the mapping above.
-                                                        ServerClient.CreateRequest("/ModBus/DataType/GetDataTypeList", registerCellValue)
+                                                        serverClient.CreateRequest("/ModBus/DataType/GetDataTypeList", registerCellValue)
                                                             .Success((dataTypeListObject) =>
                                                             {
                                                                 log.Debug("配置模块成功获取获取MODBUS数据类型列表");
@@ -2027,7 +2035,7 @@ namespace PelmeDor.P500.GUI
                                                         JToken funcCodeParam = new JObject();
                                                         funcCodeParam["RegisterType"] = registerCell.Value as string;
                                                         funcCodeParam["IOType"] = IOTypeCell.Value as string;
-                                                        ServerClient.CreateRequest("/FunctionCodeNew/GetCodeByRegisterTypeAndIOType", funcCodeParam)
+                                                        serverClient.CreateRequest("/FunctionCodeNew/GetCodeByRegisterTypeAndIOType", funcCodeParam)
                                                             .Success((codeObject) =>
                                                             {
                                                                 log.Debug("配置模块成功获取功能码");
@@ -2051,7 +2059,7 @@ namespace PelmeDor.P500.GUI
                                                         // 查询数据类型列表
                                                         log.Debug("调用配置模块获取MODBUS数据类型列表");
                                                         JArray dataTypeJArray = null;
-                                                        ServerClient.CreateRequest("/ModBus/DataType/GetDataTypeList", funcCode)
+                                                        serverClient.CreateRequest("/ModBus/DataType/GetDataTypeList", funcCode)
                                                             .Success((dataTypeListObject) =>
                                                             {
                                                                 log.Debug("配置模块成功获取获取MODBUS数据类型列表");
@@ -2156,9 +2164,10 @@ namespace PelmeDor.P500.GUI
                                     exportFileParam["FilePath"] = filePath;
                                     // Export always sends the protocol as "RTU".
                                     exportFileParam["Protocol"] = "RTU";
+                                    IEventServerClient serverClient = ServerClient;
                                     Thread thread = new Thread(() =>
                                     {
-                                        ServerClient.CreateRequest("/Actuator/ModBus/ExportVariableList", exportFileParam)
+                                        serverClient.CreateRequest("/Actuator/ModBus/ExportVariableList", exportFileParam)
                                             .Success((_) =>
                                             {
                                                 log.Debug("异步任务模块成功导出ModBus变量列表");

@@ -222,6 +222,29 @@ namespace Program.Tests.P500
         }
 
         /// <summary>
+        /// The Modbus RTU device's screen closed while its save runs: the variable is saved, and the save's end leaves the
+        /// closed screen alone.
+        /// </summary>
+        [Fact]
+        public void AModbusRTUDevicesScreenClosedWhileItsSaveRunsSavesTheVariable()
+        {
+            (ITRInstance tr, string deviceId, Form form) = ModbusRTUScreen();
+            DataGridView grid = (DataGridView)form.Controls.Find("dataGridView", true)[0];
+            DataGridViewRow row = grid.Rows[grid.Rows.Add()];
+            row.Cells[1].Value = "4";
+            row.Cells[0].Value = "Power";
+            row.Cells[3].Value = "REAL";
+            row.Cells[4].Value = "10";
+            ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
+            form.Close();
+            for (int i = 0; i < 500 && !((Request(tr, "/ModBusVariable/GetVariableList", deviceId) as JArray)?.Count > 0); i++)
+                Thread.Sleep(10);
+            Thread.Sleep(1000);
+            TAppManager.TApp.GetService<IGUIStack>("GUIStack").RootGUI.Invoke((MethodInvoker)(() => { }));
+            Assert.Equal("Power", ((JArray)Request(tr, "/ModBusVariable/GetVariableList", deviceId)).Single().Value<string>("Name"));
+        }
+
+        /// <summary>
         /// A Modbus RTU device added on the CPU's first COM port, and its screen (064's, opened by 041's device node) shown.
         /// </summary>
         private (ITRInstance, string, Form) ModbusRTUScreen()
