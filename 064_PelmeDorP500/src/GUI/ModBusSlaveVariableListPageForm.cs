@@ -2232,13 +2232,13 @@ namespace PelmeDor.P500.GUI
 
                 StringBuilder sb = new StringBuilder("\r\n");
 
-                // At most five names are listed, with "..." after them. The Value of each name
-                // cell must be non-null.
+                // At most five names are listed, with "..." after them; a row without a name
+                // lists an empty line.
                 if (list.Count <= 5)
                 {
                     foreach (DataGridViewRow row in list)
                     {
-                        string strName = row.Cells[0].Value.ToString();
+                        string strName = row.Cells[0].Value?.ToString();
                         sb.Append(strName);
                         sb.Append("\r\n");
                     }
@@ -2249,7 +2249,7 @@ namespace PelmeDor.P500.GUI
                     {
                         DataGridViewRow row = list[i];
 
-                        string strName = row.Cells[0].Value.ToString();
+                        string strName = row.Cells[0].Value?.ToString();
                         sb.Append(strName);
                         sb.Append("\r\n");
                     }

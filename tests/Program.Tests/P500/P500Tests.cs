@@ -222,6 +222,19 @@ namespace Program.Tests.P500
         }
 
         /// <summary>
+        /// A row added on the Modbus RTU device's screen without a name, then deleted: its deletion is asked.
+        /// </summary>
+        [Fact]
+        public void AModbusRTUDevicesVariableRowWithoutANameIsDeleted()
+        {
+            (ITRInstance tr, string deviceId, Form form) = ModbusRTUScreen();
+            DataGridView grid = (DataGridView)form.Controls.Find("dataGridView", true)[0];
+            grid.Rows[grid.Rows.Add()].Selected = true;
+            Assert.Single(Common.SystemVariablesTests.AnswerMessageBoxes(((Button)form.Controls.Find("btn_delete", true)[0]).PerformClick));
+            form.Close();
+        }
+
+        /// <summary>
         /// The Modbus RTU device's screen closed while its save runs: the variable is saved, and the save's end leaves the
         /// closed screen alone.
         /// </summary>
