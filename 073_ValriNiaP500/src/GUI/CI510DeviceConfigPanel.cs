@@ -206,18 +206,27 @@ namespace ValriNia.P500.GUI
 					// The device JToken is sent on a worker thread so the UI stays responsive.
 					var th = new Thread(() =>
 					{
+						bool updated = false;
 						ServerClient.CreateRequest("/Remoter/UpdateDevice", deviceJToken)
-							.Success(_ => { log.Debug("异步任务模块成功更新设备配置");})
+							.Success(_ => { log.Debug("异步任务模块成功更新设备配置"); updated = true;})
 							.Error(ex => { log.Error(ex, "异步任务模块未能成功更新设备配置");})
 							.Request();
-						// 关闭窗体
+						// 关闭窗体: only when the request succeeded; a failure is shown and the form
+						// stays open with the edits.
 						GUIStack.RootGUI.Invoke(new MethodInvoker(() => 
 						{ 
 							// Ends the modal form on top of GUIStack at the moment the invoke runs
 							// by its result (what Close does to a modal form): under Mono a Close
 							// is lost while the task's modal page disables the form.
 							var form = (Form)GUIStack.Peek();
-							form.DialogResult = DialogResult.Cancel;
+							if (updated)
+							{
+								form.DialogResult = DialogResult.Cancel;
+							}
+							else
+							{
+								MessageBox.Show(form, LanguageHelper.Translate("${P500.UpdateDeviceError}"), LanguageHelper.Translate("${P500.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+							}
 							// 取消着色: only once the request has ended, so a second OK sends nothing
 							ShieldEvent = false;
 						}));

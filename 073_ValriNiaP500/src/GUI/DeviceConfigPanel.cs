@@ -206,27 +206,34 @@ namespace ValriNia.P500.GUI
                     // were given is the one that gets sent.
                     new Thread(() =>
                     {
-
+                        bool updated = false;
                         this.ServerClient.CreateRequest("/Remoter/UpdateDevice", deviceJToken).
                             Success((result) =>
                             {
                                 log.Debug("异步任务模块成功更新设备配置");
-
+                                updated = true;
                             }).
                             Error((ex) =>
                             {
                                 log.Error(ex, "异步任务模块未能成功更新设备配置");
                             }).
                             Request();
-                        // Runs on the UI thread through RootGUI.Invoke, after Request returns,
-                        // whether that reported success or error, and ends the modal form on top
-                        // of GUIStack at that moment by its result (what Close does to a modal
-                        // form): under Mono a Close is lost while the task's modal page disables
-                        // the form.
+                        // Runs on the UI thread through RootGUI.Invoke, after Request returns.
+                        // When that reported success, it ends the modal form on top of GUIStack
+                        // at that moment by its result (what Close does to a modal form): under
+                        // Mono a Close is lost while the task's modal page disables the form. An
+                        // error is shown, and the form stays open with the edits.
                         GUIStack.RootGUI.Invoke(new MethodInvoker(() =>
                         {
                             var formTop = (Form)GUIStack.Peek();
-                            formTop.DialogResult = DialogResult.Cancel;
+                            if (updated)
+                            {
+                                formTop.DialogResult = DialogResult.Cancel;
+                            }
+                            else
+                            {
+                                MessageBox.Show(formTop, LanguageHelper.Translate("${P500.UpdateDeviceError}"), LanguageHelper.Translate("${P500.MessageType.Error}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                             ShieldEvent = false;
                         }));
                     })
