@@ -275,7 +275,7 @@ namespace PelmeDor.P700.GUI
         private void saveBtn_Click(object sender, EventArgs e)
         {
             // Guards against a second click while Check runs and the request is in flight; the flag
-            // is cleared only when the check fails.
+            // is cleared only when the check or the update fails.
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
@@ -289,20 +289,31 @@ namespace PelmeDor.P700.GUI
                     //向异步任务模块发送修改从站设备的请求
                     new Thread(() =>
                     {
+                        bool updated = false;
                         serverClient
                         .CreateRequest("/Actuator/Slave/CI710/UpdateDevice", deviceJToken)
                         .Success(_ =>
                         {
+                            updated = true;
                             log.Debug("异步任务模块成功修改从站设备");
                         }).Error(ex =>
                         {
                             log.Error(ex, "异步任务模块未能成功修改从站设备");
                         }).Request();
                         // Close must run on the UI thread, so it is marshalled through the root
-                        // GUI rather than called from the worker.
+                        // GUI rather than called from the worker. The form closes when the update
+                        // succeeded; a failure is shown and the form stays open with the edits.
                         guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                         {
-                            Close();
+                            if (updated)
+                            {
+                                Close();
+                            }
+                            else
+                            {
+                                ShieldEvent = false;
+                                MessageBox.Show("修改CI710从站设备失败");
+                            }
                         }));
                     }).Start();
                 }

@@ -196,13 +196,15 @@ namespace PelmeDor.P700.GUI
                 {
                     log.Debug("调用业务模块修改从站设备");
                     // The update request runs on a worker thread so the UI does not block.
-                    // ShieldEvent stays set until the form closes, so a second click sends no
-                    // second update.
+                    // ShieldEvent stays set until the form closes or the update fails, so a second
+                    // click sends no second update.
                     new Thread(new ThreadStart(() =>
                     {
+                        Boolean Updated = false;
                         ServerClient.CreateRequest("/Actuator/Slave/CM710/UpdateDevice", DeviceJToken)
                         .Success(_ =>
                         {
+                            Updated = true;
                             log.Debug("业务模块成功修改从站设备");
                         })
                         .Error(ex =>
@@ -212,12 +214,23 @@ namespace PelmeDor.P700.GUI
                         .Request();
 
                         // The close is marshalled to the UI thread through the root GUI. It runs
-                        // whether the update succeeded or failed, so a failed save only shows in
-                        // the log.
+                        // when the update succeeded; a failed save is shown and the form stays
+                        // open with the edits.
                         IGUIStack Stack = this.GUIStack;
                         if (Stack != null)
                         {
-                            Stack.RootGUI.Invoke(new MethodInvoker(()=> { if (this.GUIStack != null) this.Close(); }));
+                            Stack.RootGUI.Invoke(new MethodInvoker(()=>
+                            {
+                                if (this.GUIStack != null && Updated)
+                                {
+                                    this.Close();
+                                }
+                                else if (this.GUIStack != null)
+                                {
+                                    this.ShieldEvent = false;
+                                    MessageBox.Show("修改CM710从站设备失败");
+                                }
+                            }));
                         }
 
                     })).Start();

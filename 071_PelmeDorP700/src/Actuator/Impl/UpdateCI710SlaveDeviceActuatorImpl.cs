@@ -56,7 +56,9 @@ namespace PelmeDor.P700.Actuator.Impl
 
                 log.Debug("调用业务模块修改CI710从站设备");
 
-                // Success and failure are both only logged; no exception escapes to the caller.
+                // A failure is logged here and passed on to the caller once the task has stopped,
+                // so its dialog stays open and tells the user.
+                System.Exception failure = null;
                 ServerClient.CreateRequest("/Business/Slave/CI710/UpdateDevice", param).
                 Success(_ =>
                 {
@@ -65,6 +67,7 @@ namespace PelmeDor.P700.Actuator.Impl
                 Error(ex =>
                 {
                     log.Error(ex, "业务模块未能成功修改CI710从站设备");
+                    failure = ex;
                 }).
                 Request();
 
@@ -74,6 +77,10 @@ namespace PelmeDor.P700.Actuator.Impl
                 // Stop status ends the task and closes the waiting dialog; it is set only after
                 // the request returns.
                 TI.UpdateStatus("Stop");
+                if (failure != null)
+                {
+                    throw new System.Exception("业务模块未能成功修改CI710从站设备", failure);
+                }
 
                 return;
             }
