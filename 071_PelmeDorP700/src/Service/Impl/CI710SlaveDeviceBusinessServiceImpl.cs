@@ -57,8 +57,8 @@ namespace PelmeDor.P700.Service.Impl
             log.Debug("调用数据库模块获取需要删除的从站设备");
             JToken deviceJToken = null;
 
-            // The fetch runs outside the transaction. An error here is only logged, which leaves
-            // deviceJToken null and skips the delete.
+            // The fetch runs outside the transaction. An error here is logged and passed on to
+            // the caller; a device that isn't there leaves deviceJToken null and skips the delete.
             ServerClient.CreateRequest("/Slave/GetDevice", param)
                 .Success((slaveObject) =>
                 {
@@ -68,6 +68,7 @@ namespace PelmeDor.P700.Service.Impl
                 .Error((Exception ex) =>
                 {
                     log.Error(ex, "数据库模块未能成功获取需要删除的从站设备");
+                    throw new Exception("数据库模块未能成功获取需要删除的从站设备", ex);
                 }).Request();
 
             if(deviceJToken != null)

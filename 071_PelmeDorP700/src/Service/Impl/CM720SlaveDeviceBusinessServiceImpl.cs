@@ -73,13 +73,14 @@ namespace PelmeDor.P700.Service.Impl
                 .Success(slaveObject =>
                 {
                     log.Debug("数据库模块成功获取需要删除的从站设备");
-                    // Stays null if the reply is not a JToken or the error handler ran, which
-                    // routes to the else branch below.
+                    // Stays null if the reply is not a JToken, which routes to the else branch
+                    // below; a failed lookup is passed on to the caller.
                     deviceJToken = slaveObject as JToken;
                 })
                 .Error(ex =>
                 {
                     log.Error(ex, "数据库模块未能成功获取需要删除的从站设备");
+                    throw new Exception("数据库模块未能成功获取需要删除的从站设备", ex);
                 })
                 .Request();
             if (deviceJToken != null)

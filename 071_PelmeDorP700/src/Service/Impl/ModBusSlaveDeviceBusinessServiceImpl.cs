@@ -68,8 +68,8 @@ namespace PelmeDor.P700.Service.Impl
             log.Debug("删除ModBus从站设备...");
             log.Debug("调用数据库模块获取需要删除的从站设备");
             JToken deviceJToken = null;
-            // Lookup runs outside the transaction; an error here is logged, not thrown, and leaves
-            // deviceJToken null.
+            // Lookup runs outside the transaction; an error here is logged and passed on to the
+            // caller.
             ServerClient.CreateRequest("/Slave/GetDevice", param)
                 .Success(slaveObject =>
                 {
@@ -79,9 +79,10 @@ namespace PelmeDor.P700.Service.Impl
                 .Error(ex =>
                 {
                     log.Error(ex, "数据库模块未能成功获取需要删除的从站设备");
+                    throw new Exception("数据库模块未能成功获取需要删除的从站设备", ex);
                 })
                 .Request();
-            // A null token means the lookup failed or returned a non-JToken; no transaction is
+            // A null token means the lookup returned no device or a non-JToken; no transaction is
             // opened then.
             if (deviceJToken != null)
             {
