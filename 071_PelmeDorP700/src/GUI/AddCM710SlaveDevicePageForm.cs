@@ -210,7 +210,8 @@ namespace PelmeDor.P700.GUI
         /// <param name="e">参数</param>
         private void saveBtn_Click(object sender, EventArgs e)
         {
-            // Re-entry guard; it is released as soon as the worker starts.
+            // Re-entry guard; it stays set while the add runs and is released only when the check
+            // or the add fails.
             if (!ShieldEvent)
             {
                 ShieldEvent = true;
@@ -222,29 +223,44 @@ namespace PelmeDor.P700.GUI
                     //向事务处理模块发送新建从站设备的请求
                     new Thread(() =>
                     {
+                        // The business module returns no device id when the add failed.
+                        bool added = false;
                         ServerClient
                         .CreateRequest("/Business/Slave/AddDevice", deviceJToken)
-                        .Success(_ =>
+                        .Success(deviceId =>
                         {
+                            added = deviceId != null;
                             log.Debug("业务模块成功修改从站设备");
                         }).Error(ex =>
                         {
                             log.Error(ex, "业务模块未能成功修改从站设备");
                         }).Request();
 
-                        // Close is marshalled to the UI thread because this lambda runs on a
-                        // worker thread, unless the form has already been closed.
+                        // Marshalled to the UI thread because this lambda runs on a worker thread,
+                        // unless the form has already been closed: the form closes when the add
+                        // succeeded; a failure is shown and the form stays open.
                         IGUIStack guiStack = GUIStack;
                         if (guiStack != null)
                         {
                             guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                             {
-                                Close();
+                                if (added)
+                                {
+                                    Close();
+                                }
+                                else
+                                {
+                                    ShieldEvent = false;
+                                    MessageBox.Show("添加CM710从站设备失败");
+                                }
                             }));
                         }
                     }).Start();
                 }
-                ShieldEvent = false;
+                else
+                {
+                    ShieldEvent = false;
+                }
             }
         }
         #endregion

@@ -168,7 +168,7 @@ namespace PelmeDor.P700.GUI
         
         /// <summary>
         /// The flag blocks re-entry while Check runs; it stays set once the worker starts, so a
-        /// second click cannot start another add request.
+        /// second click cannot start another add request, until the add fails.
         /// </summary>
         private void saveBtn_Click(object sender, EventArgs e)
         {
@@ -181,9 +181,12 @@ namespace PelmeDor.P700.GUI
                     log.Debug("调用异步任务模块修改CM720从站设备");
                     new Thread(delegate ()
                     {
+                        // The business module returns no device id when the add failed.
+                        bool added = false;
                         ServerClient.CreateRequest("/Business/Slave/AddDevice", deviceJToken)
-                        .Success(delegate (object _)
+                        .Success(delegate (object deviceId)
                         {
+                            added = deviceId != null;
                             log.Debug("异步任务模块成功修改CM720从站设备");
                         })
                         .Error(delegate (Exception ex)
@@ -191,14 +194,23 @@ namespace PelmeDor.P700.GUI
                             log.Error(ex, "异步任务模块未能成功修改CM720从站设备");
                         })
                         .Request();
-                        // The form closes after the request regardless of its outcome, on the UI
-                        // thread via Invoke, unless it has already been closed.
+                        // The form closes when the add succeeded; a failure is shown and the form
+                        // stays open. Both run on the UI thread via Invoke, unless the form has
+                        // already been closed.
                         TorvoLin.IGUIStack guiStack = this.GUIStack;
                         if (guiStack != null)
                         {
                             guiStack.RootGUI.Invoke(new MethodInvoker(delegate ()
                             {
-                                this.Close();
+                                if (added)
+                                {
+                                    this.Close();
+                                }
+                                else
+                                {
+                                    ShieldEvent = false;
+                                    MessageBox.Show("添加CM720从站设备失败");
+                                }
                             }));
                         }
                     })

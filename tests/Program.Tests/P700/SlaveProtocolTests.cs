@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -81,30 +82,104 @@ namespace Program.Tests.P700
                 host.Request("/Business/Slave/AddDevice", cm710);
                 var form = host.Bean<UpdateCM710SlaveDevicePageForm>("UpdateCM710SlaveDevicePageForm");
                 form.Tag = host.Request<JArray>("/SlaveDeviceView/GetDeviceList", cpuId).Single(d => d.Value<string>("DeviceTypeName") == "CM710");
-                var root = TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI;
-                root.Invoke((MethodInvoker)(() =>
+                List<string> shown = null;
+                OnGUI(() => shown = Common.SystemVariablesTests.AnswerMessageBoxes(() =>
                 {
                     form.Show();
                     form.Controls.Find("rateTB", true)[0].Text = "-";
                     ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
-                }));
-                string[] boxes = new string[0];
-                for (int wait = 0; wait < 100 && boxes.Length == 0; wait++)
-                {
-                    Thread.Sleep(100);
-                    root.Invoke((MethodInvoker)(() =>
+                    for (int i = 0; i < 300 && form.Visible; i++)
                     {
-                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
-                        {
-                            boxes = boxes.Append((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).ToArray();
-                            box.Close();
-                        }
-                    }));
-                }
-                Assert.Single(boxes);
+                        Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
+                }));
+                Assert.Single(shown);
                 Assert.True(form.Visible);
-                root.Invoke((MethodInvoker)form.Close);
+                OnGUI(form.Close);
             }
         }
+
+        /// <summary>
+        /// A CM710's Add form saved twice before its first save ends adds the device once.
+        /// </summary>
+        [Fact]
+        public void ACM710AddFormSavedTwiceAddsTheDeviceOnce()
+        {
+            using (var host = new AddInHost("P700"))
+            {
+                var form = AddForm(host, out string cpuId);
+                // The project holds a slave already.
+                host.Request("/Business/Slave/AddDeviceByName", new JObject { ["ParentId"] = cpuId, ["DeviceTypeName"] = "ModBus" });
+                OnGUI(() =>
+                {
+                    form.Show();
+                    ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
+                    ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
+                });
+                Thread.Sleep(3000);
+                Assert.Single(host.Request<JArray>("/SlaveDeviceView/GetDeviceList", cpuId), d => d.Value<string>("DeviceTypeName") == "CM710");
+            }
+        }
+
+        /// <summary>
+        /// A CM710's or CM720's Add form whose add fails (a 16th such slave finds no free slave memory) stays open and
+        /// says so.
+        /// </summary>
+        [Theory]
+        [InlineData("CM710")]
+        [InlineData("CM720")]
+        public void AnAddFormWhoseAddFailsStaysOpenAndSaysSo(string type)
+        {
+            using (var host = new AddInHost("P700"))
+            {
+                var form = AddForm(host, out string cpuId, type);
+                // Fifteen slaves, each at a free position, take the slaves' fifteen memory pointers.
+                for (int i = 0; i < 15; i++)
+                {
+                    var slave = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", type);
+                    slave["ParentId"] = cpuId;
+                    slave["PositionName"] = null;
+                    host.Request("/Business/Slave/AddDevice", slave);
+                }
+                List<string> shown = null;
+                OnGUI(() => shown = Common.SystemVariablesTests.AnswerMessageBoxes(() =>
+                {
+                    form.Show();
+                    ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
+                    for (int i = 0; i < 300 && form.Visible; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
+                }));
+                Assert.Single(shown);
+                Assert.True(form.Visible);
+                Assert.Equal(15, host.Request<JArray>("/SlaveDeviceView/GetDeviceList", cpuId).Count);
+            }
+        }
+
+        /// <summary>
+        /// A PU710 and a slave's Add form as the slave hub opens it, on a shown GUI stack root.
+        /// </summary>
+        private static Form AddForm(AddInHost host, out string cpuId, string type = "CM710")
+        {
+            host.ShowRoot();
+            host.Request("/Hardware/SelectVersion", "V1");
+            host.Request("/Business/CPU/AddCPUByName", "PU710");
+            cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+            var slave = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", type);
+            slave["ParentId"] = cpuId;
+            slave["Redundance"] = false;
+            slave["ETHList"][0]["IPAddress"] = "10.9.0.23";
+            var form = host.Bean<Form>("Add" + type + "SlaveDevicePageForm");
+            form.Tag = slave;
+            return form;
+        }
+
+        /// <summary>
+        /// On the GUI thread, as the program shows its pages.
+        /// </summary>
+        private static void OnGUI(MethodInvoker action) => TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI.Invoke(action);
     }
 }
