@@ -85,6 +85,7 @@ namespace Mimevan.Tools.DataBase.Dao
                     catch (Exception e)
                     {
                         log.Error(e);
+                        throw;
                     }
                 }
             });

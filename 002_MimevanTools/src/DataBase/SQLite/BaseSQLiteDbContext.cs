@@ -717,6 +717,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     catch (Exception ex)
                     {
                         log.Error(ex);
+                        throw;
                     }
                 }
                 if (reader != null)
@@ -797,6 +798,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                         catch (Exception ex)
                         {
                             log.Error(ex);
+                            throw;
                         }
                     }
                     if (reader != null)
@@ -879,6 +881,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     catch (Exception ex)
                     {
                         log.Error(ex);
+                        throw;
                     }
                 }
                 if (reader != null)
@@ -985,6 +988,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     catch (Exception ex)
                     {
                         log.Error(ex);
+                        throw;
                     }
                 }
                 if (reader != null)
@@ -1039,6 +1043,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     catch (Exception ex)
                     {
                         log.Error(ex);
+                        throw;
                     }
                 }
                 if (reader != null)

@@ -133,6 +133,7 @@ namespace Mimevan.Tools.DataBase.SQLite
                     catch (Exception ex)
                     {
                         log.Error(ex);
+                        throw;
                     }
                 }
             }
