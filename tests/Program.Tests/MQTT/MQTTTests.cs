@@ -51,7 +51,7 @@ namespace Program.Tests.MQTT
         /// <summary>
         /// A Sytavik connection gets its protocol, topics and system variables from its template; a variable is
         /// added to its publish topic, renamed, exported to a TSL file and read back from it, and deleted with it,
-        /// as its subscribe topic is.
+        /// as its subscribe topic is; it can then no longer be updated.
         /// </summary>
         [Fact]
         public void SytavikConnectionKeepsItsTopicsAndVariables()
@@ -80,6 +80,8 @@ namespace Program.Tests.MQTT
 
             App.Request("/Business/MQTT/DeleteMQTT", id);
             Assert.Null(App.Request("/MQTT/Sytavik/GetVariable", variableId));
+            // An update of the deleted variable fails rather than passing for done.
+            Assert.Throws<System.InvalidOperationException>(() => App.Request("/Business/MQTT/Sytavik/UpdateVariable", variable));
             Assert.Null(App.Request("/MQTT/Sytavik/GetProtocolByParentId", id));
             Assert.Null(App.Request("/MQTT/Sytavik/SUB/GetTopicList", id));
         }

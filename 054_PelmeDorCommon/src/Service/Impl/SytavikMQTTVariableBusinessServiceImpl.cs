@@ -154,8 +154,7 @@ namespace PelmeDor.Common.Service.Impl
         }
 
         /// <summary>
-        /// There is no group lookup here. Failures are rolled back and logged, and the caller is
-        /// not told about them.
+        /// There is no group lookup here. Failures are rolled back, logged and rethrown.
         /// </summary>
         public void UpdateVariable(JToken param)
         {
@@ -170,6 +169,7 @@ namespace PelmeDor.Common.Service.Impl
             {
                 SqlSession.Rollback();
                 log.Error(ex, "无法修改创恒MQTT变量");
+                throw;
             }
             log.Debug("修改完成");
         }
