@@ -724,6 +724,7 @@ namespace PelmeDor.Common.GUI
                             Thread addThread = new Thread(() =>
                             {
                                 JArray variableIdJArray = null;
+                                String addError = null;
                                 serverClient.CreateRequest("/Actuator/PLC/Siemens/AddVariableList", addVariableListParam).
                                 Success(variableIdListObject =>
                                 {
@@ -733,12 +734,14 @@ namespace PelmeDor.Common.GUI
                                 Error(ex =>
                                 {
                                     log.Error(ex, "异步任务模块未能成功添加西门子PLC变量列表");
+                                    addError = ex.Message;
                                 }).
                                 Request();
 
                                 // NewVariableIdList is only set when the service returns at least
                                 // one id; otherwise it keeps its previous value, null by default.
-                                // The form closes either way.
+                                // The form closes when the add succeeded; a failure is shown and
+                                // the form stays open.
                                 if (variableIdJArray != null && variableIdJArray.Count > 0)
                                 {
                                     NewVariableIdList = variableIdJArray.ToObject<List<String>>();
@@ -747,7 +750,11 @@ namespace PelmeDor.Common.GUI
                                 guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                                 {
                                     ShieldEvent = false;
-                                    if (GUIStack != null)
+                                    if (GUIStack != null && addError != null)
+                                    {
+                                        MessageBox.Show(this, addError, warningCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    }
+                                    else if (GUIStack != null)
                                     {
                                         Close();
                                     }

@@ -122,6 +122,7 @@ namespace PelmeDor.Common.GUI
                             new ThreadStart(
                                 delegate
                                 {
+                                    string updateErrorMessage = null;
                                     ServerClient.CreateRequest("/Actuator/PLC/Siemens/UpdateVariable", variableJToken)
                                     .Success((_) =>
                                     {
@@ -130,15 +131,23 @@ namespace PelmeDor.Common.GUI
                                     .Error((ex) =>
                                     {
                                         log.Error(ex, "异步任务模块未能成功修改西门子PLC变量");
+                                        updateErrorMessage = ex.Message;
                                     })
                                     .Request();
                                     // The form is closed through Invoke on the root GUI, because
-                                    // Close must run on the UI thread. The form closes whether the
-                                    // update succeeded or failed.
+                                    // Close must run on the UI thread. The form closes when the
+                                    // update succeeded; a failure is shown and the form stays open.
                                     guiStack.RootGUI.Invoke(new MethodInvoker(
                                         delegate
                                         {
-                                            Close();
+                                            if (updateErrorMessage == null)
+                                            {
+                                                Close();
+                                            }
+                                            else if (GUIStack != null)
+                                            {
+                                                MessageBox.Show(this, updateErrorMessage, LanguageHelper.Translate("${PLC.MessageType.Warning}"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                            }
                                         }));
                                 }));
                         updateVariableThread.Start();

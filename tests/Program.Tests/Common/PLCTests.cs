@@ -102,6 +102,40 @@ namespace Program.Tests.Common
         }
 
         /// <summary>
+        /// A variable edit or batch add that fails (its variable or device deleted meanwhile) shows the error and keeps
+        /// its form open with the entries.
+        /// </summary>
+        [Fact]
+        public void ASiemensVariableSaveThatFailsKeepsItsFormOpen()
+        {
+            string device = (string)App.Request("/Business/PLC/AddDevice", new JObject { ["ParentId"] = App.AddCPU(), ["Brand"] = "Siemens", ["DeviceType"] = "S7-200", ["Name"] = "PLC_1", ["SlaveId"] = "1", ["Timeout"] = "1000" });
+            var variable = new JObject { ["ParentId"] = device, ["Name"] = "Level", ["DataType"] = "INT", ["IOType"] = "0", ["OPC"] = false };
+            foreach (var key in ((JObject)App.Request("/Config/PLC/Siemens/CheckPLCAddress", "VW4")).Properties())
+                variable[key.Name] = key.Value;
+            string id = (string)App.Request("/Business/PLC/Siemens/AddVariable", variable);
+            App.ShowRoot();
+            var edit = App.Bean<UpdateSiemensPLCVariablePageForm>("UpdateSiemensPLCVariablePageForm");
+            edit.Tag = App.Request("/PLC/GetVariable", id);
+            edit.Show();
+            App.Request("/Business/PLC/Siemens/DeleteVariable", id);
+            Assert.Single(SystemVariablesTests.AnswerMessageBoxes(() => PlugInApp.OK(edit)));
+            Assert.False(edit.IsDisposed);
+
+            var add = App.Bean<AddSiemensPLCVariableListPageForm>("AddSiemensPLCVariableListPageForm");
+            add.Tag = App.Request("/PLC/GetDevice", device);
+            add.Show();
+            var grid = (DataGridView)add.Controls.Find("dataGridView", true).Single();
+            grid.Rows.Add("Level2", "VW8", "INT");
+            grid.CurrentCell = grid.Rows[0].Cells[3];
+            grid.BeginEdit(true);
+            ((ComboBox)grid.EditingControl).SelectedIndex = 0;
+            grid.EndEdit();
+            App.Request("/Business/PLC/DeleteDevice", device);
+            Assert.Single(SystemVariablesTests.AnswerMessageBoxes(() => PlugInApp.OK(add)));
+            Assert.False(add.IsDisposed);
+        }
+
+        /// <summary>
         /// The business checks count the groups a device's variables would form (a gap over 2 bytes opens
         /// one): a device takes 100 at most, and a change that would split a group past that is refused.
         /// </summary>

@@ -30,8 +30,8 @@ namespace PelmeDor.Common.Actuator.Impl
 
         /// <summary>
         /// Runs the add as a progress task and returns the variable ids from the business module.
-        /// Returns null if the task lock is unavailable, the request fails, or the result is not a
-        /// JArray.
+        /// Returns null if the task lock is unavailable or the result is not a JArray; a failed
+        /// request is thrown to the caller once the task has stopped.
         /// </summary>
         public JArray AddVariableList(JToken param)
         {
@@ -71,6 +71,7 @@ namespace PelmeDor.Common.Actuator.Impl
                     LoggerGUI.LoggerGUI = loggerGUI;
 
                     log.Debug("调用业务模块添加西门子PLC变量列表");
+                    System.Exception failure = null;
                     ServerClient.CreateRequest("/Business/PLC/Siemens/AddVariableList", param).Success((variableIdListObject) =>
                     {
                         log.Debug("业务模块成功添加西门子PLC变量列表");
@@ -81,6 +82,7 @@ namespace PelmeDor.Common.Actuator.Impl
                     }).Error((ex) =>
                     {
                         log.Error(ex, "业务模块未能成功添加西门子PLC变量列表");
+                        failure = ex;
                     }).Request();
 
                     log.Debug("添加完成");
@@ -89,6 +91,10 @@ namespace PelmeDor.Common.Actuator.Impl
                     LoggerGUI.LoggerGUI = null;
 
                     instance.UpdateStatus("Stop");
+                    if (failure != null)
+                    {
+                        throw new System.Exception("业务模块未能成功添加西门子PLC变量列表", failure);
+                    }
                 }
             }
 

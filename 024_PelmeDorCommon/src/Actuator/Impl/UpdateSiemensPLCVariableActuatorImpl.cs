@@ -27,8 +27,8 @@ namespace PelmeDor.Common.Actuator.Impl
         public ILoggerGUIProxy LoggerGUI;
 
         /// <summary>
-        /// Sends one variable update through a progress task. Failures are logged, not returned or
-        /// thrown.
+        /// Sends one variable update through a progress task. A failure is logged and, once the task
+        /// has stopped, thrown to the caller.
         /// </summary>
         public void UpdateVariable(JToken param)
         {
@@ -64,12 +64,14 @@ namespace PelmeDor.Common.Actuator.Impl
                     LoggerGUI.LoggerGUI = loggerGUI;
 
                     log.Debug("调用业务模块修改西门子PLC变量");
+                    System.Exception failure = null;
                     ServerClient.CreateRequest("/Business/PLC/Siemens/UpdateVariable", param).Success((_) =>
                     {
                         log.Debug("业务模块成功修改西门子PLC变量");
                     }).Error((ex) =>
                     {
                         log.Error(ex, "业务模块未能成功修改西门子PLC变量");
+                        failure = ex;
                     }).Request();
 
                     log.Debug("修改完成");
@@ -77,6 +79,10 @@ namespace PelmeDor.Common.Actuator.Impl
                     LoggerGUI.LoggerGUI = null;
 
                     instance.UpdateStatus("Stop");
+                    if (failure != null)
+                    {
+                        throw new System.Exception("业务模块未能成功修改西门子PLC变量", failure);
+                    }
                 }
             }
 
