@@ -750,13 +750,16 @@ namespace PelmeDor.Common.GUI
                                 guiStack.RootGUI.Invoke(new MethodInvoker(() =>
                                 {
                                     ShieldEvent = false;
-                                    if (GUIStack != null && addError != null)
+                                    if (GUIStack != null)
                                     {
-                                        MessageBox.Show(this, addError, warningCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                                    }
-                                    else if (GUIStack != null)
-                                    {
-                                        Close();
+                                        if (addError != null)
+                                        {
+                                            MessageBox.Show(this, addError, warningCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                        }
+                                        else
+                                        {
+                                            Close();
+                                        }
                                     }
                                 }));
                             });

@@ -221,14 +221,17 @@ namespace PelmeDor.P700.GUI
                         {
                             Stack.RootGUI.Invoke(new MethodInvoker(()=>
                             {
-                                if (this.GUIStack != null && Updated)
+                                if (this.GUIStack != null)
                                 {
-                                    this.Close();
-                                }
-                                else if (this.GUIStack != null)
-                                {
-                                    this.ShieldEvent = false;
-                                    MessageBox.Show("修改CM710从站设备失败");
+                                    if (Updated)
+                                    {
+                                        this.Close();
+                                    }
+                                    else
+                                    {
+                                        this.ShieldEvent = false;
+                                        MessageBox.Show("修改CM710从站设备失败");
+                                    }
                                 }
                             }));
                         }
