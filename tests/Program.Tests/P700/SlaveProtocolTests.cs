@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
@@ -41,24 +40,15 @@ namespace Program.Tests.P700
         {
             using (var host = new AddInHost("P700"))
             {
-                host.ShowRoot();
-                host.Request("/Hardware/SelectVersion", "V1");
-                host.Request("/Business/CPU/AddCPUByName", "PU710");
-                string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
-                var cm710 = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", "CM710");
-                cm710["ParentId"] = cpuId;
-                cm710["Redundance"] = false;
-                cm710["ETHList"][0]["IPAddress"] = "10.9.0.23";
-                var form = host.Bean<AddCM710SlaveDevicePageForm>("AddCM710SlaveDevicePageForm");
-                form.Tag = cm710;
+                var form = AddForm(host, out string cpuId);
                 // On the GUI thread, as the program shows its pages; the close comes while the save's request runs.
-                TorvoLin.TAppManager.TApp.GetService<TorvoLin.IGUIStack>("GUIStack").RootGUI.Invoke((MethodInvoker)(() =>
+                OnGUI(() =>
                 {
                     form.Show();
                     ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
                     Thread.Sleep(50);
                     form.Close();
-                }));
+                });
                 Thread.Sleep(3000);
                 Assert.Single(host.Request<JArray>("/SlaveDeviceView/GetDeviceList", cpuId), d => d.Value<string>("DeviceTypeName") == "CM710");
             }
@@ -73,28 +63,13 @@ namespace Program.Tests.P700
         {
             using (var host = new AddInHost("P700"))
             {
-                host.ShowRoot();
-                host.Request("/Hardware/SelectVersion", "V1");
-                host.Request("/Business/CPU/AddCPUByName", "PU710");
-                string cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+                string cpuId = PU710(host);
                 var cm710 = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", "CM710");
                 cm710["ParentId"] = cpuId;
                 host.Request("/Business/Slave/AddDevice", cm710);
                 var form = host.Bean<UpdateCM710SlaveDevicePageForm>("UpdateCM710SlaveDevicePageForm");
                 form.Tag = host.Request<JArray>("/SlaveDeviceView/GetDeviceList", cpuId).Single(d => d.Value<string>("DeviceTypeName") == "CM710");
-                List<string> shown = null;
-                OnGUI(() => shown = Common.SystemVariablesTests.AnswerMessageBoxes(() =>
-                {
-                    form.Show();
-                    form.Controls.Find("rateTB", true)[0].Text = "-";
-                    ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
-                    for (int i = 0; i < 300 && form.Visible; i++)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(10);
-                    }
-                }));
-                Assert.Single(shown);
+                Assert.Single(Save(form, () => form.Controls.Find("rateTB", true)[0].Text = "-"));
                 Assert.True(form.Visible);
                 OnGUI(form.Close);
             }
@@ -142,18 +117,7 @@ namespace Program.Tests.P700
                     slave["PositionName"] = null;
                     host.Request("/Business/Slave/AddDevice", slave);
                 }
-                List<string> shown = null;
-                OnGUI(() => shown = Common.SystemVariablesTests.AnswerMessageBoxes(() =>
-                {
-                    form.Show();
-                    ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
-                    for (int i = 0; i < 300 && form.Visible; i++)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(10);
-                    }
-                }));
-                Assert.Single(shown);
+                Assert.Single(Save(form));
                 Assert.True(form.Visible);
                 Assert.Equal(15, host.Request<JArray>("/SlaveDeviceView/GetDeviceList", cpuId).Count);
             }
@@ -164,10 +128,7 @@ namespace Program.Tests.P700
         /// </summary>
         private static Form AddForm(AddInHost host, out string cpuId, string type = "CM710")
         {
-            host.ShowRoot();
-            host.Request("/Hardware/SelectVersion", "V1");
-            host.Request("/Business/CPU/AddCPUByName", "PU710");
-            cpuId = host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+            cpuId = PU710(host);
             var slave = host.Request<JToken>("/Hardware/Slave/GetDeviceByName", type);
             slave["ParentId"] = cpuId;
             slave["Redundance"] = false;
@@ -175,6 +136,38 @@ namespace Program.Tests.P700
             var form = host.Bean<Form>("Add" + type + "SlaveDevicePageForm");
             form.Tag = slave;
             return form;
+        }
+
+        /// <summary>
+        /// A shown GUI stack root and a PU710 in the project; its id.
+        /// </summary>
+        private static string PU710(AddInHost host)
+        {
+            host.ShowRoot();
+            host.Request("/Hardware/SelectVersion", "V1");
+            host.Request("/Business/CPU/AddCPUByName", "PU710");
+            return host.Request<JToken>("/CPU/GetCPU").Value<string>("Id");
+        }
+
+        /// <summary>
+        /// A slave form shown, edited and saved on the GUI thread, waited for until it closes (3 s at most); the
+        /// message boxes it showed.
+        /// </summary>
+        private static List<string> Save(Form form, MethodInvoker edit = null)
+        {
+            List<string> shown = null;
+            OnGUI(() => shown = Common.SystemVariablesTests.AnswerMessageBoxes(() =>
+            {
+                form.Show();
+                edit?.Invoke();
+                ((Button)form.Controls.Find("saveBtn", true)[0]).PerformClick();
+                for (int i = 0; i < 300 && form.Visible; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }));
+            return shown;
         }
 
         /// <summary>
